@@ -1,0 +1,9 @@
+namespace edbconnmgr {
+	/// <summary>
+	/// The values are listed in the order csAllocated then csConnected.
+	/// </summary>
+	public enum TEDBConnectionState : byte {
+		csAllocated = 0,
+		csConnected
+	}
+} // end of namespace edbconnmgr

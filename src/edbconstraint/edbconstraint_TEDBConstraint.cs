@@ -1,0 +1,2 @@
+namespace edbconstraint {
+} // end of namespace edbconstraint

@@ -1,0 +1,3 @@
+using Borland.Delphi;
+namespace edbconstraint {
+} // end of namespace edbconstraint

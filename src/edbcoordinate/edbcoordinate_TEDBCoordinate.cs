@@ -1,0 +1,2 @@
+namespace edbcoordinate {
+} // end of namespace edbcoordinate

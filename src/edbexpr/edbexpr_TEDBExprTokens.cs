@@ -1,0 +1,2 @@
+namespace edbexpr {
+} // end of namespace edbexpr

@@ -1,0 +1,2068 @@
+#pragma warning disable 626
+
+namespace edblocal
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.ComponentModel;
+    using System.Runtime.InteropServices;
+    using System.Runtime.CompilerServices;
+    using Borland.Delphi;
+    using Borland.Delphi.Classes;
+    using edbcommon;
+    using edbconst;
+    using edberror;
+    using edbexpr;
+    using edbnavigate;
+    using edbsetup;
+    using edbstring;
+    using edbvalue;
+    using edbcursor;
+    using edbvirtualevaluator;
+    using edbrow;
+    using edbconfig;
+
+    [TUnitName("edblocal")]
+    public class TEDBLocalCursor : TEDBCursor
+    {
+        // Local memory-stream loading data
+        private struct LoadStreamData
+        {
+            public int BytesToLoad, TempBytesLoaded;
+            public TEDBStream SourceStream;
+            public TEDBMemoryStream TempStream;
+
+        }
+
+        // Local memory-stream saving data
+        private struct SaveStreamData
+        {
+            public TEDBStream DestinationStream;
+            public int TempBytesSaved;
+            public TEDBMemoryStream TempStream;
+
+        }
+
+        // Local cursor class
+        internal TEDBVirtualTableManager FTableManager;
+        internal int FFilterRowCount;
+        internal TEDBBitmap FFilterBitmap;
+        internal int FNumFilters, FFiltersCapacity;
+        internal TEDBLocalFilter[] FFilters;
+        internal bool FActiveFilters;
+        internal double FTotalFilterExecutionTime;
+        internal TEDBCursorRowsetNavigator FRowsetNavigator;
+        internal int FUpdateCounter, FNumViewManagers;
+        internal TEDBViewManager[] FViewManagers;
+        internal bool FConstrained, FStatic;
+        internal int FStartSequenceNumber, FEndSequenceNumber;
+
+        [Browsable(false)]
+        public TEDBVirtualTableManager TableManager
+        {
+            get { return FTableManager; }
+        }
+        internal bool CheckForChanges()
+        {
+            bool result = false;
+            if (FUpdateCounter != FTableManager.UpdateCounter)
+                result = true;
+            return result;
+        }
+        internal void CheckRowVisibility(TEDBCursorRow CurrentRow)
+        {
+            TEDBLocalCursorRow theRow = CurrentRow as TEDBLocalCursorRow;
+            var NumberBefore = theRow.Number;
+            InternalGetCurrentRow(CurrentRow);
+            FTableManager.CheckLockVisibility(NumberBefore, theRow.Number);
+        }
+
+        [Browsable(false)]
+        public TEDBCatalog Catalog
+        {
+            get => GetCatalog();
+        }
+        internal TEDBCatalog GetCatalog()
+        {
+            TEDBCatalog result = FTableManager.VirtualTable.Catalog;
+            return result;
+        }
+
+        [Browsable(false)]
+        public TEDBVirtualTable Table
+        {
+            get => GetTable();
+        }
+        internal TEDBVirtualTable GetTable()
+        {
+            TEDBVirtualTable result = FTableManager.VirtualTable;
+            return result;
+        }
+        internal void SetFiltersCapacity(int Value)
+        {
+            // The capacity is rounded by BlockOffset to a multiple of 8. The array then grows in
+            // blocks, not on every AddFilter.
+            Value = edbcommon.Units.edbcommon.BlockOffset(Value, 8);
+            // The capacity only grows. Deleting filters never shrinks the array.
+            if (Value > FFiltersCapacity)
+            {
+                var newFilters = new TEDBLocalFilter[Math.Max(Value, 0)];
+                if (Value > 0 && FFilters != null)
+                    Array.Copy(FFilters, newFilters, Math.Min(FFilters.Length, Value));
+                FFilters = newFilters;
+                FFiltersCapacity = Value;
+            }
+        }
+        internal void IncNumFilters()
+        {
+            FNumFilters++;
+            SetFiltersCapacity(FNumFilters);
+        }
+        internal void AddFilter(TEDBLocalFilter Filter)
+        {
+            IncNumFilters();
+            // This relies on IncNumFilters having grown the array first, so index FNumFilters-1 is
+            // always in range.
+            FFilters[FNumFilters - 1] = Filter;
+        }
+        internal void DeleteFilter(TEDBLocalFilter Filter)
+        {
+            // Only the first matching entry is removed. Later entries shift down one place and the
+            // freed tail slot is cleared.
+            for (int i = 0, stop = FNumFilters - 1; i <= stop; i++)
+            {
+                if (object.Equals(FFilters[i], Filter))
+                {
+                    {
+                        var tmp = Filter;
+                        if (i < FNumFilters - 1)
+                            Array.Copy(FFilters, i + 1, FFilters, i, FNumFilters - (i + 1));
+                        FFilters[FNumFilters - 1] = null;
+                        FNumFilters--;
+                        object tmp_ = tmp;
+                        // The removed filter is freed here, so the caller must not use it after
+                        // DropFilter.
+                        edbcommon.Units.edbcommon.FreeAndNil(ref tmp_);
+                        tmp = tmp_ as TEDBLocalFilter;
+                    }
+                    return;
+                }
+            }
+        }
+        internal void DeleteAllFilters()
+        {
+            // Filters are released from the end backwards. FNumFilters stays consistent if freeing
+            // one throws.
+            for (int i = FNumFilters - 1; i >= 0; i += -1)
+            {
+                {
+                    var tmp = FFilters[i];
+                    FFilters[i] = null;
+                    FNumFilters--;
+                    object tmp_ = tmp;
+                    edbcommon.Units.edbcommon.FreeAndNil(ref tmp_);
+                    tmp = tmp_ as TEDBLocalFilter;
+                }
+            }
+        }
+        internal void CheckForActiveFilters()
+        {
+            FActiveFilters = false;
+            for (int i = 0, stop = FNumFilters - 1; i <= stop; i++)
+            {
+                if (FFilters[i].Active)
+                {
+                    FActiveFilters = true;
+                    break;
+                }
+            }
+        }
+        internal void UpdateFilterBitmapSize()
+        {
+            // The bitmap has one bit per physical row slot, deleted ones included, so row numbers
+            // index it directly.
+            FFilterBitmap.BitCount = FTableManager.PhysicalRowCount;
+        }
+        internal void EvaluateFilter(TEDBLocalFilter FilterToEvaluate)
+        {
+            if (FiltersInEffect)
+            {
+                UpdateFilterBitmapSize();
+                if (FFilterBitmap.BitCount > 0)
+                {
+                    var comparisonOperator = TEDBTokenOperator.toNONE;
+                    if (FilterToEvaluate.Active)
+                    {
+                        // Each filter's bitmap is sized to match the cursor's bitmap and starts
+                        // all set. The filter then clears the rows it rejects.
+                        FilterToEvaluate.Bitmap.BitCount = FFilterBitmap.BitCount;
+                        FilterToEvaluate.Bitmap.SetBits();
+                        // Filters that do not use an index scan are narrowed by the active filters
+                        // that come before them in the list. Only bits that earlier filters kept
+                        // are evaluated. Index-scan filters are evaluated on their own.
+                        if (FilterToEvaluate.OptimizeType != TEDBOptimizeType.otIndexScan)
+                        {
+                            // The loop ends at this filter's own slot. The filter must be in
+                            // FFilters, or the index will run past the end.
+                            for (int i = 0; !object.Equals(FFilters[i], FilterToEvaluate); i++)
+                            {
+                                if (FFilters[i].Active)
+                                {
+                                    comparisonOperator = TEDBTokenOperator.toAND;
+                                    FilterToEvaluate.Bitmap.AndBits(FFilters[i].Bitmap);
+                                }
+                            }
+                        }
+                        else
+                            comparisonOperator = TEDBTokenOperator.toNONE;
+                        // toAND tells the filter that its bitmap already holds the result of
+                        // earlier filters. toNONE means it stands alone.
+                        FilterToEvaluate.Update(comparisonOperator);
+                    }
+                }
+            }
+        }
+        internal void EvaluateAllFilters()
+        {
+            if (FiltersInEffect)
+            {
+                for (int i = 0, stop = FNumFilters - 1; i <= stop; i++)
+                    EvaluateFilter(FFilters[i]);
+            }
+        }
+        internal void CloseViewManagers()
+        {
+            for (int i = FNumViewManagers - 1; i >= 0; i += -1)
+            {
+                FViewManagers[i].Close(false);
+                FViewManagers[i] = null;
+            }
+            FNumViewManagers = 0;
+        }
+        internal void SetStatic(bool Value)
+        {
+            FStatic = Value;
+            // Turning Static on without active filters marks every physical row as visible. The
+            // filter row count then equals the physical row count, including deleted slots.
+            if (FStatic && !FActiveFilters)
+            {
+                UpdateFilterBitmapSize();
+                FFilterRowCount = FFilterBitmap.BitCount;
+                FFilterBitmap.SetBits();
+            }
+        }
+        protected internal int UpdateCounter
+        {
+            get { return FUpdateCounter; }
+        }
+        protected internal TEDBCursorRowsetNavigator RowsetNavigator
+        {
+            get { return FRowsetNavigator; }
+        }
+        protected internal bool ActiveFilters
+        {
+            get { return FActiveFilters; }
+        }
+        protected internal TEDBBitmap FilterBitmap
+        {
+            get { return FFilterBitmap; }
+        }
+        protected internal bool Constrained
+        {
+            get { return FConstrained; }
+            set { FConstrained = value; }
+        }
+        protected internal bool Static
+        {
+            get { return FStatic; }
+            set { SetStatic(value); }
+        }
+        protected internal int StartSequenceNumber
+        {
+            get { return FStartSequenceNumber; }
+        }
+        protected internal int EndSequenceNumber
+        {
+            get { return FEndSequenceNumber; }
+        }
+        protected internal override bool GetBOF()
+        {
+            bool result = FRowsetNavigator.BoF;
+            return result;
+        }
+        protected internal override bool GetEOF()
+        {
+            bool result = FRowsetNavigator.EoF;
+            return result;
+        }
+        protected internal override bool GetFiltersInEffect()
+        {
+            // A static cursor counts as filtered even with no active filters. Row counts and
+            // visibility then come from the filter bitmap.
+            bool result = FStatic || FActiveFilters;
+            return result;
+        }
+        protected internal override double GetFilterExecutionTime()
+        {
+            double result = FTotalFilterExecutionTime;
+            return result;
+        }
+        protected internal override bool GetRangeInEffect()
+        {
+            bool result = false;
+            return result;
+        }
+        protected internal override TEDBKeyValues GetRangeStartValues()
+        {
+            TEDBKeyValues result = null;
+            return result;
+        }
+        protected internal override TEDBKeyValues GetRangeEndValues()
+        {
+            TEDBKeyValues result = null;
+            return result;
+        }
+        protected internal override int GetRowNumber()
+        {
+            int result = FRowsetNavigator.RowNumber;
+            return result;
+        }
+        protected internal override void SetRowNumber(int Value)
+        {
+            try
+            {
+                try
+                {
+                    bool RecordLocked = true;
+                    var cursorRowsetNavigator = FRowsetNavigator;
+                    while (RecordLocked)
+                    {
+                        RecordLocked = false;
+                        cursorRowsetNavigator = FRowsetNavigator;
+                        // GotoNumber or ValidatePosition can report that the table is locked by
+                        // another writer. In that case the cursor refreshes its filters and
+                        // retries until it lands without a lock.
+                        cursorRowsetNavigator.GotoNumber(Value, ref RecordLocked);
+                        if (!RecordLocked)
+                            cursorRowsetNavigator.ValidatePosition(0,
+                                    ref RecordLocked);
+                        if (RecordLocked)
+                            InternalRefresh();
+                    }
+                }
+                finally
+                {
+                    // The rowset navigation takes a read lock on the table object. Every
+                    // navigating method releases it in a finally block, including after failures.
+                    FTableManager.UnlockObject(TEDBLockType.ltRead);
+                }
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 215);
+                throw;
+            }
+            // Filtered validation runs after the read lock is released and outside the error
+            // handler, so its own exceptions are not reported under this code.
+            ValidateFilteredPosition(0);
+        }
+        protected internal override int GetRowCount()
+        {
+            // Filtered counts come from the cursor's bitmap tally, and unfiltered counts from the
+            // table.
+            int result;
+            if (FiltersInEffect)
+                result = FFilterRowCount;
+            else
+                result = FTableManager.RowCount;
+            return result;
+        }
+        protected internal override int GetTotalRowCount()
+        {
+            int result = FTableManager.RowCount;
+            return result;
+        }
+        protected internal override void ReadBlobStream(int RowVersion, int BlockNumber, TEDBMemoryStream BlobStream,
+                bool Decompress)
+        {
+            try
+            {
+                FTableManager.ReadBlobStream(RowVersion, BlockNumber, BlobStream, Decompress);
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 190);
+                throw;
+            }
+        }
+        protected internal override void WriteBlobStream(int RowVersion, ref int BlockNumber, TEDBMemoryStream BlobStream,
+                int BlobCompression, ref int CompressedSize)
+        {
+            try
+            {
+                FTableManager.WriteBlobStream(RowVersion, ref BlockNumber, BlobStream, BlobCompression, ref CompressedSize);
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 191);
+                throw;
+            }
+        }
+        protected internal virtual bool CheckRow(TEDBRowValues NewRowValues)
+        {
+            TEDBLocalFilter filter;
+            bool result;
+            // For an unfiltered cursor the check falls back to CheckWithinRange. Here that always
+            // returns false, so a constrained unfiltered cursor rejects every row.
+            if (FiltersInEffect)
+            {
+                result = true;
+                int stop = FNumFilters - 1;
+                for (int i = 0; i <= stop; i++)
+                {
+                    filter = FFilters[i];
+                    bool pass;
+                    if (filter.Active)
+                    {
+                        pass = filter.CheckRow(NewRowValues);
+                    }
+                    else
+                        pass = true;
+                    // Every active filter is still evaluated after one fails, so each filter's
+                    // CheckRow runs for every row.
+                    result = result && pass;
+                }
+            }
+            else
+                result = CheckWithinRange(NewRowValues);
+            return result;
+        }
+        protected internal bool ValidateRow(int ExistingRowNumber, byte ExistingRowStatus, TEDBRowValues ExistingRowValues)
+        {
+            bool result;
+            // A static cursor accepts every changed row and leaves the bitmap alone.
+            if (!FStatic)
+            {
+                TEDBLocalFilter filter;
+                // Status 1 marks a deleted row. Any other status is treated as a live row to be
+                // tested against the filters.
+                if (ExistingRowStatus != 1)
+                {
+                    if (FiltersInEffect)
+                    {
+                        UpdateFilterBitmapSize();
+                        // The bit is set before testing and then cleared if any filter rejects the
+                        // row. FFilterRowCount goes up and down in step with the bit, so it stays
+                        // equal to the number of set bits.
+                        if (!FFilterBitmap.BitSet(ExistingRowNumber))
+                        {
+                            FFilterBitmap.SetBit(ExistingRowNumber);
+                            FFilterRowCount++;
+                        }
+                        result = true;
+                        int stop = FNumFilters - 1;
+                        for (int i = 0; i <= stop; i++)
+                        {
+                            filter = FFilters[i];
+                            bool pass;
+                            if (filter.Active)
+                            {
+                                // Each filter's ValidateRow is called even after an earlier one
+                                // fails, so every filter can update its own bitmap for this row.
+                                pass = filter.ValidateRow(ExistingRowNumber, ExistingRowValues);
+                            }
+                            else
+                                pass = true;
+                            result = result && pass;
+                        }
+                        if (!result)
+                        {
+                            FFilterBitmap.ClearBit(ExistingRowNumber);
+                            FFilterRowCount--;
+                        }
+                    }
+                    else
+                        result = true;
+                }
+                else
+                {
+                    // A deleted row is never valid. Its bit is cleared in the cursor and it is
+                    // removed from every active filter.
+                    result = false;
+                    if (FiltersInEffect)
+                    {
+                        UpdateFilterBitmapSize();
+                        if (FFilterBitmap.BitSet(ExistingRowNumber))
+                        {
+                            FFilterBitmap.ClearBit(ExistingRowNumber);
+                            FFilterRowCount--;
+                        }
+                        int stop = FNumFilters - 1;
+                        for (int i = 0; i <= stop; i++)
+                        {
+                            filter = FFilters[i];
+                            if (filter.Active)
+                                filter.DeleteRow(ExistingRowNumber);
+                        }
+                    }
+                }
+            }
+            else
+                result = true;
+            return result;
+        }
+        protected internal virtual bool RowValid(int ExistingRowNumber)
+        {
+            bool result;
+            if (FiltersInEffect)
+            {
+                // Row numbers past the bitmap are rows added since the last resize. They are
+                // reported as not visible.
+                if (ExistingRowNumber <= FFilterBitmap.BitCount)
+                {
+                    result = true;
+                    int stop = FNumFilters - 1;
+                    for (int i = 0; i <= stop; i++)
+                    {
+                        var filter = FFilters[i];
+                        bool pass;
+                        if (filter.Active)
+                        {
+                            pass = filter.Bitmap.BitSet(ExistingRowNumber);
+                        }
+                        else
+                            pass = true;
+                        result = result && pass;
+                    }
+                }
+                else
+                    result = false;
+            }
+            else
+                result = true;
+            return result;
+        }
+        /// <summary>
+        /// This is a no-op for a static cursor or when the table manager's update counter has not
+        /// moved. A true result tells callers that filters were rebuilt and the current position
+        /// must be re-found.
+        /// </summary>
+        protected internal bool InternalRefresh()
+        {
+            bool result = false;
+            // Static cursors never re-evaluate filters. Their row set stays as it was when Static
+            // was set.
+            if (!FStatic && (FUpdateCounter != FTableManager.UpdateCounter))
+            {
+                result = true;
+                FUpdateCounter = FTableManager.UpdateCounter;
+                RefreshFilters();
+            }
+            return result;
+        }
+        protected internal void InternalLockRow(TEDBCursorRow RowToLock)
+        {
+            TEDBLocalCursorRow theRow = RowToLock as TEDBLocalCursorRow;
+            FTableManager.LockAndRefresh(theRow.Number, theRow.Version, theRow.UpdateCounter, false, false);
+        }
+        protected internal void InternalUnlockRow(TEDBCursorRow RowToUnlock, bool IncludeTransaction = true)
+        {
+            TEDBLocalCursorRow theRow = RowToUnlock as TEDBLocalCursorRow;
+            FTableManager.Unlock(theRow.Number, IncludeTransaction);
+        }
+
+        protected internal void SetGeneratedRowValues(TEDBRowValues RowValues)
+        {
+            TEDBColumn col;
+            TEDBVirtualTableEvaluator evaluator;
+            int stop = Columns.GeneratedColumns.Count - 1;
+            for (int i = 0; i <= stop; i++)
+            {
+                col = Columns.GeneratedColumns[i];
+                // Generated columns are evaluated in list order against the row being built. A
+                // later expression can see values assigned by an earlier one.
+                evaluator = TableManager.Evaluator as TEDBVirtualTableEvaluator;
+                evaluator.CurrentRowValues = RowValues;
+                evaluator.Evaluate(col.GenerateExpr.Tokens);
+                RowValues.Items[col.Position].Assign(col.GenerateExpr.Tokens.Value);
+            }
+        }
+        protected internal override void InternalGetCurrentRow(TEDBCursorRow CurrentRow)
+        {
+            TEDBLocalCursorRow theRow = CurrentRow as TEDBLocalCursorRow;
+            // A RowNumber of 0 means no current row. The caller's row is reset to empty with
+            // status 0.
+            if (RowNumber != 0)
+            {
+                theRow.Number = FRowsetNavigator.Row.Number;
+                theRow.Status = FRowsetNavigator.Row.Status;
+                theRow.Version = FRowsetNavigator.Row.Version;
+                theRow.UpdateCounter = FRowsetNavigator.Row.UpdateCounter;
+                theRow.InternalCounter = FRowsetNavigator.Row.InternalCounter;
+                theRow.Values.Assign(FRowsetNavigator.Row.Values);
+            }
+            else
+            {
+                theRow.Values.Clear();
+                theRow.Status = 0;
+                theRow.Number = 0;
+                theRow.Version = 0;
+                theRow.UpdateCounter = 0;
+                theRow.InternalCounter = 0;
+            }
+        }
+        protected internal override void InternalNext()
+        {
+            try
+            {
+                try
+                {
+                    // After a refresh the navigator's row may no longer match the filters. It is
+                    // re-seated on the current row number before stepping, so Next moves from the
+                    // right place.
+                    if (InternalRefresh())
+                        RepositionActiveRow();
+                    {
+                        bool RecordLocked = true;
+                        var cursorRowsetNavigator = FRowsetNavigator;
+                        while (RecordLocked)
+                        {
+                            RecordLocked = false;
+                            cursorRowsetNavigator = FRowsetNavigator;
+                            cursorRowsetNavigator.Next(ref RecordLocked);
+                            if (!RecordLocked)
+                                cursorRowsetNavigator.ValidatePosition(1, ref RecordLocked);
+                            if (RecordLocked)
+                                InternalRefresh();
+                        }
+                    }
+                }
+                finally
+                {
+                    FTableManager.UnlockObject(TEDBLockType.ltRead);
+                }
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 212);
+                throw;
+            }
+        }
+        protected internal override void InternalPrior()
+        {
+            try
+            {
+                try
+                {
+                    if (InternalRefresh())
+                        RepositionActiveRow();
+                    {
+                        bool RecordLocked = true;
+                        var cursorRowsetNavigator = FRowsetNavigator;
+                        while (RecordLocked)
+                        {
+                            RecordLocked = false;
+                            cursorRowsetNavigator = FRowsetNavigator;
+                            cursorRowsetNavigator.Prior(ref RecordLocked);
+                            if (!RecordLocked)
+                                cursorRowsetNavigator.ValidatePosition(2, ref RecordLocked);
+                            if (RecordLocked)
+                                InternalRefresh();
+                        }
+                    }
+                }
+                finally
+                {
+                    FTableManager.UnlockObject(TEDBLockType.ltRead);
+                }
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 213);
+                throw;
+            }
+        }
+        protected internal virtual void RepositionActiveRow()
+        {
+            {
+                bool RecordLocked = true;
+                var cursorRowsetNavigator_ = FRowsetNavigator;
+                while (RecordLocked)
+                {
+                    RecordLocked = false;
+                    // A row number of 0 means there is no current row. The navigator row is
+                    // cleared instead of positioned.
+                    if (RowNumber > 0)
+                    {
+                        cursorRowsetNavigator_ = FRowsetNavigator;
+                        // This re-seats the navigator on the row number it already reports. After
+                        // filters change, this re-validates that position.
+                        cursorRowsetNavigator_.GotoNumber(RowNumber, ref RecordLocked);
+                        if (!RecordLocked)
+                            cursorRowsetNavigator_.ValidatePosition(0, ref RecordLocked);
+                    }
+                    else
+                        FRowsetNavigator.Row = null;
+                    if (RecordLocked)
+                        InternalRefresh();
+                }
+            }
+        }
+        protected internal virtual void RepositionNewRow(int NewRowNumber)
+        {
+            {
+                bool RecordLocked = true;
+                var cursorRowsetNavigator_ = FRowsetNavigator;
+                while (RecordLocked)
+                {
+                    RecordLocked = false;
+                    if (NewRowNumber > 0)
+                    {
+                        cursorRowsetNavigator_ = FRowsetNavigator;
+                        cursorRowsetNavigator_.GotoNumber(NewRowNumber, ref RecordLocked);
+                        if (!RecordLocked)
+                            cursorRowsetNavigator_.ValidatePosition(0, ref RecordLocked);
+                    }
+                    else
+                        FRowsetNavigator.Row = null;
+                    if (RecordLocked)
+                        InternalRefresh();
+                }
+            }
+        }
+        protected internal virtual int GetReadAhead(int Direction, int MaxReadAhead)
+        {
+            int result = FRowsetNavigator.GetReadAhead(Direction, MaxReadAhead);
+            return result;
+        }
+        protected internal void ValidateFilter(TEDBLocalFilter Filter)
+        {
+            bool found = false;
+            int stop = FNumFilters - 1;
+            for (int i = 0; i <= stop; i++)
+            {
+                if (object.Equals(FFilters[i], Filter))
+                {
+                    found = true;
+                    break;
+                }
+            }
+            if (!found)
+                FilterError("Filter not found");
+        }
+        protected internal virtual TEDBFilter CreateQueryFilter(TEDBExprToken FilterTokens, bool CaseInsensitiveMatch,
+                bool NoPartialMatch, bool OptimizationCosts = true, bool CopyFilterTokens = false, TEDBExprToken TargetTableToken = null)
+        {
+            TEDBQueryFilterExpr FilterExpression = null;
+            // On any failure during set-up the new filter is freed and the exception is passed on.
+            // A filter is added to the list only after Optimize succeeds.
+            var NewFilter = new TEDBQueryFilter(this);
+            try
+            {
+                FilterExpression = NewFilter.Expr as TEDBQueryFilterExpr;
+                FilterExpression.CopyTokens = CopyFilterTokens;
+                FilterExpression.Tokens = FilterTokens;
+                FilterExpression.CostOptimization = OptimizationCosts;
+                if (TargetTableToken != null)
+                    FilterExpression.SetupLinkedColumns(TargetTableToken);
+                FilterExpression.Normalize(CaseInsensitiveMatch, NoPartialMatch);
+                // Prepare is only called when the tokens were copied into the filter.
+                if (CopyFilterTokens)
+                    NewFilter.Prepare();
+                FilterExpression = NewFilter.Expr as TEDBQueryFilterExpr;
+                FilterExpression.Optimize();
+                AddFilter(NewFilter);
+                return NewFilter;
+            }
+            catch (System.ApplicationException ex)
+            {
+                {
+                    object tmp = NewFilter;
+                    edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                    NewFilter = tmp as TEDBQueryFilter;
+                }
+                throw;
+            }
+            catch (System.Exception ex)
+            {
+                {
+                    object tmp = NewFilter;
+                    edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                    NewFilter = tmp as TEDBQueryFilter;
+                }
+                throw;
+            }
+        }
+        protected internal virtual void BuildFilter()
+        {
+            if (FiltersInEffect)
+            {
+                // With no physical rows, the filtered count is 0 and the bitmap is left untouched.
+                if (FFilterBitmap.BitCount > 0)
+                {
+                    FFilterRowCount = FFilterBitmap.BitCount;
+                    FFilterBitmap.SetBits();
+                    bool first = false;
+                    int stop = FNumFilters - 1;
+                    for (int i = 0; i <= stop; i++)
+                    {
+                        if (FFilters[i].Active)
+                        {
+                            if (!first)
+                            {
+                                // The first active filter's bitmap is copied outright and later
+                                // ones are ANDed in. A row is visible only if every active filter
+                                // keeps it.
+                                FFilterBitmap.Assign(FFilters[i].Bitmap);
+                                first = true;
+                            }
+                            else
+                                FFilterBitmap.AndBits(FFilters[i].Bitmap);
+                        }
+                    }
+                    // The count is recomputed from the bitmap. If no filter is active (the static
+                    // case) it stays equal to the full physical size set above.
+                    FFilterRowCount = FFilterBitmap.TotalBitsSet();
+                }
+                else
+                    FFilterRowCount = 0;
+            }
+        }
+        protected internal virtual void RefreshFilters()
+        {
+            if (FiltersInEffect)
+            {
+                UpdateFilterBitmapSize();
+                EvaluateAllFilters();
+                BuildFilter();
+            }
+        }
+        protected internal virtual void StreamError([In] string ErrorMsg)
+        {
+            int errCode = 1003;
+            string errMsg = "An error occurred in the cursor stream ("
+                            + "%s" + ")";
+            string[] argsArray = { ErrorMsg };
+            throw new EEDBException(errCode, edbstring.Units.edbstring.FormatString(errMsg, argsArray));
+        }
+        protected internal virtual void ViewNestingError([In] string ViewName)
+        {
+            int errCode = 902;
+            string errMsg = "An error occurred with the view " + "%s" + " (" + "%s" + ")";
+            string[] argsArray = { ViewName, edbstring.Units.edbstring.FormatString("Views cannot be nested more than %s levels deep",
+                    new string[] { edbstring.Units.edbstring.IntToString(6) }) };
+            throw new EEDBException(errCode, edbstring.Units.edbstring.FormatString(errMsg, argsArray));
+        }
+        protected internal void AddViewManager(TEDBViewManager ViewManagerToAdd)
+        {
+            if (ViewManagerToAdd != null)
+            {
+                // At most 6 view managers fit the fixed array allocated in the constructor. A
+                // seventh nesting level raises error 902 instead of writing past it.
+                if (FNumViewManagers == 6)
+                {
+                    ViewNestingError(ViewManagerToAdd.View.Name);
+                }
+                else
+                {
+                    FViewManagers[FNumViewManagers] = ViewManagerToAdd;
+                    FNumViewManagers++;
+                }
+            }
+        }
+        protected internal virtual void ConstrainedError()
+        {
+            throw new EEDBException(1009,
+                    "The cursor is constrained and this row violates the current cursor constraint condition(s)");
+        }
+        protected internal void CheckConstrained(TEDBRowValues RowValues)
+        {
+            // Unconstrained cursors skip the check entirely.
+            if (FConstrained && !CheckRow(RowValues))
+                ConstrainedError();
+        }
+        protected internal virtual void LocateError([In] string ErrorMsg)
+        {
+            int errCode = 1002;
+            string errMsg = "A locate error occurred (" + "%s" + ")";
+            string[] argsArray = { ErrorMsg };
+            throw new EEDBException(errCode, edbstring.Units.edbstring.FormatString(errMsg, argsArray));
+        }
+        protected internal void CheckForLocateVirtualColumns(TEDBMappedCursorColumns ColumnsToCheck)
+        {
+            TEDBCursorColumn col;
+            for (int i = 0, stop = ColumnsToCheck.Count - 1; i <= stop; i++)
+            {
+                col = ColumnsToCheck[i];
+                // Computed and generated columns have no stored values to search, so Locate
+                // refuses them up front.
+                if (col.SourceColumn.Computed)
+                    LocateError(edbstring.Units.edbstring.FormatString("The computed column %s cannot be searched on", new string[] { col.Name }));
+                else if (col.SourceColumn.Generated)
+                    LocateError(edbstring.Units.edbstring.FormatString("The generated column %s cannot be searched on", new string[] { col.Name }));
+            }
+        }
+        public TEDBLocalCursor(TEDBVirtualTableManager TableManagerToUse, [In] string CursorName,
+                bool OpenReadOnly = false, bool OpenExclusive = false) : base(CursorName, OpenReadOnly, OpenExclusive)
+        {
+            var tableManagerToUse = TableManagerToUse;
+            FTableManager = tableManagerToUse;
+            // The cursor registers itself with the database manager here and removes itself in
+            // Dispose.
+            FTableManager.DatabaseManager.Cursors.AddObject(this);
+            Columns.Assign(FTableManager.Columns);
+            Indexes.Assign(FTableManager.Indexes);
+            FRowsetNavigator = new TEDBCursorRowsetNavigator(this, FTableManager.RowsetManager());
+            FFilterBitmap = new TEDBBitmap();
+            FViewManagers = new TEDBViewManager[6];
+            FNumViewManagers = 0;
+            // The counter is captured at open. The first InternalRefresh only rebuilds filters if
+            // the table has changed since then.
+            FUpdateCounter = FTableManager.UpdateCounter;
+        }
+        public override void Dispose()
+        {
+            // Disposed_ guards against a second disposal. It is set only after base.Dispose
+            // succeeds, so a failed dispose can be retried.
+            if (!Disposed_)
+            {
+                FTableManager.DatabaseManager.Cursors.RemoveObject(this);
+                try
+                {
+                    // View managers and filters are released before the navigator and bitmap they
+                    // reference. The table manager is closed last.
+                    CloseViewManagers();
+                    DeleteAllFilters();
+                    {
+                        object tmp = FRowsetNavigator;
+                        edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                        FRowsetNavigator = tmp as TEDBCursorRowsetNavigator;
+                    }
+                    {
+                        object tmp = FFilterBitmap;
+                        edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                        FFilterBitmap = tmp as TEDBBitmap;
+                    }
+                    FTableManager.Close(false);
+                }
+                catch (System.ApplicationException ex)
+                {
+                    var aException = ex;
+                    FTableManager.DatabaseManager.SessionManager.HandleException(aException, 184);
+                    throw;
+                }
+                catch (System.Exception ex)
+                {
+                    var aException = ex;
+                    FTableManager.DatabaseManager.SessionManager.HandleException(aException, 184);
+                    throw;
+                }
+                base.Dispose();
+                Disposed_ = true;
+            }
+        }
+        public override void First()
+        {
+            try
+            {
+                try
+                {
+                    InternalRefresh();
+                    {
+                        bool RecordLocked = true;
+                        var cursorRowsetNavigator = FRowsetNavigator;
+                        while (RecordLocked)
+                        {
+                            RecordLocked = false;
+                            cursorRowsetNavigator = FRowsetNavigator;
+                            cursorRowsetNavigator.First(ref RecordLocked);
+                            if (!RecordLocked)
+                                cursorRowsetNavigator.ValidatePosition(1, ref RecordLocked);
+                            if (RecordLocked)
+                                InternalRefresh();
+                        }
+                    }
+                }
+                finally
+                {
+                    FTableManager.UnlockObject(TEDBLockType.ltRead);
+                }
+            }
+            catch (System.ApplicationException ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 210);
+                throw;
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 210);
+                throw;
+            }
+            ValidateFilteredPosition(1);
+        }
+        public override void Next()
+        {
+            InternalNext();
+            ValidateFilteredPosition(1);
+        }
+        public override void Prior()
+        {
+            InternalPrior();
+            ValidateFilteredPosition(2);
+        }
+        public override void Last()
+        {
+            try
+            {
+                try
+                {
+                    InternalRefresh();
+                    {
+                        bool RecordLocked = true;
+                        var cursorRowsetNavigator = FRowsetNavigator;
+                        while (RecordLocked)
+                        {
+                            RecordLocked = false;
+                            cursorRowsetNavigator = FRowsetNavigator;
+                            cursorRowsetNavigator.Last(ref RecordLocked);
+                            if (!RecordLocked)
+                                cursorRowsetNavigator.ValidatePosition(2, ref RecordLocked);
+                            if (RecordLocked)
+                                InternalRefresh();
+                        }
+                    }
+                }
+                finally
+                {
+                    FTableManager.UnlockObject(TEDBLockType.ltRead);
+                }
+            }
+            catch (System.ApplicationException ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 211);
+                throw;
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 211);
+                throw;
+            }
+            ValidateFilteredPosition(2);
+        }
+        public override bool Refresh()
+        {
+            bool result;
+            try
+            {
+                try
+                {
+                    result = false;
+                    // A refresh happens if the table manager sees outside changes, or if this
+                    // cursor's counter lags behind the manager's.
+                    if (FTableManager.CheckForChanges(true) || CheckForChanges())
+                    {
+                        result = true;
+                        InternalRefresh();
+                        RepositionActiveRow();
+                    }
+                }
+                finally
+                {
+                    FTableManager.UnlockObject(TEDBLockType.ltRead);
+                }
+            }
+            catch (System.ApplicationException ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 180);
+                throw;
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 180);
+                throw;
+            }
+            ValidateFilteredPosition(0);
+            return result;
+        }
+        public override void LockRow(TEDBCursorRow RowToLock)
+        {
+            try
+            {
+                InternalLockRow(RowToLock);
+                base.LockRow(RowToLock);
+            }
+            catch (System.ApplicationException ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 230);
+                throw;
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 230);
+                throw;
+            }
+        }
+        public override void UnlockRow(TEDBCursorRow RowToUnlock)
+        {
+            try
+            {
+                InternalUnlockRow(RowToUnlock);
+                base.UnlockRow(RowToUnlock);
+            }
+            catch (System.ApplicationException ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 231);
+                throw;
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 231);
+                throw;
+            }
+        }
+        public override void UnlockAllRows()
+        {
+            try
+            {
+                var localLocks = RowLocks;
+                // Locks are released from the end backwards. Each entry is deleted in the finally
+                // block, so a failed unlock still drops the lock from the list.
+                for (int i = (localLocks.Count - 1); i >= 0; i += -1)
+                {
+                    try
+                    {
+                        FTableManager.Unlock(localLocks.Locks[i], true);
+                    }
+                    finally
+                    {
+                        localLocks.Delete(i);
+                    }
+                }
+            }
+            catch (System.ApplicationException ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 232);
+                throw;
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 232);
+                throw;
+            }
+        }
+        public void RefreshRow(TEDBCursorRow RowToRefresh, bool SkipRowModifiedCheck = false,
+                bool ForceRowModifiedCheck = false)
+        {
+            TEDBLocalCursorRow theRow = RowToRefresh as TEDBLocalCursorRow;
+            FTableManager.Refresh(theRow.Number, theRow.Version, theRow.UpdateCounter, SkipRowModifiedCheck,
+                    ForceRowModifiedCheck);
+        }
+        public override TEDBCursorRow CreateRow()
+        {
+            TEDBCursorRow result = new TEDBLocalCursorRow(this);
+            return result;
+        }
+        public override void InitializeRow(TEDBCursorRow NewRow)
+        {
+            try
+            {
+                base.InitializeRow(NewRow);
+                FTableManager.SetDefaults(NewRow.Values);
+            }
+            catch (System.ApplicationException ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 233);
+                throw;
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 233);
+                throw;
+            }
+        }
+        public override void GetCurrentRow(TEDBCursorRow CurrentRow, bool LockIt = false)
+        {
+            try
+            {
+                try
+                {
+                    if (LockIt)
+                    {
+                        // Under lock-first the row is locked now. Otherwise only the row version
+                        // is checked, and locking waits until the write.
+                        if (FTableManager.DatabaseManager.SessionManager.RowLockProtocol == TEDBRowLockProtocol.lpLockFirst)
+                            InternalLockRow(CurrentRow);
+                        else
+                            RefreshRow(CurrentRow, true);
+                        if (InternalRefresh())
+                            RepositionActiveRow();
+                        // This compares the row's number before and after re-reading, so the table
+                        // manager can check that the lock still refers to the visible row.
+                        CheckRowVisibility(CurrentRow);
+                    }
+                    else
+                        InternalGetCurrentRow(CurrentRow);
+                }
+                finally
+                {
+                    FTableManager.UnlockObject(TEDBLockType.ltRead);
+                }
+            }
+            catch (System.ApplicationException ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 234);
+                throw;
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 234);
+                throw;
+            }
+            // Locked reads use the full position check, and plain reads only the filtered one.
+            if (LockIt)
+                ValidatePosition();
+            else
+                ValidateFilteredPosition(0);
+        }
+        public override void Insert(TEDBCursorRow NewRow)
+        {
+            TEDBLocalCursorRow theRow;
+            TEDBRowsetRow internalRow;
+            try
+            {
+                CheckUpdateable();
+                // The constraint check runs before the insert, so a rejected row never reaches the
+                // table.
+                CheckConstrained(NewRow.Values);
+                try
+                {
+                    try
+                    {
+                        int internalNumber = 0;
+                        int internalVersion = 0;
+                        int internalUpdateCounter = 0;
+                        FTableManager.Insert(NewRow.Values, ref internalNumber, ref internalVersion, ref internalUpdateCounter, false);
+                        // The cursor takes the table's new counter right after its own write. Its
+                        // own change then does not trigger a full filter rebuild on the next
+                        // refresh.
+                        FUpdateCounter = FTableManager.UpdateCounter;
+                        internalRow = FRowsetNavigator.Row;
+                        internalRow.Number = internalNumber;
+                        internalRow.Status = 0;
+                        internalRow.Version = internalVersion;
+                        internalRow.UpdateCounter = internalUpdateCounter;
+                        internalRow.Values.Assign(NewRow.Values);
+                        theRow = NewRow as TEDBLocalCursorRow;
+                        theRow.Number = internalNumber;
+                        theRow.Status = 0;
+                        theRow.UpdateCounter = internalUpdateCounter;
+                        // The new row is added to or left out of the filter bitmap at once, so
+                        // filtered counts stay current without re-evaluating.
+                        ValidateRow(theRow.Number, theRow.Status, theRow.Values);
+                    }
+                    finally
+                    {
+                        // The cursor is re-seated on its active row even if the insert fails
+                        // partway.
+                        RepositionActiveRow();
+                    }
+                }
+                finally
+                {
+                    FTableManager.UnlockObject(TEDBLockType.ltRead);
+                }
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 235);
+                throw;
+            }
+            ValidateFilteredPosition(0);
+        }
+        public override void Update(TEDBCursorRow ExistingRow)
+        {
+            TEDBLocalCursorRow theRow;
+            TEDBRowsetRow internalRow;
+            try
+            {
+                CheckUpdateable();
+                CheckConstrained(ExistingRow.Values);
+                try
+                {
+                    try
+                    {
+                        theRow = ExistingRow as TEDBLocalCursorRow;
+                        int internalUpdateCounter = theRow.UpdateCounter;
+                        FTableManager.Update(theRow.Values, theRow.Number, theRow.Version, ref internalUpdateCounter);
+                        // Under lock-first the row was locked when it was read. It is released
+                        // once the update succeeds.
+                        if (FTableManager.DatabaseManager.SessionManager.RowLockProtocol == TEDBRowLockProtocol.lpLockFirst)
+                            InternalUnlockRow(ExistingRow);
+                        FUpdateCounter = FTableManager.UpdateCounter;
+                        internalRow = FRowsetNavigator.Row;
+                        internalRow.UpdateCounter = internalUpdateCounter;
+                        internalRow.Values.Assign(ExistingRow.Values);
+                        theRow = ExistingRow as TEDBLocalCursorRow;
+                        theRow.UpdateCounter = internalUpdateCounter;
+                        ValidateRow(theRow.Number, theRow.Status, theRow.Values);
+                    }
+                    finally
+                    {
+                        RepositionActiveRow();
+                    }
+                }
+                finally
+                {
+                    FTableManager.UnlockObject(TEDBLockType.ltRead);
+                }
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 236);
+                throw;
+            }
+            ValidateFilteredPosition(0);
+        }
+        public override void Delete(TEDBCursorRow ExistingRow)
+        {
+            TEDBLocalCursorRow theRow;
+            TEDBRowsetRow internalRow;
+            try
+            {
+                CheckUpdateable();
+                try
+                {
+                    try
+                    {
+                        theRow = ExistingRow as TEDBLocalCursorRow;
+                        int internalUpdateCounter = theRow.UpdateCounter;
+                        FTableManager.Delete(theRow.Values, theRow.Number, theRow.Version, ref internalUpdateCounter);
+                        FUpdateCounter = FTableManager.UpdateCounter;
+                        internalRow = FRowsetNavigator.Row;
+                        // The deleted row is marked with status 1. ValidateRow then removes it
+                        // from every filter.
+                        internalRow.Status = 1;
+                        internalRow.UpdateCounter = internalUpdateCounter;
+                        internalRow.Values.Assign(ExistingRow.Values);
+                        theRow = ExistingRow as TEDBLocalCursorRow;
+                        theRow.Status = 1;
+                        theRow.UpdateCounter = internalUpdateCounter;
+                        ValidateRow(theRow.Number, theRow.Status, theRow.Values);
+                    }
+                    finally
+                    {
+                        RepositionActiveRow();
+                    }
+                }
+                finally
+                {
+                    FTableManager.UnlockObject(TEDBLockType.ltRead);
+                }
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 237);
+                throw;
+            }
+            ValidateFilteredPosition(0);
+        }
+        public override void Cancel(TEDBCursorRow ExistingRow)
+        {
+            try
+            {
+                if (FTableManager.DatabaseManager.SessionManager.RowLockProtocol == TEDBRowLockProtocol.lpLockFirst)
+                    InternalUnlockRow(ExistingRow, false);
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 238);
+                throw;
+            }
+        }
+        public override void Flush()
+        {
+            try
+            {
+                FTableManager.Flush();
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 181);
+                throw;
+            }
+        }
+        public override bool SetToBookmark(TEDBKeyValues BookmarkValues)
+        {
+            bool result = false;
+            ValidateFilteredPosition(0);
+            return result;
+        }
+        public override void SetToSequenceNumber(int Value)
+        {
+            try
+            {
+                InternalRefresh();
+                {
+                    bool RecordLocked = true;
+                    var cursorRowsetNavigator = FRowsetNavigator;
+                    while (RecordLocked)
+                    {
+                        RecordLocked = false;
+                        cursorRowsetNavigator = FRowsetNavigator;
+                        cursorRowsetNavigator.GotoSequenceNumber(Value, ref RecordLocked);
+                        if (!RecordLocked)
+                            cursorRowsetNavigator.ValidatePosition(0, ref RecordLocked);
+                        if (RecordLocked)
+                            InternalRefresh();
+                    }
+                }
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 214);
+                throw;
+            }
+            ValidateFilteredPosition(0);
+        }
+        public override void SetToRowValues(TEDBRowValues Values)
+        {
+            var cursorRowsetNavigator = FRowsetNavigator;
+            try
+            {
+                InternalRefresh();
+                {
+                    bool RecordLocked = true;
+                    while (RecordLocked)
+                    {
+                        RecordLocked = false;
+                        // This searches on all columns for an exact safe match, retrying while
+                        // locked. The result is not checked, and the cursor is then re-seated on
+                        // its row number.
+                        cursorRowsetNavigator.Search(TEDBSearchType.seSafe, Columns, Values, 0, false,
+                                ref RecordLocked);
+                        if (RecordLocked)
+                            InternalRefresh();
+                    }
+                    RepositionActiveRow();
+                }
+            }
+            finally
+            {
+                FTableManager.UnlockObject(TEDBLockType.ltRead);
+            }
+            ValidateFilteredPosition(0);
+        }
+        public override bool Locate(TEDBMappedCursorColumns ColumnsToSearch, TEDBValues ColumnValues,
+                int PartialLength = 0, bool CaseInsensitive = false)
+        {
+            CheckForLocateVirtualColumns(ColumnsToSearch);
+            var cursorRowsetNavigator = FRowsetNavigator;
+            TEDBMappedColumns di_local_columns_to_search;
+            bool result;
+            try
+            {
+                di_local_columns_to_search = new TEDBMappedColumns();
+                try
+                {
+                    di_local_columns_to_search.Assign(ColumnsToSearch);
+                    result = false;
+                    InternalRefresh();
+                    {
+                        bool RecordLocked = true;
+                        while (RecordLocked)
+                        {
+                            RecordLocked = false;
+                            result = (cursorRowsetNavigator.Search(TEDBSearchType.seSafe, di_local_columns_to_search, ColumnValues,
+                                    PartialLength, CaseInsensitive, ref RecordLocked) == 0);
+                            if (RecordLocked)
+                                InternalRefresh();
+                        }
+                    }
+                }
+                finally
+                {
+                    di_local_columns_to_search.Free();
+                    di_local_columns_to_search = null;
+                }
+            }
+            finally
+            {
+                FTableManager.UnlockObject(TEDBLockType.ltRead);
+            }
+            ValidateFilteredPosition(0);
+            return result;
+        }
+        public override bool CheckWithinRange(TEDBRowValues RowValues)
+        {
+            bool result = false;
+            return result;
+        }
+        public override TEDBFilter CreateFilter([In] string FilterExpression, bool CaseInsensitiveMatch,
+                bool NoPartialMatch, bool OptimizationCosts = true)
+        {
+            TEDBFilterExpr exprLocal = null;
+            TEDBFilter result;
+            try
+            {
+                TEDBExprFilter NewFilter = new TEDBExprFilter(this);
+                try
+                {
+                    exprLocal = NewFilter.Expr;
+                    exprLocal.Expression = FilterExpression;
+                    exprLocal.Compile();
+                    exprLocal.CostOptimization = OptimizationCosts;
+                    exprLocal.Normalize(CaseInsensitiveMatch, NoPartialMatch);
+                    NewFilter.Prepare();
+                    exprLocal = NewFilter.Expr;
+                    exprLocal.Optimize();
+                    AddFilter(NewFilter);
+                    result = NewFilter;
+                }
+                catch (System.Exception ex)
+                {
+                    {
+                        object tmp = NewFilter;
+                        edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                        NewFilter = tmp as TEDBExprFilter;
+                    }
+                    throw;
+                }
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 222);
+                throw;
+            }
+            return result;
+        }
+        public override void DropFilter(TEDBFilter Filter)
+        {
+            try
+            {
+                ValidateFilter(Filter as TEDBLocalFilter);
+                DeleteFilter(Filter as TEDBLocalFilter);
+                CheckForActiveFilters();
+                try
+                {
+                    BuildFilter();
+                    RepositionActiveRow();
+                }
+                finally
+                {
+                    FTableManager.UnlockObject(TEDBLockType.ltRead);
+                }
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 223);
+                throw;
+            }
+            ValidateFilteredPosition(0);
+        }
+        public override void ActivateFilter(TEDBFilter Filter)
+        {
+            try
+            {
+                try
+                {
+                    InternalRefresh();
+                    ValidateFilter(Filter as TEDBLocalFilter);
+                    (Filter as TEDBLocalFilter).Active = true;
+                    FActiveFilters = true;
+                    // Query filters run without a progress display and record an execution time of
+                    // 0. Other filters are timed, and the milliseconds are converted to seconds.
+                    if (!(Filter is TEDBQueryFilter))
+                        FTableManager.DatabaseManager.SessionManager.StartProgress();
+                    try
+                    {
+                        // A range filter changes what later filters see, so all filters are
+                        // re-evaluated. Any other filter is evaluated on its own.
+                        if (Filter is TEDBRangeFilter)
+                            EvaluateAllFilters();
+                        else
+                            EvaluateFilter(Filter as TEDBLocalFilter);
+                    }
+                    finally
+                    {
+                        if (!(Filter is TEDBQueryFilter))
+                        {
+                            var sessionManagerLocal = FTableManager.DatabaseManager.SessionManager;
+                            sessionManagerLocal.EndProgress();
+                            FTotalFilterExecutionTime = sessionManagerLocal.TotalProgressTime / 1000.0;
+                        }
+                        else
+                            FTotalFilterExecutionTime = 0.0;
+                    }
+                    BuildFilter();
+                    RepositionActiveRow();
+                }
+                finally
+                {
+                    FTableManager.UnlockObject(TEDBLockType.ltRead);
+                }
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 224);
+                throw;
+            }
+            ValidateFilteredPosition(0);
+        }
+        public override void DeactivateFilter(TEDBFilter Filter)
+        {
+            try
+            {
+                try
+                {
+                    InternalRefresh();
+                    ValidateFilter(Filter as TEDBLocalFilter);
+                    (Filter as TEDBLocalFilter).Active = false;
+                    // After deactivating, the active flag is recomputed. When no filter is left
+                    // active (and the cursor is not static), the cursor becomes unfiltered.
+                    CheckForActiveFilters();
+                    BuildFilter();
+                    RepositionActiveRow();
+                }
+                finally
+                {
+                    FTableManager.UnlockObject(TEDBLockType.ltRead);
+                }
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 225);
+                throw;
+            }
+            ValidateFilteredPosition(0);
+        }
+        public override bool Find(TEDBKeyValues Values, bool NearestMatch = false, bool CaseInsensitive = false)
+        {
+            bool result = false;
+            ValidateFilteredPosition(0);
+            return result;
+        }
+        public override void SetRange(TEDBKeyValues StartValues, TEDBKeyValues EndValues)
+        {
+            ValidateFilteredPosition(0);
+        }
+        public override void CancelRange()
+        {
+            ValidateFilteredPosition(0);
+        }
+        public override void SetSequenceRange(int StartSeqNumber, int EndSeqNumber)
+        {
+            ValidateFilteredPosition(0);
+        }
+        public override void CancelSequenceRange()
+        {
+            ValidateFilteredPosition(0);
+        }
+        public override void LoadFromStream(TEDBStream SourceStream, int BytesToLoad = 0)
+        {
+            LoadStreamData di_loadData = default(LoadStreamData);
+            di_loadData.BytesToLoad = BytesToLoad;
+            di_loadData.SourceStream = SourceStream;
+            // A BytesToLoad of 0 means everything from the current position to the end of
+            // SourceStream.
+            if (di_loadData.BytesToLoad == 0)
+                di_loadData.BytesToLoad = (int)(di_loadData.SourceStream.Size - di_loadData.SourceStream.Position);
+            di_loadData.TempBytesLoaded = 0;
+            try
+            {
+                CheckUpdateable();
+                di_loadData.TempStream = new TEDBMemoryStream();
+                try
+                {
+                    TEDBDigest streamSignature = new TEDBDigest();
+                    try
+                    {
+                        // The first record holds only the signature digest and the version. Both
+                        // must be read from this one record before the column record is fetched.
+                        LoadStreamRecord(this, ref di_loadData, true);
+                        streamSignature.Load(di_loadData.TempStream);
+                        // The signature is checked against the session settings before anything
+                        // else in the stream is trusted or inserted.
+                        if (!FTableManager.DatabaseManager.SessionManager.Settings.ValidateSignature(streamSignature))
+                            StreamError("The stream signature is invalid");
+                        Borland.Delphi.Currency streamVersion = di_loadData.TempStream.ReadCurrency();
+                        // Only the integer part of the version is compared. SaveToStream writes
+                        // 1.09, which truncates to 1 and is accepted, and any 1.x would be
+                        // accepted the same way.
+                        if (Borland.Delphi.Currency.op_Trunc(streamVersion) != 1L)
+                            StreamError("The stream version is invalid");
+                        LoadStreamRecord(this, ref di_loadData, true);
+                        int columnCount = di_loadData.TempStream.ReadInteger();
+                        // Zero or negative counts are rejected here, before arrays are sized from
+                        // the value.
+                        if (columnCount <= 0)
+                            StreamError("The stream column count is invalid");
+                        string[] columnNames = new string[Math.Max(columnCount, 0)];
+                        TEDBColumn[] columns = new TEDBColumn[Math.Max(columnCount, 0)];
+                        for (int i = 0, stop = columnCount - 1; i <= stop; i++)
+                        {
+                            di_loadData.TempStream.ReadString(ref columnNames[i], false);
+                            // Columns are matched by name, not by position. A stream can therefore
+                            // be loaded into a table whose column order differs, as long as the
+                            // names exist.
+                            columns[i] = Columns.FindByName(columnNames[i], true) as TEDBColumn;
+                        }
+                        var newRow = CreateRow();
+                        try
+                        {
+                            while (true)
+                            {
+                                // Lenient mode turns a truncated length prefix at the tail into a
+                                // normal end rather than an error.
+                                if (LoadStreamRecord(this, ref di_loadData, false) == 0)
+                                    break;
+                                // One record can hold many rows. Each row is read as columnCount
+                                // values in the order of the column-name record, until the record
+                                // is used up.
+                                while (di_loadData.TempStream.Available > 0)
+                                {
+                                    // Initialize applies the table defaults, so columns absent
+                                    // from the stream keep their default values.
+                                    newRow.Initialize();
+                                    for (int i = 0, stop = (columnCount - 1); i <= stop; i++)
+                                        newRow.Values.Items[columns[i].Position].Load(di_loadData.TempStream);
+                                    // Every loaded row goes through the normal Insert.
+                                    // Constraints, filter bookkeeping and the updateable check
+                                    // therefore all apply to each row.
+                                    Insert(newRow);
+                                }
+                            }
+                        }
+                        finally
+                        {
+                            {
+                                object tmp = newRow;
+                                edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                                newRow = tmp as TEDBCursorRow;
+                            }
+                        }
+                    }
+                    finally
+                    {
+                        {
+                            object tmp = streamSignature;
+                            edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                            streamSignature = tmp as TEDBDigest;
+                        }
+                    }
+                }
+                finally
+                {
+                    {
+                        object tmp = di_loadData.TempStream;
+                        edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                        di_loadData.TempStream = tmp as TEDBMemoryStream;
+                    }
+                }
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 240);
+                throw;
+            }
+            ValidateFilteredPosition(0);
+        }
+        public override void SaveToStream(TEDBStream DestinationStream, bool WriteSize = false)
+        {
+            SaveStreamData di_saveData;
+            di_saveData.DestinationStream = DestinationStream;
+            di_saveData.TempBytesSaved = 0;
+            try
+            {
+                di_saveData.TempStream = new TEDBMemoryStream();
+                try
+                {
+                    di_saveData.TempStream.Capacity = 65536;
+                    int i;
+                    int recordSizeOffset = 0;
+                    int endOfRecordOffset;
+                    if (WriteSize)
+                    {
+                        // The offset is kept so that the 4-byte placeholder written here can be
+                        // overwritten with the final byte total once all records are out.
+                        recordSizeOffset = (int)di_saveData.DestinationStream.Position;
+                        if (di_saveData.DestinationStream.WriteInteger(di_saveData.TempBytesSaved) != 4)
+                            StreamError("The stream data could not be written");
+                    }
+                    else
+                        recordSizeOffset = (int)di_saveData.DestinationStream.Position;
+                    // The placeholder is excluded from the total. The size written back covers
+                    // only the records that follow it.
+                    di_saveData.TempBytesSaved = 0;
+                    FTableManager.DatabaseManager.SessionManager.Settings.SignatureDigest.Save(di_saveData.TempStream);
+                    // The version is written as a Currency. The loader accepts it because its
+                    // integer part is 1.
+                    di_saveData.TempStream.WriteCurrency((Borland.Delphi.Currency)1.09);
+                    SaveStreamRecord(this, ref di_saveData);
+                    // Column 0 is skipped both in the count and in the loops below. Only columns 1
+                    // to Count-1 are written, and the count matches exactly the names that follow.
+                    di_saveData.TempStream.WriteInteger(Columns.Count - 1);
+                    for (i = 1; i <= Columns.Count - 1; i++)
+                        di_saveData.TempStream.WriteString(Columns[i].Name, 0, false);
+                    SaveStreamRecord(this, ref di_saveData);
+                    var loadRow = CreateRow();
+                    try
+                    {
+                        // Rows are read through this cursor's own navigation. Only rows visible
+                        // under the current filters are saved, and the cursor is left at EoF.
+                        First();
+                        while (!EoF)
+                        {
+                            // Rows are added to the buffer until it passes 65536 bytes. A record
+                            // can therefore exceed 64 KB by up to one row before it is flushed.
+                            while ((di_saveData.TempStream.Size <= 65536) && !EoF)
+                            {
+                                GetCurrentRow(loadRow);
+                                for (i = 1; i <= Columns.Count - 1; i++)
+                                    loadRow.Values.Items[Columns[i].Position].Save(di_saveData.TempStream);
+                                Next();
+                            }
+                            SaveStreamRecord(this, ref di_saveData);
+                        }
+                        if (WriteSize)
+                        {
+                            endOfRecordOffset = (int)di_saveData.DestinationStream.Position;
+                            // The position is restored in the finally block so that the
+                            // destination stays at the end of the written data even if the
+                            // back-patch fails.
+                            di_saveData.DestinationStream.Position = recordSizeOffset;
+                            try
+                            {
+                                if (di_saveData.DestinationStream.WriteInteger(di_saveData.TempBytesSaved) != 4)
+                                    StreamError("The stream data could not be written");
+                            }
+                            finally
+                            {
+                                di_saveData.DestinationStream.Position = endOfRecordOffset;
+                            }
+                        }
+                    }
+                    finally
+                    {
+                        {
+                            object tmp = loadRow;
+                            edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                            loadRow = tmp as TEDBCursorRow;
+                        }
+                    }
+                }
+                finally
+                {
+                    {
+                        object tmp = di_saveData.TempStream;
+                        edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                        di_saveData.TempStream = tmp as TEDBMemoryStream;
+                    }
+                }
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 241);
+                throw;
+            }
+            ValidateFilteredPosition(0);
+        }
+        public override void Copy(TEDBCursor DestinationCursor)
+        {
+            try
+            {
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 182);
+                throw;
+            }
+            ValidateFilteredPosition(0);
+        }
+        public override void Empty()
+        {
+            try
+            {
+                CheckUpdateable();
+                FTableManager.Empty();
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 183);
+                throw;
+            }
+            ValidateFilteredPosition(0);
+        }
+        public void BeginUpdate()
+        {
+            CheckUpdateable();
+            // This starts a batch on the table manager and then picks up any changes made before
+            // the batch began.
+            FTableManager.BeginBatchUpdate();
+            InternalRefresh();
+        }
+        public void FlushUpdate()
+        {
+            FTableManager.FlushBatchUpdate();
+        }
+        public void EndUpdate()
+        {
+            FTableManager.EndBatchUpdate();
+        }
+        public void AbortUpdate()
+        {
+            FTableManager.AbortBatchUpdate();
+            // After an abort the cursor refreshes so that its filters drop rows from the discarded
+            // batch.
+            InternalRefresh();
+        }
+        // Local memory-stream loading method
+        private static int LoadStreamRecord([In] TEDBLocalCursor Self, [In] ref LoadStreamData data, bool RaiseException = true)
+        {
+            int result = 0;
+            // This returns 0 when the byte budget has been used up. LoadFromStream reads a 0 as
+            // the end of the data records, so BytesToLoad rather than an end-of-stream marker ends
+            // the loop.
+            if (data.TempBytesLoaded < data.BytesToLoad)
+            {
+                int recordSize = 0;
+                if (data.SourceStream.ReadInteger(ref recordSize) != 4)
+                {
+                    // With RaiseException false, a short read of the length prefix returns 0
+                    // quietly and is treated like a normal end of data. The header records pass
+                    // true so that a damaged header always raises.
+                    if (RaiseException)
+                        Self.StreamError("The stream data is truncated or invalid");
+                    else
+                        return result;
+                }
+                // A record larger than 262144 bytes is refused before any of it is read. The
+                // writer flushes its buffer once it passes 65536 bytes, so only one very large
+                // final row can push a record near this limit.
+                if (recordSize > 262144)
+                {
+                    if (RaiseException)
+                        Self.StreamError("The stream data is truncated or invalid");
+                    else
+                        return result;
+                }
+
+                // The temp stream is emptied before each record so that Available afterwards
+                // covers only this record's bytes.
+                data.TempStream.Size = 0;
+                result = data.TempStream.LoadFromStream(data.SourceStream, recordSize);
+                // A short payload read only raises in strict mode. Otherwise the partial count is
+                // returned, and it stays non-zero as long as any bytes arrived.
+                if (result != recordSize)
+                    if (RaiseException)
+                        Self.StreamError("The stream data is truncated or invalid");
+                // The running total counts the 4-byte length prefix plus the payload. For example,
+                // three records of 100, 200 and 50 bytes give 12 + 350 = 362 bytes, and loading
+                // stops once this reaches BytesToLoad.
+                data.TempBytesLoaded = data.TempBytesLoaded + (4 + recordSize);
+            }
+            return result;
+        }
+        // Local memory-stream saving method
+        private static int SaveStreamRecord([In] TEDBLocalCursor Self, [In] ref SaveStreamData data)
+        {
+            int savedSize;
+            // Each record on the stream is a 4-byte length followed by that many bytes of the temp
+            // stream. The loader relies on exactly this framing.
+            int recordSize = (int)data.TempStream.Size;
+            if (data.DestinationStream.WriteInteger(recordSize) != 4)
+                Self.StreamError("The stream data could not be written");
+            savedSize = data.TempStream.SaveToStream(data.DestinationStream, 0);
+            if (savedSize != data.TempStream.Size)
+                Self.StreamError("The stream data could not be written");
+            // The buffer is reset so that the next record starts empty. This keeps the Size <=
+            // 65536 check in SaveToStream measuring only the current record.
+            data.TempStream.Size = 0;
+            // This is tracked the same way as TempBytesLoaded: prefix plus payload. A header of 40
+            // bytes gives 44.
+            data.TempBytesSaved = data.TempBytesSaved + (4 + savedSize);
+            return savedSize;
+        }
+        static TEDBLocalCursor()
+        {
+            // Running the unit's class constructor first sets up unit-level state before any
+            // cursor is created.
+            RuntimeHelpers.RunClassConstructor(typeof(edblocal.Units.edblocal).TypeHandle);
+        }
+        public TEDBLocalCursor(string CursorName, bool OpenReadOnly = false, bool OpenExclusive = false)
+            : base(CursorName, OpenReadOnly, OpenExclusive)
+        {
+        }
+        public TEDBLocalCursor()
+        {
+        }
+        [ComVisible(false)]
+        [CLSCompliant(false)]
+        public class TEDBLocalCursorClass : edbcursor.TEDBCursor.TEDBCursorClass
+        {
+            public static TEDBLocalCursorClass __TEDBLocalCursor = new TEDBLocalCursorClass();
+
+            public TEDBLocalCursorClass() : base()
+            {
+                // This records the instance type and parent class for the runtime's
+                // class-reference lookups.
+                FInstanceTypeHandle = typeof(TEDBLocalCursor).TypeHandle;
+                FClassParent = edbcursor.TEDBCursor.TEDBCursorClass.__TEDBCursor;
+            }
+            static TEDBLocalCursorClass()
+            {
+                RuntimeHelpers.RunClassConstructor(typeof(TEDBLocalCursor).TypeHandle);
+            }
+            public virtual object Create(TEDBVirtualTableManager TableManagerToUse, [In] string CursorName,
+                    bool OpenReadOnly = false, bool OpenExclusive = false)
+            {
+                object result = new TEDBLocalCursor(TableManagerToUse, CursorName, OpenReadOnly, OpenExclusive);
+                return result;
+            }
+            public override object Create([In] string CursorName, bool OpenReadOnly = false, bool OpenExclusive = false)
+            {
+                object result = new TEDBLocalCursor(CursorName, OpenReadOnly, OpenExclusive);
+                return result;
+            }
+            public override object Create()
+            {
+                object result = new TEDBLocalCursor();
+                return result;
+            }
+        }
+    }
+}

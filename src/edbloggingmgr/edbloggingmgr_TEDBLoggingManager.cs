@@ -1,0 +1,2 @@
+namespace edbloggingmgr {
+} // end of namespace edbloggingmgr

@@ -1,0 +1,15 @@
+namespace edbnavigate {
+	/// <summary>
+	/// The values are numbered implicitly from 0. Keep the order if they are ever compared or
+	/// stored.
+	/// </summary>
+	public enum TEDBSearchType : byte {
+		stUpdateValues = 0,
+		stSearchValues,
+		stHigherSearchValues,
+		stFirstSearchValues,
+		stNextSearchValues,
+		stPriorSearchValues,
+		stLastSearchValues
+	}
+} // end of namespace edbnavigate

@@ -1,0 +1,2 @@
+namespace edbparamdef {
+} // end of namespace edbparamdef

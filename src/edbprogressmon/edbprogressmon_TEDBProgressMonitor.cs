@@ -1,0 +1,2 @@
+namespace edbprogressmon {
+} // end of namespace edbprogressmon

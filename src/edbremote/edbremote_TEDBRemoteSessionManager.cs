@@ -1,0 +1,4 @@
+using Borland.Delphi;
+using edbremote;
+namespace edbremote {
+} // end of namespace edbremote

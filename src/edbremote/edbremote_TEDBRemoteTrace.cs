@@ -1,0 +1,3 @@
+using Borland.Delphi;
+namespace edbremote {
+} // end of namespace edbremote

@@ -1,0 +1,2 @@
+namespace edbscript {
+} // end of namespace edbscript

@@ -1,0 +1,2 @@
+namespace edbsort {
+} // end of namespace edbsort
