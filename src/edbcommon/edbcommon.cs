@@ -515,36 +515,4 @@ namespace edbcommon
 		{
 		}
 	}
-
-	/// <summary>
-	/// Lock built on Monitor over this instance; Enter and Leave must be paired on the same thread,
-	/// and Dispose only sets a flag.
-	/// </summary>
-	[TUnitName("edbcommon")]
-	public class TEDBCriticalSection : IDisposable
-	{
-		protected internal bool Disposed_;
-
-		public TEDBCriticalSection()
-		{
-		}
-
-		public virtual void Dispose()
-		{
-			if (!Disposed_)
-			{
-				Disposed_ = true;
-			}
-		}
-
-		public void Enter()
-		{
-			Monitor.Enter((object)this);
-		}
-
-		public void Leave()
-		{
-			Monitor.Exit((object)this);
-		}
-	}
 }

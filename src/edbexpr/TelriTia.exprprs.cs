@@ -9,202 +9,9 @@ namespace edbexpr
 
 	[Borland.Delphi.TUnitName("edbexpr")]public partial class TEDBExprParser
 	{
-		internal TEDBCompiledExpr FExpr;
-		internal char FToken;   // current token type
-		internal int FPos;      // current character pos
-		internal int FTokenPos; // current token's starting string pos
 
-		// line control parameters
-		internal int FTokenLinePos; 
-		internal int FTokenLine;
 		internal int FLiteralTokenPos;
-		internal int FLine;     
-		internal int FLinePos;  
-		/// <summary>
-		///  Save position buffer
-		/// </summary>
-		internal char FSaveToken;
-		internal int FSavePos;
-		internal int FSaveTokenPos;
-		internal int FSaveTokenLinePos;
-		internal int FSaveTokenLine;
-		internal int FSaveLine;
-		internal int FSaveLinePos;
-		
-		/// <summary>
-		/// Saves the full scanner state, both position and line tracking, so that a look-ahead can
-		/// be undone exactly.
-		/// </summary>
-		internal void SavePosition()
-		{
-			// save current token type
-			FSaveToken = FToken;
-	
-			// save current character pos
-			FSavePos = FPos;
-			FSaveTokenPos = FTokenPos;
-			
-			// line control parameters
-			FSaveTokenLinePos = FTokenLinePos;
-			FSaveTokenLine = FTokenLine;
-			FSaveLine = FLine;
-			FSaveLinePos = FLinePos;
-		}
-		
-		internal void RestorePosition()
-		{
-			FToken = FSaveToken;
-			FPos = FSavePos;
-			FTokenPos = FSaveTokenPos;
 
-			FTokenLinePos = FSaveTokenLinePos;
-			FTokenLine = FSaveTokenLine;
-			FLine = FSaveLine;
-			FLinePos = FSaveLinePos;
-		}
-		
-		internal int GetCol()
-		{
-			// When the token starts past the end of the text (end of input), the column is clamped
-			// to the last character of the line, or to 1 if that line is empty.
-			if (FTokenPos > FExpr.ExpressionLength)
-			{
-				if (FTokenLinePos > FExpr.ExpressionLength)
-					return 1;
-				else
-					return (FExpr.ExpressionLength - FTokenLinePos + 1);
-			}
-			else
-				return (FTokenPos - FTokenLinePos + 1);
-		}
-		
-		internal void IncLine()
-		{
-			FLine = FLine + 1;
-			// FLinePos is taken after FPos has passed the terminator, so it marks the first
-			// character of the new line.
-			FLinePos = FPos;
-		}
-		
-		internal void CheckForLineTermAndIncrement()
-		{
-			// Expression is zero-based while FPos is one-based, hence the FPos-1 index. A CR LF
-			// pair counts as one line break, and a lone CR or LF counts as one too.
-			if (FExpr.Expression[FPos-1] == '\n')
-			{
-				FPos = FPos + 1;
-				IncLine();
-			} 
-			else if (FExpr.Expression[FPos-1] == '\r')
-			{
-				FPos = FPos + 1;
-				if (FExpr.Expression[FPos-1] == '\n')
-					FPos = FPos + 1;
-				IncLine();
-			}
-			else
-				FPos = FPos + 1;
-		}
-
-		internal void SkipBlanks()
-		{
-			while (FPos <= FExpr.ExpressionLength && 
-				!edbstring.IsPrintable(FExpr.Expression[FPos-1]))
-			   CheckForLineTermAndIncrement();
-		}
-		
-		internal void SkipComments()
-		{
-			while (true)
-			{
-				SkipBlanks();
-				if (FPos <= FExpr.ExpressionLength && 
-					FExpr.Expression[FPos-1] == '-' && 
-					FPos + 1 <= FExpr.ExpressionLength && 
-					FExpr.Expression[FPos + 1 - 1] == '-')
-				{
-					FPos = FPos + 2;
-					// A "--" comment runs to the line feed but leaves the line feed itself for
-					// SkipBlanks, so the line count is still advanced once.
-					while (FPos <= FExpr.ExpressionLength && 
-						!edbstring.IsLineFeed(FExpr.Expression[FPos-1]))
-						FPos = FPos + 1;
-				}
-				else if (FPos <= FExpr.ExpressionLength && 
-					FExpr.Expression[FPos-1] == '/' && 
-					FPos + 1 <= FExpr.ExpressionLength && 
-					FExpr.Expression[FPos + 1 - 1] == '*')
-				{
-					FPos = FPos + 2;
-					// Scan until a "*" directly followed by "/"; a "*" at the very end of the text
-					// also ends the scan, and the check below then reports the missing "/".
-					while (FPos <= FExpr.ExpressionLength && 
-						(FExpr.Expression[FPos-1] != '*' || 
-						(FExpr.Expression[FPos-1] == '*' && 
-						FPos + 1 <= FExpr.ExpressionLength && 
-						FExpr.Expression[FPos + 1 - 1] != '/')))
-						CheckForLineTermAndIncrement();
-					if (FPos <= FExpr.ExpressionLength && 
-						FExpr.Expression[FPos-1] == '*' && 
-						FPos + 1 <= FExpr.ExpressionLength && 
-						FExpr.Expression[FPos + 1 - 1] == '/')
-						FPos = FPos + 2;
-					else
-					{
-						// The token position is moved to where the text ran out, so the error
-						// column points at the end of the unclosed comment rather than its start.
-						FTokenPos = FPos;
-						FTokenLinePos = FLinePos;
-						FTokenLine = FLine;
-						ExpectedToken('/');
-					}					
-				}
-				else
-					break;
-			}
-		}
-		
-		internal string GetTokenAsLiteral()
-		{
-			int Len = FPos - FTokenPos;
-			int Pos = FTokenPos;
-
-			return Borland.Delphi.Units.System.Copy(FExpr.Expression, Pos, Len);
-		}
-		
-		internal string GetTokenAsString()
-		{
-			int Len;
-			int Pos;
-			// Quoted identifiers, string literals and byte arrays include their delimiters in the
-			// token span, so one character is dropped from each end. For 'ab' with FTokenPos 5 and
-			// FPos 9, Pos is 6 and Len is 2.
-			if (this.FToken == '\u0004' || this.FToken == '\u0003'  || this.FToken == '\u0008')
-			{
-				Len = FPos - FTokenPos - 2;
-				Pos = FTokenPos + 1;
-			}
-			else
-			{
-				Len = FPos - FTokenPos;
-				Pos = FTokenPos;
-			}
-            string Str = Borland.Delphi.Units.System.Copy(FExpr.Expression, Pos, Len);
-			// Only string literals collapse doubled single quotes.
-			if (this.FToken == '\u0003')
-				Str = edbstring.ConvertQuotes('\'', Str);
-			else
-                Str = edbstring.ConvertQuotes(' ', Str);
-			return Str;
-		}
-		
-		internal void CheckForAllColumns(TEDBExprToken Token)
-		{
-            // A bare "*" column reference is rejected here for contexts that need a single value.
-            if (Token.TokenType == TEDBTokenType.ttCOLUMNREF && edbstring.SameString(Token.Name, "*"))
-				InvalidExpr("columns wildcard (*) not allowed");
-		}
-		
 		internal void MarkLiteral()
 		{
 			// Marks where a multi-token literal starts; GetLiteralString then returns the text
@@ -216,14 +23,7 @@ namespace edbexpr
 		{
 			return Borland.Delphi.Units.System.Copy(FExpr.Expression, FLiteralTokenPos, FTokenPos - FLiteralTokenPos);
 		}
-		
-		internal void SetTokenPos()
-		{
-			FTokenPos = FPos;
-			FTokenLinePos = FLinePos;
-			FTokenLine = FLine;
-		}
-		
+
 		protected internal char Token
 		{
 			get
@@ -272,8 +72,7 @@ namespace edbexpr
 			{ return GetLiteralString(); }
 			
 		}
-		
-		
+
 		protected internal void ExpressionError(System.String Msg, int Line, int Col)
 		{
 			FExpr.ExpressionError(Msg, Line, Col);

@@ -1,11 +1,6 @@
 using System;
 using Borland.Delphi;
 namespace edbexpr {
-	public enum TEDBOptimizeType : byte {
-		otRowScan = 0,
-		otRowIndexScan,
-		otIndexScan
-	}
 	/// <summary>
 	/// Each flag is 1 shl the ordinal in TEDBOptimizeType, for example otIndexScan, ordinal 2, is
 	/// 4.

@@ -3,16 +3,6 @@ using Borland.Delphi;
 using System.Net.Sockets;
 namespace edbsocket {
 	/// <summary>
-	/// ClientSocket is passed by reference so a handler can supply the wrapper object for the
-	/// accepted Socket.
-	/// </summary>
-	public delegate void TEDBGetSocketWrapperEvent(global::System.Object Sender, System.Net.Sockets.Socket Socket, ref global::edbsocket.TEDBServerClientSocketWrapper ClientSocket);
-	/// <summary>
-	/// SocketThread is passed by reference so a handler can supply the thread that serves
-	/// ClientSocket.
-	/// </summary>
-	public delegate void TEDBGetThreadEvent(global::System.Object Sender, global::edbsocket.TEDBServerClientSocketWrapper ClientSocket, ref global::edbsocket.TEDBServerClientThread SocketThread);
-	/// <summary>
 	/// ErrorCode is passed by reference, so a handler can change the code the caller goes on to
 	/// use.
 	/// </summary>

@@ -11,6 +11,82 @@ using System.Data;
 namespace Evberel.TelriTia.Data
 {
 	
+	/// <summary>
+	/// The provider's column and parameter types. Each value stands for one engine DataType and
+	/// SubType pair (see main.EDBTypeToDataType and main.DataTypeToEDBType); Unknown has none.
+	/// </summary>
+	public enum EDBType : byte
+	{
+		Unknown,
+		Char,
+		VarChar,
+		Guid,
+		Byte,
+		VarByte,
+		Blob,
+		Clob,
+		Bool,
+		SmallInt,
+		Int,
+		BigInt,
+		Float,
+		Decimal,
+		Date,
+		Time,
+		TimeStamp,
+		IntervalYear,
+		IntervalYearMonth,
+		IntervalMonth,
+		IntervalDay,
+		IntervalDayHour,
+		IntervalDayMin,
+		IntervalDaySec,
+		IntervalDayMSec,
+		IntervalHour,
+		IntervalHourMin,
+		IntervalHourSec,
+		IntervalHourMSec,
+		IntervalMin,
+		IntervalMinSec,
+		IntervalMinMSec,
+		IntervalSec,
+		IntervalSecMSec,
+		IntervalMSec
+	}
+	
+	/// <summary>
+	/// The fields of a year-month interval, for YearMonthIntervalToSQLStr and
+	/// SQLStrToYearMonthInterval.
+	/// </summary>
+	public enum EDBYearMonthIntervalType : byte
+	{
+		Year,
+		Month,
+		YearMonth
+	}
+	
+	/// <summary>
+	/// The fields of a day-time interval, for DayTimeIntervalToSQLStr and SQLStrToDayTimeInterval.
+	/// </summary>
+	public enum EDBDayTimeIntervalType : byte
+	{
+		Day,
+		Hour,
+		Minute,
+		Second,
+		MSecond,
+		DayHour,
+		DayMinute,
+		DaySecond,
+		DayMSecond,
+		HourMinute,
+		HourSecond,
+		HourMSecond,
+		MinuteSecond,
+		MinuteMSecond,
+		SecondMSecond
+	}
+	
 	[Borland.Delphi.TUnitName("Evberel.TelriTia.Data.main")]
 	[ToolboxBitmap(typeof(EDBConnection))]
 	public class EDBConnection : DbConnection, ICloneable
@@ -2106,9 +2182,9 @@ namespace Evberel.TelriTia.Data
 				// Progress, status and log callbacks from the session manager reach this
 				// connection only for the length of this call. DoRemoteProgress is also the path
 				// by which CancelRemoteProcedure stops the procedure.
-				SessionManager.OnProgress = new TEDBProgressEvent(DoRemoteProgress);
-				SessionManager.OnStatusMessage = new TEDBStatusMessageEvent(DoRemoteStatusMessage);
-				SessionManager.OnLogMessage = new TEDBLogMessageEvent(DoRemoteLogMessage);
+				SessionManager.set_OnProgress(new TEDBProgressEvent(DoRemoteProgress));
+				SessionManager.set_OnStatusMessage(new TEDBStatusMessageEvent(DoRemoteStatusMessage));
+				SessionManager.set_OnLogMessage(new TEDBLogMessageEvent(DoRemoteLogMessage));
 				// The finally block detaches the handlers even when the call throws. A later
 				// callback from the same session manager therefore cannot reach this connection.
 				try {
@@ -2121,9 +2197,9 @@ namespace Evberel.TelriTia.Data
 					Evberel.TelriTia.Data.Units.main.AssignOutputParams(_RemoteParameters, SessionManager.ParamValues);
 				} finally {
 					// Dereference events
-					SessionManager.OnProgress = null;
-					SessionManager.OnStatusMessage = null;
-					SessionManager.OnLogMessage = null;
+					SessionManager.set_OnProgress(null);
+					SessionManager.set_OnStatusMessage(null);
+					SessionManager.set_OnLogMessage(null);
 				}
 			} else {
 				throw new System.InvalidOperationException("This method requires a remote session");

@@ -72,7 +72,9 @@ public class EDBConnectionManager : TEDBConnectionManager
       RuntimeHelpers.RunClassConstructor(typeof(EDBConnectionManager).TypeHandle);
     }
 
-    public override object xg(EDBConnection Owner)
+    // Introduced here: the engine's metaclass has no constructor that takes the provider's
+    // connection.
+    public virtual object xg(EDBConnection Owner)
     {
       object result = new EDBConnectionManager(Owner);
       return result;

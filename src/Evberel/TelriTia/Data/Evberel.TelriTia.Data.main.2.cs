@@ -452,11 +452,42 @@ public partial class EDBDataReader : System.Data.Common.DbDataReader {
 	}
 
 	
+	public override long GetChars(int Index, long Offset, char[] Buffer, int BufferOffset, int Length) {
+		long result = 0;
+		Evberel.TelriTia.Data.Engine.TEDBCursorColumn CursorColumn = null;
+		CheckIndex(Index);
+		{ var with1 = _Command;
+		CursorColumn = with1.Cursor.CursorColumns[Index];
+		switch (CursorColumn.SourceColumn.DataType) {
+			case 1:
+			case 3:
+				String Value = with1.CursorRow.Values.Items[CursorColumn.SourceColumn.Position].AsString;
+				if (Value == null) {
+					Value = String.Empty;
+				}
+				// A null buffer asks for the length of the whole value. Otherwise at most Length
+				// chars from Offset on are copied, and the count copied is returned; an Offset at
+				// or past the end copies nothing. For example, Offset 2 and Length 10 on "ABCDE"
+				// copy "CDE" and return 3.
+				if (Buffer == null) {
+					result = Value.Length;
+				} else {
+					result = System.Math.Min((long)Length, System.Math.Max(Value.Length - Offset, 0));
+					if (result > 0) {
+						Value.CopyTo((int)Offset, Buffer, BufferOffset, (int)result);
+					}
+				}
+				break;
+			default:
+				throw new System.NotSupportedException(edbstring.FormatString("The %s method is not supported for the %s column", new string[]{"GetChars", CursorColumn.Name}));
+		}
+		}
+		return result;
+	}
+
+	
 	public virtual long GetChars(String Name, long Offset, char[] Buffer, int BufferOffset, int Length) {
 		long result = default(long);
-		if (Buffer != null) {
-			Buffer = (char[])Buffer.Clone();
-		}
 		result = GetChars(GetOrdinal(Name), Offset, Buffer, BufferOffset, Length);
 		return result;
 	}
@@ -904,5 +935,15 @@ public partial class EDBDataReader : System.Data.Common.DbDataReader {
 	internal EDBCommand _Command;
 	
 	internal System.Data.CommandBehavior _CommandBehavior;
+}
+
+/// <summary>
+/// The reader that EDBCommand.ExecuteCursor returns over the command's cursor.
+/// </summary>
+[Borland.Delphi.TUnitName("Evberel.TelriTia.Data.main")]
+public class EDBDataCursor : EDBDataReader {
+
+	public EDBDataCursor(EDBCommand Command, CommandBehavior CommandBehavior) : base(Command, CommandBehavior) {
+	}
 }
 }

@@ -113,6 +113,12 @@ namespace Evberel.TelriTia.Data
 	
 	/*  EDBLoginEventArgs  */
 
+	/// <summary>
+	/// Raised when a connection needs a user name and password. The handler fills E and sets
+	/// E.Continue to go on with the login.
+	/// </summary>
+	public delegate void EDBLoginEvent(object Sender, EDBLoginEventArgs E);
+
 	/* EDBTimeoutEventArgs */
 	[Borland.Delphi.TUnitName("Evberel.TelriTia.Data.main")]
 	public class EDBTimeoutEventArgs : System.EventArgs
@@ -170,6 +176,11 @@ namespace Evberel.TelriTia.Data
 	}	//	EDBTimeoutEventArgs
 	
 	/*  EDBTimeoutEventArgs  */
+
+	/// <summary>
+	/// Raised when a remote request times out. E.StayConnected keeps the session connected.
+	/// </summary>
+	public delegate void EDBTimeoutEvent(object Sender, EDBTimeoutEventArgs E);
 
 	/* EDBReconnectEventArgs */
 	[Borland.Delphi.TUnitName("Evberel.TelriTia.Data.main")]
@@ -248,6 +259,11 @@ namespace Evberel.TelriTia.Data
 	
 	/*  EDBReconnectEventArgs  */
 
+	/// <summary>
+	/// Raised when a remote session has lost its connection and may reconnect.
+	/// </summary>
+	public delegate void EDBReconnectEvent(object Sender, EDBReconnectEventArgs E);
+
 	/* EDBCommsProgressEventArgs */
 	[Borland.Delphi.TUnitName("Evberel.TelriTia.Data.main")]
 	public class EDBCommsProgressEventArgs : System.EventArgs
@@ -317,6 +333,11 @@ namespace Evberel.TelriTia.Data
 	}	//	EDBCommsProgressEventArgs
 	
 	/*  EDBCommsProgressEventArgs  */
+
+	/// <summary>
+	/// Raised while a remote request is sent or a response is received.
+	/// </summary>
+	public delegate void EDBCommsProgressEvent(object Sender, EDBCommsProgressEventArgs E);
 
 	/* EDBTraceEventArgs */
 	[Borland.Delphi.TUnitName("Evberel.TelriTia.Data.main")]
@@ -449,6 +470,11 @@ namespace Evberel.TelriTia.Data
 	}	//	EDBTraceEventArgs
 	
 	/*  EDBTraceEventArgs  */
+
+	/// <summary>
+	/// Raised for each traced request to and response from the server.
+	/// </summary>
+	public delegate void EDBTraceEvent(object Sender, EDBTraceEventArgs E);
 
 	/* EDBDataAdapter */
 	[Borland.Delphi.TUnitName("Evberel.TelriTia.Data.main")]
@@ -794,6 +820,11 @@ namespace Evberel.TelriTia.Data
 	
 	/*  EDBRowUpdatedEventArgs  */
 
+	/// <summary>
+	/// Handler type of EDBDataAdapter.RowUpdated.
+	/// </summary>
+	public delegate void EDBRowUpdatedEventHandler(object Sender, EDBRowUpdatedEventArgs E);
+
 	/* EDBRowUpdatingEventArgs */
 	[Borland.Delphi.TUnitName("Evberel.TelriTia.Data.main")]
 	public class EDBRowUpdatingEventArgs : RowUpdatingEventArgs
@@ -854,6 +885,11 @@ namespace Evberel.TelriTia.Data
 	}	//	EDBRowUpdatingEventArgs
 	
 	/*  EDBRowUpdatingEventArgs  */
+
+	/// <summary>
+	/// Handler type of EDBDataAdapter.RowUpdating.
+	/// </summary>
+	public delegate void EDBRowUpdatingEventHandler(object Sender, EDBRowUpdatingEventArgs E);
 
 	/* EDBCommandBuilder */
 	[Borland.Delphi.TUnitName("Evberel.TelriTia.Data.main")]

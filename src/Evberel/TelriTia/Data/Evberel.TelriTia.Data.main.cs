@@ -14,8 +14,23 @@ using Evberel.TelriTia.Data;
 using Evberel.TelriTia.Data.Units;
 using Evberel.TelriTia.Data.Engine;
 using Evberel.TelriTia.Data.Engine.Units;
+using EDBProviderDataType = Evberel.TelriTia.Data.EDBType;
 
 namespace Evberel.TelriTia.Data {
+	/// <summary>
+	/// The kind of SQL text a command holds, worked out by main.StatementTypeToCommandTextType
+	/// when CommandText is assigned while CommandType is Text.
+	/// </summary>
+	public enum EDBCommandTextType : byte {
+		Unknown,
+		Select,
+		SQLDML,
+		SQLDDL,
+		SQLDCL,
+		SQLEXECUTEIMMEDIATE,
+		Script
+	}
+
 	[Borland.Delphi.TUnitName("Evberel.TelriTia.Data.main")]
 	[ToolboxBitmap(typeof(EDBCommand))]
 	public class EDBCommand : DbCommand, ICloneable {
@@ -448,7 +463,7 @@ namespace Evberel.TelriTia.Data {
 					// CommandTextType is worked out only here, while CommandType is Text. Set
 					// CommandType before CommandText, as Clone does.
 					if (_CommandType == CommandType.Text) {
-						_CommandTextType = (EDBCommandTextType)(byte)edbstring.SQLStatementType(_CommandText);
+						_CommandTextType = main.StatementTypeToCommandTextType(edbstring.SQLStatementType(_CommandText));
 						switch (_CommandTextType) {
 						case EDBCommandTextType.SQLDML:
 						case EDBCommandTextType.SQLDDL:

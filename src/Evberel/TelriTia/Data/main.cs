@@ -302,4 +302,16 @@ namespace Evberel.TelriTia.Data
 
         #endregion Nested Types
     }
+
+    /// <summary>
+    /// Raised with the progress of a command or a remote procedure. Clearing E.Continue asks the
+    /// operation to stop.
+    /// </summary>
+    public delegate void EDBProgressEvent(object Sender, EDBProgressEventArgs E);
+
+    /// <summary>Raised for each status message that an operation sends.</summary>
+    public delegate void EDBStatusMessageEvent(object Sender, EDBMessageEventArgs E);
+
+    /// <summary>Raised for each log message that an operation sends.</summary>
+    public delegate void EDBLogMessageEvent(object Sender, EDBMessageEventArgs E);
 }

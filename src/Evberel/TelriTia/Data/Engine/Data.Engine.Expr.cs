@@ -7,8 +7,9 @@ namespace Evberel.TelriTia.Data.Engine
 	public partial class TEDBExprParser
 	{
 		/// <summary>
-		/// Scans one token starting at FPos, stores its kind in FToken and returns it. Kinds are
-		/// TEDBTokenType values cast to char. Any other single character comes back as itself, so
+		/// Scans one token starting at FPos, stores its kind in FToken and returns it. Kinds are the
+		/// control characters #1 symbol, #3 string, #4 quoted identifier, #5 parameter, #6 integer,
+		/// #7 float, #8 hex string and #0 end. Any other single character comes back as itself, so
 		/// the two ranges must not overlap.
 		/// </summary>
 		protected internal virtual char NextToken()
@@ -61,7 +62,7 @@ namespace Evberel.TelriTia.Data.Engine
 										ExpectedToken('\'');
 									}
 								}
-								result = (char)(TEDBTokenType.ttHEXSTRING);
+								result = '\u0008';
 							}
 							else
 							{
@@ -69,7 +70,7 @@ namespace Evberel.TelriTia.Data.Engine
 								// rest of the symbol.
 								while ((FPos <= FExpr.ExpressionLength) && (edbstring.IsAlphaNumeric(FExpr.Expression[FPos - 1])))
 									FPos++;
-								result = (char)(TEDBTokenType.ttSYMBOL);
+								result = '\u0001';
 							}
 						}
 						else
@@ -77,7 +78,7 @@ namespace Evberel.TelriTia.Data.Engine
 							FPos++;
 							while ((FPos <= FExpr.ExpressionLength) && (edbstring.IsAlphaNumeric(FExpr.Expression[FPos - 1])))
 								FPos++;
-							result = (char)(TEDBTokenType.ttSYMBOL);
+							result = '\u0001';
 						}
 					}
 					else if (FExpr.Expression[FPos - 1] == '#')
@@ -85,7 +86,7 @@ namespace Evberel.TelriTia.Data.Engine
 						FPos++;
 						while ((FPos <= FExpr.ExpressionLength) && (edbstring.IsNumeric(FExpr.Expression[FPos - 1])))
 							FPos++;
-						result = (char)(TEDBTokenType.ttPARAMETER);
+						result = '\u0005';
 					}
 					else if (FExpr.Expression[FPos - 1] == '\'')
 					{
@@ -116,7 +117,7 @@ namespace Evberel.TelriTia.Data.Engine
 								ExpectedToken('\'');
 							}
 						}
-						result = (char)(TEDBTokenType.ttSTRING);
+						result = '\u0003';
 					}
 					else if (FExpr.Expression[FPos - 1] == '"')
 					{
@@ -157,7 +158,7 @@ namespace Evberel.TelriTia.Data.Engine
 								ExpectedToken('"');
 							}
 						}
-						result = (char)(TEDBTokenType.ttLITERAL);
+						result = '\u0004';
 					}
 					else if (edbstring.IsNumeric(FExpr.Expression[FPos - 1]))
 					{
@@ -167,7 +168,7 @@ namespace Evberel.TelriTia.Data.Engine
 						// Digits alone give an integer. Any '.', exponent or exponent sign after
 						// them turns the token into a float. For example, 12 is an integer, while
 						// 12.5 and 1E-3 are floats.
-						result = (char)(TEDBTokenType.ttINTEGER);
+						result = '\u0006';
 						while ((FPos <= FExpr.ExpressionLength) && (edbstring.IsNumeric(FExpr.Expression[FPos - 1])
 								|| (FExpr.Expression[FPos - 1] == '.')
 								|| (edbstring.IsExponent(FExpr.Expression[FPos - 1]))
@@ -178,14 +179,14 @@ namespace Evberel.TelriTia.Data.Engine
 							// is in range because at least one digit has already been read.
 							if ((edbstring.IsSign(FExpr.Expression[FPos - 1])) && (!(edbstring.IsExponent(FExpr.Expression[FPos - 1 - 1]))))
 								break;
-							result = (char)(TEDBTokenType.ttFLOAT);
+							result = '\u0007';
 							FPos++;
 						}
 					}
 					else if ((FExpr.Expression[FPos - 1] == '.') && (FPos + 1 <= FExpr.ExpressionLength) && (edbstring.IsNumeric(FExpr.Expression[FPos + 1 - 1])))
 					{
 						FPos++;
-						result = (char)(TEDBTokenType.ttFLOAT);
+						result = '\u0007';
 						while ((FPos <= FExpr.ExpressionLength) && (edbstring.IsNumeric(FExpr.Expression[FPos - 1])
 								|| (edbstring.IsExponent(FExpr.Expression[FPos - 1])) || (edbstring.IsSign(FExpr.Expression[FPos - 1]))))
 						{
@@ -203,15 +204,15 @@ namespace Evberel.TelriTia.Data.Engine
 				else
 				{
 					SetTokenPos();
-					result = (char)(TEDBTokenType.ttEND);
+					result = '\0';
 				}
 			}
 			else
 			{
-				// Once the input is used up, every later call keeps returning ttEND with the token
-				// position set at the end.
+				// Once the input is used up, every later call keeps returning the end kind #0 with
+				// the token position set at the end.
 				SetTokenPos();
-				result = (char)(TEDBTokenType.ttEND);
+				result = '\0';
 			}
 			FToken = result;
 			return result;
@@ -224,7 +225,7 @@ namespace Evberel.TelriTia.Data.Engine
 		protected internal bool TokenIsSymbol()
 		{
 			int ifLocal1;
-			if ((FToken == ((char)(TEDBTokenType.ttSYMBOL))) || (FToken == ((char)(TEDBTokenType.ttLITERAL))))
+			if ((FToken == '\u0001') || (FToken == '\u0004'))
 				ifLocal1 = 1;
 			else
 				ifLocal1 = 0;
@@ -330,7 +331,7 @@ namespace Evberel.TelriTia.Data.Engine
 
 		protected internal bool TokenIsString()
 		{
-			bool result = (FToken == ((char)(TEDBTokenType.ttSTRING)));
+			bool result = (FToken == '\u0003');
 			return result;
 		}
 
@@ -341,7 +342,7 @@ namespace Evberel.TelriTia.Data.Engine
 		protected internal bool CheckSymbol(string Value)
 		{
 			int ifLocal1;
-			if ((FToken == ((char)(TEDBTokenType.ttSYMBOL))) && edbstring.SameString(TokenAsString, Value))
+			if ((FToken == '\u0001') && edbstring.SameString(TokenAsString, Value))
 				ifLocal1 = 1;
 			else
 				ifLocal1 = 0;
@@ -352,7 +353,7 @@ namespace Evberel.TelriTia.Data.Engine
 		protected internal bool CheckTokenString(string Value)
 		{
 			int ifLocal1;
-			if ((FToken == ((char)(TEDBTokenType.ttSTRING))) && edbstring.SameString(TokenAsString, Value))
+			if ((FToken == '\u0003') && edbstring.SameString(TokenAsString, Value))
 				ifLocal1 = 1;
 			else
 				ifLocal1 = 0;
@@ -514,19 +515,19 @@ namespace Evberel.TelriTia.Data.Engine
 			Token.TokenConstant = TokenAsString;
 			if (SkipSymbol("BOOLEAN") || SkipSymbol("BOOL"))
 			{
-				Token.DataType = TEDBDataType.ftBoolean;
+				Token.DataType = TEDBFieldType.ftBoolean;
 			}
 			else if (SkipSymbol("SMALLINT"))
 			{
-				Token.DataType = TEDBDataType.ftSmallInt;
+				Token.DataType = TEDBFieldType.ftSmallInt;
 			}
 			else if (SkipSymbol("INTEGER") || SkipSymbol("INT"))
 			{
-				Token.DataType = TEDBDataType.ftInteger;
+				Token.DataType = TEDBFieldType.ftInteger;
 			}
 			else if (SkipSymbol("BIGINT"))
 			{
-				Token.DataType = TEDBDataType.ftLargeInt;
+				Token.DataType = TEDBFieldType.ftLargeInt;
 			}
 			else if (SkipSymbol("DECIMAL") || SkipSymbol("NUMERIC"))
 			{
@@ -548,7 +549,7 @@ namespace Evberel.TelriTia.Data.Engine
 					Token.AddArgument(null);
 					Token.AddArgument(null);
 				}
-				Token.DataType = TEDBDataType.ftBCD;
+				Token.DataType = TEDBFieldType.ftBCD;
 			}
 			else if (SkipSymbol("FLOAT"))
 			{
@@ -563,12 +564,12 @@ namespace Evberel.TelriTia.Data.Engine
 					}
 					ErrorIfNotSkipToken(')');
 				}
-				Token.DataType = TEDBDataType.ftFloat;
+				Token.DataType = TEDBFieldType.ftFloat;
 			}
 			else if (SkipSymbol("DOUBLE"))
 			{
 				ErrorIfNotSkipSymbol("PRECISION");
-				Token.DataType = TEDBDataType.ftFloat;
+				Token.DataType = TEDBFieldType.ftFloat;
 			}
 			else if (CheckSymbol("CHARACTER") || CheckSymbol("CHAR") || CheckSymbol("VARCHAR"))
 			{
@@ -576,24 +577,24 @@ namespace Evberel.TelriTia.Data.Engine
 				{
 					if (SkipSymbol("VARYING"))
 					{
-						Token.DataType = TEDBDataType.ftString;
+						Token.DataType = TEDBFieldType.ftString;
 						Token.SubType = ((int)(TEDBStringTypes.stVariable));
 					}
 					else if (SkipSymbol("LARGE"))
 					{
 						ErrorIfNotSkipSymbol("OBJECT");
-						Token.DataType = TEDBDataType.ftMemo;
+						Token.DataType = TEDBFieldType.ftMemo;
 						Token.SubType = ((int)(TEDBMemoTypes.mtClob));
 					}
 					else
 					{
-						Token.DataType = TEDBDataType.ftString;
+						Token.DataType = TEDBFieldType.ftString;
 						Token.SubType = (int)(TEDBStringTypes.stFixed);
 					}
 				}
 				else if (SkipSymbol("CHAR"))
 				{
-					Token.DataType = TEDBDataType.ftString;
+					Token.DataType = TEDBFieldType.ftString;
 					if (SkipSymbol("VARYING"))
 						Token.SubType = ((int)(TEDBStringTypes.stVariable));
 					else
@@ -601,10 +602,10 @@ namespace Evberel.TelriTia.Data.Engine
 				}
 				else if (SkipSymbol("VARCHAR"))
 				{
-					Token.DataType = TEDBDataType.ftString;
+					Token.DataType = TEDBFieldType.ftString;
 					Token.SubType = ((int)(TEDBStringTypes.stVariable));
 				}
-				if (Token.DataType != TEDBDataType.ftMemo)
+				if (Token.DataType != TEDBFieldType.ftMemo)
 				{
 					if (SkipToken('('))
 					{
@@ -617,7 +618,7 @@ namespace Evberel.TelriTia.Data.Engine
 						TokenExpr = GetNewExprToken(TEDBTokenType.ttCONST, TEDBTokenOperator.toNONE);
 						Token.AddArgument(TokenExpr);
 						TokenExpr.TokenConstant = edbstring.IntToString(1);
-						TokenExpr.DataType = TEDBDataType.ftInteger;
+						TokenExpr.DataType = TEDBFieldType.ftInteger;
 					}
 					else if (RequireLength)
 						ErrorIfNotSkipToken('(');
@@ -639,7 +640,7 @@ namespace Evberel.TelriTia.Data.Engine
 			}
 			else if (SkipSymbol("GUID"))
 			{
-				Token.DataType = TEDBDataType.ftString;
+				Token.DataType = TEDBFieldType.ftString;
 				Token.SubType = ((int)(TEDBStringTypes.stGUID));
 				Token.AddArgument(null);
 				if (SkipSymbol("COLLATE"))
@@ -649,7 +650,7 @@ namespace Evberel.TelriTia.Data.Engine
 			}
 			else if (CheckSymbol("BYTE") || CheckSymbol("VARBYTE"))
 			{
-				Token.DataType = TEDBDataType.ftByteArray;
+				Token.DataType = TEDBFieldType.ftByteArray;
 				if (SkipSymbol("BYTE"))
 				{
 					if (SkipSymbol("VARYING"))
@@ -671,7 +672,7 @@ namespace Evberel.TelriTia.Data.Engine
 					TokenExpr = GetNewExprToken(TEDBTokenType.ttCONST, TEDBTokenOperator.toNONE);
 					Token.AddArgument(TokenExpr);
 					TokenExpr.TokenConstant = edbstring.IntToString(1);
-					TokenExpr.DataType = TEDBDataType.ftInteger;
+					TokenExpr.DataType = TEDBFieldType.ftInteger;
 				}
 				else if (RequireLength)
 				{
@@ -684,15 +685,15 @@ namespace Evberel.TelriTia.Data.Engine
 			{
 				ErrorIfNotSkipSymbol("LARGE");
 				ErrorIfNotSkipSymbol("OBJECT");
-				Token.DataType = TEDBDataType.ftMemo;
+				Token.DataType = TEDBFieldType.ftMemo;
 			}
 			else if (SkipSymbol("BLOB"))
 			{
-				Token.DataType = TEDBDataType.ftMemo;
+				Token.DataType = TEDBFieldType.ftMemo;
 			}
 			else if (SkipSymbol("CLOB"))
 			{
-				Token.DataType = TEDBDataType.ftMemo;
+				Token.DataType = TEDBFieldType.ftMemo;
 				Token.SubType = ((int)(TEDBMemoTypes.mtClob));
 				Token.AddArgument(null);
 				if (SkipSymbol("COLLATE"))
@@ -704,21 +705,21 @@ namespace Evberel.TelriTia.Data.Engine
 			}
 			else if (SkipSymbol("DATE"))
 			{
-				Token.DataType = TEDBDataType.ftDate;
+				Token.DataType = TEDBFieldType.ftDate;
 			}
 			else if (SkipSymbol("TIME"))
 			{
-				Token.DataType = TEDBDataType.ftTime;
+				Token.DataType = TEDBFieldType.ftTime;
 			}
 			else if (SkipSymbol("TIMESTAMP"))
 			{
-				Token.DataType = TEDBDataType.ftDateTime;
+				Token.DataType = TEDBFieldType.ftDateTime;
 			}
 			else if (SkipSymbol("INTERVAL"))
 			{
 				if (SkipSymbol("YEAR"))
 				{
-					Token.DataType = TEDBDataType.ftYearMonthInterval;
+					Token.DataType = TEDBFieldType.ftYearMonthInterval;
 					if (SkipSymbol("TO"))
 					{
 						ErrorIfNotSkipSymbol("MONTH");
@@ -729,12 +730,12 @@ namespace Evberel.TelriTia.Data.Engine
 				}
 				else if (SkipSymbol("MONTH"))
 				{
-					Token.DataType = TEDBDataType.ftYearMonthInterval;
+					Token.DataType = TEDBFieldType.ftYearMonthInterval;
 					Token.SubType = ((int)(TEDBYearMonthIntervalTypes.yiMonth));
 				}
 				else if (SkipSymbol("DAY"))
 				{
-					Token.DataType = TEDBDataType.ftDayTimeInterval;
+					Token.DataType = TEDBFieldType.ftDayTimeInterval;
 					if (SkipSymbol("TO"))
 					{
 						if (SkipSymbol("HOUR"))
@@ -765,7 +766,7 @@ namespace Evberel.TelriTia.Data.Engine
 				}
 				else if (SkipSymbol("HOUR"))
 				{
-					Token.DataType = TEDBDataType.ftDayTimeInterval;
+					Token.DataType = TEDBFieldType.ftDayTimeInterval;
 					if (SkipSymbol("TO"))
 					{
 						if (SkipSymbol("MINUTE"))
@@ -792,7 +793,7 @@ namespace Evberel.TelriTia.Data.Engine
 				}
 				else if (SkipSymbol("MINUTE"))
 				{
-					Token.DataType = TEDBDataType.ftDayTimeInterval;
+					Token.DataType = TEDBFieldType.ftDayTimeInterval;
 					if (SkipSymbol("TO"))
 					{
 						if (SkipSymbol("SECOND"))
@@ -815,11 +816,11 @@ namespace Evberel.TelriTia.Data.Engine
 				}
 				else if (SkipSymbol("SECOND"))
 				{
-					Token.DataType = TEDBDataType.ftDayTimeInterval;
+					Token.DataType = TEDBFieldType.ftDayTimeInterval;
 					if (SkipSymbol("TO"))
 					{
 						ErrorIfNotSkipSymbol("MSECOND");
-						Token.SubType = ((int)(TEDBDayTimeIntervalTypes.diSecondToMSECond));
+						Token.SubType = ((int)(TEDBDayTimeIntervalTypes.diSecondToMSecond));
 					}
 					else
 					{
@@ -828,7 +829,7 @@ namespace Evberel.TelriTia.Data.Engine
 				}
 				else if (SkipSymbol("MSECOND"))
 				{
-					Token.DataType = TEDBDataType.ftDayTimeInterval;
+					Token.DataType = TEDBFieldType.ftDayTimeInterval;
 					Token.SubType = ((int)(TEDBDayTimeIntervalTypes.diMSecond));
 				}
 				else
@@ -889,9 +890,8 @@ namespace Evberel.TelriTia.Data.Engine
 				{
 					result = GetNewExprToken(TEDBTokenType.ttCLAUSE, TEDBTokenOperator.toNONE);
 					Token.AddArgument(result);
-					// The subscript must be a single expression, so multiple expressions are
-					// disabled for it.
-					result.AddArgument(ParsePlusMinus((TEDBParseOptions)(((uint)ParseOptions) & ~((uint)(TEDBParseOptions.poAllowMultipleExpressions)))));
+					// The subscript must be a single expression.
+					result.AddArgument(ParsePlusMinus(ParseOptions));
 					ErrorIfNotSkipToken(']');
 				}
 				else

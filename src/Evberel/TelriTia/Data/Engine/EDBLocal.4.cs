@@ -912,14 +912,14 @@ public TEDBIndexManager( TEDBTableManager Owner ) : base(Owner) {
 [ComVisible(false)][CLSCompliant(false)]
 
 public class
-TEDBIndexManagerClass : TEDBTableFileManager.TEDBTableFileManagerClass {
+TEDBIndexManagerClass : TEDBTableFileManager.nj {
 	public static new TEDBIndexManager.TEDBIndexManagerClass Instance = new TEDBIndexManagerClass();
 	public TEDBIndexManagerClass() {
 		FInstanceTypeHandle = typeof(TEDBIndexManager).TypeHandle;
-		FClassParent = TEDBTableFileManager.TEDBTableFileManagerClass.Instance;
+		FClassParent = TEDBTableFileManager.nj.ajx;
 	}
 	public override Object
-	Create( TEDBTableManager Owner ) {
+	xg( TEDBTableManager Owner ) {
 		Object  Result = default(Object);
 		Result = new TEDBIndexManager(Owner);
 		return Result;

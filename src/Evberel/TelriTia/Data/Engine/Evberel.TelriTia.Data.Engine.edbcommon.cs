@@ -852,6 +852,23 @@ namespace Evberel.TelriTia.Data.Engine
 		{
 		}
 
+		/// <summary>
+		/// The message reads "TelriTia Error #code " followed by Msg; ErrorMsg keeps Msg alone.
+		/// </summary>
+		public EEDBException(int Code, [In()] string Msg)
+			: base(edbstring.FormatString(edbconsts.EDB_ERRSTR_HEADER, new string[] { edbstring.IntToString(Code) }) + Msg)
+		{
+			this.FErrorCode = Code;
+			this.FErrorMsg = Msg;
+		}
+
+		public EEDBException(int Code, [In()] string Msg, int Line, int Column)
+			: this(Code, Msg)
+		{
+			this.FErrorLine = Line;
+			this.FErrorColumn = Column;
+		}
+
 		public EEDBException(string message) 
 			: base(message)
 		{

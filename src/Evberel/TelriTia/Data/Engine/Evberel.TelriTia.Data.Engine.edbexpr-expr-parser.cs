@@ -338,10 +338,8 @@ namespace Evberel.TelriTia.Data.Engine {
                             // constant once parsing ends.
                             if ((ParseOptions & TEDBParseOptions.poAllowQueries) == 0) this.InvalidExpr("query expression not allowed");
                             this.MarkLiteral();
-                            // Row values are never allowed at the top level of a subquery. When
-                            // query parameters are allowed, poRaiseParameterError is added.
-                            if ((ParseOptions & TEDBParseOptions.poAllowQueryParameters) != 0) result = this.ParseQuery(ParseOptions & ~TEDBParseOptions.poAllowRowValues | TEDBParseOptions.poRaiseParameterError);
-                            else result = this.ParseQuery(ParseOptions & ~TEDBParseOptions.poAllowRowValues);
+                            // Row values are never allowed at the top level of a subquery.
+                            result = this.ParseQuery(ParseOptions & ~TEDBParseOptions.poAllowRowValues);
                             result.TokenConstant = this.LiteralString;
                         }
                         else {

@@ -8,18 +8,8 @@ using Evberel.TelriTia.Data.Engine.System;
 
 namespace Evberel.TelriTia.Data.Engine {
     [TUnitName("Evberel.TelriTia.Data.Engine.edblocal")]
-    public class TEDBLocalExprEvaluator : TEDBExprEvaluator {
+    public partial class TEDBLocalExprEvaluator : TEDBExprEvaluator {
 
-        internal TEDBEvaluatorContext FContext;
-        /// <summary>
-        /// Per-object-kind handlers for RENAME, indexed by TokenID minus one. Their order must
-        /// match the token IDs the parser assigns.
-        /// </summary>
-        internal TEDBStatementEvaluator[] FRenameStatementsTable;
-        /// <summary>
-        /// Per-object-kind handlers for RESET, indexed by TokenID minus one in the same way.
-        /// </summary>
-        internal TEDBStatementEvaluator[] FResetStatementsTable;
 
         protected internal TEDBExprToken EvaluateLOADDBUPDATES(TEDBExprToken Token) {
             int vLastIndex;

@@ -33,6 +33,11 @@ namespace Evberel.TelriTia.Data.Engine
         /// </summary>
         internal int FActiveIndex;
 
+        /// <summary>
+        /// One navigator per index, in the order of Indexes, so an index position is a slot.
+        /// </summary>
+        internal TEDBCursorIndexNavigator[] FIndexNavigators;
+
         #endregion
 
         #region Properties
@@ -295,6 +300,9 @@ namespace Evberel.TelriTia.Data.Engine
             [DefaultParameterValue(false)] Boolean OpenReadOnly /* = false */, [DefaultParameterValue(false)] Boolean OpenExclusive
             /* = false */) : base(TableManagerToUse, CursorName, OpenReadOnly, OpenExclusive)
         {
+            FIndexNavigators = new TEDBCursorIndexNavigator[Indexes.Count];
+            for (int I = 0, stop = Indexes.Count - 1; I <= stop; I++)
+                FIndexNavigators[I] = new TEDBCursorIndexNavigator(this, TableManager.IndexManager(), I);
             // -1 means no index is active yet.
             FActiveIndex = -1;
             // A new cursor starts out synchronized.
@@ -310,6 +318,12 @@ namespace Evberel.TelriTia.Data.Engine
                 object SynchronizeRow = FSynchronizeRow;
                 edbcommon.FreeAndNil(ref SynchronizeRow);
                 FSynchronizeRow = SynchronizeRow as TEDBCursorRow;
+                for (int I = 0, stop = FIndexNavigators.Length - 1; I <= stop; I++)
+                {
+                    object IndexNavigator = FIndexNavigators[I];
+                    edbcommon.FreeAndNil(ref IndexNavigator);
+                    FIndexNavigators[I] = IndexNavigator as TEDBCursorIndexNavigator;
+                }
                 base.Dispose();
                 Disposed_ = true;
             }

@@ -571,6 +571,21 @@ namespace Evberel.TelriTia.Data.Engine
                 result = new TEDBRowsetNavigator(Owner);
                 return result;
             }
+
+            // The cursor and filter navigators create themselves over the same rowset manager.
+            public virtual Object xg(TEDBLocalCursor OwnerCursor, TEDBRowsetManager Owner)
+            {
+                Object result;
+                result = new TEDBRowsetNavigator(Owner);
+                return result;
+            }
+
+            public virtual Object xg(TEDBLocalFilter OwnerFilter)
+            {
+                Object result;
+                result = new TEDBRowsetNavigator(OwnerFilter.Cursor.TableManager.RowsetManager());
+                return result;
+            }
         }
 
         #endregion

@@ -248,7 +248,7 @@ namespace Evberel.TelriTia.Data.Engine {
     /// </summary>
     internal TEDBExprToken ParseRETRY(TEDBParseOptions ParseOptions, [DefaultParameterValue(""), In] string LabelName) {
       TEDBExprToken result = default(TEDBExprToken);
-      if ((ParseOptions & TEDBParseOptions.poAllowRetry) == TEDBParseOptions.poNone) {
+      if ((ParseOptions & TEDBParseOptions.poAllowRetry) == 0) {
         InvalidExpr("exception handling statements and functions not allowed");
       }
       result = GetNewExprToken(TEDBTokenType.ttCONTROL, TEDBTokenOperator.toRETRY);
@@ -280,7 +280,7 @@ namespace Evberel.TelriTia.Data.Engine {
     internal TEDBExprToken ParseUSEDB(TEDBParseOptions ParseOptions, [DefaultParameterValue(""), In] string LabelName) {
       TEDBExprToken result = default(TEDBExprToken);
       // The permission check runs before allocation, so this rejection needs no cleanup.
-      if ((ParseOptions & TEDBParseOptions.poAllowDatabaseUse) == TEDBParseOptions.poNone) {
+      if ((ParseOptions & TEDBParseOptions.poAllowDatabaseUse) == 0) {
         InvalidExpr("database operations not allowed");
       }
       result = GetNewExprToken(TEDBTokenType.ttCONTROL, TEDBTokenOperator.toUSEDB);
@@ -327,7 +327,7 @@ namespace Evberel.TelriTia.Data.Engine {
             // reference is turned into a constant holding its name. The table name is then used as
             // a literal instead of being resolved as a reference. Its database qualifier is also
             // cleared.
-            if ((ParseOptions & TEDBParseOptions.poConvertDynamic) != TEDBParseOptions.poNone) {
+            if ((ParseOptions & TEDBParseOptions.poConvertDynamic) != 0) {
               if ((Temp.TokenType == TEDBTokenType.ttCOLUMNREF) || (Temp.TokenType == TEDBTokenType.ttFUNCREF)) {
                 Temp.TokenType = TEDBTokenType.ttCONST;
                 Temp.TokenConstant = Temp.Name;
@@ -344,7 +344,7 @@ namespace Evberel.TelriTia.Data.Engine {
         if (SkipSymbol("TIMEOUT")) {
           // The timeout is parsed with no options, which keeps the grammar used for this value
           // fixed whatever the enclosing statement allows.
-          result.AddArgument(ParseValue(TEDBParseOptions.poNone));
+          result.AddArgument(ParseValue(0));
         }
         else {
           result.AddArgument(null);
@@ -564,11 +564,11 @@ namespace Evberel.TelriTia.Data.Engine {
         }
         else if (SkipSymbol("ABSOLUTE")) {
           ItemOptions.TokenID = 5;
-          ItemOptions.AddArgument(ParseValue(TEDBParseOptions.poNone));
+          ItemOptions.AddArgument(ParseValue(0));
         }
         else if (SkipSymbol("RELATIVE")) {
           ItemOptions.TokenID = 6;
-          ItemOptions.AddArgument(ParseValue(TEDBParseOptions.poNone));
+          ItemOptions.AddArgument(ParseValue(0));
         }
         else {
           ItemOptions.TokenID = 0;
@@ -588,7 +588,7 @@ namespace Evberel.TelriTia.Data.Engine {
               Item = GetNewExprToken(TEDBTokenType.ttCLAUSE, TEDBTokenOperator.toNONE);
               ItemOptions.AddArgument(Item);
               Item.LeftToken = ParsePlusMinus(ParseOptions);
-              if ((ParseOptions & TEDBParseOptions.poConvertDynamic) != TEDBParseOptions.poNone) {
+              if ((ParseOptions & TEDBParseOptions.poConvertDynamic) != 0) {
                 if ((Item.LeftToken.TokenType == TEDBTokenType.ttCOLUMNREF) || (Item.LeftToken.TokenType == TEDBTokenType.ttFUNCREF)) {
                   {
                     TEDBExprToken ColumnToken = Item.LeftToken;
@@ -679,7 +679,7 @@ namespace Evberel.TelriTia.Data.Engine {
             Item = GetNewExprToken(TEDBTokenType.ttCLAUSE, TEDBTokenOperator.toNONE);
             ItemOptions.AddArgument(Item);
             Item.LeftToken = ParsePlusMinus(ParseOptions);
-            if ((ParseOptions & TEDBParseOptions.poConvertDynamic) != TEDBParseOptions.poNone) {
+            if ((ParseOptions & TEDBParseOptions.poConvertDynamic) != 0) {
               if ((Item.LeftToken.TokenType == TEDBTokenType.ttCOLUMNREF) || (Item.LeftToken.TokenType == TEDBTokenType.ttFUNCREF)) {
                 {
                   TEDBExprToken ColumnToken = Item.LeftToken;
@@ -742,7 +742,7 @@ namespace Evberel.TelriTia.Data.Engine {
         Item = GetNewExprToken(TEDBTokenType.ttCLAUSE, TEDBTokenOperator.toNONE);
         ItemOptions.AddArgument(Item);
         Item.LeftToken = ParsePlusMinus(ParseOptions);
-        if ((ParseOptions & TEDBParseOptions.poConvertDynamic) != TEDBParseOptions.poNone) {
+        if ((ParseOptions & TEDBParseOptions.poConvertDynamic) != 0) {
           if ((Item.LeftToken.TokenType == TEDBTokenType.ttCOLUMNREF) || (Item.LeftToken.TokenType == TEDBTokenType.ttFUNCREF)) {
             Holder = Item.LeftToken;
             {
@@ -760,7 +760,7 @@ namespace Evberel.TelriTia.Data.Engine {
           Item = GetNewExprToken(TEDBTokenType.ttCLAUSE, TEDBTokenOperator.toNONE);
           ItemOptions.AddArgument(Item);
           Item.LeftToken = ParsePlusMinus(ParseOptions);
-          if ((ParseOptions & TEDBParseOptions.poConvertDynamic) != TEDBParseOptions.poNone) {
+          if ((ParseOptions & TEDBParseOptions.poConvertDynamic) != 0) {
             if ((Item.LeftToken.TokenType == TEDBTokenType.ttCOLUMNREF) || (Item.LeftToken.TokenType == TEDBTokenType.ttFUNCREF)) {
               Holder = Item.LeftToken;
               {

@@ -692,10 +692,9 @@ namespace Evberel.TelriTia.Data.Engine
 				ConstraintToken.TokenOperator = TEDBTokenOperator.toFOREIGNKEY;
 				ConstraintToken.AddArgument(ParseColumnNames(ParseOptions));
 				ErrorIfNotSkipSymbol("REFERENCES");
-				// The record-version option is dropped for the referenced table. The referenced
-				// column list is always required, even where the local constraint forbids a column
-				// list.
-				ConstraintToken.AddArgument(ParseTableName(ParseOptions & ~TEDBParseOptions.poRecordVersion,""));
+				// The referenced column list is always required, even where the local constraint
+				// forbids a column list.
+				ConstraintToken.AddArgument(ParseTableName(ParseOptions,""));
 				ConstraintToken.AddArgument(ParseColumnNames((ParseOptions | TEDBParseOptions.poColumnsRequired) & ~TEDBParseOptions.poColumnsNotAllowed));
 				ParseReferenceRules(ConstraintToken);
 			}
@@ -703,7 +702,7 @@ namespace Evberel.TelriTia.Data.Engine
 			{
 				ConstraintToken.TokenOperator = TEDBTokenOperator.toFOREIGNKEY;
 				ConstraintToken.AddArgument(null);
-				ConstraintToken.AddArgument(ParseTableName(ParseOptions & ~TEDBParseOptions.poRecordVersion,""));
+				ConstraintToken.AddArgument(ParseTableName(ParseOptions,""));
 				ConstraintToken.AddArgument(ParseColumnNames((ParseOptions | TEDBParseOptions.poColumnsRequired) & ~TEDBParseOptions.poColumnsNotAllowed));
 				ParseReferenceRules(ConstraintToken);
 			}

@@ -24,7 +24,7 @@ namespace Evberel.TelriTia.Data.Engine {
         ErrorIfNotSkipSymbol(
             @"PATH");
         Token.AddArgument(ParseValue(
-              TEDBParseOptions.poNone));
+              0));
         
         //Address
         Token.AddArgument(
@@ -81,7 +81,7 @@ namespace Evberel.TelriTia.Data.Engine {
               @"ADDRESS"))
           {
             Token.AddArgument(ParseValue(
-                  TEDBParseOptions.poNone));
+                  0));
             
             //Host
             Token.AddArgument(
@@ -96,7 +96,7 @@ namespace Evberel.TelriTia.Data.Engine {
               Token.AddArgument(
                 null);
               Token.AddArgument(ParseValue(
-                    TEDBParseOptions.poNone));
+                    0));
               
             }
             else
@@ -111,7 +111,7 @@ namespace Evberel.TelriTia.Data.Engine {
               @"PORT"))
           {
             Token.AddArgument(ParseValue(
-                  TEDBParseOptions.poNone));
+                  0));
             
             //Service
             Token.AddArgument(
@@ -126,7 +126,7 @@ namespace Evberel.TelriTia.Data.Engine {
               Token.AddArgument(
                 null);
               Token.AddArgument(ParseValue(
-                    TEDBParseOptions.poNone));
+                    0));
               
             }
             else
@@ -143,7 +143,7 @@ namespace Evberel.TelriTia.Data.Engine {
           ErrorIfNotSkipSymbol(
               @"PASSWORD");
           Token.AddArgument(ParseValue(
-                TEDBParseOptions.poNone));
+                0));
           
           ErrorIfNotSkipSymbol(
               @"STORE");
@@ -152,7 +152,7 @@ namespace Evberel.TelriTia.Data.Engine {
               @"SIGNATURE"))
           {
             Token.AddArgument(ParseValue(
-                  TEDBParseOptions.poNone));
+                  0));
             
           }
           else
@@ -176,7 +176,7 @@ namespace Evberel.TelriTia.Data.Engine {
               ErrorIfNotSkipSymbol(
                   @"PASSWORD");
               Token.AddArgument(ParseValue(
-                    TEDBParseOptions.poNone));
+                    0));
               
               //Encrypted
               encrypted = true;
@@ -197,7 +197,7 @@ namespace Evberel.TelriTia.Data.Engine {
               ErrorIfNotSkipSymbol(
                   @"PASSWORD");
               Token.AddArgument(ParseValue(
-                    TEDBParseOptions.poNone));
+                    0));
               
             }
             else
@@ -210,7 +210,7 @@ namespace Evberel.TelriTia.Data.Engine {
               @"COMPRESSION"))
           {
             Token.AddArgument(ParseValue(
-                  TEDBParseOptions.poNone));
+                  0));
             
           }
           else
@@ -222,7 +222,7 @@ namespace Evberel.TelriTia.Data.Engine {
               @"TIMEOUT"))
           {
             Token.AddArgument(ParseValue(
-                  TEDBParseOptions.poNone));
+                  0));
             
           }
           else
@@ -236,7 +236,7 @@ namespace Evberel.TelriTia.Data.Engine {
                     @"PING"))
                 {
                     Token.AddArgument(ParseValue(
-                        TEDBParseOptions.poNone));
+                        0));
 
                 }
                 else
@@ -257,7 +257,7 @@ namespace Evberel.TelriTia.Data.Engine {
           @"DESCRIPTION"))
       {
         Token.AddArgument(ParseValue(
-              TEDBParseOptions.poNone));
+              0));
         
       }
       else
@@ -269,7 +269,7 @@ namespace Evberel.TelriTia.Data.Engine {
           @"ATTRIBUTES"))
       {
         Token.AddArgument(ParseValue(
-              TEDBParseOptions.poNone));
+              0));
         
       }
       else
@@ -416,8 +416,6 @@ namespace Evberel.TelriTia.Data.Engine {
     public TEDBExprToken ParseQuery(
         TEDBParseOptions ParseOptions) 
     {
-      // The subquery flag is cleared so it does not pass down into this query's own clauses.
-      ParseOptions = ParseOptions & ~TEDBParseOptions.poSubQuery;
       TEDBExprToken result = default(TEDBExprToken);
       if (SkipSymbol(
           @"SELECT"))
@@ -476,7 +474,7 @@ namespace Evberel.TelriTia.Data.Engine {
             // INTO is rejected unless the caller allows it. Its targets are parsed with parameters
             // allowed.
             if ((ParseOptions & TEDBParseOptions.poAllowInto) == 
-                  TEDBParseOptions.poNone)
+                  0)
             {
               InvalidExpr(
                   @"INTO clause not allowed");
@@ -721,7 +719,7 @@ namespace Evberel.TelriTia.Data.Engine {
               ParseOptions = ParseOptions & ~TEDBParseOptions.poNoOrderBy;
             }
             if ((ParseOptions & TEDBParseOptions.poNoOrderBy) == 
-                  TEDBParseOptions.poNone && 
+                  0 && 
                 CheckSymbol(
                   @"ORDER"))
             {
@@ -748,7 +746,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 @"RANGE"))
             {
               if ((ParseOptions & TEDBParseOptions.poNoRange) != 
-                    TEDBParseOptions.poNone)
+                    0)
               {
                 InvalidExpr(
                     @"RANGE clause not allowed");
@@ -915,7 +913,7 @@ namespace Evberel.TelriTia.Data.Engine {
         {
           // RAISE is listed as expected only when exception handling is allowed.
           if ((ParseOptions & TEDBParseOptions.poAllowExceptionHandling) != 
-                TEDBParseOptions.poNone)
+                0)
           {
             ExpectedExpression(
                 @"BEGIN, DECLARE, RAISE, SET, LOG, ABORT, IF, CASE, LOOP, REPEAT, WHILE, ITERATE, LEAVE, USE, START, COMMIT, ROLLBACK, PREPARE, EXECUTE, UNPREPARE, OPEN, CLOSE, FETCH, INSERT, UPDATE, DELETE");
@@ -929,7 +927,7 @@ namespace Evberel.TelriTia.Data.Engine {
         // The line terminator is required only when the option asks for it. Otherwise it is left
         // for the caller.
         if ((ParseOptions & TEDBParseOptions.poRequireLineTerm) != 
-                TEDBParseOptions.poNone)
+                0)
         {
           ErrorIfNotSkipToken(
               LineTerm());
@@ -971,7 +969,7 @@ namespace Evberel.TelriTia.Data.Engine {
               @"SELECT, INSERT, UPDATE, DELETE, CREATE, ALTER, DROP, GRANT, REVOKE, BACKUP, RESTORE, COMPARE, SET BACKUPS, MIGRATE, REPAIR, VERIFY, OPTIMIZE, IMPORT, EXPORT, DISCONNECT, REMOVE, PUBLISH, UNPUBLISH, SAVE, LOAD, SET UPDATES, COPY FILE, RENAME FILE, DELETE FILE");
         }
         if ((ParseOptions & TEDBParseOptions.poRequireLineTerm) != 
-              TEDBParseOptions.poNone)
+              0)
         {
           ErrorIfNotSkipToken(
               LineTerm());
@@ -1020,7 +1018,7 @@ namespace Evberel.TelriTia.Data.Engine {
           ErrorIfNotSkipSymbol(
               @"RETURNS");
           result.AddArgument(ParseReturns(
-                TEDBParseOptions.poNone));
+                0));
           
           result.AddArgument(null);
           if (SkipSymbol(

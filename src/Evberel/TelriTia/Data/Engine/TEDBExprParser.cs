@@ -9,10 +9,9 @@ namespace Evberel.TelriTia.Data.Engine {
 			try {
 				NextToken();
 				ErrorIfNotSkipToken('(');
-				// poCheckFinished is cleared for every argument so the inner parse stops at ',' or
-				// ')' instead of treating the rest of the call as trailing input. The same mask is
-				// used by every argument parse in this file except the arguments of IIF.
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				// Each argument is parsed with the caller's options. Only ParseExpr checks for
+				// trailing input, so the inner parse stops at ',' or ')'.
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -34,12 +33,12 @@ namespace Evberel.TelriTia.Data.Engine {
 			try {
 				NextToken();
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				if (SkipSymbol("TO")  ||  SkipToken(',')) {
 					// The precision goes through ParseValue rather than ParsePlusMinus, so it is a
 					// single operand; an expression such as 1+1 here is left unconsumed and then
 					// fails the ')' check.
-					Result.AddArgument(ParseValue((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+					Result.AddArgument(ParseValue(ParseOptions));
 				};
 				ErrorIfNotSkipToken(')');
 			}
@@ -61,7 +60,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				// anyway, so the order has no visible effect.
 				Result.DataType = TEDBFieldType.ftFloat;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -77,7 +76,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftFloat;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -93,7 +92,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftFloat;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -113,9 +112,9 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftFloat;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(',');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -135,7 +134,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftInteger;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -151,7 +150,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftFloat;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -167,7 +166,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftFloat;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -183,7 +182,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftFloat;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -199,7 +198,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftFloat;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -215,7 +214,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftInteger;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -231,7 +230,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftFloat;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -247,7 +246,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftFloat;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -287,11 +286,11 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftFloat;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				if (!SkipSymbol("TO")  &&  !SkipToken(',')) {
 					ExpectedExpression("TO or ,");
 				};
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -311,9 +310,9 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftString;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				if (SkipSymbol("USING")  ||  SkipToken(',')) {
-					Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+					Result.AddArgument(ParsePlusMinus(ParseOptions));
 				};
 				ErrorIfNotSkipToken(')');
 			}
@@ -330,7 +329,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftFloat;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -354,11 +353,11 @@ namespace Evberel.TelriTia.Data.Engine {
 					// and the check for ')' avoids parsing an empty argument list as an
 					// expression.
 					if (SkipSymbol("RANGE")) {
-						Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+						Result.AddArgument(ParsePlusMinus(ParseOptions));
 					}
 					else {
 						if (!CheckToken(')')) {
-							Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+							Result.AddArgument(ParsePlusMinus(ParseOptions));
 						};
 					};
 					ErrorIfNotSkipToken(')');
@@ -380,7 +379,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftSmallInt;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -396,7 +395,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftFloat;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -412,7 +411,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftFloat;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -428,7 +427,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftFloat;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -447,9 +446,9 @@ namespace Evberel.TelriTia.Data.Engine {
 			try {
 				NextToken();
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParsePlusMinus(ParseOptions));
 				if (SkipSymbol("TO")  ||  SkipToken(',')) {
-					Result.AddArgument(ParseValue((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+					Result.AddArgument(ParseValue(ParseOptions));
 				};
 				ErrorIfNotSkipToken(')');
 			}
@@ -470,7 +469,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftBoolean;
 				if (SkipToken('(')) {
-					Result.AddArgument(ParsePlusMinus((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+					Result.AddArgument(ParsePlusMinus(ParseOptions));
 					ErrorIfNotSkipToken(')');
 				};
 			}
@@ -483,8 +482,7 @@ namespace Evberel.TelriTia.Data.Engine {
 
 		/// <summary>
 		/// IIF(cond THEN|, a ELSE|, b) always has three arguments in the order condition,
-		/// then-value, else-value. Unlike the other functions, the caller's options are passed on
-		/// without clearing poCheckFinished.
+		/// then-value, else-value. The caller's options are passed on to each of them.
 		/// </summary>
 		internal TEDBExprToken ParseIIF(TEDBParseOptions ParseOptions) {
 			TEDBExprToken Result = GetNewExprToken(TEDBTokenType.ttFUNCREF, TEDBTokenOperator.toIIF);
@@ -510,23 +508,22 @@ namespace Evberel.TelriTia.Data.Engine {
 		}
 
 		/// <summary>
-		/// IFNULL uses the same three-part THEN/ELSE grammar as IIF, but clears poCheckFinished for
-		/// every argument.
+		/// IFNULL uses the same three-part THEN/ELSE grammar as IIF.
 		/// </summary>
 		internal TEDBExprToken ParseIFNULL(TEDBParseOptions ParseOptions) {
 			TEDBExprToken Result = GetNewExprToken(TEDBTokenType.ttFUNCREF, TEDBTokenOperator.toIFNULL);
 			try {
 				NextToken();
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParseOr((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParseOr(ParseOptions));
 				if (!SkipSymbol("THEN")  &&  !SkipToken(',')) {
 					ExpectedExpression("THEN or ,");
 				};
-				Result.AddArgument(ParseOr((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParseOr(ParseOptions));
 				if (!SkipSymbol("ELSE")  &&  !SkipToken(',')) {
 					ExpectedExpression("ELSE or ,");
 				};
-				Result.AddArgument(ParseOr((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParseOr(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -545,9 +542,9 @@ namespace Evberel.TelriTia.Data.Engine {
 			try {
 				NextToken();
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParseOr((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParseOr(ParseOptions));
 				ErrorIfNotSkipToken(',');
-				Result.AddArgument(ParseOr((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParseOr(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -567,7 +564,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				NextToken();
 				Result.DataType = TEDBFieldType.ftBoolean;
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParseValue((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParseValue(ParseOptions));
 				ErrorIfNotSkipToken(')');
 			}
 			catch {
@@ -592,7 +589,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				// If the next word is not WHEN, this is the simple form: the target expression is
 				// parsed once here and compared against each WHEN value below.
 				if (!CheckSymbol("WHEN")) {
-					TargetExpr = ParseOr((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished)));
+					TargetExpr = ParseOr(ParseOptions);
 				}
 				else {
 					TargetExpr = null;
@@ -609,15 +606,15 @@ namespace Evberel.TelriTia.Data.Engine {
 							// Each condition needs its own copy of the target, so that freeing the
 							// tree later never frees the same token twice.
 							ConditionExpr.LeftToken = Evberel.TelriTia.Data.Engine.Units.edbexpr.CopyTokens(TargetExpr);
-							ConditionExpr.RightToken = ParseOr((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished)));
+							ConditionExpr.RightToken = ParseOr(ParseOptions);
 						}
 						else {
 							// In the searched form, each WHEN expression is stored directly as the
 							// condition.
-							Result.ArgumentTokens[0].AddArgument(ParseOr((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+							Result.ArgumentTokens[0].AddArgument(ParseOr(ParseOptions));
 						};
 						ErrorIfNotSkipSymbol("THEN");
-						Result.ArgumentTokens[1].AddArgument(ParseOr((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+						Result.ArgumentTokens[1].AddArgument(ParseOr(ParseOptions));
 					}
 					while (SkipSymbol("WHEN"));
 					// A constant TRUE condition is appended after the last WHEN. It pairs with the
@@ -628,7 +625,7 @@ namespace Evberel.TelriTia.Data.Engine {
 					DefaultCaseExpr.DataType = TEDBFieldType.ftBoolean;
 					DefaultCaseExpr.TokenConstant = "TRUE";
 					if (SkipSymbol("ELSE")) {
-						Result.ArgumentTokens[1].AddArgument(ParseOr((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+						Result.ArgumentTokens[1].AddArgument(ParseOr(ParseOptions));
 					}
 					else {
 						// With no ELSE, the result paired with the TRUE condition is a NULL
@@ -659,12 +656,12 @@ namespace Evberel.TelriTia.Data.Engine {
 			try {
 				NextToken();
 				ErrorIfNotSkipToken('(');
-				Result.AddArgument(ParseOr((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+				Result.AddArgument(ParseOr(ParseOptions));
 				while (true) {
 					if (!SkipToken(',')) {
 						break;
 					};
-					Result.AddArgument(ParseOr((TEDBParseOptions)((int)ParseOptions&~(int)(TEDBParseOptions.poCheckFinished))));
+					Result.AddArgument(ParseOr(ParseOptions));
 				};
 				ErrorIfNotSkipToken(')');
 			}

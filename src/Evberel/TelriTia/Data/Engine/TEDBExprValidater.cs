@@ -24,9 +24,6 @@ public partial class TEDBExprValidater: Object
 		internal bool FTransformBooleans;
 		internal TEDBTokenOperator FParamOperator;
 		internal int FParamNum;
-		internal TEDBFunctionValidater[] FFunctionsTable;
-		internal TEDBStatementValidater[] FStatementsTable;
-		internal TEDBControlValidater[] FControlsTable;
 		/// <summary>
 		/// Positions not assigned here, such as 20 to 27, 30, 31, 34 and 62, are left at their
 		/// default null. A lookup at those positions finds no validator.

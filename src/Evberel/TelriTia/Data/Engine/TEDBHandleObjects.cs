@@ -8,6 +8,74 @@ namespace Evberel.TelriTia.Data.Engine
 	using Evberel.TelriTia.Data;
 	using Evberel.TelriTia.Data.Engine.Units;
 
+	/// <summary>
+	/// Base of the objects a TEDBHandleObjects registry holds: Handle is the slot the registry gave
+	/// the object, 0 while it is not registered.
+	/// </summary>
+	[Borland.Delphi.TUnitName("Evberel.TelriTia.Data.Engine.edbcommon")]
+	public class TEDBHandleObject
+	{
+		internal int FHandle;
+
+		public TEDBHandleObject()
+		{
+		}
+
+		static TEDBHandleObject()
+		{
+			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Evberel.TelriTia.Data.Engine.Units.edbcommon).TypeHandle);
+		}
+
+		[Browsable(false)]
+		public int Handle
+		{
+			get
+			{
+				int result = FHandle;
+				return result;
+			}
+			set
+			{
+				FHandle = value;
+			}
+		}
+
+		public void Free()
+		{
+			TObjectHelper.Free(this);
+		}
+
+		[return: TAliasType(typeof(g))]
+		public g ClassType()
+		{
+			return TObjectHelper.ClassType(this);
+		}
+
+		[System.Runtime.InteropServices.ComVisible(false)]
+		[System.CLSCompliant(false)]
+		public class jd : g
+		{
+			public static jd afr;
+
+			public jd()
+			{
+				FInstanceTypeHandle = typeof(TEDBHandleObject).TypeHandle;
+			}
+
+			static jd()
+			{
+				afr = new jd();
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBHandleObject).TypeHandle);
+			}
+
+			public virtual object sp()
+			{
+				object result = new TEDBHandleObject();
+				return result;
+			}
+		}
+	}
+
 	/**
 	 * * TEDBHandleObjects
 	 * */
@@ -84,7 +152,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// first; passing null empties the slot.
 		/// </summary>
 		internal void PutObject(int Value, TEDBHandleObject	ObjectToStore,
-			[DefaultParameterValue(true)] bool FreeStoredObject)
+			[Optional, DefaultParameterValue(true)] bool FreeStoredObject)
 		{
 			if (ObjectToStore != null)
 			{
@@ -124,7 +192,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// Expand step is a sixteenth of the maximum, so a registry of 4096 grows 256 slots at a
 		/// time.
 		/// </summary>
-		public TEDBHandleObjects(int MaximumSize, [DefaultParameterValue(false)] bool ObjectsAreLockable)
+		public TEDBHandleObjects(int MaximumSize, [Optional, DefaultParameterValue(false)] bool ObjectsAreLockable)
 		{
 			FHandles = new TEDBBitmap();
 			FHandles.BitCount = MaximumSize;
@@ -162,7 +230,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// Extends the arrays up to the handle, then takes a write lock on that handle's word;
 		/// false if not lockable or the handle is out of range.
 		/// </summary>
-		public bool LockObject(TEDBHandleObject Value, [DefaultParameterValue(4294967295u)] uint WaitCount, [DefaultParameterValue(0u)] uint WaitTime)
+		public bool LockObject(TEDBHandleObject Value, [Optional, DefaultParameterValue(4294967295u)] uint WaitCount, [Optional, DefaultParameterValue(0u)] uint WaitTime)
 		{
 			bool result;
 			if (FLockableObjects && ValidHandle(Value.Handle))
@@ -197,7 +265,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// <summary>
 		/// Takes the lowest clear bit as the new handle; throws when all handles are used.
 		/// </summary>
-		public void AddObject(TEDBHandleObject Value, [DefaultParameterValue(false)] bool AcquireLock)
+		public void AddObject(TEDBHandleObject Value, [Optional, DefaultParameterValue(false)] bool AcquireLock)
 		{
 			int LHandle;
 			LHandle = 0;
@@ -243,7 +311,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// Handle 0 means unregistered. The object's handle is reset to 0 even when its bit was not
 		/// set.
 		/// </summary>
-		public bool RemoveObject(TEDBHandleObject Value, [DefaultParameterValue(false)] bool ReleaseLock)
+		public bool RemoveObject(TEDBHandleObject Value, [Optional, DefaultParameterValue(false)] bool ReleaseLock)
 		{
 			bool result = false;
 			if (Value.Handle != 0)
@@ -414,7 +482,7 @@ namespace Evberel.TelriTia.Data.Engine
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBHandleObjects).TypeHandle);
 			}
 
-			public virtual object CreateInstance(int MaximumSize, [DefaultParameterValue(false)] bool ObjectsAreLockable)
+			public virtual object CreateInstance(int MaximumSize, [Optional, DefaultParameterValue(false)] bool ObjectsAreLockable)
 			{
 				object result = new TEDBHandleObjects(MaximumSize, ObjectsAreLockable);
 				return result;

@@ -592,6 +592,44 @@ public class TEDBIndexNavigator : TEDBNavigator, IDisposable
     }
     #region Constructors
 
+    [System.Runtime.InteropServices.ComVisible(false)]
+    [CLSCompliant(false)]
+    public class oi : TEDBNavigator.jb
+    {
+        public static TEDBIndexNavigator.oi akw;
+
+        public oi()
+        {
+            FInstanceTypeHandle = typeof(TEDBIndexNavigator).TypeHandle;
+            FClassParent = afp;
+        }
+
+        static oi()
+        {
+            akw = new TEDBIndexNavigator.oi();
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBIndexNavigator).TypeHandle);
+        }
+
+        public virtual object xg(TEDBIndexManager Owner, int Number)
+        {
+            object Result = new TEDBIndexNavigator(Owner, Number);
+            return Result;
+        }
+
+        // The filter and cursor navigators create themselves over the same index manager.
+        public virtual object xg(TEDBLocalFilter OwnerFilter, int Number)
+        {
+            object Result = new TEDBIndexNavigator(OwnerFilter.Cursor.TableManager.IndexManager(), Number);
+            return Result;
+        }
+
+        public virtual object xg(TEDBLocalCursor OwnerCursor, TEDBIndexManager Owner, int Number)
+        {
+            object Result = new TEDBIndexNavigator(Owner, Number);
+            return Result;
+        }
+    }
+
     // TEDBIndexNavigator
     public TEDBIndexNavigator(TEDBIndexManager Owner, int Number)
         : base()

@@ -3,7 +3,6 @@ using Evberel.TelriTia.Data.Engine.Units;
 
 namespace Evberel.TelriTia.Data.Engine
 {
-	[Borland.Delphi.TUnitName("Evberel.TelriTia.Data.Engine.edblocal")]
 	public partial class TEDBLocalExprEvaluator : Evberel.TelriTia.Data.Engine.TEDBExprEvaluator
 	{
 

@@ -7,22 +7,8 @@ using Borland.Vcl;
 using Evberel.TelriTia.Data.Engine.Units;
 namespace Evberel.TelriTia.Data.Engine {
 [Borland.Delphi.TUnitName("Evberel.TelriTia.Data.Engine.edblocal")]
-public class TEDBLocalDatabaseManager: TEDBDatabaseManager
+public partial class TEDBLocalDatabaseManager: TEDBDatabaseManager
 {
-  internal TEDBLocalSessionManager FSessionManager;
-  internal TEDBDatabaseContainer FDatabase;
-  internal TEDBCatalog FCatalog;
-  internal int FUseCount;
-  internal bool FClosing;
-  internal bool FResetting;
-  internal bool FCreateSchemaInformation;
-  internal TEDBCatalogManager FCatalogManager;
-  internal TEDBDatabaseLockManager FLockManager;
-  internal TEDBFileManager FFileManager;
-  internal TEDBTableManagers FTableManagers;
-  internal TEDBViewManagers FViewManagers;
-  internal TEDBRoutineManagers FRoutineManagers;
-  internal bool FInformationSchemaCreated;
   /// <summary>
   /// Always throws code 1303 with the text "Error unpublishing the &lt;type&gt; &lt;name&gt;
   /// (&lt;message&gt;)".

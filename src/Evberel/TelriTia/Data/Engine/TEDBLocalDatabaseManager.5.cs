@@ -350,9 +350,9 @@ namespace Evberel.TelriTia.Data.Engine
             // updates into a new table manager, or changing check constraints and identity columns
             // in place. On success the catalog is committed and NewTable is freed. On failure the
             // alteration is cancelled and, where possible, the source files are restored.
-            TAlterTableFrame LAJ;
+            aj LAJ;
             Boolean LOk;
-            LAJ = new TAlterTableFrame();
+            LAJ = new aj();
             LAJ.ExistingTable = ExistingTable;
             LAJ.TempCopied = false;
             // Validate runs before AlterState is read, so the flags it uses describe a definition
@@ -487,19 +487,19 @@ namespace Evberel.TelriTia.Data.Engine
                                 // backup. On failure, the new table's files are dropped instead.
                                 if (LOk)
                                 {
-                                    BackupSourceTable(ref LAJ);
+                                    CreateAlterBackupCopy(ref LAJ);
                                     try
                                     {
-                                        ReplaceSourceTable(ref LAJ);
+                                        RenameAlteredTable(ref LAJ);
 
                                         if (NewTable.AlterBackupFiles)
-                                            BackupNewTable(ref LAJ);
+                                            DropUnrebuiltBackupCopy(ref LAJ);
                                         else
-                                            BackupExistingTable(ref LAJ);
+                                            DropAlterBackupCopy(ref LAJ);
                                     }
                                     catch (Exception)
                                     {
-                                        RestoreSourceTable(ref LAJ);
+                                        RestoreAlterBackupCopy(ref LAJ);
                                         throw;
                                     }
                                 }
@@ -582,7 +582,7 @@ namespace Evberel.TelriTia.Data.Engine
                         try
                         {
                             FCatalogManager.EndUpdate();
-                            EndAlterTableCleanup(ref LAJ);
+                            AssignAlteredTableCheckSum(ref LAJ);
 
                             FSessionManager.AlterStatus(2, LAJ.ExistingTable, "");
                         }
@@ -600,7 +600,7 @@ namespace Evberel.TelriTia.Data.Engine
                             // TempCopied is true only after the source files were replaced, so
                             // only then are they restored.
                             if (LAJ.TempCopied)
-                                RestoreSourceTable(ref LAJ);
+                                RestoreAlterBackupCopy(ref LAJ);
                             throw;
                         }
                     }

@@ -265,6 +265,35 @@ namespace Evberel.TelriTia.Data.Engine
 
 		#region "TEDBLocalDatabaseManager"
 
+		// Frames: the locals that the nested routines below share with their caller.
+
+		/// <summary>
+		/// Frame of LoadDependenciesTable: the scratch row and row values used for every
+		/// dependency row, and the counters that Insert returns.
+		/// </summary>
+		private struct ak
+		{
+			public TEDBRowsetRow TempNewRow;
+			public TEDBRowsetRowValues TempNewRowValues;
+			public int TempNewRowNumber;
+			public int TempNewRowVersion;
+			public int TempNewRowUpdateCounter;
+		}
+
+		/// <summary>
+		/// Frame of EndAlterTable: the table being altered, its table managers, the alter state,
+		/// the new checksum, and whether the backup copy of the source table was made.
+		/// </summary>
+		private struct aj
+		{
+			public TEDBBaseTable ExistingTable;
+			public TEDBTableManager TempTableManager;
+			public TEDBTableManager TempNewTableManager;
+			public TEDBAlterStates TempAlterState;
+			public uint TempCheckSum;
+			public bool TempCopied;
+		}
+
 		// Methods:
 		private static void InsertDependencyRows( [In] ref ak frame, [In] TEDBLocalDatabaseManager Self, TEDBConfigObject ObjectToUse )
 		{

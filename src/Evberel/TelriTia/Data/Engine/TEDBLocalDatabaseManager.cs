@@ -300,7 +300,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// </summary>
         internal void LoadDependenciesTable()
         {
-            TempLoadRec vTempLoadRec = default(TempLoadRec);
+            ak vTempLoadRec = default(ak);
             int vConstraintIdx;
             TEDBBaseTable vTable;
             TEDBLocalSessionManager LSessionManager = FSessionManager;
@@ -318,16 +318,16 @@ namespace Evberel.TelriTia.Data.Engine
                     {
                         vTable = LCatalog.DefaultSchema.Tables[vTableIdx];
                         vTable.CheckDynamicCreation();
-                        WriteDependencyRow(ref vTempLoadRec, this, LCatalog.DefaultSchema.Tables[vTableIdx]);
+                        InsertDependencyRows(ref vTempLoadRec, this, LCatalog.DefaultSchema.Tables[vTableIdx]);
                         // Column loops start at 1, so the column at index 0 never gets a
                         // dependency row.
                         for (var vColumnIdx = 1; vColumnIdx <= vTable.Columns.Count - 1; ++vColumnIdx)
                         {
-                            WriteDependencyRow(ref vTempLoadRec, this, vTable.Columns[vColumnIdx]);
+                            InsertDependencyRows(ref vTempLoadRec, this, vTable.Columns[vColumnIdx]);
                         }
                         for (vConstraintIdx = 0; vConstraintIdx <= vTable.Constraints.Count - 1; ++vConstraintIdx)
                         {
-                            WriteDependencyRow(ref vTempLoadRec, this, vTable.Constraints[vConstraintIdx]);
+                            InsertDependencyRows(ref vTempLoadRec, this, vTable.Constraints[vConstraintIdx]);
                         }
                         for (var vIndexIdx = 0; vIndexIdx <= vTable.Indexes.Count - 1; ++vIndexIdx)
                         {
@@ -335,7 +335,7 @@ namespace Evberel.TelriTia.Data.Engine
                             // dependency list.
                             if (vTable.Indexes[vIndexIdx].IndexType == TEDBIndexType.itNormal || vTable.Indexes[vIndexIdx].IndexType == TEDBIndexType.itInline)
                             {
-                                WriteDependencyRow(ref vTempLoadRec, this, vTable.Indexes[vIndexIdx]);
+                                InsertDependencyRows(ref vTempLoadRec, this, vTable.Indexes[vIndexIdx]);
                             }
                         }
                     }
@@ -345,16 +345,16 @@ namespace Evberel.TelriTia.Data.Engine
                 {
                     if (LSessionManager.AdministratorUser(LSessionManager.LastCurrentUser) || LCatalog.DefaultSchema.Views[vViewIdx].ObjectVisible(LSessionManager.LastCurrentUser))
                     {
-                        WriteDependencyRow(ref vTempLoadRec, this, LCatalog.DefaultSchema.Views[vViewIdx]);
+                        InsertDependencyRows(ref vTempLoadRec, this, LCatalog.DefaultSchema.Views[vViewIdx]);
                         vView = LCatalog.DefaultSchema.Views[vViewIdx];
                         // As with tables, view columns are read from index 1.
                         for (var vColumnIdx = 1; vColumnIdx <= vView.Columns.Count - 1; ++vColumnIdx)
                         {
-                            WriteDependencyRow(ref vTempLoadRec, this, vView.Columns[vColumnIdx]);
+                            InsertDependencyRows(ref vTempLoadRec, this, vView.Columns[vColumnIdx]);
                         }
                         for (var vIndexIdx = 0; vIndexIdx <= vView.Indexes.Count - 1; ++vIndexIdx)
                         {
-                            WriteDependencyRow(ref vTempLoadRec, this, vView.Indexes[vIndexIdx]);
+                            InsertDependencyRows(ref vTempLoadRec, this, vView.Indexes[vIndexIdx]);
                         }
                     }
                 }
@@ -362,7 +362,7 @@ namespace Evberel.TelriTia.Data.Engine
                 {
                     if (LSessionManager.AdministratorUser(LSessionManager.LastCurrentUser) || LCatalog.DefaultSchema.Routines[vProcedureIdx].ObjectVisible(LSessionManager.LastCurrentUser))
                     {
-                        WriteDependencyRow(ref vTempLoadRec, this, LCatalog.DefaultSchema.Routines[vProcedureIdx]);
+                        InsertDependencyRows(ref vTempLoadRec, this, LCatalog.DefaultSchema.Routines[vProcedureIdx]);
                     }
                 }
             }

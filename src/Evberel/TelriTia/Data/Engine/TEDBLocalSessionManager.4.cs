@@ -12,27 +12,8 @@ using System.ComponentModel;
 /// reports progress and errors as status messages.
 /// </summary>
 [TUnitName("Evberel.TelriTia.Data.Engine.edblocal")]
-public class TEDBLocalSessionManager : TEDBEngineSessionManager
+public partial class TEDBLocalSessionManager : TEDBEngineSessionManager
 {
-	// declarations
-	internal TEDBLocalSessionEngineManagerSettings FSettings;
-	internal bool FCreateConfigInformation;
-	internal TEDBConfig FConfig;
-	internal TEDBConfigManager FConfigManager;
-	internal TEDBFileManager FConfigFileManager;
-	internal TEDBConfigLockManager FLockManager;
-	internal TEDBLogManager FLogManager;
-	internal int FCurrentUserID;
-	internal string FCurrentUserName;
-	internal TEDBUser FCurrentUser;
-	internal string FBackupsStore;
-	internal string FFilesStore;
-	internal string FUpdatesStore;
-	internal string FMigrator;
-	internal string FInformationCollation;
-	internal int FInformationCollationID;
-	internal TEDBCachedUpdatesManager FCachedUpdatesManager;
-	// end declarations
 	protected internal void CopyFileStatus(int Stage, TEDBConfigObject ExistingObject, [In] string FileName)
 	{
 		switch (Stage)

@@ -1,6 +1,5 @@
 using System;
 
-using Borland.Delphi.Classes;
 using Borland.Delphi;
 
 using Evberel.TelriTia.Data.Engine.Units;
@@ -292,7 +291,7 @@ namespace Evberel.TelriTia.Data.Engine
         }
 
         // Methods
-        public override uint CalculateCRC32([System.Runtime.InteropServices.DefaultParameterValue(0)]
+        public override uint CalculateCRC32([System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(0)]
 		int Count)
         {
             uint Result = uint.MaxValue;
@@ -316,7 +315,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// remaining bytes. Neither the size nor the capacity grows, so Count must fit inside the
         /// buffer.
         /// </summary>
-        public void Clear([System.Runtime.InteropServices.DefaultParameterValue(0)]
+        public void Clear([System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(0)]
 		int Count)
         {
             if (Count == 0)
@@ -395,7 +394,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// Copies into Destination's buffer at Destination's position. Neither stream grows, and
         /// neither position moves, so Destination must already be large enough.
         /// </summary>
-        public void MoveTo(TEDBMemoryStream Destination, [System.Runtime.InteropServices.DefaultParameterValue(0)]
+        public void MoveTo(TEDBMemoryStream Destination, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(0)]
 		int Count)
         {
             if (Count == 0)
@@ -444,7 +443,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// Reads directly into the internal buffer at the position without growing it. Count 0
         /// means the smaller of the room left in this stream and the bytes left in the source.
         /// </summary>
-        public int CopyFromStream(TEDBStream Stream, [System.Runtime.InteropServices.DefaultParameterValue(0)]
+        public int CopyFromStream(TEDBStream Stream, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(0)]
 		int Count)
         {
             int Result = 0;
@@ -462,7 +461,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// Count 0 rewinds the source and loads all of it. Data always lands at offset 0, the
         /// stream only ever grows, and this stream's position is left unchanged.
         /// </summary>
-        public int LoadFromStream(TEDBStream Stream, [System.Runtime.InteropServices.DefaultParameterValue(0)]
+        public int LoadFromStream(TEDBStream Stream, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(0)]
 		int Count)
         {
             int Result = 0;
@@ -482,7 +481,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// Writes from the position, with Count 0 meaning the rest of the data, and advances by the
         /// bytes the target reports written.
         /// </summary>
-        public int CopyToStream(TEDBStream Stream, [System.Runtime.InteropServices.DefaultParameterValue(0)]
+        public int CopyToStream(TEDBStream Stream, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(0)]
 		int Count)
         {
             if (Count == 0)
@@ -496,7 +495,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// Writes from offset 0 regardless of the position, with Count 0 meaning the whole size.
         /// The position is not moved.
         /// </summary>
-        public int SaveToStream(TEDBStream Stream, [System.Runtime.InteropServices.DefaultParameterValue(0)]
+        public int SaveToStream(TEDBStream Stream, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(0)]
 		int Count)
         {
             if (Count == 0)
@@ -511,7 +510,7 @@ namespace Evberel.TelriTia.Data.Engine
             FBlowfish.Init(PasswordDigest.AsBytes, 16, null);
         }
 
-        public void Encrypt([System.Runtime.InteropServices.DefaultParameterValue(0)]
+        public void Encrypt([System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(0)]
 		int Count)
         {
             if (Count == 0)
@@ -535,7 +534,7 @@ namespace Evberel.TelriTia.Data.Engine
             }
         }
 
-        public void Decrypt([System.Runtime.InteropServices.DefaultParameterValue(0)]
+        public void Decrypt([System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(0)]
 		int Count)
         {
             if (Count == 0)
@@ -562,7 +561,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// remaining data, and the position advances by the bytes actually read. For example,
         /// Unicode with Count 5 and 6 bytes left decodes 3 characters.
         /// </summary>
-        public void ReadFixedString(ref string Value, int Count, [System.Runtime.InteropServices.DefaultParameterValue(0)]
+        public void ReadFixedString(ref string Value, int Count, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(0)]
 		int CodePage)
         {
             int LBytesAvailable = 0;
@@ -591,8 +590,8 @@ namespace Evberel.TelriTia.Data.Engine
             FPosition += LBytesAvailable;
         }
 
-        public void ReadString(ref string Value, [System.Runtime.InteropServices.DefaultParameterValue(false)]
-		bool WordSized, [System.Runtime.InteropServices.DefaultParameterValue(0)]
+        public void ReadString(ref string Value, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(false)]
+		bool WordSized, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(0)]
 		int CodePage)
         {
             int Count, LBytesAvailable;
@@ -658,7 +657,7 @@ namespace Evberel.TelriTia.Data.Engine
             FPosition += LBytesAvailable;
         }
 
-        public void ReadBytes(ref byte[] Value, [System.Runtime.InteropServices.DefaultParameterValue(false)]
+        public void ReadBytes(ref byte[] Value, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(false)]
 		bool WordSized)
         {
             int LBytesAvailable;
@@ -785,7 +784,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// padded with spaces. For example, "ab" with Count 5 in Unicode takes 10 bytes: 4 of text
         /// and 6 of spaces. Count 0 or less writes nothing.
         /// </summary>
-        public void WriteFixedString([System.Runtime.InteropServices.In] string Value, int Count, [System.Runtime.InteropServices.DefaultParameterValue(0)]
+        public void WriteFixedString([System.Runtime.InteropServices.In] string Value, int Count, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(0)]
 		int CodePage)
         {
             int LBytesToWrite,
@@ -847,9 +846,9 @@ namespace Evberel.TelriTia.Data.Engine
             }
         }
 
-        public void WriteString([System.Runtime.InteropServices.In] string Value, [System.Runtime.InteropServices.DefaultParameterValue(0)]
-		int Count, [System.Runtime.InteropServices.DefaultParameterValue(false)]
-		bool WordSized, [System.Runtime.InteropServices.DefaultParameterValue(0)]
+        public void WriteString([System.Runtime.InteropServices.In] string Value, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(0)]
+		int Count, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(false)]
+		bool WordSized, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(0)]
 		int CodePage)
         {
             // Count 0 means the whole string. A larger Count than Value.Length makes the encoder
@@ -951,8 +950,8 @@ namespace Evberel.TelriTia.Data.Engine
             }
         }
 
-        public void WriteBytes([System.Runtime.InteropServices.In] byte[] Value, [System.Runtime.InteropServices.DefaultParameterValue(0)]
-		int Count, [System.Runtime.InteropServices.DefaultParameterValue(false)]
+        public void WriteBytes([System.Runtime.InteropServices.In] byte[] Value, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(0)]
+		int Count, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(false)]
 		bool WordSized)
         {
             // Count 0 means the whole array. The prefix always records Count, even when Value is

@@ -550,21 +550,24 @@ namespace Evberel.TelriTia.Data.Engine
 		{
 			// Increments first and returns the new value, wrapping rather than overflowing at the
 			// integer limit.
-			int Result = edbmath.WrapIncInteger(ref FLastRowID, 1);
+			FLastRowID = edbmath.WrapIncInteger(FLastRowID, 1);
+			int Result = FLastRowID;
 			return Result;
 		}
 
 		
 		public int GetLastVersion()
 		{
-			int Result = edbmath.WrapIncInteger(ref FLastVersion, 1);
+			FLastVersion = edbmath.WrapIncInteger(FLastVersion, 1);
+			int Result = FLastVersion;
 			return Result;
 		}
 
 		
 		public int GetLastValue(int Index)
 		{
-			int Result = edbmath.WrapIncInteger(ref FLastValues[Index], (FTableManager.Table.Columns[Index].IncrementValue));
+			FLastValues[Index] = edbmath.WrapIncInteger(FLastValues[Index], (FTableManager.Table.Columns[Index].IncrementValue));
+			int Result = FLastValues[Index];
 			return Result;
 		}
 

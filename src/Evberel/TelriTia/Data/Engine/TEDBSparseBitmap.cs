@@ -18,9 +18,9 @@ namespace Evberel.TelriTia.Data.Engine
 		#region Construction
 
 		public TEDBSparseBitmap(
-			[DefaultParameterValueAttribute(true)] bool Minimal,
-			[DefaultParameterValueAttribute(true)] bool OwnsObjects,
-			[DefaultParameterValueAttribute(0)] int InitialLevel
+			[Optional, DefaultParameterValueAttribute(true)] bool Minimal,
+			[Optional, DefaultParameterValueAttribute(true)] bool OwnsObjects,
+			[Optional, DefaultParameterValueAttribute(0)] int InitialLevel
 		)
 		{
 			// Every bitmap owns one root node for its whole life; all bit queries and bitwise
@@ -113,7 +113,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// <param name="Value">The index of the bit in the sparse bitmap that is to be set.</param>
 		/// <param name="StoredObject">An object to store with the bit.</param>
 		/// <param name="FreeStoredObject">True if the stored object is to be freed when the bit is cleared or the sparse bitmap is disposed of, false otherwise.</param>
-		public void SetBit(int Value, object StoredObject, [DefaultParameterValueAttribute(true)] bool FreeStoredObject)
+		public void SetBit(int Value, object StoredObject, [Optional, DefaultParameterValueAttribute(true)] bool FreeStoredObject)
 		{
 			FRootNode.SetBit(Value, StoredObject, FreeStoredObject);
 		}
@@ -124,7 +124,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// </summary>
 		/// <param name="Value">The index of the bit in the sparse bitmap that is to be cleared.</param>
 		/// <param name="FreeStoredObject">True if an object stored with the bit is to be freed, false otherwise.</param>
-		public void ClearBit(int Value, [DefaultParameterValueAttribute(true)] bool FreeStoredObject)
+		public void ClearBit(int Value, [Optional, DefaultParameterValueAttribute(true)] bool FreeStoredObject)
 		{
 			FRootNode.ClearBit(Value, FreeStoredObject);
 		}
@@ -476,8 +476,8 @@ namespace Evberel.TelriTia.Data.Engine
 				RuntimeHelpers.RunClassConstructor(typeof(TEDBSparseBitmap).TypeHandle);
 			}
 
-			public virtual object Create([DefaultParameterValueAttribute(true)] bool Minimal, //* Constructors
-				[DefaultParameterValueAttribute(true)] bool OwnsObjects, [DefaultParameterValueAttribute(0)] int InitialLevel)
+			public virtual object Create([Optional, DefaultParameterValueAttribute(true)] bool Minimal, //* Constructors
+				[Optional, DefaultParameterValueAttribute(true)] bool OwnsObjects, [Optional, DefaultParameterValueAttribute(0)] int InitialLevel)
 			{
 				// Virtual so a descendant metaclass can construct a descendant type with the same
 				// arguments.

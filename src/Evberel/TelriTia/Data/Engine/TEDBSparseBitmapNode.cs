@@ -158,7 +158,7 @@ namespace Evberel.TelriTia.Data.Engine
             }
         }
 
-        internal void PutObject(int Value, object ObjectToStore, [DefaultParameterValue(true)] bool FreeStoredObject)
+        internal void PutObject(int Value, object ObjectToStore, [Optional, DefaultParameterValue(true)] bool FreeStoredObject)
         {
             if (ObjectToStore != null)
             {
@@ -335,7 +335,7 @@ namespace Evberel.TelriTia.Data.Engine
             return result;
         }
 
-        public TEDBSparseBitmapNode(TEDBSparseBitmapNode Owner, int NodeLevel, [DefaultParameterValue(true)] bool Minimal, [DefaultParameterValue(true)] bool OwnsObjects)
+        public TEDBSparseBitmapNode(TEDBSparseBitmapNode Owner, int NodeLevel, [Optional, DefaultParameterValue(true)] bool Minimal, [Optional, DefaultParameterValue(true)] bool OwnsObjects)
         {
             FUpperNode = Owner;
             FLevel = NodeLevel;
@@ -428,7 +428,7 @@ namespace Evberel.TelriTia.Data.Engine
             }
         }
 
-        public void SetBit(int Value, object StoredObject, [DefaultParameterValue(true)] bool FreeStoredObject)
+        public void SetBit(int Value, object StoredObject, [Optional, DefaultParameterValue(true)] bool FreeStoredObject)
         {
             if (FLevel < 3)
             {
@@ -444,7 +444,7 @@ namespace Evberel.TelriTia.Data.Engine
             }
         }
 
-        public bool ClearBit(int Value, [DefaultParameterValue(true)] bool FreeStoredObject)
+        public bool ClearBit(int Value, [Optional, DefaultParameterValue(true)] bool FreeStoredObject)
         {
             int Node;
             bool result;
@@ -1362,7 +1362,7 @@ namespace Evberel.TelriTia.Data.Engine
                 RuntimeHelpers.RunClassConstructor(typeof(TEDBSparseBitmapNode).TypeHandle);
             }
 
-            public virtual object xg(TEDBSparseBitmapNode Owner, int NodeLevel, [DefaultParameterValue(true)] bool Minimal, [DefaultParameterValue(true)] bool OwnsObjects)
+            public virtual object xg(TEDBSparseBitmapNode Owner, int NodeLevel, [Optional, DefaultParameterValue(true)] bool Minimal, [Optional, DefaultParameterValue(true)] bool OwnsObjects)
             {
                 object node = new TEDBSparseBitmapNode(Owner, NodeLevel, Minimal, OwnsObjects);
                 return node;

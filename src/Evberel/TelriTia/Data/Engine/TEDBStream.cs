@@ -59,7 +59,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// even when an exception is thrown. The result is not inverted at the end, so it is the
         /// raw register value.
         /// </summary>
-        public virtual uint CalculateCRC32([System.Runtime.InteropServices.DefaultParameterValue(0)] int Count)
+        public virtual uint CalculateCRC32([System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(0)] int Count)
         {
             uint Result = default(uint);
             int J, BytesRead;
@@ -210,7 +210,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// position 0 when Count is 0. It stops early when a read returns 0 and returns the number
         /// of bytes written.
         /// </summary>
-        public virtual long CopyFrom(TEDBStream Stream, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.DefaultParameterValue(0L)] long Count)
+        public virtual long CopyFrom(TEDBStream Stream, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(0L)] long Count)
         {
             long Result = default(long);
             int BytesRead;
@@ -267,5 +267,22 @@ namespace Evberel.TelriTia.Data.Engine
         {
         }
 
+        [CLSCompliant(false)]
+        [System.Runtime.InteropServices.ComVisible(false)]
+        public class cx : g
+        {
+            public static cx zo;
+
+            public cx()
+            {
+                this.FInstanceTypeHandle = typeof(TEDBStream).TypeHandle;
+            }
+
+            static cx()
+            {
+                zo = new cx();
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBStream).TypeHandle);
+            }
+        }
     }
 }

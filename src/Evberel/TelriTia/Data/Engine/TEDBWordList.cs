@@ -297,7 +297,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// Add and Remove always pass PartialLength 0. Only Search lets the caller pass another
 		/// value to CompareStrings.
 		/// </summary>
-		public bool Search([In] string Value, [DefaultParameterValue(0)] int PartialLength)
+		public bool Search([In] string Value, [Optional, DefaultParameterValue(0)] int PartialLength)
 		{
 			bool result = false;
 			int FindPos = 0;

@@ -99,7 +99,7 @@ public class TClassTEDBTimerThread : TEDBThread.kw
     RuntimeHelpers.RunClassConstructor(typeof(TEDBTimerThread).TypeHandle);
   }
 
-  public override object xg(TEDBThreadTimer ATimer, uint IntervalToUse)
+  public virtual object xg(TEDBThreadTimer ATimer, uint IntervalToUse)
   {
     return new TEDBTimerThread(ATimer,IntervalToUse);
   }

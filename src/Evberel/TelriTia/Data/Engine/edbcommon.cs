@@ -20,6 +20,7 @@ namespace Evberel.TelriTia.Data.Engine
         internal Boolean FFinished; /* protected */
         internal Int32 FReturnValue; /* protected */
         internal TEDBNotifyEvent FOnTerminate; /* protected */
+        internal Exception FFatalException; /* protected */
         #endregion Field Handling
 
         #region Protected/Internal
@@ -74,6 +75,42 @@ namespace Evberel.TelriTia.Data.Engine
             FThreadHandle.Start();
         }
 
+        /// <summary>
+        /// The thread's body. Execute runs unless Terminate came first; an exception it raises is
+        /// kept in FFatalException, so OnTerminate and the finished flag still follow. FreeOnTerminate
+        /// is read before OnTerminate runs, and the object frees itself last.
+        /// </summary>
+        internal void ThreadProc()
+        {
+            bool FreeThread;
+            try
+            {
+                if (!FTerminated)
+                {
+                    try
+                    {
+                        Execute();
+                    }
+                    catch (Exception E)
+                    {
+                        FFatalException = E;
+                    }
+                }
+            }
+            finally
+            {
+                FreeThread = FFreeOnTerminate;
+                DoTerminate();
+                // Set before freeing, so Dispose sees the thread finished and does not wait for
+                // the thread it runs on.
+                FFinished = true;
+                if (FreeThread)
+                {
+                    Borland.Delphi.TObjectHelper.Free(this);
+                }
+            }
+        }
+
         protected internal virtual void DoTerminate()
         {
             if (this.FOnTerminate != null)
@@ -108,7 +145,7 @@ namespace Evberel.TelriTia.Data.Engine
 
         #region Constructors/Destructors
 
-        public TEDBThread([DefaultParameterValue(TEDBThreadPriority.tpNormal)] TEDBThreadPriority ThreadPriority)
+        public TEDBThread([Optional, DefaultParameterValue(TEDBThreadPriority.tpNormal)] TEDBThreadPriority ThreadPriority)
         {
             FPriority = ThreadPriority;
             // The constructor starts the thread immediately, so Execute may run before a derived
@@ -229,6 +266,25 @@ namespace Evberel.TelriTia.Data.Engine
         }
 
         #endregion
+
+        [CLSCompliant(false)]
+        [ComVisible(false)]
+        public class kw : TEDBHandleObject.jd
+        {
+            public static kw ahk;
+
+            public kw()
+            {
+                FInstanceTypeHandle = typeof(TEDBThread).TypeHandle;
+                FClassParent = TEDBHandleObject.jd.afr;
+            }
+
+            static kw()
+            {
+                ahk = new kw();
+                RuntimeHelpers.RunClassConstructor(typeof(TEDBThread).TypeHandle);
+            }
+        }
 
         /// <summary>
         /// This only sets a flag; Execute must poll Terminated for the thread to actually stop.
@@ -366,6 +422,40 @@ namespace Evberel.TelriTia.Data.Engine
 
     }
     #endregion /* TEDBEvent */
+    #region TEDBCriticalSection
+
+    /// <summary>
+    /// Lock built on Monitor over this instance; Enter and Leave must be paired on the same thread,
+    /// and Dispose only sets a flag.
+    /// </summary>
+    [Borland.Delphi.TUnitName("Evberel.TelriTia.Data.Engine.edbcommon")]
+    public class TEDBCriticalSection : IDisposable
+    {
+        protected internal bool Disposed_;
+
+        public TEDBCriticalSection()
+        {
+        }
+
+        public virtual void Dispose()
+        {
+            if (!Disposed_)
+            {
+                Disposed_ = true;
+            }
+        }
+
+        public void Enter()
+        {
+            Monitor.Enter((object)this);
+        }
+
+        public void Leave()
+        {
+            Monitor.Exit((object)this);
+        }
+    }
+    #endregion /* TEDBCriticalSection */
 
     #endregion Classes
 }

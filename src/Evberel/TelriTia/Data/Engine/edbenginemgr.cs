@@ -17,14 +17,14 @@ using Evberel.TelriTia.Data.Engine.Units;
   public class TEDBEngineOSFileManager : TEDBOSFileManager
   {
     [CLSCompliant(false), ComVisible(false)]
-    public class kk : TEDBOSFileManager.dm
+    public class kk : TEDBOSFileManager.MetaTEDBOSFileManager
     {
       public static kk agy = new kk();
 
       public kk()
       {
         FInstanceTypeHandle = typeof(TEDBEngineOSFileManager).TypeHandle;
-        base.FClassParent = TEDBOSFileManager.dm.aad;
+        base.FClassParent = TEDBOSFileManager.MetaTEDBOSFileManager.Instance;
       }
 
       static kk() 
@@ -32,7 +32,7 @@ using Evberel.TelriTia.Data.Engine.Units;
         RuntimeHelpers.RunClassConstructor(typeof(TEDBEngineOSFileManager).TypeHandle);
       }
 
-      public override object xg(TEDBEnvironment EnvironmentToUse, TEDBEngineManager EngineManagerToUse)
+      public virtual object xg(TEDBEnvironment EnvironmentToUse, TEDBEngineManager EngineManagerToUse)
       {
         object Result;
         Result = new TEDBEngineOSFileManager(EnvironmentToUse, EngineManagerToUse);

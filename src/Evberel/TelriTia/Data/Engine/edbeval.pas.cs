@@ -23,6 +23,15 @@ namespace Evberel.TelriTia.Data.Engine
 		internal TEDBFunctionEvaluator[] FFunctionsTable = new TEDBFunctionEvaluator[93];
 
 		/// <summary>
+		/// True for a value that is neither infinite nor NaN; the float results below are checked
+		/// with it before they are stored.
+		/// </summary>
+		internal static bool IsFinite(double Value)
+		{
+			return !double.IsInfinity(Value) && !double.IsNaN(Value);
+		}
+
+		/// <summary>
 		/// Fills the operator table. Each index here must equal the operator's ordinal offset from
 		/// toADD, because EvaluateNextToken dispatches by that offset.
 		/// </summary>
@@ -279,7 +288,7 @@ namespace Evberel.TelriTia.Data.Engine
 								// instead of storing Infinity.
 								case (int) TEDBDataType.dtFLOAT:
 									double R;
-									if (double.IsFinite(R = Token.LeftToken.Value.AsSmallInt
+									if (IsFinite(R = Token.LeftToken.Value.AsSmallInt
 										+ Token.RightToken.Value.AsDouble))
 										Token.Value.AsDouble = R;
 									else
@@ -317,7 +326,7 @@ namespace Evberel.TelriTia.Data.Engine
 
 								case (int) TEDBDataType.dtFLOAT:
 									double R;
-									if (double.IsFinite(R = Token.LeftToken.Value.AsInteger
+									if (IsFinite(R = Token.LeftToken.Value.AsInteger
 										+ Token.RightToken.Value.AsDouble))
 										Token.Value.AsDouble = R;
 									else
@@ -358,7 +367,7 @@ namespace Evberel.TelriTia.Data.Engine
 									// The LARGEINT is converted to double, and that conversion is
 									// checked for finiteness before the addition. The sum is then
 									// checked again.
-									if (double.IsFinite(R = (double.IsFinite(R =
+									if (IsFinite(R = (IsFinite(R =
 											(double) Token.LeftToken.Value.AsLargeInt)
 										? R
 										: throw new OverflowException()) + Token.RightToken.Value.AsDouble))
@@ -380,7 +389,7 @@ namespace Evberel.TelriTia.Data.Engine
 							{
 								case (int) TEDBDataType.dtSHORTINT:
 									double R;
-									if (double.IsFinite(R = Token.LeftToken.Value.AsDouble
+									if (IsFinite(R = Token.LeftToken.Value.AsDouble
 										+ Token.RightToken.Value.AsSmallInt))
 										Token.Value.AsDouble = R;
 									else
@@ -388,7 +397,7 @@ namespace Evberel.TelriTia.Data.Engine
 									break;
 
 								case (int) TEDBDataType.dtINTEGER:
-									if (double.IsFinite(R = Token.LeftToken.Value.AsDouble
+									if (IsFinite(R = Token.LeftToken.Value.AsDouble
 										+ Token.RightToken.Value.AsInteger))
 										Token.Value.AsDouble = R;
 									else
@@ -396,8 +405,8 @@ namespace Evberel.TelriTia.Data.Engine
 									break;
 
 								case (int) TEDBDataType.dtLARGEINT:
-									if (double.IsFinite(R = Token.LeftToken.Value.AsDouble
-										+ (double.IsFinite(R =
+									if (IsFinite(R = Token.LeftToken.Value.AsDouble
+										+ (IsFinite(R =
 											(double) Token.RightToken.Value.AsLargeInt)
 											? R
 											: throw new OverflowException())))
@@ -407,7 +416,7 @@ namespace Evberel.TelriTia.Data.Engine
 									break;
 
 								case (int) TEDBDataType.dtFLOAT:
-									if (double.IsFinite(R = Token.LeftToken.Value.AsDouble
+									if (IsFinite(R = Token.LeftToken.Value.AsDouble
 										+ Token.RightToken.Value.AsDouble))
 										Token.Value.AsDouble = R;
 									else
@@ -610,7 +619,7 @@ namespace Evberel.TelriTia.Data.Engine
 							else
 							{
 								double R;
-								if (double.IsFinite(R = (double) Token.LeftToken.Value.AsSmallInt
+								if (IsFinite(R = (double) Token.LeftToken.Value.AsSmallInt
 									/ (double) Token.RightToken.Value.AsSmallInt))
 									Token.Value.AsDouble = R;
 								else
@@ -625,7 +634,7 @@ namespace Evberel.TelriTia.Data.Engine
 							else
 							{
 								double R;
-								if (double.IsFinite(R = (double) Token.LeftToken.Value.AsSmallInt
+								if (IsFinite(R = (double) Token.LeftToken.Value.AsSmallInt
 									/ (double) Token.RightToken.Value.AsInteger))
 									Token.Value.AsDouble = R;
 								else
@@ -640,9 +649,9 @@ namespace Evberel.TelriTia.Data.Engine
 							else
 							{
 								double R;
-								if (double.IsFinite(R =
+								if (IsFinite(R =
 									Token.LeftToken.Value.AsSmallInt
-									/ (double.IsFinite(R = (double) Token.RightToken.Value.AsLargeInt)
+									/ (IsFinite(R = (double) Token.RightToken.Value.AsLargeInt)
 										? R
 										: throw new OverflowException())))
 									Token.Value.AsDouble = R;
@@ -658,7 +667,7 @@ namespace Evberel.TelriTia.Data.Engine
 							else
 							{
 								double R;
-								if (double.IsFinite(R = Token.LeftToken.Value.AsSmallInt
+								if (IsFinite(R = Token.LeftToken.Value.AsSmallInt
 									/ Token.RightToken.Value.AsDouble))
 									Token.Value.AsDouble = R;
 								else
@@ -689,7 +698,7 @@ namespace Evberel.TelriTia.Data.Engine
 							else
 							{
 								double R;
-								if (double.IsFinite(R = (double) Token.LeftToken.Value.AsInteger
+								if (IsFinite(R = (double) Token.LeftToken.Value.AsInteger
 									/ (double) Token.RightToken.Value.AsSmallInt))
 									Token.Value.AsDouble = R;
 								else
@@ -704,7 +713,7 @@ namespace Evberel.TelriTia.Data.Engine
 							else
 							{
 								double R;
-								if (double.IsFinite(R = (double) Token.LeftToken.Value.AsInteger
+								if (IsFinite(R = (double) Token.LeftToken.Value.AsInteger
 									/ (double) Token.RightToken.Value.AsInteger))
 									Token.Value.AsDouble = R;
 								else
@@ -719,8 +728,8 @@ namespace Evberel.TelriTia.Data.Engine
 							else
 							{
 								double R;
-								if (double.IsFinite(R = Token.LeftToken.Value.AsInteger
-									/ (double.IsFinite(R = (double) Token.RightToken.Value.AsLargeInt)
+								if (IsFinite(R = Token.LeftToken.Value.AsInteger
+									/ (IsFinite(R = (double) Token.RightToken.Value.AsLargeInt)
 										? R
 										: throw new OverflowException())))
 									Token.Value.AsDouble = R;
@@ -736,7 +745,7 @@ namespace Evberel.TelriTia.Data.Engine
 							else
 							{
 								double R;
-								if (double.IsFinite(R = (Token.LeftToken.Value.AsInteger
+								if (IsFinite(R = (Token.LeftToken.Value.AsInteger
 									/ Token.RightToken.Value.AsDouble)))
 									Token.Value.AsDouble = R;
 								else
@@ -765,8 +774,8 @@ namespace Evberel.TelriTia.Data.Engine
 							else
 							{
 								double R;
-								if (double.IsFinite(R =
-									(double.IsFinite(R = (double) Token.LeftToken.Value.AsLargeInt)
+								if (IsFinite(R =
+									(IsFinite(R = (double) Token.LeftToken.Value.AsLargeInt)
 										   ? R
 										   : throw new OverflowException())
 									   / Token.RightToken.Value.AsSmallInt))
@@ -783,8 +792,8 @@ namespace Evberel.TelriTia.Data.Engine
 							else
 							{
 								double R;
-								if (double.IsFinite(R =
-									(double.IsFinite(R =
+								if (IsFinite(R =
+									(IsFinite(R =
 											(double) Token.LeftToken.Value.AsLargeInt)
 										? R
 										: throw new OverflowException())
@@ -802,11 +811,11 @@ namespace Evberel.TelriTia.Data.Engine
 							else
 							{
 								double R;
-								if (double.IsFinite(R =
-									(double.IsFinite(R = (double) Token.LeftToken.Value.AsLargeInt)
+								if (IsFinite(R =
+									(IsFinite(R = (double) Token.LeftToken.Value.AsLargeInt)
 										? R
 										: throw new OverflowException())
-									/ (double.IsFinite(R = (double) Token.RightToken.Value.AsLargeInt)
+									/ (IsFinite(R = (double) Token.RightToken.Value.AsLargeInt)
 										? R
 										: throw new OverflowException())))
 									Token.Value.AsDouble = R;
@@ -822,8 +831,8 @@ namespace Evberel.TelriTia.Data.Engine
 							else
 							{
 								double R;
-								if (double.IsFinite(R =
-									(double.IsFinite(R = (double) Token.LeftToken.Value.AsLargeInt)
+								if (IsFinite(R =
+									(IsFinite(R = (double) Token.LeftToken.Value.AsLargeInt)
 										   ? R
 										   : throw new OverflowException())
 									   / Token.RightToken.Value.AsDouble))
@@ -854,7 +863,7 @@ namespace Evberel.TelriTia.Data.Engine
 							else
 							{
 								double R;
-								if (double.IsFinite(R = Token.LeftToken.Value.AsDouble
+								if (IsFinite(R = Token.LeftToken.Value.AsDouble
 									/ Token.RightToken.Value.AsSmallInt))
 									Token.Value.AsDouble = R;
 								else
@@ -869,7 +878,7 @@ namespace Evberel.TelriTia.Data.Engine
 							else
 							{
 								double R;
-								if (double.IsFinite(R = Token.LeftToken.Value.AsDouble
+								if (IsFinite(R = Token.LeftToken.Value.AsDouble
 									/ Token.RightToken.Value.AsInteger))
 									Token.Value.AsDouble = R;
 								else
@@ -884,8 +893,8 @@ namespace Evberel.TelriTia.Data.Engine
 							else
 							{
 								double R;
-								if (double.IsFinite(R = Token.LeftToken.Value.AsDouble
-									/ (double.IsFinite(R = (double) Token.RightToken.Value.AsLargeInt)
+								if (IsFinite(R = Token.LeftToken.Value.AsDouble
+									/ (IsFinite(R = (double) Token.RightToken.Value.AsLargeInt)
 										? R
 										: throw new OverflowException())))
 									Token.Value.AsDouble = R;
@@ -901,7 +910,7 @@ namespace Evberel.TelriTia.Data.Engine
 							else
 							{
 								double R;
-								if (double.IsFinite(R = Token.LeftToken.Value.AsDouble
+								if (IsFinite(R = Token.LeftToken.Value.AsDouble
 									/ Token.RightToken.Value.AsDouble))
 									Token.Value.AsDouble = R;
 								else
@@ -1320,7 +1329,7 @@ namespace Evberel.TelriTia.Data.Engine
 
 						case (int) TEDBDataType.dtFLOAT:
 							double R;
-							if (double.IsFinite(R = Token.LeftToken.Value.AsSmallInt
+							if (IsFinite(R = Token.LeftToken.Value.AsSmallInt
 								* Token.RightToken.Value.AsDouble))
 								Token.Value.AsDouble = R;
 							else
@@ -1355,7 +1364,7 @@ namespace Evberel.TelriTia.Data.Engine
 
 						case (int) TEDBDataType.dtFLOAT:
 							double R;
-							if (double.IsFinite(R = Token.LeftToken.Value.AsInteger
+							if (IsFinite(R = Token.LeftToken.Value.AsInteger
 								* Token.RightToken.Value.AsDouble))
 								Token.Value.AsDouble = R;
 							else
@@ -1390,8 +1399,8 @@ namespace Evberel.TelriTia.Data.Engine
 
 						case (int) TEDBDataType.dtFLOAT:
 							double R;
-							if (double.IsFinite(R =
-								(double.IsFinite(R = (double) Token.LeftToken.Value.AsLargeInt)
+							if (IsFinite(R =
+								(IsFinite(R = (double) Token.LeftToken.Value.AsLargeInt)
 									   ? R
 									   : throw new OverflowException())
 								   * Token.RightToken.Value.AsDouble))
@@ -1413,7 +1422,7 @@ namespace Evberel.TelriTia.Data.Engine
 					{
 						case (int) TEDBDataType.dtSHORTINT:
 							double R;
-							if (double.IsFinite(R = Token.LeftToken.Value.AsDouble
+							if (IsFinite(R = Token.LeftToken.Value.AsDouble
 								* Token.RightToken.Value.AsSmallInt))
 								Token.Value.AsDouble = R;
 							else
@@ -1421,7 +1430,7 @@ namespace Evberel.TelriTia.Data.Engine
 							break;
 
 						case (int) TEDBDataType.dtINTEGER:
-							if (double.IsFinite(R = Token.LeftToken.Value.AsDouble
+							if (IsFinite(R = Token.LeftToken.Value.AsDouble
 								* Token.RightToken.Value.AsInteger))
 								Token.Value.AsDouble = R;
 							else
@@ -1429,8 +1438,8 @@ namespace Evberel.TelriTia.Data.Engine
 							break;
 
 						case (int) TEDBDataType.dtLARGEINT:
-							if (double.IsFinite(R = Token.LeftToken.Value.AsDouble
-								* (double.IsFinite(R = (double) Token.RightToken.Value.AsLargeInt)
+							if (IsFinite(R = Token.LeftToken.Value.AsDouble
+								* (IsFinite(R = (double) Token.RightToken.Value.AsLargeInt)
 									? R
 									: throw new OverflowException())))
 								Token.Value.AsDouble = R;
@@ -1439,7 +1448,7 @@ namespace Evberel.TelriTia.Data.Engine
 							break;
 
 						case (int) TEDBDataType.dtFLOAT:
-							if (double.IsFinite(R = Token.LeftToken.Value.AsDouble
+							if (IsFinite(R = Token.LeftToken.Value.AsDouble
 								* Token.RightToken.Value.AsDouble))
 								Token.Value.AsDouble = R;
 							else
@@ -1611,7 +1620,7 @@ namespace Evberel.TelriTia.Data.Engine
 
 					case (int) TEDBDataType.dtFLOAT:
 						double R;
-						if (double.IsFinite(R = -Token.LeftToken.Value.AsDouble))
+						if (IsFinite(R = -Token.LeftToken.Value.AsDouble))
 							Token.Value.AsDouble = R;
 						else
 							throw new OverflowException();
@@ -1722,7 +1731,7 @@ namespace Evberel.TelriTia.Data.Engine
 
 						case (int) TEDBDataType.dtFLOAT:
 							double R;
-							if (double.IsFinite(R = Token.LeftToken.Value.AsSmallInt
+							if (IsFinite(R = Token.LeftToken.Value.AsSmallInt
 								- Token.RightToken.Value.AsDouble))
 								Token.Value.AsDouble = R;
 							else
@@ -1757,7 +1766,7 @@ namespace Evberel.TelriTia.Data.Engine
 
 						case (int) TEDBDataType.dtFLOAT:
 							double R;
-							if (double.IsFinite(R = Token.LeftToken.Value.AsInteger
+							if (IsFinite(R = Token.LeftToken.Value.AsInteger
 								- Token.RightToken.Value.AsDouble))
 								Token.Value.AsDouble = R;
 							else
@@ -1792,8 +1801,8 @@ namespace Evberel.TelriTia.Data.Engine
 
 						case (int) TEDBDataType.dtFLOAT:
 							double R;
-							if (double.IsFinite(R =
-								(double.IsFinite(R = (double) Token.LeftToken.Value.AsLargeInt)
+							if (IsFinite(R =
+								(IsFinite(R = (double) Token.LeftToken.Value.AsLargeInt)
 									   ? R
 									   : throw new OverflowException())
 								   - Token.RightToken.Value.AsDouble))
@@ -1815,7 +1824,7 @@ namespace Evberel.TelriTia.Data.Engine
 					{
 						case (int) TEDBDataType.dtSHORTINT:
 							double R;
-							if (double.IsFinite(R = Token.LeftToken.Value.AsDouble
+							if (IsFinite(R = Token.LeftToken.Value.AsDouble
 								- Token.RightToken.Value.AsSmallInt))
 								Token.Value.AsDouble = R;
 							else
@@ -1823,7 +1832,7 @@ namespace Evberel.TelriTia.Data.Engine
 							break;
 
 						case (int) TEDBDataType.dtINTEGER:
-							if (double.IsFinite(R = Token.LeftToken.Value.AsDouble
+							if (IsFinite(R = Token.LeftToken.Value.AsDouble
 								- Token.RightToken.Value.AsInteger))
 								Token.Value.AsDouble = R;
 							else
@@ -1831,8 +1840,8 @@ namespace Evberel.TelriTia.Data.Engine
 							break;
 
 						case (int) TEDBDataType.dtLARGEINT:
-							if (double.IsFinite(R = Token.LeftToken.Value.AsDouble
-								- (double.IsFinite(R = (double) Token.RightToken.Value.AsLargeInt)
+							if (IsFinite(R = Token.LeftToken.Value.AsDouble
+								- (IsFinite(R = (double) Token.RightToken.Value.AsLargeInt)
 									? R
 									: throw new OverflowException())))
 								Token.Value.AsDouble = R;
@@ -1841,7 +1850,7 @@ namespace Evberel.TelriTia.Data.Engine
 							break;
 
 						case (int) TEDBDataType.dtFLOAT:
-							if (double.IsFinite(R = Token.LeftToken.Value.AsDouble
+							if (IsFinite(R = Token.LeftToken.Value.AsDouble
 								- Token.RightToken.Value.AsDouble))
 								Token.Value.AsDouble = R;
 							else
@@ -2486,7 +2495,7 @@ namespace Evberel.TelriTia.Data.Engine
 
 					case (int) TEDBDataType.dtFLOAT:
 						double R;
-						if (double.IsFinite(R = Math.Abs(Token.ArgumentTokens[0].Value.AsDouble)))
+						if (IsFinite(R = Math.Abs(Token.ArgumentTokens[0].Value.AsDouble)))
 							Token.Value.AsDouble = R;
 						else
 							throw new OverflowException();
@@ -2496,7 +2505,7 @@ namespace Evberel.TelriTia.Data.Engine
 						double LongResult;
 						// The absolute value of CURRENCY is taken through a double and converted
 						// back, so it is limited to the precision that survives that round trip.
-						if (double.IsFinite(LongResult =
+						if (IsFinite(LongResult =
 							Math.Abs((double) Token.ArgumentTokens[0].Value.AsCurrency)))
 							Token.Value.AsCurrency = (Currency) LongResult;
 						else
@@ -2634,7 +2643,7 @@ namespace Evberel.TelriTia.Data.Engine
 						double R;
 						if (Token.ArgumentTokens[2].Value.AsInteger != 0)
 						{
-							if (double.IsFinite(R = Token.ArgumentTokens[1].Value.AsDouble
+							if (IsFinite(R = Token.ArgumentTokens[1].Value.AsDouble
 								/ Token.ArgumentTokens[2].Value.AsInteger))
 								Token.Value.AsDouble = R;
 							else
@@ -3717,7 +3726,7 @@ namespace Evberel.TelriTia.Data.Engine
 						break;
 
 					case (int) TEDBDataType.dtFLOAT:
-						if (double.IsFinite(R = Token.Value.AsDouble
+						if (IsFinite(R = Token.Value.AsDouble
 							+ Token.ArgumentTokens[1].Value.AsDouble))
 							Token.Value.AsDouble = R;
 						else
@@ -3829,7 +3838,7 @@ namespace Evberel.TelriTia.Data.Engine
 						// The square is formed in double, so a large INTEGER sum cannot overflow
 						// int here.
 						int TempInt = Token.ArgumentTokens[1].Value.AsInteger;
-						if (double.IsFinite(LongResult = (TempInt * (double) TempInt)
+						if (IsFinite(LongResult = (TempInt * (double) TempInt)
 							/ Token.ArgumentTokens[3].Value.AsInteger))
 							IntermediateResult = LongResult;
 						else
@@ -3843,7 +3852,7 @@ namespace Evberel.TelriTia.Data.Engine
 					if (Token.ArgumentTokens[3].Value.AsInteger != 0)
 					{
 						double TempFloat = Token.ArgumentTokens[1].Value.AsLargeInt;
-						if (double.IsFinite(LongResult = TempFloat
+						if (IsFinite(LongResult = TempFloat
 							* TempFloat / Token.ArgumentTokens[3].Value.AsInteger))
 							IntermediateResult = LongResult;
 						else
@@ -3857,7 +3866,7 @@ namespace Evberel.TelriTia.Data.Engine
 					if (Token.ArgumentTokens[3].Value.AsInteger != 0)
 					{
 						double TempFloat = Token.ArgumentTokens[1].Value.AsDouble;
-						if (double.IsFinite(LongResult = TempFloat
+						if (IsFinite(LongResult = TempFloat
 							* TempFloat / Token.ArgumentTokens[3].Value.AsInteger))
 							IntermediateResult = LongResult;
 						else
@@ -3871,7 +3880,7 @@ namespace Evberel.TelriTia.Data.Engine
 					if (Token.ArgumentTokens[3].Value.AsInteger != 0)
 					{
 						double TempFloat = (double) Token.ArgumentTokens[1].Value.AsCurrency;
-						if (double.IsFinite(LongResult = TempFloat
+						if (IsFinite(LongResult = TempFloat
 							* TempFloat / Token.ArgumentTokens[3].Value.AsInteger))
 							IntermediateResult = LongResult;
 						else
@@ -3882,14 +3891,14 @@ namespace Evberel.TelriTia.Data.Engine
 					break;
 			} // switch
 
-			if (double.IsFinite(IntermediateResult =
+			if (IsFinite(IntermediateResult =
 				Token.ArgumentTokens[2].Value.AsDouble - IntermediateResult))
 			{
 				// With a single row, n - 1 is zero and the deviation is 0 rather than a division
 				// error.
 				if (Token.ArgumentTokens[3].Value.AsInteger - 1 != 0)
 				{
-					if (double.IsFinite(LongResult = IntermediateResult
+					if (IsFinite(LongResult = IntermediateResult
 						/ (Token.ArgumentTokens[3].Value.AsInteger - 1)))
 						Token.Value.AsDouble = Borland.Delphi.Units.System.Sqrt(LongResult);
 					else

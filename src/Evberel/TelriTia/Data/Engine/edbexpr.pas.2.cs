@@ -124,11 +124,11 @@ namespace Evberel.TelriTia.Data.Engine
                     // PATH is required in ALTER MODULE. A missing PATH raises an error before any
                     // path value is read.
                     ErrorIfNotSkipSymbol("PATH");
-                    t.AddArgument(ParseValue(TEDBParseOptions.poNONE)); // Path name
+                    t.AddArgument(ParseValue(0)); // Path name
                     // The description is optional, but a null is still added without it. This
                     // keeps the argument count fixed, so later code can read by position.
                     if (SkipSymbol("DESCRIPTION"))
-                        t.AddArgument(ParseValue(TEDBParseOptions.poNONE)); // Description
+                        t.AddArgument(ParseValue(0)); // Description
                     else
                         t.AddArgument(null); // Description
                 }
@@ -182,7 +182,7 @@ namespace Evberel.TelriTia.Data.Engine
                         t.AddArgument(null); // New name
                         t.AddArgument(null); // Inline
                         if (SkipSymbol("DESCRIPTION"))
-                            t.AddArgument(ParseValue(TEDBParseOptions.poNONE)); // Description
+                            t.AddArgument(ParseValue(0)); // Description
                         else
                             t.AddArgument(null); // Description
                     }
@@ -216,7 +216,7 @@ namespace Evberel.TelriTia.Data.Engine
                     // at the third position.
                     t.AddArgument(null); // New name
                     if (SkipSymbol("DESCRIPTION"))
-                        t.AddArgument(ParseValue(TEDBParseOptions.poNONE)); // Description
+                        t.AddArgument(ParseValue(0)); // Description
                     else
                         t.AddArgument(null); // Description
                 }
@@ -243,7 +243,7 @@ namespace Evberel.TelriTia.Data.Engine
                     // at the third position, as for word generators.
                     t.AddArgument(null); // New name
                     if (SkipSymbol("DESCRIPTION"))
-                        t.AddArgument(ParseValue(TEDBParseOptions.poNONE)); // Description
+                        t.AddArgument(ParseValue(0)); // Description
                     else
                         t.AddArgument(null); // Description
                 }
@@ -265,9 +265,7 @@ namespace Evberel.TelriTia.Data.Engine
                 try
                 {
                     t.TokenID = 9; // toTABLE
-                    // The lock flag is cleared for the table name alone. The full ParseOptions,
-                    // including the lock flag, still goes to ParseTableAlter.
-                    t.AddArgument(ParseTableName((ParseOptions & ~TEDBParseOptions.poLOCK), "")); // Table name
+                    t.AddArgument(ParseTableName(ParseOptions, "")); // Table name
                     ParseTableAlter(t, ParseOptions);
                     // Table extensions are parsed only after the alter clauses, so they must
                     // follow those clauses in the statement text.
@@ -615,10 +613,9 @@ namespace Evberel.TelriTia.Data.Engine
                 try
                 {
                     t.TokenID = 9; // toTABLE
-                    // Both names are parsed with the lock flag cleared.
-                    t.AddArgument(ParseTableName((ParseOptions & ~TEDBParseOptions.poLOCK), "")); // Table name
+                    t.AddArgument(ParseTableName(ParseOptions, "")); // Table name
                     ErrorIfNotSkipSymbol("TO");
-                    t.AddArgument(ParseTableName((ParseOptions & ~TEDBParseOptions.poLOCK), "")); // New table name
+                    t.AddArgument(ParseTableName(ParseOptions, "")); // New table name
                 }
                 catch (Exception E)
                 {
@@ -664,7 +661,7 @@ namespace Evberel.TelriTia.Data.Engine
                     // Index names are scoped by table, so ON <table> is required between the index
                     // name and TO. The arguments are index, table, new index.
                     ErrorIfNotSkipSymbol("ON");
-                    t.AddArgument(ParseTableName((ParseOptions & ~TEDBParseOptions.poLOCK), "")); // Table name
+                    t.AddArgument(ParseTableName(ParseOptions, "")); // Table name
                     ErrorIfNotSkipSymbol("TO");
                     t.AddArgument(ParseIndexName()); // New index name
                 }
@@ -692,7 +689,7 @@ namespace Evberel.TelriTia.Data.Engine
                     // This null holds the second slot, so the table name comes third. ENABLE
                     // TRIGGER uses the same layout.
                     t.AddArgument(null);
-                    t.AddArgument(ParseTableName((ParseOptions & ~TEDBParseOptions.poLOCK), "")); // Table name
+                    t.AddArgument(ParseTableName(ParseOptions, "")); // Table name
                     ErrorIfNotSkipSymbol("TO");
                     t.AddArgument(ParseTriggerName()); // New trigger name
                 }
@@ -823,7 +820,7 @@ namespace Evberel.TelriTia.Data.Engine
 
             try
             {
-                t.AddArgument(ParseTableName((ParseOptions & ~TEDBParseOptions.poLOCK), "")); // Table name
+                t.AddArgument(ParseTableName(ParseOptions, "")); // Table name
                 if (SkipSymbol("IGNORE"))
                 {
                     // IGNORE must be followed by CONSTRAINTS, or an error is raised. Once
@@ -877,7 +874,7 @@ namespace Evberel.TelriTia.Data.Engine
                     // This placeholder keeps the table name third, matching the layout of RENAME
                     // TRIGGER.
                     t.AddArgument(null);
-                    t.AddArgument(ParseTableName((ParseOptions & ~TEDBParseOptions.poLOCK), "")); // Table name
+                    t.AddArgument(ParseTableName(ParseOptions, "")); // Table name
                 }
                 catch (Exception E)
                 {
@@ -903,7 +900,7 @@ namespace Evberel.TelriTia.Data.Engine
                     ErrorIfNotSkipSymbol("ON");
 
                     t.AddArgument(null);
-                    t.AddArgument(ParseTableName((ParseOptions & ~TEDBParseOptions.poLOCK), "")); // Table name
+                    t.AddArgument(ParseTableName(ParseOptions, "")); // Table name
                 }
                 catch (Exception E)
                 {

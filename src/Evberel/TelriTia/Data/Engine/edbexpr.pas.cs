@@ -44,9 +44,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 this.ErrorIfNotSkipToken('(');
                 Result.AddArgument(this.ParseCursorRef());
                 this.ErrorIfNotSkipToken(',');
-                // Clearing poAllowColumnRefs applies only to this argument. The caller's
-                // ParseOptions value is left unchanged for later use.
-                Result.AddArgument(this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowColumnRefs));
+                Result.AddArgument(this.ParsePlusMinus(ParseOptions));
                 this.ErrorIfNotSkipToken(')');
             } catch (System.Exception __e) {
                 object E = __e is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)__e).WrappedException : __e;
@@ -150,9 +148,9 @@ namespace Evberel.TelriTia.Data.Engine {
                 this.NextToken();
                 Result.DataType= 6;
                 this.ErrorIfNotSkipToken('(');
-                Result.AddArgument(this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowColumnRefs));
+                Result.AddArgument(this.ParsePlusMinus(ParseOptions));
                 this.ErrorIfNotSkipToken(',');
-                Result.AddArgument(this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowColumnRefs));
+                Result.AddArgument(this.ParsePlusMinus(ParseOptions));
                 this.ErrorIfNotSkipToken(')');
             } catch (System.Exception __e) {
                 object E = __e is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)__e).WrappedException : __e;

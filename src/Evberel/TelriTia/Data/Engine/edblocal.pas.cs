@@ -16,25 +16,8 @@ namespace Evberel.TelriTia.Data.Engine
 
 	using Evberel.TelriTia.Data.Engine.Units;
 	
-	[Borland.Delphi.TUnitName("Evberel.TelriTia.Data.Engine.edblocal")]
-	public class TEDBTableManager : TEDBVirtualTableManager
+	public partial class TEDBTableManager : TEDBVirtualTableManager
 	{
-		internal TEDBBaseTable FTable;
-		internal TEDBRowsetManager FRowsetManager;
-		internal TEDBIndexManager FIndexManager;
-		internal TEDBBlobManager FBlobManager;
-		internal TEDBPublishedUpdatesManager FPublishedUpdatesManager;
-		internal TEDBIndexKeyValues[] FKeyValues;
-		internal TEDBMemoryStream FPublishedUpdatesStream;
-		internal TEDBMemoryStream FPublishedUpdatesCompressStream;
-		internal TEDBMemoryStream FBlobCompressStream;
-		
-		protected internal TEDBMemoryStream PublishedUpdatesStream { get { return FPublishedUpdatesStream; } }
-
-		public TEDBBaseTable Table
-		{
-			get { return FTable; }
-		}
 		
 		/// <summary>
 		/// Copies every row of this table into NewTableManager's table, converting each value to

@@ -290,7 +290,7 @@ namespace Evberel.TelriTia.Data.Engine
 			int NewIndex = 0;
 			// Handles wrap on overflow instead of throwing, so they are unique only while fewer
 			// than the integer range are alive.
-			FLastHandle = edbmath.WrapIncInteger(ref FLastHandle, 1);
+			FLastHandle = edbmath.WrapIncInteger(FLastHandle, 1);
 			Filter.Handle = FLastHandle;
 			NewIndex = FCount;
 			// The list stays ordered by ExecutionType. A new filter goes after the last filter

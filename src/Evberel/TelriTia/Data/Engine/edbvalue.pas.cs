@@ -9,6 +9,28 @@ using Evberel.TelriTia.Data.Engine.Units;
 
 namespace Evberel.TelriTia.Data.Engine
 {
+/// <summary>
+/// Character set numbers of a value or stream, the same as EDB_ANSI_CHARSET (0) and
+/// EDB_UNICODE_CHARSET (1).
+/// </summary>
+public enum TEDBCharacterSets
+{
+  csNONE = 0,
+  csUTF16 = 1
+}
+
+/// <summary>
+/// Subtypes of a BLOB value. SubType is an int, so these are constants: 150 is a character large
+/// object (memo) and 0 a binary one.
+/// </summary>
+public static class TEDBBlobSubType
+{
+  public const int stBINARY = 0;
+  public const int stMEMO = 150;
+  public const int Memo = stMEMO;
+  public const int ftWideMemo = stMEMO;
+}
+
 // ***********************************************************}
 // *                      TEDBContainedValue
 // ***********************************************************}

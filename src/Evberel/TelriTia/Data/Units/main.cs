@@ -747,6 +747,29 @@ public sealed class main {
     }
     
      /// <summary>
+     /// Groups a statement code from edbstring.SQLStatementType into the command text kinds.
+     /// Codes 68 to 90 and CALL are the statements the engine runs directly (maintenance,
+     /// backup, publishing, files, CALL). 0 or any unlisted code gives Unknown.
+     /// </summary>
+     public static EDBCommandTextType StatementTypeToCommandTextType(int StatementType) {
+        EDBCommandTextType /*Result*/ result = EDBCommandTextType.Unknown;
+        if (StatementType == edbstring.STMT_SELECT) {
+            result = EDBCommandTextType.Select;
+        } else if ((StatementType >= edbstring.STMT_INSERT) && (StatementType <= edbstring.STMT_DELETE)) {
+            result = EDBCommandTextType.SQLDML;
+        } else if ((StatementType >= edbstring.STMT_CREATEDATABASE) && (StatementType <= edbstring.STMT_RENAMEPROCEDURE)) {
+            result = EDBCommandTextType.SQLDDL;
+        } else if ((StatementType == edbstring.STMT_GRANT) || (StatementType == edbstring.STMT_REVOKE)) {
+            result = EDBCommandTextType.SQLDCL;
+        } else if (((StatementType >= edbstring.STMT_REPAIRTABLE) && (StatementType <= edbstring.STMT_COMPAREDATABASE)) || (StatementType == edbstring.STMT_PROCEDURE)) {
+            result = EDBCommandTextType.SQLEXECUTEIMMEDIATE;
+        } else if (StatementType == edbstring.STMT_SCRIPT) {
+            result = EDBCommandTextType.Script;
+        }
+        return /*Result*/ result;
+    }
+    
+     /// <summary>
      /// If any step throws, the new parameter is freed and the exception is rethrown, so the
      /// collection never receives a partly set up parameter.
      /// </summary>

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 
 using Borland.Delphi;
-using Borland.Vcl;
 
 namespace Evberel.TelriTia.Data.Engine.Units
 {

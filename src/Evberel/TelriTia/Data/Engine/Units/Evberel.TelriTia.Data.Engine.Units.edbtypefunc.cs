@@ -94,10 +94,45 @@ public sealed class edbtypefunc
 		InitializeUnit();
 	}
 	/// <summary>
+	/// Changes the data type. The subtype goes back to none, the length is kept when the new type
+	/// has one (or takes the type's default length when there was none), the size follows the new
+	/// type, and scale and collation are kept only when the new type has them.
+	/// </summary>
+	public static void AssignDataType(int CharacterSet, int NewDataType, ref int ExistingDataType, ref int ExistingSubType, ref int ExistingLength, ref int ExistingSize, ref int ExistingScale, ref int ExistingCollation)
+	{
+		ExistingDataType = NewDataType;
+		ExistingSubType = stNone;
+		int NewLength = ExistingLength;
+		if (NewLength <= 0)
+			NewLength = DefaultLengthForDataType(ExistingDataType, ExistingSubType);
+		ExistingSize = GetSizeForDataType(CharacterSet, ExistingDataType, NewLength);
+		AssignLength(CharacterSet, ExistingDataType, ExistingSubType, NewLength, ref ExistingLength, ref ExistingSize);
+		AssignScale(ExistingDataType, ExistingSubType, ExistingScale, ref ExistingScale);
+		AssignCollation(ExistingDataType, ExistingSubType, ExistingCollation, ref ExistingCollation);
+	}
+
+	/// <summary>
+	/// Changes the subtype of the current data type. A GUID subtype takes the GUID length (38
+	/// characters or 16 bytes); otherwise the length is kept (or set to the default when there was
+	/// none). Size, scale and collation are then worked out again for the new subtype.
+	/// </summary>
+	public static void AssignSubType(int CharacterSet, int ExistingDataType, int NewSubType, ref int ExistingSubType, ref int ExistingLength, ref int ExistingSize, ref int ExistingScale, ref int ExistingCollation)
+	{
+		ExistingSubType = NewSubType;
+		int NewLength = ExistingLength;
+		if ((NewLength <= 0) || (ExistingSubType == stGUIDobsolete))
+			NewLength = DefaultLengthForDataType(ExistingDataType, ExistingSubType);
+		ExistingSize = GetSizeForDataType(CharacterSet, ExistingDataType, NewLength);
+		AssignLength(CharacterSet, ExistingDataType, ExistingSubType, NewLength, ref ExistingLength, ref ExistingSize);
+		AssignScale(ExistingDataType, ExistingSubType, ExistingScale, ref ExistingScale);
+		AssignCollation(ExistingDataType, ExistingSubType, ExistingCollation, ref ExistingCollation);
+	}
+
+	/// <summary>
 	/// Sets the declared length and the storage size of a column from NewLength. For types other
 	/// than string, bytes and blob, ExistingSize is left as it was.
 	/// </summary>
-	public static void AssignLength(int CharacterSet, int ExistingDataType, int ExistingSubType, int NewLength, ref int ExistingLength, ref int ExistingSize, [DefaultParameterValue(false)] bool WordSized)
+	public static void AssignLength(int CharacterSet, int ExistingDataType, int ExistingSubType, int NewLength, ref int ExistingLength, ref int ExistingSize, [Optional, DefaultParameterValue(false)] bool WordSized)
 	{
 	    if (ExistingDataType == dtString)
 	    {
@@ -461,7 +496,7 @@ public sealed class edbtypefunc
 	/// than fixed or GUID falls back to the variable form. An unknown data type, or an unmatched
 	/// interval subtype, gives an empty string.
 	/// </summary>
-	public static string DataTypeToSQLString(int DataType, int SubType, [DefaultParameterValue(0)] int Length, [DefaultParameterValue(0)] int Scale)
+	public static string DataTypeToSQLString(int DataType, int SubType, [Optional, DefaultParameterValue(0)] int Length, [Optional, DefaultParameterValue(0)] int Scale)
 	{
 	    string a = "";
 	    switch (DataType)
@@ -996,7 +1031,7 @@ public sealed class edbtypefunc
 	/// Returns the bytes a value occupies, without the length prefix that AssignLength adds for
 	/// best-fit columns. An unknown type gives 0.
 	/// </summary>
-	public static int GetSizeForDataType(int CharacterSet, int DataType, [DefaultParameterValue(0)] int Length)
+	public static int GetSizeForDataType(int CharacterSet, int DataType, [Optional, DefaultParameterValue(0)] int Length)
 	{
 	    // the returned integer
 	    int a = 0;

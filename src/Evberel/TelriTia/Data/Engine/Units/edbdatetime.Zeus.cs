@@ -1,6 +1,5 @@
 using Borland.Delphi;
 using Evberel;
-using static Evberel.DelphiTypes;
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
@@ -72,7 +71,7 @@ public const byte MONTHLY_LAST_DOW = (byte)5;
 /// the last millisecond of the day instead of the first. Example: date 2 gives 172800000, or
 /// 259199999 with MaxTime.
 /// </summary>
-public static long DateToTimeStamp(int Date, [DefaultParameterValue(false)] bool MaxTime/* in */)
+public static long DateToTimeStamp(int Date, [Optional, DefaultParameterValue(false)] bool MaxTime/* in */)
 {
     long Result = default;
     if (MaxTime)
@@ -141,7 +140,7 @@ internal static bool IsLeapYear(int Year/* in */)
 /// the last day of February. January 31 plus one month with clamping becomes February 28, or
 /// February 29 in a leap year.
 /// </summary>
-public static void AdjustParsedDate(ref TEDBParsedDate ParsedDate/* in out */, [DefaultParameterValue(false)] bool MonthAdjustment/* in */)
+public static void AdjustParsedDate(ref TEDBParsedDate ParsedDate/* in out */, [Optional, DefaultParameterValue(false)] bool MonthAdjustment/* in */)
 {
     ushort[] TEDBDayTable = new ushort[12];
     // MonthDays row 1 is the leap-year row. The table is reloaded whenever Year changes.
@@ -267,7 +266,7 @@ public static void AdjustParsedTime(ref TEDBParsedTime ParsedTime/* in out */)
 /// true clamps that day to the month's last day, which year-month arithmetic needs. False rolls the
 /// excess into the following months, which day-time arithmetic needs.
 /// </summary>
-public static void AdjustParsedTimeStamp(ref TEDBParsedTimeStamp ParsedTimeStamp/* in out */, [DefaultParameterValue(false)] bool MonthAdjustment/* in */)
+public static void AdjustParsedTimeStamp(ref TEDBParsedTimeStamp ParsedTimeStamp/* in out */, [Optional, DefaultParameterValue(false)] bool MonthAdjustment/* in */)
 {
     ushort[] TEDBDayTable = new ushort[12];
     while (ParsedTimeStamp.ParsedTime.MSecond < 0)
@@ -1104,7 +1103,7 @@ public static TEDBParsedDayTimeInterval ParseDayTimeInterval([In] long DayTimeIn
 /// <summary>
 /// UTC selects DateTime.UtcNow, otherwise the local clock is used.
 /// </summary>
-public static int CurrentDate([DefaultParameterValue(false)] bool UTC/* in */)
+public static int CurrentDate([Optional, DefaultParameterValue(false)] bool UTC/* in */)
 {
     int Result = default;
     System.DateTime CurrentDateTime;
@@ -1117,7 +1116,7 @@ public static int CurrentDate([DefaultParameterValue(false)] bool UTC/* in */)
     return Result;
 }
 
-public static int CurrentTime([DefaultParameterValue(false)] bool UTC/* in */)
+public static int CurrentTime([Optional, DefaultParameterValue(false)] bool UTC/* in */)
 {
     int Result = default;
     System.DateTime CurrentDateTime;
@@ -1131,7 +1130,7 @@ public static int CurrentTime([DefaultParameterValue(false)] bool UTC/* in */)
     return Result;
 }
 
-public static long CurrentTimeStamp([DefaultParameterValue(false)] bool UTC/* in */)
+public static long CurrentTimeStamp([Optional, DefaultParameterValue(false)] bool UTC/* in */)
 {
     long Result = default;
     System.DateTime CurrentDateTime;
@@ -1153,7 +1152,7 @@ public static long CurrentTimeStamp([DefaultParameterValue(false)] bool UTC/* in
 /// Builds a day number from year, month and day, with 0001-01-01 as 1. Years must be 1 to
 /// MAX_YEARS. On failure DateValue stays 0 and the result is false.
 /// </summary>
-public static bool MakeDate([In] TEDBParsedDate ParsedDate/* in */, ref int DateValue/* in out */, [DefaultParameterValue(false)] bool AdjustDay/* in */)
+public static bool MakeDate([In] TEDBParsedDate ParsedDate/* in */, ref int DateValue/* in out */, [Optional, DefaultParameterValue(false)] bool AdjustDay/* in */)
 {
     bool Result = default;
     int I;
@@ -1213,7 +1212,7 @@ public static bool MakeTime([In] TEDBParsedTime ParsedTime/* in */, ref int Time
 /// Both parts must pass their checks, otherwise the value is 0. Example: date 1 at 00:00:00.001
 /// gives 86400001.
 /// </summary>
-public static bool MakeTimeStamp([In] TEDBParsedTimeStamp ParsedTimeStamp/* in */, ref long TimeStampValue/* in out */, [DefaultParameterValue(false)] bool AdjustDay/* in */)
+public static bool MakeTimeStamp([In] TEDBParsedTimeStamp ParsedTimeStamp/* in */, ref long TimeStampValue/* in out */, [Optional, DefaultParameterValue(false)] bool AdjustDay/* in */)
 {
     TimeStampValue = 0;
     bool Result = false;
@@ -1242,6 +1241,16 @@ public static bool MakeDayTimeInterval([In] TEDBParsedDayTimeInterval ParsedDayT
     DayTimeIntervalValue = ParsedDayTimeInterval.Days * ((long)(edbdatetime.MSECS_PER_DAY)) + ParsedDayTimeInterval.Hours * ((long)(edbdatetime.MSECS_PER_HOUR)) + ParsedDayTimeInterval.Minutes * ((long)(edbdatetime.MSECS_PER_MIN)) + ParsedDayTimeInterval.Seconds * ((long)(edbdatetime.MSECS_PER_SEC)) + ParsedDayTimeInterval.MSeconds;
     bool Result = true;
     return Result;
+}
+
+/// <summary>
+/// A date and time split in two: Date is the day number (1 is 0001-01-01) and Time the
+/// milliseconds since midnight.
+/// </summary>
+public struct l
+{
+    public int Time;
+    public int Date;
 }
 
 internal static /*struct*/l DateTimeToTimeStamp([In] TDateTime ADateTime/* in */)

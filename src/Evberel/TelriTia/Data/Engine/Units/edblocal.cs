@@ -231,6 +231,20 @@ namespace Evberel.TelriTia.Data.Engine.Units {
 			Borland.Delphi.Units.System.Randomize ();
 		}
 		/// <summary>
+		/// Orders a cached buffer against a buffer number for the binary searches of the table
+		/// file managers: -1 when the buffer comes first, 1 when it comes after, 0 for the same
+		/// number.
+		/// </summary>
+		public static int CompareBufferNumbers(TEDBTableFileBuffer BufferToCompare, int BufferNum) {
+			int Result = 0;
+			if (BufferToCompare.Number < BufferNum)
+				Result = -1;
+			else if (BufferToCompare.Number > BufferNum)
+				Result = 1;
+			return Result;
+		}
+
+		/// <summary>
 		/// Nothing here creates UnitTypes; its fields only refer to the types of this unit, both
 		/// single types and their array forms.
 		/// </summary>
@@ -359,5 +373,56 @@ namespace Evberel.TelriTia.Data.Engine.Units {
 			private TEDBBreakpointAction TEDBBreakpointAction;
 			private TEDBLocalScriptManager TEDBLocalScriptManager;
 		}
+	}
+}
+
+namespace Evberel.TelriTia.Data.Engine {
+	/// <summary>
+	/// Handler of one control statement (BEGIN, IF, WHILE, SET ...) in the evaluator's control
+	/// table. It returns null when execution goes on, or the control token (LEAVE, RETRY, RAISE
+	/// ...) that moves outward.
+	/// </summary>
+	public delegate TEDBExprToken TEDBControlEvaluator(TEDBExprToken Token);
+
+	/// <summary>
+	/// Run state of an evaluation context. esStop ends the whole evaluation, as when a debugged
+	/// script is stopped.
+	/// </summary>
+	public enum TEDBEvaluationState : byte {
+		esRun = 0,
+		esStop = 1
+	}
+
+	/// <summary>
+	/// Raised for each token that is evaluated, and with the exception when one occurs; a
+	/// debugger uses it to pause on steps and breakpoints.
+	/// </summary>
+	public delegate void TEDBEvaluatorNotificationEvent(TEDBExprToken Token, object Exception);
+
+	/// <summary>
+	/// What a breakpoint call does with the breakpoint of a line: set it, clear it, or only report
+	/// whether it is set.
+	/// </summary>
+	public enum TEDBBreakpointAction : byte {
+		baSet = 0,
+		baClear = 1,
+		baStatus = 2
+	}
+
+	/// <summary>
+	/// Kinds of blob block, as the byte BlockType of a blob block: the first block of a blob
+	/// carries its header, the following ones only data.
+	/// </summary>
+	public static class TEDBBlockType {
+		public const byte btBlobData = 0;
+		public const byte btBlobStart = 1;
+	}
+
+	/// <summary>
+	/// How a table manager's GetRow reads a row, passed as its Direction. A row read to log its
+	/// key before a change is read alone, without read-ahead (the direction 0 of READ_CURRENT).
+	/// </summary>
+	public static class TEDBRowsetGetOptions {
+		public const int roBackup = 0;
 	}
 }

@@ -31,3 +31,200 @@ public sealed class edbnavigate
 }
 
 }
+
+namespace Evberel.TelriTia.Data.Engine {
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Borland.Delphi;
+
+/// <summary>
+/// Direction of a read or a scan, with the values of READ_CURRENT, READ_FORWARD and
+/// READ_BACKWARD. Navigators and table file managers pass it as a plain integer.
+/// </summary>
+public enum TEDBReadDirection {
+	rdNone = 0,
+	rdForward = 1,
+	rdBackward = 2
+}
+
+/// <summary>
+/// Base of the row and index navigators. It keeps the BOF and EOF flags and, with
+/// ValidatePosition, moves a navigator off a row that RowValid rejects. Direction 0 keeps the
+/// current row when it is valid and otherwise looks forward, 1 looks forward and 2 looks
+/// backward; when one direction runs out of rows the other one is tried from there.
+/// </summary>
+[TUnitName("Evberel.TelriTia.Data.Engine.edbnavigate")]
+public abstract class TEDBNavigator {
+	internal bool FBOF;
+	internal bool FEOF;
+	internal Exception FError;
+	internal bool FValidating;
+
+	protected internal abstract void ClearActiveRow();
+
+	protected internal abstract int GetRowCount();
+
+	protected internal abstract int GetRowNumber();
+
+	protected internal void SetBOF(bool Value) {
+		FBOF = Value;
+	}
+
+	protected internal void SetEOF(bool Value) {
+		FEOF = Value;
+	}
+
+	/// <summary>
+	/// Every row is valid here. Descendants limit rows to a range, a key or a filter, and set
+	/// StopScanning when no later row in Direction can be valid either.
+	/// </summary>
+	protected internal virtual bool RowValid(int ExistingRowNumber, int Direction, ref bool StopScanning) {
+		bool Result = true;
+		return Result;
+	}
+
+	/// <summary>
+	/// Without any row limits every row ahead qualifies, so the whole read-ahead can be used.
+	/// Direction 0 reads only the starting row.
+	/// </summary>
+	public virtual int GetReadAhead(int StartingRowNumber, int Direction, int MaxReadAhead) {
+		int Result;
+		if (Direction == (int)TEDBReadDirection.rdNone)
+			Result = 1;
+		else
+			Result = MaxReadAhead;
+		return Result;
+	}
+
+	public abstract int Search(TEDBValues SearchValues, int PartialLength, bool CaseInsensitive, ref bool FoundChanges);
+
+	public abstract bool GotoNumber(int NewNumber, int Direction, ref bool FoundChanges);
+
+	public abstract void GotoSequenceNumber(int NewSequenceNumber, ref bool FoundChanges);
+
+	public abstract bool First(ref bool FoundChanges);
+
+	public abstract bool Next(ref bool FoundChanges);
+
+	public abstract bool Prior(ref bool FoundChanges);
+
+	public abstract bool Last(ref bool FoundChanges);
+
+	/// <summary>
+	/// Leaves the navigator on a valid row. The steps are taken with Next and Prior, which call
+	/// this method again: those nested calls return at once and the loop here checks each row,
+	/// so a long run of rejected rows does not nest. A flag that was set when the scan started
+	/// stays set (First sets BOF and then looks forward, Next at the end sets EOF and then looks
+	/// backward). When no row is valid in either direction, both flags are set.
+	/// </summary>
+	protected internal void ValidatePosition(int Direction, ref bool FoundChanges) {
+		if (FValidating)
+			return;
+		FoundChanges = false;
+		FValidating = true;
+		try {
+			bool ABoF = FBOF;
+			bool AEoF = FEOF;
+			bool Forward = (Direction != (int)TEDBReadDirection.rdBackward);
+			bool Reversed = false;
+			bool Exhausted = false;
+			int ScanDirection = Direction;
+			while (GetRowNumber() != 0) {
+				bool StopScanning = false;
+				if (RowValid(GetRowNumber(), ScanDirection, ref StopScanning))
+					break;
+				bool AtEnd = StopScanning;
+				if (!AtEnd) {
+					if (Forward)
+						Next(ref FoundChanges);
+					else
+						Prior(ref FoundChanges);
+					if (FoundChanges)
+						return;
+					AtEnd = (Forward ? FEOF : FBOF);
+				}
+				if (AtEnd) {
+					if (Reversed) {
+						Exhausted = true;
+						break;
+					}
+					// Nothing valid is left in this direction: the flag of this end is kept and
+					// the scan turns round.
+					Reversed = true;
+					if (Forward)
+						AEoF = true;
+					else
+						ABoF = true;
+					Forward = !Forward;
+					ScanDirection = (Forward ? (int)TEDBReadDirection.rdForward : (int)TEDBReadDirection.rdBackward);
+				}
+			}
+			if (Exhausted) {
+				SetBOF(true);
+				SetEOF(true);
+			} else {
+				if (ABoF)
+					SetBOF(true);
+				if (AEoF)
+					SetEOF(true);
+			}
+		} finally {
+			FValidating = false;
+		}
+	}
+
+	static TEDBNavigator() {
+		RuntimeHelpers.RunClassConstructor(typeof(Evberel.TelriTia.Data.Engine.Units.edbnavigate).TypeHandle);
+	}
+
+	public TEDBNavigator() {
+	}
+
+	[Browsable(false)]
+	public bool BoF {
+		get { return FBOF; }
+	}
+
+	[Browsable(false)]
+	public bool EoF {
+		get { return FEOF; }
+	}
+
+	[Browsable(false)]
+	public int RowCount {
+		get { return GetRowCount(); }
+	}
+
+	[Browsable(false)]
+	public int RowNumber {
+		get { return GetRowNumber(); }
+	}
+
+	/// <summary>
+	/// The last error met while navigating; a successful search clears it.
+	/// </summary>
+	[Browsable(false)]
+	public Exception Error {
+		get { return FError; }
+		set { FError = value; }
+	}
+
+	[ComVisible(false)]
+	[CLSCompliant(false)]
+	public class jb : Borland.Delphi.g {
+		public static TEDBNavigator.jb afp;
+
+		public jb() : base() {
+			FInstanceTypeHandle = typeof(TEDBNavigator).TypeHandle;
+		}
+
+		static jb() {
+			afp = new TEDBNavigator.jb();
+			RuntimeHelpers.RunClassConstructor(typeof(TEDBNavigator).TypeHandle);
+		}
+	}
+}
+
+}

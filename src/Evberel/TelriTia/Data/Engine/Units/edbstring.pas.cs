@@ -5055,6 +5055,33 @@ namespace Evberel.TelriTia.Data.Engine.Units
 		}
 
 		/// <summary>
+		/// When Value ends in unescaped WildcardChar characters, they are cut off and the length of
+		/// what remains is returned (the length of the prefix to match, 0 for a pattern that is
+		/// only wildcards). Otherwise Value stays as it is and the result is 0 (no partial match).
+		/// A wildcard right after EscapeChar is literal and stays in the prefix.
+		/// </summary>
+		public static int GetEndingWildCardLength(ref string Value, char WildcardChar, char EscapeChar)
+		{
+			int Result = 0;
+			int i = Value?.Length ?? 0;
+			int RunEnd = i;
+			if ((i > 0) && (Value[i - 1] == WildcardChar))
+			{
+				while ((i > 0) && (Value[i - 1] == WildcardChar))
+				  i --;
+				// An escaped first wildcard of the run is part of the prefix.
+				if ((EscapeChar != '\x0000') && (i > 0) && (Value[i - 1] == EscapeChar))
+				  i ++;
+				if (i < RunEnd)
+				{
+					Value = DelphiSystem.Copy(Value, 1, i);
+					Result = i;
+				}
+			}
+			return Result;
+		}
+
+		/// <summary>
 		/// Locale 0 uses the ordinal map comparison. Otherwise flag bits 20-23 are read into
 		/// CompareOptions before ClearLocaleFlags changes Locale. So the order of these steps
 		/// matters.

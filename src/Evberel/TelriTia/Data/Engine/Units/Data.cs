@@ -1,15 +1,11 @@
 using Borland.Delphi;
-using edbcommon.Units;
-using edbmath.Units;
-using edbstring.Units;
-using edbtype.Units;
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
 using System.Text;
 using System.Threading;
-namespace edbenv.Units
+namespace Evberel.TelriTia.Data.Engine.Units
 {
 	public sealed class edbenv
 	{
@@ -46,9 +42,9 @@ namespace edbenv.Units
 		{
 			RuntimeHelpers.RunClassConstructor(typeof(edbenv).TypeHandle);
 			RuntimeHelpers.RunClassConstructor(typeof(Borland.Delphi.Units.System).TypeHandle);
-			RuntimeHelpers.RunClassConstructor(typeof(edbtype.Units.edbtype).TypeHandle);
-			RuntimeHelpers.RunClassConstructor(typeof(edbcommon.Units.edbcommon).TypeHandle);
-			RuntimeHelpers.RunClassConstructor(typeof(edbstring.Units.edbstring).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(edbtype).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(edbcommon).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(edbstring).TypeHandle);
 			InitializeUnit();
 		}
 		public static void SetLocalesCapacity(int Value)
@@ -56,7 +52,7 @@ namespace edbenv.Units
 			// Capacity is rounded by BlockOffset in steps of 64, so the array grows in blocks and
 			// is never shrunk; a request at or below the current capacity leaves the array
 			// untouched.
-			Value = edbcommon.Units.edbcommon.BlockOffset(Value, 64);
+			Value = edbcommon.BlockOffset(Value, 64);
 			if ((Value > LocalesCapacity))
 			{
 				TEDBLocale[] OldLocales = LocalesArray;
@@ -190,6 +186,48 @@ namespace edbenv.Units
 			ClearLocaleFlag(ref LocaleID, 22);
 			ClearLocaleFlag(ref LocaleID, 23);
 		}
+		/// <summary>
+		/// Copies the four comparison flags (bits 20 to 23) of SourceLocaleID onto DestLocaleID;
+		/// the other bits of DestLocaleID stay as they are.
+		/// </summary>
+		public static void CopyLocaleFlags(int SourceLocaleID, ref int DestLocaleID)
+		{
+			for (int LocaleFlag = LOCALE_IGNORECASE; LocaleFlag <= LOCALE_IGNOREWIDTH; LocaleFlag++)
+			{
+				if (GetLocaleFlag(SourceLocaleID, LocaleFlag))
+				{
+					SetLocaleFlag(ref DestLocaleID, LocaleFlag);
+				}
+				else
+				{
+					ClearLocaleFlag(ref DestLocaleID, LocaleFlag);
+				}
+			}
+		}
+		/// <summary>
+		/// The ANSI code page of a locale (its comparison flags are ignored). The Unicode locale 0,
+		/// and a locale the system does not know, give the Western code page 1252.
+		/// </summary>
+		public static int LocaleToCodePage(int LocaleID)
+		{
+			int CodePage = 1252;
+			ClearLocaleFlags(ref LocaleID);
+			if (LocaleID != LOCALE_UNICODE)
+			{
+				try
+				{
+					int Found = System.Globalization.CultureInfo.GetCultureInfo(LocaleID).TextInfo.ANSICodePage;
+					if (Found != 0)
+					{
+						CodePage = Found;
+					}
+				}
+				catch (ArgumentException)
+				{
+				}
+			}
+			return CodePage;
+		}
 		public static void Sleep(uint Value)
 		{
 			Thread.Sleep((int)Value);
@@ -218,7 +256,7 @@ namespace edbenv.Units
 	}
 }
 
-namespace edbmath.Units
+namespace Evberel.TelriTia.Data.Engine.Units
 {
 	public sealed class edbmath
 	{
@@ -226,7 +264,7 @@ namespace edbmath.Units
 		{
 			RuntimeHelpers.RunClassConstructor(typeof(edbmath).TypeHandle);
 			RuntimeHelpers.RunClassConstructor(typeof(Borland.Delphi.Units.System).TypeHandle);
-			RuntimeHelpers.RunClassConstructor(typeof(edbtype.Units.edbtype).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(edbtype).TypeHandle);
 			InitializeUnit();
 		}
 		public static short Min(short Value1, short Value2)

@@ -1,6 +1,6 @@
 #pragma warning disable 626
 
-namespace edblocal
+namespace Evberel.TelriTia.Data.Engine
 {
     using System;
     using System.CodeDom.Compiler;
@@ -9,20 +9,9 @@ namespace edblocal
     using System.Runtime.CompilerServices;
     using Borland.Delphi;
     using Borland.Delphi.Classes;
-    using edbcommon;
-    using edbconst;
-    using edberror;
-    using edbexpr;
-    using edbnavigate;
-    using edbsetup;
-    using edbstring;
-    using edbvalue;
-    using edbcursor;
-    using edbvirtualevaluator;
-    using edbrow;
-    using edbconfig;
+    using Evberel.TelriTia.Data.Engine.Units;
 
-    [TUnitName("edblocal")]
+    [TUnitName("Evberel.TelriTia.Data.Engine.edblocal")]
     public class TEDBLocalCursor : TEDBCursor
     {
         // Local memory-stream loading data
@@ -56,6 +45,10 @@ namespace edblocal
         internal TEDBViewManager[] FViewManagers;
         internal bool FConstrained, FStatic;
         internal int FStartSequenceNumber, FEndSequenceNumber;
+        internal Exception FError;
+        internal TEDBIndexKeyValues[] FKeyValues;
+        internal bool FSynchronized;
+        internal TEDBCursorRow FSynchronizeRow;
 
         [Browsable(false)]
         public TEDBVirtualTableManager TableManager
@@ -102,7 +95,7 @@ namespace edblocal
         {
             // The capacity is rounded by BlockOffset to a multiple of 8. The array then grows in
             // blocks, not on every AddFilter.
-            Value = edbcommon.Units.edbcommon.BlockOffset(Value, 8);
+            Value = edbcommon.BlockOffset(Value, 8);
             // The capacity only grows. Deleting filters never shrinks the array.
             if (Value > FFiltersCapacity)
             {
@@ -142,7 +135,7 @@ namespace edblocal
                         object tmp_ = tmp;
                         // The removed filter is freed here, so the caller must not use it after
                         // DropFilter.
-                        edbcommon.Units.edbcommon.FreeAndNil(ref tmp_);
+                        edbcommon.FreeAndNil(ref tmp_);
                         tmp = tmp_ as TEDBLocalFilter;
                     }
                     return;
@@ -160,7 +153,7 @@ namespace edblocal
                     FFilters[i] = null;
                     FNumFilters--;
                     object tmp_ = tmp;
-                    edbcommon.Units.edbcommon.FreeAndNil(ref tmp_);
+                    edbcommon.FreeAndNil(ref tmp_);
                     tmp = tmp_ as TEDBLocalFilter;
                 }
             }
@@ -342,7 +335,7 @@ namespace edblocal
                         // GotoNumber or ValidatePosition can report that the table is locked by
                         // another writer. In that case the cursor refreshes its filters and
                         // retries until it lands without a lock.
-                        cursorRowsetNavigator.GotoNumber(Value, ref RecordLocked);
+                        cursorRowsetNavigator.GotoNumber(Value, 0, ref RecordLocked);
                         if (!RecordLocked)
                             cursorRowsetNavigator.ValidatePosition(0,
                                     ref RecordLocked);
@@ -550,17 +543,105 @@ namespace edblocal
         /// moved. A true result tells callers that filters were rebuilt and the current position
         /// must be re-found.
         /// </summary>
-        protected internal bool InternalRefresh()
+        protected internal bool InternalRefresh(bool Force = false)
         {
             bool result = false;
             // Static cursors never re-evaluate filters. Their row set stays as it was when Static
-            // was set.
-            if (!FStatic && (FUpdateCounter != FTableManager.UpdateCounter))
+            // was set. Force rebuilds the filters even when the table has not changed.
+            if (!FStatic && (Force || FUpdateCounter != FTableManager.UpdateCounter))
             {
                 result = true;
                 FUpdateCounter = FTableManager.UpdateCounter;
                 RefreshFilters();
             }
+            return result;
+        }
+        /// <summary>
+        /// Puts the rowset navigator on the row that another navigator has found. A row number of
+        /// 0 means no row, and clears the navigator's row.
+        /// </summary>
+        protected internal void RepositionRow(int NewRowNumber, int Direction, ref bool FoundChanges)
+        {
+            FoundChanges = false;
+            if (NewRowNumber > 0)
+                FRowsetNavigator.GotoNumber(NewRowNumber, Direction, ref FoundChanges);
+            else
+                FRowsetNavigator.Row = null;
+        }
+        /// <summary>
+        /// The last error met by a cursor operation; it is recorded before the session manager
+        /// handles it and it is rethrown.
+        /// </summary>
+        /// <summary>
+        /// Builds the key of RowValues for an index in that index's key buffer, in the order of
+        /// its columns. -1 means the active index. The row ID (column 0) goes with the key only
+        /// for index types 0, 2 and 3, so duplicate keys there can still be told apart.
+        /// </summary>
+        protected internal void SetKeyValues(TEDBRowValues RowValues, int IndexNumber = -1)
+        {
+            if (IndexNumber == -1)
+                IndexNumber = ActiveIndex;
+            TEDBIndex LIndex = Indexes[IndexNumber];
+            FKeyValues[IndexNumber].DeleteAll();
+            for (int I = 0, stop = LIndex.IndexColumns.Count - 1; I <= stop; I++)
+                FKeyValues[IndexNumber].Add(RowValues.Items[LIndex.IndexColumns[I].SourceColumn.Position]);
+            if ((LIndex.IndexType == 0) || (LIndex.IndexType == 2) || (LIndex.IndexType == 3))
+                FKeyValues[IndexNumber].RowID = RowValues.Items[0].AsInteger;
+            else
+                FKeyValues[IndexNumber].RowID = 0;
+        }
+        /// <summary>
+        /// Key ranges need an index: only an indexed cursor sets them, and it overrides this check.
+        /// Without one every row is inside the range.
+        /// </summary>
+        public virtual bool CheckRangeFilter(TEDBRangeFilter Filter, TEDBRowValues RowValues, int IndexNumber)
+        {
+            bool result = true;
+            return result;
+        }
+        protected internal TEDBIndexKeyValues GetKeyValues(int IndexNumber)
+        {
+            TEDBIndexKeyValues result = FKeyValues[IndexNumber];
+            return result;
+        }
+        /// <summary>
+        /// Copies the key last built for an index into KeyValues.
+        /// </summary>
+        protected internal void AssignKeyValues(TEDBKeyValues KeyValues, int IndexNumber)
+        {
+            KeyValues.Assign((TEDBValues)FKeyValues[IndexNumber]);
+            KeyValues.RowID = FKeyValues[IndexNumber].RowID;
+        }
+        /// <summary>
+        /// A remote client keeps its own position; the server cursor is put back on the client's
+        /// row only when it is no longer synchronized with it.
+        /// </summary>
+        [Browsable(false)]
+        public bool Synchronized
+        {
+            get { return FSynchronized; }
+            set { FSynchronized = value; }
+        }
+        [Browsable(false)]
+        public TEDBCursorRow SynchronizeRow
+        {
+            get { return FSynchronizeRow; }
+        }
+        public void CreateSynchronizeRow()
+        {
+            object tmp = FSynchronizeRow;
+            edbcommon.FreeAndNil(ref tmp);
+            FSynchronizeRow = CreateRow();
+        }
+        [Browsable(false)]
+        public Exception Error
+        {
+            get { return FError; }
+            set { FError = value; }
+        }
+        public override string GetCollationName(int ID)
+        {
+            string result = FTableManager.DatabaseManager.SessionManager.GetCollationName(ID);
             return result;
         }
         protected internal void InternalLockRow(TEDBCursorRow RowToLock)
@@ -702,7 +783,7 @@ namespace edblocal
                         cursorRowsetNavigator_ = FRowsetNavigator;
                         // This re-seats the navigator on the row number it already reports. After
                         // filters change, this re-validates that position.
-                        cursorRowsetNavigator_.GotoNumber(RowNumber, ref RecordLocked);
+                        cursorRowsetNavigator_.GotoNumber(RowNumber, 0, ref RecordLocked);
                         if (!RecordLocked)
                             cursorRowsetNavigator_.ValidatePosition(0, ref RecordLocked);
                     }
@@ -724,7 +805,7 @@ namespace edblocal
                     if (NewRowNumber > 0)
                     {
                         cursorRowsetNavigator_ = FRowsetNavigator;
-                        cursorRowsetNavigator_.GotoNumber(NewRowNumber, ref RecordLocked);
+                        cursorRowsetNavigator_.GotoNumber(NewRowNumber, 0, ref RecordLocked);
                         if (!RecordLocked)
                             cursorRowsetNavigator_.ValidatePosition(0, ref RecordLocked);
                     }
@@ -735,9 +816,14 @@ namespace edblocal
                 }
             }
         }
-        protected internal virtual int GetReadAhead(int Direction, int MaxReadAhead)
+        /// <summary>
+        /// In rowset order every row ahead qualifies, so the whole read-ahead is used. The rowset
+        /// navigator asks the cursor for this when no filter is in effect, so the cursor does not
+        /// ask the navigator back; an indexed cursor asks its index navigator instead.
+        /// </summary>
+        protected internal virtual int GetReadAhead(int StartingRowNumber, int Direction, int MaxReadAhead)
         {
-            int result = FRowsetNavigator.GetReadAhead(Direction, MaxReadAhead);
+            int result = (Direction == (int)TEDBReadDirection.rdNone) ? 1 : MaxReadAhead;
             return result;
         }
         protected internal void ValidateFilter(TEDBLocalFilter Filter)
@@ -783,7 +869,7 @@ namespace edblocal
             {
                 {
                     object tmp = NewFilter;
-                    edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                    edbcommon.FreeAndNil(ref tmp);
                     NewFilter = tmp as TEDBQueryFilter;
                 }
                 throw;
@@ -792,7 +878,7 @@ namespace edblocal
             {
                 {
                     object tmp = NewFilter;
-                    edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                    edbcommon.FreeAndNil(ref tmp);
                     NewFilter = tmp as TEDBQueryFilter;
                 }
                 throw;
@@ -848,15 +934,15 @@ namespace edblocal
             string errMsg = "An error occurred in the cursor stream ("
                             + "%s" + ")";
             string[] argsArray = { ErrorMsg };
-            throw new EEDBException(errCode, edbstring.Units.edbstring.FormatString(errMsg, argsArray));
+            throw new EEDBException(errCode, edbstring.FormatString(errMsg, argsArray));
         }
         protected internal virtual void ViewNestingError([In] string ViewName)
         {
             int errCode = 902;
             string errMsg = "An error occurred with the view " + "%s" + " (" + "%s" + ")";
-            string[] argsArray = { ViewName, edbstring.Units.edbstring.FormatString("Views cannot be nested more than %s levels deep",
-                    new string[] { edbstring.Units.edbstring.IntToString(6) }) };
-            throw new EEDBException(errCode, edbstring.Units.edbstring.FormatString(errMsg, argsArray));
+            string[] argsArray = { ViewName, edbstring.FormatString("Views cannot be nested more than %s levels deep",
+                    new string[] { edbstring.IntToString(6) }) };
+            throw new EEDBException(errCode, edbstring.FormatString(errMsg, argsArray));
         }
         protected internal void AddViewManager(TEDBViewManager ViewManagerToAdd)
         {
@@ -891,7 +977,7 @@ namespace edblocal
             int errCode = 1002;
             string errMsg = "A locate error occurred (" + "%s" + ")";
             string[] argsArray = { ErrorMsg };
-            throw new EEDBException(errCode, edbstring.Units.edbstring.FormatString(errMsg, argsArray));
+            throw new EEDBException(errCode, edbstring.FormatString(errMsg, argsArray));
         }
         protected internal void CheckForLocateVirtualColumns(TEDBMappedCursorColumns ColumnsToCheck)
         {
@@ -902,13 +988,13 @@ namespace edblocal
                 // Computed and generated columns have no stored values to search, so Locate
                 // refuses them up front.
                 if (col.SourceColumn.Computed)
-                    LocateError(edbstring.Units.edbstring.FormatString("The computed column %s cannot be searched on", new string[] { col.Name }));
+                    LocateError(edbstring.FormatString("The computed column %s cannot be searched on", new string[] { col.Name }));
                 else if (col.SourceColumn.Generated)
-                    LocateError(edbstring.Units.edbstring.FormatString("The generated column %s cannot be searched on", new string[] { col.Name }));
+                    LocateError(edbstring.FormatString("The generated column %s cannot be searched on", new string[] { col.Name }));
             }
         }
         public TEDBLocalCursor(TEDBVirtualTableManager TableManagerToUse, [In] string CursorName,
-                bool OpenReadOnly = false, bool OpenExclusive = false) : base(CursorName, OpenReadOnly, OpenExclusive)
+                bool OpenReadOnly = false, bool OpenExclusive = false) : base(CursorName, TableManagerToUse.DatabaseManager.SessionManager.Settings.CharacterSet, OpenReadOnly, OpenExclusive)
         {
             var tableManagerToUse = TableManagerToUse;
             FTableManager = tableManagerToUse;
@@ -919,6 +1005,17 @@ namespace edblocal
             Indexes.Assign(FTableManager.Indexes);
             FRowsetNavigator = new TEDBCursorRowsetNavigator(this, FTableManager.RowsetManager());
             FFilterBitmap = new TEDBBitmap();
+            // One key buffer per index, in the order of Indexes, so an index position is a slot.
+            FKeyValues = new TEDBIndexKeyValues[Indexes.Count];
+            for (int I = 0, stop = Indexes.Count - 1; I <= stop; I++)
+            {
+                if (Indexes[I].IndexType != 4)
+                    FKeyValues[I] = new TEDBIndexKeyValues(FTableManager.DatabaseManager.SessionManager.Settings.CharacterSet, Indexes[I]);
+                else
+                    FKeyValues[I] = new TEDBContainedIndexKeyValues(FTableManager.DatabaseManager.SessionManager.Settings.CharacterSet, Indexes[I]);
+                FKeyValues[I].Capacity = Indexes[I].IndexColumns.Count;
+            }
+            FSynchronized = true;
             FViewManagers = new TEDBViewManager[6];
             FNumViewManagers = 0;
             // The counter is captured at open. The first InternalRefresh only rebuilds filters if
@@ -940,13 +1037,24 @@ namespace edblocal
                     DeleteAllFilters();
                     {
                         object tmp = FRowsetNavigator;
-                        edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                        edbcommon.FreeAndNil(ref tmp);
                         FRowsetNavigator = tmp as TEDBCursorRowsetNavigator;
                     }
                     {
                         object tmp = FFilterBitmap;
-                        edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                        edbcommon.FreeAndNil(ref tmp);
                         FFilterBitmap = tmp as TEDBBitmap;
+                    }
+                    for (int I = 0, stop = (FKeyValues != null ? FKeyValues.Length : 0) - 1; I <= stop; I++)
+                    {
+                        object tmp = FKeyValues[I];
+                        edbcommon.FreeAndNil(ref tmp);
+                        FKeyValues[I] = tmp as TEDBIndexKeyValues;
+                    }
+                    {
+                        object tmp = FSynchronizeRow;
+                        edbcommon.FreeAndNil(ref tmp);
+                        FSynchronizeRow = tmp as TEDBCursorRow;
                     }
                     FTableManager.Close(false);
                 }
@@ -1095,12 +1203,12 @@ namespace edblocal
             ValidateFilteredPosition(0);
             return result;
         }
-        public override void LockRow(TEDBCursorRow RowToLock)
+        public override void LockRow(TEDBCursorRow RowToLock, int RetryCount = -1, int WaitTime = -1)
         {
             try
             {
                 InternalLockRow(RowToLock);
-                base.LockRow(RowToLock);
+                base.LockRow(RowToLock, RetryCount, WaitTime);
             }
             catch (System.ApplicationException ex)
             {
@@ -1174,7 +1282,7 @@ namespace edblocal
             FTableManager.Refresh(theRow.Number, theRow.Version, theRow.UpdateCounter, SkipRowModifiedCheck,
                     ForceRowModifiedCheck);
         }
-        public override TEDBCursorRow CreateRow()
+        public override TEDBCursorRow CreateRow(bool CreateComputedColumns = true)
         {
             TEDBCursorRow result = new TEDBLocalCursorRow(this);
             return result;
@@ -1519,7 +1627,7 @@ namespace edblocal
             ValidateFilteredPosition(0);
             return result;
         }
-        public override bool CheckWithinRange(TEDBRowValues RowValues)
+        public virtual bool CheckWithinRange(TEDBRowValues RowValues)
         {
             bool result = false;
             return result;
@@ -1549,7 +1657,7 @@ namespace edblocal
                 {
                     {
                         object tmp = NewFilter;
-                        edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                        edbcommon.FreeAndNil(ref tmp);
                         NewFilter = tmp as TEDBExprFilter;
                     }
                     throw;
@@ -1767,7 +1875,7 @@ namespace edblocal
                         {
                             {
                                 object tmp = newRow;
-                                edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                                edbcommon.FreeAndNil(ref tmp);
                                 newRow = tmp as TEDBCursorRow;
                             }
                         }
@@ -1776,7 +1884,7 @@ namespace edblocal
                     {
                         {
                             object tmp = streamSignature;
-                            edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                            edbcommon.FreeAndNil(ref tmp);
                             streamSignature = tmp as TEDBDigest;
                         }
                     }
@@ -1785,7 +1893,7 @@ namespace edblocal
                 {
                     {
                         object tmp = di_loadData.TempStream;
-                        edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                        edbcommon.FreeAndNil(ref tmp);
                         di_loadData.TempStream = tmp as TEDBMemoryStream;
                     }
                 }
@@ -1877,7 +1985,7 @@ namespace edblocal
                     {
                         {
                             object tmp = loadRow;
-                            edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                            edbcommon.FreeAndNil(ref tmp);
                             loadRow = tmp as TEDBCursorRow;
                         }
                     }
@@ -1886,7 +1994,7 @@ namespace edblocal
                 {
                     {
                         object tmp = di_saveData.TempStream;
-                        edbcommon.Units.edbcommon.FreeAndNil(ref tmp);
+                        edbcommon.FreeAndNil(ref tmp);
                         di_saveData.TempStream = tmp as TEDBMemoryStream;
                     }
                 }
@@ -1912,12 +2020,12 @@ namespace edblocal
             }
             ValidateFilteredPosition(0);
         }
-        public override void Empty()
+        public override void Empty(bool IgnoreConstraints = false)
         {
             try
             {
                 CheckUpdateable();
-                FTableManager.Empty();
+                FTableManager.Empty(IgnoreConstraints);
             }
             catch (System.Exception ex)
             {
@@ -2021,46 +2129,38 @@ namespace edblocal
         {
             // Running the unit's class constructor first sets up unit-level state before any
             // cursor is created.
-            RuntimeHelpers.RunClassConstructor(typeof(edblocal.Units.edblocal).TypeHandle);
+            RuntimeHelpers.RunClassConstructor(typeof(Evberel.TelriTia.Data.Engine.Units.edblocal).TypeHandle);
         }
-        public TEDBLocalCursor(string CursorName, bool OpenReadOnly = false, bool OpenExclusive = false)
-            : base(CursorName, OpenReadOnly, OpenExclusive)
-        {
-        }
-        public TEDBLocalCursor()
+        public TEDBLocalCursor(string CursorName, int CharacterSetToUse, bool OpenReadOnly = false, bool OpenExclusive = false)
+            : base(CursorName, CharacterSetToUse, OpenReadOnly, OpenExclusive)
         {
         }
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class TEDBLocalCursorClass : edbcursor.TEDBCursor.TEDBCursorClass
+        public class og : TEDBCursor.Meta
         {
-            public static TEDBLocalCursorClass __TEDBLocalCursor = new TEDBLocalCursorClass();
+            public static og aku = new og();
 
-            public TEDBLocalCursorClass() : base()
+            public og() : base()
             {
                 // This records the instance type and parent class for the runtime's
                 // class-reference lookups.
                 FInstanceTypeHandle = typeof(TEDBLocalCursor).TypeHandle;
-                FClassParent = edbcursor.TEDBCursor.TEDBCursorClass.__TEDBCursor;
+                FClassParent = TEDBCursor.Meta.Instance;
             }
-            static TEDBLocalCursorClass()
+            static og()
             {
                 RuntimeHelpers.RunClassConstructor(typeof(TEDBLocalCursor).TypeHandle);
             }
-            public virtual object Create(TEDBVirtualTableManager TableManagerToUse, [In] string CursorName,
+            public virtual object xg(TEDBVirtualTableManager TableManagerToUse, [In] string CursorName,
                     bool OpenReadOnly = false, bool OpenExclusive = false)
             {
                 object result = new TEDBLocalCursor(TableManagerToUse, CursorName, OpenReadOnly, OpenExclusive);
                 return result;
             }
-            public override object Create([In] string CursorName, bool OpenReadOnly = false, bool OpenExclusive = false)
+            public override object CreateInstance([In] string CursorName, int CharacterSetToUse, bool OpenReadOnly = false, bool OpenExclusive = false)
             {
-                object result = new TEDBLocalCursor(CursorName, OpenReadOnly, OpenExclusive);
-                return result;
-            }
-            public override object Create()
-            {
-                object result = new TEDBLocalCursor();
+                object result = new TEDBLocalCursor(CursorName, CharacterSetToUse, OpenReadOnly, OpenExclusive);
                 return result;
             }
         }

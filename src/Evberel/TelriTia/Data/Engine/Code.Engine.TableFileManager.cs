@@ -1,17 +1,11 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
 using Borland.Delphi;
-using edbcommon;
-using edbconfig;
-using edberror;
-using edbfilemgr;
-using edbmath;
-using edbstring;
-using edbcompressmgr;
-using edbenginemgr;
+using Evberel.TelriTia.Data.Engine.Units;
 
-namespace edblocal
+namespace Evberel.TelriTia.Data.Engine
 {
 	/// <summary>
 	/// Abstract manager for the file behind one table. Blocks are numbered from 1 and sit after a
@@ -19,7 +13,7 @@ namespace edblocal
 	/// sorted by Number for binary search, and in a most-recently-used chain from FFirstBuffer to
 	/// FLastBuffer.
 	/// </summary>
-	[TUnitName("edblocal")]
+	[TUnitName("Evberel.TelriTia.Data.Engine.edblocal")]
 	public abstract class TEDBTableFileManager : IDisposable
 	{
 		// Common file management
@@ -56,9 +50,34 @@ namespace edblocal
 		internal long FReads;
 		internal long FTotalReads;
 		internal long FWrites;
+		internal long FBytesWritten;
 		internal bool FModified;
 		internal bool FEmptied;
 		protected internal bool Disposed_;
+
+		[ComVisible(false)]
+		[CLSCompliant(false)]
+		public class nj : Borland.Delphi.g
+		{
+			public static TEDBTableFileManager.nj ajx = new TEDBTableFileManager.nj();
+
+			public nj() : base()
+			{
+				FInstanceTypeHandle = typeof(TEDBTableFileManager).TypeHandle;
+			}
+
+			static nj()
+			{
+				RuntimeHelpers.RunClassConstructor(typeof(TEDBTableFileManager).TypeHandle);
+			}
+
+			// The class is abstract: only the metaclasses of its descendants create instances.
+			public virtual object xg(TEDBTableManager Owner)
+			{
+				object result = null;
+				return result;
+			}
+		}
 
 		protected internal abstract string GetFileExtension();
 
@@ -68,15 +87,30 @@ namespace edblocal
 
 		protected internal abstract TEDBTableFileBuffer CreateBuffer();
 
-		protected internal abstract int CalculateCapacity();
+		protected internal abstract int CalculateMaxBufferCount();
 
 		protected internal abstract int GetBufferSize();
 
-		protected internal abstract int GetRawStreamSize();
+		protected internal abstract int GetBufferStreamSize();
 
-		protected internal abstract int GetMRUBuffers();
+		/// <summary>
+		/// How many of the most recently used buffers FindFirstBuffer looks at before the binary
+		/// search; the same for every kind of file.
+		/// </summary>
+		protected internal virtual int GetMRUBuffers()
+		{
+			int result = 8;
+			return result;
+		}
 
-		protected internal abstract int GetBufferExpand();
+		/// <summary>
+		/// The step by which the buffer arrays grow.
+		/// </summary>
+		protected internal virtual int GetBufferExpand()
+		{
+			int result = 32;
+			return result;
+		}
 
 		internal TEDBEngineManager GetEngineManager()
 		{
@@ -103,7 +137,7 @@ namespace edblocal
 		{
 			if (FFileStream == null  &&  string.CompareOrdinal(Value, FFileExtension) != 0)
 			{
-				FFileName = edbfilemgr.Units.edbfilemgr.EnsureFileExt(FFileName, FFileExtension, Value);
+				FFileName = edbfilemgr.EnsureFileExt(FFileName, FFileExtension, Value);
 				FFileExtension = Value;
 			}
 		}
@@ -120,7 +154,7 @@ namespace edblocal
 			string result = default(string);
 			if (ReferenceEquals(FTableManager.Table.Schema, DatabaseManager.Catalog.InformationSchema))
 			{
-				result = edbfilemgr.Units.edbfilemgr.IncludeTrailingBackslash(SessionManager.ProcessName) + edbfilemgr.Units.edbfilemgr.IncludeTrailingBackslash(edbstring.Units.edbstring.IntToString(SessionManager.ID)) + edbfilemgr.Units.edbfilemgr.IncludeTrailingBackslash(SessionManager.Name) + edbfilemgr.Units.edbfilemgr.IncludeTrailingBackslash(DatabaseManager.Database.Name) + "Information";
+				result = edbfilemgr.IncludeTrailingBackslash(SessionManager.ProcessName) + edbfilemgr.IncludeTrailingBackslash(edbstring.IntToString(SessionManager.Handle)) + edbfilemgr.IncludeTrailingBackslash(SessionManager.Name) + edbfilemgr.IncludeTrailingBackslash(DatabaseManager.Database.Name) + "Information";
 			}
 			else
 			{
@@ -128,11 +162,11 @@ namespace edblocal
 				{
 					if (FTableManager.FileManager.VirtualOnly)
 					{
-						result = edbfilemgr.Units.edbfilemgr.IncludeTrailingBackslash(SessionManager.ProcessName) + edbfilemgr.Units.edbfilemgr.IncludeTrailingBackslash(DatabaseManager.Database.Name) + edbfilemgr.Units.edbfilemgr.IncludeTrailingBackslash("Temporary");
+						result = edbfilemgr.IncludeTrailingBackslash(SessionManager.ProcessName) + edbfilemgr.IncludeTrailingBackslash(DatabaseManager.Database.Name) + edbfilemgr.IncludeTrailingBackslash("Temporary");
 					}
 					else
 					{
-						result = edbfilemgr.Units.edbfilemgr.IncludeTrailingBackslash(SessionManager.Settings.TempTablesPath);
+						result = edbfilemgr.IncludeTrailingBackslash(SessionManager.Settings.TempTablesPath);
 					}
 				}
 				else
@@ -141,16 +175,16 @@ namespace edblocal
 					{
 						if (DatabaseManager.Database.SessionIsolation)
 						{
-							result = edbfilemgr.Units.edbfilemgr.IncludeTrailingBackslash(SessionManager.ProcessName) + edbfilemgr.Units.edbfilemgr.IncludeTrailingBackslash(edbstring.Units.edbstring.IntToString(SessionManager.ID)) + edbfilemgr.Units.edbfilemgr.IncludeTrailingBackslash(SessionManager.Name) + DatabaseManager.Database.Name;
+							result = edbfilemgr.IncludeTrailingBackslash(SessionManager.ProcessName) + edbfilemgr.IncludeTrailingBackslash(edbstring.IntToString(SessionManager.Handle)) + edbfilemgr.IncludeTrailingBackslash(SessionManager.Name) + DatabaseManager.Database.Name;
 						}
 						else
 						{
-							result = edbfilemgr.Units.edbfilemgr.IncludeTrailingBackslash(SessionManager.ProcessName) + DatabaseManager.Database.Name;
+							result = edbfilemgr.IncludeTrailingBackslash(SessionManager.ProcessName) + DatabaseManager.Database.Name;
 						}
 					}
 					else
 					{
-						result = edbfilemgr.Units.edbfilemgr.IncludeTrailingBackslash(DatabaseManager.Database.Path);
+						result = edbfilemgr.IncludeTrailingBackslash(DatabaseManager.Database.Path);
 					}
 				}
 			}
@@ -203,7 +237,7 @@ namespace edblocal
 
 		internal void SetBufferCapacity(int Value)
 		{
-			Value = edbcommon.Units.edbcommon.BlockOffset(Value, BufferExpand);
+			Value = edbcommon.BlockOffset(Value, BufferExpand);
 			if (Value > FBufferCapacity)
 			{
 				TEDBTableFileBuffer[] OldBuffers = FBuffers;
@@ -288,14 +322,14 @@ namespace edblocal
 					{
 						// A forward read starts at block StartingBufferNum. With a 4096-byte block
 						// size, block 10 starts at AvailableHeaderSize + 9 * 4096.
-						Stream.Seek(AvailableHeaderSize + (long) (StartingBufferNum - 1) * (long) BufferSize, TEDBStreamOrigin.soBeginning);
+						Stream.Seek(AvailableHeaderSize + (long) (StartingBufferNum - 1) * (long) BufferSize, TEDBStreamOrigin.orBeginning);
 					}
 					else
 					{
 						// A backward read ends at block StartingBufferNum. With 4 blocks of 4096
 						// bytes and StartingBufferNum 10, the read starts at AvailableHeaderSize +
 						// 6 * 4096, which covers blocks 7 to 10.
-						Stream.Seek(AvailableHeaderSize + (long) StartingBufferNum * (long) BufferSize - FReadStream.Size, TEDBStreamOrigin.soBeginning);
+						Stream.Seek(AvailableHeaderSize + (long) StartingBufferNum * (long) BufferSize - FReadStream.Size, TEDBStreamOrigin.orBeginning);
 					}
 					BytesRead = FReadStream.LoadFromStream(FileStream, (int) FReadStream.Size);
 					// Without an exclusive or transaction lock, a short read counts as corruption.
@@ -305,14 +339,14 @@ namespace edblocal
 					{
 						if (BytesRead != FReadStream.Size)
 						{
-							CorruptError(edbstring.Units.edbstring.FormatString("Error reading %ss into cache", new string[]{BufferName}));
+							CorruptError(edbstring.FormatString("Error reading %ss into cache", new string[]{BufferName}));
 						}
 					}
 					else
 					{
 						if (BytesRead == 0)
 						{
-							CorruptError(edbstring.Units.edbstring.FormatString("Error reading %ss into cache", new string[]{BufferName}));
+							CorruptError(edbstring.FormatString("Error reading %ss into cache", new string[]{BufferName}));
 						}
 					}
 				}
@@ -560,7 +594,7 @@ namespace edblocal
 					do
 					{
 						BufferIndex = (Start + End) / 2;
-						Key = edblocal.Units.edblocal.CompareBufferNumbers(FBuffers[BufferIndex], BufferNum);
+						Key = edblocal.CompareBufferNumbers(FBuffers[BufferIndex], BufferNum);
 						if (Key < 0)
 						{
 							Start = BufferIndex + 1;
@@ -779,7 +813,7 @@ namespace edblocal
 				Pos = 0;
 				if (!FindBuffer(result.Number, ref Pos))
 				{
-					CorruptError(edbstring.Units.edbstring.FormatString("Cannot find %s during ejection from cache", new string[]{BufferName}));
+					CorruptError(edbstring.FormatString("Cannot find %s during ejection from cache", new string[]{BufferName}));
 				}
 				// Removing an entry below the insert point moves every later entry down one slot,
 				// so the caller's insert index must move down with it.
@@ -816,12 +850,12 @@ namespace edblocal
 				Pos = 0;
 				if (!FindBuffer(localBuffer.Number, ref Pos))
 				{
-					CorruptError(edbstring.Units.edbstring.FormatString("Cannot find %s during ejection from cache", new string[]{BufferName}));
+					CorruptError(edbstring.FormatString("Cannot find %s during ejection from cache", new string[]{BufferName}));
 				}
 				DeleteBuffer(Pos);
 				object TempObj;
 				TempObj = localBuffer;
-				edbcommon.Units.edbcommon.FreeAndNil(ref TempObj);
+				edbcommon.FreeAndNil(ref TempObj);
 				localBuffer = (TEDBTableFileBuffer) TempObj;
 				result = true;
 			}
@@ -834,7 +868,7 @@ namespace edblocal
 		/// </summary>
 		internal void SetWriteBufferCapacity(int Value)
 		{
-			Value = edbcommon.Units.edbcommon.BlockOffset(Value, BufferExpand);
+			Value = edbcommon.BlockOffset(Value, BufferExpand);
 			if (Value > FWriteBufferCapacity)
 			{
 				TEDBTableFileBuffer[] OldBuffers = FBuffersToWrite;
@@ -883,7 +917,7 @@ namespace edblocal
 		{
 			if (FFileStream.Size > FTableManager.FileManager.MaximumFileSize)
 			{
-				throw new EEDBException(407, edbstring.Units.edbstring.FormatString("The %s %s is full (%s)", new string[]{FTableManager.Table.TypeName, FTableManager.Table.Name, FullFileName}));
+				throw new EEDBException(407, edbstring.FormatString("The %s %s is full (%s)", new string[]{FTableManager.Table.TypeName, FTableManager.Table.Name, FullFileName}));
 			}
 		}
 
@@ -905,7 +939,7 @@ namespace edblocal
 			Stream.LockStream();
 			try
 			{
-				Stream.Seek(0, TEDBStreamOrigin.soBeginning);
+				Stream.Seek(0, TEDBStreamOrigin.orBeginning);
 				TEDBMemoryStream localFHeaderStream = FHeaderStream;
 				localFHeaderStream.Size = ActualHeaderSize;
 				localFHeaderStream.LoadFromStream(FFileStream, ActualHeaderSize);
@@ -923,7 +957,7 @@ namespace edblocal
 				FModified = false;
 				if (ValidateAfterRead  && !ValidateHeader())
 				{
-					FTableManager.ValidateError();
+					FTableManager.ValidateError(edbstring.FormatString("The %s file header does not match the table", new string[]{BufferName}));
 				}
 				if ((FTableManager.Table.ObjectState & TEDBObjectStates.osInRepair) == 0)
 				{
@@ -958,12 +992,12 @@ namespace edblocal
 					// Only the first header save increments the update counter. Other sessions
 					// compare this counter in CheckForChanges to detect the write.
 					SaveHeader(true);
-					Stream.Seek(0, TEDBStreamOrigin.soBeginning);
+					Stream.Seek(0, TEDBStreamOrigin.orBeginning);
 					FHeaderStream.SaveToStream(FFileStream, ActualHeaderSize);
 					WriteBuffers();
 					FWriting = false;
 					SaveHeader(false);
-					Stream.Seek(0, TEDBStreamOrigin.soBeginning);
+					Stream.Seek(0, TEDBStreamOrigin.orBeginning);
 					FHeaderStream.SaveToStream(FFileStream, ActualHeaderSize);
 					if (FlushAfterWrite)
 					{
@@ -1072,7 +1106,7 @@ namespace edblocal
 			FVersion = FTableManager.Table.Version;
 			if (IncCounter)
 			{
-				FUpdateCounter = edbmath.Units.edbmath.WrapIncInteger(FUpdateCounter, 1);
+				FUpdateCounter = edbmath.WrapIncInteger(FUpdateCounter, 1);
 			}
 			TEDBMemoryStream localFHeaderStream = FHeaderStream;
 			localFHeaderStream.WriteInteger(FVersion);
@@ -1116,7 +1150,7 @@ namespace edblocal
 		{
 			if (FModified  ||  FWriteBufferCount > 0  ||  FWriteBehavior == TEDBWriteBehavior.wbWhenFull)
 			{
-				FUpdateCounter = edbmath.Units.edbmath.WrapIncInteger(FUpdateCounter, 1);
+				FUpdateCounter = edbmath.WrapIncInteger(FUpdateCounter, 1);
 			}
 		}
 
@@ -1140,7 +1174,7 @@ namespace edblocal
 			TEDBTableFileBuffer LocalResult = default(TEDBTableFileBuffer);
 			if (BufferNum == 0)
 			{
-				CorruptError(edbstring.Units.edbstring.FormatString("Invalid %s number specified for retrieval from cache", new string[]{BufferName}));
+				CorruptError(edbstring.FormatString("Invalid %s number specified for retrieval from cache", new string[]{BufferName}));
 			}
 			FoundChanges = false;
 			if (BufferNum == NextNumber)
@@ -1189,13 +1223,13 @@ namespace edblocal
 								// A forward read-ahead stops at the last existing block. For
 								// example, a request for block 8 of 10 existing blocks (NextNumber
 								// 11) with 5 read-ahead blocks reads 3 blocks.
-								ReadCount = edbmath.Units.edbmath.Min(ReadAheadBuffers, NextNumber - BufferNum);
+								ReadCount = edbmath.Min(ReadAheadBuffers, NextNumber - BufferNum);
 							}
 							else
 							{
 								// A backward read-ahead cannot go below block 1, so it reads at
 								// most BufferNum blocks.
-								ReadCount = edbmath.Units.edbmath.Min(ReadAheadBuffers, BufferNum);
+								ReadCount = edbmath.Min(ReadAheadBuffers, BufferNum);
 							}
 						}
 						else
@@ -1207,7 +1241,7 @@ namespace edblocal
 				}
 				if (!(LocalResult?.Number == BufferNum))
 				{
-					CorruptError(edbstring.Units.edbstring.FormatString("Cannot find %s during retrieval from cache", new string[]{BufferName}));
+					CorruptError(edbstring.FormatString("Cannot find %s during retrieval from cache", new string[]{BufferName}));
 				}
 				LocalResult.IncUseCount();
 				LocalResult.CheckLoad();
@@ -1243,7 +1277,8 @@ namespace edblocal
 			FCacheMisses = 0;
 			FReads = 0;
 			FWrites = 0;
-			SetBufferCapacity(CalculateCapacity());
+			FBytesWritten = 0;
+			SetBufferCapacity(CalculateMaxBufferCount());
 		}
 
 		/// <summary>
@@ -1253,7 +1288,7 @@ namespace edblocal
 		protected internal void AdjustBuffers()
 		{
 			int NewCapacity = default(int);
-			NewCapacity = CalculateCapacity();
+			NewCapacity = CalculateMaxBufferCount();
 			while (FBufferCount > NewCapacity)
 			{
 				if (!DeleteLastBufferInChain())
@@ -1261,7 +1296,7 @@ namespace edblocal
 					break;
 				}
 			}
-			SetBufferCapacity(edbmath.Units.edbmath.Max(FBufferCount, NewCapacity));
+			SetBufferCapacity(edbmath.Max(FBufferCount, NewCapacity));
 		}
 
 		/// <summary>
@@ -1282,7 +1317,7 @@ namespace edblocal
 				do
 				{
 					Pos = (Start + End) / 2;
-					Key = edblocal.Units.edblocal.CompareBufferNumbers(FBuffersToWrite[Pos], BufferNum);
+					Key = edblocal.CompareBufferNumbers(FBuffersToWrite[Pos], BufferNum);
 					if (Key < 0)
 					{
 						Start = Pos + 1;
@@ -1387,7 +1422,7 @@ namespace edblocal
 							Buffer = FBuffersToWrite[Start];
 							if (Buffer.UseCount > 0)
 							{
-								CorruptError(edbstring.Units.edbstring.FormatString("Attempted to flush a %s from the cache while it is in use", new string[]{BufferName}));
+								CorruptError(edbstring.FormatString("Attempted to flush a %s from the cache while it is in use", new string[]{BufferName}));
 							}
 							Buffer.Write(FWriteStream);
 							if (Buffer.Number >= FReadBufferStart  &&  Buffer.Number <= FReadBufferEnd)
@@ -1415,8 +1450,9 @@ namespace edblocal
 								FEmptied = false;
 								Stream.Size = AvailableHeaderSize;
 							}
-							Stream.Seek(AvailableHeaderSize + (long) (Num - 1) * (long) BufferSize, TEDBStreamOrigin.soBeginning);
+							Stream.Seek(AvailableHeaderSize + (long) (Num - 1) * (long) BufferSize, TEDBStreamOrigin.orBeginning);
 							FWriteStream.SaveToStream(FileStream, Size);
+							FBytesWritten += Size;
 						}
 						finally
 						{
@@ -1475,7 +1511,7 @@ namespace edblocal
 							DeleteBuffer(Pos);
 							object TempObj;
 							TempObj = localBuffer;
-							edbcommon.Units.edbcommon.FreeAndNil(ref TempObj);
+							edbcommon.FreeAndNil(ref TempObj);
 							localBuffer = (TEDBTableFileBuffer) TempObj;
 						}
 						Pos--;
@@ -1493,7 +1529,7 @@ namespace edblocal
 					{
 						object TempObj;
 						TempObj = FBuffers[Pos];
-						edbcommon.Units.edbcommon.FreeAndNil(ref TempObj);
+						edbcommon.FreeAndNil(ref TempObj);
 						FBuffers[Pos] = (TEDBTableFileBuffer) TempObj;
 						Pos--;
 					}
@@ -1504,20 +1540,81 @@ namespace edblocal
 				FFirstBuffer = null;
 				FLastBuffer = null;
 			}
-			SetBufferCapacity(edbmath.Units.edbmath.Max(FBufferCount, CalculateCapacity()));
+			SetBufferCapacity(edbmath.Max(FBufferCount, CalculateMaxBufferCount()));
+		}
+
+		/// <summary>
+		/// Verification messages are logged by the table manager against its table.
+		/// </summary>
+		protected internal void LogVerifyMessage([In] string Msg, TEDBConfigObject SubObject = null, bool ErrorFixed = false)
+		{
+			FTableManager.LogVerifyMessage(Msg, SubObject, ErrorFixed);
+		}
+
+		/// <summary>
+		/// Checks the pointers kept in the header against the number of blocks in the file. A
+		/// repair clears a bad free-list pointer, which leaves the free blocks unused.
+		/// </summary>
+		protected internal virtual bool VerifyHeader(ref bool FoundErrors, bool RepairErrors = false)
+		{
+			bool result = true;
+			if (FNextFreeNumber < 0 || FNextFreeNumber > LastNumber)
+			{
+				LogVerifyMessage(edbstring.FormatString("Invalid next free %s pointer (%s)", new string[]{BufferName, edbstring.IntToString(FNextFreeNumber)}), null, RepairErrors);
+				FoundErrors = true;
+				if (RepairErrors)
+				{
+					FNextFreeNumber = 0;
+					FModified = true;
+				}
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// The blocks themselves are checked by the descendants, which know their layout.
+		/// </summary>
+		protected internal virtual bool VerifyBuffers(ref bool FoundErrors, bool RepairErrors = false)
+		{
+			bool result = true;
+			return result;
+		}
+
+		/// <summary>
+		/// Checks the header and then the blocks. False means the check was stopped, for example
+		/// through the progress callback.
+		/// </summary>
+		public virtual bool Verify(ref bool FoundErrors, bool RepairErrors = false)
+		{
+			bool result = VerifyHeader(ref FoundErrors, RepairErrors);
+			if (result)
+			{
+				result = VerifyBuffers(ref FoundErrors, RepairErrors);
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Drops the header changes made since the last write by reading the header from the
+		/// file again.
+		/// </summary>
+		protected internal virtual void CancelWrite()
+		{
+			Read(false);
 		}
 
 		protected internal virtual void CorruptError([In] string Msg)
 		{
-			throw new EEDBException(601, edbstring.Units.edbstring.FormatString("The %s %s is corrupt (%s)", new string[]{FTableManager.Table.TypeName, FTableManager.Table.Name, Msg}));
+			throw new EEDBException(601, edbstring.FormatString("The %s %s is corrupt (%s)", new string[]{FTableManager.Table.TypeName, FTableManager.Table.Name, Msg}));
 		}
 
-		protected internal int Capacity
+		[Browsable(false)]
+		public int MaxBufferCount
 		{
 			get
 			{
 				int result = 0;
-				result = CalculateCapacity();
+				result = CalculateMaxBufferCount();
 				return result;
 			}
 		}
@@ -1544,32 +1641,32 @@ namespace edblocal
 
 		protected internal virtual void BackupReadError()
 		{
-			DatabaseManager.BackupError(edbstring.Units.edbstring.FormatString("Error reading the file %s", new string[]{FullFileName}));
+			DatabaseManager.BackupError(edbstring.FormatString("Error reading the file %s", new string[]{FullFileName}));
 		}
 
 		protected internal virtual void BackupWriteError()
 		{
-			DatabaseManager.BackupError(edbstring.Units.edbstring.FormatString("Error writing the file %s to the backup", new string[]{FullFileName}));
+			DatabaseManager.BackupError(edbstring.FormatString("Error writing the file %s to the backup", new string[]{FullFileName}));
 		}
 
 		protected internal virtual void UnknownBackupError([In] string ErrorMsg)
 		{
-			DatabaseManager.BackupError(edbstring.Units.edbstring.FormatString("Unknown error occurred with the file %s (%s)", new string[]{FullFileName, ErrorMsg}));
+			DatabaseManager.BackupError(edbstring.FormatString("Unknown error occurred with the file %s (%s)", new string[]{FullFileName, ErrorMsg}));
 		}
 
 		protected internal virtual void RestoreReadError()
 		{
-			DatabaseManager.RestoreError(edbstring.Units.edbstring.FormatString("Error reading the file %s from the backup", new string[]{FullFileName}));
+			DatabaseManager.RestoreError(edbstring.FormatString("Error reading the file %s from the backup", new string[]{FullFileName}));
 		}
 
 		protected internal virtual void RestoreWriteError()
 		{
-			DatabaseManager.RestoreError(edbstring.Units.edbstring.FormatString("Error writing the backup to the file %s", new string[]{FullFileName}));
+			DatabaseManager.RestoreError(edbstring.FormatString("Error writing the backup to the file %s", new string[]{FullFileName}));
 		}
 
 		protected internal virtual void UnknownRestoreError([In] string ErrorMsg)
 		{
-			DatabaseManager.RestoreError(edbstring.Units.edbstring.FormatString("Unknown error occurred with the file %s (%s)", new string[]{FullFileName, ErrorMsg}));
+			DatabaseManager.RestoreError(edbstring.FormatString("Unknown error occurred with the file %s (%s)", new string[]{FullFileName, ErrorMsg}));
 		}
 
 		/// <summary>
@@ -1580,14 +1677,14 @@ namespace edblocal
 		{
 			FTableManager = Owner;
 			FFileName = FTableManager.Table.InternalName;
-			FHeaderStream = new TEDBMemoryStream();
+			FHeaderStream = new TEDBMemoryStream(SessionManager.Settings.CharacterSet);
 			FHeaderStream.Size = ActualHeaderSize;
 			FVersion = 1;
 			FSignatureDigest = new TEDBDigest();
 			FCharacterSet = 1;
 			FPasswordDigest = new TEDBDigest();
-			FReadStream = new TEDBMemoryStream();
-			FWriteStream = new TEDBMemoryStream();
+			FReadStream = new TEDBMemoryStream(SessionManager.Settings.CharacterSet);
+			FWriteStream = new TEDBMemoryStream(SessionManager.Settings.CharacterSet);
 		}
 
 		/// <summary>
@@ -1601,20 +1698,20 @@ namespace edblocal
 				Close();
 				object TempObj;
 				TempObj = FReadStream;
-				edbcommon.Units.edbcommon.FreeAndNil(ref TempObj);
+				edbcommon.FreeAndNil(ref TempObj);
 				FReadStream = (TEDBMemoryStream) TempObj;
 				TempObj = FWriteStream;
-				edbcommon.Units.edbcommon.FreeAndNil(ref TempObj);
+				edbcommon.FreeAndNil(ref TempObj);
 				FWriteStream = (TEDBMemoryStream) TempObj;
 				FreeBuffers(false);
 				TempObj = FPasswordDigest;
-				edbcommon.Units.edbcommon.FreeAndNil(ref TempObj);
+				edbcommon.FreeAndNil(ref TempObj);
 				FPasswordDigest = (TEDBDigest) TempObj;
 				TempObj = FSignatureDigest;
-				edbcommon.Units.edbcommon.FreeAndNil(ref TempObj);
+				edbcommon.FreeAndNil(ref TempObj);
 				FSignatureDigest = (TEDBDigest) TempObj;
 				TempObj = FHeaderStream;
-				edbcommon.Units.edbcommon.FreeAndNil(ref TempObj);
+				edbcommon.FreeAndNil(ref TempObj);
 				FHeaderStream = (TEDBMemoryStream) TempObj;
 				Disposed_ = true;
 			}
@@ -1888,13 +1985,13 @@ namespace edblocal
 			get
 			{
 				int result = 0;
-				result = GetRawStreamSize();
+				result = GetBufferStreamSize();
 				return result;
 			}
 		}
 
 		[Browsable(false)]
-		public long CacheHits
+		public long Hits
 		{
 			get
 			{
@@ -1905,7 +2002,7 @@ namespace edblocal
 		}
 
 		[Browsable(false)]
-		public long CacheMisses
+		public long Misses
 		{
 			get
 			{
@@ -1938,7 +2035,7 @@ namespace edblocal
 		}
 
 		[Browsable(false)]
-		public long TotalReads
+		public long BytesRead
 		{
 			get
 			{
@@ -1955,6 +2052,28 @@ namespace edblocal
 			{
 				long result = 0L;
 				result = FWrites;
+				return result;
+			}
+		}
+
+		[Browsable(false)]
+		public long BytesWritten
+		{
+			get
+			{
+				long result = 0L;
+				result = FBytesWritten;
+				return result;
+			}
+		}
+
+		[Browsable(false)]
+		public int BufferCount
+		{
+			get
+			{
+				int result = 0;
+				result = FBufferCount;
 				return result;
 			}
 		}
@@ -2062,7 +2181,7 @@ namespace edblocal
 					Write(false);
 				}
 				TempObj = FFileStream;
-				edbcommon.Units.edbcommon.FreeAndNil(ref TempObj);
+				edbcommon.FreeAndNil(ref TempObj);
 				FFileStream = (TEDBFileStream) TempObj;
 			}
 			if (FBuffers != null)
@@ -2177,17 +2296,17 @@ namespace edblocal
 					TargetFileStream.LockStream();
 					try
 					{
-						TEDBMemoryStream Stream = new TEDBMemoryStream();
+						TEDBMemoryStream Stream = new TEDBMemoryStream(SessionManager.Settings.CharacterSet);
 						try
 						{
 							// The compression level is applied to the shared session compression
 							// manager before every chunk.
 							if (BackupCompression > 0)
 							{
-								TEDBMemoryStream LocalStream = new TEDBMemoryStream();
+								TEDBMemoryStream LocalStream = new TEDBMemoryStream(SessionManager.Settings.CharacterSet);
 								try
 								{
-									FFileStream.Seek(0, TEDBStreamOrigin.soBeginning);
+									FFileStream.Seek(0, TEDBStreamOrigin.orBeginning);
 									do
 									{
 										Stream.Size = 65536;
@@ -2220,13 +2339,13 @@ namespace edblocal
 								{
 									object TempObj;
 									TempObj = LocalStream;
-									edbcommon.Units.edbcommon.FreeAndNil(ref TempObj);
+									edbcommon.FreeAndNil(ref TempObj);
 									LocalStream = (TEDBMemoryStream) TempObj;
 								}
 							}
 							else
 							{
-								FFileStream.Seek(0, TEDBStreamOrigin.soBeginning);
+								FFileStream.Seek(0, TEDBStreamOrigin.orBeginning);
 								do
 								{
 									Stream.Size = 65536;
@@ -2257,7 +2376,7 @@ namespace edblocal
 						{
 							object StreamObj;
 							StreamObj = Stream;
-							edbcommon.Units.edbcommon.FreeAndNil(ref StreamObj);
+							edbcommon.FreeAndNil(ref StreamObj);
 							Stream = (TEDBMemoryStream) StreamObj;
 						}
 					}
@@ -2295,13 +2414,13 @@ namespace edblocal
 					SourceFileStream.LockStream();
 					try
 					{
-						TEDBMemoryStream Stream = new TEDBMemoryStream();
+						TEDBMemoryStream Stream = new TEDBMemoryStream(SessionManager.Settings.CharacterSet);
 						try
 						{
 							FFileStream.Size = 0;
 							if (BackupCompression > 0)
 							{
-								TEDBMemoryStream LocalStream = new TEDBMemoryStream();
+								TEDBMemoryStream LocalStream = new TEDBMemoryStream(SessionManager.Settings.CharacterSet);
 								try
 								{
 									do
@@ -2341,7 +2460,7 @@ namespace edblocal
 								{
 									object TempObj;
 									TempObj = LocalStream;
-									edbcommon.Units.edbcommon.FreeAndNil(ref TempObj);
+									edbcommon.FreeAndNil(ref TempObj);
 									LocalStream = (TEDBMemoryStream) TempObj;
 								}
 							}
@@ -2381,7 +2500,7 @@ namespace edblocal
 						{
 							object StreamObj;
 							StreamObj = Stream;
-							edbcommon.Units.edbcommon.FreeAndNil(ref StreamObj);
+							edbcommon.FreeAndNil(ref StreamObj);
 							Stream = (TEDBMemoryStream) StreamObj;
 						}
 					}

@@ -1,10 +1,9 @@
-namespace edbstring
+namespace Evberel.TelriTia.Data.Engine
 {
   using System;
   using Borland.Delphi;
-  using edbcommon;
   
-  [Borland.Delphi.TUnitName("edbstring")]
+  [Borland.Delphi.TUnitName("Evberel.TelriTia.Data.Engine.edbstring")]
   public partial class TEDBStringsList : System.IDisposable
   {
     [System.Runtime.InteropServices.ComVisible(false)]
@@ -36,6 +35,16 @@ namespace edbstring
         return result;
       }
     }
+    /// <summary>
+    /// Parse state of SetCommaText: the text, its length and the 1-based position of the next item.
+    /// </summary>
+    internal struct l
+    {
+      public string Value;
+      public int ValueLength;
+      public int I;
+    }
+
     internal string[] FStrings;
     
     internal int FCapacity;
@@ -53,7 +62,7 @@ namespace edbstring
     {
       System.Int32 i;
       string[] NewStrings;
-      Value = edbcommon.Units.edbcommon.BlockOffset(Value, GetExpandCount());
+      Value = Units.edbcommon.BlockOffset(Value, GetExpandCount());
       if (Value > FCapacity)
       {
         NewStrings = new string[Value< 0 ? 0 : Value];
@@ -77,6 +86,16 @@ namespace edbstring
     }
     
     /// <summary>
+    /// Releases every entry and the storage; the list is empty afterwards.
+    /// </summary>
+    internal void FreeStrings()
+    {
+      FStrings = null;
+      FCapacity = 0;
+      FCount = 0;
+    }
+    
+    /// <summary>
     /// The first entry is written without a leading comma and each later entry is preceded by one.
     /// For entries a and b,c the result is "a","b,c", every entry quoted with '"'. An empty list
     /// gives an empty string.
@@ -88,7 +107,7 @@ namespace edbstring
       string result;
       if (FCount > 0)
       {
-        result = edbstring.Units.edbstring.QuotedString(FStrings[0],'"');
+        result = Units.edbstring.QuotedString(FStrings[0],'"');
         StopIndex = FCount - 1;
         i = 1;
         if ( StopIndex >= i )
@@ -96,7 +115,7 @@ namespace edbstring
           StopIndex++;
           do
           {
-            result = result + ',' + (edbstring.Units.edbstring.QuotedString(FStrings[i],'"'));
+            result = result + ',' + (Units.edbstring.QuotedString(FStrings[i],'"'));
             i++;
           }
           while (!( i == StopIndex ));
@@ -201,7 +220,7 @@ namespace edbstring
     
     internal string GetText()
     {
-      string result = edbstring.Units.edbstring.StringsArrayToString(FStrings, FCount);
+      string result = Units.edbstring.StringsArrayToString(FStrings, FCount);
       return result;
     }
     
@@ -235,7 +254,7 @@ namespace edbstring
     /// </summary>
     protected internal virtual bool CompareStrings([System.Runtime.InteropServices.In]string Value1, [System.Runtime.InteropServices.In]string Value2)
     {
-      bool result = edbstring.Units.edbstring.SameString(Value1, Value2);
+      bool result = Units.edbstring.SameString(Value1, Value2);
       return result;
     }
     
@@ -259,7 +278,7 @@ namespace edbstring
             Borland.Delphi.Units.System.alp("\"", ref result, i);
             QuoteString = true;
           }
-          else if (edbstring.Units.edbstring.CommaTextChars.CharInSet(result[i - 1]))
+          else if (Units.edbstring.CommaTextChars.CharInSet(result[i - 1]))
           {
             QuoteString = true;
           }
@@ -281,7 +300,7 @@ namespace edbstring
     {
       System.Int32 AlPos;
       string result = "";
-      AlPos = edbstring.Units.edbstring.StringPos("=", Value);
+      AlPos = Units.edbstring.StringPos("=", Value);
       if (AlPos > 0)
       {
         result = Borland.Delphi.Units.System.alh(Value, 1, AlPos - 1);
@@ -296,7 +315,7 @@ namespace edbstring
     {
       System.Int32 AlPos;
       string result = "";
-      AlPos = edbstring.Units.edbstring.StringPos("=", Value);
+      AlPos = Units.edbstring.StringPos("=", Value);
       if (AlPos > 0)
       {
         result = Borland.Delphi.Units.System.alh(Value, AlPos + 1, Value != null ? Value.Length : 0 );
@@ -633,7 +652,7 @@ namespace edbstring
     static TEDBStringsList()
     {
       // Runs the edbstring unit's initialization before this class uses its helper functions.
-      System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(edbstring.Units.edbstring).TypeHandle);
+      System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Units.edbstring).TypeHandle);
     }
     public TEDBStringsList()
     {
@@ -696,7 +715,7 @@ namespace edbstring
           R.I = R.I + 1;
         }
       }
-      result = edbstring.Units.edbstring.ConvertQuotes('"', result);
+      result = Units.edbstring.ConvertQuotes('"', result);
       return result;
     }
   }

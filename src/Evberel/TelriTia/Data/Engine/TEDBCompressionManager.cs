@@ -3,29 +3,20 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-using Borland.Delphi.System;
-using Borland.Delphi.SysUtils;
 using Borland.Delphi;
 
-using edbcommon;
-using edbcommon.Units;
-using edberror.Units;
 
 using Index = System.Int32;
 using PtrInt = System.Int64;
 using SizeInt = System.Int64;
 
-using edbsqlutils.Units;
-using edbstringfuncs.Units;
 
 
-using edbmath.Units;
 
-using edbstring.Units;
 
-namespace edbcompressmgr
+namespace Evberel.TelriTia.Data.Engine
 {
-  [Borland.Delphi.TUnitName ( "edbcompressmgr" )]
+  [Borland.Delphi.TUnitName ( "Evberel.TelriTia.Data.Engine.edbcompressmgr" )]
   public class TEDBCompressionManager : IDisposable
   {
 
@@ -33,7 +24,7 @@ namespace edbcompressmgr
 
     static TEDBCompressionManager ( )
     {
-      RuntimeHelpers.RunClassConstructor ( typeof ( edbcompressmgr.Units.edbcompressmgr ).TypeHandle );
+      RuntimeHelpers.RunClassConstructor ( typeof ( Units.edbcompressmgr ).TypeHandle );
     }
 
     [ComVisible ( false )]
@@ -199,9 +190,9 @@ namespace edbcompressmgr
 
         FPrev = NewArr2;
       }
-      edbcommon.Units.edbcommon.ClearBytes ( ref FWindow, 0, (int)(FWindowBitsSize << 1) );
+      Units.edbcommon.ClearBytes ( ref FWindow, 0, (int)(FWindowBitsSize << 1) );
 
-      edbcommon.Units.edbcommon.ClearWords ( ref FPrev, 0, (int)FWindowBitsSize );
+      Units.edbcommon.ClearWords ( ref FPrev, 0, (int)FWindowBitsSize );
 
     }
     internal void SetMemoryLevel ( System.Int32 Value )
@@ -240,7 +231,7 @@ namespace edbcompressmgr
         FLBufferPos = (uint)( FLitBufferSize * 3 );
       }
 
-      edbcommon.Units.edbcommon.ClearWords ( ref FHead, 0, (int)FHashSize );
+      Units.edbcommon.ClearWords ( ref FHead, 0, (int)FHashSize );
 
       FPendingBuffer.Clear ( );
 
@@ -427,7 +418,7 @@ namespace edbcompressmgr
         }
         else if ( FStringStart >= ( FWindowBitsSize + ( FWindowBitsSize - 262 ) ) )
         {
-          edbcommon.Units.edbcommon.MoveBytes ( FWindow, (Int32)FWindowBitsSize, ref FWindow, 0, (Int32)FWindowBitsSize );
+          Units.edbcommon.MoveBytes ( FWindow, (Int32)FWindowBitsSize, ref FWindow, 0, (Int32)FWindowBitsSize );
           FMatchStart = FMatchStart - FWindowBitsSize;
 
           FStringStart = FStringStart - FWindowBitsSize;
@@ -473,7 +464,7 @@ namespace edbcompressmgr
           break;
         }
 
-        FAdler.Calculate ( (edbcommon.TEDBStream)FInStream, (uint)edbmath.Units.edbmath.Min ( (PtrInt)NextValidStringPos, (PtrInt)FInStream.Available ) );
+        FAdler.Calculate ( (TEDBStream)FInStream, (uint)Units.edbmath.Min ( (PtrInt)NextValidStringPos, (PtrInt)FInStream.Available ) );
 
         CurrentValidStringPos =
         (uint)FInStream.Read ( ref FWindow, (Int32)(FStringStart + FLookAhead), (Int32)NextValidStringPos );
@@ -1591,7 +1582,7 @@ namespace edbcompressmgr
       TEDBInflateTreeItem R1 = default(TEDBInflateTreeItem);
 
       UInt32[] BitCounts = new UInt32[16];
-      edbcommon.Units.edbcommon.ClearLongWords ( ref BitCounts, 0, 16 );
+      Units.edbcommon.ClearLongWords ( ref BitCounts, 0, 16 );
 
       UInt32[] TableStack = new UInt32[15];
 
@@ -1866,7 +1857,7 @@ namespace edbcompressmgr
           Array.Copy(TmpX, CLensCopy, CopyLength);
       }
       CLens =  CLensCopy;
-      edbcommon.Units.edbcommon.ClearLongWords ( ref CLens, 0, 19 );
+      Units.edbcommon.ClearLongWords ( ref CLens, 0, 19 );
 
       BuildTable(FBLens, 0, 19, 19, Units.edbcompressmgr.CP_LENS, Units.edbcompressmgr.CP_LEXT, ref FTB, ref FBB, ref X, ref CLens );
       #endregion
@@ -1891,7 +1882,7 @@ namespace edbcompressmgr
           Array.Copy(TmpX, CLensCopy, CopyLength);
       }
       CLens =  CLensCopy;
-      edbcommon.Units.edbcommon.ClearLongWords ( ref CLens, 0, 288 );
+      Units.edbcommon.ClearLongWords ( ref CLens, 0, 288 );
 
       BuildTable(FBLens, 0, 257 + ( FTable & 0x1F ), 257, Units.edbcompressmgr.CP_LENS, Units.edbcompressmgr.CP_LEXT, ref FLTree, ref FLBits, ref X, ref CLens);
 
@@ -3314,7 +3305,7 @@ namespace edbcompressmgr
       Int32 EEDBError2 = 1200;
       String LResStringstr1 = "An error occurred while compressing data (%s)";
       String[] strArg1 = {Msg};
-      throw new edberror.EEDBException(EEDBError2,edbstring.Units.edbstring.FormatString(LResStringstr1,strArg1));
+      throw new EEDBException(EEDBError2,Units.edbstring.FormatString(LResStringstr1,strArg1));
     }
 
     protected internal virtual void DecompressError ( [In] System.String Msg )
@@ -3322,7 +3313,7 @@ namespace edbcompressmgr
       Int32 ZStreamError1 = 1201;
       String LResStringstr2 = "An error occurred while uncompressing data (%s)";
       String[] strArg2 = {Msg};
-      throw new edberror.EEDBException(ZStreamError1,edbstring.Units.edbstring.FormatString(LResStringstr2,strArg2));
+      throw new EEDBException(ZStreamError1,Units.edbstring.FormatString(LResStringstr2,strArg2));
     }
 
     public TEDBCompressionManager ( )
@@ -3371,47 +3362,47 @@ namespace edbcompressmgr
           Object JB;
 
           JB = FInflateTree;
-          edbcommon.Units.edbcommon.FreeAndNil( ref JB);
+          Units.edbcommon.FreeAndNil( ref JB);
           FInflateTree = JB as TEDBInflateTree;
 
           W = FBLTreeDesc.DynamicTree;
 
           JB = W;
 
-          edbcommon.Units.edbcommon.FreeAndNil( ref JB);
+          Units.edbcommon.FreeAndNil( ref JB);
           W = JB as TEDBTree;
 
           JB = FBLTreeDesc;
-          edbcommon.Units.edbcommon.FreeAndNil( ref JB);
+          Units.edbcommon.FreeAndNil( ref JB);
           FBLTreeDesc = JB as TEDBTreeDesc;
 
           W = FDTreeDesc.DynamicTree;
 
           JB = W;
-          edbcommon.Units.edbcommon.FreeAndNil( ref JB);
+          Units.edbcommon.FreeAndNil( ref JB);
           W = JB as TEDBTree;
 
           JB = FDTreeDesc;
-          edbcommon.Units.edbcommon.FreeAndNil( ref JB);
+          Units.edbcommon.FreeAndNil( ref JB);
           FDTreeDesc = JB as TEDBTreeDesc;
 
           W = FLTreeDesc.DynamicTree;
 
           JB = W;
-          edbcommon.Units.edbcommon.FreeAndNil( ref JB);
+          Units.edbcommon.FreeAndNil( ref JB);
           W = JB as TEDBTree;
 
           JB = FLTreeDesc;
-          edbcommon.Units.edbcommon.FreeAndNil( ref JB);
+          Units.edbcommon.FreeAndNil( ref JB);
           FLTreeDesc = JB as TEDBTreeDesc;
           JB = FPendingBuffer;
-          edbcommon.Units.edbcommon.FreeAndNil( ref JB);
+          Units.edbcommon.FreeAndNil( ref JB);
           FPendingBuffer = JB as TEDBMultiArray;
           JB = FAdler;
-          edbcommon.Units.edbcommon.FreeAndNil( ref JB);
+          Units.edbcommon.FreeAndNil( ref JB);
           FAdler = JB as TEDBAdler;
           JB = FConfigTable;
-          edbcommon.Units.edbcommon.FreeAndNil( ref JB);
+          Units.edbcommon.FreeAndNil( ref JB);
           FConfigTable = JB as TEDBConfigTable;
 
           Disposed_ = true;

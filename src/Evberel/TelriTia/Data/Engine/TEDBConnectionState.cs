@@ -1,4 +1,4 @@
-namespace edbconnmgr {
+namespace Evberel.TelriTia.Data.Engine {
 	/// <summary>
 	/// The values are listed in the order csAllocated then csConnected.
 	/// </summary>
@@ -6,4 +6,4 @@ namespace edbconnmgr {
 		csAllocated = 0,
 		csConnected
 	}
-} // end of namespace edbconnmgr
+} // end of namespace Evberel.TelriTia.Data.Engine

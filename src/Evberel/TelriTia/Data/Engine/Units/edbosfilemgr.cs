@@ -4,10 +4,8 @@ using System.Runtime.InteropServices;
 using System.Security;
 using Borland.Delphi;
 using Borland.Delphi.Units;
-using edberror.Units;
-using edbcommon.Units;
-using edbfilemgr.Units;
-namespace edbosfilemgr.Units
+using Evberel.TelriTia.Data.Engine;
+namespace Evberel.TelriTia.Data.Engine.Units
 {
     #region Class edbosfilemgr
     /// <summary>
@@ -266,15 +264,15 @@ namespace edbosfilemgr.Units
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
                 typeof (Borland.Delphi.Units.System).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
-                typeof (edbtype.Units.edbtype).TypeHandle);
+                typeof (Evberel.TelriTia.Data.Engine.Units.edbtype).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
-                typeof (edbcommon.Units.edbcommon).TypeHandle);
+                typeof (Evberel.TelriTia.Data.Engine.Units.edbcommon).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
-                typeof (edbfilemgr.Units.edbfilemgr).TypeHandle);
+                typeof (Evberel.TelriTia.Data.Engine.Units.edbfilemgr).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
-                typeof (edbstring.Units.edbstring).TypeHandle);
+                typeof (Evberel.TelriTia.Data.Engine.Units.edbstring).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
-                typeof (edbenv.Units.edbenv).TypeHandle);
+                typeof (Evberel.TelriTia.Data.Engine.Units.edbenv).TypeHandle);
 
             InitializeUnit();
         }

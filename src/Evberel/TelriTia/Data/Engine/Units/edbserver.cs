@@ -4,39 +4,7 @@ using Borland.Delphi.Data;
 using Borland.Delphi.System;
 
 using System.Runtime.CompilerServices;
-using NetFunc = edbnetfunc.Units.edbnetfunc;
-
-using edbtype;
-using edbcommon;
-using edbconfig;
-using edbenginemgr;
-using edblocal;
-using edbenv;
-using edbcompressmgr;
-using edbcommsmgr;
-using edbsocket;
-using edbsessionmgr;
-using edbstring;
-using edbcursor;
-using edbnavigate;
-using edbrow;
-using edbreplicate;
-using edberror;
-using edbconsts;
-using edbremote;
-using edbdbmgr;
-using edbstmtmgr;
-using edbprocmgr;
-using edbscriptmgr;
-using edbdatetime;
-using edblogmgr;
-using edbfunc;
-using edbvalue;
-using edbmath;
-using edbparam;
-using edbobjmgr;
-
-namespace edbserver.Units
+namespace Evberel.TelriTia.Data.Engine.Units
 {
     /// <summary>
     /// Server defaults. Each MIN_* constant is the lower bound for its matching DEFAULT_* value.

@@ -1,9 +1,6 @@
 using System;
 using Borland.Delphi;
-using edberror.Units;
-using edbcommon.Units;
-using edbfilemgr.Units;
-namespace edbmemfilemgr.Units
+namespace Evberel.TelriTia.Data.Engine.Units
 {
     #region Class edbmemfilemgr
     /// <summary>
@@ -64,13 +61,13 @@ namespace edbmemfilemgr.Units
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
                 typeof (Borland.Delphi.Units.System).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
-                typeof (edbtype.Units.edbtype).TypeHandle);
+                typeof (edbtype).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
-                typeof (edbcommon.Units.edbcommon).TypeHandle);
+                typeof (edbcommon).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
-                typeof (edbenv.Units.edbenv).TypeHandle);
+                typeof (edbenv).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
-                typeof (edbfilemgr.Units.edbfilemgr).TypeHandle);
+                typeof (edbfilemgr).TypeHandle);
 
             InitializeUnit();
         }

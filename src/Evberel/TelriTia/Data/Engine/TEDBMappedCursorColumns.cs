@@ -1,18 +1,16 @@
 using Borland.Delphi;
-using Borland.Delphi.System;
-using edbcommon;
-using edbconfig;
+using Evberel.TelriTia.Data.Engine.Units;
 using System;
 using System.Runtime;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-namespace edbcursor
+namespace Evberel.TelriTia.Data.Engine
 {
 	/// <summary>
 	/// Column list that maps cursor columns by position without owning them.
 	/// </summary>
-	[Borland.Delphi.TUnitName("edbcursor")]
+	[Borland.Delphi.TUnitName("Evberel.TelriTia.Data.Engine.edbcursor")]
 	public class TEDBMappedCursorColumns : TEDBCursorColumns
 	{
 		[ComVisible(false), CLSCompliant(false)]
@@ -33,25 +31,25 @@ namespace edbcursor
 				RuntimeHelpers.RunClassConstructor(typeof(TEDBMappedCursorColumns).TypeHandle);
 			}
 
-			public override object sp(TEDBCursor OwnerCursor)
+			public override object xg(TEDBCursor OwnerCursor)
 			{
 				object Result = (object)new TEDBMappedCursorColumns(OwnerCursor);
 				return Result;
 			}
 
-			public override object sp(TEDBConfig OwnerConfig, TEDBCatalog OwnerCatalog)
+			public override object xg(TEDBConfig OwnerConfig, TEDBCatalog OwnerCatalog)
 			{
 				object Result = (object)new TEDBMappedCursorColumns(OwnerConfig, OwnerCatalog);
 				return Result;
 			}
 
-			public override object sp(TEDBConfig OwnerConfig)
+			public override object xg(TEDBConfig OwnerConfig)
 			{
 				object Result = (object)new TEDBMappedCursorColumns(OwnerConfig);
 				return Result;
 			}
 
-			public virtual object sp()
+			public virtual object xg()
 			{
 				object Result = (object)new TEDBMappedCursorColumns();
 				return Result;

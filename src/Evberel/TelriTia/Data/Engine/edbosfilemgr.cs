@@ -4,11 +4,8 @@ using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using Borland.Delphi;
 using Borland.Delphi.Units;
-using edbcommon;
-using edbenv;
-using edbfilemgr;
-using edbstring;
-namespace edbosfilemgr
+using Evberel.TelriTia.Data.Engine.Units;
+namespace Evberel.TelriTia.Data.Engine
 {
     /// <summary>
     /// Disk-backed file that calls the Win32 file functions directly through an integer handle;
@@ -84,7 +81,7 @@ namespace edbosfilemgr
                 {
                     iTemp1 = 0x00000080;
                 }
-                FPhysicalHandle = (int)edbosfilemgr.Units.edbosfilemgr.CreateFile(edbosfilemgr.Units.edbosfilemgr.OSFileName(FileName, Hidden), iDB, iDA, IntPtr.Zero, iDC, iTemp1, IntPtr.Zero);
+                FPhysicalHandle = (int)Units.edbosfilemgr.CreateFile(Units.edbosfilemgr.OSFileName(FileName, Hidden), iDB, iDA, IntPtr.Zero, iDC, iTemp1, IntPtr.Zero);
             }
             // The handle is truncated to an int, so a failed call shows up here as a negative
             // value.
@@ -101,7 +98,7 @@ namespace edbosfilemgr
         {
             if (FPhysicalHandle > 0)
             {
-                if (edbosfilemgr.Units.edbosfilemgr.CloseHandle((IntPtr)FPhysicalHandle) == 0)
+                if (Units.edbosfilemgr.CloseHandle((IntPtr)FPhysicalHandle) == 0)
                 {
                     RaiseOSError();
                 }
@@ -116,7 +113,7 @@ namespace edbosfilemgr
         internal int InternalAttr()
         {
             int Result = 0;
-            System.IO.FileInfo FileInfo = new System.IO.FileInfo(edbosfilemgr.Units.edbosfilemgr.OSFileName(FileName, Hidden));
+            System.IO.FileInfo FileInfo = new System.IO.FileInfo(Units.edbosfilemgr.OSFileName(FileName, Hidden));
             try
             {
                 if ((FileInfo.Attributes & System.IO.FileAttributes.ReadOnly) == System.IO.FileAttributes.ReadOnly)
@@ -127,7 +124,7 @@ namespace edbosfilemgr
             finally
             {
                 object FileObject = FileInfo;
-                edbcommon.Units.edbcommon.FreeAndNil(ref FileObject);
+                edbcommon.FreeAndNil(ref FileObject);
             }
             return Result;
         }
@@ -142,7 +139,7 @@ namespace edbosfilemgr
 
         internal void InternalFlush()
         {
-            if (edbosfilemgr.Units.edbosfilemgr.FlushFileBuffers((IntPtr)FPhysicalHandle) == 0)
+            if (Units.edbosfilemgr.FlushFileBuffers((IntPtr)FPhysicalHandle) == 0)
             {
                 RaiseOSError();
             }
@@ -165,7 +162,7 @@ namespace edbosfilemgr
             iOffsetHigh = (int)OffsetHigh;
             // The stream origin value is passed straight through as the move method, so its
             // ordinal order must match beginning, current and end.
-            ApiResult = (uint)edbosfilemgr.Units.edbosfilemgr.SetFilePointer((IntPtr)FPhysicalHandle, (int)Offset, ref iOffsetHigh, (uint)Origin);
+            ApiResult = (uint)Units.edbosfilemgr.SetFilePointer((IntPtr)FPhysicalHandle, (int)Offset, ref iOffsetHigh, (uint)Origin);
             OffsetHigh = (uint)iOffsetHigh;
             Result = ApiResult | ((ulong)(OffsetHigh) << 32);
             lResult = (long)Result;
@@ -180,7 +177,7 @@ namespace edbosfilemgr
         {
             int Result;
             uint BytesRead = 0;
-            if (edbosfilemgr.Units.edbosfilemgr.ReadFile((IntPtr)FPhysicalHandle, Buffer, (uint)Count, out BytesRead, IntPtr.Zero) == 0)
+            if (Units.edbosfilemgr.ReadFile((IntPtr)FPhysicalHandle, Buffer, (uint)Count, out BytesRead, IntPtr.Zero) == 0)
             {
                 Result = -1;
             }
@@ -200,7 +197,7 @@ namespace edbosfilemgr
             try
             {
                 uint BytesWritten = 0;
-                if (edbosfilemgr.Units.edbosfilemgr.WriteFile((IntPtr)FPhysicalHandle, Buffer, (uint)Count, out BytesWritten, IntPtr.Zero) == 0)
+                if (Units.edbosfilemgr.WriteFile((IntPtr)FPhysicalHandle, Buffer, (uint)Count, out BytesWritten, IntPtr.Zero) == 0)
                 {
                     Result = -1;
                 }
@@ -223,7 +220,7 @@ namespace edbosfilemgr
         internal void InternalSetEndOfFile(long Value)
         {
             InternalSeek(Value, TEDBStreamOrigin.orBeginning);
-            if (edbosfilemgr.Units.edbosfilemgr.SetEndOfFile((IntPtr)FPhysicalHandle) == 0)
+            if (Units.edbosfilemgr.SetEndOfFile((IntPtr)FPhysicalHandle) == 0)
             {
                 RaiseOSError();
             }
@@ -245,6 +242,41 @@ namespace edbosfilemgr
             {
                 InternalSeek(OldPosition, TEDBStreamOrigin.orBeginning);
             }
+        }
+
+        /// <summary>
+        /// Reads the creation or last write time of the file on disk and turns it into an engine
+        /// time stamp, in the same way CurrentTimeStamp does for the clock; 0 when the file is not
+        /// there.
+        /// </summary>
+        internal long InternalFileTime(bool Created)
+        {
+            long Result = 0;
+            string OSName = Units.edbosfilemgr.OSFileName(FileName, Hidden);
+            if (File.Exists(OSName))
+            {
+                DateTime FileTime = Created ? File.GetCreationTime(OSName) : File.GetLastWriteTime(OSName);
+                TEDBParsedTimeStamp ParsedTimeStamp = default;
+                ParsedTimeStamp.ParsedDate.Year = FileTime.Year;
+                ParsedTimeStamp.ParsedDate.Month = FileTime.Month;
+                ParsedTimeStamp.ParsedDate.Day = FileTime.Day;
+                ParsedTimeStamp.ParsedTime.Hour = FileTime.Hour;
+                ParsedTimeStamp.ParsedTime.Minute = FileTime.Minute;
+                ParsedTimeStamp.ParsedTime.Second = FileTime.Second;
+                ParsedTimeStamp.ParsedTime.MSecond = FileTime.Millisecond;
+                edbdatetime.MakeTimeStamp(ParsedTimeStamp, ref Result, false);
+            }
+            return Result;
+        }
+
+        protected internal override long GetFileCreated()
+        {
+            return InternalFileTime(true);
+        }
+
+        protected internal override long GetFileModified()
+        {
+            return InternalFileTime(false);
         }
 
         protected internal override void SetFileSize(long Value)
@@ -269,7 +301,7 @@ namespace edbosfilemgr
             bool Result;
             try
             {
-                Result = edbosfilemgr.Units.edbosfilemgr.LockFile((IntPtr)FPhysicalHandle, (uint)Offset, (uint)(Offset >> 32), (uint)Count, (uint)(Count >> 32)) != 0;
+                Result = Units.edbosfilemgr.LockFile((IntPtr)FPhysicalHandle, (uint)Offset, (uint)(Offset >> 32), (uint)Count, (uint)(Count >> 32)) != 0;
             }
             catch (Exception)
             {
@@ -283,7 +315,7 @@ namespace edbosfilemgr
             bool Result;
             try
             {
-                Result = edbosfilemgr.Units.edbosfilemgr.UnlockFile((IntPtr)FPhysicalHandle, (uint)Offset, (uint)(Offset >> 32), (uint)Count, (uint)(Count >> 32)) != 0;
+                Result = Units.edbosfilemgr.UnlockFile((IntPtr)FPhysicalHandle, (uint)Offset, (uint)(Offset >> 32), (uint)Count, (uint)(Count >> 32)) != 0;
             }
             catch (Exception)
             {
@@ -461,7 +493,7 @@ namespace edbosfilemgr
             }
         }
 
-        public override int Read(TEDBFileStream Stream, ref byte[] Buffer, int Offset, int Count)
+        public override int Read(ref byte[] Buffer, int Offset, int Count)
         {
             LockFileSection();
             try
@@ -474,7 +506,7 @@ namespace edbosfilemgr
             }
         }
 
-        public override int Write(TEDBFileStream Stream, byte[] Buffer, int Offset, int Count)
+        public override int Write(byte[] Buffer, int Offset, int Count)
         {
             LockFileSection();
             try
@@ -487,7 +519,7 @@ namespace edbosfilemgr
             }
         }
 
-        public override long Seek(TEDBFileStream Stream, long Offset, TEDBStreamOrigin Origin)
+        public override long Seek(long Offset, TEDBStreamOrigin Origin)
         {
             LockFileSection();
             try
@@ -528,7 +560,7 @@ namespace edbosfilemgr
 
         static TEDBOSFile()
         {
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(edbosfilemgr.Units.edbosfilemgr).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Units.edbosfilemgr).TypeHandle);
         }
 
         public TEDBOSFile(TEDBFileManager Owner)
@@ -538,18 +570,18 @@ namespace edbosfilemgr
 
         [System.CLSCompliantAttribute(false)]
         [ComVisible(false)]
-        public class MetaTEDBOSFile : edbfilemgr.TEDBFile.cw
+        public class MetaTEDBOSFile : TEDBFile.dd
         {
             public static TEDBOSFile.MetaTEDBOSFile Instance;
 
             public MetaTEDBOSFile()
                 : base()
             {
-                FInstanceTypeHandle = typeof(edbosfilemgr.TEDBOSFile).TypeHandle;
-                FClassParent = edbfilemgr.TEDBFile.cw.vj;
+                FInstanceTypeHandle = typeof(TEDBOSFile).TypeHandle;
+                FClassParent = TEDBFile.dd.zu;
             }
 
-            public override Object sp(TEDBFileManager Owner) { Object result = new TEDBOSFile(Owner); return result; }
+            public override Object xg(TEDBFileManager Owner) { Object result = new TEDBOSFile(Owner); return result; }
 
             static MetaTEDBOSFile()
             {
@@ -590,17 +622,17 @@ namespace edbosfilemgr
         public override void GetFileNames(string Mask, bool IncludeExtensions, TEDBStringsList FileNames)
         {
             int I;
-            string[] AllFiles = Directory.GetFiles(edbfilemgr.Units.edbfilemgr.ExtractFilePath(Mask), edbfilemgr.Units.edbfilemgr.ExtractFileName(Mask));
+            string[] AllFiles = Directory.GetFiles(edbfilemgr.ExtractFilePath(Mask), edbfilemgr.ExtractFileName(Mask));
             for (I = 0; I <= (AllFiles != null ? AllFiles.Length : 0) - 1; I++)
             {
                 if (IncludeExtensions)
                 {
-                    FileNames.Add(edbfilemgr.Units.edbfilemgr.ExtractFileName(AllFiles[I]));
+                    FileNames.Add(edbfilemgr.ExtractFileName(AllFiles[I]));
                 }
                 else
 
                 {
-                    FileNames.Add(edbfilemgr.Units.edbfilemgr.ExtractFileRoot(AllFiles[I], ""));
+                    FileNames.Add(edbfilemgr.ExtractFileRoot(AllFiles[I], ""));
                 }
             }
         }
@@ -614,7 +646,7 @@ namespace edbosfilemgr
             if (!(Result))
             {
                 {
-                    Result = File.Exists(edbosfilemgr.Units.edbosfilemgr.OSFileName(Value, IsHidden));
+                    Result = File.Exists(Units.edbosfilemgr.OSFileName(Value, IsHidden));
                 }
             }
             return Result;
@@ -635,13 +667,13 @@ namespace edbosfilemgr
             bool Result = true;
             if ((Value?.Length ?? 0) > 0)
             {
-                string APath = edbfilemgr.Units.edbfilemgr.ExcludeTrailingBackslash(Value);
+                string APath = edbfilemgr.ExcludeTrailingBackslash(Value);
                 // Recursion stops on paths shorter than three characters, on folders that already
                 // exist, and where the parent equals the path itself, as at a drive root.
-                if ((APath?.Length ?? 0) >= 3 && (!(PathExists(APath)) && String.CompareOrdinal(edbfilemgr.Units.edbfilemgr.ExtractFilePath(APath), APath) != 0))
+                if ((APath?.Length ?? 0) >= 3 && (!(PathExists(APath)) && String.CompareOrdinal(edbfilemgr.ExtractFilePath(APath), APath) != 0))
                 {
                     {
-                        Result = CreatePath(edbfilemgr.Units.edbfilemgr.ExtractFilePath(APath)) && edbosfilemgr.Units.edbosfilemgr.CreateDirectory(APath);
+                        Result = CreatePath(edbfilemgr.ExtractFilePath(APath)) && Units.edbosfilemgr.CreateDirectory(APath);
                     }
                 }
             }
@@ -650,7 +682,7 @@ namespace edbosfilemgr
 
         static TEDBOSFileManager()
         {
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(edbosfilemgr.Units.edbosfilemgr).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Units.edbosfilemgr).TypeHandle);
         }
 
         public TEDBOSFileManager(TEDBEnvironment EnvironmentToUse)
@@ -660,18 +692,18 @@ namespace edbosfilemgr
 
         [System.CLSCompliantAttribute(false)]
         [ComVisible(false)]
-        public class MetaTEDBOSFileManager : edbfilemgr.TEDBFileManager.cx
+        public class MetaTEDBOSFileManager : TEDBFileManager.de
         {
             public static TEDBOSFileManager.MetaTEDBOSFileManager Instance;
 
             public MetaTEDBOSFileManager()
                 : base()
             {
-                FInstanceTypeHandle = typeof(edbosfilemgr.TEDBOSFileManager).TypeHandle;
-                FClassParent = edbfilemgr.TEDBFileManager.cx.vk;
+                FInstanceTypeHandle = typeof(TEDBOSFileManager).TypeHandle;
+                FClassParent = TEDBFileManager.de.zv;
             }
 
-            public override Object sp(TEDBEnvironment EnvironmentToUse) { Object result = new TEDBOSFileManager(EnvironmentToUse); return result; }
+            public override Object xg(TEDBEnvironment EnvironmentToUse) { Object result = new TEDBOSFileManager(EnvironmentToUse); return result; }
 
             static MetaTEDBOSFileManager()
             {
@@ -690,7 +722,7 @@ namespace edbosfilemgr
         public IntPtr hEvent;
         static TOverlapped()
         {
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(edbosfilemgr.Units.edbosfilemgr).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Units.edbosfilemgr).TypeHandle);
         }
     }
 
@@ -701,7 +733,7 @@ namespace edbosfilemgr
         public Borland.Delphi.LongBool bInheritHandle;
         static TSecurityAttributes()
         {
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(edbosfilemgr.Units.edbosfilemgr).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Units.edbosfilemgr).TypeHandle);
         }
     }
 }

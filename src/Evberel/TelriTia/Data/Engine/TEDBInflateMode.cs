@@ -1,5 +1,5 @@
 using Borland.Delphi;
-namespace edbcompressmgr {
+namespace Evberel.TelriTia.Data.Engine {
 	/// <summary>
 	/// The values run 0 to 12 with no gaps. Code that steps from one mode to the next by ordinal
 	/// depends on this order, so insert new modes only where that stepping still holds.
@@ -19,4 +19,4 @@ namespace edbcompressmgr {
 		imCheck1 = 11,
 		imDone = 12
 	}
-} // end of namespace edbcompressmgr
+} // end of namespace Evberel.TelriTia.Data.Engine

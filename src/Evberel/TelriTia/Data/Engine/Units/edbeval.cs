@@ -1,12 +1,5 @@
 using Borland.Delphi;
-using edbexpr.Units;
-using edbvalue.Units;
-using edberror.Units;
-using edbconsts.Units;
-using edbcommon.Units;
-using edbdatetime.Units;
-using edbmath.Units;
-namespace edbeval.Units
+namespace Evberel.TelriTia.Data.Engine.Units
 {
     #region Class edbeval
     /// <summary>
@@ -56,21 +49,21 @@ namespace edbeval.Units
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
                 typeof (Borland.Delphi.Units.System).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
-                typeof (edbtype.Units.edbtype).TypeHandle);
+                typeof (edbtype).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
-                typeof (edbcommon.Units.edbcommon).TypeHandle);
+                typeof (edbcommon).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
-                typeof (edbexpr.Units.edbexpr).TypeHandle);
+                typeof (edbexpr).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
-                typeof (edbvalue.Units.edbvalue).TypeHandle);
+                typeof (edbvalue).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
-                typeof (edbstring.Units.edbstring).TypeHandle);
+                typeof (edbstring).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
-                typeof (edbdatetime.Units.edbdatetime).TypeHandle);
+                typeof (edbdatetime).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
-                typeof (edbmath.Units.edbmath).TypeHandle);
+                typeof (edbmath).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
-                typeof (edbconsts.Units.edbconsts).TypeHandle);
+                typeof (edbconsts).TypeHandle);
 
             InitializeUnit();
         }

@@ -1,0 +1,54 @@
+namespace Evberel.TelriTia.Data.Engine
+{
+	/// <summary>
+	///  Holds the stages that the status methods of the local session manager (ExecuteStatus,
+	///  CreateStatus, AlterStatus, DropStatus, ImportStatus, ...) report through their int Stage
+	///  argument.
+	/// </summary>
+	public static class TEDBCommandManager
+	{
+		/// <summary>
+		///  0 starts the operation, 1 reports that it did not complete, 2 that it completed.
+		/// </summary>
+		public enum StatusStages
+		{
+			ssBegin = 0,
+			ssCompleteError = 1,
+			ssCompleteSuccess = 2
+		}
+	}
+
+	/// <summary>
+	///  Stage of a session object action (create, alter, drop, grant, revoke ...), cast to the int
+	///  Stage of the status methods: the same numbers as TEDBCommandManager.StatusStages.
+	/// </summary>
+	public enum TEDBSessionObjectAction
+	{
+		oaBegin = 0,
+		oaCancel = 1,
+		oaEnd = 2
+	}
+
+	/// <summary>
+	///  Stage of a change to a configuration object. Its callers pass the values straight to the
+	///  int Stage of the status methods, so they are int constants: the same numbers as
+	///  TEDBCommandManager.StatusStages.
+	/// </summary>
+	public static class TEDBChangeStatus
+	{
+		public const int csBefore = 0;
+		public const int csFailed = 1;
+		public const int csAfter = 2;
+	}
+
+	/// <summary>
+	///  Stage of an import or export, passed straight to the int Stage of ImportStatus and
+	///  ExportStatus: the same numbers as TEDBCommandManager.StatusStages.
+	/// </summary>
+	public static class TEDBOperationStatus
+	{
+		public const int osStart = 0;
+		public const int osCancel = 1;
+		public const int osEnd = 2;
+	}
+}
