@@ -2,11 +2,6 @@ using System;
 using Borland.Delphi;
 namespace edbremote {
 	/// <summary>
-	/// All three flags are passed by reference. Handled tells the caller whether the handler acted,
-	/// Continue carries the decision, and StopAsking can end further prompts.
-	/// </summary>
-	public delegate void TEDBHandledRemoteSessionReconnectEvent(ref System.Boolean Handled, ref System.Boolean Continue, ref System.Boolean StopAsking);
-	/// <summary>
 	/// Both flags are passed by reference. StayConnected is the handler's answer when Handled is
 	/// set.
 	/// </summary>

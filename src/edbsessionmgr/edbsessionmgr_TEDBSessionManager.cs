@@ -5,12 +5,6 @@ using edbretmem;
 using edbswap;
 using edbtransact;
 namespace edbsessionmgr {
-	/// <summary>
-	/// UserName, Password and Continue are passed by reference so the handler can supply
-	/// credentials or stop. Handled tells the caller whether to use them.
-	/// </summary>
-	public delegate void TEDBHandledLoginEvent(ref System.Boolean Handled, ref System.String UserName, ref System.String Password, ref System.Boolean Continue);
-	public delegate void TEDBLogMessageEvent(System.String LogMessage);
 	public delegate void TEDBLoginEvent(ref System.String UserName, ref System.String Password, ref System.Boolean Continue);
 	/// <summary>
 	/// Continue is passed by reference so a handler can stop the operation while progress is being

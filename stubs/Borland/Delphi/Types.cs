@@ -1,4 +1,4 @@
-// Replacement of the Delphi runtime library piece: the Delphi value types (Currency, TDateTime, AnsiString, AnsiChar, NativeInt) and text-file records, written from the callers.
+// Replacement of the Delphi runtime library piece: the Delphi value types (Currency, TDateTime, AnsiString, AnsiChar, NativeInt, LongBool) and text-file records, written from the callers.
 using System;
 using System.Globalization;
 using System.IO;
@@ -253,6 +253,28 @@ namespace Borland.Delphi
 		public override bool Equals(object Other) { return Other is NativeInt && Equals((NativeInt)Other); }
 		public override int GetHashCode() { return Value.GetHashCode(); }
 		public override string ToString() { return Value.ToString(); }
+	}
+
+	/// <summary>Delphi LongBool: a four-byte boolean (0 is false, anything else true), as Windows calls return it.</summary>
+	[Serializable]
+	public struct LongBool : IEquatable<LongBool>
+	{
+		public int Value;
+
+		public LongBool(bool Value)
+		{
+			this.Value = Value ? -1 : 0;
+		}
+
+		public static implicit operator bool(LongBool Value) { return Value.Value != 0; }
+		public static implicit operator LongBool(bool Value) { return new LongBool(Value); }
+		public static bool operator ==(LongBool A, int B) { return A.Value == B; }
+		public static bool operator !=(LongBool A, int B) { return A.Value != B; }
+
+		public bool Equals(LongBool Other) { return (Value != 0) == (Other.Value != 0); }
+		public override bool Equals(object Other) { return Other is LongBool && Equals((LongBool)Other); }
+		public override int GetHashCode() { return Value != 0 ? 1 : 0; }
+		public override string ToString() { return ((bool)this).ToString(); }
 	}
 
 	/// <summary>Base of a type declared as a distinct copy of another ("type X = type Y").</summary>

@@ -63,7 +63,7 @@ namespace Evberel.TelriTia.Data.Engine
 				FInstanceTypeHandle = typeof(TEDBCommsProgress).TypeHandle;
 				this.FClassParent = TEDBProgress.kd.agr;
 			}
-			public override System.Object xg(TEDBCommsManager CommsManagerToUse)
+			public virtual System.Object xg(TEDBCommsManager CommsManagerToUse)
 			{
 				System.Object Result = null;
 				return Result;
@@ -107,7 +107,7 @@ namespace Evberel.TelriTia.Data.Engine
 	public class TEDBCommsProgressInfo : TEDBProgressInfo
 	{
 		[CLSCompliant(false),ComVisible(false)]
-		public class TEDBCommsProgressInfoMeta : TEDBProgressInfo.kc
+		public class TEDBCommsProgressInfoMeta : TEDBProgressInfo.TEDBProgressInfoClass
 		{
 			public static TEDBCommsProgressInfo.TEDBCommsProgressInfoMeta ProgressInfoMeta;
 			static TEDBCommsProgressInfoMeta()
@@ -118,7 +118,7 @@ namespace Evberel.TelriTia.Data.Engine
 			public TEDBCommsProgressInfoMeta():base()
 			{
 				FInstanceTypeHandle = typeof(TEDBCommsProgressInfo).TypeHandle;
-				this.FClassParent = TEDBProgressInfo.kc.agq;
+				this.FClassParent = TEDBProgressInfo.TEDBProgressInfoClass.Instance;
 			}
 			public virtual System.Object xg()
 			{

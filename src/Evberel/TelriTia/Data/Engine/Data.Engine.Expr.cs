@@ -485,7 +485,7 @@ namespace Evberel.TelriTia.Data.Engine
 			ExpressionError(edbstring.FormatString("Invalid expression %s found, %s", new string[] { TokenAsLiteral, ErrorMsg }), FLine, Column);
 		}
 
-		protected internal TEDBExprToken GetNewExprToken(TEDBTokenType TypeOfToken, TEDBTokenOperator Operator)
+		protected internal TEDBExprToken GetNewExprToken(TEDBTokenType TypeOfToken, TEDBTokenOperator Operator = TEDBTokenOperator.toNONE)
 		{
 			TEDBExprToken result;
 			result = new TEDBExprToken();

@@ -2,13 +2,10 @@ namespace Evberel.TelriTia.Data.Engine
 {
 	using System;
 	using System.Net.Sockets;
-        using Borland.Delphi.System;
-        using Borland.Vcl;
 	using Evberel.TelriTia.Data;
 	using Evberel.TelriTia.Data.Engine;
 	using Evberel.TelriTia.Data.Engine.Units;
 	using Evberel;
-	using Evberel.Diagnostics;
 	using Evberel.TelriTia;
 	
 	#region Type TEDBExprValidater

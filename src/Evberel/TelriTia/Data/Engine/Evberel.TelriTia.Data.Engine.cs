@@ -4573,38 +4573,38 @@ public global::Borland.Delphi.g ClassType()
   return global::Borland.Delphi.TObjectHelper.ClassType(this);
 }
 [global::Borland.Delphi.TMethodAttribute(4U)]
-public static string ClassName(MetaTEDBValue Self)
+public static string ClassName(dr Self)
 {
   return global::Borland.Delphi.TObjectHelper.ClassName(Self);
 }
 [global::Borland.Delphi.TMethodAttribute(4U)]
-public static bool ClassNameIs(MetaTEDBValue Self, [global::System.Runtime.InteropServices.InAttribute] string Name)
+public static bool ClassNameIs(dr Self, [global::System.Runtime.InteropServices.InAttribute] string Name)
 {
   return global::Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
 }
 [global::Borland.Delphi.TMethodAttribute(4U)]
 [return: global::Borland.Delphi.TAliasTypeAttribute(typeof(global::Borland.Delphi.g))]
-public static global::Borland.Delphi.g ClassParent(MetaTEDBValue Self)
+public static global::Borland.Delphi.g ClassParent(dr Self)
 {
   return global::Borland.Delphi.TObjectHelper.ClassParent(Self);
 }
 [global::Borland.Delphi.TMethodAttribute(4U)]
-public static global::System.Type ClassInfo(MetaTEDBValue Self)
+public static global::System.Type ClassInfo(dr Self)
 {
   return global::Borland.Delphi.TObjectHelper.ClassInfo(Self);
 }
 [global::Borland.Delphi.TMethodAttribute(4U)]
-public static bool InheritsFrom(MetaTEDBValue Self, global::Borland.Delphi.g AClass)
+public static bool InheritsFrom(dr Self, global::Borland.Delphi.g AClass)
 {
   return global::Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
 }
 [global::Borland.Delphi.TMethodAttribute(4U)]
-public static global::System.Reflection.MemberInfo MethodAddress(MetaTEDBValue Self, [global::System.Runtime.InteropServices.InAttribute] string AName)
+public static global::System.Reflection.MemberInfo MethodAddress(dr Self, [global::System.Runtime.InteropServices.InAttribute] string AName)
 {
   return global::Borland.Delphi.TObjectHelper.MethodAddress(Self, AName);
 }
 [global::Borland.Delphi.TMethodAttribute(4U)]
-public static string MethodName(MetaTEDBValue Self, global::System.Reflection.MemberInfo ACode)
+public static string MethodName(dr Self, global::System.Reflection.MemberInfo ACode)
 {
   return global::Borland.Delphi.TObjectHelper.MethodName(Self, ACode);
 }
@@ -4618,27 +4618,27 @@ public void Dispatch(ref object Message)
 }
 [global::System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [global::System.CLSCompliantAttribute(false)]
-public class MetaTEDBValue : global::Borland.Delphi.g
+public class dr : global::Borland.Delphi.g
 {
-  public static MetaTEDBValue Instance;
-  public MetaTEDBValue()
+  public static dr aah;
+  public dr()
   {
     FInstanceTypeHandle = typeof(TEDBValue).TypeHandle;
   }
   /// <summary>
   /// This factory returns null. No instance is built from it.
   /// </summary>
-  public virtual object Create(int CharacterSetToUse)
+  public virtual object xg(int CharacterSetToUse)
   {
     object result = default(object);
     return result;
   }
   /// <summary>
-  /// Creates the shared Instance and forces TEDBValue's static initialisation to run.
+  /// Creates the shared instance aah and forces TEDBValue's static initialisation to run.
   /// </summary>
-  static MetaTEDBValue()
+  static dr()
   {
-    Instance = new MetaTEDBValue();
+    aah = new dr();
     global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBValue).TypeHandle);
   }
 }

@@ -89,8 +89,8 @@ namespace Evberel.TelriTia.Data.Engine
 			return Result;
 		}
 		/// <summary>
-		/// Read, write and transaction locks get 32768 retries and ltLock gets 256; any other lock
-		/// type gets 0.
+		/// Read, write and transaction locks get 32768 retries and shared and exclusive locks get
+		/// 256; any other lock type gets 0.
 		/// </summary>
 		public virtual int GetLockRetries(TEDBLockType LockType)
 		{
@@ -105,7 +105,7 @@ namespace Evberel.TelriTia.Data.Engine
 					Result = 32768; 
 					break;
 				
-				case TEDBLockType.ltLock: 
+				case TEDBLockType.ltShared: case TEDBLockType.ltExclusive:
 					
 					Result = 256; 
 					break;
@@ -113,7 +113,7 @@ namespace Evberel.TelriTia.Data.Engine
 			return Result;
 		}
 		/// <summary>
-		/// All four listed lock types share a wait time of 3; any other lock type gets 0.
+		/// All five listed lock types share a wait time of 3; any other lock type gets 0.
 		/// </summary>
 		public virtual int GetLockWaitTime(TEDBLockType LockType)
 		{
@@ -124,7 +124,7 @@ namespace Evberel.TelriTia.Data.Engine
 				case TEDBLockType.ltRead: 
 				case TEDBLockType.ltWrite: 
 				case TEDBLockType.ltTransaction: 
-				case TEDBLockType.ltLock: 
+				case TEDBLockType.ltShared: case TEDBLockType.ltExclusive:
 					
 					Result = 3; 
 					break;

@@ -148,5 +148,22 @@ namespace Evberel.TelriTia.Data.Engine
 				return Result;
 			}
 		}
+		
+		/// <summary>
+		/// The class reference the catalog object lists derive their own from. It is the one
+		/// above under the short name and shared instance those classes use.
+		/// </summary>
+		[ComVisible(false)]
+		[CLSCompliant(false)]
+		public class eg : TEDBCatalogObjects.TEDBCatalogObjectsMeta
+		{
+			public static TEDBCatalogObjects.eg aaw;
+			
+			static eg()
+			{
+				aaw = new TEDBCatalogObjects.eg();
+				RuntimeHelpers.RunClassConstructor(typeof(Evberel.TelriTia.Data.Engine.TEDBCatalogObjects).TypeHandle);
+			}
+		}
 	}
 }

@@ -1,5 +1,4 @@
 using Borland.Delphi;
-using Borland.Vcl;
 using Borland.Delphi.Units;
 using Evberel.TelriTia.Data.Engine;
 using Evberel.TelriTia.Data;

@@ -3,10 +3,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Diagnostics.CodeAnalysis;
 using Borland.Delphi;
-using Borland.Delphi.Classes;
-using Borland.Delphi.Exceptions;
 using Borland.Delphi.Units;
-using Borland.Vcl;
 using Evberel.TelriTia.Data.Engine.Units;
 
 namespace Evberel.TelriTia.Data.Engine

@@ -8,6 +8,17 @@ using Evberel.TelriTia.Data.Engine.Units;
 
 namespace Evberel.TelriTia.Data.Engine
 {
+    /// <summary>
+    /// Raised while a routine runs under the debugger: the source line reached, the exception
+    /// raised there (or null), and whether execution pauses on exceptions.
+    /// </summary>
+    public delegate void TEDBDebugNotificationEvent(int LineNumber, object Exception, bool PauseOnException);
+
+    /// <summary>
+    /// Raised when a debugged routine ends; Stopped tells whether it was stopped before its end.
+    /// </summary>
+    public delegate void TEDBDebugCompletionEvent(bool Stopped);
+
     [TUnitName("Evberel.TelriTia.Data.Engine.edbsessionmgr")]
     public abstract class TEDBSessionManager : TEDBHandleObject, IDisposable
     {

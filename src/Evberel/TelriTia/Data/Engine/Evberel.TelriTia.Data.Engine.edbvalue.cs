@@ -4,11 +4,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Diagnostics.CodeAnalysis;
 using Borland.Delphi;
-using Borland.Delphi.Classes;
-using Borland.Delphi.Exceptions;
 using Borland.Delphi.Units;
-using Borland.Vcl;
-using Evberel.TelriTia.Data.Engine.CRTL;
 using Evberel.TelriTia.Data.Engine.Units;
 
 namespace Evberel.TelriTia.Data.Engine
@@ -182,20 +178,20 @@ namespace Evberel.TelriTia.Data.Engine
 
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class ReferenceValueClass : TEDBValue.dr
+		public class mz : TEDBValue.dr
 		{
-			public static ReferenceValueClass Instance;
+			public static mz ajn;
 			
-			public ReferenceValueClass() 
+			public mz() 
 			{
 				FInstanceTypeHandle = typeof(TEDBReferenceValue).TypeHandle;
 				FClassParent = TEDBValue.dr.aah;
 			}
 			
-			static ReferenceValueClass()
+			static mz()
 
 			{
-				Instance = new TEDBReferenceValue.ReferenceValueClass();
+				ajn = new TEDBReferenceValue.mz();
 			}
 
 			/// <summary>
@@ -206,6 +202,17 @@ namespace Evberel.TelriTia.Data.Engine
 			{
 				object Result = null;
 			
+				return Result;
+			}
+
+			/// <summary>
+			/// Reference values are built for an evaluator and the token they refer to. This base
+			/// is abstract too, so it also returns null.
+			/// </summary>
+			public virtual object xg(TEDBLocalExprEvaluator EvaluatorToUse, int CharacterSetToUse, TEDBExprToken TokenToUse) 
+			{
+				object Result = null;
+
 				return Result;
 			}
 		}

@@ -1018,8 +1018,8 @@ namespace Evberel.TelriTia.Data.Engine
 			Result = 0;
 			switch (LockType)
 			{
-				case TEDBLockType.ltSchema: 
-				case TEDBLockType.ltObject: 
+				case TEDBLockType.ltShared: 
+				case TEDBLockType.ltExclusive: 
 					Result = 8193;
 					break;
 				case TEDBLockType.ltTransaction: 
@@ -1035,8 +1035,8 @@ namespace Evberel.TelriTia.Data.Engine
 			Result = 0;
 			switch (LockType)
 			{
-				case TEDBLockType.ltSchema: 
-				case TEDBLockType.ltObject: 
+				case TEDBLockType.ltShared: 
+				case TEDBLockType.ltExclusive: 
 					Result = 4096;
 					break;
 				case TEDBLockType.ltTransaction: 

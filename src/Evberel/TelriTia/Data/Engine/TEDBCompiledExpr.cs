@@ -1188,23 +1188,31 @@ namespace Evberel.TelriTia.Data.Engine
 		}
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class MetaTEDBCompiledExpr : TEDBExpr.MetaTEDBExpr
+		public class fg : TEDBExpr.fh
 		{
-			public static new MetaTEDBCompiledExpr Instance;
-			public MetaTEDBCompiledExpr() : base()
+			public static new fg abw;
+			public fg() : base()
 			{
 				FInstanceTypeHandle = typeof(TEDBCompiledExpr).TypeHandle;
-				FClassParent = TEDBExpr.MetaTEDBExpr.Instance;
+				FClassParent = TEDBExpr.fh.abx;
 			}
-			static MetaTEDBCompiledExpr()
+			static fg()
 			{
-				Instance = new MetaTEDBCompiledExpr();
+				abw = new fg();
 				RuntimeHelpers.RunClassConstructor(typeof(TEDBCompiledExpr).TypeHandle);
 			}
-			public override object CreateInstance()
+			public override object xg()
 			{
 				object result = new TEDBCompiledExpr();
 				return result;
+			}
+			/// <summary>
+			/// Expressions owned by a catalog object are built through this overload. A plain
+			/// compiled expression has no owner, so it is built as by xg().
+			/// </summary>
+			public virtual object xg(TEDBConfigObject ParentObject)
+			{
+				return xg();
 			}
 		}
 		public override void Assign(TEDBExpr FromExpr, [DefaultParameterValue(true)] bool CopyReferences)

@@ -1251,7 +1251,7 @@ namespace Evberel.TelriTia.Data.Engine
             int result_;
             result_ = 0;
             switch( LockType ) {
-                case TEDBLockType.ltDelete:
+                case TEDBLockType.ltShared:
                 case TEDBLockType.ltExclusive:
                     result_ = 4097;
                     break;
@@ -1267,7 +1267,7 @@ namespace Evberel.TelriTia.Data.Engine
             int result_;
             result_ = 0;
             switch( LockType ) {
-                case TEDBLockType.ltDelete:
+                case TEDBLockType.ltShared:
                 case TEDBLockType.ltExclusive:
                     result_ = 4096;
                     break;

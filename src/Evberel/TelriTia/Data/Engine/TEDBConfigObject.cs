@@ -1403,5 +1403,42 @@ namespace Evberel.TelriTia.Data.Engine
                 return Result;
             }
         }
+        
+        /// <summary>
+        /// Class reference that the config object classes derive their own from. The xg
+        /// overloads create an instance of the class referred to, with or without an owner
+        /// config.
+        /// </summary>
+        [ComVisible(false)]
+        [CLSCompliant(false)]
+        public class ei : Evberel.TelriTia.Data.Engine.TEDBConfigObject.MetaTEDBConfigObject
+        {
+            public static Evberel.TelriTia.Data.Engine.TEDBConfigObject.ei aay;
+            
+            public ei()
+            {
+                this.FInstanceTypeHandle = typeof(Evberel.TelriTia.Data.Engine.TEDBConfigObject).TypeHandle;
+            }
+            
+            static ei()
+            {
+                Evberel.TelriTia.Data.Engine.TEDBConfigObject.ei.aay = new Evberel.TelriTia.Data.Engine.TEDBConfigObject.ei();
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Evberel.TelriTia.Data.Engine.TEDBConfigObject).TypeHandle);
+            }
+            
+            public virtual object xg(Evberel.TelriTia.Data.Engine.TEDBConfig OwnerConfig)
+            {
+                object Result;
+                Result = new Evberel.TelriTia.Data.Engine.TEDBConfigObject(OwnerConfig);
+                return Result;
+            }
+            
+            public virtual object xg()
+            {
+                object Result;
+                Result = new Evberel.TelriTia.Data.Engine.TEDBConfigObject();
+                return Result;
+            }
+        }
     }
 }

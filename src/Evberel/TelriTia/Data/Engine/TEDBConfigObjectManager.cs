@@ -1123,16 +1123,16 @@ namespace Evberel.TelriTia.Data.Engine
 
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class MetaClass : Borland.Delphi.TClass
+        public class nh : Borland.Delphi.TClass
         {
-            public static TEDBConfigObjectManager.MetaClass Instance;
-            public MetaClass()
+            public static TEDBConfigObjectManager.nh ajv;
+            public nh()
             {
                 FInstanceTypeHandle = typeof(TEDBConfigObjectManager).TypeHandle;
             }
-            static MetaClass()
+            static nh()
             {
-                Instance = new TEDBConfigObjectManager.MetaClass();
+                ajv = new TEDBConfigObjectManager.nh();
                 RuntimeHelpers.RunClassConstructor(typeof(TEDBConfigObjectManager).TypeHandle);
             }
             public virtual object Create(TEDBLockableConfigObject ConfigObjectToManage, TEDBLockManager LockManagerToUse, TEDBFileManager FileManagerToUse)
@@ -1141,47 +1141,69 @@ namespace Evberel.TelriTia.Data.Engine
 
                 return Result;
             }
+
+            /// <summary>
+            /// Class-reference constructor of a manager that belongs to a database manager; null
+            /// here for the abstract manager.
+            /// </summary>
+            public virtual object xg(TEDBLockableConfigObject ConfigObjectToManage, TEDBLockManager LockManagerToUse, TEDBFileManager FileManagerToUse, TEDBLocalDatabaseManager DatabaseManagerToUse)
+            {
+                object Result = default(object);
+
+                return Result;
+            }
+
+            /// <summary>
+            /// Class-reference constructor of a manager that belongs to a session manager; null
+            /// here for the abstract manager.
+            /// </summary>
+            public virtual object xg(TEDBLockableConfigObject ConfigObjectToManage, TEDBLockManager LockManagerToUse, TEDBFileManager FileManagerToUse, TEDBLocalSessionManager SessionManagerToUse)
+            {
+                object Result = default(object);
+
+                return Result;
+            }
         }
 
         [TMethodAttribute(4u)]
-        public static string ClassName(TEDBConfigObjectManager.MetaClass Self)
+        public static string ClassName(TEDBConfigObjectManager.nh Self)
         {
             return Borland.Delphi.TObjectHelper.ClassName(Self);
         }
 
         [TMethodAttribute(4u)]
-        public static bool ClassNameIs(TEDBConfigObjectManager.MetaClass Self, [In] string Name)
+        public static bool ClassNameIs(TEDBConfigObjectManager.nh Self, [In] string Name)
         {
             return Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
         }
 
         [TMethodAttribute(4u)]
         [return: TAliasType(typeof(TClass))]
-        public static TClass ClassParent(TEDBConfigObjectManager.MetaClass Self)
+        public static TClass ClassParent(TEDBConfigObjectManager.nh Self)
         {
             return Borland.Delphi.TObjectHelper.ClassParent(Self);
         }
 
         [TMethodAttribute(4u)]
-        public static Type ClassInfo(TEDBConfigObjectManager.MetaClass Self)
+        public static Type ClassInfo(TEDBConfigObjectManager.nh Self)
         {
             return Borland.Delphi.TObjectHelper.ClassInfo(Self);
         }
 
         [TMethodAttribute(4u)]
-        public static bool InheritsFrom(TEDBConfigObjectManager.MetaClass Self, TClass AClass)
+        public static bool InheritsFrom(TEDBConfigObjectManager.nh Self, TClass AClass)
         {
             return Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
         }
 
         [TMethodAttribute(4u)]
-        public static MemberInfo MethodAddress(TEDBConfigObjectManager.MetaClass Self, [In] string AName)
+        public static MemberInfo MethodAddress(TEDBConfigObjectManager.nh Self, [In] string AName)
         {
             return Borland.Delphi.TObjectHelper.MethodAddress(Self, AName);
         }
 
         [TMethodAttribute(4u)]
-        public static string MethodName(TEDBConfigObjectManager.MetaClass Self, MemberInfo ACode)
+        public static string MethodName(TEDBConfigObjectManager.nh Self, MemberInfo ACode)
         {
             return Borland.Delphi.TObjectHelper.MethodName(Self, ACode);
         }

@@ -5,7 +5,6 @@ using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Boolean = System.Boolean;
 using Char = System.Char;
 using DateTime = System.DateTime;

@@ -6,6 +6,14 @@ using System.Runtime.InteropServices;
 using System.ComponentModel;
 
 
+/// <summary>
+/// Status byte of a cursor row: 0 is a live row (status 1 marks a deleted one).
+/// </summary>
+public static class TEDBRowStatus
+{
+	public const byte rsOk = 0;
+}
+
 [Borland.Delphi.TUnitName("Evberel.TelriTia.Data.Engine.edblocal")]
 /* unit Evberel.TelriTia.Data.Engine.edblocal */
 public class  TEDBCursorValue

@@ -443,24 +443,24 @@ namespace Evberel.TelriTia.Data.Engine
         }
         
         /// <summary>
-        /// Each lock type maps to its own offset, sized by GetLockRange. Structure types start at
-        /// 4096 and span 4096 (4096..8191). Table types start at 16793601 and span 16777216.
-        /// Transaction starts at 16789505 and spans 4096 (16789505..16793600), which ends just
-        /// before the table region. Any other type gets 0.
+        /// Each lock type maps to its own offset, sized by GetLockRange. Shared and exclusive locks
+        /// start at 4096 and span 4096 (4096..8191). Read and write locks start at 16793601 and
+        /// span 16777216. Transaction starts at 16789505 and spans 4096 (16789505..16793600),
+        /// which ends just before the read and write region. Any other type gets 0.
         /// </summary>
         public override int GetLockOffset(TEDBLockType LockType) /*OVERRIDE*/
         {
             int Result = default(int);
             switch ( LockType )
             {
-                case TEDBLockType.ltStructure:
-                case TEDBLockType.ltTableStructure:
+                case TEDBLockType.ltShared:
+                case TEDBLockType.ltExclusive:
                 {
                     Result = 4096;
                     break;
                 }
-                case TEDBLockType.ltIndexStructure:
-                case TEDBLockType.ltTable:
+                case TEDBLockType.ltRead:
+                case TEDBLockType.ltWrite:
                 {
                     Result = 16793601;
                     break;
@@ -488,14 +488,14 @@ namespace Evberel.TelriTia.Data.Engine
             int Result = default(int);
             switch ( LockType )
             {
-                case TEDBLockType.ltStructure:
-                case TEDBLockType.ltTableStructure:
+                case TEDBLockType.ltShared:
+                case TEDBLockType.ltExclusive:
                 {
                     Result = 4096;
                     break;
                 }
-                case TEDBLockType.ltIndexStructure:
-                case TEDBLockType.ltTable:
+                case TEDBLockType.ltRead:
+                case TEDBLockType.ltWrite:
                 {
                     Result = 16777216;
                     break;

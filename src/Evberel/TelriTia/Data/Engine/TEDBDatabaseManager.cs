@@ -97,19 +97,19 @@ namespace Evberel.TelriTia.Data.Engine
 
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public class DatabaseManagerMeta : TEDBHandleObject.jd
+		public class jx : TEDBHandleObject.jd
 		{
-			public static DatabaseManagerMeta Instance;
+			public static jx agl;
 
-			public DatabaseManagerMeta()
+			public jx()
 			{
 				FInstanceTypeHandle = typeof(TEDBDatabaseManager).TypeHandle;
 				FClassParent = TEDBHandleObject.jd.afr;
 			}
 
-			static DatabaseManagerMeta()
+			static jx()
 			{
-				Instance = new DatabaseManagerMeta();
+				agl = new jx();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBDatabaseManager).TypeHandle);
 			}
 
@@ -117,6 +117,26 @@ namespace Evberel.TelriTia.Data.Engine
 			/// Returns null because the database manager is abstract.
 			/// </summary>
 			public virtual object CreateInstance()
+			{
+				object result = null;
+				return result;
+			}
+
+			/// <summary>
+			/// Class-reference constructor of a local database manager; null here because the
+			/// database manager is abstract.
+			/// </summary>
+			public virtual object xg(TEDBDatabaseContainer DatabaseToManage, TEDBFileManager FileManagerToUse, TEDBLocalSessionManager SessionManagerToUse, bool CreateSchemaInformation = true)
+			{
+				object result = null;
+				return result;
+			}
+
+			/// <summary>
+			/// Class-reference constructor of a remote database manager; null here because the
+			/// database manager is abstract.
+			/// </summary>
+			public virtual object xg(TEDBRemoteSessionManager SessionManagerToUse, int ServerHandleToUse)
 			{
 				object result = null;
 				return result;

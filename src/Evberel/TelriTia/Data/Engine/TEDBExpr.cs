@@ -165,44 +165,44 @@ namespace Evberel.TelriTia.Data.Engine
         }
 
         [TMethod(4u)]
-        public static string ClassName(MetaTEDBExpr Self)
+        public static string ClassName(fh Self)
         {
             return TObjectHelper.ClassName(Self);
         }
 
         [TMethod(4u)]
-        public static bool ClassNameIs(MetaTEDBExpr Self, [In] string Name)
+        public static bool ClassNameIs(fh Self, [In] string Name)
         {
             return TObjectHelper.ClassNameIs(Self, Name);
         }
 
         [TMethod(4u)]
         [return: TAliasType(typeof(g))]
-        public static g ClassParent(MetaTEDBExpr Self)
+        public static g ClassParent(fh Self)
         {
             return TObjectHelper.ClassParent(Self);
         }
 
         [TMethod(4u)]
-        public static Type ClassInfo(MetaTEDBExpr Self)
+        public static Type ClassInfo(fh Self)
         {
             return TObjectHelper.ClassInfo(Self);
         }
 
         [TMethod(4u)]
-        public static bool InheritsFrom(MetaTEDBExpr Self, g AClass)
+        public static bool InheritsFrom(fh Self, g AClass)
         {
             return TObjectHelper.InheritsFrom(Self, AClass);
         }
 
         [TMethod(4u)]
-        public static System.Reflection.MemberInfo MethodAddress(MetaTEDBExpr Self, [In] string AName)
+        public static System.Reflection.MemberInfo MethodAddress(fh Self, [In] string AName)
         {
             return TObjectHelper.MethodAddress(Self, AName);
         }
 
         [TMethod(4u)]
-        public static string MethodName(MetaTEDBExpr Self, System.Reflection.MemberInfo ACode)
+        public static string MethodName(fh Self, System.Reflection.MemberInfo ACode)
         {
             return TObjectHelper.MethodName(Self, ACode);
         }
@@ -226,24 +226,24 @@ namespace Evberel.TelriTia.Data.Engine
 
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class MetaTEDBExpr : g
+        public class fh : g
         {
-            public static MetaTEDBExpr Instance;
+            public static fh abx;
 
-            public MetaTEDBExpr()
+            public fh()
             {
                 FInstanceTypeHandle = typeof(TEDBExpr).TypeHandle;
             }
 
-            static MetaTEDBExpr()
+            static fh()
             {
-                // Instance is set before the outer class constructor runs, so it exists once that
+                // abx is set before the outer class constructor runs, so it exists once that
                 // constructor starts.
-                Instance = new MetaTEDBExpr();
+                abx = new fh();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBExpr).TypeHandle);
             }
 
-            public virtual object CreateInstance()
+            public virtual object xg()
             {
                 TEDBExpr Result = new TEDBExpr();
                 return Result;

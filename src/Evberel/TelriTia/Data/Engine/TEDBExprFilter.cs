@@ -9,30 +9,18 @@ using System.CodeDom.Compiler;
 namespace Evberel.TelriTia.Data.Engine
 {
 	using Borland.Delphi;
-	using Borland.Data.Common;
-	using Borland.Data.Provider;
-	using Borland.Data.Schema;
-	using Borland.Data.Schema.Metadata.Remote;
-	using Borland.Data.Schema.Metadata.Remote.Coordinator;
-	using Borland.Data.Schema.Metadata.Remote.Coordinator.DB;
-	using Borland.Data.Schema.Metadata.Remote.Coordinator.MSP;
-	using Borland.Data.Schema.Providers;
 	using Evberel.TelriTia.Data.Engine.Units;
-	using Evberel.TelriTia.Data.Persister;
-	using Evberel.TelriTia.Data.Schema;
 	using System;
 	using System.Collections.Specialized;
 	using System.ComponentModel;
 	using System.Data;
 	using System.Data.Common;
-	using System.Data.SchemaProvider;
 	using System.Drawing;
 	using System.IO.IsolatedStorage;
 	using System.Runtime.CompilerServices;
 	using System.Security;
 	using System.Security.Cryptography;
 	using System.Security.Permissions;
-	using ListDictionary_ = Borland.Data.Common.ListDictionary;
 	using Type_ = System.Type;
 	[Borland.Delphi.TUnitName("Evberel.TelriTia.Data.Engine.edblocal")]
 	public class TEDBExprFilter : TEDBLocalFilter
@@ -64,19 +52,7 @@ namespace Evberel.TelriTia.Data.Engine
 					// No current row while building a bitmap, so the navigators, not row values,
 					// supply column data.
 					activeEvaluator.Context.CurrentRowValues = null;
-					if (Token.TokenType == TEDBTokenType.ttFUNCREF && (Token.TokenOperator == TEDBTokenOperator.toSOUNDSLIKE || Token.TokenOperator == TEDBTokenOperator.toWILDCARDMATCH))
-					{
-						// OptimizeNumber -1 means no index has been resolved yet; the number found
-						// is cached on the token so later evaluations skip the lookup.
-						if (Token.OptimizeNumber == -1)
-						{
-							Token.OptimizeNumber = GetIndexNumberForToken(Token.ArgumentTokens[0]);
-						}
-						TEDBFilterIndexNavigator activeNavigatorPas;
-						activeNavigatorPas = GetIndexNavigator(Token.OptimizeNumber);
-						result = activeNavigatorPas.BuildUnoptimizedBitmap(Bitmap, UpperOperator, Token, WantProgress);
-					}
-					else if (!Evberel.TelriTia.Data.Engine.Units.edbexpr.ContainsColumns(Token))
+					if (!Evberel.TelriTia.Data.Engine.Units.edbexpr.ContainsColumns(Token))
 					{
 						activeEvaluator.Evaluate(Token);
 						if (!Token.Value.AsBoolean)
@@ -108,7 +84,7 @@ namespace Evberel.TelriTia.Data.Engine
 								switch (Token.TokenOperator)
 								{
 									case TEDBTokenOperator.toAND:
-										if (Token.OptimizeType != TEDBOptimizeType.otNone)
+										if (Token.OptimizeType != (int)TEDBOptimizeType.otRowScan)
 										{
 											TEDBSparseBitmap tmpBitmap;
 											tmpBitmap = new TEDBSparseBitmap(true, true, 0);
@@ -119,7 +95,7 @@ namespace Evberel.TelriTia.Data.Engine
 												// already set in Bitmap, so it starts from a copy
 												// and the result is ANDed back to stay inside the
 												// caller's set.
-												if (Token.LeftToken.OptimizeType == TEDBOptimizeType.otNone && UpperOperator == TEDBTokenOperator.toAND)
+												if (Token.LeftToken.OptimizeType == (int)TEDBOptimizeType.otRowScan && UpperOperator == TEDBTokenOperator.toAND)
 												{
 													tmpBitmap.Assign(Bitmap);
 													result = Evaluate(tmpBitmap, Token.LeftToken, Token.TokenOperator, WantProgress);
@@ -160,7 +136,7 @@ namespace Evberel.TelriTia.Data.Engine
 										}
 										break;
 									case TEDBTokenOperator.toOR:
-										if (Token.OptimizeType != TEDBOptimizeType.otNone)
+										if (Token.OptimizeType != (int)TEDBOptimizeType.otRowScan)
 										{
 											TEDBSparseBitmap tmpBitmap2;
 											tmpBitmap2 = new TEDBSparseBitmap(true, true, 0);
@@ -170,7 +146,7 @@ namespace Evberel.TelriTia.Data.Engine
 												// bitmap so Bitmap is left intact for the right
 												// side; the two sets are united only after both
 												// succeed.
-												if (Token.LeftToken.OptimizeType == TEDBOptimizeType.otNone && UpperOperator == TEDBTokenOperator.toAND)
+												if (Token.LeftToken.OptimizeType == (int)TEDBOptimizeType.otRowScan && UpperOperator == TEDBTokenOperator.toAND)
 												{
 													tmpBitmap2.Assign(Bitmap);
 													result = Evaluate(tmpBitmap2, Token.LeftToken, Token.TokenOperator, WantProgress);
@@ -207,7 +183,7 @@ namespace Evberel.TelriTia.Data.Engine
 									case TEDBTokenOperator.toLE:
 									case TEDBTokenOperator.toLT:
 									case TEDBTokenOperator.toNE:
-										if (Token.OptimizeType != TEDBOptimizeType.otNone)
+										if (Token.OptimizeType != (int)TEDBOptimizeType.otRowScan)
 										{
 											// The constant side is evaluated before the index is
 											// searched, as the navigator reads its value from the
@@ -233,7 +209,7 @@ namespace Evberel.TelriTia.Data.Engine
 								{
 									case TEDBTokenOperator.toISNOTNULL:
 									case TEDBTokenOperator.toISNULL:
-										if (Token.OptimizeType != TEDBOptimizeType.otNone)
+										if (Token.OptimizeType != (int)TEDBOptimizeType.otRowScan)
 										{
 											activeEvaluator.Evaluate(Token.ArgumentTokens[1]);
 											if (Token.OptimizeNumber == -1)
@@ -251,7 +227,7 @@ namespace Evberel.TelriTia.Data.Engine
 										break;
 									case TEDBTokenOperator.toLIKE:
 									case TEDBTokenOperator.toNOTLIKE:
-										if (Token.OptimizeType != TEDBOptimizeType.otNone)
+										if (Token.OptimizeType != (int)TEDBOptimizeType.otRowScan)
 										{
 											activeEvaluator.Evaluate(Token.ArgumentTokens[1]);
 											// The optional third argument is evaluated only when
@@ -282,7 +258,7 @@ namespace Evberel.TelriTia.Data.Engine
 										break;
 									case TEDBTokenOperator.toBETWEEN:
 									case TEDBTokenOperator.toNOTBETWEEN:
-										if (Token.OptimizeType != TEDBOptimizeType.otNone)
+										if (Token.OptimizeType != (int)TEDBOptimizeType.otRowScan)
 										{
 											activeEvaluator.Evaluate(Token.ArgumentTokens[1]);
 											activeEvaluator.Evaluate(Token.ArgumentTokens[2]);
@@ -301,7 +277,7 @@ namespace Evberel.TelriTia.Data.Engine
 										break;
 									case TEDBTokenOperator.toIN:
 									case TEDBTokenOperator.toNOTIN:
-										if (Token.OptimizeType != TEDBOptimizeType.otNone)
+										if (Token.OptimizeType != (int)TEDBOptimizeType.otRowScan)
 										{
 											int i_;
 											int stop_;
@@ -341,7 +317,7 @@ namespace Evberel.TelriTia.Data.Engine
 									case TEDBTokenOperator.toNOTCONTAINSANY:
 										// Without an index these operators leave Bitmap unchanged
 										// and result stays true.
-										if (Token.OptimizeType != TEDBOptimizeType.otNone)
+										if (Token.OptimizeType != (int)TEDBOptimizeType.otRowScan)
 										{
 											if (Token.OptimizeNumber == -1)
 											{
@@ -524,7 +500,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// </summary>
 		public TEDBExprFilter(TEDBLocalCursor OwnerCursor, TEDBEvaluatorContext ContextToUse) : base(OwnerCursor)
 		{
-			FExecutionType = TEDBFilterExecutionType.Type2;
+			FExecutionType = 2;
 			FContext = new TEDBEvaluatorContext();
 			FContext.SetDatabaseManager(ContextToUse.CurrentDatabaseManager);
 			FContext.CurrentTable = ContextToUse.CurrentTable;

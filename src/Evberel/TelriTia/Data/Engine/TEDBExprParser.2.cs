@@ -1,11 +1,8 @@
 using System;
 using System.Runtime.CompilerServices;
-using Borland.Vcl;
 using Borland.Delphi;
-using Borland.Delphi.Classes;
 using Evberel.TelriTia.Data.Engine.Units;
 using Borland.Delphi.Units;
-using Borland.Delphi.System;
 
 namespace Evberel.TelriTia.Data.Engine
 {

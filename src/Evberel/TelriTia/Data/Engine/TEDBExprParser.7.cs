@@ -1223,6 +1223,25 @@ namespace Evberel.TelriTia.Data.Engine {
     }
 
     /// <summary>
+    /// Frame of ParseTrigger shared with its nested ParseTriggerType: the trigger token whose
+    /// event is being read.
+    /// </summary>
+    internal class o
+    {
+      internal TEDBExprToken TriggerToken;
+    }
+    /// <summary>
+    /// Reads the trigger event after BEFORE, AFTER, ERROR or INSTEAD OF into TriggerToken.TokenID.
+    /// </summary>
+    protected internal void ParseTriggerEvent(
+        ref TEDBExprToken TriggerToken)
+    {
+      o Frame = new o();
+      Frame.TriggerToken = TriggerToken;
+      ParseTriggerType(ref Frame, this);
+      TriggerToken = Frame.TriggerToken;
+    }
+    /// <summary>
     /// Stores the trigger event as a TokenID: INSERT=1, UPDATE=2, DELETE=3, ALL=4, LOAD UPDATE=5.
     /// These codes must match those used where the token is read.
     /// </summary>

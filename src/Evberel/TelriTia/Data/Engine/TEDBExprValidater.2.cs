@@ -2,7 +2,6 @@ using System;
 namespace Evberel.TelriTia.Data.Engine
 {
 	using Borland.Delphi;
-	using Borland.Delphi.System;
 	public partial class TEDBExprValidater
 	{
 		private const int dtNONE = 0;

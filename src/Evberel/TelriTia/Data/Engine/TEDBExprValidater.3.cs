@@ -798,7 +798,7 @@ public partial class TEDBExprValidater
           // Move outward to the enclosing query only when this query has an upper token, is not
           // directly under a CREATE, is not a derived table, and has no select list operator. Any
           // other case either follows the merge parent or falls back to the restricted search.
-          if ((QueryToken.UpperToken != null) && ((QueryToken.UpperToken.UpperToken == null) || (QueryToken.UpperToken.UpperToken.TokenOperator != TEDBTokenOperator.toCREATE)) && (QueryToken.UpperToken.TokenOperator != TEDBTokenOperator.toDERIVED) && (QueryToken.ArgumentTokens[1].TokenOperator == TEDBTokenOperator.toNone))
+          if ((QueryToken.UpperToken != null) && ((QueryToken.UpperToken.UpperToken == null) || (QueryToken.UpperToken.UpperToken.TokenOperator != TEDBTokenOperator.toCREATE)) && (QueryToken.UpperToken.TokenOperator != TEDBTokenOperator.toDERIVED) && (QueryToken.ArgumentTokens[1].TokenOperator == TEDBTokenOperator.toNONE))
           {
             // Search in the enclosing query
             PriorQueryToken = QueryToken;
@@ -821,7 +821,7 @@ public partial class TEDBExprValidater
           }
           else
             // If a select list operator is defined
-            if (QueryToken.ArgumentTokens[1].TokenOperator != TEDBTokenOperator.toNone)
+            if (QueryToken.ArgumentTokens[1].TokenOperator != TEDBTokenOperator.toNONE)
           {
             // Search in the previous query
             QueryToken = GetMergeParentQueryToken(QueryToken);

@@ -9,7 +9,7 @@ namespace Evberel.TelriTia.Data.Engine
 	/// <summary>
 	/// A subquery counts as scalar only when its argument 1 has no operator and it is not the
 	/// operand of EXISTS, IN, NOT IN or a derived table. It must also not sit directly under
-	/// CREATE, INSERT, INSERT FROM or SELECT two levels up. With no parent or grandparent, the
+	/// CREATE, INSERT or SELECT two levels up. With no parent or grandparent, the
 	/// result is false.
 	/// </summary>
 	internal bool IsScalarQuery(TEDBExprToken Token)
@@ -47,7 +47,7 @@ namespace Evberel.TelriTia.Data.Engine
 					}
 					// This is reached only when a grandparent exists; toCREATE and toINSERT were
 					// already rejected above.
-					if ((UpperOperator != TEDBTokenOperator.toINSERTFROM) && (UpperOperator != TEDBTokenOperator.toSELECT))
+					if (UpperOperator != TEDBTokenOperator.toSELECT)
 					{
 						RESULT = true;
 					}

@@ -45,12 +45,6 @@ namespace Evberel.TelriTia.Data.Engine
 			TObjectHelper.Free(this);
 		}
 
-		[return: TAliasType(typeof(g))]
-		public g ClassType()
-		{
-			return TObjectHelper.ClassType(this);
-		}
-
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
 		public class jd : g

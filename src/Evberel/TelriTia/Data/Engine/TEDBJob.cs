@@ -837,7 +837,7 @@ namespace Evberel.TelriTia.Data.Engine
       switch(LockType)
       {
         case TEDBLockType.ltShared:
-        case TEDBLockType.ltInstance:
+        case TEDBLockType.ltExclusive:
           // Each lock slot owns a 4096-wide block starting at a fixed base. Slot 1 starts at the
           // base itself, so slot values below 1 fall below it.
           result = 16789506 + ((FLockSlot - 1) * 4096);
@@ -853,7 +853,7 @@ namespace Evberel.TelriTia.Data.Engine
       switch(LockType)
       {
         case TEDBLockType.ltShared:
-        case TEDBLockType.ltInstance:
+        case TEDBLockType.ltExclusive:
           result = 4096;
           break;
       }

@@ -108,15 +108,15 @@ public abstract class TEDBKeyValues : TEDBValues
     }
 	[System.Runtime.InteropServices.ComVisible(false)]
 	[System.CLSCompliant(false)]
-	public class MetaTEDBKeyValues : Evberel.TelriTia.Data.Engine.TEDBValues.dv
+	public class jp : Evberel.TelriTia.Data.Engine.TEDBValues.dv
 	{
-		public static Evberel.TelriTia.Data.Engine.TEDBKeyValues.MetaTEDBKeyValues Instance;
-		public MetaTEDBKeyValues() : base()
+		public static Evberel.TelriTia.Data.Engine.TEDBKeyValues.jp agd;
+		public jp() : base()
 		{
 			FInstanceTypeHandle = typeof(Evberel.TelriTia.Data.Engine.TEDBKeyValues).TypeHandle;
 			FClassParent = Evberel.TelriTia.Data.Engine.TEDBValues.dv.aal;
 		}
-		static MetaTEDBKeyValues(){Instance = new MetaTEDBKeyValues();System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Evberel.TelriTia.Data.Engine.TEDBKeyValues).TypeHandle);
+		static jp(){agd = new jp();System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Evberel.TelriTia.Data.Engine.TEDBKeyValues).TypeHandle);
 		}
 		public override object xg(int CharacterSetToUse)
 		{

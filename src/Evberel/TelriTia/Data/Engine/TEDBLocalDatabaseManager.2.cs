@@ -37,7 +37,7 @@ namespace Evberel.TelriTia.Data.Engine{
 						{
 							// Check constraints never get rows here, and neither do hidden
 							// constraints. Every other constraint type lists each of its columns.
-							if(!table.Constraints[j].Hidden && table.Constraints[j].ConstraintType != ConstraintTypeEnum.ctCheck)
+							if(!table.Constraints[j].Hidden && table.Constraints[j].ConstraintType != TEDBConstraintType.ctCheck)
 							{
 								TEDBConstraint constraint = table.Constraints[j];
 								for(int k = 0;k <= constraint.ConstraintColumns.Count -1 ; k++)
@@ -222,7 +222,7 @@ namespace Evberel.TelriTia.Data.Engine{
 									// A collation name is written only for char columns and blob
 									// columns of subtype 150. All other column types leave field 5
 									// null.
-									if(indexColumn.SourceColumn.DataType == EDBDataType.dtChar || (indexColumn.SourceColumn.DataType == EDBDataType.dtBlob && indexColumn.SourceColumn.SubType == 150))
+									if(indexColumn.SourceColumn.DataType == edbtype.TYPE_CHAR || (indexColumn.SourceColumn.DataType == edbtype.TYPE_BLOB && indexColumn.SourceColumn.SubType == 150))
 									{
 										rowValues.Items[5].AsString = localSessionManager.GetCollationName(indexColumn.Collation);
 									}
@@ -574,19 +574,19 @@ namespace Evberel.TelriTia.Data.Engine{
 								// Types not listed in this switch leave fields 5 to 8 null.
 								switch(column.DataType)
 								{
-									case EDBDataType.dtChar:
-									case EDBDataType.dtVarchar:
+									case edbtype.TYPE_CHAR:
+									case edbtype.TYPE_BYTE:
 									{
-										// Char and varchar both record a length, but only char
+										// Char and byte columns both record a length, but only char
 										// records a collation.
-										if(column.DataType == EDBDataType.dtChar)
+										if(column.DataType == edbtype.TYPE_CHAR)
 										{
 											rowValues.Items[5].AsString = localSessionManager.GetCollationName(column.Collation);
 										}
 										rowValues.Items[6].AsInteger = column.Length;
 										break;
 									}
-									case EDBDataType.dtBlob:
+									case edbtype.TYPE_BLOB:
 									{
 										if(column.SubType == 150)
 										{
@@ -594,24 +594,24 @@ namespace Evberel.TelriTia.Data.Engine{
 										}
 										break;
 									}
-									case EDBDataType.dtNumber:
-									case EDBDataType.dtBigInt:
-									case EDBDataType.dtFloat:
+									case edbtype.TYPE_INT16:
+									case edbtype.TYPE_INT32:
+									case edbtype.TYPE_INT64:
 									{
-										// Number, bigint and float record only a scale, leaving
+										// The integer types record only a scale, leaving
 										// precision in field 7 null.
 										rowValues.Items[8].AsInteger = column.Scale;
 										break;
 									}
-									case EDBDataType.dtCurrency:
+									case edbtype.TYPE_FLOAT:
 									{
-										// Currency and decimal columns get a fixed precision
+										// Float and decimal columns get a fixed precision
 										// rather than one read from the column. Decimal also
 										// records its scale.
 										rowValues.Items[7].AsInteger = 16;
 										break;
 									}
-									case EDBDataType.dtDecimal:
+									case edbtype.TYPE_DECIMAL:
 									{
 										rowValues.Items[7].AsInteger = 19;
 										rowValues.Items[8].AsInteger = column.Scale;
@@ -733,7 +733,7 @@ namespace Evberel.TelriTia.Data.Engine{
 									rowValues.Items[2].AsString = view.Indexes[j].Name;
 									rowValues.Items[3].AsString = indexColumn.SourceColumn.Name;
 									rowValues.Items[4].AsBoolean = indexColumn.Descending;
-									if(indexColumn.SourceColumn.DataType == EDBDataType.dtChar || (indexColumn.SourceColumn.DataType == EDBDataType.dtBlob && indexColumn.SourceColumn.SubType == 150))
+									if(indexColumn.SourceColumn.DataType == edbtype.TYPE_CHAR || (indexColumn.SourceColumn.DataType == edbtype.TYPE_BLOB && indexColumn.SourceColumn.SubType == 150))
 									{
 										rowValues.Items[5].AsString = localSessionManager.GetCollationName(indexColumn.Collation);
 									}
@@ -793,7 +793,7 @@ namespace Evberel.TelriTia.Data.Engine{
 						// field 7 is set only for external procedures.
 						switch(procedure.ImplementationType)
 						{
-							case ProcedureTypeEnum.ptSQL:
+							case TEDBRoutineImplType.rtEDBImpl:
 							{
 								rowValues.Items[5].AsString = "SQL";
 								// The procedure body is shown only to administrators or the
@@ -804,7 +804,7 @@ namespace Evberel.TelriTia.Data.Engine{
 								}
 								break;
 							}
-							case ProcedureTypeEnum.ptExternal:
+							case TEDBRoutineImplType.rtEXTImpl:
 							{
 								rowValues.Items[5].AsString = "External";
 								if((localSessionManager.AdministratorUser(localSessionManager.LastCurrentUser)) || (object.Equals(procedure.Owner, localSessionManager.LastCurrentUser)))

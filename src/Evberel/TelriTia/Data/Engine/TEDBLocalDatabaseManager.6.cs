@@ -1,10 +1,3 @@
-using Evberel.TelriTia.Data.Engine.Common;
-using Evberel.TelriTia.Data.Engine.Tables;
-using Evberel.TelriTia.Data.Engine.Constraints;
-using Evberel.TelriTia.Data.Engine.Administration;
-using Evberel.TelriTia.Data.Engine.DataEngine;
-using Evberel.TelriTia.Data.Engine.Tables.Objects;
-using Evberel.TelriTia.Data.Engine.Query;
 using Evberel.TelriTia.Data.Engine.Units;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -60,7 +53,7 @@ namespace Evberel.TelriTia.Data.Engine
 							object E = _exception is System.Runtime.CompilerServices.RuntimeWrappedException ? (object)((System.Runtime.CompilerServices.RuntimeWrappedException)_exception).WrappedException : (object)_exception;
 							Borland.Delphi.Units.System.ExceptObject = E;
 							Manager.RestoreIndexBackupCopy();
-							this.FSessionManager.AlterStatus(1, (object)ExistingIndex, "");
+							this.FSessionManager.AlterStatus(1, ExistingIndex, "");
 							throw;
 						}
 						// The backup copy is kept by default. It is dropped only when the caller
@@ -69,7 +62,7 @@ namespace Evberel.TelriTia.Data.Engine
 						{
 							Manager.DropIndexBackupCopy();
 						}
-						this.FSessionManager.AlterStatus(2, (object)ExistingIndex, "");
+						this.FSessionManager.AlterStatus(2, ExistingIndex, "");
 					}
 					// finally
 					finally
@@ -95,7 +88,7 @@ namespace Evberel.TelriTia.Data.Engine
 				Evberel.TelriTia.Data.Engine.Units.edbcommon.FreeAndNil(ref Free_Temp2);
 				NewIndex = Free_Temp2 as TEDBIndex;
 				this.FCatalogManager.EndUpdate();
-				this.FSessionManager.AlterStatus(2, (object)ExistingIndex, "");
+				this.FSessionManager.AlterStatus(2, ExistingIndex, "");
 			}
 		}
 
@@ -118,7 +111,7 @@ namespace Evberel.TelriTia.Data.Engine
 						Manager = this.FTableManagers.Get(ExistingTable, true) as TEDBTableManager;
 						Manager.Close(false, true, true);
 					}
-					this.FSessionManager.AlterStatus(1, (object)ExistingIndex, "");
+					this.FSessionManager.AlterStatus(1, ExistingIndex, "");
 				}
 				object Free_Temp1 = NewIndex;
 				Evberel.TelriTia.Data.Engine.Units.edbcommon.FreeAndNil(ref Free_Temp1);
@@ -161,7 +154,7 @@ namespace Evberel.TelriTia.Data.Engine
 				{
 					// Status 0 reports the start of the drop. Status 2 reports success and status
 					// 1 reports failure, and every exit path reports one of them.
-					this.FSessionManager.DropStatus(0, (object)OldIndex);
+					this.FSessionManager.DropStatus(0, OldIndex);
 					// try
 					try
 					{
@@ -216,11 +209,11 @@ namespace Evberel.TelriTia.Data.Engine
 									{
 										Manager.DropIndexBackupCopy();
 									}
-									this.FSessionManager.DropStatus(2, (object)OldIndex);
+									this.FSessionManager.DropStatus(2, OldIndex);
 								}
 								else
 								{
-									this.FSessionManager.DropStatus(1, (object)OldIndex);
+									this.FSessionManager.DropStatus(1, OldIndex);
 								}
 							}
 							// finally
@@ -233,7 +226,7 @@ namespace Evberel.TelriTia.Data.Engine
 						{
 							Table.Indexes.Remove(OldIndex);
 							CatalogManager.EndUpdate();
-							this.FSessionManager.DropStatus(2, (object)OldIndex);
+							this.FSessionManager.DropStatus(2, OldIndex);
 						}
 					}
 					// except
@@ -241,7 +234,7 @@ namespace Evberel.TelriTia.Data.Engine
 					{
 						object E = _exception is System.Runtime.CompilerServices.RuntimeWrappedException ? (object)((System.Runtime.CompilerServices.RuntimeWrappedException)_exception).WrappedException : (object)_exception;
 						Borland.Delphi.Units.System.ExceptObject = E;
-						this.FSessionManager.DropStatus(1, (object)OldIndex);
+						this.FSessionManager.DropStatus(1, OldIndex);
 						throw ;
 					}
 				}
@@ -295,7 +288,7 @@ namespace Evberel.TelriTia.Data.Engine
 				}
 				TEDBIndex OldIndex;
 				OldIndex = (TEDBIndex )(Table.Indexes.FindByName(ExistingIndexName, true));
-				this.FSessionManager.RenameStatus(0, (object)OldIndex);
+				this.FSessionManager.RenameStatus(0, OldIndex);
 				// try
 				try
 				{
@@ -335,14 +328,14 @@ namespace Evberel.TelriTia.Data.Engine
 						}
 					}
 					CatalogManager.EndUpdate();
-					this.FSessionManager.RenameStatus(2, (object)OldIndex);
+					this.FSessionManager.RenameStatus(2, OldIndex);
 				}
 				// except
 				catch (System.Exception _exception)
 				{
 					object E = _exception is System.Runtime.CompilerServices.RuntimeWrappedException ? (object)((System.Runtime.CompilerServices.RuntimeWrappedException)_exception).WrappedException : (object)_exception;
 					Borland.Delphi.Units.System.ExceptObject = E;
-					this.FSessionManager.RenameStatus(1, (object)OldIndex);
+					this.FSessionManager.RenameStatus(1, OldIndex);
 					throw ;
 				}
 			}
@@ -389,7 +382,7 @@ namespace Evberel.TelriTia.Data.Engine
 				// EndCreateTrigger.
 				result = (TEDBTrigger )(ExistingTable.Triggers.GetNewObject());
 				result.Name = NewTriggerName;
-				this.FSessionManager.CreateStatus(0, (object)result);
+				this.FSessionManager.CreateStatus(0, result);
 				TEDBTableManager Manager;
 				Manager = this.FTableManagers.Get(ExistingTable, true) as TEDBTableManager;
 				// The lock is taken last, so a failure in any earlier step never leaves a lock for
@@ -438,7 +431,7 @@ namespace Evberel.TelriTia.Data.Engine
 			// The exclusive lock from BeginCreateTrigger is released before the catalog commit.
 			Manager.UnlockObject(TEDBLockType.ltExclusive);
 			this.FCatalogManager.EndUpdate();
-			this.FSessionManager.CreateStatus(2, (object)NewTrigger);
+			this.FSessionManager.CreateStatus(2, NewTrigger);
 		}
 
 		/// <summary>
@@ -453,7 +446,7 @@ namespace Evberel.TelriTia.Data.Engine
 				TEDBTableManager Manager;
 				Manager = this.FTableManagers.Get(ExistingTable, true) as TEDBTableManager;
 				Manager.UnlockObject(TEDBLockType.ltExclusive);
-				this.FSessionManager.CreateStatus(1, (object)NewTrigger);
+				this.FSessionManager.CreateStatus(1, NewTrigger);
 				if (NewTrigger.Position == -1)
 				{
 					object Free_Temp1 = NewTrigger;
@@ -488,7 +481,7 @@ namespace Evberel.TelriTia.Data.Engine
 				ExistingTable = (TEDBBaseTable)(this.FCatalog.DefaultSchema.Tables.FindByName(TableName, this.FSessionManager.CurrentUser, true));
 				this.FSessionManager.CheckPrivilege(ExistingTable, 5, Evberel.TelriTia.Data.Engine.Units.edbstring.FormatString("ALTER TRIGGER %s ON %s", new string[] {ExistingTriggerName,TableName}));
 				result = (TEDBTrigger )(ExistingTable.Triggers.FindByName(ExistingTriggerName, true));
-				this.FSessionManager.AlterStatus(0, (object)result, "");
+				this.FSessionManager.AlterStatus(0, result, "");
 				TEDBTableManager Manager;
 				Manager = this.FTableManagers.Get(ExistingTable, true) as TEDBTableManager;
 				Manager.LockObject(TEDBLockType.ltExclusive);
@@ -537,7 +530,7 @@ namespace Evberel.TelriTia.Data.Engine
 			Manager = this.FTableManagers.Get(ExistingTable, true) as TEDBTableManager;
 			Manager.UnlockObject(TEDBLockType.ltExclusive);
 			this.FCatalogManager.EndUpdate();
-			this.FSessionManager.AlterStatus(2, (object)ExistingTrigger, "");
+			this.FSessionManager.AlterStatus(2, ExistingTrigger, "");
 		}
 
 		/// <summary>
@@ -551,7 +544,7 @@ namespace Evberel.TelriTia.Data.Engine
 				TEDBTableManager Manager;
 				Manager = this.FTableManagers.Get(ExistingTable, true) as TEDBTableManager;
 				Manager.UnlockObject(TEDBLockType.ltExclusive);
-				this.FSessionManager.AlterStatus(1, (object)ExistingTrigger, "");
+				this.FSessionManager.AlterStatus(1, ExistingTrigger, "");
 			}
 			this.FCatalogManager.CancelUpdate();
 		}
@@ -582,7 +575,7 @@ namespace Evberel.TelriTia.Data.Engine
 				// try
 				try
 				{
-					this.FSessionManager.DropStatus(0, (object)OldTrigger);
+					this.FSessionManager.DropStatus(0, OldTrigger);
 					// try
 					try
 					{
@@ -609,14 +602,14 @@ namespace Evberel.TelriTia.Data.Engine
 							Manager.UnlockObject(TEDBLockType.ltExclusive);
 						}
 						CatalogManager.EndUpdate();
-						this.FSessionManager.DropStatus(2, (object)OldTrigger);
+						this.FSessionManager.DropStatus(2, OldTrigger);
 					}
 					// except
 					catch (System.Exception _exception)
 					{
 						object E = _exception is System.Runtime.CompilerServices.RuntimeWrappedException ? (object)((System.Runtime.CompilerServices.RuntimeWrappedException)_exception).WrappedException : (object)_exception;
 						Borland.Delphi.Units.System.ExceptObject = E;
-						this.FSessionManager.DropStatus(1, (object)OldTrigger);
+						this.FSessionManager.DropStatus(1, OldTrigger);
 						throw ;
 					}
 				}
@@ -665,7 +658,7 @@ namespace Evberel.TelriTia.Data.Engine
 				Table = (TEDBBaseTable)(CatalogManager.FCatalog.DefaultSchema.Tables.FindByName(TableName, this.FSessionManager.CurrentUser, true));
 				TEDBTrigger OldTrigger;
 				OldTrigger = (TEDBTrigger )(Table.Triggers.FindByName(ExistingTriggerName, true));
-				this.FSessionManager.RenameStatus(0, (object)OldTrigger);
+				this.FSessionManager.RenameStatus(0, OldTrigger);
 				// try
 				try
 				{
@@ -689,14 +682,14 @@ namespace Evberel.TelriTia.Data.Engine
 						Manager.UnlockObject(TEDBLockType.ltExclusive);
 					}
 					CatalogManager.EndUpdate();
-					this.FSessionManager.RenameStatus(2, (object)OldTrigger);
+					this.FSessionManager.RenameStatus(2, OldTrigger);
 				}
 				// except
 				catch (System.Exception _exception)
 				{
 					object E = _exception is System.Runtime.CompilerServices.RuntimeWrappedException ? (object)((System.Runtime.CompilerServices.RuntimeWrappedException)_exception).WrappedException : (object)_exception;
 					Borland.Delphi.Units.System.ExceptObject = E;
-					this.FSessionManager.RenameStatus(1, (object)OldTrigger);
+					this.FSessionManager.RenameStatus(1, OldTrigger);
 					throw ;
 				}
 			}
@@ -740,7 +733,7 @@ namespace Evberel.TelriTia.Data.Engine
 				// so its rows show the new Enabled value.
 				TriggersTable = (TEDBBaseTable)(CatalogManager.FCatalog.InformationSchema.Tables.FindByName("Triggers", true));
 				TriggersTable.TableLoaded = false;
-				this.FSessionManager.EnableStatus((object)Trigger);
+				this.FSessionManager.EnableStatus(Trigger);
 			}
 			// finally
 			finally
@@ -787,7 +780,7 @@ namespace Evberel.TelriTia.Data.Engine
 						{
 							Trigger = Table.Triggers[i];
 							Trigger.Enabled = true;
-							this.FSessionManager.EnableStatus((object)Trigger);
+							this.FSessionManager.EnableStatus(Trigger);
 							i++;
 						}
 						while(i != Index);
@@ -830,7 +823,7 @@ namespace Evberel.TelriTia.Data.Engine
 				Trigger.Enabled = false;
 				TriggersTable = (TEDBBaseTable)(CatalogManager.FCatalog.InformationSchema.Tables.FindByName("Triggers", true));
 				TriggersTable.TableLoaded = false;
-				this.FSessionManager.DisableStatus((object)Trigger);
+				this.FSessionManager.DisableStatus(Trigger);
 			}
 			// finally
 			finally
@@ -876,7 +869,7 @@ namespace Evberel.TelriTia.Data.Engine
 						{
 							Trigger = Table.Triggers[i];
 							Trigger.Enabled = false;
-							this.FSessionManager.DisableStatus((object)Trigger);
+							this.FSessionManager.DisableStatus(Trigger);
 							i++;
 						}
 						while(i != Index);

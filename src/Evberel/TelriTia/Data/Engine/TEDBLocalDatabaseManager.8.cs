@@ -9,7 +9,6 @@ using Borland.Delphi.Interfaces;
 using Borland.Delphi.Types;
 using Borland.Delphi.Units;
 using Borland.Delphi.Variants;
-using Evberel.TelriTia.Data.Engine.Base;
 using Evberel.TelriTia.Data.Engine.Units;
 
 namespace Evberel.TelriTia.Data.Engine

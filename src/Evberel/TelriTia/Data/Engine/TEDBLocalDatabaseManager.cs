@@ -49,7 +49,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// comes from the rowset class, and LoadTableMethod is the delegate that
         /// LoadInformationTable calls to fill it.
         /// </summary>
-        internal void CreateInformationTable(TEDBLoadRowsetClass LoadTableClass, TEDBLoadTableMethod LoadTableMethod, bool /* Boolean */ AlwaysLoad = false, bool /* Boolean */ NonCatalogLoad = false)
+        internal void CreateInformationTable(TEDBConfigObjects.eh LoadTableClass, TEDBLoadTableMethod LoadTableMethod, bool /* Boolean */ AlwaysLoad = false, bool /* Boolean */ NonCatalogLoad = false)
         {
             TEDBBaseTable vTable = (TEDBBaseTable)(FCatalog.InformationSchema.Tables.GetNewObject());
             vTable.DynamicCreation = true;
@@ -74,31 +74,31 @@ namespace Evberel.TelriTia.Data.Engine
         {
             if (FCreateSchemaInformation)
             {
-                CreateInformationTable(TEDBSchemaObjects.MetaTEDBSchemaObjects.Instance, LoadSchemaObjectsTable);
-                CreateInformationTable(TEDBSchemaDifference.MetaTEDBSchemaDifference.Instance, LoadSchemaDifferenceTable);
-                CreateInformationTable(TEDBDependencies.MetaTEDBDependencies.Instance, LoadDependenciesTable);
+                CreateInformationTable(TEDBSchemaObjects.hv.aem, LoadSchemaObjectsTable);
+                CreateInformationTable(TEDBSchemaDifference.hw.aen, LoadSchemaDifferenceTable);
+                CreateInformationTable(TEDBDependencies.lx.ail, LoadDependenciesTable);
                 CreateInformationTable(TEDBBaseTables.MetaTEDBBaseTables.Instance, LoadTablesTable);
-                CreateInformationTable(TEDBTemporaryTables.MetaTEDBTemporaryTables.Instance, LoadTemporaryTablesTable);
-                CreateInformationTable(TEDBTablePrivileges.MetaTEDBTablePrivileges.Instance, LoadTablePrivilegesTable);
-                CreateInformationTable(TEDBColumns.MetaTEDBColumns.Instance, LoadTableColumnsTable);
-                CreateInformationTable(TEDBConstraints.MetaTEDBConstraints.Instance, LoadConstraintsTable);
-                CreateInformationTable(TEDBConstraintColumns.MetaTEDBConstraintColumns.Instance, LoadConstraintColumnsTable);
-                CreateInformationTable(TEDBIndexes.MetaTEDBIndexes.Instance, LoadIndexesTable);
-                CreateInformationTable(TEDBIndexColumns.MetaTEDBIndexColumns.Instance, LoadIndexColumnsTable);
+                CreateInformationTable(TEDBTemporaryTables.MetaClass.Instance, LoadTemporaryTablesTable);
+                CreateInformationTable(TEDBTablePrivileges.mm.aja, LoadTablePrivilegesTable);
+                CreateInformationTable(TEDBColumns.ef.aav, LoadTableColumnsTable);
+                CreateInformationTable(TEDBConstraints.hi.adz, LoadConstraintsTable);
+                CreateInformationTable(TEDBConstraintColumns.MetaClass.Instance, LoadConstraintColumnsTable);
+                CreateInformationTable(TEDBIndexes.Meta.Instance, LoadIndexesTable);
+                CreateInformationTable(TEDBIndexColumns.Meta.Instance, LoadIndexColumnsTable);
                 CreateInformationTable(TEDBTriggers.MetaTEDBTriggers.Instance, LoadTriggersTable);
-                CreateInformationTable(TEDBTriggerColumns.MetaTEDBTriggerColumns.Instance, LoadTriggerColumnsTable);
-                CreateInformationTable(TEDBViews.MetaTEDBViews.Instance, LoadViewsTable);
-                CreateInformationTable(TEDBTemporaryViews.MetaTEDBTemporaryViews.Instance, LoadTemporaryViewsTable);
-                CreateInformationTable(TEDBViewPrivileges.MetaTEDBViewPrivileges.Instance, LoadViewPrivilegesTable);
-                CreateInformationTable(TEDBViewColumns.MetaTEDBViewColumns.Instance, LoadViewColumnsTable);
-                CreateInformationTable(TEDBViewIndexes.MetaTEDBViewIndexes.Instance, LoadViewIndexesTable);
-                CreateInformationTable(TEDBViewIndexColumns.MetaTEDBViewIndexColumns.Instance, LoadViewIndexColumnsTable);
-                CreateInformationTable(TEDBProcedures.MetaTEDBProcedures.Instance, LoadProceduresTable);
-                CreateInformationTable(TEDBProcedurePrivileges.MetaTEDBProcedurePrivileges.Instance, LoadProcedurePrivilegesTable);
-                CreateInformationTable(TEDBProcedureParams.MetaTEDBProcedureParams.Instance, LoadProcedureParamsTable);
-                CreateInformationTable(TEDBFunctions.MetaTEDBFunctions.Instance, LoadFunctionsTable);
-                CreateInformationTable(TEDBFunctionPrivileges.MetaTEDBFunctionPrivileges.Instance, LoadFunctionPrivilegesTable);
-                CreateInformationTable(TEDBFunctionParams.MetaTEDBFunctionParams.Instance, LoadFunctionParamsTable);
+                CreateInformationTable(TEDBTriggerColumns.gc.acs, LoadTriggerColumnsTable);
+                CreateInformationTable(TEDBViews.hj.aea, LoadViewsTable);
+                CreateInformationTable(TEDBTemporaryViews.ho.aef, LoadTemporaryViewsTable);
+                CreateInformationTable(TEDBViewPrivileges.mr.ajf, LoadViewPrivilegesTable);
+                CreateInformationTable(TEDBViewColumns.mo.ajc, LoadViewColumnsTable);
+                CreateInformationTable(TEDBViewIndexes.mp.ajd, LoadViewIndexesTable);
+                CreateInformationTable(TEDBViewIndexColumns.mq.aje, LoadViewIndexColumnsTable);
+                CreateInformationTable(TEDBProcedures.gu.adl, LoadProceduresTable);
+                CreateInformationTable(TEDBProcedurePrivileges.ProcedurePrivilegesClass.Instance, LoadProcedurePrivilegesTable);
+                CreateInformationTable(TEDBProcedureParams.Meta.Instance, LoadProcedureParamsTable);
+                CreateInformationTable(TEDBFunctions.gt.adk, LoadFunctionsTable);
+                CreateInformationTable(TEDBFunctionPrivileges.FunctionPrivilegesClass.Instance, LoadFunctionPrivilegesTable);
+                CreateInformationTable(TEDBFunctionParams.Meta.Instance, LoadFunctionParamsTable);
             }
         }
 
@@ -616,17 +616,17 @@ namespace Evberel.TelriTia.Data.Engine
                                     vValues.Items[3].AsString = vColumn.Description;
                                 }
                                 vValues.Items[4].AsString = Units.edbtypefunc.DataTypeToString(vColumn.DataType, vColumn.SubType);
-                                // Strings get a collation and length and binary gets only a
-                                // length. Wide-memo blobs get a collation, and decimal, single and
-                                // double get a scale. Smallint gets precision 16, and largeint
-                                // gets precision 19 together with its scale. Any other type leaves
-                                // these columns unset.
+                                // Char columns get a collation and length and byte columns get
+                                // only a length. CLOB blobs get a collation, and the integer types
+                                // get a scale. Float gets precision 16, and decimal gets precision
+                                // 19 together with its scale. Any other type leaves these columns
+                                // unset.
                                 switch (vColumn.DataType)
                                 {
-                                    case TEDBDataType.dtString:
-                                    case TEDBDataType.dtBinary:
+                                    case Units.edbtype.TYPE_CHAR:
+                                    case Units.edbtype.TYPE_BYTE:
                                         {
-                                            if (vColumn.DataType == TEDBDataType.dtString)
+                                            if (vColumn.DataType == Units.edbtype.TYPE_CHAR)
                                             {
                                                 vValues.Items[5].AsString = LSessionManager.GetCollationName(vColumn.Collation);
                                             }
@@ -635,15 +635,15 @@ namespace Evberel.TelriTia.Data.Engine
                                         }
                                     default:
                                         {
-                                            if (vColumn.DataType == TEDBDataType.dtBlob && vColumn.SubType == TEDBBlobSubType.ftWideMemo)
+                                            if (vColumn.DataType == Units.edbtype.TYPE_BLOB && vColumn.SubType == Units.edbtype.SUBTYPE_CLOB)
                                             {
                                                 vValues.Items[5].AsString = LSessionManager.GetCollationName(vColumn.Collation);
                                             }
                                             switch (vColumn.DataType)
                                             {
-                                                case TEDBDataType.dtDecimal:
-                                                case TEDBDataType.dtSingle:
-                                                case TEDBDataType.dtDouble:
+                                                case Units.edbtype.TYPE_INT16:
+                                                case Units.edbtype.TYPE_INT32:
+                                                case Units.edbtype.TYPE_INT64:
                                                     {
                                                         vValues.Items[8].AsInteger = vColumn.Scale;
                                                         break;
@@ -652,12 +652,12 @@ namespace Evberel.TelriTia.Data.Engine
                                                     {
                                                         switch (vColumn.DataType)
                                                         {
-                                                            case TEDBDataType.dtSmallint:
+                                                            case Units.edbtype.TYPE_FLOAT:
                                                                 {
                                                                     vValues.Items[7].AsInteger = 16;
                                                                     break;
                                                                 }
-                                                            case TEDBDataType.dtLargeint:
+                                                            case Units.edbtype.TYPE_DECIMAL:
                                                                 {
                                                                     vValues.Items[7].AsInteger = 19;
                                                                     vValues.Items[8].AsInteger = vColumn.Scale;
@@ -670,7 +670,7 @@ namespace Evberel.TelriTia.Data.Engine
                                             break;
                                         }
                                 }
-                                if (vColumn.DataType == TEDBDataType.dtBlob)
+                                if (vColumn.DataType == Units.edbtype.TYPE_BLOB)
                                 {
                                     vValues.Items[9].AsInteger = vColumn.BlobCompression;
                                 }

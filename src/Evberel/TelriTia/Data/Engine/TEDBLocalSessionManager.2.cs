@@ -932,10 +932,10 @@ namespace Evberel.TelriTia.Data.Engine
                 // is opened.
                 if (!string.IsNullOrEmpty(FBackupsStore))
                 {
-                    // The store is opened with a read lock, and Close(false) in the finally block
+                    // The store is opened with a shared lock, and Close(false) in the finally block
                     // releases it after the listing whether or not an insert throws. The updates
                     // loader does the same.
-                    vStoreManager = (TEDBLocalStoreManager)(OpenStore(FBackupsStore, TEDBLockType.ltReadLock, false));
+                    vStoreManager = (TEDBLocalStoreManager)(OpenStore(FBackupsStore, TEDBLockType.ltShared, false));
                     try
                     {
                         // Only files whose names end in the configured backup extension are
@@ -1020,7 +1020,7 @@ namespace Evberel.TelriTia.Data.Engine
                 // is opened.
                 if (!string.IsNullOrEmpty(FUpdatesStore))
                 {
-                    vStoreManager = ((TEDBLocalStoreManager)(OpenStore(FUpdatesStore, TEDBLockType.ltReadLock, false)));
+                    vStoreManager = ((TEDBLocalStoreManager)(OpenStore(FUpdatesStore, TEDBLockType.ltShared, false)));
                     try
                     {
                         // Only files ending in the configured update extension are listed, and

@@ -458,9 +458,9 @@ public partial class TEDBLocalSessionManager: TEDBEngineSessionManager
 	  LRowValues.Row = LRow;
 	  try {
 	    if (Borland.Delphi.Units.System.asp(FFilesStore, "") != 0) {
-	      // The store is opened read-only and is always closed in the finally block. The result of
+	      // The store is opened with a shared lock and is always closed in the finally block. The result of
 	      // the "as" cast is used without a null check.
-	      LStoreManager = OpenStore(FFilesStore, TEDBLockType.ltReadOnly, false) as TEDBLocalStoreManager;
+	      LStoreManager = OpenStore(FFilesStore, TEDBLockType.ltShared, false) as TEDBLocalStoreManager;
 	      try {
 	        // The file list is refreshed first so that the rows match the store's current
 	        // contents.
@@ -540,12 +540,12 @@ public partial class TEDBLocalSessionManager: TEDBEngineSessionManager
 	}
 
 	/// <summary>
-	/// The temporary store is opened read-only. CloseTemporaryStore closes it only if a manager was
+	/// The temporary store is opened with a shared lock. CloseTemporaryStore closes it only if a manager was
 	/// ever set, and it does not clear the field.
 	/// </summary>
 	internal void OpenTemporaryStore() {
 	  FTemporaryStoreManager = GetStoreManager(FConfig.TemporaryStore);
-	  FTemporaryStoreManager.Open(TEDBLockType.ltReadOnly);
+	  FTemporaryStoreManager.Open(TEDBLockType.ltShared);
 	}
 
 	internal void CloseTemporaryStore() {
@@ -583,7 +583,7 @@ public partial class TEDBLocalSessionManager: TEDBEngineSessionManager
 	/// </summary>
 	internal void BeginReadCatalog(TEDBDatabaseContainer Database) {
 	  TEDBLocalDatabaseManager LDatabaseManager = GetDatabaseManager(Database);
-	  LDatabaseManager.Open(TEDBLockType.ltReadOnly);
+	  LDatabaseManager.Open(TEDBLockType.ltShared);
 	  LDatabaseManager.CatalogManager.BeginRead();
 	}
 
@@ -594,12 +594,12 @@ public partial class TEDBLocalSessionManager: TEDBEngineSessionManager
 	}
 
 	/// <summary>
-	/// An update also opens the manager with a read-only lock. Only the catalog manager's
+	/// An update also opens the manager with a shared lock. Only the catalog manager's
 	/// BeginUpdate marks this as an update.
 	/// </summary>
 	internal void BeginUpdateCatalog(TEDBDatabaseContainer Database) {
 	  TEDBLocalDatabaseManager LDatabaseManager = GetDatabaseManager(Database);
-	  LDatabaseManager.Open(TEDBLockType.ltReadOnly);
+	  LDatabaseManager.Open(TEDBLockType.ltShared);
 	  LDatabaseManager.CatalogManager.BeginUpdate();
 	}
 

@@ -580,7 +580,7 @@ FLockManager.UnlockObject(Module, TEDBLockType.ltShared);
 /// inside a catalog update. On failure the half-built table is freed and the update cancelled
 /// before the exception propagates.
 /// </summary>
-internal void CreateConfigTable(TEDBConfigObjects.MetaClass LoadTableClass, 
+internal void CreateConfigTable(TEDBConfigObjects.eh LoadTableClass, 
 TEDBLoadTableMethod LoadTableMethod, bool AdminOnly = false, 
 bool AlwaysLoad = false, bool NonCatalogLoad = false)
 {
@@ -631,59 +631,59 @@ try {
 var with = FConfigDatabaseManager;
 with.Database.ReadOnly = false;
 try {
-CreateConfigTable(TEDBDataTypes.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBDataTypes.el.abb, new TEDBLoadTableMethod(
 LoadDataTypesTable));
-CreateConfigTable(TEDBCollations.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBCollations.hz.aeq, new TEDBLoadTableMethod(
 LoadCollationsTable));
-CreateConfigTable(TEDBModules.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBModules.hb.ads, new TEDBLoadTableMethod(
 LoadModulesTable));
-CreateConfigTable(TEDBTextFilters.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBTextFilters.MetaTEDBTextFilters.Instance, new TEDBLoadTableMethod(
 LoadTextFiltersTable));
-CreateConfigTable(TEDBWordGenerators.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBWordGenerators.hc.adt, new TEDBLoadTableMethod(
 LoadWordGeneratorsTable));
-CreateConfigTable(TEDBMigrators.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBMigrators.he.adv, new TEDBLoadTableMethod(
 LoadMigratorsTable));
-CreateConfigTable(TEDBMigratorParams.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBMigratorParams.TEDBMigratorParamsClass.Instance, new TEDBLoadTableMethod(
 LoadMigratorParamsTable));
-CreateConfigTable(TEDBMigratorTables.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBMigratorTables.TEDBMigratorTablesClass.Instance, new TEDBLoadTableMethod(
 LoadMigratorTablesTable));
-CreateConfigTable(TEDBMigratorViews.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBMigratorViews.lr.aif, new TEDBLoadTableMethod(
 LoadMigratorViewsTable));
-CreateConfigTable(TEDBMigratorFunctions.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBMigratorFunctions.ls.aig, new TEDBLoadTableMethod(
 LoadMigratorFunctionsTable));
-CreateConfigTable(TEDBMigratorProcedures.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBMigratorProcedures.lt.aih, new TEDBLoadTableMethod(
 LoadMigratorProceduresTable));
 // Third argument is AdminOnly, fourth AlwaysLoad and fifth NonCatalogLoad; the session, lock and
 // statistics tables set all three.
-CreateConfigTable(TEDBLogEvents.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBLogEvents.ConfigObjectFactory.Instance, new TEDBLoadTableMethod(
 LoadLogEventsTable), true);
-CreateConfigTable(TEDBBackups.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBBackups.ConfigObjectFactory.Instance, new TEDBLoadTableMethod(
 LoadBackupsTable), false, true, true);
-CreateConfigTable(TEDBServerSessions.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBServerSessions.ConfigObjectFactory.Instance, new TEDBLoadTableMethod(
 LoadServerSessionsTable), true, true, true);
-CreateConfigTable(TEDBServerSessionLocks.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBServerSessionLocks.ConfigObjectFactory.Instance, new TEDBLoadTableMethod(
 LoadServerSessionLocksTable), true, true, true);
-CreateConfigTable(TEDBServerStatistics.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBServerStatistics.ConfigObjectFactory.Instance, new TEDBLoadTableMethod(
 LoadServerStatisticsTable), true, true, true);
-CreateConfigTable(TEDBUpdates.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBUpdates.ConfigObjectFactory.Instance, new TEDBLoadTableMethod(
 LoadUpdatesTable), false, true, true);
-CreateConfigTable(TEDBUsers.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBUsers.MetaTEDBUsers.Instance, new TEDBLoadTableMethod(
 LoadUsersTable));
 CreateConfigTable(TEDBRoles.MetaClass.Instance, new TEDBLoadTableMethod(
 LoadRolesTable));
 CreateConfigTable(TEDBUserRoles.MetaClass.Instance, new TEDBLoadTableMethod(
 LoadUserRolesTable));
-CreateConfigTable(TEDBDatabaseContainers.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBDatabaseContainers.MetaTEDBDatabaseContainers.Instance, new TEDBLoadTableMethod(
 LoadDatabasesTable));
-CreateConfigTable(TEDBDatabasePrivileges.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBDatabasePrivileges.lu.aii, new TEDBLoadTableMethod(
 LoadDatabasePrivilegesTable));
 CreateConfigTable(TEDBJobs.MetaClass.Instance, new TEDBLoadTableMethod(
 LoadJobsTable), true, true);
-CreateConfigTable(TEDBStores.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBStores.StoresClass.Instance, new TEDBLoadTableMethod(
 LoadStoresTable));
-CreateConfigTable(TEDBStoreFiles.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBStoreFiles.lw.aik, new TEDBLoadTableMethod(
 LoadStoreFilesTable), false, true, true);
-CreateConfigTable(TEDBStorePrivileges.MetaClass.Instance, new TEDBLoadTableMethod(
+CreateConfigTable(TEDBStorePrivileges.lv.aij, new TEDBLoadTableMethod(
 LoadStorePrivilegesTable));
 }
 finally {

@@ -850,11 +850,11 @@ public class TEDBLocalStoreManager : Evberel.TelriTia.Data.Engine.TEDBStoreManag
 
 	[ComVisible(false)]
 	[CLSCompliant(false)]
-	public class MetaClass : kb
+	public class ns : kb
 	{
-		public static Evberel.TelriTia.Data.Engine.TEDBLocalStoreManager.MetaClass Instance;
+		public static Evberel.TelriTia.Data.Engine.TEDBLocalStoreManager.ns akg;
 		
-		public MetaClass() : base()
+		public ns() : base()
 		{
 			// Ties this metaclass to TEDBLocalStoreManager and to the metaclass of its base store
 			// manager.
@@ -862,9 +862,9 @@ public class TEDBLocalStoreManager : Evberel.TelriTia.Data.Engine.TEDBStoreManag
 			FClassParent = Evberel.TelriTia.Data.Engine.TEDBStoreManager.kb.agp;
 		}
 
-		static MetaClass()
+		static ns()
 		{
-			Instance = new Evberel.TelriTia.Data.Engine.TEDBLocalStoreManager.MetaClass();
+			akg = new Evberel.TelriTia.Data.Engine.TEDBLocalStoreManager.ns();
 			RuntimeHelpers.RunClassConstructor(typeof(TEDBLocalStoreManager).TypeHandle);
 		}
 

@@ -20,24 +20,24 @@ namespace Evberel.TelriTia.Data.Engine
     {
         [CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
-        public class TEDBMemoryStreamClass : TEDBStream.cx
+        public class cy : TEDBStream.cx
         {
             /// <summary>
             /// One shared class object, created by the static constructor below, that callers use
             /// as a factory through Create.
             /// </summary>
-            public static TEDBMemoryStream.TEDBMemoryStreamClass Instance;
+            public static TEDBMemoryStream.cy zp;
 
-            public TEDBMemoryStreamClass()
+            public cy()
                 : base()
             {
                 this.FInstanceTypeHandle = typeof(TEDBMemoryStream).TypeHandle;
                 this.FClassParent = TEDBStream.cx.zo;
             }
 
-            static TEDBMemoryStreamClass()
+            static cy()
             {
-                TEDBMemoryStream.TEDBMemoryStreamClass.Instance = new TEDBMemoryStream.TEDBMemoryStreamClass();
+                TEDBMemoryStream.cy.zp = new TEDBMemoryStream.cy();
                 // Forces the stream type's own static constructor to run once the class object
                 // exists, so both are initialized before either is used.
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBMemoryStream).TypeHandle);

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using Borland.Delphi;
 
-namespace edbconfig {
+namespace Evberel.TelriTia.Data.Engine {
 
 	[TUnitName("edbconfig")]
 	public class TEDBMigrator : TEDBConfigObject, System.IDisposable {
@@ -12,7 +12,7 @@ namespace edbconfig {
 		internal string FModuleName;
 		internal TEDBModule FModule;
 		internal int FModuleHandle;
-		internal edbparam.TEDBParamValues FParamValues;
+		internal TEDBParamValues FParamValues;
 		
 		/// <summary>
 		/// The module is looked up by name only on first use and cached; ResetReferences drops the
@@ -31,7 +31,7 @@ namespace edbconfig {
 			FModule = Value;
 			// Modified is raised only when the name really changes, so assigning the same module
 			// again leaves the object unchanged.
-			if (!edbstring.Units.edbstring.SameString(FModule.Name, FModuleName)) {
+			if (!edbstring.SameString(FModule.Name, FModuleName)) {
 				FModuleName = FModule.Name;
 				Modified = true;
 			}
@@ -52,14 +52,14 @@ namespace edbconfig {
 		#pragma warning disable 414
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class MetaTEDBMigrator : TEDBConfigObject.dw
+		public class MetaTEDBMigrator : TEDBConfigObject.ei
 		{
 			public static MetaTEDBMigrator Instance = new MetaTEDBMigrator();
 
 			public MetaTEDBMigrator() : base()
 			{
 				FInstanceTypeHandle = typeof(TEDBMigrator).TypeHandle;
-				FClassParent = TEDBConfigObject.dw.wi;
+				FClassParent = TEDBConfigObject.ei.aay;
 			}
 
 			static MetaTEDBMigrator()
@@ -67,14 +67,14 @@ namespace edbconfig {
 				RuntimeHelpers.RunClassConstructor(typeof(TEDBMigrator).TypeHandle);
 			}
 
-			public override object sp(TEDBConfig Owner)
+			public override object xg(TEDBConfig Owner)
 			{
 				object Result;
 				Result = new TEDBMigrator(Owner);
 				return Result;
 			}
 
-			public virtual object sp()
+			public virtual object xg()
 			{
 				object Result;
 				Result = new TEDBMigrator();
@@ -85,7 +85,7 @@ namespace edbconfig {
 
 
 		public TEDBMigrator(TEDBConfig Owner) : base(Owner) {
-			FParamValues = new edbparam.TEDBParamValues();
+			FParamValues = new TEDBParamValues();
 		}
 		
 		/// <summary>
@@ -94,8 +94,8 @@ namespace edbconfig {
 		public virtual void Dispose() {
 			if (!Disposed_) {
 				object FPTemp = FParamValues;
-				edbcommon.Units.edbcommon.FreeAndNil(ref FPTemp);
-				FParamValues = FPTemp as edbparam.TEDBParamValues;
+				edbcommon.FreeAndNil(ref FPTemp);
+				FParamValues = FPTemp as TEDBParamValues;
 				Disposed_ = true;
 			}
 		}
@@ -122,9 +122,9 @@ namespace edbconfig {
 		}
 
 		[Browsable(false)]
-		public edbparam.TEDBParamValues ParamValues {
+		public TEDBParamValues ParamValues {
 			get {
-				edbparam.TEDBParamValues Result = default(edbparam.TEDBParamValues);
+				TEDBParamValues Result = default(TEDBParamValues);
 				Result = FParamValues;
 				return Result;
 			}
@@ -150,21 +150,21 @@ namespace edbconfig {
 			Result = false;
 			if (ObjectToCompare is TEDBMigrator) {
 				Result = true;
-				if (!edbstring.Units.edbstring.SameString(FModuleName, (ObjectToCompare as TEDBMigrator).FModuleName)) {
+				if (!edbstring.SameString(FModuleName, (ObjectToCompare as TEDBMigrator).FModuleName)) {
 					Result = false;
 				}
 			}
 			return Result;
 		}
 
-		public override void Save(edbcommon.TEDBMemoryStream Stream) {
+		public override void Save(TEDBMemoryStream Stream) {
 			base.Save(Stream);
 			// Only the name is written; Load reads it back in the same order after the base
 			// fields.
 			Stream.WriteString(FModuleName, 0, false);
 		}
 
-		public override void Load(edbcommon.TEDBMemoryStream Stream) {
+		public override void Load(TEDBMemoryStream Stream) {
 			base.Load(Stream);
 			Stream.ReadString(ref FModuleName, false);
 		}
@@ -230,7 +230,7 @@ namespace edbconfig {
 			Module.CallSetParams(FModuleHandle, FParamValues);
 		}
 		
-		public void GetTableNames(edbstring.TEDBStringsList TableNames) {
+		public void GetTableNames(TEDBStringsList TableNames) {
 			Module.CallGetTableNames(FModuleHandle, TableNames);
 		}
 
@@ -238,7 +238,7 @@ namespace edbconfig {
 			Module.CallGetCreateTableStatement(FModuleHandle, TableName, ref CreateTableStatement);
 		}
 
-		public void GetIndexNames([In] string TableName, edbstring.TEDBStringsList IndexNames) {
+		public void GetIndexNames([In] string TableName, TEDBStringsList IndexNames) {
 			Module.CallGetIndexNames(FModuleHandle, TableName, IndexNames);
 		}
 
@@ -246,7 +246,7 @@ namespace edbconfig {
 			Module.CallGetCreateIndexStatement(FModuleHandle, TableName, IndexName, ref CreateIndexStatement);
 		}
 
-		public void GetTriggerNames([In] string TableName, edbstring.TEDBStringsList TriggerNames) {
+		public void GetTriggerNames([In] string TableName, TEDBStringsList TriggerNames) {
 			Module.CallGetTriggerNames(FModuleHandle, TableName, TriggerNames);
 		}
 
@@ -254,7 +254,7 @@ namespace edbconfig {
 			Module.CallGetCreateTriggerStatement(FModuleHandle, TableName, TriggerName, ref CreateTriggerStatement);
 		}
 
-		public void GetViewNames(edbstring.TEDBStringsList ViewNames) {
+		public void GetViewNames(TEDBStringsList ViewNames) {
 			Module.CallGetViewNames(FModuleHandle, ViewNames);
 		}
 
@@ -262,7 +262,7 @@ namespace edbconfig {
 			Module.CallGetCreateViewStatement(FModuleHandle, ViewName, ref CreateViewStatement);
 		}
 
-		public void GetFunctionNames(edbstring.TEDBStringsList FunctionNames) {
+		public void GetFunctionNames(TEDBStringsList FunctionNames) {
 			Module.CallGetFunctionNames(FModuleHandle, FunctionNames);
 		}
 
@@ -270,7 +270,7 @@ namespace edbconfig {
 			Module.CallGetCreateFunctionStatement(FModuleHandle, FunctionName, ref CreateFunctionStatement);
 		}
 
-		public void GetProcedureNames(edbstring.TEDBStringsList ProcedureNames) {
+		public void GetProcedureNames(TEDBStringsList ProcedureNames) {
 			Module.CallGetProcedureNames(FModuleHandle, ProcedureNames);
 		}
 
@@ -294,7 +294,7 @@ namespace edbconfig {
 		}
 
 		static TEDBMigrator() {
-			RuntimeHelpers.RunClassConstructor(typeof(edbconfig.Units.edbconfig).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(Units.edbconfig).TypeHandle);
 		}
 
 		public TEDBMigrator() {

@@ -4,14 +4,15 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
 using Borland.Delphi.Units;
-namespace edbconfig
+using Evberel.TelriTia.Data.Engine.Units;
+namespace Evberel.TelriTia.Data.Engine
 {
 	[TUnitName("edbconfig")]
 	public partial class TEDBModule : TEDBConfigObject, IDisposable
 	{
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class TEDBModuleClass : TEDBConfigObject.dw
+		public class TEDBModuleClass : TEDBConfigObject.ei
 		{
 			#region Static constructor
 			/// <summary>
@@ -28,14 +29,14 @@ namespace edbconfig
 			public TEDBModuleClass()
 			{
 				FInstanceTypeHandle = typeof(TEDBModule).TypeHandle;
-				FClassParent = TEDBConfigObject.dw.wi;
+				FClassParent = TEDBConfigObject.ei.aay;
 			}
-			public override object sp(TEDBConfig Owner)
+			public override object xg(TEDBConfig Owner)
 			{
 				object temp = new TEDBModule(Owner);
 				return temp;
 			}
-			public virtual object sp()
+			public virtual object xg()
 			{
 				object temp = new TEDBModule();
 				return temp;
@@ -69,7 +70,7 @@ namespace edbconfig
 		internal TEDBModuleGetInsertFunction FGetInsertFunction;
 		internal TEDBModuleErrorMsgFunction FErrorMsgFunction;
 		internal TEDBModuleCloseFunction FCloseFunction;
-		internal edbcommon.TEDBMemoryStream FParamsStream;
+		internal TEDBMemoryStream FParamsStream;
 		internal string FText;
 		protected internal bool Disposed_;
 		/// <summary>
@@ -77,7 +78,7 @@ namespace edbconfig
 		/// </summary>
 		static TEDBModule()
 		{
-			RuntimeHelpers.RunClassConstructor(typeof(edbconfig.Units.edbconfig).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(Units.edbconfig).TypeHandle);
 		}
 		public TEDBModule()
 		{
@@ -87,7 +88,7 @@ namespace edbconfig
 		/// </summary>
 		internal void SetVersion([In] string Value)
 		{
-			if (!edbstring.Units.edbstring.SameString(Value, this.FVersion))
+			if (!edbstring.SameString(Value, this.FVersion))
 			{
 				this.FVersion = Value;
 				this.Modified = true;
@@ -95,7 +96,7 @@ namespace edbconfig
 		}
 		internal void SetModuleName([In] string Value)
 		{
-			if (!edbstring.Units.edbstring.SameString(Value, this.FModuleName))
+			if (!edbstring.SameString(Value, this.FModuleName))
 			{
 				// The library loaded under the old name is released first; otherwise the bound
 				// delegates would keep pointing into a library that no longer matches the new
@@ -113,15 +114,15 @@ namespace edbconfig
 			{
 				// The file is looked up in the module path with a trailing backslash added, for
 				// example a path without one plus "mymod.dll" still yields one separator.
-				this.FModuleInstance = edbconfig.Units.edbconfig.LoadLibrary(edbfilemgr.Units.edbfilemgr.IncludeTrailingBackslash(this.ModulePath) + this.FModuleName);
+				this.FModuleInstance = Units.edbconfig.LoadLibrary(edbfilemgr.IncludeTrailingBackslash(this.ModulePath) + this.FModuleName);
 				if (this.FModuleInstance != IntPtr.Zero)
 				{
 					// Only the four entry points common to every module type are bound here; the
 					// type-specific ones are bound by SetupFunctions after validation.
-					this.FValidateFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "ValidateEDBModule"), typeof(TEDBModuleValidateFunction)) as TEDBModuleValidateFunction;
-					this.FOpenFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "OpenEDBModule"), typeof(TEDBModuleOpenFunction)) as TEDBModuleOpenFunction;
-					this.FErrorMsgFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBModuleErrorMsg"), typeof(TEDBModuleErrorMsgFunction)) as TEDBModuleErrorMsgFunction;
-					this.FCloseFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "CloseEDBModule"), typeof(TEDBModuleCloseFunction)) as TEDBModuleCloseFunction;
+					this.FValidateFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "ValidateEDBModule"), typeof(TEDBModuleValidateFunction)) as TEDBModuleValidateFunction;
+					this.FOpenFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "OpenEDBModule"), typeof(TEDBModuleOpenFunction)) as TEDBModuleOpenFunction;
+					this.FErrorMsgFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBModuleErrorMsg"), typeof(TEDBModuleErrorMsgFunction)) as TEDBModuleErrorMsgFunction;
+					this.FCloseFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "CloseEDBModule"), typeof(TEDBModuleCloseFunction)) as TEDBModuleCloseFunction;
 				}
 			}
 		}
@@ -135,37 +136,37 @@ namespace edbconfig
 		    switch (TypeOfModule)
 		    {
 		        case 100:
-					this.FCallRoutineFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "CallEDBRoutine"), typeof(TEDBModuleCallRoutineFunction)) as TEDBModuleCallRoutineFunction;
-					this.FOutputParamsFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBOutputParams"), typeof(TEDBModuleOutputParamsFunction)) as TEDBModuleOutputParamsFunction;
+					this.FCallRoutineFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "CallEDBRoutine"), typeof(TEDBModuleCallRoutineFunction)) as TEDBModuleCallRoutineFunction;
+					this.FOutputParamsFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBOutputParams"), typeof(TEDBModuleOutputParamsFunction)) as TEDBModuleOutputParamsFunction;
 					break;
 		        case 200:
-					this.FCallTextFilterFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "CallEDBTextFilter"), typeof(TEDBModuleCallTextFilterFunction)) as TEDBModuleCallTextFilterFunction;
-					this.FOutputTextFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBOutputText"), typeof(TEDBModuleOutputTextFunction)) as TEDBModuleOutputTextFunction;
+					this.FCallTextFilterFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "CallEDBTextFilter"), typeof(TEDBModuleCallTextFilterFunction)) as TEDBModuleCallTextFilterFunction;
+					this.FOutputTextFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBOutputText"), typeof(TEDBModuleOutputTextFunction)) as TEDBModuleOutputTextFunction;
 					break;
 		        case 300:
-					this.FCallWordGeneratorFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "CallEDBWordGenerator"), typeof(TEDBModuleCallWordGeneratorFunction)) as TEDBModuleCallWordGeneratorFunction;
+					this.FCallWordGeneratorFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "CallEDBWordGenerator"), typeof(TEDBModuleCallWordGeneratorFunction)) as TEDBModuleCallWordGeneratorFunction;
 					break;
 		        case 400:
-					this.FGetParamsFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBParams"), typeof(TEDBModuleGetParamsFunction)) as TEDBModuleGetParamsFunction;
-					this.FSetParamsFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "SetEDBParams"), typeof(TEDBModuleSetParamsFunction)) as TEDBModuleSetParamsFunction;
-					this.FGetTableNamesFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBTableNames"), typeof(TEDBModuleGetTableNamesFunction)) as TEDBModuleGetTableNamesFunction;
-					this.FGetCreateTableFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBCreateTableStatement"), typeof(TEDBModuleGetCreateTableFunction)) as TEDBModuleGetCreateTableFunction;
-					this.FGetIndexNamesFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBIndexNames"), typeof(TEDBModuleGetIndexNamesFunction)) as TEDBModuleGetIndexNamesFunction;
-					this.FGetCreateIndexFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBCreateIndexStatement"), typeof(TEDBModuleGetCreateIndexFunction)) as TEDBModuleGetCreateIndexFunction;
-					this.FGetTriggerNamesFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBTriggerNames"), typeof(TEDBModuleGetTriggerNamesFunction)) as TEDBModuleGetTriggerNamesFunction;
-					this.FGetCreateTriggerFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBCreateTriggerStatement"), typeof(TEDBModuleGetCreateTriggerFunction)) as TEDBModuleGetCreateTriggerFunction;
-					this.FGetViewNamesFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBViewNames"), typeof(TEDBModuleGetViewNamesFunction)) as TEDBModuleGetViewNamesFunction;
-					this.FGetCreateViewFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBCreateViewStatement"), typeof(TEDBModuleGetCreateViewFunction)) as TEDBModuleGetCreateViewFunction;
-					this.FGetFunctionNamesFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBFunctionNames"), typeof(TEDBModuleGetFunctionNamesFunction)) as TEDBModuleGetFunctionNamesFunction;
-					this.FGetCreateFunctionFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBCreateFunctionStatement"), typeof(TEDBModuleGetCreateFunctionFunction)) as TEDBModuleGetCreateFunctionFunction;
-					this.FGetProcedureNamesFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBProcedureNames"), typeof(TEDBModuleGetProcedureNamesFunction)) as TEDBModuleGetProcedureNamesFunction;
-					this.FGetCreateProcedureFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBCreateProcedureStatement"), typeof(TEDBModuleGetCreateProcedureFunction)) as TEDBModuleGetCreateProcedureFunction;
-					this.FGetRowsToInsertFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBRowsToInsert"), typeof(TEDBModuleGetRowsToInsertFunction)) as TEDBModuleGetRowsToInsertFunction;
-					this.FGetInsertFunction = Marshal.GetDelegateForFunctionPointer(edbconfig.Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBInsertStatement"), typeof(TEDBModuleGetInsertFunction)) as TEDBModuleGetInsertFunction;
+					this.FGetParamsFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBParams"), typeof(TEDBModuleGetParamsFunction)) as TEDBModuleGetParamsFunction;
+					this.FSetParamsFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "SetEDBParams"), typeof(TEDBModuleSetParamsFunction)) as TEDBModuleSetParamsFunction;
+					this.FGetTableNamesFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBTableNames"), typeof(TEDBModuleGetTableNamesFunction)) as TEDBModuleGetTableNamesFunction;
+					this.FGetCreateTableFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBCreateTableStatement"), typeof(TEDBModuleGetCreateTableFunction)) as TEDBModuleGetCreateTableFunction;
+					this.FGetIndexNamesFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBIndexNames"), typeof(TEDBModuleGetIndexNamesFunction)) as TEDBModuleGetIndexNamesFunction;
+					this.FGetCreateIndexFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBCreateIndexStatement"), typeof(TEDBModuleGetCreateIndexFunction)) as TEDBModuleGetCreateIndexFunction;
+					this.FGetTriggerNamesFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBTriggerNames"), typeof(TEDBModuleGetTriggerNamesFunction)) as TEDBModuleGetTriggerNamesFunction;
+					this.FGetCreateTriggerFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBCreateTriggerStatement"), typeof(TEDBModuleGetCreateTriggerFunction)) as TEDBModuleGetCreateTriggerFunction;
+					this.FGetViewNamesFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBViewNames"), typeof(TEDBModuleGetViewNamesFunction)) as TEDBModuleGetViewNamesFunction;
+					this.FGetCreateViewFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBCreateViewStatement"), typeof(TEDBModuleGetCreateViewFunction)) as TEDBModuleGetCreateViewFunction;
+					this.FGetFunctionNamesFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBFunctionNames"), typeof(TEDBModuleGetFunctionNamesFunction)) as TEDBModuleGetFunctionNamesFunction;
+					this.FGetCreateFunctionFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBCreateFunctionStatement"), typeof(TEDBModuleGetCreateFunctionFunction)) as TEDBModuleGetCreateFunctionFunction;
+					this.FGetProcedureNamesFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBProcedureNames"), typeof(TEDBModuleGetProcedureNamesFunction)) as TEDBModuleGetProcedureNamesFunction;
+					this.FGetCreateProcedureFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBCreateProcedureStatement"), typeof(TEDBModuleGetCreateProcedureFunction)) as TEDBModuleGetCreateProcedureFunction;
+					this.FGetRowsToInsertFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBRowsToInsert"), typeof(TEDBModuleGetRowsToInsertFunction)) as TEDBModuleGetRowsToInsertFunction;
+					this.FGetInsertFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBInsertStatement"), typeof(TEDBModuleGetInsertFunction)) as TEDBModuleGetInsertFunction;
 					break;
 		    }
 		}
-		internal void ReadOutputParams(int ModuleHandle, edbparam.TEDBParamValues ParamValues)
+		internal void ReadOutputParams(int ModuleHandle, TEDBParamValues ParamValues)
 		{
 		    int BytesNeeded = default;
 		    if (this.FOutputParamsFunction == null)
@@ -324,7 +325,7 @@ namespace edbconfig
 		/// </summary>
 		protected internal virtual void ModuleError([In] string Msg)
 		{
-			throw new edberror.EEDBException(202, edbstring.Units.edbstring.FormatString("An error occurred with the %s %s (%s)", new string[]
+			throw new EEDBException(202, edbstring.FormatString("An error occurred with the %s %s (%s)", new string[]
 			{
 				this.TypeName,
 				this.Name,
@@ -333,17 +334,17 @@ namespace edbconfig
 		}
 		protected internal virtual void ModuleLoadOSError(int OSErrorCode)
 		{
-			this.ModuleError(edbstring.Units.edbstring.FormatString("The module could not be loaded (OS Error: %s)", new string[]
+			this.ModuleError(edbstring.FormatString("The module could not be loaded (OS Error: %s)", new string[]
 			{
-				edbenv.Units.edbenv.OSErrorMessage(OSErrorCode)
+				edbenv.OSErrorMessage(OSErrorCode)
 			}));
 		}
 		protected internal virtual void ModuleCallError([In] string FunctionName, int OSErrorCode)
 		{
-			this.ModuleError(edbstring.Units.edbstring.FormatString("An error occurred with the module call %s (OS Error: %s)", new string[]
+			this.ModuleError(edbstring.FormatString("An error occurred with the module call %s (OS Error: %s)", new string[]
 			{
 				FunctionName,
-				edbenv.Units.edbenv.OSErrorMessage(OSErrorCode)
+				edbenv.OSErrorMessage(OSErrorCode)
 			}));
 		}
 		protected internal virtual void ModuleLoadValidateError()
@@ -368,7 +369,7 @@ namespace edbconfig
 		}
         public TEDBModule(TEDBConfig Owner) : base(Owner)
         {
-            this.FParamsStream = new edbcommon.TEDBMemoryStream();
+            this.FParamsStream = new TEDBMemoryStream();
         }
         /// <summary>
         /// The library is released before the shared stream is freed, and the flag makes further
@@ -380,8 +381,8 @@ namespace edbconfig
             {
                 this.UnloadModule();
                 object temp = this.FParamsStream;
-                edbcommon.Units.edbcommon.FreeAndNil(ref temp);
-                this.FParamsStream = temp as edbcommon.TEDBMemoryStream;
+                edbcommon.FreeAndNil(ref temp);
+                this.FParamsStream = temp as TEDBMemoryStream;
                 this.Disposed_ = true;
             }
         }
@@ -441,12 +442,12 @@ namespace edbconfig
         /// Only the module name is persisted; Load must read fields in the same order that Save
         /// writes them.
         /// </summary>
-        public override void Save(edbcommon.TEDBMemoryStream Stream)
+        public override void Save(TEDBMemoryStream Stream)
         {
             base.Save(Stream);
             Stream.WriteString(this.FModuleName, 0, false);
         }
-        public override void Load(edbcommon.TEDBMemoryStream Stream)
+        public override void Load(TEDBMemoryStream Stream)
         {
             base.Load(Stream);
             Stream.ReadString(ref this.FModuleName, false);
@@ -459,7 +460,7 @@ namespace edbconfig
         {
             if (this.ModuleType != TypeOfModule)
             {
-                this.ModuleError(edbstring.Units.edbstring.FormatString("The module is not a %s module", new string[]
+                this.ModuleError(edbstring.FormatString("The module is not a %s module", new string[]
                 {
                     this.ModuleTypeName
                 }));
@@ -506,7 +507,7 @@ namespace edbconfig
         {
             if (this.FModuleInstance != IntPtr.Zero)
             {
-                edbconfig.Units.edbconfig.FreeLibrary(this.FModuleInstance);
+                Units.edbconfig.FreeLibrary(this.FModuleInstance);
                 this.FModuleInstance = IntPtr.Zero;
             }
         }
@@ -525,7 +526,7 @@ namespace edbconfig
             return result;
         }
 
-        public void CallRoutine(int ModuleHandle, [In] string RoutineName, edbparam.TEDBParamValues ParamValues)
+        public void CallRoutine(int ModuleHandle, [In] string RoutineName, TEDBParamValues ParamValues)
         {
             if (this.FCallRoutineFunction == null)
             {
@@ -573,7 +574,7 @@ namespace edbconfig
             }
         }
 
-        public void CallGetParams(int ModuleHandle, edbparam.TEDBParamValues ParamValues)
+        public void CallGetParams(int ModuleHandle, TEDBParamValues ParamValues)
         {
             int BytesNeeded = default;
             if (this.FGetParamsFunction == null)
@@ -606,7 +607,7 @@ namespace edbconfig
             }
         }
 
-        public void CallSetParams(int ModuleHandle, edbparam.TEDBParamValues ParamValues)
+        public void CallSetParams(int ModuleHandle, TEDBParamValues ParamValues)
         {
             if (this.FSetParamsFunction == null)
             {
@@ -625,7 +626,7 @@ namespace edbconfig
             }
         }
 
-        public void CallGetTableNames(int ModuleHandle, edbstring.TEDBStringsList TableNames)
+        public void CallGetTableNames(int ModuleHandle, TEDBStringsList TableNames)
         {
             string TableList = default;
             int ListLength = default;
@@ -670,7 +671,7 @@ namespace edbconfig
             }
         }
 
-        public void CallGetIndexNames(int ModuleHandle, [In] string TableName, edbstring.TEDBStringsList IndexNames)
+        public void CallGetIndexNames(int ModuleHandle, [In] string TableName, TEDBStringsList IndexNames)
         {
             string IndexList = default;
             int ListLength = default;
@@ -712,7 +713,7 @@ namespace edbconfig
             }
         }
 
-        public void CallGetTriggerNames(int ModuleHandle, [In] string TableName, edbstring.TEDBStringsList TriggerNames)
+        public void CallGetTriggerNames(int ModuleHandle, [In] string TableName, TEDBStringsList TriggerNames)
         {
             string TriggerList = default;
             int ListLength = default;
@@ -754,7 +755,7 @@ namespace edbconfig
             }
         }
 
-        public void CallGetViewNames(int ModuleHandle, edbstring.TEDBStringsList ViewNames)
+        public void CallGetViewNames(int ModuleHandle, TEDBStringsList ViewNames)
         {
             string ViewList = default;
             int ListLength = default;
@@ -796,7 +797,7 @@ namespace edbconfig
             }
         }
 
-        public void CallGetFunctionNames(int ModuleHandle, edbstring.TEDBStringsList FunctionNames)
+        public void CallGetFunctionNames(int ModuleHandle, TEDBStringsList FunctionNames)
         {
             string FunctionList = default;
             int ListLength = default;
@@ -838,7 +839,7 @@ namespace edbconfig
             }
         }
 
-        public void CallGetProcedureNames(int ModuleHandle, edbstring.TEDBStringsList ProcedureNames)
+        public void CallGetProcedureNames(int ModuleHandle, TEDBStringsList ProcedureNames)
         {
             string ProcedureList = default;
             int ListLength = default;

@@ -1,12 +1,21 @@
 using System;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Delphi.System;
-using Borland.Vcl;
 using Evberel.TelriTia.Data.Engine.Units;
 
 namespace Evberel.TelriTia.Data.Engine
 {
+	/// <summary>
+	/// Parameter directions as TEDBParamValue.ParamType holds them (an int): input 1, output 2,
+	/// input/output 1 | 2, result 4, the same as edbparam's PARAM_ constants.
+	/// </summary>
+	public static class TEDBParamType
+	{
+		public const int ptInput = Evberel.TelriTia.Data.Engine.Units.edbparam.PARAM_INPUT_TYPE;
+		public const int ptOutput = Evberel.TelriTia.Data.Engine.Units.edbparam.PARAM_OUTPUT_TYPE;
+		public const int ptResult = Evberel.TelriTia.Data.Engine.Units.edbparam.PARAM_RESULT_TYPE;
+	}
+
 	[Borland.Delphi.TUnitName("Evberel.TelriTia.Data.Engine.edbparam")]
 	public class TEDBParamValues : TEDBValues
 	{

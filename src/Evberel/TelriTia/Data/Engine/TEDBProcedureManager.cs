@@ -108,19 +108,19 @@ namespace Evberel.TelriTia.Data.Engine
 
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public class ProcedureManagerMeta : TEDBHandleObject.jd
+		public class jv : TEDBHandleObject.jd
 		{
-			public static ProcedureManagerMeta Instance;
+			public static jv agj;
 
-			public ProcedureManagerMeta()
+			public jv()
 			{
 				FInstanceTypeHandle = typeof(TEDBProcedureManager).TypeHandle;
 				FClassParent = TEDBHandleObject.jd.afr;
 			}
 
-			static ProcedureManagerMeta()
+			static jv()
 			{
-				Instance = new ProcedureManagerMeta();
+				agj = new jv();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBProcedureManager).TypeHandle);
 			}
 
@@ -129,6 +129,26 @@ namespace Evberel.TelriTia.Data.Engine
 			/// reference.
 			/// </summary>
 			public virtual object CreateInstance()
+			{
+				object result = null;
+				return result;
+			}
+
+			/// <summary>
+			/// Class-reference constructor of a local procedure manager; null here for the abstract
+			/// manager.
+			/// </summary>
+			public virtual object xg(TEDBLocalDatabaseManager DatabaseManagerToUse)
+			{
+				object result = null;
+				return result;
+			}
+
+			/// <summary>
+			/// Class-reference constructor of a remote procedure manager; null here for the
+			/// abstract manager.
+			/// </summary>
+			public virtual object xg(TEDBRemoteDatabaseManager DatabaseManagerToUse, int ServerHandleToUse)
 			{
 				object result = null;
 				return result;

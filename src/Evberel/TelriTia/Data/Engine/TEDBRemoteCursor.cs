@@ -8,6 +8,17 @@ using Evberel.TelriTia.Data.Engine.Units;
 
 namespace Evberel.TelriTia.Data.Engine
 {
+  /// <summary>
+  /// The Direction that a move passes to ValidateFilteredPosition: after First (or any other
+  /// positioning) and after Next the filter scan looks forward first, after Prior and Last it
+  /// looks backward first. The numbers are the ones the local cursors pass.
+  /// </summary>
+  public static class TEDBCursorMoveMode {
+    public const int ebmFirst = 0;
+    public const int ebmForward = 1;
+    public const int ebmReverse = 2;
+  }
+
   [Borland.Delphi.TUnitName("Evberel.TelriTia.Data.Engine.edbremote")]
   public class TEDBRemoteCursor : TEDBCursor {
     internal TEDBRemoteDatabaseManager FDatabaseManager;
@@ -92,7 +103,7 @@ namespace Evberel.TelriTia.Data.Engine
       // RowsetRowSize 100 and three 104-byte rows (Size 312), position 108 passes (208 < 312).
       // Position 212 fails (312 is not < 312), so the next block comes from the server.
       if ((localFCachedRowsStream.Position + Columns.RowsetRowSize) < localFCachedRowsStream.Size) {
-        localFCachedRowsStream.Seek(Columns.RowsetRowSize, TEDBStreamOrigin.ebsCurrent);
+        localFCachedRowsStream.Seek(Columns.RowsetRowSize, TEDBStreamOrigin.orCurrent);
         LoadRowState();
         Result = true;
       }
@@ -114,7 +125,7 @@ namespace Evberel.TelriTia.Data.Engine
       // position 212 (row 3) the cursor moves to 104, and reading the header leaves it at 108. On
       // the first row (position 4) the check fails and the server is asked instead.
       if (((localFCachedRowsStream.Position - (8 + Columns.RowsetRowSize))) >= 0) {
-        localFCachedRowsStream.Seek((-(8) - Columns.RowsetRowSize), TEDBStreamOrigin.ebsCurrent);
+        localFCachedRowsStream.Seek((-(8) - Columns.RowsetRowSize), TEDBStreamOrigin.orCurrent);
         LoadRowState();
         Result = true;
       }

@@ -15,17 +15,17 @@ namespace Evberel.TelriTia.Data.Engine
     public abstract class TEDBRowValue : TEDBValue
     {
         [ComVisible(false), CLSCompliant(false)]
-        public class TEDBRowValueClass : TEDBValue.dr
+        public class ed : TEDBValue.dr
         {
-            public static TEDBRowValue.TEDBRowValueClass Instance = new TEDBRowValue.TEDBRowValueClass();
+            public static TEDBRowValue.ed aat = new TEDBRowValue.ed();
             
-            public TEDBRowValueClass()
+            public ed()
             {
                 this.FInstanceTypeHandle = typeof(TEDBRowValue).TypeHandle;
                 this.FClassParent = TEDBValue.dr.aah;
             }
 
-            static TEDBRowValueClass()
+            static ed()
             {
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBRowValue).TypeHandle);
             }
@@ -34,7 +34,7 @@ namespace Evberel.TelriTia.Data.Engine
             /// The base class is abstract, so its metaclass factory returns null. Descendant
             /// metaclasses override this to build real instances.
             /// </summary>
-            override public object xg(TEDBRowValues Owner, TEDBColumn ColumnToUse)
+            public virtual object xg(TEDBRowValues Owner, TEDBColumn ColumnToUse)
             {
                 object NewInstance = null;
                 return NewInstance;

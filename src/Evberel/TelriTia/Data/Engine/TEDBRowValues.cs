@@ -278,5 +278,34 @@ namespace Evberel.TelriTia.Data.Engine {
 			}
 			FModified = false;
 		}
+
+		[System.CLSCompliant(false)]
+		[System.Runtime.InteropServices.ComVisible(false)]
+		public class ee : TEDBValues.dv {
+			public static TEDBRowValues.ee aau;
+			static ee() {
+				aau = new TEDBRowValues.ee();
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBRowValues).TypeHandle);
+			}
+			public ee() {
+				FInstanceTypeHandle = typeof(TEDBRowValues).TypeHandle;
+				FClassParent = TEDBValues.dv.aal;
+			}
+			/// <summary>
+			/// The base class is abstract, so its metaclass factory returns null. Descendant
+			/// metaclasses override this to build real instances.
+			/// </summary>
+			public virtual object xg(int CharacterSetToUse, TEDBColumns ColumnsToUse, [System.Runtime.InteropServices.DefaultParameterValueAttribute(true)] bool CreateComputed) {
+				object result = null;
+				return result;
+			}
+			/// <summary>
+			/// Row values of a cursor row take the cursor's character set, as the cursor row
+			/// values constructor does.
+			/// </summary>
+			public virtual object xg(TEDBCursorRow OwnerRow, TEDBColumns ColumnsToUse, [System.Runtime.InteropServices.DefaultParameterValueAttribute(true)] bool CreateComputed) {
+				return xg(OwnerRow.Cursor.CharacterSet, ColumnsToUse, CreateComputed);
+			}
+		}
 	}
 }

@@ -2,7 +2,7 @@
  using Int32 = System.Int32;
  using TClass = System.Type;
  
- namespace edbconfig {
+ namespace Evberel.TelriTia.Data.Engine {
     /// <summary>
     /// A list of columns that does not own its items. GetOwnsObjects returns false, so deleting an
     /// entry does not free the column it points to.
@@ -27,7 +27,7 @@
         } }
 
       public  void SortByID() {
-        Sort( edbconfig.Units.edbconfig.SelectedColumnCompareID );
+        Sort( Units.edbconfig.SelectedColumnCompareID );
       }
 
       public  void RemoveDuplicates() {
@@ -49,21 +49,21 @@
       public TEDBSelectedColumns() {
       }
 
-      public class fl : edbconfig.TEDBCatalogObjects.du {
+      public class fl : TEDBCatalogObjects.eg {
         public static TEDBSelectedColumns.fl xx = new TEDBSelectedColumns.fl();
         public fl() {
           FInstanceTypeHandle = typeof(TEDBSelectedColumns).TypeHandle;
-          FClassParent = edbconfig.TEDBCatalogObjects.du.wg;
+          FClassParent = TEDBCatalogObjects.eg.aaw;
         }
-        public override object sp( TEDBConfig OwnerConfig, TEDBCatalog OwnerCatalog ) {
+        public override object xg( TEDBConfig OwnerConfig, TEDBCatalog OwnerCatalog ) {
           object result = new  TEDBSelectedColumns( OwnerConfig, OwnerCatalog );
           return result;
         }
-        public override object sp( TEDBConfig OwnerConfig ) {
+        public override object xg( TEDBConfig OwnerConfig ) {
           object result = new  TEDBSelectedColumns( OwnerConfig );
           return result;
         }
-        public virtual object sp() {
+        public virtual object xg() {
           object result = new  TEDBSelectedColumns();
           return result;
         }

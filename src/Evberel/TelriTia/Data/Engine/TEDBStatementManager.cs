@@ -209,19 +209,19 @@ namespace Evberel.TelriTia.Data.Engine
 
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public class StatementManagerMeta : TEDBHandleObject.jd
+		public class TEDBStatementManagerClass : TEDBHandleObject.jd
 		{
-			public static StatementManagerMeta Instance;
+			public static TEDBStatementManagerClass StatementManagerClassInstance;
 
-			public StatementManagerMeta()
+			public TEDBStatementManagerClass()
 			{
 				FInstanceTypeHandle = typeof(TEDBStatementManager).TypeHandle;
 				FClassParent = TEDBHandleObject.jd.afr;
 			}
 
-			static StatementManagerMeta()
+			static TEDBStatementManagerClass()
 			{
-				Instance = new StatementManagerMeta();
+				StatementManagerClassInstance = new TEDBStatementManagerClass();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBStatementManager).TypeHandle);
 			}
 
@@ -229,6 +229,16 @@ namespace Evberel.TelriTia.Data.Engine
 			/// Abstract class, so the class reference creates nothing and returns null.
 			/// </summary>
 			public virtual object CreateInstance()
+			{
+				object result = null;
+				return result;
+			}
+
+			/// <summary>
+			/// Class-reference constructor of a remote statement manager; null here for the
+			/// abstract manager.
+			/// </summary>
+			public virtual object CreateObject(TEDBRemoteDatabaseManager DatabaseManagerToUse, int ServerHandleToUse)
 			{
 				object result = null;
 				return result;

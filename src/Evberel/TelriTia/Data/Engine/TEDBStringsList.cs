@@ -410,6 +410,16 @@ namespace Evberel.TelriTia.Data.Engine
     }
     
     /// <summary>
+    /// The part after '=' of the entry at Index ('' when the entry has no '=').
+    /// </summary>
+    [System.Runtime.CompilerServices.SpecialName]
+    public string get_ValueFromIndex(System.Int32 Index)
+    {
+      string result = ParseValue(FStrings[Index]);
+      return result;
+    }
+    
+    /// <summary>
     /// Strings joined into a single standard string
     /// </summary>
     [System.ComponentModel.Browsable(false)]

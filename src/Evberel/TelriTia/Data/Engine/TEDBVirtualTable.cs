@@ -737,32 +737,32 @@ namespace Evberel.TelriTia.Data.Engine {
 			int Result =
 				0;
 
-			// Metadata and table locks share one block, as do update and exclusive update. Example
-			// for slot 2: table 12289 + 4096 = 16385, update 16793601 + 4096 = 16797697,
+			// Shared and exclusive locks share one block, as do read and write locks. Example
+			// for slot 2: shared 12289 + 4096 = 16385, read 16793601 + 4096 = 16797697,
 			// transaction 16789505 + 1 = 16789506. For slots 1 to 4096 the blocks stay apart:
 			// 12289 + 4096 * 4096 = 16789505, where transaction locks start, and 16789505 + 4096 =
-			// 16793601, where update locks start. A lock type not listed gets offset 0.
+			// 16793601, where read and write locks start. A lock type not listed gets offset 0.
 			switch (LockType)
 			{
-				case TEDBLockType.ltMetaData :
+				case TEDBLockType.ltShared :
 					Result =
 						12289 +
 						((this.FLockSlot - 1) * 4096);
 					break;
 
-				case TEDBLockType.ltTable :
+				case TEDBLockType.ltExclusive :
 					Result =
 						12289 +
 						((this.FLockSlot - 1) * 4096);
 					break;
 
-				case TEDBLockType.ltUpdate :
+				case TEDBLockType.ltRead :
 					Result =
 						16793601 +
 						((this.FLockSlot - 1) * 4096);
 					break;
 
-				case TEDBLockType.ltExclusiveUpdate :
+				case TEDBLockType.ltWrite :
 					Result =
 						16793601 +
 						((this.FLockSlot - 1) * 4096);
@@ -789,22 +789,22 @@ namespace Evberel.TelriTia.Data.Engine {
 			// slots get adjacent transaction units. A lock type not listed gets range 0.
 			switch (LockType)
 			{
-				case TEDBLockType.ltMetaData :
+				case TEDBLockType.ltShared :
 					Result =
 						4096;
 					break;
 
-				case TEDBLockType.ltTable :
+				case TEDBLockType.ltExclusive :
 					Result =
 						4096;
 					break;
 
-				case TEDBLockType.ltUpdate :
+				case TEDBLockType.ltRead :
 					Result =
 						4096;
 					break;
 
-				case TEDBLockType.ltExclusiveUpdate :
+				case TEDBLockType.ltWrite :
 					Result =
 						4096;
 					break;

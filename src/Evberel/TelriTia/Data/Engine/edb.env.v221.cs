@@ -751,5 +751,25 @@ namespace Evberel.TelriTia.Data.Engine {
 				FFileObject.UnlockFileSection();
 			}
 		}
+
+		[System.Runtime.InteropServices.ComVisible(false), System.CLSCompliant(false)]
+		public class ClassType : TEDBStream.cx {
+			public static ClassType Class;
+
+			public ClassType() : base() {
+				FInstanceTypeHandle = typeof(TEDBFileStream).TypeHandle;
+				FClassParent = TEDBStream.cx.zo;
+			}
+
+			static ClassType() {
+				Class = new ClassType();
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBFileStream).TypeHandle);
+			}
+
+			public virtual object Create(TEDBFile FileToUse) {
+				object result = new TEDBFileStream(FileToUse);
+				return result;
+			}
+		}
 	}
 }

@@ -7,6 +7,22 @@ using Evberel.TelriTia.Data.Engine.Units;
 
 namespace Evberel.TelriTia.Data.Engine
 {
+	/// <summary>
+	/// Whether a request is being written (before it is sent) or read (after the reply came in);
+	/// the request's Stream is the write or the read stream accordingly.
+	/// </summary>
+	public enum TEDBCommsManagerState : byte
+	{
+		cmWriting = 0,
+		cmReading
+	}
+
+	/// <summary>
+	/// Receives the shared trace object filled by TraceRequest and TraceReply; a handler that keeps
+	/// the values must copy them.
+	/// </summary>
+	public delegate void TEDBCommsTraceEvent(TEDBCommsTrace Trace);
+
 	[TUnitName("Evberel.TelriTia.Data.Engine.edbcommsmgr")]
 	public class TEDBCommsRequest : IDisposable
 	{

@@ -54,16 +54,16 @@ namespace Evberel.TelriTia.Data.Engine {
         }
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
-        public class TEDBCatalogObjectMeta : TEDBConfigObject.ei {
-            public static TEDBCatalogObject.TEDBCatalogObjectMeta Instance;
-            public TEDBCatalogObjectMeta() {
+        public class fc : TEDBConfigObject.ei {
+            public static TEDBCatalogObject.fc abs;
+            public fc() {
                 FInstanceTypeHandle = typeof(TEDBCatalogObject).TypeHandle;
                 FClassParent = TEDBConfigObject.ei.aay;
             }
-            static TEDBCatalogObjectMeta() {
-                // Instance is assigned before the described type's class constructor is forced, so
-                // it is already set when that constructor runs.
-                Instance = new TEDBCatalogObject.TEDBCatalogObjectMeta();
+            static fc() {
+                // abs is assigned before the described type's class constructor is forced, so it is
+                // already set when that constructor runs.
+                abs = new TEDBCatalogObject.fc();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBCatalogObject).TypeHandle);
             }
             public virtual object xg(TEDBConfig OwnerConfig, TEDBCatalog OwnerCatalog) {
@@ -107,11 +107,11 @@ namespace Evberel.TelriTia.Data.Engine {
         }
         [System.Runtime.InteropServices.ComVisible(false)]
         [System.CLSCompliant(false)]
-        public class TEDBGeneratedColumnExprMeta : TEDBColumnExpr.TEDBColumnExprMeta {
-            public static new TEDBGeneratedColumnExpr.TEDBGeneratedColumnExprMeta Instance;
+        public class TEDBGeneratedColumnExprMeta : TEDBColumnExpr.fe {
+            public static TEDBGeneratedColumnExpr.TEDBGeneratedColumnExprMeta Instance;
             public TEDBGeneratedColumnExprMeta() {
                 FInstanceTypeHandle = typeof(TEDBGeneratedColumnExpr).TypeHandle;
-                FClassParent = TEDBColumnExpr.TEDBColumnExprMeta.Instance;
+                FClassParent = TEDBColumnExpr.fe.abu;
             }
             static TEDBGeneratedColumnExprMeta() {
                 Instance = new TEDBGeneratedColumnExpr.TEDBGeneratedColumnExprMeta();
@@ -305,14 +305,14 @@ namespace Evberel.TelriTia.Data.Engine {
         }
         [System.Runtime.InteropServices.ComVisible(false)]
         [System.CLSCompliant(false)]
-        public class TEDBColumnExprMeta : TEDBCatalogExpr.TEDBCatalogExprMeta {
-            public static new TEDBColumnExpr.TEDBColumnExprMeta Instance;
-            public TEDBColumnExprMeta() {
+        public class fe : TEDBCatalogExpr.ff {
+            public static TEDBColumnExpr.fe abu;
+            public fe() {
                 FInstanceTypeHandle = typeof(TEDBColumnExpr).TypeHandle;
-                FClassParent = TEDBCatalogExpr.TEDBCatalogExprMeta.Instance;
+                FClassParent = TEDBCatalogExpr.ff.abv;
             }
-            static TEDBColumnExprMeta() {
-                Instance = new TEDBColumnExpr.TEDBColumnExprMeta();
+            static fe() {
+                abu = new TEDBColumnExpr.fe();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBColumnExpr).TypeHandle);
             }
             public override object xg(TEDBConfigObject ParentObject) {
@@ -639,14 +639,14 @@ namespace Evberel.TelriTia.Data.Engine {
         }
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
-        public class TEDBCatalogExprMeta : TEDBCompiledExpr.fg {
-            public static TEDBCatalogExpr.TEDBCatalogExprMeta Instance;
-            public TEDBCatalogExprMeta() {
+        public class ff : TEDBCompiledExpr.fg {
+            public static TEDBCatalogExpr.ff abv;
+            public ff() {
                 FInstanceTypeHandle = typeof(TEDBCatalogExpr).TypeHandle;
                 FClassParent = TEDBCompiledExpr.fg.abw;
             }
-            static TEDBCatalogExprMeta() {
-                Instance = new TEDBCatalogExpr.TEDBCatalogExprMeta();
+            static ff() {
+                abv = new TEDBCatalogExpr.ff();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBCatalogExpr).TypeHandle);
             }
             public override object xg(TEDBConfigObject ParentObject) {

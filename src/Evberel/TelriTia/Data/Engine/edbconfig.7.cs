@@ -571,7 +571,7 @@ namespace Evberel.TelriTia.Data.Engine
 			base.Validate();
 		}
 		/// <summary>
-		/// Pool and Exclusive locks share one window per store, placed by lock slot. Slot 1 starts
+		/// Shared and exclusive locks share one window per store, placed by lock slot. Slot 1 starts
 		/// at 33566722. Slot 2 starts at 33566722 + (1 &lt;&lt; 12) = 33570818. Any other lock type
 		/// gets offset 0.
 		/// </summary>
@@ -580,12 +580,12 @@ namespace Evberel.TelriTia.Data.Engine
 			int result = 0;
 			switch ( LockType )
 			{
-				case TEDBLockType.Pool:
+				case TEDBLockType.ltShared:
 					// Subtraction binds tighter than the shift, so this is (FLockSlot - 1) << 12.
 					// Each slot therefore gets a 4096-wide window that matches GetLockRange.
 					result = 33566722 + (FLockSlot - 1 << 12);
 					break;
-				case TEDBLockType.Exclusive:
+				case TEDBLockType.ltExclusive:
 					result = 33566722 + (FLockSlot - 1 << 12);
 					break;
 			}
@@ -593,18 +593,18 @@ namespace Evberel.TelriTia.Data.Engine
 		}
 		/// <summary>
 		/// The width must stay equal to the slot step (1 &lt;&lt; 12) in GetLockOffset, or
-		/// neighbouring slots' windows would overlap or leave gaps. Lock types other than Pool and
-		/// Exclusive get range 0.
+		/// neighbouring slots' windows would overlap or leave gaps. Lock types other than shared and
+		/// exclusive get range 0.
 		/// </summary>
 		public override int GetLockRange(TEDBLockType LockType)
 		{
 			int result = 0;
 			switch ( LockType )
 			{
-				case TEDBLockType.Pool:
+				case TEDBLockType.ltShared:
 					result = 4096;
 					break;
-				case TEDBLockType.Exclusive:
+				case TEDBLockType.ltExclusive:
 					result = 4096;
 					break;
 			}

@@ -74,21 +74,21 @@ public class TEDBPrivilegedCatalogObjects : TEDBPrivilegedConfigObjects
 
   [System.Runtime.InteropServices.ComVisible(false), System.CLSCompliant(false)]
   #pragma warning disable 109
-  new public class MetaTEDBPrivilegedCatalogObjects : TEDBPrivilegedConfigObjects.MetaTEDBPrivilegedConfigObjects
+  new public class eo : TEDBPrivilegedConfigObjects.ep
   {
-    public static  new MetaTEDBPrivilegedCatalogObjects Instance = null;
-    public MetaTEDBPrivilegedCatalogObjects()
+    public static eo abe = null;
+    public eo()
     {
       FInstanceTypeHandle = typeof(TEDBPrivilegedCatalogObjects).TypeHandle;
-      FClassParent        = TEDBPrivilegedConfigObjects.MetaTEDBPrivilegedConfigObjects.Instance;
+      FClassParent        = TEDBPrivilegedConfigObjects.ep.abf;
     }
-    static MetaTEDBPrivilegedCatalogObjects()
+    static eo()
     {
       // initialize class
-      Instance = new MetaTEDBPrivilegedCatalogObjects();
+      abe = new eo();
       RuntimeHelpers.RunClassConstructor(typeof(TEDBPrivilegedCatalogObjects).TypeHandle);
     }
-    public virtual object Create(TEDBConfig OwnerConfig, TEDBCatalog OwnerCatalog)
+    public virtual object xg(TEDBConfig OwnerConfig, TEDBCatalog OwnerCatalog)
     {
       return new TEDBPrivilegedCatalogObjects(OwnerConfig, OwnerCatalog);
     }
@@ -230,25 +230,25 @@ public class TEDBPrivilegedConfigObjects : TEDBConfigObjects
 
   [System.Runtime.InteropServices.ComVisible(false), System.CLSCompliant(false)]
   #pragma warning disable 109
-  new public class MetaTEDBPrivilegedConfigObjects : TEDBConfigObjects.MetaTEDBConfigObjects
+  new public class ep : TEDBConfigObjects.eh
   {
-    public static  new MetaTEDBPrivilegedConfigObjects Instance = null;
-    public MetaTEDBPrivilegedConfigObjects()
+    public static ep abf = null;
+    public ep()
     {
       FInstanceTypeHandle = typeof(TEDBPrivilegedConfigObjects).TypeHandle;
-      FClassParent        = TEDBConfigObjects.MetaTEDBConfigObjects.Instance;
+      FClassParent        = TEDBConfigObjects.eh.aax;
     }
-    static MetaTEDBPrivilegedConfigObjects()
+    static ep()
     {
       // initialize class
-      Instance = new MetaTEDBPrivilegedConfigObjects();
+      abf = new ep();
       RuntimeHelpers.RunClassConstructor(typeof(TEDBPrivilegedConfigObjects).TypeHandle);
     }
-    public override object Create(TEDBConfig OwnerConfig)
+    public override object xg(TEDBConfig OwnerConfig)
     {
       return new TEDBPrivilegedConfigObjects(OwnerConfig);
     }
-    public virtual object Create()
+    public virtual object xg()
     {
       return new TEDBPrivilegedConfigObjects();
     }
@@ -663,11 +663,11 @@ public class TEDBUser : TEDBAuthorization
     int Result = 0;
     switch (LockType)
     {
-      case TEDBLockType.None:
+      case TEDBLockType.ltNone:
         // no lock
       break;
-      case TEDBLockType.Shared:
-      case TEDBLockType.Exclusive:
+      case TEDBLockType.ltShared:
+      case TEDBLockType.ltExclusive:
         // exclusive and shared lock are same offset
         Result = 12290 + ((FLockSlot - 1) * 4096);
       break;
@@ -681,11 +681,11 @@ public class TEDBUser : TEDBAuthorization
     int Result = 0;
     switch (LockType)
     {
-      case TEDBLockType.None:
+      case TEDBLockType.ltNone:
         // no lock
       break;
-      case TEDBLockType.Shared:
-      case TEDBLockType.Exclusive:
+      case TEDBLockType.ltShared:
+      case TEDBLockType.ltExclusive:
         // exclusive and shared lock are same range
         Result = 4096;
       break;
@@ -727,13 +727,13 @@ public class TEDBUser : TEDBAuthorization
 
   [System.Runtime.InteropServices.ComVisible(false), System.CLSCompliant(false)]
   #pragma warning disable 109
-  new public class MetaTEDBUser : TEDBAuthorization.MetaTEDBAuthorization
+  new public class MetaTEDBUser : TEDBAuthorization.er
   {
     public static  new MetaTEDBUser Instance = null;
     public MetaTEDBUser()
     {
       FInstanceTypeHandle = typeof(TEDBUser).TypeHandle;
-      FClassParent        = TEDBAuthorization.MetaTEDBAuthorization.Instance;
+      FClassParent        = TEDBAuthorization.er.abh;
     }
     static MetaTEDBUser()
     {
@@ -741,11 +741,11 @@ public class TEDBUser : TEDBAuthorization
       Instance = new MetaTEDBUser();
       RuntimeHelpers.RunClassConstructor(typeof(TEDBUser).TypeHandle);
     }
-    public override object Create(TEDBConfig OwnerConfig)
+    public override object xg(TEDBConfig OwnerConfig)
     {
       return new TEDBUser(OwnerConfig);
     }
-    public virtual object Create()
+    public virtual object xg()
     {
       return new TEDBUser();
     }
@@ -837,25 +837,25 @@ public class TEDBAuthorization : TEDBLockableConfigObject
 
   [System.Runtime.InteropServices.ComVisible(false), System.CLSCompliant(false)]
   #pragma warning disable 109
-  new public class MetaTEDBAuthorization : TEDBLockableConfigObject.MetaTEDBLockableConfigObject
+  new public class er : TEDBLockableConfigObject.ek
   {
-    public static  new MetaTEDBAuthorization Instance = null;
-    public MetaTEDBAuthorization()
+    public static er abh = null;
+    public er()
     {
       FInstanceTypeHandle = typeof(TEDBAuthorization).TypeHandle;
-      FClassParent        = TEDBLockableConfigObject.MetaTEDBLockableConfigObject.Instance;
+      FClassParent        = TEDBLockableConfigObject.ek.aba;
     }
-    static MetaTEDBAuthorization()
+    static er()
     {
       // initialize class
-      Instance = new MetaTEDBAuthorization();
+      abh = new er();
       RuntimeHelpers.RunClassConstructor(typeof(TEDBAuthorization).TypeHandle);
     }
-    public override object Create(TEDBConfig OwnerConfig)
+    public override object xg(TEDBConfig OwnerConfig)
     {
       return new TEDBAuthorization(OwnerConfig);
     }
-    public virtual object Create()
+    public virtual object xg()
     {
       return new TEDBAuthorization();
     }
@@ -974,13 +974,13 @@ public class TEDBUsers : TEDBConfigObjects
 
   [System.Runtime.InteropServices.ComVisible(false), System.CLSCompliant(false)]
   #pragma warning disable 109
-  new public class MetaTEDBUsers : TEDBConfigObjects.MetaTEDBConfigObjects
+  new public class MetaTEDBUsers : TEDBConfigObjects.eh
   {
     public static  new MetaTEDBUsers Instance = null;
     public MetaTEDBUsers()
     {
       FInstanceTypeHandle = typeof(TEDBUsers).TypeHandle;
-      FClassParent        = TEDBConfigObjects.MetaTEDBConfigObjects.Instance;
+      FClassParent        = TEDBConfigObjects.eh.aax;
     }
     static MetaTEDBUsers()
     {
@@ -1054,11 +1054,11 @@ public class TEDBUsers : TEDBConfigObjects
       LIndex.IndexColumns.Add(LIndexColumn);
       TableToUse.Indexes.Add(LIndex);
     }
-    public override object Create(TEDBConfig OwnerConfig)
+    public override object xg(TEDBConfig OwnerConfig)
     {
       return new TEDBUsers(OwnerConfig);
     }
-    public virtual object Create()
+    public virtual object xg()
     {
       return new TEDBUsers();
     }

@@ -10,6 +10,27 @@ using Evberel.TelriTia.Data.Engine.Units;
 
 namespace Evberel.TelriTia.Data.Engine
 {
+    /// <summary>
+    /// The character set of an engine or session, the int CharacterSet of the settings: 0 is
+    /// ANSI, 1 (the default) is Unicode.
+    /// </summary>
+    public static class TEDBCharacterSet
+    {
+        public const int csAnsi = 0;
+        public const int csUnicode = 1;
+    }
+
+    /// <summary>
+    /// The category numbers of logged events, the bits of the int LogCategories mask that
+    /// CategorySet, SetCategory and ClearCategory work on.
+    /// </summary>
+    public static class TEDBLogCategory
+    {
+        public const int lcInfo = 0;
+        public const int lcWarning = 1;
+        public const int lcError = 2;
+    }
+
     [TUnitName("Evberel.TelriTia.Data.Engine.edbenginemgr")]
     public class TEDBEngineManagerSettings : System.IDisposable
     {

@@ -4421,44 +4421,44 @@ namespace Evberel.TelriTia.Data.Engine
 		} // ClassType
 
 		[TMethod(4u)]
-		public static string ClassName(TEDBExprEvaluatorClass Self)
+		public static string ClassName(dx Self)
 		{
 			return TObjectHelper.ClassName(Self);
 		} // ClassName
 
 		[TMethod(4u)]
-		public static bool ClassNameIs(TEDBExprEvaluatorClass Self, [In] string Name)
+		public static bool ClassNameIs(dx Self, [In] string Name)
 		{
 			return TObjectHelper.ClassNameIs(Self, Name);
 		} // ClassNameIs
 
 		[TMethod(4u)]
 		[return: TAliasType(typeof(g))]
-		public static g ClassParent(TEDBExprEvaluatorClass Self)
+		public static g ClassParent(dx Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		} // ClassParent
 
 		[TMethod(4u)]
-		public static System.Type ClassInfo(TEDBExprEvaluatorClass Self)
+		public static System.Type ClassInfo(dx Self)
 		{
 			return TObjectHelper.ClassInfo(Self);
 		} // ClassInfo
 
 		[TMethod(4u)]
-		public static bool InheritsFrom(TEDBExprEvaluatorClass Self, g AClass)
+		public static bool InheritsFrom(dx Self, g AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		} // InheritsFrom
 
 		[TMethod(4u)]
-		public static System.Reflection.MemberInfo MethodAddress(TEDBExprEvaluatorClass Self, [In] string AName)
+		public static System.Reflection.MemberInfo MethodAddress(dx Self, [In] string AName)
 		{
 			return TObjectHelper.MethodAddress(Self, AName);
 		} // MethodAddress
 
 		[TMethod(4u)]
-		public static string MethodName(TEDBExprEvaluatorClass Self, System.Reflection.MemberInfo ACode)
+		public static string MethodName(dx Self, System.Reflection.MemberInfo ACode)
 		{
 			return TObjectHelper.MethodName(Self, ACode);
 		} // MethodName
@@ -4488,20 +4488,20 @@ namespace Evberel.TelriTia.Data.Engine
 
 		#endregion
 
-		#region Nested Type: TEDBExprEvaluatorClass
+		#region Nested Type: dx
 
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class TEDBExprEvaluatorClass : g
+		public class dx : g
 		{
 			#region Methods
 
-			public TEDBExprEvaluatorClass()
+			public dx()
 			{
 				FInstanceTypeHandle = typeof(TEDBExprEvaluator).TypeHandle;
 			} // Create
 
-			public static TEDBExprEvaluatorClass Instance;
+			public static dx aan;
 
 			public virtual object Create(int CharacterSetToUse,
 				[DefaultParameterValue(true)]
@@ -4516,16 +4516,16 @@ namespace Evberel.TelriTia.Data.Engine
 			/// The shared metaclass instance is created once. The evaluator's static constructor is
 			/// then forced to run.
 			/// </summary>
-			static TEDBExprEvaluatorClass()
+			static dx()
 			{
-				Instance = new TEDBExprEvaluatorClass();
+				aan = new dx();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(
 					typeof(TEDBExprEvaluator).TypeHandle
 				);
-			} // class TEDBExprEvaluatorClass
+			} // class dx
 
 			#endregion
-		} // TEDBExprEvaluator TEDBExprEvaluatorClass
+		} // TEDBExprEvaluator dx
 
 		#endregion
 	} // TEDBExprEvaluator

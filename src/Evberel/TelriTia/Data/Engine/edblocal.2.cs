@@ -16,27 +16,27 @@ namespace Evberel.TelriTia.Data.Engine
         /// </summary>
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class MetaTEDBLocalSessionManager
-            : TEDBEngineSessionManager.MetaTEDBEngineSessionManager
+        public class no
+            : TEDBEngineSessionManager.TEDBEngineSessionManagerClass
         {
-            new public static MetaTEDBLocalSessionManager Instance = new MetaTEDBLocalSessionManager();
+            public static no akc = new no();
             
-            public MetaTEDBLocalSessionManager()
+            public no()
             {
                 FInstanceTypeHandle = typeof(TEDBLocalSessionManager).TypeHandle;
-                FClassParent = TEDBEngineSessionManager.MetaTEDBEngineSessionManager.Instance;
+                FClassParent = TEDBEngineSessionManager.TEDBEngineSessionManagerClass.Instance;
             }
             
             /// <summary>
             /// Forces the outer class's static constructor to run, which in turn starts the unit
             /// initialisation, before the metaclass is used.
             /// </summary>
-            static MetaTEDBLocalSessionManager()
+            static no()
             {
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBLocalSessionManager).TypeHandle);
             }
             
-            public override object Create(TEDBEngineManager EngineManagerToUse, [DefaultParameterValue(false)] bool AcquireLock, [DefaultParameterValue(true)] bool CreateConfigInformation)
+            public virtual object xg(TEDBEngineManager EngineManagerToUse, [DefaultParameterValue(false)] bool AcquireLock, [DefaultParameterValue(true)] bool CreateConfigInformation)
             {
                 object result = default;
                 
@@ -605,14 +605,14 @@ namespace Evberel.TelriTia.Data.Engine
         [ComVisible(false)]
         [CLSCompliant(false)]
         public class MetaTEDBLocalSessionEngineManagerSettings
-            : TEDBEngineManagerSettings.MetaTEDBEngineManagerSettings
+            : TEDBEngineManagerSettings.km
         {
             new public static MetaTEDBLocalSessionEngineManagerSettings Instance = new MetaTEDBLocalSessionEngineManagerSettings();
             
             public MetaTEDBLocalSessionEngineManagerSettings()
             {
                 FInstanceTypeHandle = typeof(TEDBLocalSessionEngineManagerSettings).TypeHandle;
-                FClassParent = TEDBEngineManagerSettings.MetaTEDBEngineManagerSettings.Instance;
+                FClassParent = TEDBEngineManagerSettings.km.aha;
             }
             
             static MetaTEDBLocalSessionEngineManagerSettings()
@@ -669,14 +669,14 @@ namespace Evberel.TelriTia.Data.Engine
         [CLSCompliant(false)]
         [ComVisible(false)]
         public class MetaTEDBConfigManager
-            : TEDBConfigObjectManager.MetaTEDBConfigObjectManager
+            : TEDBConfigObjectManager.nh
         {
             new public static MetaTEDBConfigManager Instance = new MetaTEDBConfigManager();
             
             public MetaTEDBConfigManager()
             {
                 FInstanceTypeHandle = typeof(TEDBConfigManager).TypeHandle;
-                FClassParent = TEDBConfigObjectManager.MetaTEDBConfigObjectManager.Instance;
+                FClassParent = TEDBConfigObjectManager.nh.ajv;
             }
             
             static MetaTEDBConfigManager()
@@ -684,7 +684,7 @@ namespace Evberel.TelriTia.Data.Engine
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBConfigManager).TypeHandle);
             }
             
-            public override object Create(TEDBLockableConfigObject ConfigObjectToManage, TEDBLockManager LockManagerToUse, TEDBFileManager FileManagerToUse, TEDBLocalSessionManager SessionManagerToUse)
+            public override object xg(TEDBLockableConfigObject ConfigObjectToManage, TEDBLockManager LockManagerToUse, TEDBFileManager FileManagerToUse, TEDBLocalSessionManager SessionManagerToUse)
             {
                 object result = default;
                 

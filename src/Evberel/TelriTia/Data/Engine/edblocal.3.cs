@@ -12,6 +12,16 @@ namespace Evberel.TelriTia.Data.Engine
 {
 	using System.ComponentModel;
 	
+	/// <summary>
+	/// Values of TEDBRoutine.ImplementationType: a routine written in SQL, or one implemented by
+	/// an external module.
+	/// </summary>
+	public static class TEDBRoutineImplType
+	{
+		public const int rtEDBImpl = 0;
+		public const int rtEXTImpl = 1;
+	}
+
 	[TUnitName("Evberel.TelriTia.Data.Engine.edblocal")]
 	public class TEDBLocalProcedureManager : TEDBProcedureManager
 	{

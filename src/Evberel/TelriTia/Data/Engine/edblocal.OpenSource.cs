@@ -20,7 +20,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// <param name="OnlyIfNotEmpty"> Save updates only if they are not empty (i.e. there are pending updates for the tables being published) </param>
         public bool SaveUpdates(string UpdatesName, string StoreName, string[] TablesToSave, bool RemoveUpdates = true, string UpdatesDescription = "", int UpdatesCompression = 6, bool OnlyIfNotEmpty = false)
         {
-            // Saves pending updates under a read lock on the catalog and a transaction lock on the
+            // Saves pending updates under a shared lock on the catalog and a transaction lock on the
             // chosen tables. The file is built as .Tmp and given the updates extension only once
             // it is complete.
             int i;
@@ -38,7 +38,7 @@ namespace Evberel.TelriTia.Data.Engine
             CheckNotInTransaction(Units.edbstring.FormatString("SAVE UPDATES TO DATABASE %s", new string[] { FDatabase.Name }));
             
             //Open the catalog (read)
-            Open(TEDBLockType.ltReadOnly);
+            Open(TEDBLockType.ltShared);
             
             try
             {
@@ -320,7 +320,7 @@ namespace Evberel.TelriTia.Data.Engine
             CheckNotInTransaction(Units.edbstring.FormatString("LOAD UPDATES FOR DATABASE %s", new string[] { FDatabase.Name }));
             
             //Open the catalog (read)
-            Open(TEDBLockType.ltReadOnly);
+            Open(TEDBLockType.ltShared);
             
             try
             {
@@ -604,7 +604,7 @@ namespace Evberel.TelriTia.Data.Engine
             TEDBTableManager LTableManager;
 
             //Open the catalog (read)
-            Open(TEDBLockType.ltReadOnly);
+            Open(TEDBLockType.ltShared);
             
             try
             {

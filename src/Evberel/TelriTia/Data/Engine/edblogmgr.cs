@@ -12,6 +12,11 @@ using Evberel.TelriTia.Data.Engine.Units;
 namespace Evberel.TelriTia.Data.Engine
 {
 	/// <summary>
+	/// Raised by TEDBLogManager when the events of its log have changed; it receives that log.
+	/// </summary>
+	public delegate void TEDBLogNotifyEvent(TEDBLog Log);
+
+	/// <summary>
 	/// One log record. It is stored in a fixed-size slot of the manager's RecordSize, so the
 	/// serialized fields must always fit within one slot.
 	/// </summary>

@@ -256,19 +256,19 @@ namespace Evberel.TelriTia.Data.Engine
 	{
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public class MetaClass : TEDBLocalSessionManager.no
+		public class rp : TEDBLocalSessionManager.no
 		{
-			public static MetaClass Instance;
+			public static rp aoc;
 			
-			public MetaClass()
+			public rp()
 			{
 				FInstanceTypeHandle = typeof(TEDBMixedSessionManager).TypeHandle;
 				FClassParent = TEDBLocalSessionManager.no.akc;
 			}
 			
-			static MetaClass()
+			static rp()
 			{
-				Instance = new MetaClass();
+				aoc = new rp();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBMixedSessionManager).TypeHandle);
 			}
 			

@@ -2,12 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Delphi.System;
-using Borland.Delphi.Exceptions;
-using Borland.Delphi.Utils;
-using RTTI = Borland.Delphi.Runtime.RTTI;
-using ELF = Borland.Delphi.Runtime.ELF;
-using Evberel.TelriTia.Data.Native.Engine;
 using System.IO;
 using System.Data.OleDb;
 using Microsoft.Win32;
@@ -44,17 +38,17 @@ namespace Evberel.TelriTia.Data.Engine {
 
     [System.CLSCompliant(false)]
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class MetaTEDBParamValue 
+    public class gx 
                    : TEDBContainedValue.ds
     {
       
-      public static MetaTEDBParamValue Instance = new MetaTEDBParamValue();
-      public MetaTEDBParamValue() : base() {
+      public static gx ado = new gx();
+      public gx() : base() {
         FInstanceTypeHandle = typeof(TEDBParamValue).TypeHandle;
         FClassParent = TEDBContainedValue.ds.aai;
       }
       
-      static MetaTEDBParamValue() {
+      static gx() {
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBParamValue).TypeHandle);
       }
       

@@ -1,7 +1,5 @@
 using System;
 using Borland.Delphi;
-using Borland.Delphi.System;
-using Borland.Vcl;
 using Evberel.TelriTia.Data.Engine.Units;
 
 namespace Evberel.TelriTia.Data.Engine

@@ -184,19 +184,19 @@ namespace Evberel.TelriTia.Data.Engine
 
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public class ScriptManagerMeta : TEDBHandleObject.jd
+		public class jw : TEDBHandleObject.jd
 		{
-			public static ScriptManagerMeta Instance;
+			public static jw agk;
 
-			public ScriptManagerMeta()
+			public jw()
 			{
 				FInstanceTypeHandle = typeof(TEDBScriptManager).TypeHandle;
 				FClassParent = TEDBHandleObject.jd.afr;
 			}
 
-			static ScriptManagerMeta()
+			static jw()
 			{
-				Instance = new ScriptManagerMeta();
+				agk = new jw();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBScriptManager).TypeHandle);
 			}
 
@@ -204,6 +204,16 @@ namespace Evberel.TelriTia.Data.Engine
 			/// Abstract class, so the class reference returns null instead of an instance.
 			/// </summary>
 			public virtual object CreateInstance()
+			{
+				object result = null;
+				return result;
+			}
+
+			/// <summary>
+			/// Class-reference constructor of a remote script manager; null here for the abstract
+			/// manager.
+			/// </summary>
+			public virtual object xg(TEDBRemoteDatabaseManager DatabaseManagerToUse, int ServerHandleToUse)
 			{
 				object result = null;
 				return result;

@@ -900,9 +900,9 @@ namespace Evberel.TelriTia.Data.Engine
 
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public class TEDBStoreManagerClass : TEDBHandleObject.jd
+		public class kb : TEDBHandleObject.jd
 		{
-		    public static TEDBStoreManager.TEDBStoreManagerClass Instance;
+		    public static TEDBStoreManager.kb agp;
 		
 		    public virtual object CreateInstance()
 		    {
@@ -910,17 +910,37 @@ namespace Evberel.TelriTia.Data.Engine
 		        object result = null;
 		        return result;
 		    }
+
+		    /// <summary>
+		    /// Class-reference constructor of a local store manager; null here for the abstract
+		    /// manager.
+		    /// </summary>
+		    public virtual object xg(TEDBStore StoreToManage, TEDBFileManager FileManagerToUse, TEDBLocalSessionManager SessionManagerToUse)
+		    {
+		        object result = null;
+		        return result;
+		    }
+
+		    /// <summary>
+		    /// Class-reference constructor of a remote store manager; null here for the abstract
+		    /// manager.
+		    /// </summary>
+		    public virtual object Create(TEDBRemoteSessionManager SessionManagerToUse, int ServerHandleToUse)
+		    {
+		        object result = null;
+		        return result;
+		    }
 		
-		    public TEDBStoreManagerClass() : 
+		    public kb() : 
 		        base()
 		    {
 		        this.FInstanceTypeHandle = typeof(TEDBStoreManager).TypeHandle;
 		        this.FClassParent = TEDBHandleObject.jd.afr;
 		    }
 		
-		    static TEDBStoreManagerClass()
+		    static kb()
 		    {
-		        TEDBStoreManager.TEDBStoreManagerClass.Instance = new TEDBStoreManager.TEDBStoreManagerClass();
+		        TEDBStoreManager.kb.agp = new TEDBStoreManager.kb();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBStoreManager).TypeHandle);
 		    }
 		}

@@ -59,6 +59,24 @@ public class TEDBContainedValue : TEDBValue
       System.Object result = new TEDBContainedValue(CharacterSetToUse);
       return result;
     }
+
+    /// <summary>
+    /// Values bound to an expression token are built through this overload by the classes that
+    /// take one. A plain contained value does not keep the token.
+    /// </summary>
+    public virtual System.Object xg(System.Int32 CharacterSetToUse, TEDBExprToken Token)
+    {
+      return xg(CharacterSetToUse);
+    }
+
+    /// <summary>
+    /// Values bound to an evaluator and its tokens (routine values) are built through this
+    /// overload. A plain contained value keeps neither.
+    /// </summary>
+    public virtual System.Object xg(TEDBLocalExprEvaluator EvaluatorToUse, System.Int32 CharacterSetToUse, TEDBExprToken TokensToUse)
+    {
+      return xg(CharacterSetToUse);
+    }
   }
 
   #region Variables
@@ -764,6 +782,15 @@ public class TEDBValues : System.IDisposable
       System.Object result = new TEDBValues(CharacterSetToUse);
       return result;
     }
+
+    /// <summary>
+    /// Value lists bound to a token with a maximum size (array values) are built through this
+    /// overload. A plain list keeps neither.
+    /// </summary>
+    public virtual System.Object xg(System.Int32 CharacterSetToUse, TEDBExprToken Token, System.Int32 MaximumCardinality)
+    {
+      return xg(CharacterSetToUse);
+    }
   }
 
   #region Variables
@@ -1086,8 +1113,8 @@ public class TEDBValues : System.IDisposable
     for (System.Int32 i = 0; i <= edbmath.Min(Count, ValuesToCompare.Count) - 1; i++)
     {
       VValue = FItems[i];
-      if ((VValue.FDataType == (System.Int32)TEDBDataTypes.dtSTRING) ||
-        ((VValue.FDataType == (System.Int32)TEDBDataTypes.dtBLOB) &&
+      if ((VValue.FDataType == (System.Int32)TEDBDataType.dtSTRING) ||
+        ((VValue.FDataType == (System.Int32)TEDBDataType.dtBLOB) &&
         (VValue.FSubType == 150)))
       {
         // PartialLength applies only to the last value of the compared list. That lets a prefix

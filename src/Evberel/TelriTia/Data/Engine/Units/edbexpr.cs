@@ -1252,7 +1252,7 @@ namespace Evberel.TelriTia.Data.Engine.Units {
                         case TEDBTokenOperator.toRUNSUM:
                         case TEDBTokenOperator.toSTDDEV:
                         case TEDBTokenOperator.toSUM:
-                        case TEDBTokenOperator.toVARIANCE:
+                        case TEDBTokenOperator.toSUMSQUARE:
                             result = true;
                             break;
                         default:
@@ -1530,8 +1530,8 @@ namespace Evberel.TelriTia.Data.Engine.Units {
                     // A dynamic parameter counts only when its declaring token is an input or
                     // output data parameter, so SourceToken must be set on every parameter ref.
                     switch (Token.SourceToken.TokenOperator) {
-                        case TEDBTokenOperator.toDATAINPUT:
-                        case TEDBTokenOperator.toDATAOUTPUT:
+                        case TEDBTokenOperator.toINPUT:
+                        case TEDBTokenOperator.toOUTPUT:
                             result = true;
                             break;
                     }
@@ -1717,7 +1717,7 @@ namespace Evberel.TelriTia.Data.Engine.Units {
                         case TEDBTokenOperator.toRUNSUM:
                         case TEDBTokenOperator.toSTDDEV:
                         case TEDBTokenOperator.toSUM:
-                        case TEDBTokenOperator.toVARIANCE:
+                        case TEDBTokenOperator.toSUMSQUARE:
                             result = Token;
                             break;
                         default:
