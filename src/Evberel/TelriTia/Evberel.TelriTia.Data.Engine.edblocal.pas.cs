@@ -316,7 +316,7 @@ else result = BlockBreakpoints(Token.ArgumentTokens[1].ArgumentTokens[I], LineNu
 						SavedContext = Evaluator.NewContext(Context);
 						try {
 							if (FDebugThread != null) {
-								Evaluator.Context.OnNotification = FDebugThread.Notification;
+								Evaluator.Context.set_OnNotification(FDebugThread.Notification);
 								Evaluator.Context.NotifyExceptions = true;
 							}
 							result = false;
@@ -378,9 +378,9 @@ else SessionManagerA.ExecuteStatus(2, FScript, true, FElapsedTime, false, 0);
 					FScript.EffectiveUser = FDatabaseManager.SessionManager.CurrentUser;
 					FContext = new TEDBEvaluatorContext();
 					FContext.SetDatabaseManager(FDatabaseManager);
-					FContext.OnProgress = new TEDBProgressEvent(DoProgress);
-					FContext.OnStatusMessage = new TEDBUserStatusMessageEvent(DoStatusMessage);
-					FContext.OnLogMessage = new TEDBLogMessageEvent(DoLogMessage);
+					FContext.set_OnProgress(new TEDBProgressEvent(DoProgress));
+					FContext.set_OnStatusMessage(new TEDBUserStatusMessageEvent(DoStatusMessage));
+					FContext.set_OnLogMessage(new TEDBLogMessageEvent(DoLogMessage));
 				}
 
 				/// <summary>
@@ -741,7 +741,7 @@ else {
 					// After Stop, notifications are ignored, so the evaluator runs on to the stop
 					// state without pausing again.
 					if (! FStopped) {
-						if (FScriptManager.DatabaseManager.SessionManager.OnDebugNotification != null) {
+						if (FScriptManager.DatabaseManager.SessionManager.get_OnDebugNotification() != null) {
 							// Pauses when a step is pending (FPaused still set), when the token
 							// carries a breakpoint, or when an exception arrives and the manager
 							// wants debug exceptions. FPaused stays true after the wait, so the

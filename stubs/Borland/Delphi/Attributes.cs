@@ -93,4 +93,10 @@ namespace Borland.Delphi
 	public sealed class ExtendedAttribute : Attribute
 	{
 	}
+
+	/// <summary>Marks an IntPtr that Delphi declared as THandle (an operating system handle).</summary>
+	[AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue | AttributeTargets.Field, AllowMultiple = false, Inherited = false)]
+	public sealed class THandleAttribute : Attribute
+	{
+	}
 }

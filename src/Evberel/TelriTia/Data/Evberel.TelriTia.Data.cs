@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Threading;
 using System.Drawing.Design;
 using Evberel.TelriTia.Data;
+using Evberel.TelriTia.Data.Engine;
 using Evberel.TelriTia.Data.Engine.Units;
 using Evberel.TelriTia.Data.Units;
 

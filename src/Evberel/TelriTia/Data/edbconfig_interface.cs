@@ -1,15 +1,5 @@
 using System;
-using Borland.Vcl;
-using Borland.Delphi.System;
 using Borland.Delphi;
-using Borland.Delphi.Windows;
-using Borland.Delphi.Classes;
-using Borland.Delphi.ActiveX;
-using DAX = Borland.Delphi.ActiveX;
-using WIN = Borland.Delphi.Windows;
-using VCL = Borland.Vcl;
-using SYSTEM = Borland.Delphi.System;
-using Borland.CSharp;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Evberel.TelriTia.Data.Engine.Units;
@@ -96,35 +86,35 @@ namespace Engine {
 				// covers.
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "ViewName";
-				NewColumn.DataType = DataTypes.dtVarCharFixed;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 40;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "Name";
-				NewColumn.DataType = DataTypes.dtVarCharFixed;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 40;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "Origin";
-				NewColumn.DataType = DataTypes.dtVarCharFixed;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 120;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "Type";
-				NewColumn.DataType = DataTypes.dtVarCharFixed;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 30;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "Collation";
-				NewColumn.DataType = DataTypes.dtVarCharFixed;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 40;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
@@ -133,29 +123,29 @@ namespace Engine {
 				// is set.
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "Length";
-				NewColumn.DataType = DataTypes.dtInt32;
+				NewColumn.DataType = EDBDataType.dtInt32;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "Precision";
-				NewColumn.DataType = DataTypes.dtInt32;
+				NewColumn.DataType = EDBDataType.dtInt32;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "Scale";
-				NewColumn.DataType = DataTypes.dtInt32;
+				NewColumn.DataType = EDBDataType.dtInt32;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "OrdinalPos";
-				NewColumn.DataType = DataTypes.dtInt32;
+				NewColumn.DataType = EDBDataType.dtInt32;
 				TableToUse.Columns.Add(NewColumn);
 
 				// Columns is addressed from 1 here: Columns[1] is ViewName and Columns[2] is Name,
 				// matching the index names. Both indexes are non-unique.
 				NewIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				NewIndex.Name = "ViewName";
-				NewIndex.IndexType = IndexTypes.indexNonUnique;
+				NewIndex.IndexType = TEDBIndexType.itNormal;
 				NewIndexColumn = NewIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				NewIndexColumn.SourceColumn = TableToUse.Columns[1];
 				NewIndex.IndexColumns.Add(NewIndexColumn);
@@ -163,7 +153,7 @@ namespace Engine {
 
 				NewIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				NewIndex.Name = "Name";
-				NewIndex.IndexType = IndexTypes.indexNonUnique;
+				NewIndex.IndexType = TEDBIndexType.itNormal;
 				NewIndexColumn = NewIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				NewIndexColumn.SourceColumn = TableToUse.Columns[2];
 				NewIndex.IndexColumns.Add(NewIndexColumn);
@@ -259,14 +249,14 @@ namespace Engine {
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "ViewName";
-				NewColumn.DataType = DataTypes.dtVarCharFixed;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 40;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "Name";
-				NewColumn.DataType = DataTypes.dtVarCharFixed;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 40;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
@@ -276,27 +266,27 @@ namespace Engine {
 				// name columns.
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "Description";
-				NewColumn.DataType = DataTypes.dtClob;
+				NewColumn.DataType = EDBDataType.dtBlob;
 				NewColumn.SubType = 150;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "Type";
-				NewColumn.DataType = DataTypes.dtVarCharFixed;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 15;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "CreateSQL";
-				NewColumn.DataType = DataTypes.dtClob;
+				NewColumn.DataType = EDBDataType.dtBlob;
 				NewColumn.SubType = 150;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "DropSQL";
-				NewColumn.DataType = DataTypes.dtClob;
+				NewColumn.DataType = EDBDataType.dtBlob;
 				NewColumn.SubType = 150;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
@@ -305,7 +295,7 @@ namespace Engine {
 				// of Name would point the Name index at Description.
 				NewIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				NewIndex.Name = "ViewName";
-				NewIndex.IndexType = IndexTypes.indexNonUnique;
+				NewIndex.IndexType = TEDBIndexType.itNormal;
 				NewIndexColumn = NewIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				NewIndexColumn.SourceColumn = TableToUse.Columns[1];
 				NewIndex.IndexColumns.Add(NewIndexColumn);
@@ -313,7 +303,7 @@ namespace Engine {
 
 				NewIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				NewIndex.Name = "Name";
-				NewIndex.IndexType = IndexTypes.indexNonUnique;
+				NewIndex.IndexType = TEDBIndexType.itNormal;
 				NewIndexColumn = NewIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				NewIndexColumn.SourceColumn = TableToUse.Columns[2];
 				NewIndex.IndexColumns.Add(NewIndexColumn);
@@ -406,21 +396,21 @@ namespace Engine {
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "ViewName";
-				NewColumn.DataType = DataTypes.dtVarCharFixed;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 40;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "IndexName";
-				NewColumn.DataType = DataTypes.dtVarCharFixed;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 40;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "ColumnName";
-				NewColumn.DataType = DataTypes.dtVarCharFixed;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 40;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
@@ -428,26 +418,26 @@ namespace Engine {
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				// Descending is a boolean, so no length is set.
 				NewColumn.Name = "Descending";
-				NewColumn.DataType = DataTypes.dtBoolean;
+				NewColumn.DataType = EDBDataType.dtBoolean;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "Collation";
-				NewColumn.DataType = DataTypes.dtVarCharFixed;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 40;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "OrdinalPos";
-				NewColumn.DataType = DataTypes.dtInt32;
+				NewColumn.DataType = EDBDataType.dtInt32;
 				TableToUse.Columns.Add(NewColumn);
 
 				// These are three single-column non-unique indexes on positions 1, 2 and 3:
 				// ViewName, IndexName and ColumnName.
 				NewIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				NewIndex.Name = "ViewName";
-				NewIndex.IndexType = IndexTypes.indexNonUnique;
+				NewIndex.IndexType = TEDBIndexType.itNormal;
 				NewIndexColumn = NewIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				NewIndexColumn.SourceColumn = TableToUse.Columns[1];
 				NewIndex.IndexColumns.Add(NewIndexColumn);
@@ -455,7 +445,7 @@ namespace Engine {
 
 				NewIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				NewIndex.Name = "IndexName";
-				NewIndex.IndexType = IndexTypes.indexNonUnique;
+				NewIndex.IndexType = TEDBIndexType.itNormal;
 				NewIndexColumn = NewIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				NewIndexColumn.SourceColumn = TableToUse.Columns[2];
 				NewIndex.IndexColumns.Add(NewIndexColumn);
@@ -463,7 +453,7 @@ namespace Engine {
 
 				NewIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				NewIndex.Name = "ColumnName";
-				NewIndex.IndexType = IndexTypes.indexNonUnique;
+				NewIndex.IndexType = TEDBIndexType.itNormal;
 				NewIndexColumn = NewIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				NewIndexColumn.SourceColumn = TableToUse.Columns[3];
 				NewIndex.IndexColumns.Add(NewIndexColumn);
@@ -553,21 +543,21 @@ namespace Engine {
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "PROCEDURE_CAT";
-				NewColumn.DataType = DataTypes.dtVarCharFixed;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 40;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "PROCEDURE_SCHEM";
-				NewColumn.DataType = DataTypes.dtVarCharFixed;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 40;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "PROCEDURE_NAME";
-				NewColumn.DataType = DataTypes.dtVarCharFixed;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 40;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
@@ -575,48 +565,48 @@ namespace Engine {
 				// The parameter and result-set counts and PROCEDURE_TYPE are 16-bit integers.
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "NUM_INPUT_PARAMS";
-				NewColumn.DataType = DataTypes.dtInt16;
+				NewColumn.DataType = EDBDataType.dtInt16;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "NUM_OUTPUT_PARAMS";
-				NewColumn.DataType = DataTypes.dtInt16;
+				NewColumn.DataType = EDBDataType.dtInt16;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "NUM_RESULT_SETS";
-				NewColumn.DataType = DataTypes.dtInt16;
+				NewColumn.DataType = EDBDataType.dtInt16;
 				TableToUse.Columns.Add(NewColumn);
 
 				// REMARKS and DEFINITION are CLOBs with no case-insensitive flag set.
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "REMARKS";
-				NewColumn.DataType = DataTypes.dtClob;
+				NewColumn.DataType = EDBDataType.dtBlob;
 				NewColumn.SubType = 150;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "PROCEDURE_TYPE";
-				NewColumn.DataType = DataTypes.dtInt16;
+				NewColumn.DataType = EDBDataType.dtInt16;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "IMPLEMENTATION";
-				NewColumn.DataType = DataTypes.dtVarCharFixed;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 15;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				NewColumn.Name = "DEFINITION";
-				NewColumn.DataType = DataTypes.dtClob;
+				NewColumn.DataType = EDBDataType.dtBlob;
 				NewColumn.SubType = 150;
 				TableToUse.Columns.Add(NewColumn);
 
 				NewColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				// MODULE_NAME allows 60 characters, longer than the 40 used for the name columns.
 				NewColumn.Name = "MODULE_NAME";
-				NewColumn.DataType = DataTypes.dtVarCharFixed;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 60;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
@@ -626,7 +616,7 @@ namespace Engine {
 				// catalog first.
 				NewIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				NewIndex.Name = "ODBC";
-				NewIndex.IndexType = IndexTypes.indexNonUnique;
+				NewIndex.IndexType = TEDBIndexType.itNormal;
 				NewIndexColumn = NewIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				NewIndexColumn.SourceColumn = TableToUse.Columns[1];
 				NewIndex.IndexColumns.Add(NewIndexColumn);
@@ -642,7 +632,7 @@ namespace Engine {
 				// by name without giving catalog and schema values.
 				NewIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				NewIndex.Name = "PROCEDURE_NAME";
-				NewIndex.IndexType = IndexTypes.indexNonUnique;
+				NewIndex.IndexType = TEDBIndexType.itNormal;
 				NewIndexColumn = NewIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				NewIndexColumn.SourceColumn = TableToUse.Columns[3];
 				NewIndex.IndexColumns.Add(NewIndexColumn);

@@ -2266,6 +2266,127 @@ namespace Evberel.TelriTia.Data.Engine
 		}
 
 		/// <summary>
+		/// Rereads the header and drops every cached buffer, so a manager that was kept open
+		/// between uses starts again from the file as it is now.
+		/// </summary>
+		public virtual void Reopen()
+		{
+			if (FFileStream == null)
+			{
+				Open();
+			}
+			else
+			{
+				FreeBuffers(false);
+				Read(false);
+			}
+		}
+
+		internal string GetBackupCopyFileName()
+		{
+			string result = FullFileName + SessionManager.Settings.CopyExtension;
+			return result;
+		}
+
+		/// <summary>
+		/// Keeps a copy of the file under the copy extension, replacing any earlier copy. With
+		/// MoveFile the file itself is renamed (the manager must be closed); otherwise its contents
+		/// are copied and the open file stays in use, so pending buffers are written first.
+		/// </summary>
+		public virtual void CreateBackupCopy(bool MoveFile)
+		{
+			if (MoveFile)
+			{
+				Copy();
+			}
+			else
+			{
+				TEDBFileManager FileManager = FTableManager.FileManager;
+				if (FileManager.FileExists(GetBackupCopyFileName(), false))
+				{
+					FileManager.DeleteFile(GetBackupCopyFileName());
+				}
+				if (FFileStream != null)
+				{
+					Write(true);
+					TEDBFileStream CopyStream = FileManager.CreateFile(GetBackupCopyFileName(), true, false, false);
+					try
+					{
+						FFileStream.Position = 0;
+						if (CopyStream.CopyFrom(FFileStream, FFileStream.Size) != FFileStream.Size)
+						{
+							CorruptError("The backup copy could not be written");
+						}
+					}
+					finally
+					{
+						object TempObj = CopyStream;
+						edbcommon.FreeAndNil(ref TempObj);
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Puts the backup copy back in place of the file. With MoveFile the copy is renamed over
+		/// the (closed) file; otherwise its contents are copied into the open file, whose buffers
+		/// are then dropped and read again. The copy is kept; DropBackupCopy removes it.
+		/// </summary>
+		public virtual void RestoreBackupCopy(bool MoveFile)
+		{
+			// A closed manager has to work out its file name first.
+			if (FFileStream == null)
+			{
+				Initialize();
+			}
+			TEDBFileManager FileManager = FTableManager.FileManager;
+			if (FileManager.FileExists(GetBackupCopyFileName(), false))
+			{
+				if (MoveFile)
+				{
+					if (FileManager.FileExists(FullFileName, false))
+					{
+						FileManager.DeleteFile(FullFileName);
+					}
+					FileManager.RenameFile(GetBackupCopyFileName(), FullFileName);
+				}
+				else if (FFileStream != null)
+				{
+					TEDBFileStream CopyStream = FileManager.OpenFile(GetBackupCopyFileName(), true, true, false);
+					try
+					{
+						FreeBuffers(false);
+						FFileStream.Size = 0;
+						FFileStream.Position = 0;
+						if (FFileStream.CopyFrom(CopyStream, CopyStream.Size) != CopyStream.Size)
+						{
+							CorruptError("The backup copy could not be restored");
+						}
+					}
+					finally
+					{
+						object TempObj = CopyStream;
+						edbcommon.FreeAndNil(ref TempObj);
+					}
+					Read(false);
+				}
+			}
+		}
+
+		public virtual void DropBackupCopy()
+		{
+			if (FFileStream == null)
+			{
+				Initialize();
+			}
+			TEDBFileManager FileManager = FTableManager.FileManager;
+			if (FileManager.FileExists(GetBackupCopyFileName(), false))
+			{
+				FileManager.DeleteFile(GetBackupCopyFileName());
+			}
+		}
+
+		/// <summary>
 		/// The file is not truncated here. Truncation happens in the next WriteBuffers call,
 		/// because FEmptied is set.
 		/// </summary>

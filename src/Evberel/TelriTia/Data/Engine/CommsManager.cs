@@ -219,6 +219,15 @@ namespace Evberel.TelriTia.Data.Engine
 				System.Object Result = null;
 				return Result;
 			}
+			/// <summary>
+			/// Class-reference constructor of the remote comms manager, which also takes its session
+			/// manager; null here for the abstract manager.
+			/// </summary>
+			public virtual System.Object Create(TEDBEnvironment EnvironmentToUse, TEDBEngineManagerSettings EngineManagerSettingsToUse, TEDBCompressionManager CompressionManagerToUse, TEDBRemoteSessionManager SessionManagerToUse)
+			{
+				System.Object Result = null;
+				return Result;
+			}
 		}
 		internal TEDBEnvironment FEnvironment;
 		internal TEDBEngineManagerSettings FEngineManagerSettings;

@@ -131,7 +131,7 @@ namespace Evberel.TelriTia.Data.Engine {
                     // Text indexes are skipped, and the index needs at least as many columns as
                     // the row value has arguments. The arguments are matched in order against the
                     // leading index columns.
-                    if (this[indexNumber].IndexType != TEDBIndexType.itTextIndex && this[indexNumber].IndexColumns.Count >= Token.NumArguments) {
+                    if (this[indexNumber].IndexType != TEDBIndexType.itText && this[indexNumber].IndexColumns.Count >= Token.NumArguments) {
                         matched = true;
                         lastColumn = Token.NumArguments - 1;
                         for (columnNumber = 0; columnNumber <= lastColumn; columnNumber++) {
@@ -143,7 +143,7 @@ namespace Evberel.TelriTia.Data.Engine {
                                 columnName = Token.ArgumentTokens[columnNumber].Name;
                             // The collation only has to agree for character columns. Other data
                             // types match on name and direction alone.
-                            if (this[indexNumber].IndexColumns[columnNumber].Collation == Token.ArgumentTokens[columnNumber].Collation || this[indexNumber].IndexColumns[columnNumber].SourceColumn.DataType != TEDBColumnDataType.ctCHARABLE) {
+                            if (this[indexNumber].IndexColumns[columnNumber].Collation == Token.ArgumentTokens[columnNumber].Collation || this[indexNumber].IndexColumns[columnNumber].SourceColumn.DataType != EDBDataType.dtString) {
                                 // Every compared column must sort in the same direction as the
                                 // first index column. An index with mixed ascending and descending
                                 // columns is never chosen for a row value.
@@ -178,11 +178,11 @@ namespace Evberel.TelriTia.Data.Engine {
                 else
                     columnName = Token.Name;
                 for (indexNumber = 0; indexNumber <= lastIndex; indexNumber++) {
-                    if (this[indexNumber].IndexType != TEDBIndexType.itTextIndex) {
+                    if (this[indexNumber].IndexType != TEDBIndexType.itText) {
                         // For a single value only the first index column is examined, and its sort
                         // direction does not matter. IndexColumns[0] is read for every non-text
                         // index, so each one must have at least one column.
-                        if (this[indexNumber].IndexColumns[0].Collation == Token.Collation || this[indexNumber].IndexColumns[0].SourceColumn.DataType != TEDBColumnDataType.ctCHARABLE) {
+                        if (this[indexNumber].IndexColumns[0].Collation == Token.Collation || this[indexNumber].IndexColumns[0].SourceColumn.DataType != EDBDataType.dtString) {
                             if (edbstring.SameString(this[indexNumber].IndexColumns[0].SourceColumn.Name, columnName)) {
                                 if (bestKeySize == -1 || this[indexNumber].IndexColumns.KeySize < bestKeySize) {
                                     bestKeySize = this[indexNumber].IndexColumns.KeySize;
@@ -212,7 +212,7 @@ namespace Evberel.TelriTia.Data.Engine {
             if (Token.TokenType == TEDBTokenType.ttROWVALUE) {
                 // row value
                 for (indexNumber = 0; indexNumber <= lastIndex; indexNumber++) {
-                    if (this[indexNumber].IndexType == TEDBIndexType.itTextIndex && this[indexNumber].IndexColumns.Count >= Token.NumArguments) {
+                    if (this[indexNumber].IndexType == TEDBIndexType.itText && this[indexNumber].IndexColumns.Count >= Token.NumArguments) {
                         matched = true;
                         lastColumn = Token.NumArguments - 1;
                         for (columnNumber = 0; columnNumber <= lastColumn; columnNumber++) {
@@ -248,7 +248,7 @@ namespace Evberel.TelriTia.Data.Engine {
             } else {
                 // atom
                 for (indexNumber = 0; indexNumber <= lastIndex; indexNumber++) {
-                    if (this[indexNumber].IndexType == TEDBIndexType.itTextIndex) {
+                    if (this[indexNumber].IndexType == TEDBIndexType.itText) {
                         collation = this[indexNumber].IndexColumns[0].Collation;
                         // This is the same locale-flag handling as for row values, applied to the
                         // first index column only.
@@ -271,7 +271,7 @@ namespace Evberel.TelriTia.Data.Engine {
         /// <summary>
         /// Returns the index number for the specified Index Type.
         /// </summary>
-        public int GetIndexNumberForType(TEDBIndexType IndexType) {
+        public int GetIndexNumberForType(int IndexType) {
             int result; // the first index of this type
             int indexNumber; // index to search
             int lastIndex; // biggest to search to
@@ -371,7 +371,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 tableNameColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 #line 4205 "edbconfig.pas"
                 tableNameColumn.Name = "TableName";
-                tableNameColumn.DataType = TEDBColumnDataType.ctCHARABLE;
+                tableNameColumn.DataType = EDBDataType.dtString;
                 tableNameColumn.Length = 40;
                 tableNameColumn.IgnoreCase = true;
 #line 4207 "edbconfig.pas"
@@ -381,7 +381,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 nameColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 #line 4209 "edbconfig.pas"
                 nameColumn.Name = "Name";
-                nameColumn.DataType = TEDBColumnDataType.ctCHARABLE;
+                nameColumn.DataType = EDBDataType.dtString;
                 nameColumn.Length = 40;
                 nameColumn.IgnoreCase = true;
 #line 4211 "edbconfig.pas"
@@ -391,8 +391,8 @@ namespace Evberel.TelriTia.Data.Engine {
                 descriptionColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 #line 4213 "edbconfig.pas"
                 descriptionColumn.Name = "Description";
-                descriptionColumn.DataType = TEDBColumnDataType.ctBLOB;
-                descriptionColumn.SubType = TEDBObjectBlobType.ctMemoType;
+                descriptionColumn.DataType = EDBDataType.dtBlob;
+                descriptionColumn.SubType = TEDBDataSubType.stClob;
 #line 4215 "edbconfig.pas"
                 TableToUse.Columns.Add(descriptionColumn);
                 TEDBColumn typeColumn;
@@ -400,7 +400,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 typeColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 #line 4217 "edbconfig.pas"
                 typeColumn.Name = "Type";
-                typeColumn.DataType = TEDBColumnDataType.ctCHARABLE;
+                typeColumn.DataType = EDBDataType.dtString;
                 typeColumn.Length = 15;
                 typeColumn.IgnoreCase = true;
 #line 4219 "edbconfig.pas"
@@ -410,7 +410,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 ownerConstraintColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 #line 4221 "edbconfig.pas"
                 ownerConstraintColumn.Name = "OwnerConstraint";
-                ownerConstraintColumn.DataType = TEDBColumnDataType.ctCHARABLE;
+                ownerConstraintColumn.DataType = EDBDataType.dtString;
                 ownerConstraintColumn.Length = 40;
                 ownerConstraintColumn.IgnoreCase = true;
 #line 4223 "edbconfig.pas"
@@ -420,7 +420,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 indexedWordLengthColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 #line 4225 "edbconfig.pas"
                 indexedWordLengthColumn.Name = "IndexedWordLength";
-                indexedWordLengthColumn.DataType = TEDBColumnDataType.ctINTEGER;
+                indexedWordLengthColumn.DataType = EDBDataType.dtInt32;
 #line 4226 "edbconfig.pas"
                 TableToUse.Columns.Add(indexedWordLengthColumn);
                 TEDBColumn filterTypeColumn;
@@ -428,7 +428,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 filterTypeColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 #line 4228 "edbconfig.pas"
                 filterTypeColumn.Name = "FilterTypeColumn";
-                filterTypeColumn.DataType = TEDBColumnDataType.ctCHARABLE;
+                filterTypeColumn.DataType = EDBDataType.dtString;
                 filterTypeColumn.Length = 40;
                 filterTypeColumn.IgnoreCase = true;
 #line 4230 "edbconfig.pas"
@@ -438,7 +438,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 wordGeneratorColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 #line 4232 "edbconfig.pas"
                 wordGeneratorColumn.Name = "WordGenerator";
-                wordGeneratorColumn.DataType = TEDBColumnDataType.ctCHARABLE;
+                wordGeneratorColumn.DataType = EDBDataType.dtString;
                 wordGeneratorColumn.Length = 40;
                 wordGeneratorColumn.IgnoreCase = true;
 #line 4234 "edbconfig.pas"
@@ -448,8 +448,8 @@ namespace Evberel.TelriTia.Data.Engine {
                 createSQLColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 #line 4236 "edbconfig.pas"
                 createSQLColumn.Name = "CreateSQL";
-                createSQLColumn.DataType = TEDBColumnDataType.ctBLOB;
-                createSQLColumn.SubType = TEDBObjectBlobType.ctMemoType;
+                createSQLColumn.DataType = EDBDataType.dtBlob;
+                createSQLColumn.SubType = TEDBDataSubType.stClob;
                 createSQLColumn.IgnoreCase = true;
 #line 4238 "edbconfig.pas"
                 TableToUse.Columns.Add(createSQLColumn);
@@ -458,8 +458,8 @@ namespace Evberel.TelriTia.Data.Engine {
                 dropSQLColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 #line 4240 "edbconfig.pas"
                 dropSQLColumn.Name = "DropSQL";
-                dropSQLColumn.DataType = TEDBColumnDataType.ctBLOB;
-                dropSQLColumn.SubType = TEDBObjectBlobType.ctMemoType;
+                dropSQLColumn.DataType = EDBDataType.dtBlob;
+                dropSQLColumn.SubType = TEDBDataSubType.stClob;
                 dropSQLColumn.IgnoreCase = true;
 #line 4242 "edbconfig.pas"
                 TableToUse.Columns.Add(dropSQLColumn);
@@ -469,7 +469,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 tableNameIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 #line 4246 "edbconfig.pas"
                 tableNameIndex.Name = "TableName";
-                tableNameIndex.IndexType = TEDBIndexType.itNormalIndex;
+                tableNameIndex.IndexType = TEDBIndexType.itNormal;
                 TEDBIndexColumn tableNameIndexColumn;
 #line 4248 "edbconfig.pas"
                 tableNameIndexColumn = tableNameIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
@@ -488,7 +488,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 nameIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 #line 4256 "edbconfig.pas"
                 nameIndex.Name = "Name";
-                nameIndex.IndexType = TEDBIndexType.itNormalIndex;
+                nameIndex.IndexType = TEDBIndexType.itNormal;
                 TEDBIndexColumn nameIndexColumn;
 #line 4258 "edbconfig.pas"
                 nameIndexColumn = nameIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
@@ -504,7 +504,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 typeIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 #line 4266 "edbconfig.pas"
                 typeIndex.Name = "Type";
-                typeIndex.IndexType = TEDBIndexType.itNormalIndex;
+                typeIndex.IndexType = TEDBIndexType.itNormal;
                 TEDBIndexColumn typeIndexColumn;
 #line 4268 "edbconfig.pas"
                 typeIndexColumn = typeIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
@@ -550,6 +550,20 @@ namespace Evberel.TelriTia.Data.Engine {
 #line 4175 "edbconfig.pas"
             }
         }
+
+        /// <summary>
+        /// The class reference above under the short name and shared instance that the classes
+        /// derived from it use.
+        /// </summary>
+        [CLSCompliant(false), ComVisible(false)]
+        public class fr : TEDBIndexes.Meta {
+            public static TEDBIndexes.fr ach;
+
+            static fr() {
+                ach = new TEDBIndexes.fr();
+                RuntimeHelpers.RunClassConstructor(typeof(TEDBIndexes).TypeHandle);
+            }
+        }
     }
 
     /// <summary>
@@ -568,7 +582,7 @@ namespace Evberel.TelriTia.Data.Engine {
         /// </summary>
         internal void CalculateKeySize() {
             // A collection that has no parent index is sized like a normal index.
-            if (Parent == null || ((TEDBIndex)Parent).IndexType != TEDBIndexType.itTextIndex) {
+            if (Parent == null || ((TEDBIndex)Parent).IndexType != TEDBIndexType.itText) {
                 FKeySize = 0;
                 int columnNumber;
                 int lastColumn;
@@ -859,7 +873,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 tableNameColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 #line 4789 "edbconfig.pas"
                 tableNameColumn.Name = "TableName";
-                tableNameColumn.DataType = TEDBColumnDataType.ctCHARABLE;
+                tableNameColumn.DataType = EDBDataType.dtString;
                 tableNameColumn.Length = 40;
                 tableNameColumn.IgnoreCase = true;
 #line 4791 "edbconfig.pas"
@@ -869,7 +883,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 indexNameColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 #line 4793 "edbconfig.pas"
                 indexNameColumn.Name = "IndexName";
-                indexNameColumn.DataType = TEDBColumnDataType.ctCHARABLE;
+                indexNameColumn.DataType = EDBDataType.dtString;
                 indexNameColumn.Length = 40;
                 indexNameColumn.IgnoreCase = true;
 #line 4795 "edbconfig.pas"
@@ -879,7 +893,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 columnNameColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 #line 4797 "edbconfig.pas"
                 columnNameColumn.Name = "ColumnName";
-                columnNameColumn.DataType = TEDBColumnDataType.ctCHARABLE;
+                columnNameColumn.DataType = EDBDataType.dtString;
                 columnNameColumn.Length = 40;
                 columnNameColumn.IgnoreCase = true;
 #line 4799 "edbconfig.pas"
@@ -889,7 +903,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 descendingColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 #line 4801 "edbconfig.pas"
                 descendingColumn.Name = "Descending";
-                descendingColumn.DataType = TEDBColumnDataType.ctBOOLEAN;
+                descendingColumn.DataType = EDBDataType.dtBoolean;
 #line 4802 "edbconfig.pas"
                 TableToUse.Columns.Add(descendingColumn);
                 TEDBColumn collationColumn;
@@ -897,7 +911,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 collationColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 #line 4804 "edbconfig.pas"
                 collationColumn.Name = "Collation";
-                collationColumn.DataType = TEDBColumnDataType.ctCHARABLE;
+                collationColumn.DataType = EDBDataType.dtString;
                 collationColumn.Length = 40;
                 collationColumn.IgnoreCase = true;
 #line 4806 "edbconfig.pas"
@@ -907,7 +921,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 ordinalPosColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 #line 4808 "edbconfig.pas"
                 ordinalPosColumn.Name = "OrdinalPos";
-                ordinalPosColumn.DataType = TEDBColumnDataType.ctINTEGER;
+                ordinalPosColumn.DataType = EDBDataType.dtInt32;
 #line 4809 "edbconfig.pas"
                 TableToUse.Columns.Add(ordinalPosColumn);
                 // the table name index (this is not a unique index)
@@ -918,7 +932,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 tableNameIndex.Name = "TableName";
                 // This is a normal index, not a unique one, because many rows share the same table
                 // name.
-                tableNameIndex.IndexType = TEDBIndexType.itNormalIndex;
+                tableNameIndex.IndexType = TEDBIndexType.itNormal;
                 TEDBIndexColumn tableNameIndexColumn;
 #line 4813 "edbconfig.pas"
                 tableNameIndexColumn = tableNameIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
@@ -937,7 +951,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 indexNameIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 #line 4821 "edbconfig.pas"
                 indexNameIndex.Name = "IndexName";
-                indexNameIndex.IndexType = TEDBIndexType.itNormalIndex;
+                indexNameIndex.IndexType = TEDBIndexType.itNormal;
                 TEDBIndexColumn indexNameIndexColumn;
 #line 4822 "edbconfig.pas"
                 indexNameIndexColumn = indexNameIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
@@ -953,7 +967,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 columnNameIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 #line 4830 "edbconfig.pas"
                 columnNameIndex.Name = "ColumnName";
-                columnNameIndex.IndexType = TEDBIndexType.itNormalIndex;
+                columnNameIndex.IndexType = TEDBIndexType.itNormal;
                 TEDBIndexColumn columnNameIndexColumn;
 #line 4831 "edbconfig.pas"
                 columnNameIndexColumn = columnNameIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
@@ -999,6 +1013,20 @@ namespace Evberel.TelriTia.Data.Engine {
 #line 4712 "edbconfig.pas"
             }
         }
+
+        /// <summary>
+        /// The class reference above under the short name and shared instance that the classes
+        /// derived from it use.
+        /// </summary>
+        [CLSCompliant(false), ComVisible(false)]
+        public class fp : TEDBIndexColumns.Meta {
+            public static TEDBIndexColumns.fp acf;
+
+            static fp() {
+                acf = new TEDBIndexColumns.fp();
+                RuntimeHelpers.RunClassConstructor(typeof(TEDBIndexColumns).TypeHandle);
+            }
+        }
     }
 
     /// <summary>
@@ -1026,14 +1054,14 @@ namespace Evberel.TelriTia.Data.Engine {
                 FSourceColumnID = FSourceColumn.ID;
                 // Columns that are neither character columns nor memo BLOBs keep their previous
                 // FCollation here.
-                if (FSourceColumn.DataType == TEDBColumnDataType.ctCHARABLE
-                        || (FSourceColumn.DataType == TEDBColumnDataType.ctBLOB
-                           && FSourceColumn.SubType == TEDBObjectBlobType.ctMemoType)) {
+                if (FSourceColumn.DataType == EDBDataType.dtString
+                        || (FSourceColumn.DataType == EDBDataType.dtBlob
+                           && FSourceColumn.SubType == TEDBDataSubType.stClob)) {
                     FCollation = FSourceColumn.Collation;
                     // Parent is the index column list and its Parent the index, so this column
                     // must already belong to an index's column list. Text indexes get locale flag
                     // 20 set on the copied collation.
-                    if (((TEDBIndex)Parent.Parent).IndexType == TEDBIndexType.itTextIndex) {
+                    if (((TEDBIndex)Parent.Parent).IndexType == TEDBIndexType.itText) {
                         edbenv.SetLocaleFlag(ref FCollation, 20);
                     }
                 }
@@ -1060,7 +1088,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 // The new collation is ignored for columns other than character columns and memo
                 // BLOBs. FSourceColumn is read directly rather than through the lazy getter, so
                 // the source column must already be assigned or resolved.
-                if (FSourceColumn.DataType == TEDBColumnDataType.ctCHARABLE || (FSourceColumn.DataType == TEDBColumnDataType.ctBLOB && FSourceColumn.SubType == TEDBObjectBlobType.ctMemoType)) {
+                if (FSourceColumn.DataType == EDBDataType.dtString || (FSourceColumn.DataType == EDBDataType.dtBlob && FSourceColumn.SubType == TEDBDataSubType.stClob)) {
                     FCollation = Value;
                     // Clearing DefaultCollation stops ResetCollation from following later changes
                     // to the column's collation. It also makes GetTextIndexNumberForToken compare
@@ -1335,13 +1363,13 @@ namespace Evberel.TelriTia.Data.Engine {
 #line 4650 "edbconfig.pas"
             // Non-text indexes reject every BLOB, memo included. Text indexes accept only
             // character columns and memo BLOBs.
-            if (((TEDBIndex)Parent.Parent).IndexType != TEDBIndexType.itTextIndex) {
-                if (SourceColumn.DataType == TEDBColumnDataType.ctBLOB) {
+            if (((TEDBIndex)Parent.Parent).IndexType != TEDBIndexType.itText) {
+                if (SourceColumn.DataType == EDBDataType.dtBlob) {
                     BlobColumnError();
                 }
             } else {
-                if (SourceColumn.DataType != TEDBColumnDataType.ctCHARABLE) {
-                    if (SourceColumn.DataType != TEDBColumnDataType.ctBLOB || SourceColumn.SubType != TEDBObjectBlobType.ctMemoType) {
+                if (SourceColumn.DataType != EDBDataType.dtString) {
+                    if (SourceColumn.DataType != EDBDataType.dtBlob || SourceColumn.SubType != TEDBDataSubType.stClob) {
                         NonCharColumnError();
                     }
                 }
@@ -1353,8 +1381,8 @@ namespace Evberel.TelriTia.Data.Engine {
 #line 4733 "edbconfig.pas"
             // Only an index column that refers to ColumnToReset is touched.
             if (FSourceColumnID == ColumnToReset.ID) {
-                if (ColumnToReset.DataType != TEDBColumnDataType.ctCHARABLE) {
-                    if (ColumnToReset.DataType != TEDBColumnDataType.ctBLOB || ColumnToReset.SubType != TEDBObjectBlobType.ctMemoType) {
+                if (ColumnToReset.DataType != EDBDataType.dtString) {
+                    if (ColumnToReset.DataType != EDBDataType.dtBlob || ColumnToReset.SubType != TEDBDataSubType.stClob) {
                         // A column that no longer holds character data drops its collation to 0
                         // and goes back to default, even if a collation had been set explicitly.
                         FCollation = 0;
@@ -1362,13 +1390,13 @@ namespace Evberel.TelriTia.Data.Engine {
                         Modified = true;
                     } else if (FDefaultCollation) {
                         FCollation = ColumnToReset.Collation;
-                        if (((TEDBIndex)Parent.Parent).IndexType == TEDBIndexType.itTextIndex) {
+                        if (((TEDBIndex)Parent.Parent).IndexType == TEDBIndexType.itText) {
                             edbenv.SetLocaleFlag(ref FCollation, 20);
                         }
                     }
                 } else if (FDefaultCollation) {
                     FCollation = ColumnToReset.Collation;
-                    if (((TEDBIndex)Parent.Parent).IndexType == TEDBIndexType.itTextIndex) {
+                    if (((TEDBIndex)Parent.Parent).IndexType == TEDBIndexType.itText) {
                         edbenv.SetLocaleFlag(ref FCollation, 20);
                     }
                 }
@@ -1388,7 +1416,7 @@ namespace Evberel.TelriTia.Data.Engine {
             // Only character columns and memo BLOBs get a COLLATE clause. A descending character
             // column therefore yields its quoted name, COLLATE with the quoted collation name,
             // then DESC.
-            if (SourceColumn.DataType == TEDBColumnDataType.ctCHARABLE || (SourceColumn.DataType == TEDBColumnDataType.ctBLOB && SourceColumn.SubType == TEDBObjectBlobType.ctMemoType)) {
+            if (SourceColumn.DataType == EDBDataType.dtString || (SourceColumn.DataType == EDBDataType.dtBlob && SourceColumn.SubType == TEDBDataSubType.stClob)) {
                 result = result + " COLLATE " + edbstring.QuotedString(Config.DoGetInformationCollationName(FCollation), '"');
             }
 #line 4766 "edbconfig.pas"
@@ -1441,6 +1469,20 @@ namespace Evberel.TelriTia.Data.Engine {
 #line 4827 "edbconfig.pas"
                 return result;
 #line 4827 "edbconfig.pas"
+            }
+        }
+
+        /// <summary>
+        /// The class reference above under the short name and shared instance that the classes
+        /// derived from it use.
+        /// </summary>
+        [CLSCompliant(false), ComVisible(false)]
+        public class fq : TEDBIndexColumn.Meta {
+            public static TEDBIndexColumn.fq acg;
+
+            static fq() {
+                acg = new TEDBIndexColumn.fq();
+                RuntimeHelpers.RunClassConstructor(typeof(TEDBIndexColumn).TypeHandle);
             }
         }
     }

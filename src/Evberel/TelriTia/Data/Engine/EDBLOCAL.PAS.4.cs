@@ -5,11 +5,7 @@ namespace Evberel.TelriTia.Data.Engine
 	using System.ComponentModel;
 	using System.Runtime.CompilerServices;
 	using System.Runtime.InteropServices;
-	using Borland.Delphi.System;
-	using Borland.Delphi.Contained;
 	using Evberel.TelriTia.Data.Engine.Units;
-	using Evberel.TelriTia.Data.Engine.Contained;
-	using Borland.Vcl;
 	
 	[TUnitName("Evberel.TelriTia.Data.Engine.edblocal")]
 	public class TEDBRowsetRowValues : TEDBRowValues

@@ -3,7 +3,6 @@ namespace Evberel.TelriTia.Data.Engine
 	using System;
 	using System.Runtime.InteropServices;
 	using Borland.Delphi;
-	using Borland.Delphi.System;
 	using Evberel.TelriTia.Data.Engine.Units;
 	
 	[Borland.Delphi.TUnitName("Evberel.TelriTia.Data.Engine.edbconfig")]
@@ -81,180 +80,180 @@ namespace Evberel.TelriTia.Data.Engine
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "TABLE_CAT";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 40;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "TABLE_SCHEM";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 40;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "TABLE_NAME";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 40;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "COLUMN_NAME";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 40;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "DATA_TYPE";
-				TextColumn.DataType = TEDBDataType.ddInt32;
+				TextColumn.DataType = EDBDataType.dtInt32;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "TYPE_NAME";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 30;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "COLUMN_SIZE";
-				TextColumn.DataType = TEDBDataType.ddInt64;
+				TextColumn.DataType = EDBDataType.dtInt64;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "BUFFER_LENGTH";
-				TextColumn.DataType = TEDBDataType.ddInt64;
+				TextColumn.DataType = EDBDataType.dtInt64;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "DECIMAL_DIGITS";
-				TextColumn.DataType = TEDBDataType.ddInt32;
+				TextColumn.DataType = EDBDataType.dtInt32;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "NUM_PREC_RADIX";
-				TextColumn.DataType = TEDBDataType.ddInt32;
+				TextColumn.DataType = EDBDataType.dtInt32;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "NULLABLE";
-				TextColumn.DataType = TEDBDataType.ddInt32;
+				TextColumn.DataType = EDBDataType.dtInt32;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				// Wide memo columns hold text of unbounded length, so the 40-character limit on
 				// names does not apply to them.
 				TextColumn.Name = "REMARKS";
-				TextColumn.DataType = TEDBDataType.ddFormattedMemo;
-				TextColumn.SubType = TEDBMemoSubType.mtWide;
+				TextColumn.DataType = EDBDataType.dtBlob;
+				TextColumn.SubType = TEDBDataSubType.stClob;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "COLUMN_DEF";
-				TextColumn.DataType = TEDBDataType.ddFormattedMemo;
-				TextColumn.SubType = TEDBMemoSubType.mtWide;
+				TextColumn.DataType = EDBDataType.dtBlob;
+				TextColumn.SubType = TEDBDataSubType.stClob;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "SQL_DATA_TYPE";
-				TextColumn.DataType = TEDBDataType.ddInt32;
+				TextColumn.DataType = EDBDataType.dtInt32;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "SQL_DATETIME_SUB";
-				TextColumn.DataType = TEDBDataType.ddInt32;
+				TextColumn.DataType = EDBDataType.dtInt32;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "CHAR_OCTET_LENGTH";
-				TextColumn.DataType = TEDBDataType.ddInt64;
+				TextColumn.DataType = EDBDataType.dtInt64;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				// This is Int64 here but Int32 in SQLStatistics. Code that reads both tables must
 				// not assume one width.
 				TextColumn.Name = "ORDINAL_POSITION";
-				TextColumn.DataType = TEDBDataType.ddInt64;
+				TextColumn.DataType = EDBDataType.dtInt64;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				// Three characters is just enough for the ODBC values YES and NO. A longer value
 				// would not fit.
 				TextColumn.Name = "IS_NULLABLE";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 3;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "COLLATION";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 40;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "BLOB_COMPRESSION";
-				TextColumn.DataType = TEDBDataType.ddInt64;
+				TextColumn.DataType = EDBDataType.dtInt64;
 				TableToUse.Columns.Add(TextColumn);
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "GENERATED";
-				TextColumn.DataType = TEDBDataType.ddBoolean;
+				TextColumn.DataType = EDBDataType.dtBoolean;
 				TableToUse.Columns.Add(TextColumn);
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "GENERATED_WHEN";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 15;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "GENERATE_EXPR";
-				TextColumn.DataType = TEDBDataType.ddFormattedMemo;
-				TextColumn.SubType = TEDBMemoSubType.mtWide;
+				TextColumn.DataType = EDBDataType.dtBlob;
+				TextColumn.SubType = TEDBDataSubType.stClob;
 				TableToUse.Columns.Add(TextColumn);
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "IDENTITY";
-				TextColumn.DataType = TEDBDataType.ddBoolean;
+				TextColumn.DataType = EDBDataType.dtBoolean;
 				TableToUse.Columns.Add(TextColumn);
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "IDENTITY_SEED";
-				TextColumn.DataType = TEDBDataType.ddInt64;
+				TextColumn.DataType = EDBDataType.dtInt64;
 				TableToUse.Columns.Add(TextColumn);
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "IDENTITY_INCREMENT";
-				TextColumn.DataType = TEDBDataType.ddInt64;
+				TextColumn.DataType = EDBDataType.dtInt64;
 				TableToUse.Columns.Add(TextColumn);
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "COMPUTED";
-				TextColumn.DataType = TEDBDataType.ddBoolean;
+				TextColumn.DataType = EDBDataType.dtBoolean;
 				TableToUse.Columns.Add(TextColumn);
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "COMPUTE_EXPR";
-				TextColumn.DataType = TEDBDataType.ddFormattedMemo;
-				TextColumn.SubType = TEDBMemoSubType.mtWide;
+				TextColumn.DataType = EDBDataType.dtBlob;
+				TextColumn.SubType = TEDBDataSubType.stClob;
 				TableToUse.Columns.Add(TextColumn);
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "ORIGIN";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 120;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 
 				ODBCIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				ODBCIndex.Name = "ODBC";
-				ODBCIndex.IndexType = TEDBIndexType.itBTree;
+				ODBCIndex.IndexType = TEDBIndexType.itNormal;
 				
 				IndexColumn = ODBCIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				// Key columns are picked by position, so inserting, removing or moving a column
@@ -282,7 +281,7 @@ namespace Evberel.TelriTia.Data.Engine
 				ODBCIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				// Single-column index for lookups by table name alone. Position 3 is TABLE_NAME.
 				ODBCIndex.Name = "TABLE_NAME";
-				ODBCIndex.IndexType = TEDBIndexType.itBTree;
+				ODBCIndex.IndexType = TEDBIndexType.itNormal;
 				
 				IndexColumn = ODBCIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				IndexColumn.SourceColumn = TableToUse.Columns[3];
@@ -293,7 +292,7 @@ namespace Evberel.TelriTia.Data.Engine
 				ODBCIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				// Position 4 is COLUMN_NAME.
 				ODBCIndex.Name = "COLUMN_NAME";
-				ODBCIndex.IndexType = TEDBIndexType.itBTree;
+				ODBCIndex.IndexType = TEDBIndexType.itNormal;
 				
 				IndexColumn = ODBCIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				IndexColumn.SourceColumn = TableToUse.Columns[4];
@@ -399,51 +398,51 @@ namespace Evberel.TelriTia.Data.Engine
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "SCOPE";
-				TextColumn.DataType = TEDBDataType.ddInt32;
+				TextColumn.DataType = EDBDataType.dtInt32;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "COLUMN_NAME";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 40;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "DATA_TYPE";
-				TextColumn.DataType = TEDBDataType.ddInt32;
+				TextColumn.DataType = EDBDataType.dtInt32;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "TYPE_NAME";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 30;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "COLUMN_SIZE";
-				TextColumn.DataType = TEDBDataType.ddInt64;
+				TextColumn.DataType = EDBDataType.dtInt64;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "BUFFER_LENGTH";
-				TextColumn.DataType = TEDBDataType.ddInt64;
+				TextColumn.DataType = EDBDataType.dtInt64;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "DECIMAL_DIGITS";
-				TextColumn.DataType = TEDBDataType.ddInt32;
+				TextColumn.DataType = EDBDataType.dtInt32;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "PSEUDO_COLUMN";
-				TextColumn.DataType = TEDBDataType.ddInt32;
+				TextColumn.DataType = EDBDataType.dtInt32;
 				TableToUse.Columns.Add(TextColumn);
 
 				ODBCIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				ODBCIndex.Name = "ODBC";
-				ODBCIndex.IndexType = TEDBIndexType.itBTree;
+				ODBCIndex.IndexType = TEDBIndexType.itNormal;
 				
 				IndexColumn = ODBCIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				// Position 1 is SCOPE, the only sort key ODBC sets for SQLSpecialColumns results.
@@ -456,7 +455,7 @@ namespace Evberel.TelriTia.Data.Engine
 				ODBCIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				// Position 2 is COLUMN_NAME.
 				ODBCIndex.Name = "COLUMN_NAME";
-				ODBCIndex.IndexType = TEDBIndexType.itBTree;
+				ODBCIndex.IndexType = TEDBIndexType.itNormal;
 
 				IndexColumn = ODBCIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				IndexColumn.SourceColumn = TableToUse.Columns[2];
@@ -559,58 +558,58 @@ namespace Evberel.TelriTia.Data.Engine
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "TABLE_CAT";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 40;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "TABLE_SCHEM";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 40;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "TABLE_NAME";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 40;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 				
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "NON_UNIQUE";
-				TextColumn.DataType = TEDBDataType.ddInt32;
+				TextColumn.DataType = EDBDataType.dtInt32;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "INDEX_QUALIFIER";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 40;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "INDEX_NAME";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 40;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "TYPE";
-				TextColumn.DataType = TEDBDataType.ddInt32;
+				TextColumn.DataType = EDBDataType.dtInt32;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				// This is Int32 here while SQLColumns stores ORDINAL_POSITION as Int64.
 				TextColumn.Name = "ORDINAL_POSITION";
-				TextColumn.DataType = TEDBDataType.ddInt32;
+				TextColumn.DataType = EDBDataType.dtInt32;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "COLUMN_NAME";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 40;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
@@ -618,71 +617,71 @@ namespace Evberel.TelriTia.Data.Engine
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				// A single fixed-width character, enough for the ODBC values A and D.
 				TextColumn.Name = "ASC_OR_DESC";
-				TextColumn.DataType = TEDBDataType.ddString;
-				TextColumn.SubType = TEDBStringSubType.stFixedChar;
+				TextColumn.DataType = EDBDataType.dtString;
+				TextColumn.SubType = TEDBDataSubType.stFixed;
 				TextColumn.Length = 1;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "CARDINALITY";
-				TextColumn.DataType = TEDBDataType.ddInt64;
+				TextColumn.DataType = EDBDataType.dtInt64;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "PAGES";
-				TextColumn.DataType = TEDBDataType.ddInt64;
+				TextColumn.DataType = EDBDataType.dtInt64;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "FILTER_CONDITION";
 				// This is the only string column in these tables declared without IgnoreCase. No
 				// index uses it.
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 60;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "COLLATION";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 40;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "REMARKS";
-				TextColumn.DataType = TEDBDataType.ddFormattedMemo;
-				TextColumn.SubType = TEDBMemoSubType.mtWide;
+				TextColumn.DataType = EDBDataType.dtBlob;
+				TextColumn.SubType = TEDBDataSubType.stClob;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "OWNER_CONSTRAINT";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 40;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "INDEXED_WORD_LENGTH";
-				TextColumn.DataType = TEDBDataType.ddInt64;
+				TextColumn.DataType = EDBDataType.dtInt64;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "FILTER_TYPE_COLUMN";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 40;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 
 				TextColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				TextColumn.Name = "WORD_GENERATOR";
-				TextColumn.DataType = TEDBDataType.ddString;
+				TextColumn.DataType = EDBDataType.dtString;
 				TextColumn.Length = 40;
 				TextColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(TextColumn);
 
 				ODBCIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				ODBCIndex.Name = "ODBC";
-				ODBCIndex.IndexType = TEDBIndexType.itBTree;
+				ODBCIndex.IndexType = TEDBIndexType.itNormal;
 
 				IndexColumn = ODBCIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				// Key columns are picked by position, not by name, and out of list order. Counting
@@ -714,7 +713,7 @@ namespace Evberel.TelriTia.Data.Engine
 				ODBCIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				// Position 3 is TABLE_NAME.
 				ODBCIndex.Name = "TABLE_NAME";
-				ODBCIndex.IndexType = TEDBIndexType.itBTree;
+				ODBCIndex.IndexType = TEDBIndexType.itNormal;
 
 				IndexColumn = ODBCIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				IndexColumn.SourceColumn = TableToUse.Columns[3];
@@ -725,7 +724,7 @@ namespace Evberel.TelriTia.Data.Engine
 				ODBCIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				// Position 6 is INDEX_NAME.
 				ODBCIndex.Name = "INDEX_NAME";
-				ODBCIndex.IndexType = TEDBIndexType.itBTree;
+				ODBCIndex.IndexType = TEDBIndexType.itNormal;
 
 				IndexColumn = ODBCIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				IndexColumn.SourceColumn = TableToUse.Columns[6];
@@ -736,7 +735,7 @@ namespace Evberel.TelriTia.Data.Engine
 				ODBCIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				// Position 9 is COLUMN_NAME.
 				ODBCIndex.Name = "COLUMN_NAME";
-				ODBCIndex.IndexType = TEDBIndexType.itBTree;
+				ODBCIndex.IndexType = TEDBIndexType.itNormal;
 
 				IndexColumn = ODBCIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				IndexColumn.SourceColumn = TableToUse.Columns[9];

@@ -5,10 +5,6 @@ namespace Evberel.TelriTia.Data.Engine
 	using System.Security.Cryptography;
 	using System.IO.Compression;
 	using Borland.Delphi;
-	using Borland.Delphi.System;
-	using Borland.Vcl;
-	using Borland.Vcl.SysUtils;
-	using Borland.Delphi.Classes;
 	using Literal = System.String;
 	using TOverflow = System.Exception;
 	using Evberel.TelriTia.Data.Engine.Units;
@@ -146,6 +142,23 @@ namespace Evberel.TelriTia.Data.Engine
 				throw new EEDBException(301, edbstring.FormatString("Cannot unlock the %s %s in the %s %s for %s access", new string[]{TypeName, FName, ParentTypeName, ParentName, edbconfig.TEDBLockTypeNames[(int) LockType]}));
 			else
 				throw new EEDBException(301, edbstring.FormatString("Cannot unlock the %s %s for %s access", new string[]{TypeName, FName, edbconfig.TEDBLockTypeNames[(int) LockType]}));
+		}
+		/// <summary>
+		/// Records in LockState that the lock manager now holds a lock of this type on the object.
+		/// The state bit of a lock type is the type's ordinal less one, as ltNone has no bit.
+		/// </summary>
+		public virtual void  Lock(TEDBLockType LockType)
+		{
+			if (LockType != TEDBLockType.ltNone)
+				FLockState = FLockState | (TEDBLockStates) (1 << ((int) LockType - 1));
+		}
+		/// <summary>
+		/// Clears the state bit that Lock set for this lock type.
+		/// </summary>
+		public virtual void  Unlock(TEDBLockType LockType)
+		{
+			if (LockType != TEDBLockType.ltNone)
+				FLockState = FLockState & ~(TEDBLockStates) (1 << ((int) LockType - 1));
 		}
 		/// <summary>
 		/// Each transaction lock taken raises this count by one, and DecTransactionLockCount lowers

@@ -4,10 +4,7 @@ using System.Runtime.InteropServices;
 using System.Diagnostics.CodeAnalysis;
 using Microsoft.Win32;
 using Borland.Delphi;
-using Borland.Delphi.Classes;
-using Borland.Delphi.Exceptions;
 using Borland.Delphi.Units;
-using Borland.Vcl;
 using Evberel.TelriTia.Data.Engine.Units;
 
 namespace Evberel.TelriTia.Data.Engine
@@ -73,31 +70,31 @@ namespace Evberel.TelriTia.Data.Engine
 				// four compare without regard to case.
 				Column = (TEDBColumn)(TableToUse.Columns.GetNewObject() as TEDBColumn);
 				Column.Name = "Name";
-				Column.DataType = TEDBTypes.ztString;
+				Column.DataType = EDBDataType.dtString;
 				Column.Length = 40;
 				Column.IgnoreCase = true;
 				TableToUse.Columns.Add(Column);
 				Column = (TEDBColumn)(TableToUse.Columns.GetNewObject() as TEDBColumn);
 				Column.Name = "Privilege";
-				Column.DataType = TEDBTypes.ztString;
+				Column.DataType = EDBDataType.dtString;
 				Column.Length = 15;
 				Column.IgnoreCase = true;
 				TableToUse.Columns.Add(Column);
 				Column = (TEDBColumn)(TableToUse.Columns.GetNewObject() as TEDBColumn);
 				Column.Name = "GrantedTo";
-				Column.DataType = TEDBTypes.ztString;
+				Column.DataType = EDBDataType.dtString;
 				Column.Length = 40;
 				Column.IgnoreCase = true;
 				TableToUse.Columns.Add(Column);
 				Column = (TEDBColumn)(TableToUse.Columns.GetNewObject() as TEDBColumn);
 				Column.Name = "GrantedBy";
-				Column.DataType = TEDBTypes.ztString;
+				Column.DataType = EDBDataType.dtString;
 				Column.Length = 40;
 				Column.IgnoreCase = true;
 				TableToUse.Columns.Add(Column);
 				Index = (TEDBIndex)(TableToUse.Indexes.GetNewObject() as TEDBIndex);
 				Index.Name = "Name";
-				Index.IndexType = TEDBIndexTypes.stHash;
+				Index.IndexType = TEDBIndexType.itNormal;
 				IndexColumns = (TEDBIndexColumns)Index.IndexColumns;
 				TEDBIndexColumn iTEDBIndexColumn = (TEDBIndexColumn)(IndexColumns.GetNewObject() as TEDBIndexColumn);
 				// Columns[1] is meant to be the Name column added first; whether the collection
@@ -108,7 +105,7 @@ namespace Evberel.TelriTia.Data.Engine
 				TableToUse.Indexes.Add(Index);
 				Index = (TEDBIndex)(TableToUse.Indexes.GetNewObject() as TEDBIndex);
 				Index.Name = "GrantedTo";
-				Index.IndexType = TEDBIndexTypes.stHash;
+				Index.IndexType = TEDBIndexType.itNormal;
 				IndexColumns = (TEDBIndexColumns)Index.IndexColumns;
 				iTEDBIndexColumn = (TEDBIndexColumn)(IndexColumns.GetNewObject() as TEDBIndexColumn);
 				// Columns[3] is meant to be GrantedTo, the third column added, on the same
@@ -196,31 +193,31 @@ namespace Evberel.TelriTia.Data.Engine
 				TableToUse.MaxBlobBufferSize = 4096;
 				Column = (TEDBColumn)(TableToUse.Columns.GetNewObject() as TEDBColumn);
 				Column.Name = "Name";
-				Column.DataType = TEDBTypes.ztString;
+				Column.DataType = EDBDataType.dtString;
 				Column.Length = 40;
 				Column.IgnoreCase = true;
 				TableToUse.Columns.Add(Column);
 				Column = (TEDBColumn)(TableToUse.Columns.GetNewObject() as TEDBColumn);
 				Column.Name = "Privilege";
-				Column.DataType = TEDBTypes.ztString;
+				Column.DataType = EDBDataType.dtString;
 				Column.Length = 15;
 				Column.IgnoreCase = true;
 				TableToUse.Columns.Add(Column);
 				Column = (TEDBColumn)(TableToUse.Columns.GetNewObject() as TEDBColumn);
 				Column.Name = "GrantedTo";
-				Column.DataType = TEDBTypes.ztString;
+				Column.DataType = EDBDataType.dtString;
 				Column.Length = 40;
 				Column.IgnoreCase = true;
 				TableToUse.Columns.Add(Column);
 				Column = (TEDBColumn)(TableToUse.Columns.GetNewObject() as TEDBColumn);
 				Column.Name = "GrantedBy";
-				Column.DataType = TEDBTypes.ztString;
+				Column.DataType = EDBDataType.dtString;
 				Column.Length = 40;
 				Column.IgnoreCase = true;
 				TableToUse.Columns.Add(Column);
 				Index = (TEDBIndex)(TableToUse.Indexes.GetNewObject() as TEDBIndex);
 				Index.Name = "Name";
-				Index.IndexType = TEDBIndexTypes.stHash;
+				Index.IndexType = TEDBIndexType.itNormal;
 				IndexColumns = (TEDBIndexColumns)Index.IndexColumns;
 				TEDBIndexColumn iTEDBIndexColumn = (TEDBIndexColumn)(IndexColumns.GetNewObject() as TEDBIndexColumn);
 				// Same Columns[1] as the procedure table, meant to be the Name column.
@@ -229,7 +226,7 @@ namespace Evberel.TelriTia.Data.Engine
 				TableToUse.Indexes.Add(Index);
 				Index = (TEDBIndex)(TableToUse.Indexes.GetNewObject() as TEDBIndex);
 				Index.Name = "GrantedTo";
-				Index.IndexType = TEDBIndexTypes.stHash;
+				Index.IndexType = TEDBIndexType.itNormal;
 				IndexColumns = (TEDBIndexColumns)Index.IndexColumns;
 				iTEDBIndexColumn = (TEDBIndexColumn)(IndexColumns.GetNewObject() as TEDBIndexColumn);
 				// Same Columns[3] as the procedure table, meant to be GrantedTo.

@@ -1,6 +1,5 @@
-using LVDefinition = Evberel.TelriTia.Data.Engine.TEDBColumnDef;
-using RVDefinition = Evberel.TelriTia.Data.Engine.TEDBIndexColumnDef;
-using EvberelVariant = Evberel.TelriTia.Data.TEDBVariant;
+using LVDefinition = Evberel.TelriTia.Data.Engine.EDBDataType;
+using RVDefinition = Evberel.TelriTia.Data.Engine.TEDBIndexType;
 using Borland.Delphi;
 using System;
 using System.ComponentModel;
@@ -90,18 +89,18 @@ namespace Evberel.TelriTia.Data.Engine
 				LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				LColumn.Name = "Description";
 				LColumn.DataType = LVDefinition.dtBlob;
-				LColumn.SubType = LVDefinition.dtlNarrative;
+				LColumn.SubType = TEDBDataSubType.stClob;
 				TableToUse.Columns.Add(LColumn);
 				LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				LColumn.Name = "Attributes";
 				LColumn.DataType = LVDefinition.dtBlob;
-				LColumn.SubType = LVDefinition.dtlNarrative;
+				LColumn.SubType = TEDBDataSubType.stClob;
 				TableToUse.Columns.Add(LColumn);
 				LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				// The version is stored as a double with a scale of 2, so a value such as 1.5 is
 				// kept as 1.50.
 				LColumn.Name = "Version";
-				LColumn.DataType = LVDefinition.dtDouble;
+				LColumn.DataType = LVDefinition.dtFloat;
 				LColumn.Scale = 2;
 				TableToUse.Columns.Add(LColumn);
 				LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
@@ -133,10 +132,10 @@ namespace Evberel.TelriTia.Data.Engine
 				LColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(LColumn);
 				// Interval, DayNumber and the schedule dates and times describe when the job runs.
-				// Interval is unsigned, so it cannot hold a negative value.
+				// Interval is stored as a plain 32-bit integer.
 				LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				LColumn.Name = "Interval";
-				LColumn.DataType = LVDefinition.dtUInt32;
+				LColumn.DataType = LVDefinition.dtInt32;
 				TableToUse.Columns.Add(LColumn);
 				LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				LColumn.Name = "Days";
@@ -146,7 +145,7 @@ namespace Evberel.TelriTia.Data.Engine
 				TableToUse.Columns.Add(LColumn);
 				LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				LColumn.Name = "DayNumber";
-				LColumn.DataType = LVDefinition.dtUInt32;
+				LColumn.DataType = LVDefinition.dtInt32;
 				TableToUse.Columns.Add(LColumn);
 				LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				LColumn.Name = "DayOfMonth";
@@ -171,7 +170,7 @@ namespace Evberel.TelriTia.Data.Engine
 				LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				LColumn.Name = "Definition";
 				LColumn.DataType = LVDefinition.dtBlob;
-				LColumn.SubType = LVDefinition.dtlNarrative;
+				LColumn.SubType = TEDBDataSubType.stClob;
 				TableToUse.Columns.Add(LColumn);
 				LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				// LastRun and NextRun hold scheduler state alongside the job definition, so they
@@ -190,19 +189,19 @@ namespace Evberel.TelriTia.Data.Engine
 				LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				LColumn.Name = "CreateSQL";
 				LColumn.DataType = LVDefinition.dtBlob;
-				LColumn.SubType = LVDefinition.dtlNarrative;
+				LColumn.SubType = TEDBDataSubType.stClob;
 				LColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(LColumn);
 				LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				LColumn.Name = "DropSQL";
 				LColumn.DataType = LVDefinition.dtBlob;
-				LColumn.SubType = LVDefinition.dtlNarrative;
+				LColumn.SubType = TEDBDataSubType.stClob;
 				LColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(LColumn);
 				TEDBIndex LIndex;
 				LIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				LIndex.Name = "Name";
-				LIndex.IndexType = RVDefinition.ixDefault;
+				LIndex.IndexType = RVDefinition.itNormal;
 				TEDBIndexColumn LIndexColumn;
 				LIndexColumn = LIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				// Columns[1] is "Name". Jobs are indexed by name only.

@@ -1,6 +1,5 @@
-using LVDefinition = Evberel.TelriTia.Data.Engine.TEDBColumnDef;
-using RVDefinition = Evberel.TelriTia.Data.Engine.TEDBIndexColumnDef;
-using EvberelVariant = Evberel.TelriTia.Data.TEDBVariant;
+using LVDefinition = Evberel.TelriTia.Data.Engine.EDBDataType;
+using RVDefinition = Evberel.TelriTia.Data.Engine.TEDBIndexType;
 using Borland.Delphi;
 using System;
 using System.ComponentModel;

@@ -1,6 +1,5 @@
-using LVDefinition = Evberel.TelriTia.Data.Engine.TEDBColumnDef;
-using RVDefinition = Evberel.TelriTia.Data.Engine.TEDBIndexColumnDef;
-using EvberelVariant = Evberel.TelriTia.Data.TEDBVariant;
+using LVDefinition = Evberel.TelriTia.Data.Engine.EDBDataType;
+using RVDefinition = Evberel.TelriTia.Data.Engine.TEDBIndexType;
 using Borland.Delphi;
 using System;
 using System.ComponentModel;
@@ -123,19 +122,19 @@ namespace Evberel.TelriTia.Data.Engine
 				LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				LColumn.Name = "CreateSQL";
 				LColumn.DataType = LVDefinition.dtBlob;
-				LColumn.SubType = LVDefinition.dtlNarrative;
+				LColumn.SubType = TEDBDataSubType.stClob;
 				LColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(LColumn);
 				LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				LColumn.Name = "DropSQL";
 				LColumn.DataType = LVDefinition.dtBlob;
-				LColumn.SubType = LVDefinition.dtlNarrative;
+				LColumn.SubType = TEDBDataSubType.stClob;
 				LColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(LColumn);
 				TEDBIndex LIndex;
 				LIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				LIndex.Name = "Name";
-				LIndex.IndexType = RVDefinition.ixDefault;
+				LIndex.IndexType = RVDefinition.itNormal;
 				TEDBIndexColumn LIndexColumn;
 				LIndexColumn = LIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				// Columns[1] is "Name", the first column added. This shows the collection is
@@ -145,7 +144,7 @@ namespace Evberel.TelriTia.Data.Engine
 				TableToUse.Indexes.Add(LIndex);
 				LIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				LIndex.Name = "GrantedTo";
-				LIndex.IndexType = RVDefinition.ixDefault;
+				LIndex.IndexType = RVDefinition.itNormal;
 				LIndexColumn = LIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				// Columns[2] is "GrantedTo", so grants can be looked up by the user who received
 				// them.

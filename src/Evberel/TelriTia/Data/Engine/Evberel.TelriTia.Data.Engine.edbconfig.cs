@@ -3,7 +3,6 @@ namespace Evberel.TelriTia.Data.Engine
 	using Evberel.TelriTia.Data.Engine.Units;
 	using Borland.Delphi;
 	using System;
-	using Borland.Delphi.Exceptions;
 	using System.ComponentModel;
   using System.Runtime.InteropServices;
 	using System.Runtime.CompilerServices;

@@ -1,6 +1,14 @@
 namespace Evberel.TelriTia.Data.Engine
 {
 	/// <summary>
+	/// Values of TEDBRowsetRow.Status, a byte: a deleted row keeps its slot with status 1.
+	/// </summary>
+	public static class TEDBRowsetRowStatus
+	{
+		public const byte rsDeleted = 1;
+	}
+
+	/// <summary>
 	/// <para>
 	/// <para>The base class for all local instances of the TelriTia data access provider used to manage tables.</para>
 	/// </para>
@@ -159,7 +167,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// FKeyValues are filled from the given row before the search. A search result of 0 means
 		/// an exact key match. With AssignRow false the call only tests whether the key exists.
 		/// </summary>
-		protected internal bool GetRowForKey(TEDBRowsetRow ExistingRow, TEDBRowsetRowValues ExistingRowValues, int IndexNumber, [System.Runtime.InteropServices.DefaultParameterValue(true)] bool AssignRow)
+		protected internal bool GetRowForKey(TEDBRowsetRow ExistingRow, TEDBRowsetRowValues ExistingRowValues, int IndexNumber, bool AssignRow = true)
 		{
 			SetKeyValues(ExistingRowValues, IndexNumber, false);
 			TEDBIndexNavigator index = FIndexNavigators[IndexNumber];
@@ -221,7 +229,7 @@ namespace Evberel.TelriTia.Data.Engine
 			}
 		}
 		
-		protected internal override void InsertRow(TEDBRowValues NewRowValues, ref int NewRowNumber, ref int NewRowVersion, ref int NewRowUpdateCounter, [System.Runtime.InteropServices.DefaultParameterValue(false)] bool KeepExistingValues)
+		protected internal override void InsertRow(TEDBRowValues NewRowValues, ref int NewRowNumber, ref int NewRowVersion, ref int NewRowUpdateCounter, bool KeepExistingValues = false)
 		{
 			LockObject(TEDBLockType.ltTransaction);
 			try
@@ -776,7 +784,7 @@ namespace Evberel.TelriTia.Data.Engine
 			return result;
 		}
 		
-		protected internal void LogVerifyMessage([System.Runtime.InteropServices.In] string Msg, [System.Runtime.InteropServices.DefaultParameterValue(null)] Evberel.TelriTia.Data.Engine.TEDBConfigObject SubObject, [System.Runtime.InteropServices.DefaultParameterValue(false)] bool ErrorFixed)
+		protected internal void LogVerifyMessage([System.Runtime.InteropServices.In] string Msg, Evberel.TelriTia.Data.Engine.TEDBConfigObject SubObject = null, bool ErrorFixed = false)
 		{
 			Evberel.TelriTia.Data.Engine.TEDBLocalSessionManager sessionManager = DatabaseManager.SessionManager;
 			if ( SubObject != null )
@@ -903,7 +911,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// <para>Checks the configuration, information and the table's row, index and blob files for changes and indicates whether changes were found.</para>
 		/// </para>
 		/// </summary>
-		public override bool CheckForChanges([System.Runtime.InteropServices.DefaultParameterValue(false)] bool ManualRefresh)
+		public override bool CheckForChanges(bool ManualRefresh = false)
 		{
 			bool result = CheckConfigLoad(ManualRefresh);
 			if ( !result )

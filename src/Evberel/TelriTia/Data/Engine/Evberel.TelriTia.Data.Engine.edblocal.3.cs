@@ -229,7 +229,7 @@ namespace Evberel.TelriTia.Data.Engine {
     /// LocalOnly rejects stores of type 2. The read lock covers only the lookup and the open, so
     /// the returned manager outlives it and must be passed to CloseStore.
     /// </summary>
-    public override TEDBStoreManager OpenStore([In]string StoreName, [DefaultParameterValue(TEDBLockType.ltShared)]TEDBLockType StoreLockType, [DefaultParameterValue(false)]bool LocalOnly) {
+    public override TEDBStoreManager OpenStore([In]string StoreName, TEDBLockType StoreLockType = TEDBLockType.ltShared, bool LocalOnly = false) {
       TEDBStoreManager result = default;
       try {
         CheckLoggedIn(edbstring.FormatString("OPEN STORE %s", new string[] {StoreName}));
@@ -260,7 +260,7 @@ namespace Evberel.TelriTia.Data.Engine {
       StoreManagerToClose = null;
     }
 
-    public void DropStore([In]string StoreName, [DefaultParameterValue(false)]bool KeepContents) {
+    public void DropStore([In]string StoreName, bool KeepContents = false) {
       CheckLoggedIn(edbstring.FormatString("DROP STORE %s", new string[] {StoreName}));
       CheckAdministrator(edbstring.FormatString("DROP STORE %s", new string[] {StoreName}));
       CheckNotReadOnly(edbstring.FormatString("DROP STORE %s", new string[] {StoreName}));
@@ -335,7 +335,7 @@ namespace Evberel.TelriTia.Data.Engine {
     /// Without a destination store, or with the same store under another name casing, the copy is
     /// delegated to the store manager. The cross-store path streams the file itself.
     /// </summary>
-    public void CopyStoreFile([In]string SourceStoreName, [In]string SourceFileName, [In]string DestFileName, [In, DefaultParameterValue("")]string DestStoreName) {
+    public void CopyStoreFile([In]string SourceStoreName, [In]string SourceFileName, [In]string DestFileName, [In] string DestStoreName = "") {
       TEDBLocalStoreManager SourceStoreManager = (object)OpenStore(SourceStoreName, (TEDBLockType)1, false) as TEDBLocalStoreManager;
       try {
         if (string.IsNullOrEmpty(DestStoreName) || edbstring.SameString(SourceStoreName, DestStoreName)) {

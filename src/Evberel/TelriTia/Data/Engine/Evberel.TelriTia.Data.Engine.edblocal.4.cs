@@ -216,7 +216,9 @@ namespace Evberel.TelriTia.Data.Engine {
                                 // System objects are rejected before any change is made.
                                 LColumn = LMaintenanceTable.Columns.FindByName(LTokenOptions.ArgumentTokens[0].Name, true) as TEDBColumn;
                                 LColumn.CheckSystemObject();
-                                if (LTokenOptions.ArgumentTokens[0].TokenOperator == TEDBTokenOperator.toCOLUMNDEFINITION) {
+                                // A full column definition leaves the operator unset (toNONE);
+                                // single-property changes carry their own operator.
+                                if (LTokenOptions.ArgumentTokens[0].TokenOperator == TEDBTokenOperator.toNONE) {
                                     EvaluateTableColumnAlter(LMaintenanceTable, LColumn, LTokenOptions.ArgumentTokens[0]);
                                 } else {
                                     LTokenOptions1 = LTokenOptions.ArgumentTokens[0];

@@ -2,9 +2,7 @@ using System;
 using System.Text;
 using Borland.Delphi;
 using Borland.Delphi.Units;
-using Evberel.TelriTia.Data.Engine.Classes;
 using Evberel.TelriTia.Data.Engine.Units;
-using Evberel.TelriTia.Data.Engine.System;
 
 namespace Evberel.TelriTia.Data.Engine {
     [TUnitName("Evberel.TelriTia.Data.Engine.edblocal")]

@@ -140,7 +140,7 @@ public class TEDBExecutionManager : IDisposable
     set { FElapsedTime = value; }
   }
 
-  protected internal virtual void AddToPlan([In] string Value, [DefaultParameterValue(true)] bool Wrap)
+  protected internal virtual void AddToPlan([In] string Value, bool Wrap = true)
   {
     StringBuilder B = FExecutionPlanBuilder;
     // A capacity of zero means no text has been reserved yet, so 2048 characters are reserved once

@@ -3,12 +3,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Delphi.Imports;
-using Borland.Vcl;
-using Evberel.TelriTia.Data.Engine.Types;
-using Evberel.TelriTia.Data.Engine.Constants;
-using Evberel.TelriTia.Data.Engine.Delegates;
-using Evberel.TelriTia.Data.Engine.Interfaces;
 using Evberel.TelriTia.Data.Engine.Units;
 
 [Borland.Delphi.TUnitName("Evberel.TelriTia.Data.Engine.edblocal")]

@@ -47,9 +47,9 @@ public class TEDBStatementValue : TEDBReferenceValue
 		// Prepare can be called more than once.
 		UnPrepare();
 		FDatabaseManager = FEvaluator.Context.CurrentDatabaseManager;
-		// The database manager is opened with a local shared lock here and closed again in
+		// The database manager is opened with a shared lock here and closed again in
 		// UnPrepare.
-		FDatabaseManager.Open(TEDBLockType.ltLocalShared);
+		FDatabaseManager.Open(TEDBLockType.ltShared);
 		FStatementManager = FDatabaseManager.PrepareStatement(StatementToPrepare,StartLine,StartColumn) as TEDBLocalStatementManager;
 	}
 

@@ -3,7 +3,6 @@ namespace Evberel.TelriTia.Data.Engine
   #region Using directives.
   using System;
   using Borland.Delphi;
-  using Borland.Vcl;
   using Evberel.TelriTia.Data.Engine.Units;
   using System.Security;
   #endregion

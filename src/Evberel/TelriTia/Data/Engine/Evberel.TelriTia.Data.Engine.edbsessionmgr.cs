@@ -47,6 +47,16 @@ namespace Evberel.TelriTia.Data.Engine
                 object result = null;
                 return result;
             }
+
+            /// <summary>
+            /// Class-reference constructor of an engine session manager; null here for the abstract
+            /// manager.
+            /// </summary>
+            public virtual object xg(TEDBEngineManager EngineManagerToUse, bool AcquireLock)
+            {
+                object result = null;
+                return result;
+            }
         }
 
         internal string FUniqueID;

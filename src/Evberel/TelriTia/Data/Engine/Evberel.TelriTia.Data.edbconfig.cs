@@ -1,6 +1,5 @@
 using System;
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Evberel.TelriTia.Data.Engine.Units;
 namespace Evberel.TelriTia.Data.Engine
 {
@@ -175,49 +174,49 @@ namespace Evberel.TelriTia.Data.Engine
         // column each index keys on.
         NewColumn = ((object)TableToUse.Columns.GetNewObject()) as TEDBColumn;
         ((TEDBColumn)(NewColumn)).Name = "TABLE_CAT" ;
-        ((TEDBColumn)(NewColumn)).DataType = (int)EEvberelDataType.dtString;
+        ((TEDBColumn)(NewColumn)).DataType = (int)EDBDataType.dtString;
         ((TEDBColumn)(NewColumn)).Length = (int)40;
         ((TEDBColumn)(NewColumn)).IgnoreCase = true;
         TableToUse.Columns.Add(((TEDBColumn)(NewColumn)));
         NewColumn = ((object)TableToUse.Columns.GetNewObject()) as TEDBColumn;
         ((TEDBColumn)(NewColumn)).Name = "TABLE_SCHEM" ;
-        ((TEDBColumn)(NewColumn)).DataType = (int)EEvberelDataType.dtString;
+        ((TEDBColumn)(NewColumn)).DataType = (int)EDBDataType.dtString;
         ((TEDBColumn)(NewColumn)).Length = (int)40;
         ((TEDBColumn)(NewColumn)).IgnoreCase = true;
         TableToUse.Columns.Add(((TEDBColumn)(NewColumn)));
         NewColumn = ((object)TableToUse.Columns.GetNewObject()) as TEDBColumn;
         ((TEDBColumn)(NewColumn)).Name = "TABLE_NAME" ;
-        ((TEDBColumn)(NewColumn)).DataType = (int)EEvberelDataType.dtString;
+        ((TEDBColumn)(NewColumn)).DataType = (int)EDBDataType.dtString;
         ((TEDBColumn)(NewColumn)).Length = (int)40;
         ((TEDBColumn)(NewColumn)).IgnoreCase = true;
         TableToUse.Columns.Add(((TEDBColumn)(NewColumn)));
         NewColumn = ((object)TableToUse.Columns.GetNewObject()) as TEDBColumn;
         ((TEDBColumn)(NewColumn)).Name = "COLUMN_NAME" ;
-        ((TEDBColumn)(NewColumn)).DataType = (int)EEvberelDataType.dtString;
+        ((TEDBColumn)(NewColumn)).DataType = (int)EDBDataType.dtString;
         ((TEDBColumn)(NewColumn)).Length = (int)40;
         ((TEDBColumn)(NewColumn)).IgnoreCase = true;
         TableToUse.Columns.Add(((TEDBColumn)(NewColumn)));
         NewColumn = ((object)TableToUse.Columns.GetNewObject()) as TEDBColumn;
         ((TEDBColumn)(NewColumn)).Name = "GRANTOR" ;
-        ((TEDBColumn)(NewColumn)).DataType = (int)EEvberelDataType.dtString;
+        ((TEDBColumn)(NewColumn)).DataType = (int)EDBDataType.dtString;
         ((TEDBColumn)(NewColumn)).Length = (int)40;
         ((TEDBColumn)(NewColumn)).IgnoreCase = true;
         TableToUse.Columns.Add(((TEDBColumn)(NewColumn)));
         NewColumn = ((object)TableToUse.Columns.GetNewObject()) as TEDBColumn;
         ((TEDBColumn)(NewColumn)).Name = "GRANTEE" ;
-        ((TEDBColumn)(NewColumn)).DataType = (int)EEvberelDataType.dtString;
+        ((TEDBColumn)(NewColumn)).DataType = (int)EDBDataType.dtString;
         ((TEDBColumn)(NewColumn)).Length = (int)40;
         ((TEDBColumn)(NewColumn)).IgnoreCase = true;
         TableToUse.Columns.Add(((TEDBColumn)(NewColumn)));
         NewColumn = ((object)TableToUse.Columns.GetNewObject()) as TEDBColumn;
         ((TEDBColumn)(NewColumn)).Name = "PRIVILEGE" ;
-        ((TEDBColumn)(NewColumn)).DataType = (int)EEvberelDataType.dtString;
+        ((TEDBColumn)(NewColumn)).DataType = (int)EDBDataType.dtString;
         ((TEDBColumn)(NewColumn)).Length = (int)15;
         ((TEDBColumn)(NewColumn)).IgnoreCase = true;
         TableToUse.Columns.Add(((TEDBColumn)(NewColumn)));
         NewColumn = ((object)TableToUse.Columns.GetNewObject()) as TEDBColumn;
         ((TEDBColumn)(NewColumn)).Name = "IS_GRANTABLE" ;
-        ((TEDBColumn)(NewColumn)).DataType = (int)EEvberelDataType.dtString;
+        ((TEDBColumn)(NewColumn)).DataType = (int)EDBDataType.dtString;
         ((TEDBColumn)(NewColumn)).Length = (int)3;
         ((TEDBColumn)(NewColumn)).IgnoreCase = true;
         TableToUse.Columns.Add(((TEDBColumn)(NewColumn)));
@@ -225,7 +224,7 @@ namespace Evberel.TelriTia.Data.Engine
         // order of the index columns is the sort order of the index.
         NewIndex = ((object)TableToUse.Indexes.GetNewObject()) as TEDBIndex;
         ((TEDBIndex)(NewIndex)).Name = "ODBC" ;
-        ((TEDBIndex)(NewIndex)).IndexType = (int)EEvberelIndexType.itBTree;
+        ((TEDBIndex)(NewIndex)).IndexType = (int)TEDBIndexType.itNormal;
         NewIndexColumn = ((object)((TEDBIndex)(NewIndex)).IndexColumns.GetNewObject()) as TEDBIndexColumn;
         ((TEDBIndexColumn)(NewIndexColumn)).SourceColumn = ((TEDBColumn)(TableToUse.Columns[1]));
         ((TEDBIndex)(NewIndex)).IndexColumns.Add(((TEDBIndexColumn)(NewIndexColumn)));
@@ -243,14 +242,14 @@ namespace Evberel.TelriTia.Data.Engine
         // position, at 3 and 5.
         NewIndex = ((object)TableToUse.Indexes.GetNewObject()) as TEDBIndex;
         ((TEDBIndex)(NewIndex)).Name = "TABLE_NAME" ;
-        ((TEDBIndex)(NewIndex)).IndexType = (int)EEvberelIndexType.itBTree;
+        ((TEDBIndex)(NewIndex)).IndexType = (int)TEDBIndexType.itNormal;
         NewIndexColumn = ((object)((TEDBIndex)(NewIndex)).IndexColumns.GetNewObject()) as TEDBIndexColumn;
         ((TEDBIndexColumn)(NewIndexColumn)).SourceColumn = ((TEDBColumn)(TableToUse.Columns[3]));
         ((TEDBIndex)(NewIndex)).IndexColumns.Add(((TEDBIndexColumn)(NewIndexColumn)));
         TableToUse.Indexes.Add(((TEDBIndex)(NewIndex)));
         NewIndex = ((object)TableToUse.Indexes.GetNewObject()) as TEDBIndex;
         ((TEDBIndex)(NewIndex)).Name = "GRANTEE" ;
-        ((TEDBIndex)(NewIndex)).IndexType = (int)EEvberelIndexType.itBTree;
+        ((TEDBIndex)(NewIndex)).IndexType = (int)TEDBIndexType.itNormal;
         NewIndexColumn = ((object)((TEDBIndex)(NewIndex)).IndexColumns.GetNewObject()) as TEDBIndexColumn;
         ((TEDBIndexColumn)(NewIndexColumn)).SourceColumn = ((TEDBColumn)(TableToUse.Columns[5]));
         ((TEDBIndex)(NewIndex)).IndexColumns.Add(((TEDBIndexColumn)(NewIndexColumn)));

@@ -99,13 +99,13 @@ namespace Evberel.TelriTia.Data.Engine
 		
 		[System.Runtime.InteropServices.ComVisible(false)]
         [CLSCompliant(false)]
-		public class sw : TEDBCommsManager.lg
+		public class sw : TEDBCommsManager.TEDBCommsManagerMeta
 		{
 			public static sw apj;
 			public sw() : base()
 			{
 				FInstanceTypeHandle = typeof(TEDBServerCommsManager).TypeHandle;
-				FClassParent = TEDBCommsManager.lg.ahu;
+				FClassParent = TEDBCommsManager.TEDBCommsManagerMeta.CommsManagerMeta;
 			}
             static sw()
             {
@@ -206,13 +206,13 @@ namespace Evberel.TelriTia.Data.Engine
 		
 		[System.Runtime.InteropServices.ComVisible(false)]
         [CLSCompliant(false)]
-		public class ta : TEDBEngineLargeOSFileManager.ko
+		public class ta : TEDBEngineLargeOSFileManager.Meta
 		{
 			public static ta apn;
 			public ta() : base()
 			{
 				FInstanceTypeHandle = typeof(TEDBServerEngineLargeOSFileManager).TypeHandle;
-				FClassParent = TEDBEngineLargeOSFileManager.ko.ahc;
+				FClassParent = TEDBEngineLargeOSFileManager.Meta.Instance;
 			}
             static ta()
             {

@@ -25,7 +25,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// </summary>
 		internal void CheckForPrimaryKey(TEDBCursor CursorToCache)
 		{
-			int P = CursorToCache.Indexes.GetIndexNumberForType(TEDBIndexType.PrimaryKey);
+			int P = CursorToCache.Indexes.GetIndexNumberForType(TEDBIndexType.itPrimaryKey);
 			if (P != -1)
 			{
 				// A one-column key whose source column is at position 0 is rejected the same way
@@ -128,7 +128,7 @@ namespace Evberel.TelriTia.Data.Engine
 				// so the cache leaves no shared or logged state.
 				LCacheSessionManager.Settings.ConfigMemory = true;
 				LCacheSessionManager.Settings.ConfigMemorySessionIsolation = true;
-				LCacheSessionManager.Settings.LogCategories = TEDBLogCategoryType.NoLogging;
+				LCacheSessionManager.Settings.LogCategories = 0;
 				((TEDBLocalSessionManager) (LCacheSessionManager)).Open(FEngineManager.Environment.ComputerName + ":" + Engine.Units.edbstring.IntToString(FEngineManager.Environment.ProcessID), "CacheManager", "Cache Manager Session");
 				// System user login must follow Open; Close logs out before closing.
 				LCacheSessionManager.LoginSystemUser();
@@ -226,7 +226,7 @@ namespace Evberel.TelriTia.Data.Engine
 			TEDBMemoryStream SourceStream = new TEDBMemoryStream(CursorToCache.CharacterSet);
 			try
 			{
-				LocalTable = (((TEDBCursor) (CacheCursor)).TableManager as TEDBTableManager).Table;
+				LocalTable = (((TEDBLocalCursor) (CacheCursor)).TableManager as TEDBTableManager).Table;
 				LocalTable.IsPublished = false;
 				LocalTable.LoadingCache = true;
 				try
@@ -241,7 +241,7 @@ namespace Evberel.TelriTia.Data.Engine
 				{
 					// The table is looked up again so the flags are reset on the cursor's current
 					// table.
-					LocalTable = (((TEDBCursor) (CacheCursor)).TableManager as TEDBTableManager).Table;
+					LocalTable = (((TEDBLocalCursor) (CacheCursor)).TableManager as TEDBTableManager).Table;
 					LocalTable.LoadingCache = false;
 					LocalTable.IsPublished = true;
 				}
@@ -260,7 +260,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// </summary>
 		public void  GetUpdatesForCursor(TEDBIndexedLocalCursor CacheCursor, TEDBMemoryStream TargetStream, bool WriteSize = false)
 		{
-			(((TEDBCursor) (CacheCursor)).TableManager as TEDBTableManager).SaveUpdatesToStream(TargetStream, WriteSize);
+			(((TEDBLocalCursor) (CacheCursor)).TableManager as TEDBTableManager).SaveUpdatesToStream(TargetStream, WriteSize);
 		}
 		
 		/// <summary>
@@ -269,7 +269,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// </summary>
 		public void  DiscardUpdatesForCursor(TEDBIndexedLocalCursor CacheCursor)
 		{
-			(((TEDBCursor) (CacheCursor)).TableManager as TEDBTableManager).EmptyUpdates();
+			(((TEDBLocalCursor) (CacheCursor)).TableManager as TEDBTableManager).EmptyUpdates();
 		}
 		
 		public void Free()

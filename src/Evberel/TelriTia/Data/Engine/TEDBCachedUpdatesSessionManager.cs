@@ -118,7 +118,7 @@ namespace Evberel.TelriTia.Data.Engine
 		internal void  OpenCacheDatabase()
 		{
 			FCacheDatabaseManager = GetDatabaseManager(Config.CacheDatabase);
-			FCacheDatabaseManager.Open(TEDBLockType.DataLock);
+			FCacheDatabaseManager.Open(TEDBLockType.ltShared);
 		}
 		
 		internal void  CloseCacheDatabase()

@@ -6,6 +6,11 @@ using System.ComponentModel;
 namespace Evberel.TelriTia.Data.Engine
 {
 	/// <summary>
+	/// Raised when a catalog takes a temporary view into its schema.
+	/// </summary>
+	public delegate void TEDBAddTemporaryViewEvent(TEDBView ViewToAdd);
+
+	/// <summary>
 	/// Catalog
 	/// </summary>
 	/// <remarks>
@@ -1002,7 +1007,7 @@ namespace Evberel.TelriTia.Data.Engine
 		public int GetNextID()
 		{
 			int Result = default(int);
-			FLastID = Evberel.TelriTia.Data.Engine.Units.edbmath.WrapIncInteger(ref FLastID, 1);
+			FLastID = Evberel.TelriTia.Data.Engine.Units.edbmath.WrapIncInteger(FLastID, 1);
 			Result = FLastID;
 			FModified = true;
 			return Result;
@@ -1368,9 +1373,8 @@ namespace Evberel.TelriTia.Data.Engine
 			bool Result = default(bool);
 			TEDBTokenOperator tmp0;
 			tmp0 = QueryToken.ArgumentTokens[1].TokenOperator;
-			// True for join operators that fall inside the enumeration ranges between these
-			// boundaries, so the code depends on the declared order of TEDBTokenOperator.
-			if ((tmp0 >= TEDBTokenOperator.toLEFTSEMIJOIN) && ((tmp0 < TEDBTokenOperator.toRIGHTJOIN) || ((tmp0 >= TEDBTokenOperator.toEXCEPTMERGE) && ((tmp0 < TEDBTokenOperator.toCROSSJOIN) || ((tmp0 >= TEDBTokenOperator.toRIGHTANTISEMIJOIN) && (tmp0 < TEDBTokenOperator.toRIGHTEXCLUSIVEJOIN))))))
+			// True when the query is one input of a UNION, EXCEPT or INTERSECT, with or without ALL.
+			if ((tmp0 == TEDBTokenOperator.toUNION) || (tmp0 == TEDBTokenOperator.toUNIONALL) || (tmp0 == TEDBTokenOperator.toEXCEPT) || (tmp0 == TEDBTokenOperator.toEXCEPTALL) || (tmp0 == TEDBTokenOperator.toINTERSECT) || (tmp0 == TEDBTokenOperator.toINTERSECTALL))
 				Result = true;
 			else
 				Result = false;
@@ -1694,7 +1698,7 @@ namespace Evberel.TelriTia.Data.Engine
 				VIndexToUse = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				VIndexToUse.Hidden = true;
 				VIndexToUse.Name = "__GroupBy";
-				VIndexToUse.IndexType = TEDBIndexType.itHash;
+				VIndexToUse.IndexType = TEDBIndexType.itNormal;
 				BuildResultIndex(TableToUse.Columns, VIndexToUse, QueryToken.ArgumentTokens[8], 256);
 				if (TableToUse is TEDBBaseTable)
 					(TableToUse as TEDBBaseTable).CheckPageSize(VIndexToUse);
@@ -1705,7 +1709,7 @@ namespace Evberel.TelriTia.Data.Engine
 					VIndexToUse = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 					VIndexToUse.Hidden = true;
 					VIndexToUse.Name = "__OrderBy";
-					VIndexToUse.IndexType = TEDBIndexType.itHash;
+					VIndexToUse.IndexType = TEDBIndexType.itNormal;
 					BuildResultIndex(TableToUse.Columns, VIndexToUse, QueryToken.ArgumentTokens[11], 256);
 					if (TableToUse is TEDBBaseTable)
 						(TableToUse as TEDBBaseTable).CheckPageSize(VIndexToUse);
@@ -1714,16 +1718,16 @@ namespace Evberel.TelriTia.Data.Engine
 				}
 				
 				//
-				// when we are using joins then we need the distinct index
-				// if distinct is not specified just to ensure that this
-				// query does not return a reference
+				// when the query or the query merged with it is a UNION,
+				// EXCEPT or INTERSECT without ALL then we need the distinct
+				// index even if distinct is not specified
 				//
 				tmp4 = QueryToken.ArgumentTokens[1].TokenOperator;
-				LNeedDistinct = (tmp4 >= TEDBTokenOperator.toLEFTSEMIJOIN) && ((tmp4 < TEDBTokenOperator.toRIGHTJOIN) || ((tmp4 >= TEDBTokenOperator.toEXCEPTMERGE) && ((tmp4 < TEDBTokenOperator.toCROSSJOIN) || (tmp4 == TEDBTokenOperator.toUNION))));
+				LNeedDistinct = (tmp4 == TEDBTokenOperator.toUNION) || (tmp4 == TEDBTokenOperator.toEXCEPT) || (tmp4 == TEDBTokenOperator.toINTERSECT);
 				if (!LNeedDistinct && (QueryToken.ArgumentTokens[10] != null))
 				{
 					tmp1 = QueryToken.ArgumentTokens[10].ArgumentTokens[1];
-					LNeedDistinct = (tmp1.TokenOperator >= TEDBTokenOperator.toLEFTSEMIJOIN) && ((tmp1.TokenOperator < TEDBTokenOperator.toRIGHTJOIN) || ((tmp1.TokenOperator >= TEDBTokenOperator.toEXCEPTMERGE) && ((tmp1.TokenOperator < TEDBTokenOperator.toCROSSJOIN) || (tmp1.TokenOperator == TEDBTokenOperator.toUNION))));
+					LNeedDistinct = (tmp1.TokenOperator == TEDBTokenOperator.toUNION) || (tmp1.TokenOperator == TEDBTokenOperator.toEXCEPT) || (tmp1.TokenOperator == TEDBTokenOperator.toINTERSECT);
 				}
 				
 				if (LNeedDistinct)
@@ -1731,7 +1735,7 @@ namespace Evberel.TelriTia.Data.Engine
 					VIndexToUse = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 					VIndexToUse.Hidden = true;
 					VIndexToUse.Name = "__Distinct";
-					VIndexToUse.IndexType = TEDBIndexType.itHash;
+					VIndexToUse.IndexType = TEDBIndexType.itNormal;
 					BuildResultIndex(TableToUse.Columns, VIndexToUse, QueryToken.ArgumentTokens[2], 128);
 					// A distinct index with no columns can come about when every select entry is
 					// hidden. An empty index is freed rather than added.
@@ -1760,13 +1764,13 @@ namespace Evberel.TelriTia.Data.Engine
 				if (!LNeedDistinct)
 				{
 					tmp2 = QueryToken.ArgumentTokens[1];
-					LNeedDistinct = (tmp2.TokenOperator >= TEDBTokenOperator.toLEFTSEMIJOIN) && ((tmp2.TokenOperator < TEDBTokenOperator.toRIGHTJOIN) || ((tmp2.TokenOperator >= TEDBTokenOperator.toEXCEPTMERGE) && ((tmp2.TokenOperator < TEDBTokenOperator.toCROSSJOIN) || (tmp2.TokenOperator == TEDBTokenOperator.toUNION))));
+					LNeedDistinct = (tmp2.TokenOperator == TEDBTokenOperator.toUNION) || (tmp2.TokenOperator == TEDBTokenOperator.toEXCEPT) || (tmp2.TokenOperator == TEDBTokenOperator.toINTERSECT);
 				}
 				
 				if (!LNeedDistinct && (QueryToken.ArgumentTokens[10] != null))
 				{
 					tmp3 = QueryToken.ArgumentTokens[10].ArgumentTokens[1];
-					LNeedDistinct = (tmp3.TokenOperator >= TEDBTokenOperator.toLEFTSEMIJOIN) && ((tmp3.TokenOperator < TEDBTokenOperator.toRIGHTJOIN) || ((tmp3.TokenOperator >= TEDBTokenOperator.toEXCEPTMERGE) && ((tmp3.TokenOperator < TEDBTokenOperator.toCROSSJOIN) || (tmp3.TokenOperator == TEDBTokenOperator.toUNION))));
+					LNeedDistinct = (tmp3.TokenOperator == TEDBTokenOperator.toUNION) || (tmp3.TokenOperator == TEDBTokenOperator.toEXCEPT) || (tmp3.TokenOperator == TEDBTokenOperator.toINTERSECT);
 				}
 				
 				if (LNeedDistinct)
@@ -1774,7 +1778,7 @@ namespace Evberel.TelriTia.Data.Engine
 					VIndexToUse = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 					VIndexToUse.Hidden = true;
 					VIndexToUse.Name = "__Distinct";
-					VIndexToUse.IndexType = TEDBIndexType.itHash;
+					VIndexToUse.IndexType = TEDBIndexType.itNormal;
 					BuildResultIndex(TableToUse.Columns, VIndexToUse, QueryToken.ArgumentTokens[2], 128);
 					if (VIndexToUse.IndexColumns.Count == 0)
 					{
@@ -1800,7 +1804,7 @@ namespace Evberel.TelriTia.Data.Engine
 					VIndexToUse = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 					VIndexToUse.Hidden = true;
 					VIndexToUse.Name = "__OrderBy";
-					VIndexToUse.IndexType = TEDBIndexType.itHash;
+					VIndexToUse.IndexType = TEDBIndexType.itNormal;
 					BuildDefaultResultIndex(QueryToken, TableToUse.Columns, VIndexToUse, QueryToken.ArgumentTokens[2]);
 					if (VIndexToUse.IndexColumns.Count == 0)
 					{
@@ -1821,7 +1825,7 @@ namespace Evberel.TelriTia.Data.Engine
 					VIndexToUse = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 					VIndexToUse.Hidden = true;
 					VIndexToUse.Name = "__OrderBy";
-					VIndexToUse.IndexType = TEDBIndexType.itHash;
+					VIndexToUse.IndexType = TEDBIndexType.itNormal;
 					BuildResultIndex(TableToUse.Columns, VIndexToUse, QueryToken.ArgumentTokens[11], 256);
 					if (TableToUse is TEDBBaseTable)
 						(TableToUse as TEDBBaseTable).CheckPageSize(VIndexToUse);
@@ -1921,55 +1925,55 @@ namespace Evberel.TelriTia.Data.Engine
 			(TableToUse as TEDBBaseTable).CreateSystemConstraint(false);
 			VColumnToUse = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			VColumnToUse.Name = "TableName";
-			VColumnToUse.DataType = TEDBDataType.dtVarCharFixed;
+			VColumnToUse.DataType = EDBDataType.dtString;
 			VColumnToUse.Length = 40;
 			VColumnToUse.IgnoreCase = true;
 			TableToUse.Columns.Add(VColumnToUse);
 			VColumnToUse = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			VColumnToUse.Name = "UpdateType";
-			VColumnToUse.DataType = TEDBDataType.dtVarCharFixed;
+			VColumnToUse.DataType = EDBDataType.dtString;
 			VColumnToUse.Length = 15;
 			VColumnToUse.IgnoreCase = true;
 			TableToUse.Columns.Add(VColumnToUse);
 			VColumnToUse = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			VColumnToUse.Name = "UpdateTimeStamp";
-			VColumnToUse.DataType = TEDBDataType.dtTimeStamp;
+			VColumnToUse.DataType = EDBDataType.dtDateTime;
 			TableToUse.Columns.Add(VColumnToUse);
 			VColumnToUse = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			VColumnToUse.Name = "Manifest";
-			VColumnToUse.DataType = TEDBDataType.dtBlob;
+			VColumnToUse.DataType = EDBDataType.dtBlob;
 			VColumnToUse.SubType = 150;
 			VColumnToUse.IgnoreCase = true;
 			TableToUse.Columns.Add(VColumnToUse);
 			VColumnToUse = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			VColumnToUse.Name = "KeyData";
-			VColumnToUse.DataType = TEDBDataType.dtBlob;
+			VColumnToUse.DataType = EDBDataType.dtBlob;
 			VColumnToUse.SubType = 150;
 			VColumnToUse.IgnoreCase = true;
 			TableToUse.Columns.Add(VColumnToUse);
 			VColumnToUse = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			VColumnToUse.Name = "RowData";
-			VColumnToUse.DataType = TEDBDataType.dtBlob;
+			VColumnToUse.DataType = EDBDataType.dtBlob;
 			VColumnToUse.SubType = 150;
 			VColumnToUse.IgnoreCase = true;
 			TableToUse.Columns.Add(VColumnToUse);
 			LIndexToUse = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 			LIndexToUse.Name = "TableName";
-			LIndexToUse.IndexType = TEDBIndexType.itHash;
+			LIndexToUse.IndexType = TEDBIndexType.itNormal;
 			LIndexColumn = LIndexToUse.IndexColumns.GetNewObject() as TEDBIndexColumn;
 			LIndexColumn.SourceColumn = TableToUse.Columns[1];
 			LIndexToUse.IndexColumns.Add(LIndexColumn);
 			TableToUse.Indexes.Add(LIndexToUse);
 			LIndexToUse = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 			LIndexToUse.Name = "UpdateType";
-			LIndexToUse.IndexType = TEDBIndexType.itHash;
+			LIndexToUse.IndexType = TEDBIndexType.itNormal;
 			LIndexColumn = LIndexToUse.IndexColumns.GetNewObject() as TEDBIndexColumn;
 			LIndexColumn.SourceColumn = TableToUse.Columns[2];
 			LIndexToUse.IndexColumns.Add(LIndexColumn);
 			TableToUse.Indexes.Add(LIndexToUse);
 			LIndexToUse = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 			LIndexToUse.Name = "UpdateTimeStamp";
-			LIndexToUse.IndexType = TEDBIndexType.itHash;
+			LIndexToUse.IndexType = TEDBIndexType.itNormal;
 			LIndexColumn = LIndexToUse.IndexColumns.GetNewObject() as TEDBIndexColumn;
 			LIndexColumn.SourceColumn = TableToUse.Columns[3];
 			LIndexToUse.IndexColumns.Add(LIndexColumn);

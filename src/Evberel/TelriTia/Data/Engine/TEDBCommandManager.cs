@@ -51,4 +51,37 @@ namespace Evberel.TelriTia.Data.Engine
 		public const int osCancel = 1;
 		public const int osEnd = 2;
 	}
+
+	/// <summary>
+	///  Stage of an executed statement, passed straight to the int Stage of ExecuteStatus: the
+	///  same numbers as TEDBCommandManager.StatusStages.
+	/// </summary>
+	public static class TEDBSessionExecuteStatus
+	{
+		public const int essStart = 0;
+		public const int essFailed = 1;
+		public const int essSucceeded = 2;
+	}
+
+	/// <summary>
+	///  Stage of a store file copy, passed straight to the int Stage of CopyFileStatus: the same
+	///  numbers as TEDBCommandManager.StatusStages.
+	/// </summary>
+	public static class TEDBStoreFileStatus
+	{
+		public const int stCopyingFile = 0;
+		public const int stCopyCancelled = 1;
+		public const int stCopiedFile = 2;
+	}
+
+	/// <summary>
+	///  Privilege numbers (the positions in edbconfig.PRIVILEGE_NAMES) that the database-wide
+	///  operations check on the database: publishing is a maintenance operation, like saving and
+	///  loading updates.
+	/// </summary>
+	public static class TEDBSystemPrivilege
+	{
+		public const int spPublishDatabase = 7;
+		public const int spRestoreDatabase = 9;
+	}
 }

@@ -3,9 +3,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Evberel.TelriTia.Data;
-using Evberel.TelriTia.Data.Compression.Zlib;
 using Evberel.TelriTia.Data.Engine;
 using Evberel.TelriTia.Data.Engine.Units;
 
@@ -258,7 +256,7 @@ namespace Evberel.TelriTia.Data.Engine
 
 			#region methods
 
-			public override object xg(TEDBCommsManager CommsManagerToUse)
+			public virtual object xg(TEDBCommsManager CommsManagerToUse)
 			{
 				object Result = new TEDBCommsMemoryStream(CommsManagerToUse);
 				return Result;

@@ -3,13 +3,26 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Delphi.Exceptions;
-using Borland.Delphi.Support;
-using Borland.Delphi.Threading;
 using Evberel.TelriTia.Data.Engine.Units;
 
 namespace Evberel.TelriTia.Data.Engine
 {
+    /// <summary>
+    /// Raised when the catalog of a database is read or updated.
+    /// </summary>
+    public delegate void TEDBCatalogEvent(TEDBDatabaseContainer Database);
+
+    /// <summary>
+    /// Raised when a module calls back into the engine. Data points to DataSize bytes that the
+    /// handler may read and replace, setting DataSize to the new length.
+    /// </summary>
+    public delegate void TEDBModuleCallbackEvent(TEDBModule Module, int CallbackID, IntPtr Data, ref int DataSize);
+
+    /// <summary>
+    /// Returns the name of a collation from its number.
+    /// </summary>
+    public delegate string TEDBGetCollationNameEvent(int Collation);
+
     [TUnitName("Evberel.TelriTia.Data.Engine.edbconfig")]
     public class TEDBConfig : TEDBLockableConfigObject
     {
@@ -1239,7 +1252,7 @@ namespace Evberel.TelriTia.Data.Engine
             // The ID is incremented with wraparound, so after the largest int it goes back to the
             // wrapped value rather than throwing. Each new ID marks the configuration as modified
             // so that the new FLastID gets saved.
-            FLastID = edbmath.WrapIncInteger(ref FLastID, 1);
+            FLastID = edbmath.WrapIncInteger(FLastID, 1);
             result_ = FLastID;
             FModified = true;
             return result_;

@@ -76,11 +76,11 @@ public class TEDBConfigLockManager : Evberel.TelriTia.Data.Engine.TEDBLockManage
 
 	[ComVisible(false)]
 	[CLSCompliant(false)]
-	public class MetaClass : kg
+	public class nr : kg
 	{
-		public static Evberel.TelriTia.Data.Engine.TEDBConfigLockManager.MetaClass Instance;
+		public static Evberel.TelriTia.Data.Engine.TEDBConfigLockManager.nr akf;
 		
-		public MetaClass() : base()
+		public nr() : base()
 		{
 			// Ties this metaclass to TEDBConfigLockManager and to the metaclass of its base lock
 			// manager.
@@ -88,9 +88,9 @@ public class TEDBConfigLockManager : Evberel.TelriTia.Data.Engine.TEDBLockManage
 			FClassParent = Evberel.TelriTia.Data.Engine.TEDBLockManager.kg.agu;
 		}
 
-		static MetaClass()
+		static nr()
 		{
-			Instance = new Evberel.TelriTia.Data.Engine.TEDBConfigLockManager.MetaClass();
+			akf = new Evberel.TelriTia.Data.Engine.TEDBConfigLockManager.nr();
 			RuntimeHelpers.RunClassConstructor(typeof(TEDBConfigLockManager).TypeHandle);
 		}
 

@@ -170,7 +170,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// parent name are non-empty. Line and Column are passed on so the position of the error
         /// can be reported.
         /// </summary>
-        protected internal virtual void ValidateError([In] string Msg, [DefaultParameterValue(0)] int Line, [DefaultParameterValue(0)] int Column)
+        protected internal virtual void ValidateError([In] string Msg, [Optional, DefaultParameterValue(0)] int Line, [Optional, DefaultParameterValue(0)] int Column)
         {
             if (((Borland.Delphi.Units.System.asp(this.ParentTypeName, "") != 0) && (Borland.Delphi.Units.System.asp(this.ParentName, "") != 0)))
             {
@@ -595,7 +595,7 @@ namespace Evberel.TelriTia.Data.Engine
             return Result;
         }
         
-        protected internal virtual void BuildAlterSQL(int OperationType, [DefaultParameterValue(null)] Evberel.TelriTia.Data.Engine.TEDBConfigObject TargetObject, [In] [DefaultParameterValue('!')] char StatementTerminator)
+        protected internal virtual void BuildAlterSQL(int OperationType, [Optional, DefaultParameterValue(null)] Evberel.TelriTia.Data.Engine.TEDBConfigObject TargetObject, [In] [Optional, DefaultParameterValue('!')] char StatementTerminator)
         {
         }
         
@@ -1039,7 +1039,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// and temporary flags are not. The dependency list is cleared, and CopyReferences is not
         /// used in this base version.
         /// </summary>
-        public virtual void Assign(Evberel.TelriTia.Data.Engine.TEDBConfigObject FromObject, [DefaultParameterValue(true)] bool CopyReferences)
+        public virtual void Assign(Evberel.TelriTia.Data.Engine.TEDBConfigObject FromObject, [Optional, DefaultParameterValue(true)] bool CopyReferences)
         {
             this.FPosition = FromObject.FPosition;
             this.FID = FromObject.FID;
@@ -1057,7 +1057,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// The name comparison goes through SameString, while the description is compared with asp.
         /// The ID is ignored when CompareID is false.
         /// </summary>
-        public virtual bool Compare(Evberel.TelriTia.Data.Engine.TEDBConfigObject ObjectToCompare, [DefaultParameterValue(true)] bool CompareID)
+        public virtual bool Compare(Evberel.TelriTia.Data.Engine.TEDBConfigObject ObjectToCompare, [Optional, DefaultParameterValue(true)] bool CompareID)
         {
             bool Result;
             Result = true;
@@ -1090,7 +1090,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// a name is required, then Hidden and ReadOnly. The CRC form writes only the name and
         /// Hidden.
         /// </summary>
-        public virtual void Save(TEDBMemoryStream Stream, [DefaultParameterValue(false)] bool CRCOnly)
+        public virtual void Save(TEDBMemoryStream Stream, [Optional, DefaultParameterValue(false)] bool CRCOnly)
         {
             if (CRCOnly)
             {
@@ -1244,7 +1244,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// Returns false while this object is already inside a dependency walk. This cuts cycles
         /// short, and a cycle then counts as no dependency.
         /// </summary>
-        public virtual bool DependencyExists(Evberel.TelriTia.Data.Engine.TEDBConfigObject SourceObject, [DefaultParameterValue(false)] bool OrderedOnly)
+        public virtual bool DependencyExists(Evberel.TelriTia.Data.Engine.TEDBConfigObject SourceObject, [Optional, DefaultParameterValue(false)] bool OrderedOnly)
         {
             bool Result;
             Result = false;
@@ -1279,7 +1279,7 @@ namespace Evberel.TelriTia.Data.Engine
             return Result;
         }
         
-        public virtual string GetCreateSQL([DefaultParameterValue(true)] bool IncludeDependentObjects, [DefaultParameterValue(false)] bool DependentObjectsOnly, [DefaultParameterValue(false)] bool Restricted)
+        public virtual string GetCreateSQL([Optional, DefaultParameterValue(true)] bool IncludeDependentObjects, [Optional, DefaultParameterValue(false)] bool DependentObjectsOnly, [Optional, DefaultParameterValue(false)] bool Restricted)
         {
             return "";
         }
@@ -1299,7 +1299,7 @@ namespace Evberel.TelriTia.Data.Engine
             return "";
         }
         
-        public virtual string GetDropSQL([DefaultParameterValue(true)] bool IncludeDependentObjects, [DefaultParameterValue(false)] bool DependentObjectsOnly)
+        public virtual string GetDropSQL([Optional, DefaultParameterValue(true)] bool IncludeDependentObjects, [Optional, DefaultParameterValue(false)] bool DependentObjectsOnly)
         {
             return "";
         }

@@ -132,7 +132,7 @@ namespace Evberel.TelriTia.Data.Engine
             // The counter is bumped on every header save, so other managers of the same file can
             // see the change in CheckForChanges. WrapIncInteger is used so the counter wraps
             // instead of overflowing once it reaches its maximum.
-            FUpdateCounter = edbmath.WrapIncInteger(ref FUpdateCounter, 1);
+            FUpdateCounter = edbmath.WrapIncInteger(FUpdateCounter, 1);
 
             TEDBMemoryStream LHeaderStream = FHeaderStream; try
 
@@ -166,7 +166,7 @@ namespace Evberel.TelriTia.Data.Engine
             LFileStream.LockStream();try
 
             {
-                LFileStream.Seek(0L, TEDBStreamOrigin.Beginning);
+                LFileStream.Seek(0L, TEDBStreamOrigin.orBeginning);
 
                 FHeaderStream.LoadFromStream(FFileStream, HeaderSize);
 
@@ -210,7 +210,7 @@ namespace Evberel.TelriTia.Data.Engine
             LFileStream.LockStream();try
 
             {
-                LFileStream.Seek(0L, TEDBStreamOrigin.Beginning);
+                LFileStream.Seek(0L, TEDBStreamOrigin.orBeginning);
 
                 FHeaderStream.SaveToStream(FFileStream, HeaderSize);
 
@@ -283,7 +283,7 @@ namespace Evberel.TelriTia.Data.Engine
             LFileStream.LockStream();try
 
             {
-                LFileStream.Seek((long)(HeaderSize), TEDBStreamOrigin.Beginning);
+                LFileStream.Seek((long)(HeaderSize), TEDBStreamOrigin.orBeginning);
 
                 FConfigObjectStream.LoadFromStream(FFileStream, FConfigObjectSize);try
 
@@ -340,7 +340,7 @@ namespace Evberel.TelriTia.Data.Engine
                 {
                     // Truncating first removes any tail left by an earlier, longer body.
                     LFileStream.Size = HeaderSize;
-                    LFileStream.Seek((long)(HeaderSize), TEDBStreamOrigin.Beginning);
+                    LFileStream.Seek((long)(HeaderSize), TEDBStreamOrigin.orBeginning);
 
                     FConfigObjectStream.SaveToStream(FFileStream, FConfigObjectSize);
                 }

@@ -351,7 +351,7 @@ namespace Evberel.TelriTia.Data.Engine
       {
         if ((ObjectToAssign.ID == 0))
         {
-          FLastLocalID = edbmath.WrapIncInteger(ref FLastLocalID, 1);
+          FLastLocalID = edbmath.WrapIncInteger(FLastLocalID, 1);
           ObjectToAssign.ID = FLastLocalID;
         }
       }

@@ -448,6 +448,26 @@ namespace Evberel.TelriTia.Data.Engine
 		#endregion
 
 		#region Constructors
+		// Class reference of the connection manager; the provider's connection manager derives its
+		// own from it.
+		[CLSCompliant(false), ComVisible(false)]
+		public class rq : TEDBHandleObject.jd
+		{
+			public static rq aod;
+
+			public rq()
+			{
+				FInstanceTypeHandle = typeof(TEDBConnectionManager).TypeHandle;
+				FClassParent = TEDBHandleObject.jd.afr;
+			}
+
+			static rq()
+			{
+				aod = new rq();
+				RuntimeHelpers.RunClassConstructor(typeof(TEDBConnectionManager).TypeHandle);
+			}
+		}
+
 		// Create 
 		// 
 		// <summary> Initializes the object. </summary>
@@ -902,11 +922,11 @@ namespace Evberel.TelriTia.Data.Engine
 						LRemoteSessionManager.Tracing = edbconnmgr.GetBooleanAttribute( FAttributes, "TRACE", LRemoteSessionManager.Tracing );
 						// The remote events are routed to the virtual Do* methods, so a subclass
 						// can handle them by overriding those methods.
-						LRemoteSessionManager.OnSendProgress = new TEDBRemoteSessionProgressEvent( DoRemoteSendProgress );
-						LRemoteSessionManager.OnReceiveProgress = new TEDBRemoteSessionProgressEvent( DoRemoteReceiveProgress );
-						LRemoteSessionManager.OnTrace = new TEDBCommsTraceEvent( DoRemoteTrace );
-						LRemoteSessionManager.OnTimeout = new TEDBRemoteSessionTimeoutEvent( DoRemoteTimeout );
-						LRemoteSessionManager.OnReconnect = new TEDBHandledRemoteSessionReconnectEvent( DoHandledRemoteReconnect );
+						LRemoteSessionManager.set_OnSendProgress(new TEDBRemoteSessionProgressEvent( DoRemoteSendProgress ));
+						LRemoteSessionManager.set_OnReceiveProgress(new TEDBRemoteSessionProgressEvent( DoRemoteReceiveProgress ));
+						LRemoteSessionManager.set_OnTrace(new TEDBCommsTraceEvent( DoRemoteTrace ));
+						LRemoteSessionManager.set_OnTimeout(new TEDBRemoteSessionTimeoutEvent( DoRemoteTimeout ));
+						LRemoteSessionManager.set_OnReconnect(new TEDBHandledRemoteSessionReconnectEvent( DoHandledRemoteReconnect ));
 					}
 					else
 					{
@@ -1004,7 +1024,7 @@ namespace Evberel.TelriTia.Data.Engine
 					LSessionManager.Open( ( edbconnmgr.EngineManager.Environment.ComputerName + ":" + edbstring.IntToString( edbconnmgr.EngineManager.Environment.ProcessID ) ), Name, Description );
 					// The login handler is attached after Open and before Login, so the host
 					// application can be asked for credentials during the login.
-					LSessionManager.OnLogin = new TEDBHandledLoginEvent( DoHandledLogin );
+					LSessionManager.set_OnLogin(new TEDBHandledLoginEvent( DoHandledLogin ));
 					// UID and PWD default to empty strings when they are absent from the
 					// attributes.
 					LSessionManager.Login( edbconnmgr.GetStringAttribute( FAttributes, "UID", "" ), edbconnmgr.GetStringAttribute( FAttributes, "PWD", "" ) );

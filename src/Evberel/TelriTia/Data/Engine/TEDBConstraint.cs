@@ -4,8 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
 using Borland.Delphi.Units;
-using Borland.Vcl;
-using Borland.Vcl.Units;
 using Evberel.TelriTia.Data.Engine.Units;
 
 namespace Evberel.TelriTia.Data.Engine {

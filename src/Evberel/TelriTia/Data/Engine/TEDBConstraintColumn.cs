@@ -3,10 +3,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Delphi.Classes;
-using Borland.Delphi.Consts;
-using Borland.Delphi.Forms;
-using Borland.Delphi.System;
 using Evberel.TelriTia.Data.Engine.Units;
 namespace Evberel.TelriTia.Data.Engine
 {

@@ -76,7 +76,7 @@ namespace Evberel.TelriTia.Data.Engine
 			TableToUse.MaxBlobBufferSize = 4096;
 			TEDBColumn LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			LColumn.Name = "TableName";
-			LColumn.DataType = TEDBDataType.edtString;
+			LColumn.DataType = EDBDataType.dtString;
 			// Name-like strings are 40 characters and case-insensitive, while Type and the two
 			// action columns hold up to 15.
 			LColumn.Length = 40;
@@ -84,80 +84,80 @@ namespace Evberel.TelriTia.Data.Engine
 			TableToUse.Columns.Add(LColumn);
 			LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			LColumn.Name = "Name";
-			LColumn.DataType = TEDBDataType.edtString;
+			LColumn.DataType = EDBDataType.dtString;
 			LColumn.Length = 40;
 			LColumn.IgnoreCase = true;
 			TableToUse.Columns.Add(LColumn);
 			LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			LColumn.Name = "Description";
-			LColumn.DataType = TEDBDataType.edtMemo;
-			LColumn.SubType = TEDBDataSubType.edsWordsFormattedText;
+			LColumn.DataType = EDBDataType.dtBlob;
+			LColumn.SubType = TEDBDataSubType.stClob;
 			TableToUse.Columns.Add(LColumn);
 			LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			LColumn.Name = "Type";
-			LColumn.DataType = TEDBDataType.edtString;
+			LColumn.DataType = EDBDataType.dtString;
 			LColumn.Length = 15;
 			LColumn.IgnoreCase = true;
 			TableToUse.Columns.Add(LColumn);
 			LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			LColumn.Name = "EnforcingIndex";
-			LColumn.DataType = TEDBDataType.edtString;
+			LColumn.DataType = EDBDataType.dtString;
 			LColumn.Length = 40;
 			LColumn.IgnoreCase = true;
 			TableToUse.Columns.Add(LColumn);
 			LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			LColumn.Name = "TargetTable";
-			LColumn.DataType = TEDBDataType.edtString;
+			LColumn.DataType = EDBDataType.dtString;
 			LColumn.Length = 40;
 			LColumn.IgnoreCase = true;
 			TableToUse.Columns.Add(LColumn);
 			LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			LColumn.Name = "TargetTableConstraint";
-			LColumn.DataType = TEDBDataType.edtString;
+			LColumn.DataType = EDBDataType.dtString;
 			LColumn.Length = 40;
 			LColumn.IgnoreCase = true;
 			TableToUse.Columns.Add(LColumn);
 			LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			LColumn.Name = "UpdateAction";
-			LColumn.DataType = TEDBDataType.edtString;
+			LColumn.DataType = EDBDataType.dtString;
 			LColumn.Length = 15;
 			LColumn.IgnoreCase = true;
 			TableToUse.Columns.Add(LColumn);
 			LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			LColumn.Name = "DeleteAction";
-			LColumn.DataType = TEDBDataType.edtString;
+			LColumn.DataType = EDBDataType.dtString;
 			LColumn.Length = 15;
 			LColumn.IgnoreCase = true;
 			TableToUse.Columns.Add(LColumn);
 			LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			LColumn.Name = "CheckExpr";
-			LColumn.DataType = TEDBDataType.edtMemo;
-			LColumn.SubType = TEDBDataSubType.edsWordsFormattedText;
+			LColumn.DataType = EDBDataType.dtBlob;
+			LColumn.SubType = TEDBDataSubType.stClob;
 			TableToUse.Columns.Add(LColumn);
 			LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			LColumn.Name = "ErrorCode";
-			LColumn.DataType = TEDBDataType.edtInteger;
+			LColumn.DataType = EDBDataType.dtInt32;
 			TableToUse.Columns.Add(LColumn);
 			LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			LColumn.Name = "ErrorMessage";
-			LColumn.DataType = TEDBDataType.edtMemo;
-			LColumn.SubType = TEDBDataSubType.edsWordsFormattedText;
+			LColumn.DataType = EDBDataType.dtBlob;
+			LColumn.SubType = TEDBDataSubType.stClob;
 			TableToUse.Columns.Add(LColumn);
 			LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			LColumn.Name = "CreateSQL";
-			LColumn.DataType = TEDBDataType.edtMemo;
-			LColumn.SubType = TEDBDataSubType.edsWordsFormattedText;
+			LColumn.DataType = EDBDataType.dtBlob;
+			LColumn.SubType = TEDBDataSubType.stClob;
 			LColumn.IgnoreCase = true;
 			TableToUse.Columns.Add(LColumn);
 			LColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
 			LColumn.Name = "DropSQL";
-			LColumn.DataType = TEDBDataType.edtMemo;
-			LColumn.SubType = TEDBDataSubType.edsWordsFormattedText;
+			LColumn.DataType = EDBDataType.dtBlob;
+			LColumn.SubType = TEDBDataSubType.stClob;
 			LColumn.IgnoreCase = true;
 			TableToUse.Columns.Add(LColumn);
 			TEDBIndex LIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 			LIndex.Name = "TableName";
-			LIndex.IndexType = TEDBIndexType.eitBalanced;
+			LIndex.IndexType = TEDBIndexType.itNormal;
 			TEDBIndexColumn LIndexColumn = LIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 			// Column positions follow the order of the Add calls above, counted from 1: 1
 			// TableName, 2 Name, 4 Type, 6 TargetTable. Inserting or moving a column means
@@ -167,21 +167,21 @@ namespace Evberel.TelriTia.Data.Engine
 			TableToUse.Indexes.Add(LIndex);
 			LIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 			LIndex.Name = "Name";
-			LIndex.IndexType = TEDBIndexType.eitBalanced;
+			LIndex.IndexType = TEDBIndexType.itNormal;
 			LIndexColumn = LIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 			LIndexColumn.SourceColumn = TableToUse.Columns[2];
 			LIndex.IndexColumns.Add(LIndexColumn);
 			TableToUse.Indexes.Add(LIndex);
 			LIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 			LIndex.Name = "Type";
-			LIndex.IndexType = TEDBIndexType.eitBalanced;
+			LIndex.IndexType = TEDBIndexType.itNormal;
 			LIndexColumn = LIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 			LIndexColumn.SourceColumn = TableToUse.Columns[4];
 			LIndex.IndexColumns.Add(LIndexColumn);
 			TableToUse.Indexes.Add(LIndex);
 			LIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 			LIndex.Name = "TargetTable";
-			LIndex.IndexType = TEDBIndexType.eitBalanced;
+			LIndex.IndexType = TEDBIndexType.itNormal;
 			LIndexColumn = LIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
 			LIndexColumn.SourceColumn = TableToUse.Columns[6];
 			LIndex.IndexColumns.Add(LIndexColumn);
@@ -233,7 +233,7 @@ namespace Evberel.TelriTia.Data.Engine
 		bool Result = base.CheckForDuplicate(NewObject, ExistingObject);
 		// A false base result means no name clash. A second primary key is still treated as a
 		// duplicate whatever its name, so a table keeps at most one primary key.
-		if ((!(Result) && ((TEDBConstraint) NewObject).FConstraintType == TEDBConstraintType.ectPrimaryKey) && ((TEDBConstraint) ExistingObject).FConstraintType == TEDBConstraintType.ectPrimaryKey)
+		if ((!(Result) && ((TEDBConstraint) NewObject).FConstraintType == TEDBConstraintType.ctPrimaryKey) && ((TEDBConstraint) ExistingObject).FConstraintType == TEDBConstraintType.ctPrimaryKey)
 		
 		{
 

@@ -548,21 +548,21 @@ namespace Evberel.TelriTia.Data.Engine
 
         public override void GrantAllPrivileges(TEDBUser EffectiveUser, TEDBAuthorization GrantTo) /*OVERRIDE*/
         {
-            GrantPrivilege(EffectiveUser, GrantTo, Evberel.TelriTia.Data.Engine.Units.edbauthorization.ptConnect);
-            GrantPrivilege(EffectiveUser, GrantTo, Evberel.TelriTia.Data.Engine.Units.edbauthorization.ptSelect);
-            GrantPrivilege(EffectiveUser, GrantTo, Evberel.TelriTia.Data.Engine.Units.edbauthorization.ptInsert);
-            GrantPrivilege(EffectiveUser, GrantTo, Evberel.TelriTia.Data.Engine.Units.edbauthorization.ptUpdate);
-            GrantPrivilege(EffectiveUser, GrantTo, Evberel.TelriTia.Data.Engine.Units.edbauthorization.ptDelete);
-            GrantPrivilege(EffectiveUser, GrantTo, Evberel.TelriTia.Data.Engine.Units.edbauthorization.ptReference);
-            GrantPrivilege(EffectiveUser, GrantTo, Evberel.TelriTia.Data.Engine.Units.edbauthorization.ptExecute);
+            GrantPrivilege(EffectiveUser, GrantTo, 4 /* Create */);
+            GrantPrivilege(EffectiveUser, GrantTo, 5 /* Alter */);
+            GrantPrivilege(EffectiveUser, GrantTo, 6 /* Drop */);
+            GrantPrivilege(EffectiveUser, GrantTo, 0 /* Select */);
+            GrantPrivilege(EffectiveUser, GrantTo, 1 /* Insert */);
+            GrantPrivilege(EffectiveUser, GrantTo, 2 /* Update */);
+            GrantPrivilege(EffectiveUser, GrantTo, 3 /* Delete */);
         }
 
         /// <summary>
-        /// The restricted grant gives connect access only.
+        /// The restricted grant gives only the right to create objects in the database.
         /// </summary>
         public override void GrantRestrictedPrivileges(TEDBUser EffectiveUser, TEDBAuthorization GrantTo) /*OVERRIDE*/
         {
-            GrantPrivilege(EffectiveUser, GrantTo, Evberel.TelriTia.Data.Engine.Units.edbauthorization.ptConnect);
+            GrantPrivilege(EffectiveUser, GrantTo, 4 /* Create */);
         }
         
         /// <summary>

@@ -33,12 +33,12 @@ namespace Evberel.TelriTia.Data.Engine
 			FScriptManagers = new TEDBHandleObjects(2048, false);
 		}
 
-		public abstract TEDBCursor OpenTable([In] string SchemaName, [In] string TableName, [DefaultParameterValue(false)] bool OpenReadOnly, [DefaultParameterValue(false)] bool OpenExclusive);
+		public abstract TEDBCursor OpenTable([In] string SchemaName, [In] string TableName, bool OpenReadOnly = false, bool OpenExclusive = false);
 		public abstract TEDBStatementManager PrepareStatement([In] string StatementToPrepare);
 		public abstract TEDBProcedureManager PrepareProcedure([In] string ProcedureToPrepare);
 		public abstract TEDBScriptManager PrepareScript([In] string ScriptToPrepare);
-		public abstract void StartTransaction([In] string[] TableNames, [DefaultParameterValue(-1)] int LockTimeout);
-		public abstract void Commit([DefaultParameterValue(true)] bool Flush, [DefaultParameterValue(false)] bool KeepLocks);
+		public abstract void StartTransaction([In] string[] TableNames, int LockTimeout = -1);
+		public abstract void Commit(bool Flush = true, bool KeepLocks = false);
 		public abstract void Rollback();
 		/// <summary>
 		/// Registries are freed in the reverse of their creation order, cursors last, so managers
@@ -77,7 +77,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// <summary>
 		/// The base only records the open state; subclasses apply the lock type and open storage.
 		/// </summary>
-		public virtual void Open([DefaultParameterValue(TEDBLockType.ltNone)] TEDBLockType DatabaseLockType)
+		public virtual void Open(TEDBLockType DatabaseLockType = TEDBLockType.ltNone)
 		{
 			FOpened = true;
 		}
@@ -86,7 +86,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// Clears the flag first, then frees every tracked object, managers before cursors, so
 		/// managers are gone before the cursors they created.
 		/// </summary>
-		public virtual void Close([DefaultParameterValue(false)] bool ForceClose)
+		public virtual void Close(bool ForceClose = false)
 		{
 			FOpened = false;
 			FScriptManagers.FreeObjects();

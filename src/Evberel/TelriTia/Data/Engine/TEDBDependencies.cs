@@ -61,7 +61,7 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Column = TableToUse.Columns.GetNewObject() as TEDBColumn;
                 Column.Name = "ParentName";
-                Column.DataType = edbBasicDataType.dtString;
+                Column.DataType = EDBDataType.dtString;
                 Column.Length = 40;
                 Column.IgnoreCase = true;
                 TableToUse.Columns.Add(Column);
@@ -70,7 +70,7 @@ namespace Evberel.TelriTia.Data.Engine
                 // Type columns hold up to 15 characters, except DependentType below.
                 Column = TableToUse.Columns.GetNewObject() as TEDBColumn;
                 Column.Name = "ParentType";
-                Column.DataType = edbBasicDataType.dtString;
+                Column.DataType = EDBDataType.dtString;
                 Column.Length = 15;
                 Column.IgnoreCase = true;
                 TableToUse.Columns.Add(Column);
@@ -78,7 +78,7 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Column = TableToUse.Columns.GetNewObject() as TEDBColumn;
                 Column.Name = "Name";
-                Column.DataType = edbBasicDataType.dtString;
+                Column.DataType = EDBDataType.dtString;
                 Column.Length = 40;
                 Column.IgnoreCase = true;
                 TableToUse.Columns.Add(Column);
@@ -86,7 +86,7 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Column = TableToUse.Columns.GetNewObject() as TEDBColumn;
                 Column.Name = "Type";
-                Column.DataType = edbBasicDataType.dtString;
+                Column.DataType = EDBDataType.dtString;
                 Column.Length = 15;
                 Column.IgnoreCase = true;
                 TableToUse.Columns.Add(Column);
@@ -94,7 +94,7 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Column = TableToUse.Columns.GetNewObject() as TEDBColumn;
                 Column.Name = "DependentParentName";
-                Column.DataType = edbBasicDataType.dtString;
+                Column.DataType = EDBDataType.dtString;
                 Column.Length = 40;
                 Column.IgnoreCase = true;
                 TableToUse.Columns.Add(Column);
@@ -102,7 +102,7 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Column = TableToUse.Columns.GetNewObject() as TEDBColumn;
                 Column.Name = "DependentParentType";
-                Column.DataType = edbBasicDataType.dtString;
+                Column.DataType = EDBDataType.dtString;
                 Column.Length = 15;
                 Column.IgnoreCase = true;
                 TableToUse.Columns.Add(Column);
@@ -110,7 +110,7 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Column = TableToUse.Columns.GetNewObject() as TEDBColumn;
                 Column.Name = "DependentName";
-                Column.DataType = edbBasicDataType.dtString;
+                Column.DataType = EDBDataType.dtString;
                 Column.Length = 40;
                 Column.IgnoreCase = true;
                 TableToUse.Columns.Add(Column);
@@ -120,7 +120,7 @@ namespace Evberel.TelriTia.Data.Engine
                 // 15.
                 Column = TableToUse.Columns.GetNewObject() as TEDBColumn;
                 Column.Name = "DependentType";
-                Column.DataType = edbBasicDataType.dtString;
+                Column.DataType = EDBDataType.dtString;
                 Column.Length = 40;
                 Column.IgnoreCase = true;
                 TableToUse.Columns.Add(Column);
@@ -130,7 +130,7 @@ namespace Evberel.TelriTia.Data.Engine
                 // either direction: what an object depends on, or what depends on it.
                 Index = TableToUse.Indexes.GetNewObject() as TEDBIndex;
                 Index.Name = "ParentName";
-                Index.IndexType = edbIndexType.itIndex;
+                Index.IndexType = TEDBIndexType.itNormal;
                 IndexColumn = Index.IndexColumns.GetNewObject() as TEDBIndexColumn;
                 // Column positions start at 1 and follow insertion order: ParentName=1,
                 // ParentType=2, Name=3, Type=4, DependentParentName=5, DependentParentType=6,
@@ -142,7 +142,7 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Index = TableToUse.Indexes.GetNewObject() as TEDBIndex;
                 Index.Name = "ParentType";
-                Index.IndexType = edbIndexType.itIndex;
+                Index.IndexType = TEDBIndexType.itNormal;
                 IndexColumn = Index.IndexColumns.GetNewObject() as TEDBIndexColumn;
                 IndexColumn.SourceColumn = TableToUse.Columns[2];
                 Index.IndexColumns.Add(IndexColumn);
@@ -151,7 +151,7 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Index = TableToUse.Indexes.GetNewObject() as TEDBIndex;
                 Index.Name = "Name";
-                Index.IndexType = edbIndexType.itIndex;
+                Index.IndexType = TEDBIndexType.itNormal;
                 IndexColumn = Index.IndexColumns.GetNewObject() as TEDBIndexColumn;
                 // Position 3 is "Name"; inserting or reordering columns above would make every
                 // index from here on point at the wrong column.
@@ -162,7 +162,7 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Index = TableToUse.Indexes.GetNewObject() as TEDBIndex;
                 Index.Name = "Type";
-                Index.IndexType = edbIndexType.itIndex;
+                Index.IndexType = TEDBIndexType.itNormal;
                 IndexColumn = Index.IndexColumns.GetNewObject() as TEDBIndexColumn;
                 IndexColumn.SourceColumn = TableToUse.Columns[4];
                 Index.IndexColumns.Add(IndexColumn);
@@ -171,7 +171,7 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Index = TableToUse.Indexes.GetNewObject() as TEDBIndex;
                 Index.Name = "DependentParentName";
-                Index.IndexType = edbIndexType.itIndex;
+                Index.IndexType = TEDBIndexType.itNormal;
                 IndexColumn = Index.IndexColumns.GetNewObject() as TEDBIndexColumn;
                 IndexColumn.SourceColumn = TableToUse.Columns[5];
                 Index.IndexColumns.Add(IndexColumn);
@@ -180,7 +180,7 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Index = TableToUse.Indexes.GetNewObject() as TEDBIndex;
                 Index.Name = "DependentParentType";
-                Index.IndexType = edbIndexType.itIndex;
+                Index.IndexType = TEDBIndexType.itNormal;
                 IndexColumn = Index.IndexColumns.GetNewObject() as TEDBIndexColumn;
                 IndexColumn.SourceColumn = TableToUse.Columns[6];
                 Index.IndexColumns.Add(IndexColumn);
@@ -189,7 +189,7 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Index = TableToUse.Indexes.GetNewObject() as TEDBIndex;
                 Index.Name = "DependentName";
-                Index.IndexType = edbIndexType.itIndex;
+                Index.IndexType = TEDBIndexType.itNormal;
                 IndexColumn = Index.IndexColumns.GetNewObject() as TEDBIndexColumn;
                 IndexColumn.SourceColumn = TableToUse.Columns[7];
                 Index.IndexColumns.Add(IndexColumn);
@@ -198,7 +198,7 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Index = TableToUse.Indexes.GetNewObject() as TEDBIndex;
                 Index.Name = "DependentType";
-                Index.IndexType = edbIndexType.itIndex;
+                Index.IndexType = TEDBIndexType.itNormal;
                 IndexColumn = Index.IndexColumns.GetNewObject() as TEDBIndexColumn;
                 // Position 8 is the last column, "DependentType"; adding a ninth column leaves
                 // this index unchanged.

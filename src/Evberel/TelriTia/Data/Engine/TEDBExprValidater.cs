@@ -643,7 +643,1272 @@ public partial class TEDBExprValidater: Object
 			return result;
 		}
 
+		//---------------------------------------------------------------------------
+		// Type sets for CheckTypes: one bit per data type or subtype, 256 bits each.
+		//---------------------------------------------------------------------------
+		private static byte[] TypeSet(params int[] Values)
+		{
+			byte[] Result = new byte[32];
+			for (int i = 0; i < Values.Length; i++)
+				Result[Values[i] >> 3] |= (byte)(1 << (Values[i] & 7));
+			return Result;
+		}
 
+		private static readonly byte[] NoSubTypes = TypeSet(0);
+		private static readonly byte[] CharSubTypes = TypeSet(0, 130, 140);
+		private static readonly byte[] LOBSubTypes = TypeSet(0, 130, 140, 150);
+		private static readonly byte[] YearMonthSubTypes = TypeSet(0, 2, 4, 6);
+		private static readonly byte[] DayTimeSubTypes = TypeSet(0, 8, 16, 24, 32, 48, 56, 64, 96, 112, 120, 128, 192, 224, 240, 248);
+		private static readonly byte[] IntervalSubTypes = TypeSet(0, 2, 4, 6, 8, 16, 24, 32, 48, 56, 64, 96, 112, 120, 128, 192, 224, 240, 248);
+		private static readonly byte[] AllSubTypes = AllTypeBits();
 
+		// The NULL type (0) is in every set, so an untyped NULL passes any type check.
+		private static readonly byte[] StringDataTypes = TypeSet(0, 1);
+		private static readonly byte[] StringBlobDataTypes = TypeSet(0, 1, 3);
+		private static readonly byte[] BytesDataTypes = TypeSet(0, 2, 3);
+		private static readonly byte[] BooleanDataTypes = TypeSet(0, 4);
+		private static readonly byte[] IntegerDataTypes = TypeSet(0, 5, 6, 7);
+		private static readonly byte[] NumericDataTypes = TypeSet(0, 5, 6, 7, 8, 9);
+		private static readonly byte[] NumericIntervalDataTypes = TypeSet(0, 5, 6, 7, 8, 9, 13, 14);
+		private static readonly byte[] NumericDateTimeIntervalDataTypes = TypeSet(0, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14);
+		private static readonly byte[] DateDataTypes = TypeSet(0, 10);
+		private static readonly byte[] TimeDataTypes = TypeSet(0, 11);
+		private static readonly byte[] DateTimeDataTypes = TypeSet(0, 10, 11, 12);
+		private static readonly byte[] YearMonthDataTypes = TypeSet(0, 13);
+		private static readonly byte[] DayTimeDataTypes = TypeSet(0, 14);
+		private static readonly byte[] AllDataTypes = TypeSet(0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14);
+
+		private static byte[] AllTypeBits()
+		{
+			byte[] Result = new byte[32];
+			for (int i = 0; i < Result.Length; i++)
+				Result[i] = 0xFF;
+			return Result;
+		}
+
+		internal void CheckStringTypes(TEDBExprToken Token)
+		{
+			CheckTypes(Token, StringDataTypes, CharSubTypes);
+		}
+
+		/// <summary>
+		/// Strings, CLOBs and BLOBs.
+		/// </summary>
+		internal void CheckStringBlobTypes(TEDBExprToken Token)
+		{
+			CheckTypes(Token, StringBlobDataTypes, LOBSubTypes);
+		}
+
+		internal void CheckBooleanTypes(TEDBExprToken Token)
+		{
+			CheckTypes(Token, BooleanDataTypes, NoSubTypes);
+		}
+
+		/// <summary>
+		/// SMALLINT, INTEGER and BIGINT.
+		/// </summary>
+		internal void CheckIntegerTypes(TEDBExprToken Token)
+		{
+			CheckTypes(Token, IntegerDataTypes, NoSubTypes);
+		}
+
+		/// <summary>
+		/// The integers, FLOAT and DECIMAL.
+		/// </summary>
+		internal void CheckNumericTypes(TEDBExprToken Token)
+		{
+			CheckTypes(Token, NumericDataTypes, NoSubTypes);
+		}
+
+		internal void CheckNumericIntervalTypes(TEDBExprToken Token)
+		{
+			CheckTypes(Token, NumericIntervalDataTypes, IntervalSubTypes);
+		}
+
+		internal void CheckNumericDateTimeIntervalTypes(TEDBExprToken Token)
+		{
+			CheckTypes(Token, NumericDateTimeIntervalDataTypes, IntervalSubTypes);
+		}
+
+		internal void CheckDateTypes(TEDBExprToken Token)
+		{
+			CheckTypes(Token, DateDataTypes, NoSubTypes);
+		}
+
+		internal void CheckTimeTypes(TEDBExprToken Token)
+		{
+			CheckTypes(Token, TimeDataTypes, NoSubTypes);
+		}
+
+		/// <summary>
+		/// The types that may be given where a value of TargetDataType is expected, as in an
+		/// assignment, a parameter or a UNION column: strings take strings and CLOBs, the numeric
+		/// types take each other, dates and times take timestamps, and so on.
+		/// </summary>
+		internal void GetArgumentTypes(int TargetDataType, int TargetSubType, out byte[] DataTypes, out byte[] SubTypes)
+		{
+			switch (TargetDataType)
+			{
+				case dtSTRING:
+					DataTypes = StringBlobDataTypes;
+					SubTypes = LOBSubTypes;
+					break;
+				case dtBYTES:
+					DataTypes = BytesDataTypes;
+					SubTypes = LOBSubTypes;
+					break;
+				case dtLOB:
+					if (TargetSubType == stTEXT)
+						DataTypes = StringBlobDataTypes;
+					else
+						DataTypes = BytesDataTypes;
+					SubTypes = LOBSubTypes;
+					break;
+				case dtBOOLEAN:
+					DataTypes = BooleanDataTypes;
+					SubTypes = NoSubTypes;
+					break;
+				case dtSMALLINT:
+				case dtINTEGER:
+				case dtBIGINT:
+				case dtFLOAT:
+				case dtDECIMAL:
+					DataTypes = NumericDataTypes;
+					SubTypes = NoSubTypes;
+					break;
+				case dtDATE:
+					DataTypes = TypeSet(0, 10, 12);
+					SubTypes = NoSubTypes;
+					break;
+				case dtTIME:
+					DataTypes = TypeSet(0, 11, 12);
+					SubTypes = NoSubTypes;
+					break;
+				case dtTIMESTAMP:
+					DataTypes = TypeSet(0, 10, 12);
+					SubTypes = NoSubTypes;
+					break;
+				case dtYEARMONTHINTERVAL:
+					DataTypes = YearMonthDataTypes;
+					SubTypes = YearMonthSubTypes;
+					break;
+				case dtDAYTIMEINTERVAL:
+					DataTypes = DayTimeDataTypes;
+					SubTypes = DayTimeSubTypes;
+					break;
+				default:
+					DataTypes = AllDataTypes;
+					SubTypes = AllSubTypes;
+					break;
+			}
+		}
+
+		/// <summary>
+		/// Checks that Token can be given where TargetToken's type is expected. Row values are
+		/// compared member by member, and an untyped dynamic parameter takes the target's type.
+		/// </summary>
+		internal void CheckArgumentTypes(TEDBExprToken Token, TEDBExprToken TargetToken)
+		{
+			byte[] DataTypes;
+			byte[] SubTypes;
+			if (!CheckArgumentRowValueTypes(Token, TargetToken))
+			{
+				CheckArgumentParamTypes(Token, TargetToken);
+				GetArgumentTypes(TargetToken.DataType, TargetToken.SubType, out DataTypes, out SubTypes);
+				CheckTypes(Token, DataTypes, SubTypes);
+			}
+		}
+
+		/// <summary>
+		/// CAST accepts any source when the target or the source is character data, since the
+		/// conversion then goes through text. Otherwise the source must be of a related type:
+		/// numbers and booleans between each other, dates and times between each other, and an
+		/// interval from a number or the same kind of interval.
+		/// </summary>
+		internal void CheckCastTypes(TEDBExprToken Token, TEDBExprToken TargetToken)
+		{
+			byte[] DataTypes;
+			byte[] SubTypes;
+			if ((Token.DataType == dtSTRING) || ((Token.DataType == dtLOB) && (Token.SubType == stTEXT)))
+				return;
+			switch (TargetToken.DataType)
+			{
+				case dtSTRING:
+					return;
+				case dtLOB:
+					if (TargetToken.SubType == stTEXT)
+						return;
+					DataTypes = BytesDataTypes;
+					SubTypes = LOBSubTypes;
+					break;
+				case dtBYTES:
+					DataTypes = BytesDataTypes;
+					SubTypes = LOBSubTypes;
+					break;
+				case dtBOOLEAN:
+				case dtSMALLINT:
+				case dtINTEGER:
+				case dtBIGINT:
+				case dtFLOAT:
+				case dtDECIMAL:
+					DataTypes = TypeSet(0, 4, 5, 6, 7, 8, 9);
+					SubTypes = NoSubTypes;
+					break;
+				case dtDATE:
+				case dtTIME:
+				case dtTIMESTAMP:
+					DataTypes = DateTimeDataTypes;
+					SubTypes = NoSubTypes;
+					break;
+				case dtYEARMONTHINTERVAL:
+					DataTypes = TypeSet(0, 5, 6, 7, 13);
+					SubTypes = YearMonthSubTypes;
+					break;
+				case dtDAYTIMEINTERVAL:
+					DataTypes = TypeSet(0, 5, 6, 7, 14);
+					SubTypes = DayTimeSubTypes;
+					break;
+				default:
+					DataTypes = AllDataTypes;
+					SubTypes = AllSubTypes;
+					break;
+			}
+			CheckTypes(Token, DataTypes, SubTypes);
+		}
+
+		/// <summary>
+		/// The types that can be compared with a value of LeftDataType.
+		/// </summary>
+		internal byte[] GetComparableTypes(int LeftDataType, int LeftSubType)
+		{
+			byte[] Result;
+			switch (LeftDataType)
+			{
+				case dtSTRING:
+					Result = StringBlobDataTypes;
+					break;
+				case dtBYTES:
+					Result = BytesDataTypes;
+					break;
+				case dtLOB:
+					if (LeftSubType == stTEXT)
+						Result = StringBlobDataTypes;
+					else
+						Result = BytesDataTypes;
+					break;
+				case dtBOOLEAN:
+					Result = BooleanDataTypes;
+					break;
+				case dtSMALLINT:
+				case dtINTEGER:
+				case dtBIGINT:
+				case dtFLOAT:
+				case dtDECIMAL:
+					Result = NumericDataTypes;
+					break;
+				case dtDATE:
+				case dtTIMESTAMP:
+					Result = TypeSet(0, 10, 12);
+					break;
+				case dtTIME:
+					Result = TypeSet(0, 11, 12);
+					break;
+				case dtYEARMONTHINTERVAL:
+					Result = YearMonthDataTypes;
+					break;
+				case dtDAYTIMEINTERVAL:
+					Result = DayTimeDataTypes;
+					break;
+				default:
+					Result = AllDataTypes;
+					break;
+			}
+			return Result;
+		}
+
+		/// <summary>
+		/// Checks the operands of a binary operator. DataType and SubType are the result type
+		/// worked out for the operator, 0 when GetBinaryResultDataType found no valid combination.
+		/// AND and OR take booleans, the comparisons take two comparable values, and the
+		/// arithmetic operators must have a result type unless one side is a NULL.
+		/// </summary>
+		internal void CheckBinaryTypes(TEDBTokenOperator Operator, int DataType, int SubType, TEDBExprToken LeftToken, TEDBExprToken RightToken)
+		{
+			CheckBinaryParamTypes(LeftToken, RightToken);
+			switch (Operator)
+			{
+				case TEDBTokenOperator.toAND:
+				case TEDBTokenOperator.toOR:
+					CheckBooleanTypes(LeftToken);
+					CheckBooleanTypes(RightToken);
+					break;
+				case TEDBTokenOperator.toEQ:
+				case TEDBTokenOperator.toNE:
+				case TEDBTokenOperator.toLT:
+				case TEDBTokenOperator.toLE:
+				case TEDBTokenOperator.toGT:
+				case TEDBTokenOperator.toGE:
+					CheckNonBlobTypes(LeftToken);
+					CheckNonBlobTypes(RightToken);
+					CheckTypes(RightToken, GetComparableTypes(LeftToken.DataType, LeftToken.SubType), AllSubTypes);
+					break;
+				default:
+					if ((DataType == dtNONE) && (LeftToken.DataType != dtNONE) && (RightToken.DataType != dtNONE))
+						InvalidToken(RightToken, "the operand types are not compatible with this operator");
+					break;
+			}
+		}
+
+		//---------------------------------------------------------------------------
+		// TEDBExprValidater.Validate
+		//---------------------------------------------------------------------------
+		/// <summary>
+		/// Validates the whole expression set by Initialize: routines, statements and queries by
+		/// their own validators, any other expression as a value, which must then fit
+		/// RequiredDataType when one is set.
+		/// </summary>
+		public void Validate()
+		{
+			TEDBExprToken Tokens = FExpr.Tokens;
+			TEDBExprToken RequiredToken;
+			if (Tokens == null)
+				return;
+			switch (Tokens.TokenType)
+			{
+				case TEDBTokenType.ttJOB:
+				case TEDBTokenType.ttSCRIPT:
+				case TEDBTokenType.ttFUNCTION:
+				case TEDBTokenType.ttPROCEDURE:
+				case TEDBTokenType.ttTRIGGER:
+					ValidateRoutine(Tokens);
+					break;
+				case TEDBTokenType.ttDYNSTATEMENT:
+					ValidateStatement(Tokens);
+					break;
+				case TEDBTokenType.ttQUERY:
+					ValidateQuery(Tokens);
+					break;
+				default:
+					ValidateNextToken(Tokens);
+					// The root may have been rewritten in place by TransformBooleanExpr.
+					Tokens = FExpr.Tokens;
+					if (FRequiredDataType != dtNONE)
+					{
+						RequiredToken = new TEDBExprToken();
+						try
+						{
+							RequiredToken.DataType = FRequiredDataType;
+							RequiredToken.SubType = FRequiredSubType;
+							CheckArgumentTypes(Tokens, RequiredToken);
+						}
+						finally
+						{
+							object RequiredObject = RequiredToken;
+							edbcommon.FreeAndNil(ref RequiredObject);
+						}
+					}
+					break;
+			}
+		}
+
+		//---------------------------------------------------------------------------
+		// TEDBExprValidater.ValidateNextToken
+		//---------------------------------------------------------------------------
+		/// <summary>
+		/// Validates one expression token and everything under it: references are bound to their
+		/// sources, and every token gets its result type. A null token is ignored.
+		/// </summary>
+		internal void ValidateNextToken(TEDBExprToken Token)
+		{
+			int i;
+			TEDBFunctionValidater FunctionValidater;
+			if (Token == null)
+				return;
+			switch (Token.TokenType)
+			{
+				case TEDBTokenType.ttUNARY:
+					ValidateUnary(Token);
+					break;
+				case TEDBTokenType.ttBINARY:
+					ValidateBinary(Token);
+					break;
+				case TEDBTokenType.ttEXTBINARY:
+					ValidateExtBinary(Token);
+					break;
+				case TEDBTokenType.ttROWVALUE:
+					// A row value has no type of its own. Its members are scalar values.
+					for (i = 0; i <= Token.NumArguments - 1; i++)
+					{
+						ValidateNextToken(Token.ArgumentTokens[i]);
+						CheckNotRowValue(Token.ArgumentTokens[i]);
+						CheckNotArrayReference(Token.ArgumentTokens[i]);
+					}
+					break;
+				case TEDBTokenType.ttFUNCREF:
+					// The table is indexed like the parser's, by the operator's ordinal minus
+					// toABORTED. Functions without a validator (the CURRENT_ values, ERRORCODE,
+					// ERRORMSG, OPERATION) were typed by the parser.
+					FunctionValidater = null;
+					if ((Token.TokenOperator >= TEDBTokenOperator.toABORTED) && (Token.TokenOperator <= TEDBTokenOperator.toUPPER))
+						FunctionValidater = FFunctionsTable[(int)Token.TokenOperator - (int)TEDBTokenOperator.toABORTED];
+					if (FunctionValidater != null)
+						FunctionValidater(Token);
+					FunctionFound(Token);
+					break;
+				case TEDBTokenType.ttCOLUMNREF:
+				case TEDBTokenType.ttROWCOLUMNREF:
+					ValidateColumnRef(Token);
+					break;
+				case TEDBTokenType.ttVARIABLEREF:
+				case TEDBTokenType.ttARRAYREF:
+				case TEDBTokenType.ttARRAYELEMENTREF:
+				case TEDBTokenType.ttPARAMREF:
+					ValidateVariableRef(Token);
+					break;
+				case TEDBTokenType.ttDYNPARAMREF:
+					// The parameter is declared once, in the outer query. Its type comes later from
+					// the context that uses it.
+					if (Token.SourceToken == null)
+						SetDynamicParamSourceToken(Token);
+					AssignSourceType(Token);
+					break;
+				case TEDBTokenType.ttSELECTCOLUMNREF:
+					if (Token.SourceToken != null)
+						AssignSourceType(Token);
+					else
+						for (i = 0; i <= Token.NumArguments - 1; i++)
+							ValidateNextToken(Token.ArgumentTokens[i]);
+					break;
+				case TEDBTokenType.ttCURSORREF:
+					if (Token.SourceToken == null)
+						SetCursorSourceToken(Token);
+					break;
+				case TEDBTokenType.ttSTATEMENTREF:
+					if (Token.SourceToken == null)
+						SetStatementSourceToken(Token);
+					break;
+				case TEDBTokenType.ttCOLLATIONREF:
+					BindReference(Token, TEDBTokenType.ttCOLLATIONREF);
+					break;
+				case TEDBTokenType.ttQUERY:
+					ValidateQuery(Token, true);
+					// A subquery used as a value has the type of its first column.
+					if (Token.ArgumentTokens[2].NumArguments > 0)
+						Token.AssignType(Token.ArgumentTokens[2].ArgumentTokens[0]);
+					break;
+			}
+		}
+
+		/// <summary>
+		/// NOT takes a boolean, NEGATE a number or an interval.
+		/// </summary>
+		internal void ValidateUnary(TEDBExprToken Token)
+		{
+			TEDBExprToken Operand = Token.LeftToken;
+			ValidateNextToken(Operand);
+			CheckNotRowValue(Operand);
+			CheckNotArrayReference(Operand);
+			if (Token.TokenOperator == TEDBTokenOperator.toNOT)
+			{
+				if (Operand.TokenType == TEDBTokenType.ttDYNPARAMREF)
+				{
+					Operand.SourceToken.DataType = dtBOOLEAN;
+					AssignSourceType(Operand);
+				}
+				CheckBooleanTypes(Operand);
+			}
+			else
+			{
+				if (Operand.TokenType == TEDBTokenType.ttDYNPARAMREF)
+				{
+					Operand.SourceToken.DataType = dtFLOAT;
+					AssignSourceType(Operand);
+				}
+				CheckNumericIntervalTypes(Operand);
+				Token.AssignType(Operand);
+			}
+			Token.DataType = GetUnaryResultDataType(Token.TokenOperator, Operand.DataType);
+			Token.SubType = GetUnaryResultSubType(Token.TokenOperator, Operand.DataType, Operand.SubType);
+		}
+
+		/// <summary>
+		/// Comparisons and AND/OR give booleans. The arithmetic operators take their result type,
+		/// subtype and collation from the GetBinaryResult functions; when one side is a NULL the
+		/// other side's type is kept.
+		/// </summary>
+		internal void ValidateBinary(TEDBExprToken Token)
+		{
+			TEDBExprToken LeftToken = Token.LeftToken;
+			TEDBExprToken RightToken = Token.RightToken;
+			int DataType;
+			int SubType;
+			ValidateNextToken(LeftToken);
+			ValidateNextToken(RightToken);
+			CheckNotArrayReference(LeftToken);
+			CheckNotArrayReference(RightToken);
+			switch (Token.TokenOperator)
+			{
+				case TEDBTokenOperator.toEQ:
+				case TEDBTokenOperator.toNE:
+				case TEDBTokenOperator.toLT:
+				case TEDBTokenOperator.toLE:
+				case TEDBTokenOperator.toGT:
+				case TEDBTokenOperator.toGE:
+					if (!CheckBinaryRowValueTypes(Token.TokenOperator, dtBOOLEAN, stNONE, LeftToken, RightToken))
+						CheckBinaryTypes(Token.TokenOperator, dtBOOLEAN, stNONE, LeftToken, RightToken);
+					Token.DataType = dtBOOLEAN;
+					Token.SubType = stNONE;
+					break;
+				case TEDBTokenOperator.toAND:
+				case TEDBTokenOperator.toOR:
+					CheckNotRowValue(LeftToken);
+					CheckNotRowValue(RightToken);
+					if (LeftToken.TokenType == TEDBTokenType.ttDYNPARAMREF)
+					{
+						LeftToken.SourceToken.DataType = dtBOOLEAN;
+						AssignSourceType(LeftToken);
+					}
+					if (RightToken.TokenType == TEDBTokenType.ttDYNPARAMREF)
+					{
+						RightToken.SourceToken.DataType = dtBOOLEAN;
+						AssignSourceType(RightToken);
+					}
+					CheckBinaryTypes(Token.TokenOperator, dtBOOLEAN, stNONE, LeftToken, RightToken);
+					Token.DataType = dtBOOLEAN;
+					Token.SubType = stNONE;
+					break;
+				case TEDBTokenOperator.toSUBINTERVAL:
+					// (a - b) YEAR TO MONTH and the like: two dates, times or timestamps. The
+					// parser has already set the interval type and subtype.
+					CheckNotRowValue(LeftToken);
+					CheckNotRowValue(RightToken);
+					CheckBinaryParamTypes(LeftToken, RightToken);
+					CheckTypes(LeftToken, DateTimeDataTypes, NoSubTypes);
+					CheckTypes(RightToken, GetComparableTypes(LeftToken.DataType, LeftToken.SubType), NoSubTypes);
+					break;
+				default:
+					CheckNotRowValue(LeftToken);
+					CheckNotRowValue(RightToken);
+					CheckBinaryParamTypes(LeftToken, RightToken);
+					DataType = GetBinaryResultDataType(Token.TokenOperator, LeftToken.DataType, LeftToken.SubType, RightToken.DataType, RightToken.SubType);
+					SubType = GetBinaryResultSubType(Token.TokenOperator, LeftToken.DataType, LeftToken.SubType, RightToken.DataType, RightToken.SubType);
+					CheckBinaryTypes(Token.TokenOperator, DataType, SubType, LeftToken, RightToken);
+					if (DataType == dtNONE)
+					{
+						// A NULL operand: the result keeps the other operand's type.
+						if (LeftToken.DataType != dtNONE)
+							Token.AssignType(LeftToken);
+						else
+							Token.AssignType(RightToken);
+					}
+					else
+					{
+						Token.DataType = DataType;
+						Token.SubType = SubType;
+						Token.Collation = GetBinaryResultCollation(Token.TokenOperator, LeftToken.DataType, LeftToken.SubType, LeftToken.Collation, RightToken.DataType, RightToken.SubType, RightToken.Collation);
+						switch (DataType)
+						{
+							case dtSTRING:
+							case dtBYTES:
+								// Concatenation: the lengths add up.
+								Token.Length = LeftToken.Length + RightToken.Length;
+								break;
+							case dtDECIMAL:
+								Token.Scale = Math.Max(LeftToken.Scale, RightToken.Scale);
+								break;
+						}
+					}
+					break;
+			}
+		}
+
+		/// <summary>
+		/// BETWEEN, IN, LIKE, IS NULL and CONTAINS. The tested value is argument 0.
+		/// </summary>
+		internal void ValidateExtBinary(TEDBExprToken Token)
+		{
+			int i;
+			TEDBExprToken ValueToken;
+			for (i = 0; i <= Token.NumArguments - 1; i++)
+			{
+				ValidateNextToken(Token.ArgumentTokens[i]);
+				if (Token.ArgumentTokens[i] != null)
+					CheckNotArrayReference(Token.ArgumentTokens[i]);
+			}
+			ValueToken = Token.ArgumentTokens[0];
+			switch (Token.TokenOperator)
+			{
+				case TEDBTokenOperator.toISNULL:
+				case TEDBTokenOperator.toISNOTNULL:
+					CheckNotRowValue(ValueToken);
+					if (ValueToken.TokenType == TEDBTokenType.ttDYNPARAMREF)
+						InvalidToken(ValueToken, "dynamic parameter type cannot be inferred");
+					break;
+				case TEDBTokenOperator.toBETWEEN:
+				case TEDBTokenOperator.toNOTBETWEEN:
+					for (i = 1; i <= 2; i++)
+						if (!CheckBinaryRowValueTypes(TEDBTokenOperator.toGE, dtBOOLEAN, stNONE, ValueToken, Token.ArgumentTokens[i]))
+							CheckBinaryTypes(TEDBTokenOperator.toGE, dtBOOLEAN, stNONE, ValueToken, Token.ArgumentTokens[i]);
+					break;
+				case TEDBTokenOperator.toIN:
+				case TEDBTokenOperator.toNOTIN:
+					for (i = 1; i <= Token.NumArguments - 1; i++)
+					{
+						// A one-column subquery gives the list of values. A wider one is compared
+						// as a row value.
+						if (!CheckBinaryRowValueTypes(TEDBTokenOperator.toEQ, dtBOOLEAN, stNONE, ValueToken, Token.ArgumentTokens[i]))
+							CheckBinaryTypes(TEDBTokenOperator.toEQ, dtBOOLEAN, stNONE, ValueToken, Token.ArgumentTokens[i]);
+					}
+					break;
+				case TEDBTokenOperator.toLIKE:
+				case TEDBTokenOperator.toNOTLIKE:
+					CheckNotRowValue(ValueToken);
+					for (i = 0; i <= Token.NumArguments - 1; i++)
+						if (Token.ArgumentTokens[i].TokenType == TEDBTokenType.ttDYNPARAMREF)
+						{
+							Token.ArgumentTokens[i].SourceToken.DataType = dtSTRING;
+							Token.ArgumentTokens[i].SourceToken.Length = 0;
+							AssignSourceType(Token.ArgumentTokens[i]);
+						}
+					CheckStringBlobTypes(ValueToken);
+					CheckStringTypes(Token.ArgumentTokens[1]);
+					// The ESCAPE character.
+					if (Token.NumArguments == 3)
+						CheckStringTypes(Token.ArgumentTokens[2]);
+					break;
+				case TEDBTokenOperator.toCONTAINS:
+				case TEDBTokenOperator.toCONTAINSANY:
+				case TEDBTokenOperator.toNOTCONTAINS:
+				case TEDBTokenOperator.toNOTCONTAINSANY:
+					CheckNotRowValue(ValueToken);
+					CheckTokenType(ValueToken, TEDBTokenType.ttCOLUMNREF);
+					if (Token.ArgumentTokens[1].TokenType == TEDBTokenType.ttDYNPARAMREF)
+					{
+						Token.ArgumentTokens[1].SourceToken.DataType = dtSTRING;
+						Token.ArgumentTokens[1].SourceToken.Length = 0;
+						AssignSourceType(Token.ArgumentTokens[1]);
+					}
+					CheckStringBlobTypes(ValueToken);
+					CheckStringTypes(Token.ArgumentTokens[1]);
+					break;
+			}
+			Token.DataType = dtBOOLEAN;
+			Token.SubType = stNONE;
+		}
+
+		/// <summary>
+		/// Binds the collation named after COLLATE (argument 1 of a column reference or of an
+		/// ORDER BY entry) and puts it on Token.
+		/// </summary>
+		internal void ValidateColumnCollation(TEDBExprToken Token, TEDBExprToken OptionsToken)
+		{
+			TEDBExprToken CollationToken;
+			if ((OptionsToken != null) && (OptionsToken.TokenOperator == TEDBTokenOperator.toCOLLATE))
+			{
+				CollationToken = OptionsToken.ArgumentTokens[0];
+				BindReference(CollationToken, TEDBTokenType.ttCOLLATIONREF);
+				Token.Collation = CollationToken.Collation;
+				Token.IgnoreCase = CollationToken.IgnoreCase;
+				Token.IgnoreAccent = CollationToken.IgnoreAccent;
+				Token.IgnoreKana = CollationToken.IgnoreKana;
+				Token.IgnoreWidth = CollationToken.IgnoreWidth;
+			}
+		}
+
+		/// <summary>
+		/// A name is looked for first as a column of the enclosing queries, then, outside any
+		/// query column, as a variable or parameter of the enclosing routine, then as a row column
+		/// of a trigger, and last as a column of the expression's own table, which BindReference
+		/// reports when it does not exist.
+		/// </summary>
+		internal void ValidateColumnRef(TEDBExprToken Token)
+		{
+			TEDBExprToken IndexToken;
+			bool RowReference = edbstring.SameString(Token.SourceName, "OldRow") || edbstring.SameString(Token.SourceName, "NewRow");
+			if ((Token.TokenType == TEDBTokenType.ttCOLUMNREF) && (Token.SourceToken == null) && !RowReference && (edbexpr.GetParentQueryToken(Token) != null))
+				SetColumnSourceToken(Token);
+			// A * column stands for the rows of its table (as in COUNT(*)) and has no type.
+			if (edbstring.SameString(Token.Name, "*"))
+				return;
+			if ((Token.TokenType == TEDBTokenType.ttCOLUMNREF) && (Token.SourceToken == null) && string.IsNullOrEmpty(Token.SourceName))
+			{
+				SetVariableSourceToken(Token, false);
+				if (Token.SourceToken == null)
+				{
+					SetParamSourceToken(Token, false);
+					if (Token.SourceToken != null)
+						Token.TokenType = TEDBTokenType.ttPARAMREF;
+				}
+				if (Token.SourceToken != null)
+				{
+					ValidateVariableRef(Token);
+					return;
+				}
+			}
+			if ((Token.TokenType == TEDBTokenType.ttROWCOLUMNREF) || ((Token.SourceToken == null) && (edbexpr.GetParentQueryToken(Token) == null || RowReference)))
+				CheckForRowColumn(Token);
+			if (Token.TokenType == TEDBTokenType.ttROWCOLUMNREF)
+				BindReference(Token, TEDBTokenType.ttROWCOLUMNREF);
+			else
+				BindReference(Token, TEDBTokenType.ttCOLUMNREF);
+			ColumnFound(Token);
+			// Argument 0 holds an array index, argument 1 the column options.
+			if ((Token.NumArguments > 0) && (Token.ArgumentTokens[0] != null))
+			{
+				IndexToken = Token.ArgumentTokens[0].ArgumentTokens[0];
+				ValidateNextToken(IndexToken);
+				CheckIntegerTypes(IndexToken);
+			}
+			if (Token.NumArguments > 1)
+				ValidateColumnCollation(Token, Token.ArgumentTokens[1]);
+			if (FTransformBooleans)
+				TransformBooleanExpr(Token);
+		}
+
+		/// <summary>
+		/// Variables and arrays are looked for in the enclosing blocks, then in the routine's
+		/// parameters. An array element takes an integer index.
+		/// </summary>
+		internal void ValidateVariableRef(TEDBExprToken Token)
+		{
+			TEDBExprToken IndexToken;
+			if (Token.SourceToken == null)
+			{
+				if (Token.TokenType != TEDBTokenType.ttPARAMREF)
+					SetVariableSourceToken(Token, false);
+				if (Token.SourceToken == null)
+				{
+					SetParamSourceToken(Token, false);
+					if (Token.SourceToken == null)
+						InvalidToken(Token, "the referenced variable does not exist");
+					Token.TokenType = TEDBTokenType.ttPARAMREF;
+				}
+			}
+			if ((Token.TokenType == TEDBTokenType.ttARRAYELEMENTREF) && (Token.NumArguments > 0) && (Token.ArgumentTokens[0] != null))
+			{
+				IndexToken = Token.ArgumentTokens[0].ArgumentTokens[0];
+				ValidateNextToken(IndexToken);
+				CheckNotRowValue(IndexToken);
+				CheckIntegerTypes(IndexToken);
+			}
+			AssignSourceType(Token);
+			if (FTransformBooleans)
+				TransformBooleanExpr(Token);
+		}
+
+		//---------------------------------------------------------------------------
+		// TEDBExprValidater.ValidateEXTRACT*
+		//---------------------------------------------------------------------------
+		/// <summary>
+		/// Every EXTRACT form reads one date, time, timestamp or interval and gives an integer.
+		/// An untyped dynamic parameter takes ParamDataType.
+		/// </summary>
+		internal void ValidateExtractArgument(TEDBExprToken Token, byte[] DataTypes, byte[] SubTypes, int ParamDataType)
+		{
+			TEDBExprToken Argument = Token.ArgumentTokens[0];
+			ValidateNextToken(Argument);
+			CheckNotRowValue(Argument);
+			CheckNotArrayReference(Argument);
+			if (Argument.TokenType == TEDBTokenType.ttDYNPARAMREF)
+			{
+				Argument.SourceToken.DataType = ParamDataType;
+				AssignSourceType(Argument);
+			}
+			CheckTypes(Argument, DataTypes, SubTypes);
+			Token.DataType = dtINTEGER;
+		}
+
+		internal void ValidateEXTRACTYEAR(TEDBExprToken Token)
+		{
+			ValidateExtractArgument(Token, TypeSet(0, 10, 12, 13), YearMonthSubTypes, dtDATE);
+		}
+
+		internal void ValidateEXTRACTMONTH(TEDBExprToken Token)
+		{
+			ValidateExtractArgument(Token, TypeSet(0, 10, 12, 13), YearMonthSubTypes, dtDATE);
+		}
+
+		internal void ValidateEXTRACTWEEK(TEDBExprToken Token)
+		{
+			ValidateExtractArgument(Token, TypeSet(0, 10, 12), NoSubTypes, dtDATE);
+		}
+
+		internal void ValidateEXTRACTDAYOFWEEK(TEDBExprToken Token)
+		{
+			ValidateExtractArgument(Token, TypeSet(0, 10, 12), NoSubTypes, dtDATE);
+		}
+
+		internal void ValidateEXTRACTDAYOFYEAR(TEDBExprToken Token)
+		{
+			ValidateExtractArgument(Token, TypeSet(0, 10, 12), NoSubTypes, dtDATE);
+		}
+
+		internal void ValidateEXTRACTDAY(TEDBExprToken Token)
+		{
+			ValidateExtractArgument(Token, TypeSet(0, 10, 12, 14), DayTimeSubTypes, dtDATE);
+		}
+
+		internal void ValidateEXTRACTHOUR(TEDBExprToken Token)
+		{
+			ValidateExtractArgument(Token, TypeSet(0, 11, 12, 14), DayTimeSubTypes, dtTIME);
+		}
+
+		internal void ValidateEXTRACTMINUTE(TEDBExprToken Token)
+		{
+			ValidateExtractArgument(Token, TypeSet(0, 11, 12, 14), DayTimeSubTypes, dtTIME);
+		}
+
+		internal void ValidateEXTRACTSECOND(TEDBExprToken Token)
+		{
+			ValidateExtractArgument(Token, TypeSet(0, 11, 12, 14), DayTimeSubTypes, dtTIME);
+		}
+
+		internal void ValidateEXTRACTMSECOND(TEDBExprToken Token)
+		{
+			ValidateExtractArgument(Token, TypeSet(0, 11, 12, 14), DayTimeSubTypes, dtTIME);
+		}
+
+		//---------------------------------------------------------------------------
+		// TEDBExprValidater.ValidateUPDATE / ValidateDELETE
+		//---------------------------------------------------------------------------
+		/// <summary>
+		/// Binds the single target table of an UPDATE or DELETE (argument 6 of the statement's
+		/// query) and gives it position 0.
+		/// </summary>
+		internal void ValidateTargetTable(TEDBExprToken QueryToken)
+		{
+			TEDBExprToken TableToken = QueryToken.ArgumentTokens[6].ArgumentTokens[0];
+			TableToken.Position = 0;
+			BeginReadTokenCatalog(TableToken);
+			BindReference(TableToken, TEDBTokenType.ttTABLEREF);
+			TableFound(TableToken);
+		}
+
+		/// <summary>
+		/// Validates the WHERE clause (argument 7) of a query or statement and spreads its
+		/// conditions over the table filters.
+		/// </summary>
+		internal void ValidateWhere(TEDBExprToken QueryToken)
+		{
+			TEDBExprToken WhereToken = QueryToken.ArgumentTokens[7];
+			int i;
+			if (WhereToken != null)
+			{
+				for (i = 0; i <= WhereToken.NumArguments - 1; i++)
+				{
+					ValidateNextToken(WhereToken.ArgumentTokens[i]);
+					CheckNotRowValue(WhereToken.ArgumentTokens[i]);
+					CheckBooleanTypes(WhereToken.ArgumentTokens[i]);
+				}
+			}
+		}
+
+		/// <summary>
+		/// UPDATE: argument 2 of the query holds the SET targets, argument 3 the values, in the
+		/// same order, argument 6 the table and argument 7 the WHERE clause.
+		/// </summary>
+		internal void ValidateUPDATE(TEDBExprToken Token)
+		{
+			TEDBExprToken QueryToken = Token.ArgumentTokens[0];
+			TEDBExprToken TargetsToken = QueryToken.ArgumentTokens[2];
+			TEDBExprToken ValuesToken = QueryToken.ArgumentTokens[3];
+			TEDBExprToken TargetToken;
+			int i;
+			ValidateTargetTable(QueryToken);
+			for (i = 0; i <= TargetsToken.NumArguments - 1; i++)
+			{
+				TargetToken = TargetsToken.ArgumentTokens[i];
+				ValidateNextToken(TargetToken);
+				if (TargetToken.TokenType == TEDBTokenType.ttROWVALUE)
+					CheckRowValueTokenTypes(TargetToken, TEDBTokenType.ttCOLUMNREF);
+				else
+					CheckTokenType(TargetToken, TEDBTokenType.ttCOLUMNREF);
+				ValidateNextToken(ValuesToken.ArgumentTokens[i]);
+				CheckArgumentTypes(ValuesToken.ArgumentTokens[i], TargetToken);
+			}
+			ValidateWhere(QueryToken);
+			if (QueryToken.ArgumentTokens[7] != null)
+				ReduceWhere(QueryToken);
+			ConsolidateWhere(QueryToken);
+		}
+
+		/// <summary>
+		/// DELETE: argument 6 of the query holds the table and argument 7 the WHERE clause.
+		/// </summary>
+		internal void ValidateDELETE(TEDBExprToken Token)
+		{
+			TEDBExprToken QueryToken = Token.ArgumentTokens[0];
+			ValidateTargetTable(QueryToken);
+			ValidateWhere(QueryToken);
+			if (QueryToken.ArgumentTokens[7] != null)
+				ReduceWhere(QueryToken);
+			ConsolidateWhere(QueryToken);
+		}
+
+		//---------------------------------------------------------------------------
+		// TEDBExprValidater.ValidateQuery
+		//---------------------------------------------------------------------------
+		/// <summary>
+		/// Frame of ValidateQuery shared with its nested procedures vv and vw.
+		/// </summary>
+		internal class p
+		{
+			internal TEDBExprToken Token;
+			internal bool FoundAggregates;
+			internal bool FoundColumns;
+			internal TEDBExprToken TempColumnToken;
+		}
+
+		/// <summary>
+		/// A query validated on its own: a SELECT statement, a derived table, the query of an
+		/// INSERT or of CREATE TABLE AS.
+		/// </summary>
+		internal void ValidateQuery(TEDBExprToken Token)
+		{
+			ValidateQuery(Token, false);
+		}
+
+		/// <summary>
+		/// Validates a SELECT. Query arguments: 0 the dynamic parameters, 1 the set operation of
+		/// the query, 2 the select list, 5 INTO, 6 FROM, 7 WHERE, 8 GROUP BY, 9 HAVING, 10 the
+		/// next query of a set operation, 11 ORDER BY, then RANGE and the join hints. A query on
+		/// its own, or one with a set operation, is marked toSELECT in argument 1, so it is run by
+		/// a query manager. A subquery in an expression keeps toNONE.
+		/// </summary>
+		internal void ValidateQuery(TEDBExprToken Token, bool SubQuery)
+		{
+			p Frame = new p();
+			TEDBExprToken ListToken = Token.ArgumentTokens[2];
+			TEDBExprToken FromToken = Token.ArgumentTokens[6];
+			TEDBExprToken TableToken;
+			TEDBExprToken JoinsToken;
+			TEDBExprToken ColumnToken;
+			TEDBExprToken ExprToken;
+			TEDBExprToken MergeToken;
+			TEDBExprToken ItemToken;
+			int i;
+			int j;
+			int InsertPos;
+			Frame.Token = Token;
+			if (!SubQuery || (Token.ArgumentTokens[10] != null))
+			{
+				if (Token.ArgumentTokens[1].TokenOperator == TEDBTokenOperator.toNONE)
+					Token.ArgumentTokens[1].TokenOperator = TEDBTokenOperator.toSELECT;
+				if (!SubQuery && (Token.TokenOperator == TEDBTokenOperator.toNONE))
+					Token.TokenOperator = TEDBTokenOperator.toSELECT;
+			}
+			// FROM: every table is bound before any column can be looked for in it. A derived
+			// table's query is validated first, since its select list becomes the table.
+			if (FromToken != null)
+			{
+				for (i = 0; i <= FromToken.NumArguments - 1; i++)
+				{
+					TableToken = FromToken.ArgumentTokens[i];
+					TableToken.Position = i;
+					CheckForDuplicateTableCorrelationName(Token, TableToken);
+					BeginReadTokenCatalog(TableToken);
+					if (TableToken.TokenOperator == TEDBTokenOperator.toDERIVED)
+						ValidateQuery(TableToken.ArgumentTokens[0], false);
+					BindReference(TableToken, TEDBTokenType.ttTABLEREF);
+					TableFound(TableToken);
+				}
+				for (i = 0; i <= FromToken.NumArguments - 1; i++)
+				{
+					JoinsToken = FromToken.ArgumentTokens[i].ArgumentTokens[2];
+					for (j = 0; j <= JoinsToken.NumArguments - 1; j++)
+						for (InsertPos = 0; InsertPos <= JoinsToken.ArgumentTokens[j].NumArguments - 1; InsertPos++)
+						{
+							ExprToken = JoinsToken.ArgumentTokens[j].ArgumentTokens[InsertPos];
+							ValidateNextToken(ExprToken);
+							CheckBooleanTypes(ExprToken);
+						}
+				}
+			}
+			// The * columns are expanded into one column per table column.
+			i = 0;
+			while (i < ListToken.NumArguments)
+			{
+				ColumnToken = ListToken.ArgumentTokens[i];
+				ExprToken = ColumnToken.ArgumentTokens[0];
+				if ((ExprToken.TokenType == TEDBTokenType.ttCOLUMNREF) && edbstring.SameString(ExprToken.Name, "*"))
+				{
+					if (FromToken == null)
+						InvalidToken(ExprToken, "FROM clause required for any column references");
+					TableToken = null;
+					if (!string.IsNullOrEmpty(ExprToken.SourceName))
+					{
+						TableToken = edbexpr.GetTableTokenByName(Token, ExprToken.SourceName);
+						if (TableToken == null)
+							ExpectedTokenTypes(ExprToken, TEDBTokenType.ttTABLEREF);
+					}
+					InsertPos = i;
+					ExpandAllSelectColumns(Token, TableToken, ColumnToken, ref InsertPos);
+					if ((i < ListToken.NumArguments) && object.Equals(ListToken.ArgumentTokens[i], ColumnToken))
+						i++;
+					else
+						i = InsertPos;
+				}
+				else
+					i++;
+			}
+			for (i = 0; i <= ListToken.NumArguments - 1; i++)
+			{
+				ListToken.ArgumentTokens[i].Position = i;
+				ValidateNextToken(ListToken.ArgumentTokens[i].ArgumentTokens[0]);
+			}
+			vv(this, ref Frame);
+			vw(this, ref Frame);
+			// INTO: the targets are variables or parameters of the routine, one per column.
+			if (Token.ArgumentTokens[5] != null)
+			{
+				ItemToken = Token.ArgumentTokens[5];
+				if (ItemToken.NumArguments != GetSelectColumnCount(ListToken))
+					InvalidToken(ItemToken.ArgumentTokens[0], "the number of INTO targets does not match the number of columns");
+				for (i = 0; i <= ItemToken.NumArguments - 1; i++)
+				{
+					ExprToken = ItemToken.ArgumentTokens[i];
+					if (ExprToken.TokenType == TEDBTokenType.ttCOLUMNREF)
+						ExprToken.TokenType = TEDBTokenType.ttVARIABLEREF;
+					ValidateNextToken(ExprToken);
+					ValidateTarget(ExprToken, null);
+					CheckArgumentTypes(ListToken.ArgumentTokens[i], ExprToken);
+				}
+			}
+			ValidateWhere(Token);
+			// GROUP BY and ORDER BY entries refer to select columns, which are added as hidden
+			// columns when needed. ORDER BY also takes column numbers.
+			if (Token.ArgumentTokens[8] != null)
+			{
+				ItemToken = Token.ArgumentTokens[8];
+				for (i = 0; i <= ItemToken.NumArguments - 1; i++)
+					ValidateOrderByColumn(Token, ItemToken.ArgumentTokens[i], false);
+			}
+			// HAVING is evaluated on the result rows, so its aggregates and columns become
+			// references to select columns.
+			if (Token.ArgumentTokens[9] != null)
+			{
+				ValidateHavingToken(Token, Token.ArgumentTokens[9]);
+				ValidateNextToken(Token.ArgumentTokens[9]);
+				CheckNotRowValue(Token.ArgumentTokens[9]);
+				CheckBooleanTypes(Token.ArgumentTokens[9]);
+			}
+			// UNION, INTERSECT and EXCEPT: the next query must have as many columns, of types that
+			// fit this query's.
+			MergeToken = Token.ArgumentTokens[10];
+			if (MergeToken != null)
+			{
+				ValidateQuery(MergeToken, true);
+				if (GetSelectColumnCount(MergeToken.ArgumentTokens[2]) != GetSelectColumnCount(ListToken))
+					InvalidToken(MergeToken.ArgumentTokens[2].ArgumentTokens[0], "the number of columns in the set operation does not match");
+				for (i = 0; i <= ListToken.NumArguments - 1; i++)
+					if (!ListToken.ArgumentTokens[i].Hidden)
+						CheckArgumentTypes(MergeToken.ArgumentTokens[2].ArgumentTokens[i], ListToken.ArgumentTokens[i]);
+			}
+			if (Token.ArgumentTokens[11] != null)
+			{
+				ItemToken = Token.ArgumentTokens[11];
+				for (i = 0; i <= ItemToken.NumArguments - 1; i++)
+					ValidateOrderByColumn(Token, ItemToken.ArgumentTokens[i], true);
+			}
+			// RANGE and the join optimizer hints follow the fixed arguments.
+			for (i = 12; i <= Token.NumArguments - 1; i++)
+			{
+				ItemToken = Token.ArgumentTokens[i];
+				switch (ItemToken.TokenOperator)
+				{
+					case TEDBTokenOperator.toRANGE:
+						for (j = 0; j <= ItemToken.NumArguments - 1; j++)
+							if (ItemToken.ArgumentTokens[j] != null)
+							{
+								ValidateNextToken(ItemToken.ArgumentTokens[j]);
+								CheckIntegerTypes(ItemToken.ArgumentTokens[j]);
+							}
+						break;
+					case TEDBTokenOperator.toJOININDEXTHRESHHOLD:
+						ValidateNextToken(ItemToken.ArgumentTokens[0]);
+						CheckNumericTypes(ItemToken.ArgumentTokens[0]);
+						break;
+				}
+			}
+			// The joins and WHERE conditions are spread over the tables, so each table filters
+			// its own rows before the joins.
+			if (FromToken != null)
+			{
+				FlipRightOuterJoins(Token);
+				ReduceJoins(Token);
+				if (Token.ArgumentTokens[7] != null)
+					ReduceWhere(Token);
+				ConsolidateWhere(Token);
+				for (i = FromToken.NumArguments - 1; i >= 0; i--)
+					PushJoins(Token, FromToken.ArgumentTokens[i]);
+				edbexpr.SetTablePositions(Token, true);
+			}
+		}
+
+		/// <summary>
+		/// A right outer join is turned around into a left outer join from its target table.
+		/// </summary>
+		internal void FlipRightOuterJoins(TEDBExprToken QueryToken)
+		{
+			TEDBExprToken FromToken = QueryToken.ArgumentTokens[6];
+			TEDBExprToken JoinsToken;
+			TEDBExprToken TargetToken;
+			int i;
+			int j;
+			bool Found;
+			do
+			{
+				Found = false;
+				for (i = 0; (i <= FromToken.NumArguments - 1) && !Found; i++)
+				{
+					JoinsToken = FromToken.ArgumentTokens[i].ArgumentTokens[2];
+					for (j = 0; j <= JoinsToken.NumArguments - 1; j++)
+						if (JoinsToken.ArgumentTokens[j].TokenOperator == TEDBTokenOperator.toRIGHTOUTERJOIN)
+						{
+							TargetToken = JoinsToken.ArgumentTokens[j].TargetToken;
+							Found = edbexpr.FlipJoins(QueryToken, TEDBTokenOperator.toRIGHTOUTERJOIN, TargetToken, false);
+							break;
+						}
+				}
+			} while (Found);
+		}
+
+		/// <summary>
+		/// A GROUP BY or ORDER BY entry: argument 0 is the expression, which becomes a reference
+		/// to a select column, argument 1 the collation. An ORDER BY integer constant n stands for
+		/// the n-th select column.
+		/// </summary>
+		internal void ValidateOrderByColumn(TEDBExprToken QueryToken, TEDBExprToken ItemToken, bool AllowColumnNumbers)
+		{
+			TEDBExprToken ListToken = QueryToken.ArgumentTokens[2];
+			TEDBExprToken ExprToken = ItemToken.ArgumentTokens[0];
+			int ColumnNumber;
+			int i;
+			if (AllowColumnNumbers && (ExprToken.TokenType == TEDBTokenType.ttCONST) && (ExprToken.DataType >= dtSMALLINT) && (ExprToken.DataType <= dtBIGINT))
+			{
+				ColumnNumber = edbstring.StringToInt(ExprToken.TokenConstant);
+				for (i = 0; i <= ListToken.NumArguments - 1; i++)
+					if (!ListToken.ArgumentTokens[i].Hidden)
+					{
+						ColumnNumber--;
+						if (ColumnNumber == 0)
+						{
+							AssignSelectColumnSourceToken(ExprToken, ListToken.ArgumentTokens[i], false);
+							break;
+						}
+					}
+				if (ExprToken.TokenType != TEDBTokenType.ttSELECTCOLUMNREF)
+					InvalidToken(ExprToken, "an invalid column number was specified");
+			}
+			else
+				SetSelectColumnSourceToken(QueryToken, ExprToken, true, false, false);
+			ItemToken.AssignType(ItemToken.ArgumentTokens[0]);
+			if (ItemToken.NumArguments > 1)
+				ValidateColumnCollation(ItemToken, ItemToken.ArgumentTokens[1]);
+		}
+
+		/// <summary>
+		/// Turns the aggregates and the column references of a HAVING expression that are not
+		/// inside an aggregate into references to select columns.
+		/// </summary>
+		internal void ValidateHavingToken(TEDBExprToken QueryToken, TEDBExprToken Token)
+		{
+			int i;
+			if (Token == null)
+				return;
+			switch (Token.TokenType)
+			{
+				case TEDBTokenType.ttFUNCREF:
+					switch (Token.TokenOperator)
+					{
+						case TEDBTokenOperator.toAVG:
+						case TEDBTokenOperator.toCOUNT:
+						case TEDBTokenOperator.toLIST:
+						case TEDBTokenOperator.toMAX:
+						case TEDBTokenOperator.toMIN:
+						case TEDBTokenOperator.toRUNSUM:
+						case TEDBTokenOperator.toSTDDEV:
+						case TEDBTokenOperator.toSUM:
+						case TEDBTokenOperator.toSUMSQUARE:
+							SetSelectColumnSourceToken(QueryToken, Token, true, true, false);
+							break;
+						default:
+							for (i = 0; i <= Token.NumArguments - 1; i++)
+								ValidateHavingToken(QueryToken, Token.ArgumentTokens[i]);
+							break;
+					}
+					break;
+				case TEDBTokenType.ttCOLUMNREF:
+					SetSelectColumnSourceToken(QueryToken, Token, true, true, false);
+					break;
+				case TEDBTokenType.ttUNARY:
+					ValidateHavingToken(QueryToken, Token.LeftToken);
+					break;
+				case TEDBTokenType.ttBINARY:
+					ValidateHavingToken(QueryToken, Token.LeftToken);
+					ValidateHavingToken(QueryToken, Token.RightToken);
+					break;
+				case TEDBTokenType.ttEXTBINARY:
+				case TEDBTokenType.ttROWVALUE:
+					for (i = 0; i <= Token.NumArguments - 1; i++)
+						ValidateHavingToken(QueryToken, Token.ArgumentTokens[i]);
+					break;
+			}
+		}
+
+		/// <summary>
+		/// Names a select column that has no AS name: a column reference keeps its column name,
+		/// any other expression is named by its text. A name already used by an earlier column
+		/// gets a number, as in ID and ID_1, so the result columns stay unique.
+		/// </summary>
+		internal void AssignSelectColumnCorrelationName(TEDBExprToken Token)
+		{
+			TEDBExprToken ListToken = Token.UpperToken;
+			TEDBExprToken ExprToken = Token.ArgumentTokens[0];
+			string BaseName;
+			string Name;
+			int Counter;
+			bool Duplicate;
+			int i;
+			if (string.IsNullOrEmpty(Token.CorrelationName))
+			{
+				switch (ExprToken.TokenType)
+				{
+					case TEDBTokenType.ttCOLUMNREF:
+					case TEDBTokenType.ttROWCOLUMNREF:
+					case TEDBTokenType.ttVARIABLEREF:
+					case TEDBTokenType.ttPARAMREF:
+						Name = ExprToken.Name;
+						break;
+					default:
+						Name = (Token.TokenConstant ?? "").Trim();
+						if (string.IsNullOrEmpty(Name))
+							Name = FExpr.Build(ExprToken, false, false, false);
+						break;
+				}
+				Token.CorrelationName = Name;
+			}
+			if (ListToken != null)
+			{
+				BaseName = Token.CorrelationName;
+				Counter = 0;
+				do
+				{
+					Duplicate = false;
+					for (i = 0; i <= ListToken.NumArguments - 1; i++)
+					{
+						if (object.Equals(ListToken.ArgumentTokens[i], Token))
+							break;
+						if (edbstring.SameString(ListToken.ArgumentTokens[i].CorrelationName, Token.CorrelationName))
+						{
+							Duplicate = true;
+							Counter++;
+							Token.CorrelationName = BaseName + "_" + edbstring.IntToString(Counter);
+							break;
+						}
+					}
+				} while (Duplicate);
+			}
+		}
 	}
 }

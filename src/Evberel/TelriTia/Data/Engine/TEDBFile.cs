@@ -3,10 +3,8 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Delphi.Classes;
 using Evberel.TelriTia.Data.Engine;
 using Evberel.TelriTia.Data.Engine.Units;
-using Evberel.TelriTia.Data.Engine.Interfaces;
 namespace Evberel.TelriTia.Data.Engine
 {
 //  TEDBFile - abstract class

@@ -138,7 +138,7 @@ namespace Evberel.TelriTia.Data.Engine
 				RuntimeHelpers.RunClassConstructor(typeof(TEDBFileLock).TypeHandle);
 			}
 
-			public override object xg()
+			public virtual object xg()
 			{
 				return new TEDBFileLock();
 			}

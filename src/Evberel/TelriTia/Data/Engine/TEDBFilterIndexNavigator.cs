@@ -78,7 +78,7 @@ namespace Evberel.TelriTia.Data.Engine
 			FFilter = OwnerFilter;
 			// Contained indexes need their own key-value type. Every other index type uses the
 			// plain key values with the session's character set.
-			if (IndexManager.ActiveIndex.IndexType == TEDBIndexType.itCONTAINED)
+			if (IndexManager.ActiveIndex.IndexType == TEDBIndexType.itText)
 			{
 				FKeyValues = new TEDBContainedIndexKeyValues(OwnerFilter.Cursor.TableManager.SessionManager.Settings.CharacterSet, IndexManager.ActiveIndex);
 			}

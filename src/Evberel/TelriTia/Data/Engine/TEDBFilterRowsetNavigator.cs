@@ -1,12 +1,9 @@
 namespace Evberel.TelriTia.Data.Engine {
 	using System;
 	using Borland.Delphi;
-	using Borland.Delphi.Exceptions;
 	using System.Runtime.CompilerServices;
 	using System.Runtime.InteropServices;
-	using Evberel.TelriTia.Data.Engine.Enumerators;
 	using Evberel.TelriTia.Data.Engine.Units;
-	using Enums = Evberel.TelriTia.Data.Engine.Enumerators;
 
 	[TUnitName("Evberel.TelriTia.Data.Engine.edblocal")]
 	public class TEDBFilterRowsetNavigator : TEDBRowsetNavigator {

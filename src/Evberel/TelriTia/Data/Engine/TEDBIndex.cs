@@ -7,6 +7,20 @@ using System.ComponentModel;
 
 namespace Evberel.TelriTia.Data.Engine
 {
+	/// <summary>
+	/// Index type codes held in TEDBIndex.IndexType. Types 1 to 3 belong to a constraint of the
+	/// same TEDBConstraintType number, whose ID the index keeps; a text index carries the word
+	/// length, filter column and word generator.
+	/// </summary>
+	public static class TEDBIndexType
+	{
+		public const int itNormal = 0;
+		public const int itPrimaryKey = 1;
+		public const int itForeignKey = 2;
+		public const int itUnique = 3;
+		public const int itText = 4;
+	}
+
 	[Borland.Delphi.TUnitName("Evberel.TelriTia.Data.Engine.edbconfig")]
 	public class TEDBIndex : TEDBCatalogObject
 	{

@@ -218,9 +218,9 @@ namespace Evberel.TelriTia.Data.Engine
       if (FContext != null)
       {
         Evberel.TelriTia.Data.Engine.TEDBEvaluatorContext LContext = FContext;
-        if (LContext.OnNotification != null)
+        if (LContext.get_OnNotification() != null)
         {
-          LContext.OnNotification(Token, Exception);
+          LContext.get_OnNotification()(Token, Exception);
         }
       }
     }

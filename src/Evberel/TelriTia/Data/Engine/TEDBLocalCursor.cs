@@ -8,7 +8,6 @@ namespace Evberel.TelriTia.Data.Engine
     using System.Runtime.InteropServices;
     using System.Runtime.CompilerServices;
     using Borland.Delphi;
-    using Borland.Delphi.Classes;
     using Evberel.TelriTia.Data.Engine.Units;
 
     [TUnitName("Evberel.TelriTia.Data.Engine.edblocal")]
@@ -35,10 +34,22 @@ namespace Evberel.TelriTia.Data.Engine
         // Local cursor class
         internal TEDBVirtualTableManager FTableManager;
         internal int FFilterRowCount;
-        internal TEDBBitmap FFilterBitmap;
-        internal int FNumFilters, FFiltersCapacity;
-        internal TEDBLocalFilter[] FFilters;
+        internal TEDBSparseBitmap FFilterBitmap;
+        // Filters are kept in layers. Each layer has its own filter list, range filters, sequence
+        // range and active index; handles are looked up in the top layer only, while the rows
+        // visible through the cursor must pass the active filters of every layer.
+        internal int FFilterLayer;
+        internal TEDBLocalFilters[] FFilters;
+        internal TEDBRangeFilter[] FRangeFilters;
+        internal TEDBExprRangeFilter[] FExprRangeFilters;
+        internal TEDBRangeFilter[] FBoundRangeFilters;
+        internal bool[] FSeqRanges;
+        internal TEDBSeqRangeFilter[] FSeqRangeFilters;
+        internal int[] FActiveIndexes;
         internal bool FActiveFilters;
+        internal TEDBQueryManager FQueryManager;
+        internal TEDBStatementValue FStatementValue;
+        internal TEDBIndexedLocalCursor FCachedUpdatesCursor;
         internal double FTotalFilterExecutionTime;
         internal TEDBCursorRowsetNavigator FRowsetNavigator;
         internal int FUpdateCounter, FNumViewManagers;
@@ -91,79 +102,76 @@ namespace Evberel.TelriTia.Data.Engine
             TEDBVirtualTable result = FTableManager.VirtualTable;
             return result;
         }
-        internal void SetFiltersCapacity(int Value)
+        /// <summary>
+        /// Puts a new filter layer on top of the existing ones. The new layer starts with no active
+        /// filters and no sequence range, takes over the active index of the layer below it, and
+        /// gets its own range filter, so a range set on it leaves the ranges below untouched.
+        /// </summary>
+        public void NewFilterLayer()
         {
-            // The capacity is rounded by BlockOffset to a multiple of 8. The array then grows in
-            // blocks, not on every AddFilter.
-            Value = edbcommon.BlockOffset(Value, 8);
-            // The capacity only grows. Deleting filters never shrinks the array.
-            if (Value > FFiltersCapacity)
-            {
-                var newFilters = new TEDBLocalFilter[Math.Max(Value, 0)];
-                if (Value > 0 && FFilters != null)
-                    Array.Copy(FFilters, newFilters, Math.Min(FFilters.Length, Value));
-                FFilters = newFilters;
-                FFiltersCapacity = Value;
-            }
+            FFilterLayer++;
+            Array.Resize(ref FFilters, FFilterLayer);
+            Array.Resize(ref FRangeFilters, FFilterLayer);
+            Array.Resize(ref FExprRangeFilters, FFilterLayer);
+            Array.Resize(ref FBoundRangeFilters, FFilterLayer);
+            Array.Resize(ref FSeqRanges, FFilterLayer);
+            Array.Resize(ref FSeqRangeFilters, FFilterLayer);
+            Array.Resize(ref FActiveIndexes, FFilterLayer);
+            int Layer = FFilterLayer - 1;
+            FFilters[Layer] = new TEDBLocalFilters(this);
+            FRangeFilters[Layer] = new TEDBRangeFilter(this);
+            // The range filter is kept in the layer's list, so it gets a handle there and is
+            // activated and deactivated like any other filter of the layer.
+            FFilters[Layer].Add(FRangeFilters[Layer], false);
+            FExprRangeFilters[Layer] = new TEDBExprRangeFilter(this);
+            FBoundRangeFilters[Layer] = new TEDBRangeFilter(this);
+            FSeqRanges[Layer] = false;
+            FSeqRangeFilters[Layer] = new TEDBSeqRangeFilter(this);
+            // The first layer has no index yet: an indexed cursor sets it when an index is chosen.
+            if (Layer > 0)
+                FActiveIndexes[Layer] = FActiveIndexes[Layer - 1];
+            else
+                FActiveIndexes[Layer] = -1;
         }
-        internal void IncNumFilters()
+        internal void AddFilter(TEDBLocalFilter Filter, bool SetDependencies = true)
         {
-            FNumFilters++;
-            SetFiltersCapacity(FNumFilters);
-        }
-        internal void AddFilter(TEDBLocalFilter Filter)
-        {
-            IncNumFilters();
-            // This relies on IncNumFilters having grown the array first, so index FNumFilters-1 is
-            // always in range.
-            FFilters[FNumFilters - 1] = Filter;
+            // New filters always go to the top layer, the only one whose handles are visible.
+            FFilters[FFilterLayer - 1].Add(Filter, SetDependencies);
         }
         internal void DeleteFilter(TEDBLocalFilter Filter)
         {
-            // Only the first matching entry is removed. Later entries shift down one place and the
-            // freed tail slot is cleared.
-            for (int i = 0, stop = FNumFilters - 1; i <= stop; i++)
-            {
-                if (object.Equals(FFilters[i], Filter))
-                {
-                    {
-                        var tmp = Filter;
-                        if (i < FNumFilters - 1)
-                            Array.Copy(FFilters, i + 1, FFilters, i, FNumFilters - (i + 1));
-                        FFilters[FNumFilters - 1] = null;
-                        FNumFilters--;
-                        object tmp_ = tmp;
-                        // The removed filter is freed here, so the caller must not use it after
-                        // DropFilter.
-                        edbcommon.FreeAndNil(ref tmp_);
-                        tmp = tmp_ as TEDBLocalFilter;
-                    }
-                    return;
-                }
-            }
+            // The removed filter is freed here, so the caller must not use it after DropFilter.
+            FFilters[FFilterLayer - 1].Delete(Filter);
         }
         internal void DeleteAllFilters()
         {
-            // Filters are released from the end backwards. FNumFilters stays consistent if freeing
-            // one throws.
-            for (int i = FNumFilters - 1; i >= 0; i += -1)
+            // Layers are released from the top down. The range filter of a layer is owned by the
+            // layer's list and goes with it.
+            for (int Layer = FFilterLayer - 1; Layer >= 0; Layer--)
             {
-                {
-                    var tmp = FFilters[i];
-                    FFilters[i] = null;
-                    FNumFilters--;
-                    object tmp_ = tmp;
-                    edbcommon.FreeAndNil(ref tmp_);
-                    tmp = tmp_ as TEDBLocalFilter;
-                }
+                object tmp = FFilters[Layer];
+                edbcommon.FreeAndNil(ref tmp);
+                FFilters[Layer] = null;
+                FRangeFilters[Layer] = null;
+                tmp = FExprRangeFilters[Layer];
+                edbcommon.FreeAndNil(ref tmp);
+                FExprRangeFilters[Layer] = null;
+                tmp = FBoundRangeFilters[Layer];
+                edbcommon.FreeAndNil(ref tmp);
+                FBoundRangeFilters[Layer] = null;
+                tmp = FSeqRangeFilters[Layer];
+                edbcommon.FreeAndNil(ref tmp);
+                FSeqRangeFilters[Layer] = null;
+                FFilterLayer--;
             }
         }
         internal void CheckForActiveFilters()
         {
+            // A sequence range counts as an active filter of its layer.
             FActiveFilters = false;
-            for (int i = 0, stop = FNumFilters - 1; i <= stop; i++)
+            for (int Layer = 0, stop = FFilterLayer - 1; Layer <= stop; Layer++)
             {
-                if (FFilters[i].Active)
+                if (FFilters[Layer].Active || FSeqRanges[Layer])
                 {
                     FActiveFilters = true;
                     break;
@@ -176,52 +184,35 @@ namespace Evberel.TelriTia.Data.Engine
             // index it directly.
             FFilterBitmap.BitCount = FTableManager.PhysicalRowCount;
         }
-        internal void EvaluateFilter(TEDBLocalFilter FilterToEvaluate)
+        /// <summary>
+        /// Evaluates one filter of the top layer. A filter whose later filters depend on it (see
+        /// TEDBLocalFilters.Validate) has those filters evaluated again after it, because they
+        /// were narrowed by its old result. A false result means the progress check asked to stop.
+        /// </summary>
+        internal bool EvaluateFilter(TEDBLocalFilter FilterToEvaluate, bool WantProgress = false)
         {
+            bool result = true;
             if (FiltersInEffect)
             {
                 UpdateFilterBitmapSize();
-                if (FFilterBitmap.BitCount > 0)
-                {
-                    var comparisonOperator = TEDBTokenOperator.toNONE;
-                    if (FilterToEvaluate.Active)
-                    {
-                        // Each filter's bitmap is sized to match the cursor's bitmap and starts
-                        // all set. The filter then clears the rows it rejects.
-                        FilterToEvaluate.Bitmap.BitCount = FFilterBitmap.BitCount;
-                        FilterToEvaluate.Bitmap.SetBits();
-                        // Filters that do not use an index scan are narrowed by the active filters
-                        // that come before them in the list. Only bits that earlier filters kept
-                        // are evaluated. Index-scan filters are evaluated on their own.
-                        if (FilterToEvaluate.OptimizeType != TEDBOptimizeType.otIndexScan)
-                        {
-                            // The loop ends at this filter's own slot. The filter must be in
-                            // FFilters, or the index will run past the end.
-                            for (int i = 0; !object.Equals(FFilters[i], FilterToEvaluate); i++)
-                            {
-                                if (FFilters[i].Active)
-                                {
-                                    comparisonOperator = TEDBTokenOperator.toAND;
-                                    FilterToEvaluate.Bitmap.AndBits(FFilters[i].Bitmap);
-                                }
-                            }
-                        }
-                        else
-                            comparisonOperator = TEDBTokenOperator.toNONE;
-                        // toAND tells the filter that its bitmap already holds the result of
-                        // earlier filters. toNONE means it stands alone.
-                        FilterToEvaluate.Update(comparisonOperator);
-                    }
-                }
+                TEDBLocalFilters Filters = FFilters[FFilterLayer - 1];
+                if (FilterToEvaluate.Dependencies)
+                    result = Filters.EvaluateFrom(FilterToEvaluate.Position, FFilterBitmap.BitCount, FActiveIndexes[FFilterLayer - 1], WantProgress);
+                else
+                    result = Filters.Evaluate(FilterToEvaluate, FFilterBitmap.BitCount, FActiveIndexes[FFilterLayer - 1], WantProgress);
             }
+            return result;
         }
-        internal void EvaluateAllFilters()
+        internal bool EvaluateAllFilters(bool WantProgress = false)
         {
+            bool result = true;
             if (FiltersInEffect)
             {
-                for (int i = 0, stop = FNumFilters - 1; i <= stop; i++)
-                    EvaluateFilter(FFilters[i]);
+                // Each layer is evaluated against its own active index.
+                for (int Layer = 0, stop = FFilterLayer - 1; Layer <= stop && result; Layer++)
+                    result = FFilters[Layer].EvaluateFrom(0, FFilterBitmap.BitCount, FActiveIndexes[Layer], WantProgress);
             }
+            return result;
         }
         internal void CloseViewManagers()
         {
@@ -256,7 +247,7 @@ namespace Evberel.TelriTia.Data.Engine
         {
             get { return FActiveFilters; }
         }
-        protected internal TEDBBitmap FilterBitmap
+        protected internal TEDBSparseBitmap FilterBitmap
         {
             get { return FFilterBitmap; }
         }
@@ -408,15 +399,14 @@ namespace Evberel.TelriTia.Data.Engine
         {
             TEDBLocalFilter filter;
             bool result;
-            // For an unfiltered cursor the check falls back to CheckWithinRange. Here that always
-            // returns false, so a constrained unfiltered cursor rejects every row.
+            // For an unfiltered cursor the check falls back to CheckWithinRange.
             if (FiltersInEffect)
             {
                 result = true;
-                int stop = FNumFilters - 1;
-                for (int i = 0; i <= stop; i++)
+                for (int Layer = 0; Layer <= FFilterLayer - 1; Layer++)
+                for (int i = 0, stop = FFilters[Layer].Count - 1; i <= stop; i++)
                 {
-                    filter = FFilters[i];
+                    filter = FFilters[Layer].Filters[i];
                     bool pass;
                     if (filter.Active)
                     {
@@ -456,10 +446,10 @@ namespace Evberel.TelriTia.Data.Engine
                             FFilterRowCount++;
                         }
                         result = true;
-                        int stop = FNumFilters - 1;
-                        for (int i = 0; i <= stop; i++)
+                        for (int Layer = 0; Layer <= FFilterLayer - 1; Layer++)
+                        for (int i = 0, stop = FFilters[Layer].Count - 1; i <= stop; i++)
                         {
-                            filter = FFilters[i];
+                            filter = FFilters[Layer].Filters[i];
                             bool pass;
                             if (filter.Active)
                             {
@@ -493,13 +483,8 @@ namespace Evberel.TelriTia.Data.Engine
                             FFilterBitmap.ClearBit(ExistingRowNumber);
                             FFilterRowCount--;
                         }
-                        int stop = FNumFilters - 1;
-                        for (int i = 0; i <= stop; i++)
-                        {
-                            filter = FFilters[i];
-                            if (filter.Active)
-                                filter.DeleteRow(ExistingRowNumber);
-                        }
+                        for (int Layer = 0; Layer <= FFilterLayer - 1; Layer++)
+                            FFilters[Layer].DeleteRow(ExistingRowNumber);
                     }
                 }
             }
@@ -513,23 +498,11 @@ namespace Evberel.TelriTia.Data.Engine
             if (FiltersInEffect)
             {
                 // Row numbers past the bitmap are rows added since the last resize. They are
-                // reported as not visible.
+                // reported as not visible. The cursor's bitmap holds the rows that pass the
+                // filters of every layer and the sequence ranges.
                 if (ExistingRowNumber <= FFilterBitmap.BitCount)
                 {
-                    result = true;
-                    int stop = FNumFilters - 1;
-                    for (int i = 0; i <= stop; i++)
-                    {
-                        var filter = FFilters[i];
-                        bool pass;
-                        if (filter.Active)
-                        {
-                            pass = filter.Bitmap.BitSet(ExistingRowNumber);
-                        }
-                        else
-                            pass = true;
-                        result = result && pass;
-                    }
+                    result = FFilterBitmap.BitSet(ExistingRowNumber);
                 }
                 else
                     result = false;
@@ -644,31 +617,48 @@ namespace Evberel.TelriTia.Data.Engine
             string result = FTableManager.DatabaseManager.SessionManager.GetCollationName(ID);
             return result;
         }
-        protected internal void InternalLockRow(TEDBCursorRow RowToLock)
+        /// <summary>
+        /// Locks the row for this cursor and checks that it is still the version that was read.
+        /// KeepTransactionLock keeps the lock until the end of a transaction that is in progress.
+        /// </summary>
+        protected internal void InternalLockRow(TEDBCursorRow RowToLock, bool KeepTransactionLock = true)
         {
             TEDBLocalCursorRow theRow = RowToLock as TEDBLocalCursorRow;
-            FTableManager.LockAndRefresh(theRow.Number, theRow.Version, theRow.UpdateCounter, false, false);
+            FTableManager.LockAndRefresh(this, theRow.Number, theRow.Version, theRow.UpdateCounter, false, false, KeepTransactionLock);
         }
+        /// <summary>
+        /// A lock kept for the transaction stays with the transaction when the table manager
+        /// releases the row, so IncludeTransaction needs no handling here.
+        /// </summary>
         protected internal void InternalUnlockRow(TEDBCursorRow RowToUnlock, bool IncludeTransaction = true)
         {
             TEDBLocalCursorRow theRow = RowToUnlock as TEDBLocalCursorRow;
-            FTableManager.Unlock(theRow.Number, IncludeTransaction);
+            FTableManager.Unlock(theRow.Number);
         }
 
         protected internal void SetGeneratedRowValues(TEDBRowValues RowValues)
         {
             TEDBColumn col;
-            TEDBVirtualTableEvaluator evaluator;
+            TEDBLocalExprEvaluator evaluator;
             int stop = Columns.GeneratedColumns.Count - 1;
+            evaluator = TableManager.Evaluator;
+            // The evaluator is shared, so its context is saved and restored around the work.
+            TEDBEvaluatorContext saveContext = evaluator.NewContext(TableManager.Context);
+            try
+            {
             for (int i = 0; i <= stop; i++)
             {
                 col = Columns.GeneratedColumns[i];
                 // Generated columns are evaluated in list order against the row being built. A
                 // later expression can see values assigned by an earlier one.
-                evaluator = TableManager.Evaluator as TEDBVirtualTableEvaluator;
-                evaluator.CurrentRowValues = RowValues;
+                evaluator.Context.CurrentRowValues = RowValues;
                 evaluator.Evaluate(col.GenerateExpr.Tokens);
                 RowValues.Items[col.Position].Assign(col.GenerateExpr.Tokens.Value);
+            }
+            }
+            finally
+            {
+                evaluator.RestoreContext(saveContext);
             }
         }
         protected internal override void InternalGetCurrentRow(TEDBCursorRow CurrentRow)
@@ -683,7 +673,7 @@ namespace Evberel.TelriTia.Data.Engine
                 theRow.Version = FRowsetNavigator.Row.Version;
                 theRow.UpdateCounter = FRowsetNavigator.Row.UpdateCounter;
                 theRow.InternalCounter = FRowsetNavigator.Row.InternalCounter;
-                theRow.Values.Assign(FRowsetNavigator.Row.Values);
+                theRow.Values.Assign(FRowsetNavigator.RowValues);
             }
             else
             {
@@ -826,43 +816,39 @@ namespace Evberel.TelriTia.Data.Engine
             int result = (Direction == (int)TEDBReadDirection.rdNone) ? 1 : MaxReadAhead;
             return result;
         }
-        protected internal void ValidateFilter(TEDBLocalFilter Filter)
+        /// <summary>
+        /// Looks a handle up in the top layer. An unknown handle raises a filter error.
+        /// </summary>
+        protected internal TEDBLocalFilter ValidateFilter(int FilterHandle)
         {
-            bool found = false;
-            int stop = FNumFilters - 1;
-            for (int i = 0; i <= stop; i++)
-            {
-                if (object.Equals(FFilters[i], Filter))
-                {
-                    found = true;
-                    break;
-                }
-            }
-            if (!found)
-                FilterError("Filter not found");
+            TEDBLocalFilter result = FFilters[FFilterLayer - 1].Validate(FilterHandle);
+            return result;
         }
-        protected internal virtual TEDBFilter CreateQueryFilter(TEDBExprToken FilterTokens, bool CaseInsensitiveMatch,
-                bool NoPartialMatch, bool OptimizationCosts = true, bool CopyFilterTokens = false, TEDBExprToken TargetTableToken = null)
+        public virtual TEDBQueryFilter CreateQueryFilter(TEDBEvaluatorContext Context, TEDBExprToken FilterTokens, bool CaseInsensitiveMatch,
+                bool NoPartialMatch, bool OptimizationCosts, double NoIndexThreshhold, bool CopyFilterTokens, TEDBExprToken TargetTableToken,
+                bool SetDependencies)
         {
             TEDBQueryFilterExpr FilterExpression = null;
             // On any failure during set-up the new filter is freed and the exception is passed on.
-            // A filter is added to the list only after Optimize succeeds.
-            var NewFilter = new TEDBQueryFilter(this);
+            // A filter is added to the list only after Optimize succeeds, because its place in the
+            // list depends on the optimize type the optimizer gives it.
+            var NewFilter = new TEDBQueryFilter(this, Context);
             try
             {
                 FilterExpression = NewFilter.Expr as TEDBQueryFilterExpr;
                 FilterExpression.CopyTokens = CopyFilterTokens;
                 FilterExpression.Tokens = FilterTokens;
                 FilterExpression.CostOptimization = OptimizationCosts;
+                FilterExpression.NoIndexThreshhold = NoIndexThreshhold;
                 if (TargetTableToken != null)
                     FilterExpression.SetupLinkedColumns(TargetTableToken);
                 FilterExpression.Normalize(CaseInsensitiveMatch, NoPartialMatch);
                 // Prepare is only called when the tokens were copied into the filter.
                 if (CopyFilterTokens)
-                    NewFilter.Prepare();
+                    NewFilter.Prepare(ActiveIndex);
                 FilterExpression = NewFilter.Expr as TEDBQueryFilterExpr;
                 FilterExpression.Optimize();
-                AddFilter(NewFilter);
+                AddFilter(NewFilter, SetDependencies);
                 return NewFilter;
             }
             catch (System.ApplicationException ex)
@@ -894,21 +880,24 @@ namespace Evberel.TelriTia.Data.Engine
                     FFilterRowCount = FFilterBitmap.BitCount;
                     FFilterBitmap.SetBits();
                     bool first = false;
-                    int stop = FNumFilters - 1;
-                    for (int i = 0; i <= stop; i++)
+                    for (int Layer = 0, stop = FFilterLayer - 1; Layer <= stop; Layer++)
                     {
-                        if (FFilters[i].Active)
+                        // The first active filter's bitmap is copied outright and later ones are
+                        // ANDed in, over all layers. A row is visible only if every active filter
+                        // keeps it. The active range filters of a layer are merged into its
+                        // bounding range, which then reports the range in effect.
+                        bool foundExpr = false;
+                        bool foundRange = false;
+                        FBoundRangeFilters[Layer].Active = false;
+                        FFilters[Layer].Build(FFilterBitmap, FBoundRangeFilters[Layer], ref foundExpr, ref foundRange, ref first);
+                        FBoundRangeFilters[Layer].Active = foundRange;
+                        // A sequence range picks its rows out of those that pass everything so
+                        // far, so it is applied after the filters of its layer.
+                        if (FSeqRanges[Layer])
                         {
-                            if (!first)
-                            {
-                                // The first active filter's bitmap is copied outright and later
-                                // ones are ANDed in. A row is visible only if every active filter
-                                // keeps it.
-                                FFilterBitmap.Assign(FFilters[i].Bitmap);
-                                first = true;
-                            }
-                            else
-                                FFilterBitmap.AndBits(FFilters[i].Bitmap);
+                            FSeqRangeFilters[Layer].Update(TEDBTokenOperator.toNONE, FActiveIndexes[Layer], false);
+                            FFilterBitmap.Assign(FSeqRangeFilters[Layer].Bitmap);
+                            first = true;
                         }
                     }
                     // The count is recomputed from the bitmap. If no filter is active (the static
@@ -917,6 +906,58 @@ namespace Evberel.TelriTia.Data.Engine
                 }
                 else
                     FFilterRowCount = 0;
+            }
+        }
+        /// <summary>
+        /// Builds the bitmap of a sequence range: the rows that pass the cursor's bitmap are
+        /// counted in the order of the index, and those numbered StartSequenceNumber to
+        /// EndSequenceNumber (1-based, both included) are set. The keys of the first and the last
+        /// row taken are returned in StartKeyValues and EndKeyValues.
+        /// </summary>
+        public void BuildSeqRangeBitmap(TEDBSparseBitmap Bitmap, int IndexNumber, int StartSequenceNumber, int EndSequenceNumber,
+                TEDBKeyValues StartKeyValues, TEDBKeyValues EndKeyValues)
+        {
+            Bitmap.BitCount = FFilterBitmap.BitCount;
+            TEDBIndexNavigator Navigator = new TEDBIndexNavigator(FTableManager.IndexManager(), IndexNumber);
+            try
+            {
+                bool FoundChanges = true;
+                // The walk starts over when the index pages change under it.
+                while (FoundChanges)
+                {
+                    FoundChanges = false;
+                    Bitmap.ClearBits();
+                    StartKeyValues.DeleteAll();
+                    EndKeyValues.DeleteAll();
+                    int SequenceNumber = 0;
+                    Navigator.First(ref FoundChanges);
+                    while (!FoundChanges && !Navigator.EoF && SequenceNumber < EndSequenceNumber)
+                    {
+                        int Number = Navigator.RowNumber;
+                        if (Number > 0 && Number <= FFilterBitmap.BitCount && FFilterBitmap.BitSet(Number))
+                        {
+                            SequenceNumber++;
+                            if (SequenceNumber >= StartSequenceNumber)
+                            {
+                                if (SequenceNumber == StartSequenceNumber || StartSequenceNumber < 1 && SequenceNumber == 1)
+                                {
+                                    StartKeyValues.Assign((TEDBValues)Navigator.Key);
+                                    StartKeyValues.RowID = Navigator.Key.RowID;
+                                }
+                                EndKeyValues.Assign((TEDBValues)Navigator.Key);
+                                EndKeyValues.RowID = Navigator.Key.RowID;
+                                Bitmap.SetBit(Number);
+                            }
+                        }
+                        Navigator.Next(ref FoundChanges);
+                    }
+                }
+            }
+            finally
+            {
+                object tmp = Navigator;
+                edbcommon.FreeAndNil(ref tmp);
+                Navigator = tmp as TEDBIndexNavigator;
             }
         }
         protected internal virtual void RefreshFilters()
@@ -1001,10 +1042,12 @@ namespace Evberel.TelriTia.Data.Engine
             // The cursor registers itself with the database manager here and removes itself in
             // Dispose.
             FTableManager.DatabaseManager.Cursors.AddObject(this);
-            Columns.Assign(FTableManager.Columns);
-            Indexes.Assign(FTableManager.Indexes);
+            Columns.Assign(FTableManager.Columns, true);
+            Indexes.Assign(FTableManager.Indexes, true);
             FRowsetNavigator = new TEDBCursorRowsetNavigator(this, FTableManager.RowsetManager());
-            FFilterBitmap = new TEDBBitmap();
+            FFilterBitmap = new TEDBSparseBitmap(true, true, 0);
+            // The first filter layer is made here; query results can put more layers on top.
+            NewFilterLayer();
             // One key buffer per index, in the order of Indexes, so an index position is a slot.
             FKeyValues = new TEDBIndexKeyValues[Indexes.Count];
             for (int I = 0, stop = Indexes.Count - 1; I <= stop; I++)
@@ -1043,7 +1086,17 @@ namespace Evberel.TelriTia.Data.Engine
                     {
                         object tmp = FFilterBitmap;
                         edbcommon.FreeAndNil(ref tmp);
-                        FFilterBitmap = tmp as TEDBBitmap;
+                        FFilterBitmap = tmp as TEDBSparseBitmap;
+                    }
+                    {
+                        // The statement value handed over with the cursor and the cache of
+                        // cached updates belong to the cursor and go with it.
+                        object tmp = FStatementValue;
+                        edbcommon.FreeAndNil(ref tmp);
+                        FStatementValue = tmp as TEDBStatementValue;
+                        tmp = FCachedUpdatesCursor;
+                        edbcommon.FreeAndNil(ref tmp);
+                        FCachedUpdatesCursor = tmp as TEDBIndexedLocalCursor;
                     }
                     for (int I = 0, stop = (FKeyValues != null ? FKeyValues.Length : 0) - 1; I <= stop; I++)
                     {
@@ -1248,17 +1301,18 @@ namespace Evberel.TelriTia.Data.Engine
             try
             {
                 var localLocks = RowLocks;
-                // Locks are released from the end backwards. Each entry is deleted in the finally
+                // The locked rows are walked in row order. Each entry is removed in the finally
                 // block, so a failed unlock still drops the lock from the list.
-                for (int i = (localLocks.Count - 1); i >= 0; i += -1)
+                int RowNumber = 0;
+                while (localLocks.FindNext(ref RowNumber))
                 {
                     try
                     {
-                        FTableManager.Unlock(localLocks.Locks[i], true);
+                        FTableManager.Unlock(RowNumber);
                     }
                     finally
                     {
-                        localLocks.Delete(i);
+                        localLocks.Remove(RowNumber);
                     }
                 }
             }
@@ -1317,7 +1371,7 @@ namespace Evberel.TelriTia.Data.Engine
                     {
                         // Under lock-first the row is locked now. Otherwise only the row version
                         // is checked, and locking waits until the write.
-                        if (FTableManager.DatabaseManager.SessionManager.RowLockProtocol == TEDBRowLockProtocol.lpLockFirst)
+                        if (FTableManager.DatabaseManager.SessionManager.RowLockProtocol == TEDBRowLockProtocol.rpPessimistic)
                             InternalLockRow(CurrentRow);
                         else
                             RefreshRow(CurrentRow, true);
@@ -1353,10 +1407,15 @@ namespace Evberel.TelriTia.Data.Engine
             else
                 ValidateFilteredPosition(0);
         }
-        public override void Insert(TEDBCursorRow NewRow)
+        /// <summary>
+        /// Returns false when a trigger aborted the insert; the row then was not added and the
+        /// cursor's own row and bitmap are left as they were.
+        /// </summary>
+        public override bool Insert(TEDBCursorRow NewRow)
         {
             TEDBLocalCursorRow theRow;
             TEDBRowsetRow internalRow;
+            bool result = false;
             try
             {
                 CheckUpdateable();
@@ -1370,24 +1429,27 @@ namespace Evberel.TelriTia.Data.Engine
                         int internalNumber = 0;
                         int internalVersion = 0;
                         int internalUpdateCounter = 0;
-                        FTableManager.Insert(NewRow.Values, ref internalNumber, ref internalVersion, ref internalUpdateCounter, false);
+                        result = FTableManager.Insert(NewRow.Values, ref internalNumber, ref internalVersion, ref internalUpdateCounter, false);
                         // The cursor takes the table's new counter right after its own write. Its
                         // own change then does not trigger a full filter rebuild on the next
                         // refresh.
                         FUpdateCounter = FTableManager.UpdateCounter;
-                        internalRow = FRowsetNavigator.Row;
-                        internalRow.Number = internalNumber;
-                        internalRow.Status = 0;
-                        internalRow.Version = internalVersion;
-                        internalRow.UpdateCounter = internalUpdateCounter;
-                        internalRow.Values.Assign(NewRow.Values);
-                        theRow = NewRow as TEDBLocalCursorRow;
-                        theRow.Number = internalNumber;
-                        theRow.Status = 0;
-                        theRow.UpdateCounter = internalUpdateCounter;
-                        // The new row is added to or left out of the filter bitmap at once, so
-                        // filtered counts stay current without re-evaluating.
-                        ValidateRow(theRow.Number, theRow.Status, theRow.Values);
+                        if (result)
+                        {
+                            // The navigator is moved to the new row, so the active row after the
+                            // reposition below is the one just written.
+                            bool FoundChanges = false;
+                            FRowsetNavigator.GotoNumber(internalNumber, 0, ref FoundChanges);
+                            internalRow = FRowsetNavigator.Row;
+                            theRow = NewRow as TEDBLocalCursorRow;
+                            theRow.Number = internalNumber;
+                            theRow.Status = 0;
+                            theRow.Version = internalVersion;
+                            theRow.UpdateCounter = internalUpdateCounter;
+                            // The new row is added to or left out of the filter bitmap at once, so
+                            // filtered counts stay current without re-evaluating.
+                            ValidateRow(theRow.Number, theRow.Status, theRow.Values);
+                        }
                     }
                     finally
                     {
@@ -1408,11 +1470,16 @@ namespace Evberel.TelriTia.Data.Engine
                 throw;
             }
             ValidateFilteredPosition(0);
+            return result;
         }
-        public override void Update(TEDBCursorRow ExistingRow)
+        /// <summary>
+        /// Returns false when nothing was changed, because no value was modified or a trigger
+        /// aborted the update.
+        /// </summary>
+        public override bool Update(TEDBCursorRow ExistingRow)
         {
             TEDBLocalCursorRow theRow;
-            TEDBRowsetRow internalRow;
+            bool result = false;
             try
             {
                 CheckUpdateable();
@@ -1423,18 +1490,20 @@ namespace Evberel.TelriTia.Data.Engine
                     {
                         theRow = ExistingRow as TEDBLocalCursorRow;
                         int internalUpdateCounter = theRow.UpdateCounter;
-                        FTableManager.Update(theRow.Values, theRow.Number, theRow.Version, ref internalUpdateCounter);
-                        // Under lock-first the row was locked when it was read. It is released
-                        // once the update succeeds.
-                        if (FTableManager.DatabaseManager.SessionManager.RowLockProtocol == TEDBRowLockProtocol.lpLockFirst)
+                        result = FTableManager.Update(this, theRow.Values, theRow.Number, theRow.Version, ref internalUpdateCounter);
+                        // Under the pessimistic protocol the row was locked when it was read. It
+                        // is released once the update is done.
+                        if (FTableManager.DatabaseManager.SessionManager.RowLockProtocol == TEDBRowLockProtocol.rpPessimistic)
                             InternalUnlockRow(ExistingRow);
                         FUpdateCounter = FTableManager.UpdateCounter;
-                        internalRow = FRowsetNavigator.Row;
-                        internalRow.UpdateCounter = internalUpdateCounter;
-                        internalRow.Values.Assign(ExistingRow.Values);
-                        theRow = ExistingRow as TEDBLocalCursorRow;
-                        theRow.UpdateCounter = internalUpdateCounter;
-                        ValidateRow(theRow.Number, theRow.Status, theRow.Values);
+                        if (result)
+                        {
+                            // The reposition below reads the row again from the table, so the
+                            // active row carries the new values.
+                            theRow = ExistingRow as TEDBLocalCursorRow;
+                            theRow.UpdateCounter = internalUpdateCounter;
+                            ValidateRow(theRow.Number, theRow.Status, theRow.Values);
+                        }
                     }
                     finally
                     {
@@ -1453,11 +1522,15 @@ namespace Evberel.TelriTia.Data.Engine
                 throw;
             }
             ValidateFilteredPosition(0);
+            return result;
         }
-        public override void Delete(TEDBCursorRow ExistingRow)
+        /// <summary>
+        /// Returns false when a trigger aborted the delete.
+        /// </summary>
+        public override bool Delete(TEDBCursorRow ExistingRow)
         {
             TEDBLocalCursorRow theRow;
-            TEDBRowsetRow internalRow;
+            bool result = false;
             try
             {
                 CheckUpdateable();
@@ -1467,18 +1540,17 @@ namespace Evberel.TelriTia.Data.Engine
                     {
                         theRow = ExistingRow as TEDBLocalCursorRow;
                         int internalUpdateCounter = theRow.UpdateCounter;
-                        FTableManager.Delete(theRow.Values, theRow.Number, theRow.Version, ref internalUpdateCounter);
+                        result = FTableManager.Delete(this, theRow.Values, theRow.Number, theRow.Version, ref internalUpdateCounter);
                         FUpdateCounter = FTableManager.UpdateCounter;
-                        internalRow = FRowsetNavigator.Row;
-                        // The deleted row is marked with status 1. ValidateRow then removes it
-                        // from every filter.
-                        internalRow.Status = 1;
-                        internalRow.UpdateCounter = internalUpdateCounter;
-                        internalRow.Values.Assign(ExistingRow.Values);
-                        theRow = ExistingRow as TEDBLocalCursorRow;
-                        theRow.Status = 1;
-                        theRow.UpdateCounter = internalUpdateCounter;
-                        ValidateRow(theRow.Number, theRow.Status, theRow.Values);
+                        if (result)
+                        {
+                            // The deleted row is marked with status 1. ValidateRow then removes it
+                            // from every filter.
+                            theRow = ExistingRow as TEDBLocalCursorRow;
+                            theRow.Status = 1;
+                            theRow.UpdateCounter = internalUpdateCounter;
+                            ValidateRow(theRow.Number, theRow.Status, theRow.Values);
+                        }
                     }
                     finally
                     {
@@ -1497,12 +1569,13 @@ namespace Evberel.TelriTia.Data.Engine
                 throw;
             }
             ValidateFilteredPosition(0);
+            return result;
         }
         public override void Cancel(TEDBCursorRow ExistingRow)
         {
             try
             {
-                if (FTableManager.DatabaseManager.SessionManager.RowLockProtocol == TEDBRowLockProtocol.lpLockFirst)
+                if (FTableManager.DatabaseManager.SessionManager.RowLockProtocol == TEDBRowLockProtocol.rpPessimistic)
                     InternalUnlockRow(ExistingRow, false);
             }
             catch (System.Exception ex)
@@ -1570,11 +1643,10 @@ namespace Evberel.TelriTia.Data.Engine
                     while (RecordLocked)
                     {
                         RecordLocked = false;
-                        // This searches on all columns for an exact safe match, retrying while
-                        // locked. The result is not checked, and the cursor is then re-seated on
-                        // its row number.
-                        cursorRowsetNavigator.Search(TEDBSearchType.seSafe, Columns, Values, 0, false,
-                                ref RecordLocked);
+                        // This searches on all columns for an exact match, retrying while the
+                        // rowset changes. The result is not checked, and the cursor is then
+                        // re-seated on its row number.
+                        cursorRowsetNavigator.Search(Values, 0, false, ref RecordLocked);
                         if (RecordLocked)
                             InternalRefresh();
                     }
@@ -1599,7 +1671,7 @@ namespace Evberel.TelriTia.Data.Engine
                 di_local_columns_to_search = new TEDBMappedColumns();
                 try
                 {
-                    di_local_columns_to_search.Assign(ColumnsToSearch);
+                    di_local_columns_to_search.Assign(ColumnsToSearch, true);
                     result = false;
                     InternalRefresh();
                     {
@@ -1607,8 +1679,19 @@ namespace Evberel.TelriTia.Data.Engine
                         while (RecordLocked)
                         {
                             RecordLocked = false;
-                            result = (cursorRowsetNavigator.Search(TEDBSearchType.seSafe, di_local_columns_to_search, ColumnValues,
-                                    PartialLength, CaseInsensitive, ref RecordLocked) == 0);
+                            // The rows are walked in rowset order and only the searched columns are
+                            // compared.
+                            result = false;
+                            cursorRowsetNavigator.First(ref RecordLocked);
+                            while (!RecordLocked && !cursorRowsetNavigator.EoF && cursorRowsetNavigator.Row.Number != 0)
+                            {
+                                if (cursorRowsetNavigator.RowValues.Compare(ColumnValues, PartialLength, CaseInsensitive, di_local_columns_to_search) == 0)
+                                {
+                                    result = true;
+                                    break;
+                                }
+                                cursorRowsetNavigator.Next(ref RecordLocked);
+                            }
                             if (RecordLocked)
                                 InternalRefresh();
                         }
@@ -1627,19 +1710,24 @@ namespace Evberel.TelriTia.Data.Engine
             ValidateFilteredPosition(0);
             return result;
         }
+        /// <summary>
+        /// Without an index there is no key range, so every row is within it.
+        /// </summary>
         public virtual bool CheckWithinRange(TEDBRowValues RowValues)
         {
-            bool result = false;
+            bool result = true;
             return result;
         }
-        public override TEDBFilter CreateFilter([In] string FilterExpression, bool CaseInsensitiveMatch,
+        public override int CreateFilter([In] string FilterExpression, bool CaseInsensitiveMatch,
                 bool NoPartialMatch, bool OptimizationCosts = true)
         {
             TEDBFilterExpr exprLocal = null;
-            TEDBFilter result;
+            int result;
             try
             {
-                TEDBExprFilter NewFilter = new TEDBExprFilter(this);
+                // The filter keeps its own context built from the table manager's, so the names
+                // in the expression resolve against this cursor's table.
+                TEDBExprFilter NewFilter = new TEDBExprFilter(this, FTableManager.Context);
                 try
                 {
                     exprLocal = NewFilter.Expr;
@@ -1647,11 +1735,11 @@ namespace Evberel.TelriTia.Data.Engine
                     exprLocal.Compile();
                     exprLocal.CostOptimization = OptimizationCosts;
                     exprLocal.Normalize(CaseInsensitiveMatch, NoPartialMatch);
-                    NewFilter.Prepare();
+                    NewFilter.Prepare(ActiveIndex);
                     exprLocal = NewFilter.Expr;
                     exprLocal.Optimize();
                     AddFilter(NewFilter);
-                    result = NewFilter;
+                    result = NewFilter.Handle;
                 }
                 catch (System.Exception ex)
                 {
@@ -1671,22 +1759,11 @@ namespace Evberel.TelriTia.Data.Engine
             }
             return result;
         }
-        public override void DropFilter(TEDBFilter Filter)
+        public override void DropFilter(int FilterHandle)
         {
             try
             {
-                ValidateFilter(Filter as TEDBLocalFilter);
-                DeleteFilter(Filter as TEDBLocalFilter);
-                CheckForActiveFilters();
-                try
-                {
-                    BuildFilter();
-                    RepositionActiveRow();
-                }
-                finally
-                {
-                    FTableManager.UnlockObject(TEDBLockType.ltRead);
-                }
+                InternalDropFilter(FilterHandle);
             }
             catch (System.Exception ex)
             {
@@ -1696,15 +1773,56 @@ namespace Evberel.TelriTia.Data.Engine
             }
             ValidateFilteredPosition(0);
         }
-        public override void ActivateFilter(TEDBFilter Filter)
+        /// <summary>
+        /// Drops a filter made by CreateQueryFilter. It works like DropFilter.
+        /// </summary>
+        public void DropQueryFilter(int FilterHandle)
+        {
+            try
+            {
+                InternalDropFilter(FilterHandle);
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 223);
+                throw;
+            }
+            ValidateFilteredPosition(0);
+        }
+        internal void InternalDropFilter(int FilterHandle)
+        {
+            TEDBLocalFilter Filter = ValidateFilter(FilterHandle);
+            // Active filters that come after the dropped one were narrowed by it, so they are
+            // evaluated again before the filter goes.
+            bool Dependencies = Filter.Dependencies && Filter.Active;
+            int Position = Filter.Position;
+            DeleteFilter(Filter);
+            CheckForActiveFilters();
+            try
+            {
+                if (Dependencies && FiltersInEffect)
+                {
+                    UpdateFilterBitmapSize();
+                    FFilters[FFilterLayer - 1].EvaluateFrom(Position, FFilterBitmap.BitCount, FActiveIndexes[FFilterLayer - 1], false);
+                }
+                BuildFilter();
+                RepositionActiveRow();
+            }
+            finally
+            {
+                FTableManager.UnlockObject(TEDBLockType.ltRead);
+            }
+        }
+        public override void ActivateFilter(int FilterHandle)
         {
             try
             {
                 try
                 {
                     InternalRefresh();
-                    ValidateFilter(Filter as TEDBLocalFilter);
-                    (Filter as TEDBLocalFilter).Active = true;
+                    TEDBLocalFilter Filter = ValidateFilter(FilterHandle);
+                    Filter.Active = true;
                     FActiveFilters = true;
                     // Query filters run without a progress display and record an execution time of
                     // 0. Other filters are timed, and the milliseconds are converted to seconds.
@@ -1712,12 +1830,8 @@ namespace Evberel.TelriTia.Data.Engine
                         FTableManager.DatabaseManager.SessionManager.StartProgress();
                     try
                     {
-                        // A range filter changes what later filters see, so all filters are
-                        // re-evaluated. Any other filter is evaluated on its own.
-                        if (Filter is TEDBRangeFilter)
-                            EvaluateAllFilters();
-                        else
-                            EvaluateFilter(Filter as TEDBLocalFilter);
+                        // The filters that depend on this one are evaluated with it.
+                        EvaluateFilter(Filter, !(Filter is TEDBQueryFilter));
                     }
                     finally
                     {
@@ -1746,18 +1860,57 @@ namespace Evberel.TelriTia.Data.Engine
             }
             ValidateFilteredPosition(0);
         }
-        public override void DeactivateFilter(TEDBFilter Filter)
+        /// <summary>
+        /// Activates a filter made by CreateQueryFilter. No progress display is started and no
+        /// execution time is recorded. False means the progress check asked to stop while the
+        /// filter was evaluated.
+        /// </summary>
+        public bool ActivateQueryFilter(int FilterHandle, bool WantProgress)
+        {
+            bool result;
+            try
+            {
+                try
+                {
+                    InternalRefresh();
+                    TEDBLocalFilter Filter = ValidateFilter(FilterHandle);
+                    Filter.Active = true;
+                    FActiveFilters = true;
+                    result = EvaluateFilter(Filter, WantProgress);
+                    FTotalFilterExecutionTime = 0.0;
+                    BuildFilter();
+                    RepositionActiveRow();
+                }
+                finally
+                {
+                    FTableManager.UnlockObject(TEDBLockType.ltRead);
+                }
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 224);
+                throw;
+            }
+            ValidateFilteredPosition(0);
+            return result;
+        }
+        public override void DeactivateFilter(int FilterHandle)
         {
             try
             {
                 try
                 {
                     InternalRefresh();
-                    ValidateFilter(Filter as TEDBLocalFilter);
-                    (Filter as TEDBLocalFilter).Active = false;
+                    TEDBLocalFilter Filter = ValidateFilter(FilterHandle);
+                    bool Dependencies = Filter.Dependencies && Filter.Active;
+                    Filter.Active = false;
                     // After deactivating, the active flag is recomputed. When no filter is left
                     // active (and the cursor is not static), the cursor becomes unfiltered.
                     CheckForActiveFilters();
+                    // The filters after it that were narrowed by it are evaluated again without it.
+                    if (Dependencies)
+                        EvaluateFilter(Filter);
                     BuildFilter();
                     RepositionActiveRow();
                 }
@@ -1809,7 +1962,7 @@ namespace Evberel.TelriTia.Data.Engine
             try
             {
                 CheckUpdateable();
-                di_loadData.TempStream = new TEDBMemoryStream();
+                di_loadData.TempStream = new TEDBMemoryStream(CharacterSet);
                 try
                 {
                     TEDBDigest streamSignature = new TEDBDigest();
@@ -1913,7 +2066,7 @@ namespace Evberel.TelriTia.Data.Engine
             di_saveData.TempBytesSaved = 0;
             try
             {
-                di_saveData.TempStream = new TEDBMemoryStream();
+                di_saveData.TempStream = new TEDBMemoryStream(CharacterSet);
                 try
                 {
                     di_saveData.TempStream.Capacity = 65536;
@@ -2057,6 +2210,634 @@ namespace Evberel.TelriTia.Data.Engine
             // After an abort the cursor refreshes so that its filters drop rows from the discarded
             // batch.
             InternalRefresh();
+        }
+        /// <summary>
+        /// The query manager that produced this cursor, if any; a view's cursor uses it to find
+        /// the view's query.
+        /// </summary>
+        [Browsable(false)]
+        public TEDBQueryManager QueryManager
+        {
+            get { return FQueryManager; }
+            set { FQueryManager = value; }
+        }
+        /// <summary>
+        /// A statement value handed over together with this cursor. The cursor owns it from then
+        /// on and frees it when it is freed.
+        /// </summary>
+        [Browsable(false)]
+        public TEDBStatementValue StatementValue
+        {
+            get { return FStatementValue; }
+            set { FStatementValue = value; }
+        }
+        [Browsable(false)]
+        public int NumViewManagers
+        {
+            get { return FNumViewManagers; }
+        }
+        /// <summary>
+        /// The view managers this cursor reads through, outermost first; only the first
+        /// NumViewManagers entries are set.
+        /// </summary>
+        [Browsable(false)]
+        public TEDBViewManager[] ViewManagers
+        {
+            get { return FViewManagers; }
+        }
+        /// <summary>
+        /// Fills the generated columns of a row read straight from the rowset, so that filter
+        /// expressions see the same values a row read through the cursor has. Computed columns
+        /// are worked out when they are read.
+        /// </summary>
+        public void PrepareRow(TEDBCursorRow Row)
+        {
+            if (Columns.HasGeneratedColumns)
+                SetGeneratedRowValues(Row.Values);
+        }
+        /// <summary>
+        /// Evaluates an expression of the cursor's columns (a computed column, for one) against
+        /// RowValues. ResultValue may be null when only the token's own value is wanted.
+        /// </summary>
+        protected internal override void Evaluate(TEDBExprToken Token, TEDBRowValues RowValues, TEDBValue ResultValue)
+        {
+            TEDBLocalExprEvaluator evaluator = FTableManager.Evaluator;
+            // The evaluator is shared by the table manager, so a fresh context is pushed and always
+            // restored.
+            TEDBEvaluatorContext saveContext = evaluator.NewContext(FTableManager.Context);
+            try
+            {
+                evaluator.Context.CurrentRowValues = RowValues;
+                evaluator.Evaluate(Token);
+                if (ResultValue != null)
+                    ResultValue.Assign(Token.Value);
+            }
+            finally
+            {
+                evaluator.RestoreContext(saveContext);
+            }
+        }
+        /// <summary>
+        /// A server cursor serves a client that keeps its own position. Before a request is
+        /// carried out, the cursor is put back on the client's row (its bookmark) unless it is
+        /// still there, and takes over the client's BOF and EOF flags.
+        /// </summary>
+        public void SynchronizeToBookmark(TEDBKeyValues BookmarkValues, bool WasBOF, bool WasEOF)
+        {
+            if (!FSynchronized)
+            {
+                // An empty bookmark means the client had no row, so the cursor starts from the top.
+                if (BookmarkValues.Count > 0)
+                    SetToBookmark(BookmarkValues);
+                else
+                    First();
+                FBOF = WasBOF;
+                FEOF = WasEOF;
+                FSynchronized = true;
+            }
+        }
+        /// <summary>
+        /// Called when the database manager resets its catalog: the expression filters drop what
+        /// their evaluator has bound to the old catalog objects.
+        /// </summary>
+        protected internal void Reset()
+        {
+            for (int Layer = 0, stop = FFilterLayer - 1; Layer <= stop; Layer++)
+            {
+                for (int i = 0, last = FFilters[Layer].Count - 1; i <= last; i++)
+                {
+                    if (FFilters[Layer].Filters[i] is TEDBExprFilter)
+                        FFilters[Layer].Filters[i].UnPrepare();
+                }
+            }
+        }
+        protected internal virtual void ImportError([In] string FileName, [In] string Msg, int Line, int Col)
+        {
+            throw new EEDBException(904, edbstring.FormatString("Error importing the file %s into the %s %s (%s)", new string[] { FileName, Table.TypeName, Table.Name, Msg }), Line, Col);
+        }
+        protected internal virtual void ExportError([In] string FileName, [In] string Msg)
+        {
+            throw new EEDBException(905, edbstring.FormatString("Error exporting the %s %s to the file %s (%s)", new string[] { Table.TypeName, Table.Name, FileName, Msg }));
+        }
+        /// <summary>
+        /// Columns named in ColumnNames are looked up by name in that order; with no names every
+        /// column that is not hidden is used, in table order.
+        /// </summary>
+        internal TEDBColumn[] GetImportColumns([In] string[] ColumnNames)
+        {
+            TEDBColumn[] result;
+            if (ColumnNames != null && ColumnNames.Length > 0)
+            {
+                result = new TEDBColumn[ColumnNames.Length];
+                for (int i = 0; i <= ColumnNames.Length - 1; i++)
+                    result[i] = Columns.FindByName(ColumnNames[i], true) as TEDBColumn;
+            }
+            else
+            {
+                var list = new System.Collections.Generic.List<TEDBColumn>();
+                for (int i = 0; i <= Columns.Count - 1; i++)
+                {
+                    if (!Columns[i].Hidden)
+                        list.Add(Columns[i]);
+                }
+                result = list.ToArray();
+            }
+            return result;
+        }
+        /// <summary>
+        /// Encoding -1 is the engine's own text encoding (two bytes per character); any other
+        /// value is a code page.
+        /// </summary>
+        internal static System.Text.Encoding GetImportEncoding(int Encoding)
+        {
+            if (Encoding == -1)
+                return System.Text.Encoding.Unicode;
+            return System.Text.Encoding.GetEncoding(Encoding);
+        }
+        /// <summary>
+        /// Splits delimited text into rows of fields. A field that starts with QuoteChar runs to
+        /// the next single QuoteChar, and a doubled QuoteChar inside it stands for one; quoted
+        /// fields may hold delimiters and line breaks. A line ends at CR, LF or CR LF.
+        /// </summary>
+        internal static System.Collections.Generic.List<System.Collections.Generic.List<string>> SplitImportText(string Text, char DelimiterChar, char QuoteChar)
+        {
+            var rows = new System.Collections.Generic.List<System.Collections.Generic.List<string>>();
+            var fields = new System.Collections.Generic.List<string>();
+            var field = new System.Text.StringBuilder();
+            bool quoted = false;
+            bool lineHasData = false;
+            int i = 0;
+            while (i < Text.Length)
+            {
+                char c = Text[i];
+                if (quoted)
+                {
+                    if (c == QuoteChar)
+                    {
+                        if (i + 1 < Text.Length && Text[i + 1] == QuoteChar)
+                        {
+                            field.Append(QuoteChar);
+                            i++;
+                        }
+                        else
+                            quoted = false;
+                    }
+                    else
+                        field.Append(c);
+                }
+                else if (c == QuoteChar && field.Length == 0)
+                {
+                    quoted = true;
+                    lineHasData = true;
+                }
+                else if (c == DelimiterChar)
+                {
+                    fields.Add(field.ToString());
+                    field.Length = 0;
+                    lineHasData = true;
+                }
+                else if (c == '\r' || c == '\n')
+                {
+                    if (c == '\r' && i + 1 < Text.Length && Text[i + 1] == '\n')
+                        i++;
+                    // Empty lines are skipped.
+                    if (lineHasData || field.Length > 0)
+                    {
+                        fields.Add(field.ToString());
+                        rows.Add(fields);
+                        fields = new System.Collections.Generic.List<string>();
+                    }
+                    field.Length = 0;
+                    lineHasData = false;
+                }
+                else
+                {
+                    field.Append(c);
+                    lineHasData = true;
+                }
+                i++;
+            }
+            if (lineHasData || field.Length > 0)
+            {
+                fields.Add(field.ToString());
+                rows.Add(fields);
+            }
+            return rows;
+        }
+        /// <summary>
+        /// Imports delimited text from ImportFileStream into the cursor's table. Every line is one
+        /// row; with UseHeaders the first line names the columns. Empty fields leave the column at
+        /// its default. Returns false when the progress check asked to stop.
+        /// </summary>
+        public bool ImportFrom(TEDBFileStream ImportFileStream, [In] string[] ColumnsToImport, int Format = 0, int Encoding = -1,
+                char DelimiterChar = ',', char QuoteChar = '"', [In] string DateFormatStr = "yyyy-mm-dd",
+                [In] string TimeFormatStr = "hh:mm:ss.zzz", [In] string AMStr = "AM", [In] string PMStr = "PM",
+                char DecimalChar = '.', [In] string TrueStr = "TRUE", [In] string FalseStr = "FALSE", bool UseHeaders = false,
+                int MaxRows = -1)
+        {
+            bool result = true;
+            if (Format != 0)
+                ImportError(ImportFileStream.FileName, edbstring.FormatString("The import format %s is not supported", new string[] { edbstring.IntToString(Format) }), 0, 0);
+            CheckUpdateable();
+            TEDBDateFormat DF = edbstring.GetDateFormat(DateFormatStr);
+            TEDBTimeFormat TF = edbstring.GetTimeFormat(TimeFormatStr, AMStr, PMStr);
+            byte[] buffer = new byte[Math.Max((int)(ImportFileStream.Size - ImportFileStream.Position), 0)];
+            int bytesRead = ImportFileStream.Read(ref buffer, 0, buffer.Length);
+            if (bytesRead != buffer.Length)
+                ImportError(ImportFileStream.FileName, "The import file is truncated or incomplete", 0, 0);
+            var rows = SplitImportText(GetImportEncoding(Encoding).GetString(buffer, 0, bytesRead), DelimiterChar, QuoteChar);
+            TEDBColumn[] importColumns;
+            int firstRow = 0;
+            if (UseHeaders && rows.Count > 0)
+            {
+                // Header names are looked up without raising an error; a name with no column
+                // leaves its field out.
+                importColumns = new TEDBColumn[rows[0].Count];
+                for (int i = 0; i <= rows[0].Count - 1; i++)
+                    importColumns[i] = Columns.FindByName(rows[0][i], false) as TEDBColumn;
+                firstRow = 1;
+            }
+            else
+                importColumns = GetImportColumns(ColumnsToImport);
+            var SessionManager = FTableManager.DatabaseManager.SessionManager;
+            var importRow = CreateRow();
+            SessionManager.StartProgress();
+            try
+            {
+                int importedRows = 0;
+                for (int rowIndex = firstRow; rowIndex <= rows.Count - 1 && result; rowIndex++)
+                {
+                    if (MaxRows != -1 && importedRows >= MaxRows)
+                        break;
+                    InitializeRow(importRow);
+                    var fields = rows[rowIndex];
+                    for (int i = 0; i <= Math.Min(fields.Count, importColumns.Length) - 1; i++)
+                    {
+                        TEDBColumn column = importColumns[i];
+                        string token = fields[i];
+                        if (column == null || string.IsNullOrEmpty(token))
+                            continue;
+                        TEDBValue value = importRow.Values.Items[column.Position];
+                        bool valid = true;
+                        switch (column.DataType)
+                        {
+                            case 4:
+                            {
+                                bool boolValue = false;
+                                valid = edbstring.FormattedStrToBoolean(token, TrueStr, FalseStr, ref boolValue);
+                                if (valid)
+                                    value.AsBoolean = boolValue;
+                                break;
+                            }
+                            case 8:
+                            {
+                                double doubleValue = 0;
+                                valid = edbstring.FormattedStrToFloat(token, DecimalChar, ref doubleValue);
+                                if (valid)
+                                    value.AsDouble = doubleValue;
+                                break;
+                            }
+                            case 9:
+                            {
+                                Currency decimalValue = default(Currency);
+                                valid = edbstring.FormattedStrToDecimal(token, DecimalChar, ref decimalValue);
+                                if (valid)
+                                    value.AsCurrency = decimalValue;
+                                break;
+                            }
+                            case 10:
+                            {
+                                int dateValue = 0;
+                                valid = edbstring.FormattedStrToDate(token, DF, ref dateValue);
+                                if (valid)
+                                    value.AsDate = dateValue;
+                                break;
+                            }
+                            case 11:
+                            {
+                                int timeValue = 0;
+                                valid = edbstring.FormattedStrToTime(token, TF, ref timeValue);
+                                if (valid)
+                                    value.AsTime = timeValue;
+                                break;
+                            }
+                            case 12:
+                            {
+                                long timeStampValue = 0;
+                                valid = edbstring.FormattedStrToTimeStamp(token, DF, TF, ref timeStampValue);
+                                if (valid)
+                                    value.AsTimeStamp = timeStampValue;
+                                break;
+                            }
+                            default:
+                                value.AsString = token;
+                                break;
+                        }
+                        if (!valid)
+                            ImportError(ImportFileStream.FileName, edbstring.FormatString("The value %s is not valid for the column %s", new string[] { token, column.Name }), rowIndex + 1, i + 1);
+                    }
+                    try
+                    {
+                        Insert(importRow);
+                    }
+                    catch (System.Exception ex)
+                    {
+                        // Any insert failure, a constraint or trigger error included, becomes an
+                        // import error naming the line, and stops the import.
+                        ImportError(ImportFileStream.FileName, ex.Message, rowIndex + 1, 0);
+                    }
+                    importedRows++;
+                    result = SessionManager.CheckProgressInterval((int)Math.Round((double)(rowIndex + 1) / (double)rows.Count * 100));
+                }
+            }
+            finally
+            {
+                SessionManager.EndProgress();
+                object tmp = importRow;
+                edbcommon.FreeAndNil(ref tmp);
+                importRow = tmp as TEDBCursorRow;
+            }
+            return result;
+        }
+        /// <summary>
+        /// Writes the rows visible through the cursor to ExportFileStream as delimited text, one
+        /// line per row. Null values give empty fields; strings and memos are quoted. Returns false
+        /// when the progress check asked to stop.
+        /// </summary>
+        public bool ExportTo(TEDBFileStream ExportFileStream, [In] string[] ColumnsToExport, int Format = 0, int Encoding = -1,
+                char DelimiterChar = ',', char QuoteChar = '"', [In] string DateFormatStr = "yyyy-mm-dd",
+                [In] string TimeFormatStr = "hh:mm:ss.zzz", [In] string AMStr = "AM", [In] string PMStr = "PM",
+                char DecimalChar = '.', [In] string TrueStr = "TRUE", [In] string FalseStr = "FALSE", bool IncludeHeaders = false,
+                int MaxRows = -1)
+        {
+            bool result = true;
+            if (Format != 0)
+                ExportError(ExportFileStream.FileName, edbstring.FormatString("The export format %s is not supported", new string[] { edbstring.IntToString(Format) }));
+            TEDBDateFormat DF = edbstring.GetDateFormat(DateFormatStr);
+            TEDBTimeFormat TF = edbstring.GetTimeFormat(TimeFormatStr, AMStr, PMStr);
+            System.Text.Encoding textEncoding = GetImportEncoding(Encoding);
+            TEDBColumn[] exportColumns = GetImportColumns(ColumnsToExport);
+            var buffer = new System.Text.StringBuilder();
+            if (IncludeHeaders)
+            {
+                for (int i = 0; i <= exportColumns.Length - 1; i++)
+                {
+                    if (i > 0)
+                        buffer.Append(DelimiterChar);
+                    buffer.Append(edbstring.QuotedString(exportColumns[i].Name, QuoteChar));
+                }
+                buffer.Append("\r\n");
+            }
+            int rowsToExport = (MaxRows != -1) ? MaxRows : RowCount;
+            var SessionManager = FTableManager.DatabaseManager.SessionManager;
+            var exportRow = CreateRow();
+            SessionManager.StartProgress();
+            try
+            {
+                int exportCount = 0;
+                First();
+                while (!EoF && exportCount < rowsToExport && result)
+                {
+                    GetCurrentRow(exportRow);
+                    for (int i = 0; i <= exportColumns.Length - 1; i++)
+                    {
+                        if (i > 0)
+                            buffer.Append(DelimiterChar);
+                        TEDBColumn column = exportColumns[i];
+                        TEDBValue value = exportRow.Values.Items[column.Position];
+                        if (value.Null)
+                            continue;
+                        switch (column.DataType)
+                        {
+                            case 4:
+                                buffer.Append(edbstring.BooleanToFormattedStr(value.AsBoolean, TrueStr, FalseStr));
+                                break;
+                            case 8:
+                                buffer.Append(edbstring.FloatToFormattedStr(value.AsDouble, DecimalChar));
+                                break;
+                            case 9:
+                                buffer.Append(edbstring.DecimalToFormattedStr(value.AsCurrency, DecimalChar));
+                                break;
+                            case 10:
+                                buffer.Append(edbstring.DateToFormattedStr(value.AsDate, DF));
+                                break;
+                            case 11:
+                                buffer.Append(edbstring.TimeToFormattedStr(value.AsTime, TF));
+                                break;
+                            case 12:
+                                buffer.Append(edbstring.TimeStampToFormattedStr(value.AsTimeStamp, DF, TF));
+                                break;
+                            default:
+                                // Strings and memos (blob sub-type 150) are quoted; other types
+                                // are written as they are.
+                                if (column.DataType == 1 || (column.DataType == 3 && column.SubType == 150))
+                                    buffer.Append(edbstring.QuotedString(value.AsString, QuoteChar));
+                                else
+                                    buffer.Append(value.AsString);
+                                break;
+                        }
+                    }
+                    buffer.Append("\r\n");
+                    // The text is written out in blocks of about 32 KB.
+                    if (buffer.Length >= 16384)
+                        WriteExportText(ExportFileStream, textEncoding, buffer);
+                    exportCount++;
+                    result = SessionManager.CheckProgressInterval((int)Math.Round((double)exportCount / (double)Math.Max(rowsToExport, 1) * 100));
+                    Next();
+                }
+                WriteExportText(ExportFileStream, textEncoding, buffer);
+            }
+            finally
+            {
+                SessionManager.EndProgress();
+                object tmp = exportRow;
+                edbcommon.FreeAndNil(ref tmp);
+                exportRow = tmp as TEDBCursorRow;
+            }
+            return result;
+        }
+        internal void WriteExportText(TEDBFileStream ExportFileStream, System.Text.Encoding TextEncoding, System.Text.StringBuilder Buffer)
+        {
+            byte[] bytes = TextEncoding.GetBytes(Buffer.ToString());
+            if (ExportFileStream.Write(bytes, 0, bytes.Length) != bytes.Length)
+                ExportError(ExportFileStream.FileName, "Error writing to the file");
+            Buffer.Length = 0;
+        }
+        /// <summary>
+        /// Imports a file kept in the store StoreName; see ImportFrom.
+        /// </summary>
+        public override void Import([In] string ImportFile, [In] string StoreName, [In] string[] ColumnsToImport, int Format = 0,
+                int Encoding = -1, char DelimiterChar = ',', char QuoteChar = '"', [In] string DateFormatStr = "yyyy-mm-dd",
+                [In] string TimeFormatStr = "hh:mm:ss.zzz", [In] string AMStr = "AM", [In] string PMStr = "PM",
+                char DecimalChar = '.', [In] string TrueStr = "TRUE", [In] string FalseStr = "FALSE", bool UseHeaders = false,
+                int MaxRows = -1)
+        {
+            try
+            {
+                var SessionManager = FTableManager.DatabaseManager.SessionManager;
+                var store = SessionManager.OpenStore(StoreName, TEDBLockType.ltExclusive, true) as TEDBLocalStoreManager;
+                try
+                {
+                    store.BeginReadFile(ImportFile);
+                    try
+                    {
+                        if (ImportFrom(store.FileStream, ColumnsToImport, Format, Encoding, DelimiterChar, QuoteChar, DateFormatStr,
+                                TimeFormatStr, AMStr, PMStr, DecimalChar, TrueStr, FalseStr, UseHeaders, MaxRows))
+                            store.EndReadFile();
+                        else
+                            store.CancelReadFile();
+                    }
+                    catch (System.Exception)
+                    {
+                        store.CancelReadFile();
+                        throw;
+                    }
+                }
+                finally
+                {
+                    store.Close(false);
+                }
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 242);
+                throw;
+            }
+            ValidateFilteredPosition(0);
+        }
+        /// <summary>
+        /// Exports into the file ExportFile of the store StoreName; see ExportTo.
+        /// </summary>
+        public override void Export([In] string ExportFile, [In] string StoreName, [In] string[] ColumnsToExport, int Format = 0,
+                int Encoding = -1, char DelimiterChar = ',', char QuoteChar = '"', [In] string DateFormatStr = "yyyy-mm-dd",
+                [In] string TimeFormatStr = "hh:mm:ss.zzz", [In] string AMStr = "AM", [In] string PMStr = "PM",
+                char DecimalChar = '.', [In] string TrueStr = "TRUE", [In] string FalseStr = "FALSE", bool IncludeHeaders = false,
+                int MaxRows = -1)
+        {
+            try
+            {
+                var SessionManager = FTableManager.DatabaseManager.SessionManager;
+                var store = SessionManager.OpenStore(StoreName, TEDBLockType.ltExclusive, true) as TEDBLocalStoreManager;
+                try
+                {
+                    store.BeginWriteFile(ExportFile);
+                    try
+                    {
+                        if (ExportTo(store.FileStream, ColumnsToExport, Format, Encoding, DelimiterChar, QuoteChar, DateFormatStr,
+                                TimeFormatStr, AMStr, PMStr, DecimalChar, TrueStr, FalseStr, IncludeHeaders, MaxRows))
+                            store.EndWriteFile();
+                        else
+                            store.CancelWriteFile();
+                    }
+                    catch (System.Exception)
+                    {
+                        store.CancelWriteFile();
+                        throw;
+                    }
+                }
+                finally
+                {
+                    store.Close(false);
+                }
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 243);
+                throw;
+            }
+            ValidateFilteredPosition(0);
+        }
+        /// <summary>
+        /// Copies the cursor's rows into a cache cursor on a temporary table of the session's
+        /// cached updates manager and returns it. Changes are made to the cache cursor and later
+        /// applied with ApplyCachedUpdates, or dropped with CancelCachedUpdates.
+        /// </summary>
+        public override TEDBCursor StartCachedUpdates()
+        {
+            TEDBCachedUpdatesManager CachedUpdatesManager = FTableManager.DatabaseManager.SessionManager.CachedUpdatesManager;
+            // The cache cursor is made once and reused on later calls; its rows are loaded again
+            // every time.
+            if (FCachedUpdatesCursor == null)
+                FCachedUpdatesCursor = CachedUpdatesManager.StartCachingCursor(this);
+            CachedUpdatesManager.LoadCursor(this, FCachedUpdatesCursor);
+            return FCachedUpdatesCursor;
+        }
+        public override void ApplyCachedUpdates(bool IgnoreMissingUpdates = false)
+        {
+            TEDBCachedUpdatesManager CachedUpdatesManager = FTableManager.DatabaseManager.SessionManager.CachedUpdatesManager;
+            TEDBMemoryStream UpdatesStream = new TEDBMemoryStream(CharacterSet);
+            try
+            {
+                // The pending changes are taken out of the cache and then applied to this
+                // cursor's table.
+                CachedUpdatesManager.GetUpdatesForCursor(FCachedUpdatesCursor, UpdatesStream, false);
+                CachedUpdatesManager.DiscardUpdatesForCursor(FCachedUpdatesCursor);
+                UpdatesStream.Position = 0;
+                LoadCachedUpdates(UpdatesStream, (int)UpdatesStream.Size, IgnoreMissingUpdates);
+            }
+            finally
+            {
+                object tmp = UpdatesStream;
+                edbcommon.FreeAndNil(ref tmp);
+                UpdatesStream = tmp as TEDBMemoryStream;
+            }
+        }
+        public override void CancelCachedUpdates()
+        {
+            TEDBCachedUpdatesManager CachedUpdatesManager = FTableManager.DatabaseManager.SessionManager.CachedUpdatesManager;
+            CachedUpdatesManager.DiscardUpdatesForCursor(FCachedUpdatesCursor);
+        }
+        /// <summary>
+        /// Applies cached updates (as written by a cache table's SaveUpdatesToStream) read from
+        /// SourceStream to this cursor's table, and refreshes the cursor afterwards. BytesToLoad
+        /// bytes are read. With IgnoreMissingUpdates, an update or delete whose row is not found
+        /// is skipped instead of raising an error.
+        /// </summary>
+        public void LoadCachedUpdates(TEDBStream SourceStream, int BytesToLoad, bool IgnoreMissingUpdates)
+        {
+            try
+            {
+                CheckUpdateable();
+                TEDBTableManager TableManager = FTableManager as TEDBTableManager;
+                if (TableManager == null)
+                    UpdateError();
+                TEDBMemoryStream UpdatesStream = new TEDBMemoryStream(CharacterSet);
+                try
+                {
+                    // LoadFromStream would read the whole source for a count of 0, so an empty
+                    // set of updates is not read at all.
+                    if (BytesToLoad > 0)
+                    {
+                        UpdatesStream.LoadFromStream(SourceStream, BytesToLoad);
+                        UpdatesStream.Position = 0;
+                        TableManager.LoadUpdatesFromStream(UpdatesStream, IgnoreMissingUpdates);
+                    }
+                }
+                finally
+                {
+                    object tmp = UpdatesStream;
+                    edbcommon.FreeAndNil(ref tmp);
+                    UpdatesStream = tmp as TEDBMemoryStream;
+                }
+                try
+                {
+                    InternalRefresh(true);
+                    RepositionActiveRow();
+                }
+                finally
+                {
+                    FTableManager.UnlockObject(TEDBLockType.ltRead);
+                }
+            }
+            catch (System.Exception ex)
+            {
+                var aException = ex;
+                FTableManager.DatabaseManager.SessionManager.HandleException(aException, 243);
+                throw;
+            }
+            ValidateFilteredPosition(0);
         }
         // Local memory-stream loading method
         private static int LoadStreamRecord([In] TEDBLocalCursor Self, [In] ref LoadStreamData data, bool RaiseException = true)

@@ -124,12 +124,12 @@ namespace Evberel.TelriTia.Data.Engine{
 								// fields 4 to 8 null but still gets its create and drop SQL.
 								switch(index.IndexType)
 								{
-									case IndexTypeEnum.itIndex:
+									case TEDBIndexType.itNormal:
 									{
 										rowValues.Items[4].AsString = "Index";
 										break;
 									}
-									case IndexTypeEnum.itPrimaryKey:
+									case TEDBIndexType.itPrimaryKey:
 									{
 										rowValues.Items[4].AsString = "Primary Key";
 										// Key and unique indexes name the constraint that owns
@@ -137,19 +137,19 @@ namespace Evberel.TelriTia.Data.Engine{
 										rowValues.Items[5].AsString = index.OwnerConstraint.Name;
 										break;
 									}
-									case IndexTypeEnum.itForeignKey:
+									case TEDBIndexType.itForeignKey:
 									{
 										rowValues.Items[4].AsString = "Foreign Key";
 										rowValues.Items[5].AsString = index.OwnerConstraint.Name;
 										break;
 									}
-									case IndexTypeEnum.itUnique:
+									case TEDBIndexType.itUnique:
 									{
 										rowValues.Items[4].AsString = "Unique";
 										rowValues.Items[5].AsString = index.OwnerConstraint.Name;
 										break;
 									}
-									case IndexTypeEnum.itText:
+									case TEDBIndexType.itText:
 									{
 										rowValues.Items[4].AsString = "Text Index";
 										rowValues.Items[6].AsInteger = index.TextWordLength;

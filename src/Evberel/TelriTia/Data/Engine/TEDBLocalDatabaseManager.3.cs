@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Vcl;
 using Evberel.TelriTia.Data.Engine.Units;
 namespace Evberel.TelriTia.Data.Engine {
 [Borland.Delphi.TUnitName("Evberel.TelriTia.Data.Engine.edblocal")]
@@ -57,7 +56,7 @@ public partial class TEDBLocalDatabaseManager: TEDBDatabaseManager
   /// read lock held for the whole lookup and open. Returns null when the object found is neither a
   /// base table nor a view.
   /// </summary>
-  protected internal TEDBVirtualTableManager OpenTableManager([In] string SchemaName, [In] string TableName, [DefaultParameterValue(false)] bool OpenExclusive)
+  protected internal TEDBVirtualTableManager OpenTableManager([In] string SchemaName, [In] string TableName, bool OpenExclusive = false)
   {
     TEDBVirtualTableManager Result;
     TEDBCatalogManager CatalogManager = FCatalogManager;
@@ -230,7 +229,7 @@ public partial class TEDBLocalDatabaseManager: TEDBDatabaseManager
   /// Creates the catalog and links it both ways with the database. The lock and catalog file names
   /// come from session settings, and nothing is opened until Open.
   /// </summary>
-  public TEDBLocalDatabaseManager(TEDBDatabaseContainer DatabaseToManage, TEDBFileManager FileManagerToUse, TEDBLocalSessionManager SessionManagerToUse, [DefaultParameterValue(true)] bool CreateSchemaInformation)
+  public TEDBLocalDatabaseManager(TEDBDatabaseContainer DatabaseToManage, TEDBFileManager FileManagerToUse, TEDBLocalSessionManager SessionManagerToUse, bool CreateSchemaInformation = true)
   {
     FDatabase = DatabaseToManage;
     FFileManager = FileManagerToUse;
@@ -240,8 +239,8 @@ public partial class TEDBLocalDatabaseManager: TEDBDatabaseManager
     FCatalog.Name = FDatabase.Name;
     FCatalog.SystemObject = FDatabase.SystemObject;
     FCatalog.Temporary = FDatabase.Temporary;
-    FCatalog.OnAddTemporaryView = AddTemporaryView;
-    FCatalog.OnRemoveTemporaryView = RemoveTemporaryView;
+    FCatalog.set_OnAddTemporaryView(AddTemporaryView);
+    FCatalog.set_OnRemoveTemporaryView(RemoveTemporaryView);
     FDatabase.Catalog = FCatalog;
     FLockManager = new TEDBDatabaseLockManager(FDatabase, FileManagerToUse, this);
     TEDBDatabaseLockManager LockManager = FLockManager;
@@ -259,8 +258,8 @@ public partial class TEDBLocalDatabaseManager: TEDBDatabaseManager
     // For example, CatalogName "cat", CatalogExtension ".ext" and CopyExtension ".cpy" give
     // "cat.ext.cpy".
     CatalogManager.BackupCopyFileName = CatalogManager.FileName + FSessionManager.Settings.CopyExtension;
-    CatalogManager.ConfigObjectChanged = CatalogChanged;
-    CatalogManager.OnSaveConfigObject = SaveCatalog;
+    CatalogManager.set_ConfigObjectChanged(CatalogChanged);
+    CatalogManager.set_OnSaveConfigObject(SaveCatalog);
     FTableManagers = new TEDBTableManagers(this);
     FViewManagers = new TEDBViewManagers(this);
     FRoutineManagers = new TEDBRoutineManagers(this);
@@ -408,7 +407,7 @@ public partial class TEDBLocalDatabaseManager: TEDBDatabaseManager
   /// The path is created if missing. Only the first call, when not yet Opened, does the full open;
   /// every successful call adds one to FUseCount.
   /// </summary>
-  public override void Open([DefaultParameterValue(TEDBLockType.ltNone)] TEDBLockType DatabaseLockType)
+  public override void Open(TEDBLockType DatabaseLockType = TEDBLockType.ltNone)
   {
     if (!FFileManager.PathExists(GetFullPath()))
     {
@@ -481,7 +480,7 @@ public partial class TEDBLocalDatabaseManager: TEDBDatabaseManager
   /// Each Close matches one Open, and only the last one, or ForceClose, tears down. FClosing makes
   /// re-entrant calls do nothing.
   /// </summary>
-  public override void Close([DefaultParameterValue(false)] bool ForceClose)
+  public override void Close(bool ForceClose = false)
   {
     if (!FClosing)
     {
@@ -585,7 +584,7 @@ public partial class TEDBLocalDatabaseManager: TEDBDatabaseManager
   /// <summary>
   /// Does nothing when the path is missing or KeepContents is true.
   /// </summary>
-  public virtual void Drop([DefaultParameterValue(false)] bool KeepContents)
+  public virtual void Drop(bool KeepContents = false)
   {
     if (FFileManager.PathExists(GetFullPath()) && !KeepContents)
     {
@@ -674,7 +673,7 @@ public partial class TEDBLocalDatabaseManager: TEDBDatabaseManager
     };
   }
 
-  public bool Backup([In] string BackupName, [In] string StoreName, [In] string[] TablesToBackup, [In, DefaultParameterValue("")] string BackupDescription, [DefaultParameterValue(6)] int BackupCompression, [DefaultParameterValue(true)] bool BackupCatalog, [DefaultParameterValue(false)] bool BackupCatalogOnly, [DefaultParameterValue(true)] bool BackupUpdates)
+  public bool Backup([In] string BackupName, [In] string StoreName, [In] string[] TablesToBackup, [In] string BackupDescription = "", int BackupCompression = 6, bool BackupCatalog = true, bool BackupCatalogOnly = false, bool BackupUpdates = true)
   {
     bool Result = false;
     FSessionManager.CheckPrivilege(FDatabase, 8, edbstring.FormatString("BACKUP DATABASE %s", new string[]{FDatabase.Name}));

@@ -125,7 +125,7 @@ namespace Evberel.TelriTia.Data.Engine
                                     throw;
                                 }
                             }
-                            else Memory.Seek(Position, TEDBStreamOrigin.soFromBeginning);
+                            else Memory.Seek(Position, TEDBStreamOrigin.orBeginning);
                             // With RestoreCatalogOnly the batch table list is not set up, so the
                             // lookups below find no tables and no table data is restored.
                             if (!RestoreCatalogOnly)

@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using Evberel.TelriTia.Data.Engine;
 using static Evberel.TelriTia.Data.Engine.Units.edbcommon;
 using static Evberel.TelriTia.Data.Engine.Units.edbconfig;
-using static Evberel.TelriTia.Data.Engine.Units.edbstoragemanager;
-using static Evberel.TelriTia.Data.Engine.Units.edbtable;
 using static Evberel.TelriTia.Data.Engine.Units.edbstring;
 using static Evberel.TelriTia.Data.Engine.Units.edbdatetime;
 
@@ -183,7 +181,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// <summary>
         /// Creates a new temporary table in this database manager on the local computer
         /// </summary>
-        public TEDBBaseTable BeginCreateTemporaryTable([In] string TableName, [DefaultParameterValue(false)] Boolean SessionScope)
+        public TEDBBaseTable BeginCreateTemporaryTable([In] string TableName, Boolean SessionScope = false)
         {
             // SessionScope true gives a table visible to the session: it is checked against the
             // database, announced through status events and its name is kept exactly. SessionScope

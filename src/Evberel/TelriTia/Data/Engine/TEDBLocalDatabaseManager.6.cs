@@ -13,7 +13,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// over the old one. Either way NewIndex is freed and comes back null, so the caller must
 		/// not use it afterwards.
 		/// </summary>
-		public void EndAlterIndex(TEDBVirtualTable ExistingTable, TEDBIndex ExistingIndex, ref TEDBIndex NewIndex, [System.Runtime.InteropServices.DefaultParameterValue(true)] bool BackupFile)
+		public void EndAlterIndex(TEDBVirtualTable ExistingTable, TEDBIndex ExistingIndex, ref TEDBIndex NewIndex, bool BackupFile = true)
 		{
 			TEDBIndex NewIndexRef = NewIndex;
 			TEDBTableManager Manager;
@@ -126,7 +126,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// exclusive lock, and the index backup copy is kept unless BackupFile is false. Any
 		/// failure cancels the catalog update and rethrows.
 		/// </summary>
-		public void DropIndex([In] string TableName, [In] string IndexName, [System.Runtime.InteropServices.DefaultParameterValue(true)] bool BackupFile)
+		public void DropIndex([In] string TableName, [In] string IndexName, bool BackupFile = true)
 		{
 			string strTemp1;
 			this.CheckOpened(strTemp1 = Evberel.TelriTia.Data.Engine.Units.edbstring.FormatString("DROP INDEX %s FROM %s", new string[] {IndexName,TableName}));

@@ -3,12 +3,7 @@ using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
 using Borland.Delphi;
-using Borland.Delphi.Classes;
-using Borland.Delphi.Exceptions;
-using Borland.Delphi.Interfaces;
-using Borland.Delphi.Types;
 using Borland.Delphi.Units;
-using Borland.Delphi.Variants;
 using Evberel.TelriTia.Data.Engine.Units;
 
 namespace Evberel.TelriTia.Data.Engine

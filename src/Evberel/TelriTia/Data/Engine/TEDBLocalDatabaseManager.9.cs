@@ -501,7 +501,7 @@ namespace Evberel.TelriTia.Data.Engine
 			return Result;
 		}
 
-		internal TEDBBaseTable CreateMaintenanceTable(TEDBBaseTable ExistingTable, [System.Runtime.InteropServices.DefaultParameterValue(false)] bool AddRowIDConstraint)
+		internal TEDBBaseTable CreateMaintenanceTable(TEDBBaseTable ExistingTable, bool AddRowIDConstraint = false)
 		{
 			TEDBBaseTable Result;
 			TEDBColumn Col;
@@ -770,6 +770,26 @@ namespace Evberel.TelriTia.Data.Engine
 				TEDBLocalSessionManager SessionManager = FSessionManager;
 				Result = SessionManager.EngineManager.GetFileManagerForDatabase(SessionManager.Config.ConfigDatabase, false);
 			}
+			return Result;
+		}
+
+		/// <summary>
+		/// Error 401, as for stores: the database path could not be found or created.
+		/// </summary>
+		protected internal virtual void PathError([In] string Path)
+		{
+			throw new EEDBException(401, edbstring.FormatString("The path specified for the %s %s does not exist (%s)", new[] {FDatabase.TypeName, FDatabase.Name, Path}));
+		}
+
+		internal Currency GetCatalogVersion()
+		{
+			Currency Result = FCatalog.Version;
+			return Result;
+		}
+
+		internal int GetCatalogCharacterSet()
+		{
+			int Result = FCatalog.ConfigCharacterSet;
 			return Result;
 		}
 

@@ -331,9 +331,9 @@ namespace Evberel.TelriTia.Data.Engine
                         }
                         for (var vIndexIdx = 0; vIndexIdx <= vTable.Indexes.Count - 1; ++vIndexIdx)
                         {
-                            // Index types other than normal and inline are left out of the
+                            // Index types other than normal and text are left out of the
                             // dependency list.
-                            if (vTable.Indexes[vIndexIdx].IndexType == TEDBIndexType.itNormal || vTable.Indexes[vIndexIdx].IndexType == TEDBIndexType.itInline)
+                            if (vTable.Indexes[vIndexIdx].IndexType == TEDBIndexType.itNormal || vTable.Indexes[vIndexIdx].IndexType == TEDBIndexType.itText)
                             {
                                 InsertDependencyRows(ref vTempLoadRec, this, vTable.Indexes[vIndexIdx]);
                             }

@@ -650,7 +650,7 @@ public partial class TEDBLocalSessionManager: TEDBEngineSessionManager
 	    LTableIndex = 0;
 	    int stop = LDatabaseManager.Catalog.DefaultSchema.Tables.Count - 1;
 	    if (0 <= stop) do {
-	      if (object.Equals(LDatabaseManager.Catalog.DefaultSchema.Tables[LTableIndex].TableLoadClass, TEDBLogEvents.MetaTEDBLogEvents.Instance)) {
+	      if (object.Equals(LDatabaseManager.Catalog.DefaultSchema.Tables[LTableIndex].TableLoadClass, TEDBLogEvents.ConfigObjectFactory.Instance)) {
 	        LDatabaseManager.Catalog.DefaultSchema.Tables[LTableIndex].TableLoaded = false;
 	      }
 	    } while (LTableIndex++ != stop);

@@ -180,7 +180,7 @@ public partial class TEDBLocalSessionManager : TEDBEngineSessionManager
 		Continue = SetProgress(PercentDone);
 	}
 
-	protected internal void DoJobStatusMessage([In] string StatusMsg, [DefaultParameterValue(false)] bool UserStatus)
+	protected internal void DoJobStatusMessage([In] string StatusMsg, bool UserStatus = false)
 	{
 		StatusMessage(StatusMsg, UserStatus);
 	}
@@ -287,7 +287,7 @@ public partial class TEDBLocalSessionManager : TEDBEngineSessionManager
 		}
 	}
 
-	public TEDBLocalSessionManager(TEDBEngineManager EngineManagerToUse, [DefaultParameterValue(false)] bool AcquireLock, [DefaultParameterValue(true)] bool CreateConfigInformation) : base(EngineManagerToUse, AcquireLock)
+	public TEDBLocalSessionManager(TEDBEngineManager EngineManagerToUse, bool AcquireLock = false, bool CreateConfigInformation = true) : base(EngineManagerToUse, AcquireLock)
     {
 		FSettings = new TEDBLocalSessionEngineManagerSettings(EngineManager, this);
 		FSettings.Assign(EngineManager.Settings);
@@ -390,7 +390,7 @@ public partial class TEDBLocalSessionManager : TEDBEngineSessionManager
 	{
 		get { string result = FMigrator; return result; }
 	}
-	public override void Open([In] string SessionProcessName, [In] string SessionName, [In, DefaultParameterValue("")] string SessionDescription)
+	public override void Open([In] string SessionProcessName, [In] string SessionName, [In] string SessionDescription = "")
 	{
 		if (!Opened)
 		{
@@ -496,7 +496,7 @@ public partial class TEDBLocalSessionManager : TEDBEngineSessionManager
 								// and is released in Logout; the -1 argument is passed through to
 								// the lock manager unchanged.
 								FLockManager.LockObject(FCurrentUser, TEDBLockType.ltShared, -1);
-								LogEvent((int)TEDBLogType.ltMessage, (int)TEDBEvent.eLogin, 0, "");
+								LogEvent(TEDBLogCategory.lcInfo, 3, 0, "");
 							}
 						}
 						else
@@ -522,7 +522,7 @@ public partial class TEDBLocalSessionManager : TEDBEngineSessionManager
 		catch (Exception E)
         {
             Borland.Delphi.Units.System.aps = E;
-            HandleException(E, (int)TEDBEvent.eLogin);
+            HandleException(E, 3);
 			throw;
 		}
 	}
@@ -534,14 +534,14 @@ public partial class TEDBLocalSessionManager : TEDBEngineSessionManager
 			if (FCurrentUser != null)
 			{
 				FLockManager.UnlockObject(FCurrentUser, TEDBLockType.ltShared);
-				LogEvent((int)TEDBLogType.ltMessage, (int)TEDBEvent.eLogout, 0, "");
+				LogEvent(TEDBLogCategory.lcInfo, 4, 0, "");
 				FCurrentUser = null;
 			}
 		}
 		catch (Exception E)
         {
             Borland.Delphi.Units.System.aps = E;
-            HandleException(E, (int)TEDBEvent.eLogout);
+            HandleException(E, 4);
 			throw;
 		}
 	}

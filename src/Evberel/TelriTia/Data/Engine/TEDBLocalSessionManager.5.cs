@@ -7,7 +7,7 @@ namespace Evberel.TelriTia.Data.Engine {
 		/// The configuration is held under a read lock only while the database is looked up and
 		/// opened. The lock is released before the result is returned.
 		/// </summary>
-		public override TEDBDatabaseManager OpenDatabase([System.Runtime.InteropServices.In] String DatabaseName, [System.Runtime.InteropServices.DefaultParameterValue(TEDBLockType.ltShared)] TEDBLockType DatabaseLockType) {
+		public override TEDBDatabaseManager OpenDatabase([System.Runtime.InteropServices.In] String DatabaseName, TEDBLockType DatabaseLockType = TEDBLockType.ltShared) {
 			TEDBConfigManager vConfigManager = default(TEDBConfigManager);
 			TEDBDatabaseManager Result = default(TEDBDatabaseManager);
 			TEDBDatabaseContainer vDatabase = default(TEDBDatabaseContainer);
@@ -68,7 +68,7 @@ namespace Evberel.TelriTia.Data.Engine {
 			}
 		}
 
-		public void DropDatabase([System.Runtime.InteropServices.In] System.String DatabaseName, [System.Runtime.InteropServices.DefaultParameterValue(false)] Boolean KeepContents) {
+		public void DropDatabase([System.Runtime.InteropServices.In] System.String DatabaseName, Boolean KeepContents = false) {
 			CheckLoggedIn(edbstring.FormatString("DROP DATABASE %s", new System.String[]{DatabaseName}));
 			// The checks run in the order logged in, then administrator, then not read-only. Each
 			// receives the same statement text, which is presumably used in its error message.
@@ -151,7 +151,7 @@ namespace Evberel.TelriTia.Data.Engine {
 			}
 		}
 
-		public void BackupDatabase([System.Runtime.InteropServices.In] System.String DatabaseName, [System.Runtime.InteropServices.In] System.String BackupName, [System.Runtime.InteropServices.In] System.String StoreName, [System.Runtime.InteropServices.In] System.String[] TablesToBackup, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.DefaultParameterValue("")] System.String BackupDescription, [System.Runtime.InteropServices.DefaultParameterValue(6)] int BackupCompression, [System.Runtime.InteropServices.DefaultParameterValue(true)] Boolean BackupCatalog, [System.Runtime.InteropServices.DefaultParameterValue(false)] Boolean BackupCatalogOnly, [System.Runtime.InteropServices.DefaultParameterValue(true)] Boolean BackupUpdates) {
+		public void BackupDatabase([System.Runtime.InteropServices.In] System.String DatabaseName, [System.Runtime.InteropServices.In] System.String BackupName, [System.Runtime.InteropServices.In] System.String StoreName, [System.Runtime.InteropServices.In] System.String[] TablesToBackup, [System.Runtime.InteropServices.In] System.String BackupDescription = "", int BackupCompression = 6, Boolean BackupCatalog = true, Boolean BackupCatalogOnly = false, Boolean BackupUpdates = true) {
 			CheckLoggedIn(edbstring.FormatString("BACKUP DATABASE %s", new System.String[]{DatabaseName}));
 			// Backup, restore, compare, publish, unpublish and update transfers take only a read
 			// lock on the configuration. They never call CheckSystemObject conditionally, so
@@ -201,7 +201,7 @@ namespace Evberel.TelriTia.Data.Engine {
 			}
 		}
 
-		public void RestoreDatabase([System.Runtime.InteropServices.In] System.String DatabaseName, [System.Runtime.InteropServices.In] System.String BackupName, [System.Runtime.InteropServices.In] System.String StoreName, [System.Runtime.InteropServices.In] String[] TablesToRestore, [System.Runtime.InteropServices.DefaultParameterValue(true)] Boolean RestoreCatalog, [System.Runtime.InteropServices.DefaultParameterValue(false)] Boolean RestoreCatalogOnly, [System.Runtime.InteropServices.DefaultParameterValue(false)] Boolean ResetPublishedTables) {
+		public void RestoreDatabase([System.Runtime.InteropServices.In] System.String DatabaseName, [System.Runtime.InteropServices.In] System.String BackupName, [System.Runtime.InteropServices.In] System.String StoreName, [System.Runtime.InteropServices.In] String[] TablesToRestore, Boolean RestoreCatalog = true, Boolean RestoreCatalogOnly = false, Boolean ResetPublishedTables = false) {
 			CheckLoggedIn(edbstring.FormatString("RESTORE DATABASE %s", new System.String[]{DatabaseName}));
 			TEDBConfigManager vConfigManager = FConfigManager;
 			vConfigManager.BeginRead();
@@ -226,7 +226,7 @@ namespace Evberel.TelriTia.Data.Engine {
 			}
 		}
 
-		public void CompareDatabase([System.Runtime.InteropServices.In] System.String DatabaseName, [System.Runtime.InteropServices.In] System.String TargetDatabaseName, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.DefaultParameterValue('!')] Char StatementTerminator) {
+		public void CompareDatabase([System.Runtime.InteropServices.In] System.String DatabaseName, [System.Runtime.InteropServices.In] System.String TargetDatabaseName, [System.Runtime.InteropServices.In] Char StatementTerminator = '!') {
 			CheckLoggedIn(edbstring.FormatString("COMPARE DATABASE %s TO %s", new System.String[]{DatabaseName, TargetDatabaseName}));
 			TEDBConfigManager vConfigManager = FConfigManager;
 			vConfigManager.BeginRead();
@@ -308,7 +308,7 @@ namespace Evberel.TelriTia.Data.Engine {
 			}
 		}
 
-		public void SaveDatabaseUpdates([System.Runtime.InteropServices.In] System.String DatabaseName, [System.Runtime.InteropServices.In] System.String UpdatesName, [System.Runtime.InteropServices.In] System.String StoreName, [System.Runtime.InteropServices.In] System.String[] TablesToSave, [System.Runtime.InteropServices.DefaultParameterValue(true)] Boolean RemoveUpdates, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.DefaultParameterValue("")] System.String UpdatesDescription, [System.Runtime.InteropServices.DefaultParameterValue(6)] int UpdatesCompression, [System.Runtime.InteropServices.DefaultParameterValue(false)] Boolean OnlyIfNotEmpty) {
+		public void SaveDatabaseUpdates([System.Runtime.InteropServices.In] System.String DatabaseName, [System.Runtime.InteropServices.In] System.String UpdatesName, [System.Runtime.InteropServices.In] System.String StoreName, [System.Runtime.InteropServices.In] System.String[] TablesToSave, Boolean RemoveUpdates = true, [System.Runtime.InteropServices.In] System.String UpdatesDescription = "", int UpdatesCompression = 6, Boolean OnlyIfNotEmpty = false) {
 			CheckLoggedIn(edbstring.FormatString("SAVE UPDATES TO DATABASE %s", new System.String[]{DatabaseName}));
 			TEDBConfigManager vConfigManager = FConfigManager;
 			vConfigManager.BeginRead();
@@ -350,7 +350,7 @@ namespace Evberel.TelriTia.Data.Engine {
 			}
 		}
 
-		public void LoadDatabaseUpdates([System.Runtime.InteropServices.In] System.String DatabaseName, [System.Runtime.InteropServices.In] System.String UpdatesName, [System.Runtime.InteropServices.In] System.String StoreName, [System.Runtime.InteropServices.In] System.String[] TablesToLoad, [System.Runtime.InteropServices.DefaultParameterValue(false)] Boolean IgnoreMissingUpdates, [System.Runtime.InteropServices.DefaultParameterValue(false)] Boolean NoTriggers) {
+		public void LoadDatabaseUpdates([System.Runtime.InteropServices.In] System.String DatabaseName, [System.Runtime.InteropServices.In] System.String UpdatesName, [System.Runtime.InteropServices.In] System.String StoreName, [System.Runtime.InteropServices.In] System.String[] TablesToLoad, Boolean IgnoreMissingUpdates = false, Boolean NoTriggers = false) {
 			CheckLoggedIn(edbstring.FormatString("LOAD UPDATES FOR DATABASE %s", new System.String[]{DatabaseName}));
 			TEDBConfigManager vConfigManager = FConfigManager;
 			vConfigManager.BeginRead();

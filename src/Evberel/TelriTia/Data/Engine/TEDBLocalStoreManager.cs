@@ -41,7 +41,7 @@ public class TEDBLocalStoreManager : Evberel.TelriTia.Data.Engine.TEDBStoreManag
 						stream.Position = 0;
 						// The header starts with its own byte length, so the header is copied into
 						// memory before anything is parsed. A short copy means a truncated file.
-						FileStream.Seek(0, Evberel.TelriTia.Data.Engine.TEDBStreamOrigin.soSet);
+						FileStream.Seek(0, Evberel.TelriTia.Data.Engine.TEDBStreamOrigin.orBeginning);
 						int BytesToWrite = 0;
 						FileStream.ReadInteger(ref BytesToWrite);
 						stream.Size = BytesToWrite;
@@ -92,7 +92,7 @@ public class TEDBLocalStoreManager : Evberel.TelriTia.Data.Engine.TEDBStoreManag
 							StoreFile.CatalogVersion = stream.ReadCurrency();
 							i -= sizeof(Borland.Delphi.Currency);
 						}
-						stream.Seek(i, Evberel.TelriTia.Data.Engine.TEDBStreamOrigin.soCurrent);
+						stream.Seek(i, Evberel.TelriTia.Data.Engine.TEDBStreamOrigin.orCurrent);
 						StoreFile.NumTables = stream.ReadInteger();
 						// More than 4096 tables is taken as a corrupt header. The count is reset
 						// so the entry does not claim tables it does not list.
@@ -157,7 +157,7 @@ public class TEDBLocalStoreManager : Evberel.TelriTia.Data.Engine.TEDBStoreManag
 						stream.Position = 0;
 						// Update headers start the same way as backup headers: a length prefix,
 						// then a signed digest.
-						FileStream.Seek(0, Evberel.TelriTia.Data.Engine.TEDBStreamOrigin.soSet);
+						FileStream.Seek(0, Evberel.TelriTia.Data.Engine.TEDBStreamOrigin.orBeginning);
 						int BytesToWrite = 0;
 						FileStream.ReadInteger(ref BytesToWrite);
 						stream.Size = BytesToWrite;
@@ -430,7 +430,7 @@ public class TEDBLocalStoreManager : Evberel.TelriTia.Data.Engine.TEDBStoreManag
 		}
 	}
 
-	public override void Open([DefaultParameterValue(Evberel.TelriTia.Data.Engine.TEDBLockType.ltNone)] Evberel.TelriTia.Data.Engine.TEDBLockType StoreLockType)
+	public override void Open(Evberel.TelriTia.Data.Engine.TEDBLockType StoreLockType = Evberel.TelriTia.Data.Engine.TEDBLockType.ltNone)
 	{
 		// The lock is taken on every call, even when the store is already open. Each Open
 		// therefore needs a matching Close to release it.
@@ -456,7 +456,7 @@ public class TEDBLocalStoreManager : Evberel.TelriTia.Data.Engine.TEDBStoreManag
 		FUseCount++;
 	}
 
-	public override void Close([DefaultParameterValue(false)] bool ForceClose)
+	public override void Close(bool ForceClose = false)
 	{
 		// FClosing blocks re-entry while a close is already under way.
 		if (!FClosing)
@@ -512,7 +512,7 @@ public class TEDBLocalStoreManager : Evberel.TelriTia.Data.Engine.TEDBStoreManag
 		}
 	}
 
-	public virtual void Drop([DefaultParameterValue(false)] bool KeepContents)
+	public virtual void Drop(bool KeepContents = false)
 	{
 		// Dropping holds an exclusive lock and acts only on a local-path store that exists. With
 		// KeepContents nothing on disk is touched.
@@ -561,7 +561,7 @@ public class TEDBLocalStoreManager : Evberel.TelriTia.Data.Engine.TEDBStoreManag
 		}
 	}
 
-	public override void RefreshFiles([DefaultParameterValue("*.*")] [In] string FilesToList)
+	public override void RefreshFiles([In] string FilesToList = "*.*")
 	{
 		// The list is rebuilt from scratch. A file that cannot be opened is freed and left out,
 		// not listed as invalid.

@@ -11,12 +11,12 @@ namespace Evberel.TelriTia.Data.Engine
 	{
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public class TEDBLockManagerClass : Borland.Delphi.TClass
+		public class kg : Borland.Delphi.TClass
 		{
 			
-			public static TEDBLockManager.TEDBLockManagerClass Instance;
+			public static TEDBLockManager.kg agu;
 			
-			public TEDBLockManagerClass()
+			public kg()
 			{
 				FInstanceTypeHandle = typeof(TEDBLockManager).TypeHandle;
 			}
@@ -26,10 +26,30 @@ namespace Evberel.TelriTia.Data.Engine
 				object result = null;
 				return result;
 			}
-			
-			static TEDBLockManagerClass()
+
+			/// <summary>
+			/// Class-reference constructor of the configuration lock manager; null here for the
+			/// abstract manager.
+			/// </summary>
+			public virtual object xg(TEDBLockableConfigObject ConfigObjectToManage, TEDBFileManager FileManagerToUse, TEDBLocalSessionManager SessionManagerToUse)
 			{
-				Instance = new TEDBLockManager.TEDBLockManagerClass();
+				object result = null;
+				return result;
+			}
+
+			/// <summary>
+			/// Class-reference constructor of a database lock manager; null here for the abstract
+			/// manager.
+			/// </summary>
+			public virtual object xg(TEDBLockableConfigObject ConfigObjectToManage, TEDBFileManager FileManagerToUse, TEDBLocalDatabaseManager DatabaseManagerToUse)
+			{
+				object result = null;
+				return result;
+			}
+			
+			static kg()
+			{
+				agu = new TEDBLockManager.kg();
 				RuntimeHelpers.RunClassConstructor(typeof(TEDBLockManager).TypeHandle);
 			}
 			
@@ -212,7 +232,7 @@ namespace Evberel.TelriTia.Data.Engine
 		}
 		
 		
-		protected internal virtual bool ReadLock(TEDBLockableConfigObject ObjectToLock, TEDBLockType LockType, [DefaultParameterValue(-1)] int LockTimeout)
+		protected internal virtual bool ReadLock(TEDBLockableConfigObject ObjectToLock, TEDBLockType LockType, int LockTimeout = -1)
 		{
 			int k = 0;
 			
@@ -283,7 +303,7 @@ namespace Evberel.TelriTia.Data.Engine
 			return result;
 		}
 		
-		protected internal virtual bool WriteLock(TEDBLockableConfigObject ObjectToLock, TEDBLockType LockType, [DefaultParameterValue(-1)] int LockTimeout)
+		protected internal virtual bool WriteLock(TEDBLockableConfigObject ObjectToLock, TEDBLockType LockType, int LockTimeout = -1)
 		{
 			int k = 0;
 			
@@ -367,44 +387,44 @@ namespace Evberel.TelriTia.Data.Engine
 		}
 		
 		[TMethod(4u)]
-		public static string ClassName(TEDBLockManager.TEDBLockManagerClass Self)
+		public static string ClassName(TEDBLockManager.kg Self)
 		{
 			return Borland.Delphi.TObjectHelper.ClassName(Self);
 		}
 		
 		[TMethod(4u)]
-		public static bool ClassNameIs(TEDBLockManager.TEDBLockManagerClass Self, [In] string Name)
+		public static bool ClassNameIs(TEDBLockManager.kg Self, [In] string Name)
 		{
 			return Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
 		}
 		
 		[TMethod(4u)]
 		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.TClass))]
-		public static Borland.Delphi.TClass ClassParent(TEDBLockManager.TEDBLockManagerClass Self)
+		public static Borland.Delphi.TClass ClassParent(TEDBLockManager.kg Self)
 		{
 			return Borland.Delphi.TObjectHelper.ClassParent(Self);
 		}
 		
 		[TMethod(4u)]
-		public static Type ClassInfo(TEDBLockManager.TEDBLockManagerClass Self)
+		public static Type ClassInfo(TEDBLockManager.kg Self)
 		{
 			return Borland.Delphi.TObjectHelper.ClassInfo(Self);
 		}
 		
 		[TMethod(4u)]
-		public static bool InheritsFrom(TEDBLockManager.TEDBLockManagerClass Self, Borland.Delphi.TClass AClass)
+		public static bool InheritsFrom(TEDBLockManager.kg Self, Borland.Delphi.TClass AClass)
 		{
 			return Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
 		}
 		
 		[TMethod(4u)]
-		public static System.Reflection.MemberInfo MethodAddress(TEDBLockManager.TEDBLockManagerClass Self, [In] string AName)
+		public static System.Reflection.MemberInfo MethodAddress(TEDBLockManager.kg Self, [In] string AName)
 		{
 			return Borland.Delphi.TObjectHelper.MethodAddress(Self, AName);
 		}
 		
 		[TMethod(4u)]
-		public static string MethodName(TEDBLockManager.TEDBLockManagerClass Self, System.Reflection.MemberInfo ACode)
+		public static string MethodName(TEDBLockManager.kg Self, System.Reflection.MemberInfo ACode)
 		{
 			return Borland.Delphi.TObjectHelper.MethodName(Self, ACode);
 		}
@@ -628,7 +648,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// Returns true only when a new lock was taken. It returns false when the lock was already
 		/// held or its conditions are not met, and lock failures go through LockError.
 		/// </summary>
-		public bool LockObject(TEDBLockableConfigObject ObjectToLock, TEDBLockType LockType, [DefaultParameterValue(-1)] int LockTimeout)
+		public bool LockObject(TEDBLockableConfigObject ObjectToLock, TEDBLockType LockType, int LockTimeout = -1)
 		{
 			bool result = Boolean.Parse("false");
 			

@@ -61,22 +61,22 @@ namespace Evberel.TelriTia.Data.Engine
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class @TTClass_TEDBLog : TEDBLockableConfigObject.@TTClass_TEDBLockableConfigObject
+		public class @TTClass_TEDBLog : TEDBLockableConfigObject.ek
 		{
 			public static Evberel.TelriTia.Data.Engine.TEDBLog.@TTClass_TEDBLog @Self = new Evberel.TelriTia.Data.Engine.TEDBLog.@TTClass_TEDBLog();
 			public @TTClass_TEDBLog()
 			{
 				FInstanceTypeHandle = typeof(Evberel.TelriTia.Data.Engine.TEDBLog).TypeHandle;
-				FClassParent = Evberel.TelriTia.Data.Engine.TEDBLockableConfigObject.@TTClass_TEDBLockableConfigObject.Self;
+				FClassParent = Evberel.TelriTia.Data.Engine.TEDBLockableConfigObject.ek.aba;
 			}
 
-			public override object Create(TEDBConfig OwnerConfig)
+			public override object xg(TEDBConfig OwnerConfig)
 			{
 				object Result = new Evberel.TelriTia.Data.Engine.TEDBLog(OwnerConfig);
 				return Result;
 			}
 
-			public virtual object Create()
+			public virtual object xg()
 			{
 				object Result = new Evberel.TelriTia.Data.Engine.TEDBLog();
 				return Result;

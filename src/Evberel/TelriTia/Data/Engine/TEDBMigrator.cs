@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using Borland.Delphi;
+using Evberel.TelriTia.Data.Engine.Units;
 
 namespace Evberel.TelriTia.Data.Engine {
 
@@ -11,7 +12,7 @@ namespace Evberel.TelriTia.Data.Engine {
 		
 		internal string FModuleName;
 		internal TEDBModule FModule;
-		internal int FModuleHandle;
+		internal IntPtr FModuleHandle;
 		internal TEDBParamValues FParamValues;
 		
 		/// <summary>
@@ -85,7 +86,7 @@ namespace Evberel.TelriTia.Data.Engine {
 
 
 		public TEDBMigrator(TEDBConfig Owner) : base(Owner) {
-			FParamValues = new TEDBParamValues();
+			FParamValues = new TEDBParamValues(ConfigCharacterSet);
 		}
 		
 		/// <summary>
@@ -134,8 +135,8 @@ namespace Evberel.TelriTia.Data.Engine {
 		/// Only the module name is copied; the cached module and any open handle stay with this
 		/// object and are found again by name.
 		/// </summary>
-		public override void Assign(TEDBConfigObject FromObject) {
-			base.Assign(FromObject);
+		public override void Assign(TEDBConfigObject FromObject, [Optional, DefaultParameterValue(true)] bool CopyReferences) {
+			base.Assign(FromObject, CopyReferences);
 			if (FromObject is TEDBMigrator) {
 				FModuleName = (FromObject as TEDBMigrator).FModuleName;
 			}
@@ -145,7 +146,7 @@ namespace Evberel.TelriTia.Data.Engine {
 		/// Two migrators compare equal when their module names match; any other kind of object
 		/// never compares equal.
 		/// </summary>
-		public override bool Compare(TEDBConfigObject ObjectToCompare) {
+		public override bool Compare(TEDBConfigObject ObjectToCompare, [Optional, DefaultParameterValue(true)] bool CompareID) {
 			bool Result = default(bool);
 			Result = false;
 			if (ObjectToCompare is TEDBMigrator) {
@@ -157,8 +158,8 @@ namespace Evberel.TelriTia.Data.Engine {
 			return Result;
 		}
 
-		public override void Save(TEDBMemoryStream Stream) {
-			base.Save(Stream);
+		public override void Save(TEDBMemoryStream Stream, [Optional, DefaultParameterValue(false)] bool CRCOnly) {
+			base.Save(Stream, CRCOnly);
 			// Only the name is written; Load reads it back in the same order after the base
 			// fields.
 			Stream.WriteString(FModuleName, 0, false);
@@ -196,13 +197,13 @@ namespace Evberel.TelriTia.Data.Engine {
 		/// If <c>false</c> and the module was not already open, the <c>TEDBModule</c> instance
 		/// is closed again after the parameters have been retrieved.
 		/// </param>
-		public void GetParams([DefaultParameterValue(true)] bool KeepOpen) {
+		public void GetParams([Optional, DefaultParameterValue(true)] bool KeepOpen) {
 			TEDBModule LModule = Module;
 			LModule.LoadModule(400);
 			bool LCloseModule;
 			// A zero handle means no session is open; only a session opened here may be closed
 			// again, so a handle opened earlier by BeginMigrate stays open whatever KeepOpen says.
-			if (FModuleHandle == 0) {
+			if (FModuleHandle == IntPtr.Zero) {
 				FModuleHandle = LModule.OpenModule();
 				LCloseModule = !KeepOpen;
 			} else {
@@ -286,6 +287,48 @@ namespace Evberel.TelriTia.Data.Engine {
 			Module.CallGetInsertStatement(FModuleHandle, TableName, ref InsertStatement);
 		}
 		
+		/// <summary>
+		/// Loads and opens the module unless a migration session is already open.
+		/// </summary>
+		public void OpenModule() {
+			if (FModuleHandle == IntPtr.Zero) {
+				BeginMigrate();
+			}
+		}
+
+		/// <summary>
+		/// Closes the session opened by OpenModule and unloads the module, even when closing fails.
+		/// </summary>
+		public void CloseModule() {
+			if (FModuleHandle != IntPtr.Zero) {
+				try {
+					EndMigrate();
+				} finally {
+					Module.UnloadModule();
+				}
+			}
+		}
+
+		/// <summary>
+		/// For an object migrator module: the objects to migrate, as Name=Type pairs.
+		/// </summary>
+		public void GetObjectNames(TEDBStringsList ObjectNames) {
+			Module.CallGetObjectNames(FModuleHandle, ObjectNames);
+		}
+
+		/// <summary>
+		/// The module gives one statement per object, run before the data is migrated. Asked for
+		/// the statement to run after the data (AfterData), it returns an empty one, which callers
+		/// skip.
+		/// </summary>
+		public void GetCreateObjectStatement([In] string ObjectName, [In] string ObjectType, bool AfterData, ref string CreateObjectStatement) {
+			if (AfterData) {
+				CreateObjectStatement = string.Empty;
+			} else {
+				Module.CallGetCreateObjectStatement(FModuleHandle, ObjectName, ObjectType, ref CreateObjectStatement);
+			}
+		}
+
 		/// <summary>
 		/// Closes the <c>TEDBModule</c> instance that is performing data migration.
 		/// </summary>

@@ -62,14 +62,14 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Column = TableToUse.Columns.GetNewObject() as TEDBColumn;
                 Column.Name = "Name";
-                Column.DataType = edbBasicDataType.dtString;
+                Column.DataType = EDBDataType.dtString;
                 Column.Length = 40;
                 Column.IgnoreCase = true;
                 TableToUse.Columns.Add(Column);
 
                 Index = TableToUse.Indexes.GetNewObject() as TEDBIndex;
                 Index.Name = "Name";
-                Index.IndexType = edbIndexType.itIndex;
+                Index.IndexType = TEDBIndexType.itNormal;
                 IndexColumn = Index.IndexColumns.GetNewObject() as TEDBIndexColumn;
                 // Index 1 is the first column, "Name", because column positions start at 1.
                 IndexColumn.SourceColumn = TableToUse.Columns[1];

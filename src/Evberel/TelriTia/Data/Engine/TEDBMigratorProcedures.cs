@@ -60,14 +60,14 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Column = TableToUse.Columns.GetNewObject() as TEDBColumn;
                 Column.Name = "Name";
-                Column.DataType = edbBasicDataType.dtString;
+                Column.DataType = EDBDataType.dtString;
                 Column.Length = 40;
                 Column.IgnoreCase = true;
                 TableToUse.Columns.Add(Column);
 
                 Index = TableToUse.Indexes.GetNewObject() as TEDBIndex;
                 Index.Name = "Name";
-                Index.IndexType = edbIndexType.itIndex;
+                Index.IndexType = TEDBIndexType.itNormal;
                 IndexColumn = Index.IndexColumns.GetNewObject() as TEDBIndexColumn;
                 // Columns[1] is "Name", since positions start at 1; reordering the columns would
                 // retarget this index.

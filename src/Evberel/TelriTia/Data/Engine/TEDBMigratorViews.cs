@@ -66,14 +66,14 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Column = TableToUse.Columns.GetNewObject() as TEDBColumn;
                 Column.Name = "Name";
-                Column.DataType = edbBasicDataType.dtString;
+                Column.DataType = EDBDataType.dtString;
                 Column.Length = 40;
                 Column.IgnoreCase = true;
                 TableToUse.Columns.Add(Column);
 
                 Index = TableToUse.Indexes.GetNewObject() as TEDBIndex;
                 Index.Name = "Name";
-                Index.IndexType = edbIndexType.itIndex;
+                Index.IndexType = TEDBIndexType.itNormal;
                 IndexColumn = Index.IndexColumns.GetNewObject() as TEDBIndexColumn;
                 // Columns here are indexed from 1, so Columns[1] is the "Name" column added above;
                 // adding a column ahead of it would change which column this index covers.

@@ -8,11 +8,11 @@ using Evberel.TelriTia.Data.Engine.Units;
 namespace Evberel.TelriTia.Data.Engine
 {
 	[TUnitName("edbconfig")]
-	public partial class TEDBModule : TEDBConfigObject, IDisposable
+	public partial class TEDBModule : TEDBLockableConfigObject, IDisposable
 	{
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class TEDBModuleClass : TEDBConfigObject.ei
+		public class TEDBModuleClass : TEDBLockableConfigObject.ek
 		{
 			#region Static constructor
 			/// <summary>
@@ -29,7 +29,7 @@ namespace Evberel.TelriTia.Data.Engine
 			public TEDBModuleClass()
 			{
 				FInstanceTypeHandle = typeof(TEDBModule).TypeHandle;
-				FClassParent = TEDBConfigObject.ei.aay;
+				FClassParent = TEDBLockableConfigObject.ek.aba;
 			}
 			public override object xg(TEDBConfig Owner)
 			{
@@ -70,8 +70,12 @@ namespace Evberel.TelriTia.Data.Engine
 		internal TEDBModuleGetInsertFunction FGetInsertFunction;
 		internal TEDBModuleErrorMsgFunction FErrorMsgFunction;
 		internal TEDBModuleCloseFunction FCloseFunction;
+		internal TEDBModuleValidateCharSetFunction FValidateCharSetFunction;
+		internal TEDBModuleGetObjectNamesFunction FGetObjectNamesFunction;
+		internal TEDBModuleGetCreateObjectFunction FGetCreateObjectFunction;
 		internal TEDBMemoryStream FParamsStream;
 		internal string FText;
+		internal int FLockSlot;
 		protected internal bool Disposed_;
 		/// <summary>
 		/// Forces the unit's static setup to run before this class is first used.
@@ -123,6 +127,7 @@ namespace Evberel.TelriTia.Data.Engine
 					this.FOpenFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "OpenEDBModule"), typeof(TEDBModuleOpenFunction)) as TEDBModuleOpenFunction;
 					this.FErrorMsgFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBModuleErrorMsg"), typeof(TEDBModuleErrorMsgFunction)) as TEDBModuleErrorMsgFunction;
 					this.FCloseFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "CloseEDBModule"), typeof(TEDBModuleCloseFunction)) as TEDBModuleCloseFunction;
+					this.FValidateCharSetFunction = this.GetOptionalFunction("ValidateEDBModuleCharSet", typeof(TEDBModuleValidateCharSetFunction)) as TEDBModuleValidateCharSetFunction;
 				}
 			}
 		}
@@ -163,10 +168,14 @@ namespace Evberel.TelriTia.Data.Engine
 					this.FGetCreateProcedureFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBCreateProcedureStatement"), typeof(TEDBModuleGetCreateProcedureFunction)) as TEDBModuleGetCreateProcedureFunction;
 					this.FGetRowsToInsertFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBRowsToInsert"), typeof(TEDBModuleGetRowsToInsertFunction)) as TEDBModuleGetRowsToInsertFunction;
 					this.FGetInsertFunction = Marshal.GetDelegateForFunctionPointer(Units.edbconfig.GetProcAddress(this.FModuleInstance, "GetEDBInsertStatement"), typeof(TEDBModuleGetInsertFunction)) as TEDBModuleGetInsertFunction;
+					// A migrator that exports the object calls migrates every object by name and
+					// type; the others are asked for tables, views, functions and procedures.
+					this.FGetObjectNamesFunction = this.GetOptionalFunction("GetEDBObjectNames", typeof(TEDBModuleGetObjectNamesFunction)) as TEDBModuleGetObjectNamesFunction;
+					this.FGetCreateObjectFunction = this.GetOptionalFunction("GetEDBCreateObjectStatement", typeof(TEDBModuleGetCreateObjectFunction)) as TEDBModuleGetCreateObjectFunction;
 					break;
 		    }
 		}
-		internal void ReadOutputParams(int ModuleHandle, TEDBParamValues ParamValues)
+		internal void ReadOutputParams(IntPtr ModuleHandle, TEDBParamValues ParamValues)
 		{
 		    int BytesNeeded = default;
 		    if (this.FOutputParamsFunction == null)
@@ -200,10 +209,10 @@ namespace Evberel.TelriTia.Data.Engine
 		/// Turns a module-side failure into a database error carrying the module's own message;
 		/// with a handle of 0 nothing is fetched and nothing is thrown.
 		/// </summary>
-		internal void GetErrorMsg(int ModuleHandle)
+		internal void GetErrorMsg(IntPtr ModuleHandle)
 		{
 		    string Msg = default;
-		    if (ModuleHandle != 0)
+		    if (ModuleHandle != IntPtr.Zero)
 		    {
 		        if (this.FErrorMsgFunction == null)
 		        {
@@ -369,7 +378,7 @@ namespace Evberel.TelriTia.Data.Engine
 		}
         public TEDBModule(TEDBConfig Owner) : base(Owner)
         {
-            this.FParamsStream = new TEDBMemoryStream();
+            this.FParamsStream = new TEDBMemoryStream(this.ConfigCharacterSet);
         }
         /// <summary>
         /// The library is released before the shared stream is freed, and the flag makes further
@@ -430,27 +439,29 @@ namespace Evberel.TelriTia.Data.Engine
         /// Only the module name is copied; the loaded library and bound functions stay with the
         /// source object.
         /// </summary>
-        public override void Assign(TEDBConfigObject FromObject)
+        public override void Assign(TEDBConfigObject FromObject, [Optional, DefaultParameterValue(true)] bool CopyReferences)
         {
-            base.Assign(FromObject);
+            base.Assign(FromObject, CopyReferences);
             if (FromObject is TEDBModule)
             {
                 this.FModuleName = (FromObject as TEDBModule).FModuleName;
             }
         }
         /// <summary>
-        /// Only the module name is persisted; Load must read fields in the same order that Save
-        /// writes them.
+        /// Only the module name and lock slot are persisted; Load must read fields in the same
+        /// order that Save writes them.
         /// </summary>
-        public override void Save(TEDBMemoryStream Stream)
+        public override void Save(TEDBMemoryStream Stream, [Optional, DefaultParameterValue(false)] bool CRCOnly)
         {
-            base.Save(Stream);
+            base.Save(Stream, CRCOnly);
             Stream.WriteString(this.FModuleName, 0, false);
+            Stream.WriteInteger(this.FLockSlot);
         }
         public override void Load(TEDBMemoryStream Stream)
         {
             base.Load(Stream);
             Stream.ReadString(ref this.FModuleName, false);
+            this.FLockSlot = Stream.ReadInteger();
         }
         /// <summary>
         /// Reading ModuleType probes the library each time, loading and unloading it when it is not
@@ -516,9 +527,9 @@ namespace Evberel.TelriTia.Data.Engine
         /// The module hands back its own handle through the ref argument; that handle, not the
         /// library instance, is what the Call methods and CloseModule take.
         /// </summary>
-        public int OpenModule()
+        public IntPtr OpenModule()
         {
-            int result = default;
+            NativeInt result = default;
             if ((this.FOpenFunction == null) || !this.FOpenFunction(ref result))
             {
                 this.ModuleCallError("OpenEDBModule", Borland.Delphi.Units.System.GetLastError());
@@ -526,7 +537,7 @@ namespace Evberel.TelriTia.Data.Engine
             return result;
         }
 
-        public void CallRoutine(int ModuleHandle, [In] string RoutineName, TEDBParamValues ParamValues)
+        public void CallRoutine(IntPtr ModuleHandle, [In] string RoutineName, TEDBParamValues ParamValues)
         {
             if (this.FCallRoutineFunction == null)
             {
@@ -553,7 +564,10 @@ namespace Evberel.TelriTia.Data.Engine
             }
         }
 
-        public void CallTextFilter(int ModuleHandle, [In] string FilterType, [In] string TextToFilter)
+        /// <summary>
+        /// The module's filter call takes no collation, so Collation is not handed on.
+        /// </summary>
+        public void CallTextFilter(IntPtr ModuleHandle, int Collation, [In] string FilterType, [In] string TextToFilter)
         {
             if (this.FCallTextFilterFunction == null)
             {
@@ -574,7 +588,7 @@ namespace Evberel.TelriTia.Data.Engine
             }
         }
 
-        public void CallGetParams(int ModuleHandle, TEDBParamValues ParamValues)
+        public void CallGetParams(IntPtr ModuleHandle, TEDBParamValues ParamValues)
         {
             int BytesNeeded = default;
             if (this.FGetParamsFunction == null)
@@ -607,7 +621,7 @@ namespace Evberel.TelriTia.Data.Engine
             }
         }
 
-        public void CallSetParams(int ModuleHandle, TEDBParamValues ParamValues)
+        public void CallSetParams(IntPtr ModuleHandle, TEDBParamValues ParamValues)
         {
             if (this.FSetParamsFunction == null)
             {
@@ -626,7 +640,7 @@ namespace Evberel.TelriTia.Data.Engine
             }
         }
 
-        public void CallGetTableNames(int ModuleHandle, TEDBStringsList TableNames)
+        public void CallGetTableNames(IntPtr ModuleHandle, TEDBStringsList TableNames)
         {
             string TableList = default;
             int ListLength = default;
@@ -671,7 +685,7 @@ namespace Evberel.TelriTia.Data.Engine
             }
         }
 
-        public void CallGetIndexNames(int ModuleHandle, [In] string TableName, TEDBStringsList IndexNames)
+        public void CallGetIndexNames(IntPtr ModuleHandle, [In] string TableName, TEDBStringsList IndexNames)
         {
             string IndexList = default;
             int ListLength = default;
@@ -713,7 +727,7 @@ namespace Evberel.TelriTia.Data.Engine
             }
         }
 
-        public void CallGetTriggerNames(int ModuleHandle, [In] string TableName, TEDBStringsList TriggerNames)
+        public void CallGetTriggerNames(IntPtr ModuleHandle, [In] string TableName, TEDBStringsList TriggerNames)
         {
             string TriggerList = default;
             int ListLength = default;
@@ -755,7 +769,7 @@ namespace Evberel.TelriTia.Data.Engine
             }
         }
 
-        public void CallGetViewNames(int ModuleHandle, TEDBStringsList ViewNames)
+        public void CallGetViewNames(IntPtr ModuleHandle, TEDBStringsList ViewNames)
         {
             string ViewList = default;
             int ListLength = default;
@@ -797,7 +811,7 @@ namespace Evberel.TelriTia.Data.Engine
             }
         }
 
-        public void CallGetFunctionNames(int ModuleHandle, TEDBStringsList FunctionNames)
+        public void CallGetFunctionNames(IntPtr ModuleHandle, TEDBStringsList FunctionNames)
         {
             string FunctionList = default;
             int ListLength = default;
@@ -839,7 +853,7 @@ namespace Evberel.TelriTia.Data.Engine
             }
         }
 
-        public void CallGetProcedureNames(int ModuleHandle, TEDBStringsList ProcedureNames)
+        public void CallGetProcedureNames(IntPtr ModuleHandle, TEDBStringsList ProcedureNames)
         {
             string ProcedureList = default;
             int ListLength = default;
@@ -885,7 +899,7 @@ namespace Evberel.TelriTia.Data.Engine
         /// The module writes the row count straight into RowsToInsert; on failure its error message
         /// is raised instead.
         /// </summary>
-        public void CallGetRowsToInsert(int ModuleHandle, [In] string TableName, ref int RowsToInsert)
+        public void CallGetRowsToInsert(IntPtr ModuleHandle, [In] string TableName, ref int RowsToInsert)
         {
             if (this.FGetRowsToInsertFunction == null)
             {
@@ -901,9 +915,9 @@ namespace Evberel.TelriTia.Data.Engine
         /// The caller's handle is cleared in the finally block, so it is reset to 0 even when the
         /// close call fails and throws; a handle of 0 is ignored.
         /// </summary>
-        public void CloseModule(ref int ModuleHandle)
+        public void CloseModule(ref IntPtr ModuleHandle)
         {
-            if (ModuleHandle != 0)
+            if (ModuleHandle != IntPtr.Zero)
             {
                 try
                 {
@@ -914,9 +928,296 @@ namespace Evberel.TelriTia.Data.Engine
                 }
                 finally
                 {
-                    ModuleHandle = 0;
+                    ModuleHandle = IntPtr.Zero;
                 }
             }
+        }
+
+        internal void SetLockSlot(int Value)
+        {
+            if (Value != this.FLockSlot)
+            {
+                this.FLockSlot = Value;
+                this.Modified = true;
+            }
+        }
+
+        /// <summary>
+        /// Each module owns a 4096-wide window in the configuration lock file, one byte per
+        /// session, placed by lock slot after the windows of the stores (which end at 50343938).
+        /// </summary>
+        public override int GetLockOffset(TEDBLockType LockType)
+        {
+            int result = 0;
+            switch (LockType)
+            {
+                case TEDBLockType.ltShared:
+                case TEDBLockType.ltExclusive:
+                    result = 50343938 + ((this.FLockSlot - 1) * 4096);
+                    break;
+            }
+            return result;
+        }
+
+        public override int GetLockRange(TEDBLockType LockType)
+        {
+            int result = 0;
+            switch (LockType)
+            {
+                case TEDBLockType.ltShared:
+                case TEDBLockType.ltExclusive:
+                    result = 4096;
+                    break;
+            }
+            return result;
+        }
+
+        [Browsable(false)]
+        public int LockSlot
+        {
+            get
+            {
+                var result = this.FLockSlot;
+                return result;
+            }
+            set => this.SetLockSlot(value);
+        }
+
+        /// <summary>
+        /// The library file of the module, as given by CREATE MODULE ... PATH.
+        /// </summary>
+        [Browsable(false)]
+        public string Path
+        {
+            get
+            {
+                var result = this.FModuleName;
+                return result;
+            }
+            [param: In]
+            set => this.SetModuleName(value);
+        }
+
+        /// <summary>
+        /// The file version and description come from the version resource of the library file;
+        /// both are empty when the file has none.
+        /// </summary>
+        [Browsable(false)]
+        public string ModuleVersion
+        {
+            get
+            {
+                var result = System.Diagnostics.FileVersionInfo.GetVersionInfo(edbfilemgr.IncludeTrailingBackslash(this.ModulePath) + this.FModuleName).FileVersion;
+                return result ?? string.Empty;
+            }
+        }
+
+        [Browsable(false)]
+        public string ModuleDescription
+        {
+            get
+            {
+                var result = System.Diagnostics.FileVersionInfo.GetVersionInfo(edbfilemgr.IncludeTrailingBackslash(this.ModulePath) + this.FModuleName).FileDescription;
+                return result ?? string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// The first character set, ANSI (0) or Unicode (1), that the module accepts; empty when it
+        /// accepts neither or cannot be loaded. Like ModuleType, it probes the library.
+        /// </summary>
+        [Browsable(false)]
+        public string ModuleCharSetName
+        {
+            get
+            {
+                string result = string.Empty;
+                var ModuleLoaded = this.FModuleInstance != IntPtr.Zero;
+                try
+                {
+                    this.LoadModuleInstance();
+                    if (this.FValidateCharSetFunction != null)
+                    {
+                        for (int LCharacterSet = 0; LCharacterSet <= 1; LCharacterSet++)
+                        {
+                            if (this.FValidateCharSetFunction(LCharacterSet))
+                            {
+                                result = edbstring.CharSetToString(LCharacterSet);
+                                break;
+                            }
+                        }
+                    }
+                }
+                finally
+                {
+                    if (!ModuleLoaded)
+                    {
+                        this.UnloadModule();
+                    }
+                }
+                return result;
+            }
+        }
+
+        /// <summary>
+        /// True for a migrator module loaded with LoadModule(400) that exports the object calls.
+        /// </summary>
+        [Browsable(false)]
+        public bool ObjectMigratorModule
+        {
+            get
+            {
+                var result = (this.FGetObjectNamesFunction != null) && (this.FGetCreateObjectFunction != null);
+                return result;
+            }
+        }
+
+        /// <summary>
+        /// Binds an entry point that a module may leave out; null when the library lacks it.
+        /// </summary>
+        internal Delegate GetOptionalFunction([In] string FunctionName, Type FunctionType)
+        {
+            IntPtr LAddress = Units.edbconfig.GetProcAddress(this.FModuleInstance, FunctionName);
+            if (LAddress == IntPtr.Zero)
+            {
+                return null;
+            }
+            return Marshal.GetDelegateForFunctionPointer(LAddress, FunctionType);
+        }
+
+        /// <summary>
+        /// Releases the library. With CacheModuleDLLs set in the configuration the library stays
+        /// loaded between uses, unless Force asks for it to go anyway.
+        /// </summary>
+        public void UnloadModuleInstance(bool Force)
+        {
+            if (Force || (this.FConfig == null) || !this.FConfig.CacheModuleDLLs)
+            {
+                this.UnloadModule();
+            }
+        }
+
+        internal delegate bool TEDBModuleTextRequest(string Buffer, ref int BufferLength);
+
+        /// <summary>
+        /// The two-call protocol of the text calls: a first call with a null buffer reports the
+        /// length, and a second one fills a buffer of exactly that length. A failing call raises
+        /// the module's own error message.
+        /// </summary>
+        internal string RequestText(IntPtr ModuleHandle, [In] string FunctionName, bool FunctionBound, TEDBModuleTextRequest Request)
+        {
+            string result = string.Empty;
+            int BufferLength = 0;
+            if (!FunctionBound)
+            {
+                this.ModuleCallError(FunctionName, Borland.Delphi.Units.System.GetLastError());
+            }
+            else if (!Request(null, ref BufferLength))
+            {
+                this.GetErrorMsg(ModuleHandle);
+            }
+            else
+            {
+                result = result.PadRight(BufferLength);
+                if (!Request(result, ref BufferLength))
+                {
+                    this.GetErrorMsg(ModuleHandle);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Fetches the text that the last text filter call produced into Text.
+        /// </summary>
+        internal void ReadOutputText(IntPtr ModuleHandle)
+        {
+            this.FText = this.RequestText(ModuleHandle, "GetEDBOutputText", this.FOutputTextFunction != null,
+                (string Buffer, ref int BufferLength) => this.FOutputTextFunction(ModuleHandle, Buffer, ref BufferLength));
+        }
+
+        /// <summary>
+        /// Finds the next word of Text from Position on. The word cannot be longer than the text,
+        /// so a buffer of the text's length is handed to the module, which reports the word's
+        /// length and moves Position past it.
+        /// </summary>
+        public void CallWordGenerator(IntPtr ModuleHandle, int Collation, [In] string Text, ref int Position, ref string Word, bool SearchWords)
+        {
+            if (this.FCallWordGeneratorFunction == null)
+            {
+                this.ModuleCallError("CallEDBWordGenerator", Borland.Delphi.Units.System.GetLastError());
+            }
+            else
+            {
+                int TextLength = (Text == null) ? 0 : Text.Length;
+                string WordBuffer = string.Empty.PadRight(TextLength);
+                int WordLength = 0;
+                if (!this.FCallWordGeneratorFunction(ModuleHandle, Collation, Text, TextLength, WordBuffer, TextLength, ref WordLength, ref Position, SearchWords))
+                {
+                    this.GetErrorMsg(ModuleHandle);
+                }
+                else
+                {
+                    Word = WordBuffer.Substring(0, Math.Min(WordLength, WordBuffer.Length));
+                }
+            }
+        }
+
+        public void CallGetCreateTableStatement(IntPtr ModuleHandle, [In] string TableName, ref string CreateTableStatement)
+        {
+            CreateTableStatement = this.RequestText(ModuleHandle, "GetEDBCreateTableStatement", this.FGetCreateTableFunction != null,
+                (string Buffer, ref int BufferLength) => this.FGetCreateTableFunction(ModuleHandle, TableName, Buffer, ref BufferLength));
+        }
+
+        public void CallGetCreateIndexStatement(IntPtr ModuleHandle, [In] string TableName, [In] string IndexName, ref string CreateIndexStatement)
+        {
+            CreateIndexStatement = this.RequestText(ModuleHandle, "GetEDBCreateIndexStatement", this.FGetCreateIndexFunction != null,
+                (string Buffer, ref int BufferLength) => this.FGetCreateIndexFunction(ModuleHandle, TableName, IndexName, Buffer, ref BufferLength));
+        }
+
+        public void CallGetCreateTriggerStatement(IntPtr ModuleHandle, [In] string TableName, [In] string TriggerName, ref string CreateTriggerStatement)
+        {
+            CreateTriggerStatement = this.RequestText(ModuleHandle, "GetEDBCreateTriggerStatement", this.FGetCreateTriggerFunction != null,
+                (string Buffer, ref int BufferLength) => this.FGetCreateTriggerFunction(ModuleHandle, TableName, TriggerName, Buffer, ref BufferLength));
+        }
+
+        public void CallGetCreateViewStatement(IntPtr ModuleHandle, [In] string ViewName, ref string CreateViewStatement)
+        {
+            CreateViewStatement = this.RequestText(ModuleHandle, "GetEDBCreateViewStatement", this.FGetCreateViewFunction != null,
+                (string Buffer, ref int BufferLength) => this.FGetCreateViewFunction(ModuleHandle, ViewName, Buffer, ref BufferLength));
+        }
+
+        public void CallGetCreateFunctionStatement(IntPtr ModuleHandle, [In] string FunctionName, ref string CreateFunctionStatement)
+        {
+            CreateFunctionStatement = this.RequestText(ModuleHandle, "GetEDBCreateFunctionStatement", this.FGetCreateFunctionFunction != null,
+                (string Buffer, ref int BufferLength) => this.FGetCreateFunctionFunction(ModuleHandle, FunctionName, Buffer, ref BufferLength));
+        }
+
+        public void CallGetCreateProcedureStatement(IntPtr ModuleHandle, [In] string ProcedureName, ref string CreateProcedureStatement)
+        {
+            CreateProcedureStatement = this.RequestText(ModuleHandle, "GetEDBCreateProcedureStatement", this.FGetCreateProcedureFunction != null,
+                (string Buffer, ref int BufferLength) => this.FGetCreateProcedureFunction(ModuleHandle, ProcedureName, Buffer, ref BufferLength));
+        }
+
+        public void CallGetInsertStatement(IntPtr ModuleHandle, [In] string TableName, ref string InsertStatement)
+        {
+            InsertStatement = this.RequestText(ModuleHandle, "GetEDBInsertStatement", this.FGetInsertFunction != null,
+                (string Buffer, ref int BufferLength) => this.FGetInsertFunction(ModuleHandle, TableName, Buffer, ref BufferLength));
+        }
+
+        /// <summary>
+        /// The names come back as comma-separated Name=Type pairs.
+        /// </summary>
+        public void CallGetObjectNames(IntPtr ModuleHandle, TEDBStringsList ObjectNames)
+        {
+            ObjectNames.CommaText = this.RequestText(ModuleHandle, "GetEDBObjectNames", this.FGetObjectNamesFunction != null,
+                (string Buffer, ref int BufferLength) => this.FGetObjectNamesFunction(ModuleHandle, Buffer, ref BufferLength));
+        }
+
+        public void CallGetCreateObjectStatement(IntPtr ModuleHandle, [In] string ObjectName, [In] string ObjectType, ref string CreateObjectStatement)
+        {
+            CreateObjectStatement = this.RequestText(ModuleHandle, "GetEDBCreateObjectStatement", this.FGetCreateObjectFunction != null,
+                (string Buffer, ref int BufferLength) => this.FGetCreateObjectFunction(ModuleHandle, ObjectName, ObjectType, Buffer, ref BufferLength));
         }
 	}
 }

@@ -147,33 +147,33 @@ namespace Evberel.TelriTia.Data.Engine {
 		}
 
 		// ----------------------------------------------------------------------------
-		// TEDBPrivilegedCatalogObjectClassInfo
+		// ew
 		// ----------------------------------------------------------------------------
 
 		[System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
-		public class TEDBPrivilegedCatalogObjectClassInfo : TEDBPrivilegedConfigObjectClassInfo
+		public class ew : TEDBPrivilegedConfigObject.ex
 		{
-			public static TEDBPrivilegedCatalogObjectClassInfo ClassInfo;
+			public static ew abm;
 
-			static TEDBPrivilegedCatalogObjectClassInfo()
+			static ew()
 			{
-				ClassInfo =
-					new TEDBPrivilegedCatalogObjectClassInfo();
+				abm =
+					new ew();
 
 				RuntimeHelpers.RunClassConstructor(typeof(TEDBPrivilegedCatalogObject).TypeHandle);
 			}
 
-			public TEDBPrivilegedCatalogObjectClassInfo() : base()
+			public ew() : base()
 			{
 				this.FInstanceTypeHandle =
 					typeof(TEDBPrivilegedCatalogObject).TypeHandle;
 
 				this.FClassParent =
-					TEDBPrivilegedConfigObject.TEDBPrivilegedConfigObjectClassInfo.ClassInfo;
+					TEDBPrivilegedConfigObject.ex.abn;
 			}
 
-			public virtual object NewInstanceOwned(TEDBConfig OwnerConfig, TEDBUser OwnerUser, TEDBCatalog OwnerCatalog)
+			public virtual object xg(TEDBConfig OwnerConfig, TEDBUser OwnerUser, TEDBCatalog OwnerCatalog)
 			{
 				object Result =
 					new TEDBPrivilegedCatalogObject(OwnerConfig, OwnerUser, OwnerCatalog);
@@ -181,7 +181,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				return Result;
 			}
 
-			public virtual object NewInstanceStored(TEDBConfig OwnerConfig, TEDBCatalog OwnerCatalog)
+			public virtual object xg(TEDBConfig OwnerConfig, TEDBCatalog OwnerCatalog)
 			{
 				object Result =
 					new TEDBPrivilegedCatalogObject(OwnerConfig, OwnerCatalog);
@@ -189,7 +189,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				return Result;
 			}
 
-			public override object NewInstanceTransient(TEDBConfig OwnerConfig)
+			public override object xg(TEDBConfig OwnerConfig)
 			{
 				object Result =
 					new TEDBPrivilegedCatalogObject(OwnerConfig);
@@ -197,7 +197,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				return Result;
 			}
 
-			public override object NewInstanceTransient(TEDBConfig OwnerConfig, TEDBUser OwnerUser)
+			public override object xg(TEDBConfig OwnerConfig, TEDBUser OwnerUser)
 			{
 				object Result =
 					new TEDBPrivilegedCatalogObject(OwnerConfig, OwnerUser);
@@ -205,7 +205,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				return Result;
 			}
 
-			public virtual object NewInstance()
+			public virtual object xg()
 			{
 				object Result =
 					new TEDBPrivilegedCatalogObject();

@@ -788,37 +788,37 @@ namespace Evberel.TelriTia.Data.Engine
 		/// </summary>
 		public virtual void StartTransaction()
 		{
-			FObjectState |= TEDBObjectStates.osTransacted;
+			FObjectState |= TEDBObjectStates.osInTransaction;
 		}
 		#endregion
 		#region EndTransaction
 		public virtual void EndTransaction()
 		{
-			FObjectState &= ~TEDBObjectStates.osTransacted;
+			FObjectState &= ~TEDBObjectStates.osInTransaction;
 		}
 		#endregion
 		#region StartBatchUpdate
 		public virtual void StartBatchUpdate()
 		{
-			FObjectState |= TEDBObjectStates.osBatchUpdating;
+			FObjectState |= TEDBObjectStates.osInBatchUpdate;
 		}
 		#endregion
 		#region EndBatchUpdate
 		public virtual void EndBatchUpdate()
 		{
-			FObjectState &= ~TEDBObjectStates.osBatchUpdating;
+			FObjectState &= ~TEDBObjectStates.osInBatchUpdate;
 		}
 		#endregion
 		#region StartRepair
 		public virtual void StartRepair()
 		{
-			FObjectState |= TEDBObjectStates.osRepairing;
+			FObjectState |= TEDBObjectStates.osInRepair;
 		}
 		#endregion
 		#region EndRepair
 		public virtual void EndRepair()
 		{
-			FObjectState &= ~TEDBObjectStates.osRepairing;
+			FObjectState &= ~TEDBObjectStates.osInRepair;
 		}
 		#endregion
 		#region StartUpdatingCheckSum

@@ -9,19 +9,19 @@ namespace Evberel.TelriTia.Data.Engine
 	public partial class TEDBPrivilegedConfigObject
 	{
 		
-		#region TEDBPrivilegedConfigObjectMeta (Class) Type Declaration
+		#region ex (Class) Type Declaration
 		/// <summary>
 		/// Class reference for TEDBPrivilegedConfigObject. It creates instances through the xg
 		/// overloads, one per constructor.
 		/// </summary>
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class TEDBPrivilegedConfigObjectMeta : ek
+		public class ex : ek
 		{
-			public static TEDBPrivilegedConfigObjectMeta Instance;
+			public static ex abn;
 			
 			#region RTTI Initialization
-			public TEDBPrivilegedConfigObjectMeta() : 
+			public ex() : 
 					base()
 			{
 				// Links this metaclass to its instance type and to its parent metaclass so that
@@ -31,10 +31,10 @@ namespace Evberel.TelriTia.Data.Engine
 			}
 			#endregion
 			#region Static RTTI Initialization
-			static TEDBPrivilegedConfigObjectMeta()
+			static ex()
 			{
 				// Create the global static instance
-				Instance = new TEDBPrivilegedConfigObjectMeta();
+				abn = new ex();
 				// Force initialization the global static fields in the current type
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBPrivilegedConfigObject).TypeHandle);
 			} 

@@ -198,35 +198,35 @@ namespace Evberel.TelriTia.Data.Engine {
 		}
 
 		// ----------------------------------------------------------------------------
-		// TEDBPrivilegedSchemaObjectClassInfo
+		// ev
 		// ----------------------------------------------------------------------------
 
 		[System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
-		public class TEDBPrivilegedSchemaObjectClassInfo : TEDBPrivilegedCatalogObjectClassInfo
+		public class ev : ew
 		{
-			public static TEDBPrivilegedSchemaObjectClassInfo ClassInfo;
+			public static ev abl;
 
-			static TEDBPrivilegedSchemaObjectClassInfo()
+			static ev()
 			{
-				ClassInfo =
-					new TEDBPrivilegedSchemaObjectClassInfo();
+				abl =
+					new ev();
 
 				// The singleton exists before TEDBPrivilegedSchemaObject's class constructor is
 				// forced to run.
 				RuntimeHelpers.RunClassConstructor(typeof(TEDBPrivilegedSchemaObject).TypeHandle);
 			}
 
-			public TEDBPrivilegedSchemaObjectClassInfo() : base()
+			public ev() : base()
 			{
 				this.FInstanceTypeHandle =
 					typeof(TEDBPrivilegedSchemaObject).TypeHandle;
 
 				this.FClassParent =
-					TEDBPrivilegedCatalogObject.TEDBPrivilegedCatalogObjectClassInfo.ClassInfo;
+					TEDBPrivilegedCatalogObject.ew.abm;
 			}
 
-			public override object NewInstanceOwned(TEDBConfig OwnerConfig, TEDBUser OwnerUser, TEDBCatalog OwnerCatalog)
+			public override object xg(TEDBConfig OwnerConfig, TEDBUser OwnerUser, TEDBCatalog OwnerCatalog)
 			{
 				object Result =
 					new TEDBPrivilegedSchemaObject(OwnerConfig, OwnerUser, OwnerCatalog);
@@ -234,7 +234,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				return Result;
 			}
 
-			public override object NewInstanceStored(TEDBConfig OwnerConfig, TEDBCatalog OwnerCatalog)
+			public override object xg(TEDBConfig OwnerConfig, TEDBCatalog OwnerCatalog)
 			{
 				object Result =
 					new TEDBPrivilegedSchemaObject(OwnerConfig, OwnerCatalog);
@@ -242,7 +242,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				return Result;
 			}
 
-			public override object NewInstanceTransient(TEDBConfig OwnerConfig)
+			public override object xg(TEDBConfig OwnerConfig)
 			{
 				object Result =
 					new TEDBPrivilegedSchemaObject(OwnerConfig);
@@ -250,7 +250,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				return Result;
 			}
 
-			public override object NewInstanceTransient(TEDBConfig OwnerConfig, TEDBUser OwnerUser)
+			public override object xg(TEDBConfig OwnerConfig, TEDBUser OwnerUser)
 			{
 				object Result =
 					new TEDBPrivilegedSchemaObject(OwnerConfig, OwnerUser);
@@ -258,7 +258,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				return Result;
 			}
 
-			public virtual object NewInstance()
+			public virtual object xg()
 			{
 				object Result =
 					new TEDBPrivilegedSchemaObject();

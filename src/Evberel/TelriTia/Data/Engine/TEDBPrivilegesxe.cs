@@ -9,19 +9,19 @@ namespace Evberel.TelriTia.Data.Engine
 	public partial class TEDBPrivileges
 	{
 		
-		#region TEDBPrivilegesMeta (Class) Type Declaration
+		#region ey (Class) Type Declaration
 		/// <summary>
 		/// Class reference for TEDBPrivileges. It links the list type into the runtime's class
 		/// hierarchy and builds instances through xg.
 		/// </summary>
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class TEDBPrivilegesMeta : eh
+		public class ey : eh
 		{
-			public static TEDBPrivilegesMeta Instance;
+			public static ey abo;
 			
 			#region RTTI Initialization
-			public TEDBPrivilegesMeta() : 
+			public ey() : 
 					base()
 			{
 				FInstanceTypeHandle = typeof(TEDBPrivileges).TypeHandle;
@@ -33,10 +33,10 @@ namespace Evberel.TelriTia.Data.Engine
 			/// Creates the shared instance, then forces the list type's static constructor so
 			/// edbconfig is set up before use.
 			/// </summary>
-			static TEDBPrivilegesMeta()
+			static ey()
 			{
 				// Create the global static instance
-				Instance = new TEDBPrivilegesMeta();
+				abo = new ey();
 				// Force initialization the global static fields in the current type
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBPrivileges).TypeHandle);
 			} 

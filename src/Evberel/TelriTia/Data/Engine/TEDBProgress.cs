@@ -1,5 +1,4 @@
 namespace Evberel.TelriTia.Data.Engine;
-using Borland.Delphi.System;
 using System;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -274,7 +273,7 @@ public abstract class TEDBProgress : IDisposable
     ///      [Default false] A bool that specifies whether or not to treat the method as a call from user
     ///      code.
     /// </param>
-    public virtual void Status([In]string StatusMsg, [DefaultParameterValue(false)] bool UserStatus)
+    public virtual void Status([In]string StatusMsg, bool UserStatus = false)
     {
         // Status is passed on when no progress is active. During a progress it is passed on only
         // for user status at depth 1, so nested engine status is suppressed.
@@ -372,7 +371,7 @@ public abstract class TEDBProgress : IDisposable
     }
 
     [global::System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [global::System.CLSComplianceAttribute(false)]
+    [global::System.CLSCompliantAttribute(false)]
     public class kd : g
     {
         public static kd agr;

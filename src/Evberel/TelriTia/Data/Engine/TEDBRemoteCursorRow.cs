@@ -54,9 +54,9 @@ namespace Evberel.TelriTia.Data.Engine
             SaveBlobStreams(Stream);
             }
 
-        public override void Save(TEDBMemoryStream Stream, bool StreamModified)
+        public virtual void Save(TEDBMemoryStream Stream, bool StreamModified)
             {
-            base .Save(Stream, StreamModified);
+            base .Save(Stream, StreamModified, false);
             SaveBlobStreams(Stream);
             }
 
@@ -65,7 +65,7 @@ namespace Evberel.TelriTia.Data.Engine
             }
 
         public TEDBRemoteCursorRow(TEDBCursor Owner)
-            : base(Owner)
+            : base(Owner, true)
             {
             }
 
@@ -73,7 +73,7 @@ namespace Evberel.TelriTia.Data.Engine
 
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class MetaClass : TEDBCursorRow.iv
+        public class MetaClass : TEDBCursorRow.MetaTEDBCursorRow
             {
             #region Metadata
 
@@ -82,7 +82,7 @@ namespace Evberel.TelriTia.Data.Engine
             public MetaClass()
                 {
                 FInstanceTypeHandle = typeof(TEDBRemoteCursorRow).TypeHandle;
-                FClassParent = TEDBCursorRow.iv.adv;
+                FClassParent = TEDBCursorRow.MetaTEDBCursorRow.Instance;
                 }
 
             static MetaClass()
@@ -94,7 +94,7 @@ namespace Evberel.TelriTia.Data.Engine
 
             #region ClassComposite
 
-            public override object vk(TEDBCursor Owner)
+            public override object xg(TEDBCursor Owner, bool CreateComputedColumns)
                 {
                 object result = new TEDBRemoteCursorRow(Owner);
                 return result;

@@ -7,7 +7,6 @@ namespace Evberel.TelriTia.Data.Engine
 	using Borland.Delphi;
 	using Borland.Delphi.Units;
 	using Evberel.TelriTia.Data.Engine.Units;
-	using Evberel.TelriTia.Data.Engine.Exceptions;
 	/// <summary>
 	///  Remote Engine Filter Class
 	/// </summary>
@@ -43,7 +42,7 @@ namespace Evberel.TelriTia.Data.Engine
 		
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		new public class TEDBRemoteFilterClass : TEDBFilter.TEDBFilterClass
+		new public class TEDBRemoteFilterClass : TEDBFilter.jc
 		{
 		
 			/// <summary>
@@ -55,7 +54,7 @@ namespace Evberel.TelriTia.Data.Engine
 			public TEDBRemoteFilterClass()
 			{
 				FInstanceTypeHandle = typeof(TEDBRemoteFilter).TypeHandle;
-				FClassParent = TEDBFilter.TEDBFilterClass.FilterClassInstance;
+				FClassParent = TEDBFilter.jc.afq;
 			}
 
 			static TEDBRemoteFilterClass()

@@ -1,13 +1,10 @@
 namespace Evberel.TelriTia.Data.Engine
 {
 	using System;
-	using Borland.Delphi.IO;
 
 	using Borland.Delphi;
 	using Borland.Delphi.Units;
 	using Evberel.TelriTia.Data.Engine.Units;
-	using Evberel.TelriTia.Data.Engine.Exceptions;
-	using Borland.Delphi.Classes;
 	using System.IO;
 	using System.Runtime.CompilerServices;
 	using System.Runtime.InteropServices;
@@ -217,7 +214,7 @@ namespace Evberel.TelriTia.Data.Engine
 		
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		new public class TEDBRemoteProcedureManagerClass : TEDBProcedureManager.TEDBProcedureManagerClass
+		new public class TEDBRemoteProcedureManagerClass : TEDBProcedureManager.jv
 		{
 		
 			public static TEDBRemoteProcedureManagerClass RemoteProcedureManagerClassInstance = new TEDBRemoteProcedureManager.TEDBRemoteProcedureManagerClass();
@@ -225,7 +222,7 @@ namespace Evberel.TelriTia.Data.Engine
 			public TEDBRemoteProcedureManagerClass()
 			{
 				FInstanceTypeHandle = typeof(TEDBRemoteProcedureManager).TypeHandle;
-				FClassParent = TEDBProcedureManager.TEDBProcedureManagerClass.ProcedureManagerClassInstance;
+				FClassParent = TEDBProcedureManager.jv.agj;
 			}
 
 			static TEDBRemoteProcedureManagerClass()
@@ -234,7 +231,7 @@ namespace Evberel.TelriTia.Data.Engine
 			}
 
 			/// <summary> Create Object </summary>		
-			public override object CreateObject(TEDBRemoteDatabaseManager DatabaseManagerToUse, int ServerHandleToUse)
+			public override object xg(TEDBRemoteDatabaseManager DatabaseManagerToUse, int ServerHandleToUse)
 			{
 				object _Result = null;
 				_Result = new TEDBRemoteProcedureManager(DatabaseManagerToUse, ServerHandleToUse);

@@ -1,9 +1,6 @@
 using System;
-using Evberel.TelriTia.Data.Engine.EDBTypes;
 using Evberel.TelriTia.Data.Engine.Units;
 using Borland.Delphi;
-using Borland.Delphi.Classes;
-using Borland.Delphi.Exceptions;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
@@ -13,25 +10,16 @@ namespace Evberel.TelriTia.Data.Engine {
 	
 	using System.ComponentModel;
 	
-	using Borland.Delphi.Classes;
 	
-	using Borland.Delphi.Exceptions;
 	
-	using Borland.Delphi.SysUtils;
 	
-	using Borland.Delphi.Windows;
 	
-	using Evberel.TelriTia.Data.Engine.EDBTypes;
 	
 	using Evberel.TelriTia.Data.Engine.Units;
 	
-	using Evberel.TelriTia.Data.Engine.Units.EDBCommonTypes;
 	
-	using Evberel.TelriTia.Data.Engine.Units.EDBRemoteCommon;
 	
-	using Evberel.TelriTia.Data.Engine.Units.EDBStringBase;
 	
-	using Evberel.TelriTia.Data.Engine.Units.EDBConsts;
 	
 
 	#endregion
@@ -1149,6 +1137,11 @@ namespace Evberel.TelriTia.Data.Engine {
 			add {
 				set_OnTimeout(value);
 			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove {
+				if (FOnTimeout == value)
+					set_OnTimeout(null);
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -1167,6 +1160,11 @@ namespace Evberel.TelriTia.Data.Engine {
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add {
 				set_OnSendProgress(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove {
+				if (FOnSendProgress == value)
+					set_OnSendProgress(null);
 			}
 		}
 
@@ -1187,6 +1185,11 @@ namespace Evberel.TelriTia.Data.Engine {
 			add {
 				set_OnReceiveProgress(value);
 			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove {
+				if (FOnReceiveProgress == value)
+					set_OnReceiveProgress(null);
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -1206,6 +1209,11 @@ namespace Evberel.TelriTia.Data.Engine {
 			add {
 				set_OnTrace(value);
 			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove {
+				if (FOnTrace == value)
+					set_OnTrace(null);
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -1224,6 +1232,11 @@ namespace Evberel.TelriTia.Data.Engine {
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add {
 				set_OnReconnect(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove {
+				if (FOnReconnect == value)
+					set_OnReconnect(null);
 			}
 		}
 
@@ -1327,7 +1340,7 @@ namespace Evberel.TelriTia.Data.Engine {
 									break;
 								}
 								catch (Exception Ex) { 
-									if (Ex is Evberel.TelriTia.Data.Engine.EDBTypes.EEDBException && !HandledException) {
+									if (Ex is Evberel.TelriTia.Data.Engine.EEDBException && !HandledException) {
 										HandleReconnect();
 										HandledException = true;
 									}

@@ -5,11 +5,7 @@ namespace Evberel.TelriTia.Data.Engine
 	using Borland.Delphi;
 	using Borland.Delphi.Units;
 	using Evberel.TelriTia.Data.Engine.Units;
-	using Evberel.TelriTia.Data.Engine.Exceptions;
-	using Borland.Delphi.Classes;
-	using Borland.Delphi.IO;
 	using System.IO;
-	using Borland.Delphi.System;
 	using System.Runtime.InteropServices;
 	using System.Runtime.CompilerServices;
 

@@ -29,9 +29,9 @@ namespace Evberel.TelriTia.Data.Engine
 			FParams = new TEDBRoutineParams(OwnerConfig, OwnerCatalog);
 			FResultParam = new TEDBRoutineParam(OwnerConfig, OwnerCatalog);
 			FReferencedFunctions = new TEDBSelectedFunctions(OwnerConfig);
-			FReferencedFunctions.Parent = (TEDBMemoryManagedObject) this;
+			FReferencedFunctions.Parent = this;
 			FReferencedProcedures = new TEDBSelectedProcedures(OwnerConfig);
-			FReferencedProcedures.Parent = (TEDBMemoryManagedObject) this;
+			FReferencedProcedures.Parent = this;
 			FRoutineVersion = ConfigVersion;
 		}
 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Vcl;
 using Borland.Delphi.Units;
 using Evberel.TelriTia.Data.Engine.Units;
 using Evberel.TelriTia.Data.Engine;

@@ -3,10 +3,6 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 
 using Borland.Delphi;
-using Borland.Delphi.Classes;
-using Borland.Delphi.Generics;
-using Borland.Delphi.Runtime;
-using Borland.Delphi.System;
 
 using Evberel.TelriTia.Data.Engine.Units;
 
@@ -134,7 +130,7 @@ namespace Evberel.TelriTia.Data.Engine {
     protected internal void DoProgress(int PercentDone, ref bool Continue) {
       Continue = this.SessionManager.SetProgress(PercentDone);
     }
-    protected internal void DoStatusMessage([In] string StatusMsg, [DefaultParameterValue(false)] bool UserStatus) {
+    protected internal void DoStatusMessage([In] string StatusMsg, bool UserStatus = false) {
       this.SessionManager.StatusMessage(StatusMsg, UserStatus);
     }
     protected internal void DoLogMessage([In] string LogMsg) {
@@ -150,9 +146,9 @@ namespace Evberel.TelriTia.Data.Engine {
       this.FContext.SetDatabaseManager(this.FDatabaseManager);
       // The context sends progress, status and log events back through this manager to the
       // session.
-      this.FContext.OnProgress = (TEDBProgressEvent)this.DoProgress;
-      this.FContext.OnStatusMessage = (TEDBUserStatusMessageEvent)this.DoStatusMessage;
-      this.FContext.OnLogMessage = (TEDBLogMessageEvent)this.DoLogMessage;
+      this.FContext.set_OnProgress(this.DoProgress);
+      this.FContext.set_OnStatusMessage(this.DoStatusMessage);
+      this.FContext.set_OnLogMessage(this.DoLogMessage);
     }
     /// <summary>
     /// Frees only the context it created. The evaluator belongs to the session and is left alone.
@@ -188,7 +184,7 @@ namespace Evberel.TelriTia.Data.Engine {
         this.FDatabaseManager.LockManager.UnlockObject(this.FSchemaObject, LockType);
       }
     }
-    public virtual void Open([DefaultParameterValue(true)] bool OpenReferenced) {
+    public virtual void Open(bool OpenReferenced = true) {
       // Guards against re-entry: if an open step opens this object again, the nested call skips
       // all open steps and only bumps the use count.
       if (!this.FOpening) {
@@ -260,7 +256,7 @@ namespace Evberel.TelriTia.Data.Engine {
       // FOpened is false and nothing is counted.
       if (this.FOpened) this.FUseCount++;
     }
-    public virtual void Close([DefaultParameterValue(false)] bool ForceClose, [DefaultParameterValue(true)] bool CloseReferenced, [DefaultParameterValue(true)] bool UnlockAfterClose) {
+    public virtual void Close(bool ForceClose = false, bool CloseReferenced = true, bool UnlockAfterClose = true) {
       if (this.FOpened) {
         // The count never goes below zero, even when Close is called more often than Open.
         if (this.FUseCount > 0) this.FUseCount--;

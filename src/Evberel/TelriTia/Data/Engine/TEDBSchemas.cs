@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Vcl;
 using Evberel.TelriTia.Data.Engine.Units;
 namespace Evberel.TelriTia.Data.Engine {
     [TUnitName("Evberel.TelriTia.Data.Engine.edbconfig")]
@@ -89,7 +88,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 TableToUse.MaxBlobBufferSize = 4096;
                 ColumnToUse = TableToUse.Columns.GetNewObject() as TEDBColumn;
                 ColumnToUse.Name = "Name";
-                ColumnToUse.DataType = DataTypeConstants.dtString;
+                ColumnToUse.DataType = EDBDataType.dtString;
                 ColumnToUse.Length = 40;
                 // Schema names are compared without regard to case, so names differing only in
                 // case count as the same.
@@ -97,12 +96,12 @@ namespace Evberel.TelriTia.Data.Engine {
                 TableToUse.Columns.Add(ColumnToUse);
                 ColumnToUse = TableToUse.Columns.GetNewObject() as TEDBColumn;
                 ColumnToUse.Name = "Description";
-                ColumnToUse.DataType = DataTypeConstants.dtMemo;
-                ColumnToUse.SubType = DataSubTypeConstants.dtMedText;
+                ColumnToUse.DataType = EDBDataType.dtBlob;
+                ColumnToUse.SubType = TEDBDataSubType.stClob;
                 TableToUse.Columns.Add(ColumnToUse);
                 IndexToUse = TableToUse.Indexes.GetNewObject() as TEDBIndex;
                 IndexToUse.Name = "Name";
-                IndexToUse.IndexType = IndexType.itSecondary;
+                IndexToUse.IndexType = TEDBIndexType.itNormal;
                 IndexColumnToUse = IndexToUse.IndexColumns.GetNewObject() as TEDBIndexColumn;
                 // The index column is picked by position, not by name. Reordering or inserting
                 // columns above changes which column the Name index covers.

@@ -187,13 +187,13 @@ namespace Evberel.TelriTia.Data.Engine {
 		public TEDBSelectedConfigObjects() {}
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class MetaClass : TEDBConfigObjects.eh {
-			public static MetaClass Instance = new MetaClass();
-			public MetaClass() {
+		public class fs : TEDBConfigObjects.eh {
+			public static fs aci = new fs();
+			public fs() {
 				FInstanceTypeHandle = typeof(TEDBSelectedConfigObjects).TypeHandle;
 				FClassParent = eh.aax;
 			}
-			static MetaClass() {
+			static fs() {
 				RuntimeHelpers.RunClassConstructor(typeof(TEDBSelectedConfigObjects).TypeHandle);
 			}
 			public override string GetTableName() {
@@ -208,50 +208,50 @@ namespace Evberel.TelriTia.Data.Engine {
 				TableToUse.MaxBlobBufferSize = 4096;
 				TEDBColumn a = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				a.Name = "ParentName";
-				a.DataType = TEDBDataType.String;
+				a.DataType = EDBDataType.dtString;
 				a.Length = 40;
 				a.IgnoreCase = true;
 				TableToUse.Columns.Add(a);
 				a = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				a.Name = "ParentType";
-				a.DataType = TEDBDataType.String;
+				a.DataType = EDBDataType.dtString;
 				a.Length = 30;
 				a.IgnoreCase = true;
 				TableToUse.Columns.Add(a);
 				a = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				a.Name = "Name";
-				a.DataType = TEDBDataType.String;
+				a.DataType = EDBDataType.dtString;
 				a.Length = 40;
 				a.IgnoreCase = true;
 				TableToUse.Columns.Add(a);
 				a = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				a.Name = "Type";
-				a.DataType = TEDBDataType.String;
+				a.DataType = EDBDataType.dtString;
 				a.Length = 30;
 				a.IgnoreCase = true;
 				TableToUse.Columns.Add(a);
 				a = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				a.Name = "CreateSQL";
-				a.DataType = TEDBDataType.Memo;
+				a.DataType = EDBDataType.dtBlob;
 				// All four SQL memo columns use the same subtype, 150.
 				a.SubType = 150;
 				a.IgnoreCase = true;
 				TableToUse.Columns.Add(a);
 				a = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				a.Name = "PostCreateSQL";
-				a.DataType = TEDBDataType.Memo;
+				a.DataType = EDBDataType.dtBlob;
 				a.SubType = 150;
 				a.IgnoreCase = true;
 				TableToUse.Columns.Add(a);
 				a = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				a.Name = "PreDropSQL";
-				a.DataType = TEDBDataType.Memo;
+				a.DataType = EDBDataType.dtBlob;
 				a.SubType = 150;
 				a.IgnoreCase = true;
 				TableToUse.Columns.Add(a);
 				a = TableToUse.Columns.GetNewObject() as TEDBColumn;
 				a.Name = "DropSQL";
-				a.DataType = TEDBDataType.Memo;
+				a.DataType = EDBDataType.dtBlob;
 				a.SubType = 150;
 				a.IgnoreCase = true;
 				TableToUse.Columns.Add(a);
@@ -259,28 +259,28 @@ namespace Evberel.TelriTia.Data.Engine {
 				// column order above must stay as it is.
 				TEDBIndex b = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				b.Name = "ParentName";
-				b.IndexType = TEDBIndexType.None;
+				b.IndexType = TEDBIndexType.itNormal;
 				TEDBIndexColumn c = b.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				c.SourceColumn = TableToUse.Columns[1];
 				b.IndexColumns.Add(c);
 				TableToUse.Indexes.Add(b);
 				b = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				b.Name = "ParentType";
-				b.IndexType = TEDBIndexType.None;
+				b.IndexType = TEDBIndexType.itNormal;
 				c = b.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				c.SourceColumn = TableToUse.Columns[2];
 				b.IndexColumns.Add(c);
 				TableToUse.Indexes.Add(b);
 				b = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				b.Name = "Name";
-				b.IndexType = TEDBIndexType.None;
+				b.IndexType = TEDBIndexType.itNormal;
 				c = b.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				c.SourceColumn = TableToUse.Columns[3];
 				b.IndexColumns.Add(c);
 				TableToUse.Indexes.Add(b);
 				b = TableToUse.Indexes.GetNewObject() as TEDBIndex;
 				b.Name = "Type";
-				b.IndexType = TEDBIndexType.None;
+				b.IndexType = TEDBIndexType.itNormal;
 				c = b.IndexColumns.GetNewObject() as TEDBIndexColumn;
 				c.SourceColumn = TableToUse.Columns[4];
 				b.IndexColumns.Add(c);

@@ -1042,20 +1042,20 @@ public override bool JobEnabled(string JobName)
     finally { tmpJobSessionManager.Unlock(); }
 }
 [CLSCompliant(false), ComVisible(false)]
-public new class st : TEDBEngineManager.st
+public new class st : TEDBEngineManager.kl
 {
 public static new TEDBServerEngineManager.st Instance;
 public st()
 {
 	FInstanceTypeHandle = typeof(Evberel.TelriTia.Data.Engine.TEDBServerEngineManager).TypeHandle;
-	FClassParent = Evberel.TelriTia.Data.Engine.TEDBEngineManager.st.Instance;
+	FClassParent = Evberel.TelriTia.Data.Engine.TEDBEngineManager.kl.agz;
 }
 static st()
 {
 	Instance = new TEDBServerEngineManager.st();
 	RuntimeHelpers.RunClassConstructor(typeof(Evberel.TelriTia.Data.Engine.TEDBServerEngineManager).TypeHandle);
 }
-public override object CreateInstance()
+public override object xg()
 {
 	object Result = default(object);
 	Result = new TEDBServerEngineManager();

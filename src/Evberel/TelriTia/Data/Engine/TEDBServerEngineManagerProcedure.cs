@@ -8,7 +8,6 @@ using System.Runtime.InteropServices;
 using System.Security.Principal;
 using System.Threading;
 using Borland.Delphi;
-using Borland.Delphi.Classes;
 using Evberel.TelriTia.Data.Engine;
 using Evberel.TelriTia.Data.Engine.Units;
 using Microsoft.Win32;

@@ -94,20 +94,20 @@ namespace Evberel.TelriTia.Data.Engine
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Evberel.TelriTia.Data.Engine.Units.edbserver).TypeHandle);
 		}
 		[ComVisible(false), CLSCompliant(false)]
-		public new class ClassType : TEDBThread.ClassType
+		public new class ClassType : TEDBThread.kw
 		{
 			public new static ClassType Class;
 			public ClassType() : base()
 			{
 				FInstanceTypeHandle = typeof(TEDBServerJobThread).TypeHandle;
-				FClassParent = TEDBThread.ClassType.Class;
+				FClassParent = TEDBThread.kw.ahk;
 			}
 			static ClassType()
 			{
 				Class = new ClassType();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBServerJobThread).TypeHandle);
 			}
-			public override object Create(TEDBServerEngineManager Owner, TEDBJob Job)
+			public virtual object Create(TEDBServerEngineManager Owner, TEDBJob Job)
 			{
 				object result = new TEDBServerJobThread(Owner, Job);
 				return result;
@@ -154,20 +154,20 @@ namespace Evberel.TelriTia.Data.Engine
 		{
 		}
 		[ComVisible(false), CLSCompliant(false)]
-		public new class ClassType : TEDBServerSystemSessionManager.ClassType
+		public new class ClassType : TEDBServerSystemSessionManager.MetaServerSystemSessionManager
 		{
 			public new static ClassType Class;
 			public ClassType() : base()
 			{
 				FInstanceTypeHandle = typeof(TEDBServerJobSessionManager).TypeHandle;
-				FClassParent = TEDBServerSystemSessionManager.ClassType.Class;
+				FClassParent = TEDBServerSystemSessionManager.MetaServerSystemSessionManager.ServerSystemSessionManagerMeta;
 			}
 			static ClassType()
 			{
 				Class = new ClassType();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBServerJobSessionManager).TypeHandle);
 			}
-			public override object Create(TEDBEngineManager EngineManagerToUse, [Optional, DefaultParameterValue(false)] bool AcquireLock, [Optional, DefaultParameterValue(true)] bool CreateConfigInformation)
+			public override object xg(TEDBEngineManager EngineManagerToUse, [Optional, DefaultParameterValue(false)] bool AcquireLock, [Optional, DefaultParameterValue(true)] bool CreateConfigInformation)
 			{
 				object result = new TEDBServerJobSessionManager(EngineManagerToUse, AcquireLock, CreateConfigInformation);
 				return result;

@@ -31,13 +31,13 @@ namespace Evberel.TelriTia.Data.Engine
 		{
 		}
 		[ComVisible(false), CLSCompliant(false)]
-		public new class ClassType : TEDBIndexedLocalCursor.ClassType
+		public new class ClassType : TEDBIndexedLocalCursor.ow
 		{
 			public new static ClassType Class;
 			public ClassType() : base()
 			{
 				FInstanceTypeHandle = typeof(TEDBServerLocalCursor).TypeHandle;
-				FClassParent = TEDBIndexedLocalCursor.ClassType.Class;
+				FClassParent = TEDBIndexedLocalCursor.ow.ali;
 			}
 			static ClassType()
 			{
@@ -48,7 +48,7 @@ namespace Evberel.TelriTia.Data.Engine
 			/// Class reference factory, so the engine can create a server cursor with the same
 			/// arguments as the base cursor.
 			/// </summary>
-			public override object Create(TEDBVirtualTableManager TableManagerToUse, [In] string CursorName, [Optional, DefaultParameterValue(false)] bool OpenReadOnly, [Optional, DefaultParameterValue(false)] bool OpenExclusive)
+			public override object xg(TEDBVirtualTableManager TableManagerToUse, [In] string CursorName, [Optional, DefaultParameterValue(false)] bool OpenReadOnly, [Optional, DefaultParameterValue(false)] bool OpenExclusive)
 			{
 				object result = new TEDBServerLocalCursor(TableManagerToUse, CursorName, OpenReadOnly, OpenExclusive);
 				return result;

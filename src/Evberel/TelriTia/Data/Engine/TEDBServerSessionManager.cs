@@ -5,9 +5,6 @@ namespace Evberel.TelriTia.Data.Engine
 	using System.Runtime.InteropServices;
 	using System.ComponentModel;
 	using Borland.Delphi;
-	using Borland.Delphi.System;
-	using Borland.Delphi.Collections;
-	using Borland.Delphi.Runtime;
 	using Evberel.TelriTia.Data.Engine.Units;
 	[TUnitName("Evberel.TelriTia.Data.Engine.edbserver")]
 	public class TEDBServerSessionManager : TEDBMixedSessionManager

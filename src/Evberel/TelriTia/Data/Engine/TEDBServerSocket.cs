@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Evberel.TelriTia.Data;
 using Evberel.TelriTia.Data.Engine;
 using Evberel.TelriTia.Data.Engine.Units;
@@ -137,7 +136,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// </summary>
 		public TEDBServerSocket(object AOwner) : base()
 		{
-			FServerSocketWrapper = new TEDBServerSocketWrapper((System.Object[]) null);
+			FServerSocketWrapper = new TEDBServerSocketWrapper((System.Net.Sockets.Socket) null);
 			// The wrapper must be handed to the base class before its settings are changed, so the
 			// base sees the same object these accessors use.
 			InitSocket((TEDBSocketWrapper) FServerSocketWrapper);
@@ -598,7 +597,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// callers holding only this class object can create instances.
 		/// </summary>
 		[ComVisible(false), CLSCompliant(false)]
-		public class TEDBServerSocketClass : TEDBCustomSocket.lc
+		public class TEDBServerSocketClass : TEDBCustomSocket.CustomSocketMeta
 		{
 
 			public static TEDBServerSocket.TEDBServerSocketClass Instance;
@@ -607,7 +606,7 @@ namespace Evberel.TelriTia.Data.Engine
 				: base()
 			{
 				FInstanceTypeHandle = typeof (TEDBServerSocket).TypeHandle;
-				FClassParent = TEDBCustomSocket.lc.ahq;
+				FClassParent = TEDBCustomSocket.CustomSocketMeta.Instance;
 			}
 
 			static TEDBServerSocketClass()

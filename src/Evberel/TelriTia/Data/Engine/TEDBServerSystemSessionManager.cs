@@ -4,9 +4,6 @@ namespace Evberel.TelriTia.Data.Engine
 	using System.Runtime.CompilerServices;
 	using System.Runtime.InteropServices;
 	using Borland.Delphi;
-	using Borland.Delphi.System;
-	using Borland.Delphi.Collections;
-	using Borland.Delphi.Runtime;
 	using Evberel.TelriTia.Data.Engine.Units;
 	[TUnitName("Evberel.TelriTia.Data.Engine.edbserver")]
 	public class TEDBServerSystemSessionManager : TEDBServerSessionManager

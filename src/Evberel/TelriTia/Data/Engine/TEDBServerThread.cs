@@ -1324,7 +1324,7 @@ namespace Evberel.TelriTia.Data.Engine
 				
 				if (OK)
 				{
-					SessionManager.OnLogin = new TEDBHandledLoginEvent(this.DoHandledLogin);
+					SessionManager.set_OnLogin(new TEDBHandledLoginEvent(this.DoHandledLogin));
 					
 					SessionManager.Login(UserName, Password);
 
@@ -1986,19 +1986,19 @@ namespace Evberel.TelriTia.Data.Engine
 				
 				StatementManager.ParamValues.Load(Request.Stream);
 				if (WantOnProgress)
-					SessionManager.OnProgress = new TEDBProgressEvent(this.DoProgress);
+					SessionManager.set_OnProgress(new TEDBProgressEvent(this.DoProgress));
 				else
-					SessionManager.OnProgress = new TEDBProgressEvent(this.DoProgressStub);
+					SessionManager.set_OnProgress(new TEDBProgressEvent(this.DoProgressStub));
 
 				if (WantOnStatusMessage)
-					SessionManager.OnStatusMessage = new TEDBStatusMessageEvent(this.DoStatusMessage);
+					SessionManager.set_OnStatusMessage(new TEDBStatusMessageEvent(this.DoStatusMessage));
 				else
-					SessionManager.OnStatusMessage = null;
+					SessionManager.set_OnStatusMessage(null);
 
 				if (WantOnLogMessage)
-					SessionManager.OnLogMessage = new TEDBLogMessageEvent(this.DoLogMessage);
+					SessionManager.set_OnLogMessage(new TEDBLogMessageEvent(this.DoLogMessage));
 				else
-					SessionManager.OnLogMessage = null;
+					SessionManager.set_OnLogMessage(null);
 					
 				try
 				{
@@ -2044,9 +2044,9 @@ namespace Evberel.TelriTia.Data.Engine
 				}
 				finally
 				{
-					SessionManager.OnProgress = null;
-					SessionManager.OnStatusMessage = null;
-					SessionManager.OnLogMessage = null;
+					SessionManager.set_OnProgress(null);
+					SessionManager.set_OnStatusMessage(null);
+					SessionManager.set_OnLogMessage(null);
 				}
 			}
 			catch (Exception E_)
@@ -2158,19 +2158,19 @@ namespace Evberel.TelriTia.Data.Engine
 				ProcedureManager.ParamValues.Load(Request.Stream);
 				
 				if (WantOnProgress)
-					SessionManager.OnProgress = new TEDBProgressEvent(this.DoProgress);
+					SessionManager.set_OnProgress(new TEDBProgressEvent(this.DoProgress));
 				else
-					SessionManager.OnProgress = new TEDBProgressEvent(this.DoProgressStub);
+					SessionManager.set_OnProgress(new TEDBProgressEvent(this.DoProgressStub));
 
 				if (WantOnStatusMessage)
-					SessionManager.OnStatusMessage = new TEDBStatusMessageEvent(this.DoStatusMessage);
+					SessionManager.set_OnStatusMessage(new TEDBStatusMessageEvent(this.DoStatusMessage));
 				else
-					SessionManager.OnStatusMessage = null;
+					SessionManager.set_OnStatusMessage(null);
 
 				if (WantOnLogMessage)
-					SessionManager.OnLogMessage = new TEDBLogMessageEvent(this.DoLogMessage);
+					SessionManager.set_OnLogMessage(new TEDBLogMessageEvent(this.DoLogMessage));
 				else
-					SessionManager.OnLogMessage = null;
+					SessionManager.set_OnLogMessage(null);
 				
 				try
 				{
@@ -2207,9 +2207,9 @@ namespace Evberel.TelriTia.Data.Engine
 				}
 				finally
 				{
-					SessionManager.OnProgress = null;
-					SessionManager.OnStatusMessage = null;
-					SessionManager.OnLogMessage = null;
+					SessionManager.set_OnProgress(null);
+					SessionManager.set_OnStatusMessage(null);
+					SessionManager.set_OnLogMessage(null);
 				}
 			}
 			catch (Exception E_)
@@ -2311,19 +2311,19 @@ namespace Evberel.TelriTia.Data.Engine
 				ScriptManager.ParamValues.Load(Request.Stream);
 				
 				if (WantOnProgress)
-					SessionManager.OnProgress = new TEDBProgressEvent(this.DoProgress);
+					SessionManager.set_OnProgress(new TEDBProgressEvent(this.DoProgress));
 				else
-					SessionManager.OnProgress = new TEDBProgressEvent(this.DoProgressStub);
+					SessionManager.set_OnProgress(new TEDBProgressEvent(this.DoProgressStub));
 
 				if (WantOnStatusMessage)
-					SessionManager.OnStatusMessage = new TEDBStatusMessageEvent(this.DoStatusMessage);
+					SessionManager.set_OnStatusMessage(new TEDBStatusMessageEvent(this.DoStatusMessage));
 				else
-					SessionManager.OnStatusMessage = null;
+					SessionManager.set_OnStatusMessage(null);
 
 				if (WantOnLogMessage)
-					SessionManager.OnLogMessage = new TEDBLogMessageEvent(this.DoLogMessage);
+					SessionManager.set_OnLogMessage(new TEDBLogMessageEvent(this.DoLogMessage));
 				else
-					SessionManager.OnLogMessage = null;
+					SessionManager.set_OnLogMessage(null);
 				
 				try
 				{
@@ -2360,9 +2360,9 @@ namespace Evberel.TelriTia.Data.Engine
 				}
 				finally
 				{
-					SessionManager.OnProgress = null;
-					SessionManager.OnStatusMessage = null;
-					SessionManager.OnLogMessage = null;
+					SessionManager.set_OnProgress(null);
+					SessionManager.set_OnStatusMessage(null);
+					SessionManager.set_OnLogMessage(null);
 				}
 			}
 			catch (Exception E_)
@@ -2397,29 +2397,29 @@ namespace Evberel.TelriTia.Data.Engine
 				ScriptManager.ParamValues.Load(Request.Stream);
 				
 				if (WantOnProgress)
-					SessionManager.OnProgress = new TEDBProgressEvent(this.DoProgress);
+					SessionManager.set_OnProgress(new TEDBProgressEvent(this.DoProgress));
 				else
-					SessionManager.OnProgress = new TEDBProgressEvent(this.DoProgressStub);
+					SessionManager.set_OnProgress(new TEDBProgressEvent(this.DoProgressStub));
 
 				if (WantOnStatusMessage)
-					SessionManager.OnStatusMessage = new TEDBStatusMessageEvent(this.DoStatusMessage);
+					SessionManager.set_OnStatusMessage(new TEDBStatusMessageEvent(this.DoStatusMessage));
 				else
-					SessionManager.OnStatusMessage = null;
+					SessionManager.set_OnStatusMessage(null);
 
 				if (WantOnLogMessage)
-					SessionManager.OnLogMessage = new TEDBLogMessageEvent(this.DoLogMessage);
+					SessionManager.set_OnLogMessage(new TEDBLogMessageEvent(this.DoLogMessage));
 				else
-					SessionManager.OnLogMessage = null;
+					SessionManager.set_OnLogMessage(null);
 				
 				if (WantDebugging)
 				{
-					SessionManager.OnDebugNotification = new TEDBDebugNotificationEvent(this.DoDebugNotification);
-					SessionManager.OnDebugCompletion = new TEDBDebugCompletionEvent(this.DoDebugCompletion);
+					SessionManager.set_OnDebugNotification(new TEDBDebugNotificationEvent(this.DoDebugNotification));
+					SessionManager.set_OnDebugCompletion(new TEDBDebugCompletionEvent(this.DoDebugCompletion));
 				}
 				else
 				{
-					SessionManager.OnDebugNotification = null;
-					SessionManager.OnDebugCompletion = null;
+					SessionManager.set_OnDebugNotification(null);
+					SessionManager.set_OnDebugCompletion(null);
 				}
 				
 				ScriptManager.WantDebugExceptions = WantDebugExceptions;
@@ -2433,11 +2433,11 @@ namespace Evberel.TelriTia.Data.Engine
 			catch (Exception E_)
 			{
 				Exception E = E_;
-				SessionManager.OnProgress = null;
-				SessionManager.OnStatusMessage = null;
-				SessionManager.OnLogMessage = null;
-				SessionManager.OnDebugNotification = null;
-				SessionManager.OnDebugCompletion = null;
+				SessionManager.set_OnProgress(null);
+				SessionManager.set_OnStatusMessage(null);
+				SessionManager.set_OnLogMessage(null);
+				SessionManager.set_OnDebugNotification(null);
+				SessionManager.set_OnDebugCompletion(null);
 				HandleException(Request, E);
 			}
 		}
@@ -2491,11 +2491,11 @@ namespace Evberel.TelriTia.Data.Engine
 				}
 				finally
 				{
-					SessionManager.OnProgress = null;
-					SessionManager.OnStatusMessage = null;
-					SessionManager.OnLogMessage = null;
-					SessionManager.OnDebugNotification = null;
-					SessionManager.OnDebugCompletion = null;
+					SessionManager.set_OnProgress(null);
+					SessionManager.set_OnStatusMessage(null);
+					SessionManager.set_OnLogMessage(null);
+					SessionManager.set_OnDebugNotification(null);
+					SessionManager.set_OnDebugCompletion(null);
 				}
 			}
 			catch (Exception E_)

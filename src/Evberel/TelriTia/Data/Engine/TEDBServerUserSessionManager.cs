@@ -343,20 +343,20 @@ namespace Evberel.TelriTia.Data.Engine
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Evberel.TelriTia.Data.Engine.Units.edbserver).TypeHandle);
 		}
 		[ComVisible(false), CLSCompliant(false)]
-		public new class ClassType : TEDBServerSessionManager.ClassType
+		public new class ClassType : TEDBServerSessionManager.MetaServerSessionManager
 		{
 			public new static ClassType Class;
 			public ClassType() : base()
 			{
 				FInstanceTypeHandle = typeof(TEDBServerUserSessionManager).TypeHandle;
-				FClassParent = TEDBServerSessionManager.ClassType.Class;
+				FClassParent = TEDBServerSessionManager.MetaServerSessionManager.ServerSessionManagerMeta;
 			}
 			static ClassType()
 			{
 				Class = new ClassType();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBServerUserSessionManager).TypeHandle);
 			}
-			public override object Create(TEDBEngineManager EngineManagerToUse, [Optional, DefaultParameterValue(false)] bool AcquireLock, [Optional, DefaultParameterValue(true)] bool CreateConfigInformation)
+			public override object xg(TEDBEngineManager EngineManagerToUse, [Optional, DefaultParameterValue(false)] bool AcquireLock, [Optional, DefaultParameterValue(true)] bool CreateConfigInformation)
 			{
 				object result = new TEDBServerUserSessionManager(EngineManagerToUse, AcquireLock, CreateConfigInformation);
 				return result;

@@ -1,5 +1,4 @@
 namespace Evberel.TelriTia.Data.Engine;
-using Borland.Delphi.System;
 using Borland.Delphi;
 using Evberel.TelriTia.Data.Engine.Units;
 using System.Runtime.CompilerServices;
@@ -59,7 +58,7 @@ public class TEDBSessionProgress : TEDBProgress
     }
 
     [global::System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [global::System.CLSComplianceAttribute(false)]
+    [global::System.CLSCompliantAttribute(false)]
     public class ke : kd
     {
         public static ke ags;

@@ -61,7 +61,7 @@ namespace Evberel.TelriTia.Data.Engine
         // matched without regard to case.
         Column = TableToUse.Columns.GetNewObject() as TEDBColumn;
         Column.Name = "Name";
-        Column.DataType = edbBasicDataType.dtString;
+        Column.DataType = EDBDataType.dtString;
         Column.Length = 255;
         Column.IgnoreCase = true;
         TableToUse.Columns.Add(Column);
@@ -69,26 +69,26 @@ namespace Evberel.TelriTia.Data.Engine
 
         Column = TableToUse.Columns.GetNewObject() as TEDBColumn;
         Column.Name = "CreatedOn";
-        Column.DataType = edbBasicDataType.dtDateTime;
+        Column.DataType = EDBDataType.dtDateTime;
         TableToUse.Columns.Add(Column);
 
 
         Column = TableToUse.Columns.GetNewObject() as TEDBColumn;
         Column.Name = "ModifiedOn";
-        Column.DataType = edbBasicDataType.dtDateTime;
+        Column.DataType = EDBDataType.dtDateTime;
         TableToUse.Columns.Add(Column);
 
 
         Column = TableToUse.Columns.GetNewObject() as TEDBColumn;
         Column.Name = "Size";
-        // Size is stored as dtLarge.
-        Column.DataType = edbBasicDataType.dtLarge;
+        // Size is stored as a 64-bit integer.
+        Column.DataType = EDBDataType.dtInt64;
         TableToUse.Columns.Add(Column);
 
 
         Index = TableToUse.Indexes.GetNewObject() as TEDBIndex;
         Index.Name = "Name";
-        Index.IndexType = edbIndexType.itIndex;
+        Index.IndexType = TEDBIndexType.itNormal;
         IndexColumn = Index.IndexColumns.GetNewObject() as TEDBIndexColumn;
         // Name=1, CreatedOn=2, ModifiedOn=3, Size=4; Size is the only column with no index.
         IndexColumn.SourceColumn = TableToUse.Columns[1];
@@ -98,7 +98,7 @@ namespace Evberel.TelriTia.Data.Engine
 
         Index = TableToUse.Indexes.GetNewObject() as TEDBIndex;
         Index.Name = "CreatedOn";
-        Index.IndexType = edbIndexType.itIndex;
+        Index.IndexType = TEDBIndexType.itNormal;
         IndexColumn = Index.IndexColumns.GetNewObject() as TEDBIndexColumn;
         IndexColumn.SourceColumn = TableToUse.Columns[2];
         Index.IndexColumns.Add(IndexColumn);
@@ -107,7 +107,7 @@ namespace Evberel.TelriTia.Data.Engine
 
         Index = TableToUse.Indexes.GetNewObject() as TEDBIndex;
         Index.Name = "ModifiedOn";
-        Index.IndexType = edbIndexType.itIndex;
+        Index.IndexType = TEDBIndexType.itNormal;
         IndexColumn = Index.IndexColumns.GetNewObject() as TEDBIndexColumn;
         IndexColumn.SourceColumn = TableToUse.Columns[3];
         Index.IndexColumns.Add(IndexColumn);

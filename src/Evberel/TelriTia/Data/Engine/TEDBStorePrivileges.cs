@@ -60,7 +60,7 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Column = TableToUse.Columns.GetNewObject() as TEDBColumn;
                 Column.Name = "Name";
-                Column.DataType = edbBasicDataType.dtString;
+                Column.DataType = EDBDataType.dtString;
                 Column.Length = 40;
                 Column.IgnoreCase = true;
                 TableToUse.Columns.Add(Column);
@@ -70,7 +70,7 @@ namespace Evberel.TelriTia.Data.Engine
                 // case.
                 Column = TableToUse.Columns.GetNewObject() as TEDBColumn;
                 Column.Name = "Privilege";
-                Column.DataType = edbBasicDataType.dtString;
+                Column.DataType = EDBDataType.dtString;
                 Column.Length = 15;
                 Column.IgnoreCase = true;
                 TableToUse.Columns.Add(Column);
@@ -78,7 +78,7 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Column = TableToUse.Columns.GetNewObject() as TEDBColumn;
                 Column.Name = "GrantedTo";
-                Column.DataType = edbBasicDataType.dtString;
+                Column.DataType = EDBDataType.dtString;
                 Column.Length = 40;
                 Column.IgnoreCase = true;
                 TableToUse.Columns.Add(Column);
@@ -86,7 +86,7 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Column = TableToUse.Columns.GetNewObject() as TEDBColumn;
                 Column.Name = "GrantedBy";
-                Column.DataType = edbBasicDataType.dtString;
+                Column.DataType = EDBDataType.dtString;
                 Column.Length = 40;
                 Column.IgnoreCase = true;
                 TableToUse.Columns.Add(Column);
@@ -94,7 +94,7 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Index = TableToUse.Indexes.GetNewObject() as TEDBIndex;
                 Index.Name = "Name";
-                Index.IndexType = edbIndexType.itIndex;
+                Index.IndexType = TEDBIndexType.itNormal;
                 IndexColumn = Index.IndexColumns.GetNewObject() as TEDBIndexColumn;
                 // Columns start at 1, so Columns[1] is "Name".
                 IndexColumn.SourceColumn = TableToUse.Columns[1];
@@ -104,7 +104,7 @@ namespace Evberel.TelriTia.Data.Engine
 
                 Index = TableToUse.Indexes.GetNewObject() as TEDBIndex;
                 Index.Name = "GrantedTo";
-                Index.IndexType = edbIndexType.itIndex;
+                Index.IndexType = TEDBIndexType.itNormal;
                 IndexColumn = Index.IndexColumns.GetNewObject() as TEDBIndexColumn;
                 // Counting Name=1, Privilege=2, GrantedTo=3, this indexes "GrantedTo"; inserting a
                 // column earlier would shift it.

@@ -1,7 +1,6 @@
 using System;
 using Borland.Delphi;
 using Evberel.TelriTia.Data;
-using Borland.Vcl;
 using System.ComponentModel;
 
 namespace Evberel.TelriTia.Data.Engine

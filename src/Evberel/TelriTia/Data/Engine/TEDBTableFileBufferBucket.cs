@@ -4,7 +4,6 @@ using System.Reflection;
 using System.ComponentModel;
 
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Evberel.TelriTia.Data.Engine.Units;
 
 namespace Evberel.TelriTia.Data.Engine {

@@ -53,6 +53,23 @@ namespace Evberel.TelriTia.Data.Engine {
 		static TEDBTableManager() {
 			RuntimeHelpers.RunClassConstructor(typeof( Evberel.TelriTia.Data.Engine.Units.edblocal).TypeHandle);
 		}
+		/// <summary>
+		/// Scratch state of SaveUpdates, handed by ref to FlushTempBuffer: the records are
+		/// gathered in TempBufferStream and written to TargetFileStream.
+		/// </summary>
+		internal struct ah {
+			public TEDBMemoryStream TempBufferStream;
+			public TEDBFileStream TargetFileStream;
+			public int TempBytesWritten;
+		}
+		/// <summary>
+		/// Scratch state handed by ref to SetPublishedUpdatesKeyValues: the row and the index
+		/// whose key is built.
+		/// </summary>
+		internal struct ag {
+			public TEDBRowsetRowValues TempRowValues;
+			public int TempIndexNumber;
+		}
 		static void FlushTempBuffer([In] TEDBTableManager Self, [In] ref TEDBTableManager.ah a) {
 			a.TempBufferStream.Position = 0;
 			a.TempBytesWritten = a.TempBufferStream.CopyToStream(a.TargetFileStream, 0);
@@ -193,14 +210,14 @@ namespace Evberel.TelriTia.Data.Engine {
 		}
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class MetaClass : TEDBVirtualTableManager.nl {
-			public static TEDBTableManager.MetaClass Instance;
-			public MetaClass() {
+		public class nk : TEDBVirtualTableManager.nl {
+			public static TEDBTableManager.nk ajy;
+			public nk() {
 				FInstanceTypeHandle = typeof(TEDBTableManager).TypeHandle;
 				FClassParent = TEDBVirtualTableManager.nl.ajz;
 			}
-			static MetaClass() {
-				Instance = new TEDBTableManager.MetaClass();
+			static nk() {
+				ajy = new TEDBTableManager.nk();
 				RuntimeHelpers.RunClassConstructor(typeof(TEDBTableManager).TypeHandle);
 			}
 			public override object xg(TEDBLocalDatabaseManager OwnerDatabaseManager, TEDBPrivilegedSchemaObject SchemaObjectToManage) {

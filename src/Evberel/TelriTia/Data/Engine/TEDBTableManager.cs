@@ -1134,5 +1134,833 @@ namespace Evberel.TelriTia.Data.Engine
 			if (FTable.IsPublished && FPublishedUpdatesManager != null)
 				FPublishedUpdatesManager.Close();
 		}
+			
+		/// <summary>
+		/// Releases a row lock taken by this session in the file, even one marked to be kept for
+		/// the transaction. It is used when a lock just taken has to be given up again.
+		/// </summary>
+		internal void ReleaseRowLock(int RowNumber)
+		{
+			TEDBRowLock RowLock = default;
+			if (FRowLocks.Find(RowNumber, ref RowLock))
+				RowLock.KeepTransaction = false;
+			UnlockRow(RowNumber);
+		}
+		
+		/// <summary>
+		/// Rereads the row and raises an error when it was deleted, replaced or (when that is
+		/// checked) modified since it was read.
+		/// </summary>
+		public override void Refresh(int RowNumber, int RowVersion, int RowUpdateCounter, bool SkipRowModifiedCheck = false, bool ForceRowModifiedCheck = false)
+		{
+			switch (RefreshRow(RowNumber, RowVersion, RowUpdateCounter, SkipRowModifiedCheck, ForceRowModifiedCheck))
+			{
+				case 1:
+					RowDeletedError();
+					break;
+				case 3:
+					RowModifiedError();
+					break;
+			}
+		}
+		
+		/// <summary>
+		/// Locks the row for RowOwner unless this session already holds it, then rereads it. A
+		/// lock taken here is given up again when the row turns out to be deleted or modified.
+		/// Returns true only when this call took the lock, so the caller knows to release it.
+		/// </summary>
+		public override bool LockAndRefresh(object RowOwner, int RowNumber, int RowVersion, int RowUpdateCounter, bool SkipRowModifiedCheck = false, bool ForceRowModifiedCheck = false, bool KeepTransactionLock = true)
+		{
+			bool result = false;
+			if (!RowLocked(RowNumber, true))
+			{
+				if (!LockRow(RowOwner, RowNumber, KeepTransactionLock))
+					RowLockError();
+				else
+				{
+					result = true;
+					switch (RefreshRow(RowNumber, RowVersion, RowUpdateCounter, SkipRowModifiedCheck, ForceRowModifiedCheck))
+					{
+						case 1:
+							ReleaseRowLock(RowNumber);
+							RowDeletedError();
+							break;
+						case 3:
+							ReleaseRowLock(RowNumber);
+							RowModifiedError();
+							break;
+					}
+				}
+			}
+			else
+				Refresh(RowNumber, RowVersion, RowUpdateCounter, SkipRowModifiedCheck, ForceRowModifiedCheck);
+			return result;
+		}
+		
+		/// <summary>
+		/// Only a mismatch does anything: the wrongly locked row is released before the error is
+		/// raised.
+		/// </summary>
+		public override void CheckLockVisibility(int LockedRowNumber, int RowNumber)
+		{
+			if (LockedRowNumber != RowNumber)
+			{
+				ReleaseRowLock(LockedRowNumber);
+				RowVisibilityError();
+			}
+		}
+		
+		public override void Unlock(int RowNumber)
+		{
+			if (!UnlockRow(RowNumber))
+				RowUnlockError();
+		}
+		
+		/// <summary>
+		/// A LockOwner releases only that owner's locks; locks kept for a transaction stay with
+		/// it. Null releases every lock of the session, those held for the transaction included.
+		/// </summary>
+		public override void UnlockAll(object LockOwner = null)
+		{
+			if (!UnlockAllRows(LockOwner))
+				RowUnlockError();
+			if (LockOwner == null && !UnlockAllTransactionRows())
+				RowUnlockError();
+		}
+		
+		public override TEDBRowsetRow CreateNewRow()
+		{
+			TEDBRowsetRow result = FRowsetManager.CreateNewRow();
+			return result;
+		}
+		
+		/// <summary>
+		/// Direction 0 reads the single row; any other direction reads ahead up to the rowset's
+		/// buffer limit. The row must be handed back with PutRow.
+		/// </summary>
+		public override TEDBRowsetRow GetRow(int RowNumber, int Direction)
+		{
+			TEDBRowsetRow result;
+			if (Direction == (int)TEDBReadDirection.rdNone)
+				result = FRowsetManager.GetRow(RowNumber, false, Direction, 1);
+			else
+				result = FRowsetManager.GetRow(RowNumber, true, Direction, FRowsetManager.MaxReadAheadBuffers);
+			return result;
+		}
+		
+		public override void PutRow(TEDBRowsetRow Row)
+		{
+			FRowsetManager.PutRow(Row);
+		}
+		
+		/// <summary>
+		/// The index file is copied first, so a failed create can be undone with
+		/// RestoreIndexBackupCopy. Returns false when the build was stopped; the new index is then
+		/// removed again, as it is on an error.
+		/// </summary>
+		public override bool CreateIndex(int IndexNumber, bool CreateEmpty = false)
+		{
+			bool result;
+			CreateIndexBackupCopy();
+			// The navigator and key values are sized and added before the index is created in the
+			// file. BuildIndex needs both for IndexNumber.
+			AddIndexNavigator(IndexNumber);
+			AddKeyValues(IndexNumber);
+			FIndexManager.CreateIndex(IndexNumber);
+			try
+			{
+				if (CreateEmpty)
+					result = true;
+				else
+					result = BuildIndex(IndexNumber, true);
+			}
+			catch (System.Exception)
+			{
+				FIndexManager.DropIndex(IndexNumber);
+				DeleteKeyValues(IndexNumber);
+				DeleteIndexNavigator(IndexNumber);
+				throw;
+			}
+			if (!result)
+			{
+				FIndexManager.DropIndex(IndexNumber);
+				DeleteKeyValues(IndexNumber);
+				DeleteIndexNavigator(IndexNumber);
+			}
+			return result;
+		}
+		
+		/// <summary>
+		/// Keeps a copy of the index file before the index definition changes, so EndAlterIndex
+		/// or CancelAlterIndex can go back to it.
+		/// </summary>
+		public override void BeginAlterIndex(int IndexNumber)
+		{
+			CreateIndexBackupCopy();
+		}
+		
+		/// <summary>
+		/// Rebuilds the index from the rows under its new definition. With RemoveDuplicateRows,
+		/// rows whose key is a duplicate are deleted instead of failing the build. Returns false
+		/// when the build was stopped; the index file is then restored from its copy.
+		/// </summary>
+		public override bool EndAlterIndex(int IndexNumber, bool RemoveDuplicateRows = false)
+		{
+			bool result;
+			ClearKeyValues(IndexNumber);
+			ClearIndexNavigator(IndexNumber);
+			FIndexManager.AlterIndex(IndexNumber);
+			try
+			{
+				result = BuildIndex(IndexNumber, true, RemoveDuplicateRows);
+			}
+			catch (System.Exception)
+			{
+				RestoreIndexBackupCopy();
+				throw;
+			}
+			if (!result)
+				RestoreIndexBackupCopy();
+			return result;
+		}
+		
+		public override void CancelAlterIndex(int IndexNumber)
+		{
+			RestoreIndexBackupCopy();
+		}
+		
+		/// <summary>
+		/// The index is dropped from the file first, and the in-memory entries are removed
+		/// afterwards, while FTable.Indexes still counts the removed index. With CreateBackup the
+		/// index file is copied first.
+		/// </summary>
+		public override bool DropIndex(int IndexNumber, bool CreateBackup = true)
+		{
+			bool result;
+			if (CreateBackup)
+				CreateIndexBackupCopy();
+			result = FIndexManager.DropIndex(IndexNumber);
+			if (result)
+			{
+				DeleteKeyValues(IndexNumber);
+				DeleteIndexNavigator(IndexNumber);
+			}
+			return result;
+		}
+		
+		/// <summary>
+		/// Starts a file-level transaction for a batch of updates, unless the table is already in
+		/// a transaction, in which case the batch simply joins it. The transaction lock is held
+		/// until EndBatchUpdate or AbortBatchUpdate, and the table is kept open for the batch.
+		/// </summary>
+		public override void BeginBatchUpdate()
+		{
+			if ((FTable.ObjectState & TEDBObjectStates.osInTransaction) == 0)
+			{
+				SaveKeepOpen();
+				LockObject(TEDBLockType.ltTransaction);
+				FTable.StartBatchUpdate();
+				FTable.StartTransaction();
+				try
+				{
+					FRowsetManager.StartTransaction();
+					FIndexManager.StartTransaction();
+					if (FTable.Columns.HasBlobColumns)
+						FBlobManager.StartTransaction();
+					if (FTable.IsPublished)
+						FPublishedUpdatesManager.StartTransaction();
+					FKeepOpen = true;
+				}
+				catch (System.Exception)
+				{
+					FRowsetManager.Rollback();
+					FIndexManager.Rollback();
+					if (FTable.Columns.HasBlobColumns)
+						FBlobManager.Rollback();
+					if (FTable.IsPublished)
+						FPublishedUpdatesManager.Rollback();
+					RestoreKeepOpen();
+					FTable.EndTransaction();
+					FTable.EndBatchUpdate();
+					UnlockObject(TEDBLockType.ltTransaction);
+					throw;
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Writes the batch so far without ending it. Row locks are released afterwards, but the
+		/// transaction lock is kept.
+		/// </summary>
+		public override void FlushBatchUpdate()
+		{
+			if ((FTable.ObjectState & TEDBObjectStates.osInBatchUpdate) != 0)
+			{
+				LockObject(TEDBLockType.ltWrite);
+				try
+				{
+					FRowsetManager.Commit(DatabaseManager.SessionManager.FlushWrites);
+					FIndexManager.Commit(DatabaseManager.SessionManager.FlushWrites);
+					if (FTable.Columns.HasBlobColumns)
+						FBlobManager.Commit(DatabaseManager.SessionManager.FlushWrites);
+					if (FTable.IsPublished)
+						FPublishedUpdatesManager.Commit(DatabaseManager.SessionManager.FlushWrites);
+					// Committing ends the file-level transaction, so a new one is started for the
+					// rest of the batch.
+					FRowsetManager.StartTransaction();
+					FIndexManager.StartTransaction();
+					if (FTable.Columns.HasBlobColumns)
+						FBlobManager.StartTransaction();
+					if (FTable.IsPublished)
+						FPublishedUpdatesManager.StartTransaction();
+				}
+				finally
+				{
+					UnlockObject(TEDBLockType.ltWrite);
+				}
+				UnlockAll(null);
+			}
+		}
+		
+		/// <summary>
+		/// Commits, then releases the row locks, keep-open setting, table state and transaction
+		/// lock, in the reverse order that BeginBatchUpdate took them.
+		/// </summary>
+		public override void EndBatchUpdate()
+		{
+			if ((FTable.ObjectState & TEDBObjectStates.osInBatchUpdate) != 0)
+			{
+				LockObject(TEDBLockType.ltWrite);
+				try
+				{
+					FRowsetManager.Commit(DatabaseManager.SessionManager.FlushWrites);
+					FIndexManager.Commit(DatabaseManager.SessionManager.FlushWrites);
+					if (FTable.Columns.HasBlobColumns)
+						FBlobManager.Commit(DatabaseManager.SessionManager.FlushWrites);
+					if (FTable.IsPublished)
+						FPublishedUpdatesManager.Commit(DatabaseManager.SessionManager.FlushWrites);
+				}
+				finally
+				{
+					UnlockObject(TEDBLockType.ltWrite);
+				}
+				UnlockAll(null);
+				RestoreKeepOpen();
+				FTable.EndTransaction();
+				FTable.EndBatchUpdate();
+				UnlockObject(TEDBLockType.ltTransaction);
+			}
+		}
+		
+		/// <summary>
+		/// Undoes every change made since BeginBatchUpdate.
+		/// </summary>
+		public override void AbortBatchUpdate()
+		{
+			if ((FTable.ObjectState & TEDBObjectStates.osInBatchUpdate) != 0)
+			{
+				FRowsetManager.Rollback();
+				FIndexManager.Rollback();
+				if (FTable.Columns.HasBlobColumns)
+					FBlobManager.Rollback();
+				if (FTable.IsPublished)
+					FPublishedUpdatesManager.Rollback();
+				UnlockAll(null);
+				RestoreKeepOpen();
+				FTable.EndTransaction();
+				FTable.EndBatchUpdate();
+				UnlockObject(TEDBLockType.ltTransaction);
+			}
+		}
+		
+		/// <summary>
+		/// Outside a transaction the files are written. Inside one only the update counters are
+		/// increased, so other sessions see that a change happened, and the data itself waits for
+		/// Commit.
+		/// </summary>
+		public virtual void Write(bool FlushAfterWrite = false)
+		{
+			if ((FTable.ObjectState & TEDBObjectStates.osInTransaction) == 0)
+			{
+				FRowsetManager.Write(FlushAfterWrite);
+				FIndexManager.Write(FlushAfterWrite);
+				if (FTable.Columns.HasBlobColumns)
+					FBlobManager.Write(FlushAfterWrite);
+				if (FTable.IsPublished)
+					FPublishedUpdatesManager.Write(FlushAfterWrite);
+			}
+			else
+			{
+				FRowsetManager.IncUpdateCounter();
+				FIndexManager.IncUpdateCounter();
+				if (FTable.Columns.HasBlobColumns)
+					FBlobManager.IncUpdateCounter();
+				if (FTable.IsPublished)
+					FPublishedUpdatesManager.IncUpdateCounter();
+			}
+		}
+		
+		/// <summary>
+		/// Joins the table's transaction: the files keep their changes in memory until Commit or
+		/// Rollback, and the table stays open meanwhile. Nothing happens outside a transaction.
+		/// CheckOpened false is used while the manager is still opening, before it counts as open.
+		/// If any file fails to start, every file is rolled back before the error is passed on.
+		/// </summary>
+		public virtual void StartTransaction(bool CheckOpened = true)
+		{
+			if ((FOpened || !CheckOpened) && (FTable.ObjectState & TEDBObjectStates.osInTransaction) != 0)
+			{
+				SaveKeepOpen();
+				try
+				{
+					FRowsetManager.StartTransaction();
+					FIndexManager.StartTransaction();
+					if (FTable.Columns.HasBlobColumns)
+						FBlobManager.StartTransaction();
+					if (FTable.IsPublished)
+						FPublishedUpdatesManager.StartTransaction();
+					FKeepOpen = true;
+				}
+				catch (System.Exception)
+				{
+					FRowsetManager.Rollback();
+					FIndexManager.Rollback();
+					if (FTable.Columns.HasBlobColumns)
+						FBlobManager.Rollback();
+					if (FTable.IsPublished)
+						FPublishedUpdatesManager.Rollback();
+					RestoreKeepOpen();
+					throw;
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Commits every file, then releases the transaction's row locks and restores the
+		/// keep-open setting.
+		/// </summary>
+		public virtual void Commit(bool FlushAfterCommit = true)
+		{
+			if (FOpened && (FTable.ObjectState & TEDBObjectStates.osInTransaction) != 0)
+			{
+				FRowsetManager.Commit(FlushAfterCommit);
+				FIndexManager.Commit(FlushAfterCommit);
+				if (FTable.Columns.HasBlobColumns)
+					FBlobManager.Commit(FlushAfterCommit);
+				if (FTable.IsPublished)
+					FPublishedUpdatesManager.Commit(FlushAfterCommit);
+				UnlockAll(null);
+				RestoreKeepOpen();
+			}
+		}
+		
+		public virtual void Rollback()
+		{
+			if (FOpened && (FTable.ObjectState & TEDBObjectStates.osInTransaction) != 0)
+			{
+				FRowsetManager.Rollback();
+				FIndexManager.Rollback();
+				if (FTable.Columns.HasBlobColumns)
+					FBlobManager.Rollback();
+				if (FTable.IsPublished)
+					FPublishedUpdatesManager.Rollback();
+				UnlockAll(null);
+				RestoreKeepOpen();
+			}
+		}
+		
+		public override void Flush()
+		{
+			Write(true);
+		}
+		
+		/// <summary>
+		/// Works on the files of a closed manager: file managers are made just for the call when
+		/// the manager has none, and freed again afterwards.
+		/// </summary>
+		internal bool BeginFileOperation()
+		{
+			bool result = FRowsetManager == null;
+			if (result)
+			{
+				CreateTableFileManagers();
+				InitializeTableFileManagers();
+			}
+			return result;
+		}
+		
+		internal void EndFileOperation(bool CreatedManagers)
+		{
+			if (CreatedManagers)
+				FreeTableFileManagers();
+		}
+		
+		/// <summary>
+		/// Renames the chosen files of the (closed) table to NewName. The blob file is renamed
+		/// only when the table has blob columns, and the published updates file only when it is
+		/// published.
+		/// </summary>
+		public virtual void Rename(string NewName, bool Rows = true, bool Indexes = true, bool Blobs = true, bool Updates = true)
+		{
+			bool CreatedManagers = BeginFileOperation();
+			try
+			{
+				if (Rows)
+					FRowsetManager.Rename(NewName);
+				if (Indexes)
+					FIndexManager.Rename(NewName);
+				if (Blobs && FTable.Columns.HasBlobColumns)
+					FBlobManager.Rename(NewName);
+				if (Updates && FTable.IsPublished)
+					FPublishedUpdatesManager.Rename(NewName);
+			}
+			finally
+			{
+				EndFileOperation(CreatedManagers);
+			}
+		}
+		
+		/// <summary>
+		/// Deletes every file of the (closed) table. With IgnoreErrors a file that cannot be
+		/// deleted is left behind without an error.
+		/// </summary>
+		public virtual void Drop(bool IgnoreErrors = false)
+		{
+			bool CreatedManagers = BeginFileOperation();
+			try
+			{
+				try
+				{
+					FRowsetManager.Drop();
+					FIndexManager.Drop();
+					if (FTable.Columns.HasBlobColumns)
+						FBlobManager.Drop();
+					if (FTable.IsPublished)
+						FPublishedUpdatesManager.Drop();
+				}
+				catch (System.Exception)
+				{
+					if (!IgnoreErrors)
+						throw;
+				}
+			}
+			finally
+			{
+				EndFileOperation(CreatedManagers);
+			}
+		}
+		
+		/// <summary>
+		/// Keeps a copy of the chosen files under the copy extension. With MoveFiles the files are
+		/// renamed (the table must be closed); otherwise they are copied and stay in use. An
+		/// earlier copy is replaced unless KeepExistingCopy is set.
+		/// </summary>
+		public virtual void CreateBackupCopy(bool MoveFiles, bool Rows, bool Indexes, bool Blobs, bool Updates, bool KeepExistingCopy = false)
+		{
+			bool CreatedManagers = BeginFileOperation();
+			try
+			{
+				if (Rows)
+					CreateFileBackupCopy(FRowsetManager, MoveFiles, KeepExistingCopy);
+				if (Indexes)
+					CreateFileBackupCopy(FIndexManager, MoveFiles, KeepExistingCopy);
+				if (Blobs && FTable.Columns.HasBlobColumns)
+					CreateFileBackupCopy(FBlobManager, MoveFiles, KeepExistingCopy);
+				if (Updates && FTable.IsPublished)
+					CreateFileBackupCopy(FPublishedUpdatesManager, MoveFiles, KeepExistingCopy);
+			}
+			finally
+			{
+				EndFileOperation(CreatedManagers);
+			}
+		}
+		
+		internal void CreateFileBackupCopy(TEDBTableFileManager Manager, bool MoveFile, bool KeepExistingCopy)
+		{
+			if (!KeepExistingCopy || !FileManager.FileExists(Manager.GetBackupCopyFileName(), false))
+				Manager.CreateBackupCopy(MoveFile);
+		}
+		
+		/// <summary>
+		/// Puts the copies made by CreateBackupCopy back in place of the chosen files. The copies
+		/// are kept until DropBackupCopy.
+		/// </summary>
+		public virtual void RestoreBackupCopy(bool MoveFiles, bool Rows, bool Indexes, bool Blobs, bool Updates)
+		{
+			bool CreatedManagers = BeginFileOperation();
+			try
+			{
+				if (Rows)
+					FRowsetManager.RestoreBackupCopy(MoveFiles);
+				if (Indexes)
+					FIndexManager.RestoreBackupCopy(MoveFiles);
+				if (Blobs && FTable.Columns.HasBlobColumns)
+					FBlobManager.RestoreBackupCopy(MoveFiles);
+				if (Updates && FTable.IsPublished)
+					FPublishedUpdatesManager.RestoreBackupCopy(MoveFiles);
+			}
+			finally
+			{
+				EndFileOperation(CreatedManagers);
+			}
+		}
+		
+		public virtual void DropBackupCopy(bool Rows, bool Indexes, bool Blobs, bool Updates)
+		{
+			bool CreatedManagers = BeginFileOperation();
+			try
+			{
+				if (Rows)
+					FRowsetManager.DropBackupCopy();
+				if (Indexes)
+					FIndexManager.DropBackupCopy();
+				if (Blobs && FTable.Columns.HasBlobColumns)
+					FBlobManager.DropBackupCopy();
+				if (Updates && FTable.IsPublished)
+					FPublishedUpdatesManager.DropBackupCopy();
+			}
+			finally
+			{
+				EndFileOperation(CreatedManagers);
+			}
+		}
+		
+		/// <summary>
+		/// Checks the table's files and, unless StructureOnly, that every row has its keys in
+		/// every index. Errors found are logged and set FoundErrors; with RepairErrors an index
+		/// that misses keys is rebuilt. Returns false when the progress check asked to stop.
+		/// </summary>
+		public bool Verify(ref bool FoundErrors, bool RepairErrors = false, bool StructureOnly = false)
+		{
+			bool result;
+			TEDBLocalSessionManager SessionManager = DatabaseManager.SessionManager;
+			SessionManager.StartProgress();
+			try
+			{
+				result = VerifyTableFileManagers(ref FoundErrors, RepairErrors);
+				if (result && !StructureOnly)
+					result = VerifyIndexKeys(ref FoundErrors, RepairErrors);
+			}
+			finally
+			{
+				SessionManager.EndProgress();
+			}
+			return result;
+		}
+		
+		internal bool VerifyIndexKeys(ref bool FoundErrors, bool RepairErrors)
+		{
+			bool result = true;
+			bool[] BadIndexes = new bool[FTable.Indexes.Count];
+			TEDBRowsetRowValues RowValues = new TEDBRowsetRowValues(SessionManager.Settings.CharacterSet, FTable.Columns, true);
+			try
+			{
+				for (int RowNumber = 1; result && RowNumber <= FRowsetManager.LastNumber; RowNumber++)
+				{
+					TEDBRowsetRow Row = FRowsetManager.GetRow(RowNumber, true, 1, FRowsetManager.MaxReadAheadBuffers);
+					try
+					{
+						if (Row.Status != 1)
+						{
+							RowValues.Row = Row;
+							for (int IndexNumber = 0; IndexNumber <= FTable.Indexes.Count - 1; IndexNumber++)
+							{
+								if (!BadIndexes[IndexNumber])
+								{
+									bool KeyFound;
+									if (FTable.Indexes[IndexNumber].IndexType != TEDBIndexType.itText)
+										KeyFound = VerifyExistingKey(RowValues, RowNumber, IndexNumber);
+									else
+										KeyFound = VerifyExistingTextKeys(RowValues, RowNumber, IndexNumber);
+									if (!KeyFound)
+									{
+										BadIndexes[IndexNumber] = true;
+										FoundErrors = true;
+									}
+								}
+							}
+						}
+					}
+					finally
+					{
+						FRowsetManager.PutRow(Row);
+					}
+					result = DatabaseManager.SessionManager.CheckProgressInterval((int)System.Math.Round((double)RowNumber / (double)FRowsetManager.LastNumber * 100));
+				}
+			}
+			finally
+			{
+				object tempobj = RowValues;
+				Evberel.TelriTia.Data.Engine.Units.edbcommon.FreeAndNil(ref tempobj);
+				RowValues = tempobj as TEDBRowsetRowValues;
+			}
+			bool Repaired = false;
+			for (int IndexNumber = 0; IndexNumber <= BadIndexes.Length - 1; IndexNumber++)
+			{
+				if (BadIndexes[IndexNumber])
+				{
+					if (RepairErrors)
+					{
+						ClearKeyValues(IndexNumber);
+						ClearIndexNavigator(IndexNumber);
+						FIndexManager.AlterIndex(IndexNumber);
+						BuildIndex(IndexNumber, false);
+						Repaired = true;
+					}
+					LogVerifyMessage("The index does not hold the keys of every row", FTable.Indexes[IndexNumber], RepairErrors);
+				}
+			}
+			if (Repaired)
+				Write(true);
+			return result;
+		}
+		
+		/// <summary>
+		/// Copies the rows into NewTableManager in the order of IndexToUse, so the new files hold
+		/// the rows in that order. Row IDs are kept. Returns false when the progress check asked
+		/// to stop.
+		/// </summary>
+		public bool Optimize(TEDBTableManager NewTableManager, TEDBIndex IndexToUse)
+		{
+			bool result;
+			int NewRowNumber = 0, NewRowVersion = 0, NewRowUpdateCounter = 0;
+			int TotalRead;
+			bool FoundChanges = false;
+			TEDBRowsetRow NewRow = NewTableManager.CreateNewRow();
+			TEDBRowsetRowValues NewRowValues = new TEDBRowsetRowValues(SessionManager.Settings.CharacterSet, NewTableManager.Table.Columns, true);
+			NewRowValues.Row = NewRow;
+			TEDBRowsetRowValues RowValues = new TEDBRowsetRowValues(SessionManager.Settings.CharacterSet, FTable.Columns, true);
+			try
+			{
+				DatabaseManager.SessionManager.StartProgress();
+				try
+				{
+					result = true;
+					TEDBIndexNavigator IndexNavigator = FIndexNavigators[IndexToUse.Position];
+					IndexNavigator.First(ref FoundChanges);
+					TotalRead = 1;
+					while (result && !IndexNavigator.EoF && IndexNavigator.RowNumber != 0)
+					{
+						TEDBRowsetRow Row = FRowsetManager.GetRow(IndexNavigator.RowNumber, true, 1, IndexNavigator.GetReadAhead(IndexNavigator.RowNumber, 1, FRowsetManager.MaxReadAheadBuffers));
+						try
+						{
+							RowValues.Row = Row;
+							NewRow.Initialize();
+							NewRowValues.Clear();
+							NewRowValues.Assign(RowValues);
+							NewTableManager.InsertRow(NewRowValues, ref NewRowNumber, ref NewRowVersion, ref NewRowUpdateCounter, true);
+						}
+						finally
+						{
+							FRowsetManager.PutRow(Row);
+						}
+						result = DatabaseManager.SessionManager.CheckProgressInterval((int)System.Math.Round((double)TotalRead / (double)System.Math.Max(FRowsetManager.RowCount, 1) * 100));
+						IndexNavigator.Next(ref FoundChanges);
+						TotalRead++;
+					}
+					if (result)
+					{
+						NewTableManager.CopyHeaders(this);
+						NewTableManager.SetModified();
+					}
+				}
+				finally
+				{
+					DatabaseManager.SessionManager.EndProgress();
+				}
+			}
+			finally
+			{
+				object tempobj = RowValues;
+				Evberel.TelriTia.Data.Engine.Units.edbcommon.FreeAndNil(ref tempobj);
+				tempobj = NewRowValues;
+				Evberel.TelriTia.Data.Engine.Units.edbcommon.FreeAndNil(ref tempobj);
+				tempobj = NewRow;
+				Evberel.TelriTia.Data.Engine.Units.edbcommon.FreeAndNil(ref tempobj);
+			}
+			return result;
+		}
+		
+		/// <summary>
+		/// Writes the table's files to TargetFileStream one after the other, each as chunks ended
+		/// by a zero length. For a published table a marker tells whether its published updates
+		/// follow (BackupUpdates). Returns false when the progress check asked to stop.
+		/// </summary>
+		public bool Backup(TEDBFileStream TargetFileStream, long TotalSize, ref long CurrentSize, int BackupCompression = 6, bool BackupUpdates = true)
+		{
+			bool result = FRowsetManager.Backup(TargetFileStream, TotalSize, ref CurrentSize, BackupCompression);
+			if (result)
+				result = FIndexManager.Backup(TargetFileStream, TotalSize, ref CurrentSize, BackupCompression);
+			if (result && FTable.Columns.HasBlobColumns)
+				result = FBlobManager.Backup(TargetFileStream, TotalSize, ref CurrentSize, BackupCompression);
+			if (result && FTable.IsPublished)
+			{
+				TargetFileStream.WriteInteger(BackupUpdates ? 1 : 0);
+				if (BackupUpdates)
+					result = FPublishedUpdatesManager.Backup(TargetFileStream, TotalSize, ref CurrentSize, BackupCompression);
+			}
+			return result;
+		}
+		
+		/// <summary>
+		/// Reads back what Backup wrote into the table's (newly created) files. Returns false when
+		/// the progress check asked to stop.
+		/// </summary>
+		public bool Restore(TEDBFileStream SourceFileStream, long TotalSize, ref long CurrentSize, int BackupCompression = 6)
+		{
+			bool result = FRowsetManager.Restore(SourceFileStream, TotalSize, ref CurrentSize, BackupCompression);
+			if (result)
+				result = FIndexManager.Restore(SourceFileStream, TotalSize, ref CurrentSize, BackupCompression);
+			if (result && FTable.Columns.HasBlobColumns)
+				result = FBlobManager.Restore(SourceFileStream, TotalSize, ref CurrentSize, BackupCompression);
+			if (result && FTable.IsPublished)
+			{
+				int UpdatesIncluded = 0;
+				SourceFileStream.ReadInteger(ref UpdatesIncluded);
+				if (UpdatesIncluded != 0)
+					result = FPublishedUpdatesManager.Restore(SourceFileStream, TotalSize, ref CurrentSize, BackupCompression);
+			}
+			return result;
+		}
+		
+		/// <summary>
+		/// Makes the table published: from now on its changes are logged to its published
+		/// updates file, which is created here, empty.
+		/// </summary>
+		public void Publish(int PublishBy)
+		{
+			FTable.PublishType = PublishBy;
+			FTable.IsPublished = true;
+			bool CreatedManagers = BeginFileOperation();
+			try
+			{
+				FPublishedUpdatesManager.Drop();
+				FPublishedUpdatesManager.CreateAndOpen();
+				if (CreatedManagers)
+					FPublishedUpdatesManager.Close();
+			}
+			finally
+			{
+				EndFileOperation(CreatedManagers);
+			}
+		}
+		
+		/// <summary>
+		/// Stops publishing the table and removes its published updates file.
+		/// </summary>
+		public void Unpublish()
+		{
+			bool CreatedManagers = BeginFileOperation();
+			try
+			{
+				FPublishedUpdatesManager.Close();
+				FPublishedUpdatesManager.Drop();
+			}
+			finally
+			{
+				EndFileOperation(CreatedManagers);
+			}
+			FTable.IsPublished = false;
+		}
 	}
 }

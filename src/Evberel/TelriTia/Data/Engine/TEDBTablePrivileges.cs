@@ -4,9 +4,6 @@ namespace Evberel.TelriTia.Data.Engine
   using System.Runtime.CompilerServices;
   using System.Runtime.InteropServices;
   using Borland.Delphi;
-  using Borland.Delphi.System;
-  using Evberel.TelriTia.Data.Engine.Streams;
-  using Evberel.TelriTia.Data.Engine.Types;
   using Evberel.TelriTia.Data.Engine.Units;
 
   [Borland.Delphi.TUnitName("Evberel.TelriTia.Data.Engine.edbconfig")]
@@ -53,7 +50,7 @@ namespace Evberel.TelriTia.Data.Engine
         TableToUse.MaxBlobBufferSize = 4096;
         TEDBColumn tmpColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
         tmpColumn.Name = "Name";
-        tmpColumn.DataType = TEDBDataType.dtVarChar;
+        tmpColumn.DataType = EDBDataType.dtString;
         tmpColumn.Length = 40;
         // Names are compared without regard to case, so values that differ only in case count as
         // equal.
@@ -61,25 +58,25 @@ namespace Evberel.TelriTia.Data.Engine
         TableToUse.Columns.Add(tmpColumn);
         tmpColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
         tmpColumn.Name = "Privilege";
-        tmpColumn.DataType = TEDBDataType.dtVarChar;
+        tmpColumn.DataType = EDBDataType.dtString;
         tmpColumn.Length = 15;
         tmpColumn.IgnoreCase = true;
         TableToUse.Columns.Add(tmpColumn);
         tmpColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
         tmpColumn.Name = "GrantedTo";
-        tmpColumn.DataType = TEDBDataType.dtVarChar;
+        tmpColumn.DataType = EDBDataType.dtString;
         tmpColumn.Length = 40;
         tmpColumn.IgnoreCase = true;
         TableToUse.Columns.Add(tmpColumn);
         tmpColumn = TableToUse.Columns.GetNewObject() as TEDBColumn;
         tmpColumn.Name = "GrantedBy";
-        tmpColumn.DataType = TEDBDataType.dtVarChar;
+        tmpColumn.DataType = EDBDataType.dtString;
         tmpColumn.Length = 40;
         tmpColumn.IgnoreCase = true;
         TableToUse.Columns.Add(tmpColumn);
         TEDBIndex tmpIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
         tmpIndex.Name = "Name";
-        tmpIndex.IndexType = TEDBIndexType.idxHashed;
+        tmpIndex.IndexType = TEDBIndexType.itNormal;
         TEDBIndexColumn tmpIndexColumn = tmpIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
         // Indexes pick their source columns by position in Columns, so adding, removing or
         // reordering the columns above changes which column each index covers.
@@ -88,7 +85,7 @@ namespace Evberel.TelriTia.Data.Engine
         TableToUse.Indexes.Add(tmpIndex);
         tmpIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
         tmpIndex.Name = "GrantedTo";
-        tmpIndex.IndexType = TEDBIndexType.idxHashed;
+        tmpIndex.IndexType = TEDBIndexType.itNormal;
         tmpIndexColumn = tmpIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
         // Like the index above, this picks its column by position rather than by name.
         tmpIndexColumn.SourceColumn = TableToUse.Columns[3];

@@ -1,8 +1,6 @@
 using System;
 using Borland.Delphi;
 using System.Runtime.InteropServices;
-using Borland.Delphi.System;
-using Borland.Delphi.Classes;
 using Evberel.TelriTia.Data.Engine;
 using Evberel.TelriTia.Data.Engine.Units;
 
@@ -103,27 +101,27 @@ namespace Evberel.TelriTia.Data.Engine
 				TableToUse.MaxBlobBufferSize = 4096;
 				TEDBColumn tEDBColumn = (TableToUse.Columns.GetNewObject() as TEDBColumn);
 				tEDBColumn.Name = "TableName";
-				tEDBColumn.DataType = TEDBDataType.dtExtString;
+				tEDBColumn.DataType = EDBDataType.dtString;
 				// Names are capped at 40 characters and compared without regard to case.
 				tEDBColumn.Length = 40;
 				tEDBColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(tEDBColumn);
 				tEDBColumn = (TableToUse.Columns.GetNewObject() as TEDBColumn);
 				tEDBColumn.Name = "TriggerName";
-				tEDBColumn.DataType = TEDBDataType.dtExtString;
+				tEDBColumn.DataType = EDBDataType.dtString;
 				tEDBColumn.Length = 40;
 				tEDBColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(tEDBColumn);
 				tEDBColumn = (TableToUse.Columns.GetNewObject() as TEDBColumn);
 				tEDBColumn.Name = "ColumnName";
-				tEDBColumn.DataType = TEDBDataType.dtExtString;
+				tEDBColumn.DataType = EDBDataType.dtString;
 				tEDBColumn.Length = 40;
 				tEDBColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(tEDBColumn);
 				tEDBColumn = (TableToUse.Columns.GetNewObject() as TEDBColumn);
 				// Integer column, so no length is set.
 				tEDBColumn.Name = "OrdinalPos";
-				tEDBColumn.DataType = TEDBDataType.dtInteger;
+				tEDBColumn.DataType = EDBDataType.dtInt32;
 				TableToUse.Columns.Add(tEDBColumn);
 				TEDBIndex tEDBIndex = (TableToUse.Indexes.GetNewObject() as TEDBIndex);
 				tEDBIndex.Name = "TableName";

@@ -399,7 +399,7 @@ namespace Evberel.TelriTia.Data.Engine
 										// Under the optimistic protocol the row is locked
 										// explicitly before its columns change. Other protocols
 										// take no lock here.
-										if (Context.DatabaseManager.SessionManager.RowLockProtocol == TEDBRowLockProtocol.OptimisticRowLockingProtocol) {
+										if (Context.DatabaseManager.SessionManager.RowLockProtocol == TEDBRowLockProtocol.rpOptimistic) {
 											CursorValue.Cursor.InternalLockRow(CursorValue.ActiveRow, false);
 										}
 										
@@ -427,7 +427,7 @@ namespace Evberel.TelriTia.Data.Engine
 											// Releases the row taken above before rethrowing, so a
 											// failed assignment or Update does not leave the row
 											// locked.
-											if (Context.DatabaseManager.SessionManager.RowLockProtocol == TEDBRowLockProtocol.OptimisticRowLockingProtocol) {
+											if (Context.DatabaseManager.SessionManager.RowLockProtocol == TEDBRowLockProtocol.rpOptimistic) {
 												CursorValue.Cursor.InternalUnlockRow(CursorValue.ActiveRow, false);
 											}
 											

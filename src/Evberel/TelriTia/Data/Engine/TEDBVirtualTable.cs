@@ -527,7 +527,7 @@ namespace Evberel.TelriTia.Data.Engine {
 
 			Column.Hidden = true;
 			Column.Name = "__RowID";
-			Column.DataType = DataType.ftInt32;
+			Column.DataType = EDBDataType.dtInt32;
 
 			FColumns.Add(Column);
 		}
@@ -605,13 +605,13 @@ namespace Evberel.TelriTia.Data.Engine {
 
 				int I;
 				// The count is written ahead of the index records, and both loops use the same
-				// filter so the count matches them. Example: a type in the itIndex to itPrimaryKey
+				// filter so the count matches them. Example: a type in the itPrimaryKey to itUnique
 				// range counts only if it has an OwnerConstraint; any other type counts unless it
 				// is a system object.
 				int Count = 0;
 				for (I = 0; I <= FIndexes.Count - 1; I ++)
 				{
-					if ((FIndexes[I].IndexType >= (int)IndexType.itIndex) && (FIndexes[I].IndexType <= (int)IndexType.itPrimaryKey))
+					if ((FIndexes[I].IndexType >= TEDBIndexType.itPrimaryKey) && (FIndexes[I].IndexType <= TEDBIndexType.itUnique))
 					{
 						if (FIndexes[I].OwnerConstraint != null)
 						{
@@ -630,7 +630,7 @@ namespace Evberel.TelriTia.Data.Engine {
 
 				for (I = 0; I <= FIndexes.Count - 1; I ++)
 				{
-					if ((FIndexes[I].IndexType >= (int)IndexType.itIndex) && (FIndexes[I].IndexType <= (int)IndexType.itPrimaryKey))
+					if ((FIndexes[I].IndexType >= TEDBIndexType.itPrimaryKey) && (FIndexes[I].IndexType <= TEDBIndexType.itUnique))
 					{
 						if (FIndexes[I].OwnerConstraint != null)
 						{
@@ -827,26 +827,26 @@ namespace Evberel.TelriTia.Data.Engine {
 		}
 
 		// ----------------------------------------------------------------------------
-		// TEDBVirtualTableClassInfo
+		// eu
 		// ----------------------------------------------------------------------------
 
 		[System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
-		public class TEDBVirtualTableClassInfo : TEDBPrivilegedSchemaObjectClassInfo
+		public class eu : ev
 		{
-			public static TEDBVirtualTableClassInfo ClassInfo;
+			public static eu abk;
 
-			static TEDBVirtualTableClassInfo()
+			static eu()
 			{
 				// The singleton exists before TEDBVirtualTable's class constructor is forced to
 				// run.
-				ClassInfo =
-					new TEDBVirtualTableClassInfo();
+				abk =
+					new eu();
 
 				RuntimeHelpers.RunClassConstructor(typeof(TEDBVirtualTable).TypeHandle);
 			}
 
-			public TEDBVirtualTableClassInfo() : base()
+			public eu() : base()
 			{
 				this.FInstanceTypeHandle =
 					typeof(TEDBVirtualTable).TypeHandle;
@@ -854,14 +854,14 @@ namespace Evberel.TelriTia.Data.Engine {
 				// FClassParent links to the parent class info, so the class info chain follows the
 				// class hierarchy.
 				this.FClassParent =
-					TEDBPrivilegedSchemaObject.TEDBPrivilegedSchemaObjectClassInfo.ClassInfo;
+					TEDBPrivilegedSchemaObject.ev.abl;
 			}
 
 			/// <summary>
 			/// Only owned instances get the column, index and trigger lists, because only this
 			/// constructor creates them.
 			/// </summary>
-			public override object NewInstanceOwned(TEDBConfig OwnerConfig, TEDBUser OwnerUser, TEDBCatalog OwnerCatalog)
+			public override object xg(TEDBConfig OwnerConfig, TEDBUser OwnerUser, TEDBCatalog OwnerCatalog)
 			{
 				object Result =
 					new TEDBVirtualTable(OwnerConfig, OwnerUser, OwnerCatalog);
@@ -869,7 +869,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				return Result;
 			}
 
-			public override object NewInstanceStored(TEDBConfig OwnerConfig, TEDBCatalog OwnerCatalog)
+			public override object xg(TEDBConfig OwnerConfig, TEDBCatalog OwnerCatalog)
 			{
 				object Result =
 					new TEDBVirtualTable(OwnerConfig, OwnerCatalog);
@@ -877,7 +877,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				return Result;
 			}
 
-			public override object NewInstanceTransient(TEDBConfig OwnerConfig)
+			public override object xg(TEDBConfig OwnerConfig)
 			{
 				object Result =
 					new TEDBVirtualTable(OwnerConfig);
@@ -885,7 +885,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				return Result;
 			}
 
-			public override object NewInstanceTransient(TEDBConfig OwnerConfig, TEDBUser OwnerUser)
+			public override object xg(TEDBConfig OwnerConfig, TEDBUser OwnerUser)
 			{
 				object Result =
 					new TEDBVirtualTable(OwnerConfig, OwnerUser);
@@ -893,7 +893,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				return Result;
 			}
 
-			public virtual object NewInstance()
+			public virtual object xg()
 			{
 				object Result =
 					new TEDBVirtualTable();

@@ -2,9 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Delphi.Classes;
 using Borland.Delphi.Units;
-using Borland.Vcl;
 using Evberel.TelriTia.Data.Engine.Units;
 using Evberel.TelriTia.Data.Engine;
 namespace Evberel.TelriTia.Data.Engine
@@ -768,7 +766,7 @@ namespace Evberel.TelriTia.Data.Engine
         {
 		  TEDBIndexedLocalCursor IndexedCursor = result as TEDBIndexedLocalCursor;
           // An indexed cursor starts on the primary index.
-          IndexedCursor.ActiveIndex = IndexedCursor.Indexes.GetIndexNumberForType(TEDBIndexType.itPrimary);
+          IndexedCursor.ActiveIndex = IndexedCursor.Indexes.GetIndexNumberForType(TEDBIndexType.itPrimaryKey);
           IndexedCursor.MapDefaultTableColumns();
         }
         catch
@@ -887,5 +885,23 @@ namespace Evberel.TelriTia.Data.Engine
 	  return Result;
 	}
     #endregion
+    /// <summary>
+    /// Class reference of the table managers; the class is abstract, so only its descendants'
+    /// class references create instances.
+    /// </summary>
+    [CLSCompliant(false), ComVisible(false)]
+    public class nl : TEDBSchemaObjectManager.nm
+    {
+      public static TEDBVirtualTableManager.nl ajz;
+      public nl()
+      {
+        this.FInstanceTypeHandle = typeof(TEDBVirtualTableManager).TypeHandle;
+        this.FClassParent = TEDBSchemaObjectManager.nm.aka;
+      }
+      static nl()
+      {
+        TEDBVirtualTableManager.nl.ajz = new TEDBVirtualTableManager.nl();
+      }
+    }
   }
 }

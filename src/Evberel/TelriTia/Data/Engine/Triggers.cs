@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Vcl;
 using Evberel.TelriTia.Data.Engine.Units;
 
 namespace Evberel.TelriTia.Data.Engine

@@ -1,9 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Delphi.Classes;
 using Evberel.TelriTia.Data.Engine.Units;
-using DotNet = Borland.Delphi.DotNet;
 using Borland.Delphi.Units;
 
 namespace Evberel.TelriTia.Data.Engine

@@ -273,7 +273,7 @@ namespace Evberel.TelriTia.Data.Engine
 
 			#region Methods
 
-			public override object Create(TEDBRemoteExprEvaluator EvaluatorToUse, TEDBExprToken Token)
+			public virtual object Create(TEDBRemoteExprEvaluator EvaluatorToUse, TEDBExprToken Token)
 			{
 				object result = new TEDBRemoteColumnReferenceValue(EvaluatorToUse, Token);
 				return result;
@@ -377,7 +377,7 @@ namespace Evberel.TelriTia.Data.Engine
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
 		public class Meta
-			: Evberel.TelriTia.Data.Engine.TEDBCommsManager.lg
+			: Evberel.TelriTia.Data.Engine.TEDBCommsManager.TEDBCommsManagerMeta
 		{
 			#region Constructors
 
@@ -385,7 +385,7 @@ namespace Evberel.TelriTia.Data.Engine
 				: base()
 			{
 				FInstanceTypeHandle = typeof(TEDBRemoteCommsManager).TypeHandle;
-				FClassParent = Evberel.TelriTia.Data.Engine.TEDBCommsManager.lg.ahu;
+				FClassParent = Evberel.TelriTia.Data.Engine.TEDBCommsManager.TEDBCommsManagerMeta.CommsManagerMeta;
 			}
 
 			static Meta()

@@ -239,7 +239,7 @@ namespace Evberel.TelriTia.Data.Engine
               FNewObjects.Add(MissingObject);
               
               MissingObject.Assign(TargetObject, false);
-              MissingObject.BuildAlterSQL(TEDBObjectModificationType.Recreate, null, StatementTerminator);
+              MissingObject.BuildAlterSQL(0 /* create */, null, StatementTerminator);
               
               // The result lists the copy, not the target object, so the statement belongs to an
               // object that this difference owns.
@@ -251,7 +251,7 @@ namespace Evberel.TelriTia.Data.Engine
             
             // The source object itself goes into the result and keeps the ALTER text built here.
             // It is added only when that text is not empty, so an unchanged object adds nothing.
-            SourceObject.BuildAlterSQL(TEDBObjectModificationType.AddColumns, TargetObject, StatementTerminator);
+            SourceObject.BuildAlterSQL(1 /* alter */, TargetObject, StatementTerminator);
             if ( ! string.IsNullOrEmpty(SourceObject.GetAlterSQL()) )
               Add(SourceObject);
           }
@@ -269,7 +269,7 @@ namespace Evberel.TelriTia.Data.Engine
           int IndexOfTargetObject = IndexOf(TargetObjects, SourceObject);
           if ( IndexOfTargetObject == -1 )
           {
-            SourceObject.BuildAlterSQL(TEDBObjectModificationType.Drop, null, StatementTerminator);
+            SourceObject.BuildAlterSQL(2 /* drop */, null, StatementTerminator);
             
             Add(SourceObject);
           }
@@ -341,28 +341,28 @@ namespace Evberel.TelriTia.Data.Engine
         TableToUse.MaxBlobBufferSize = 4096;
         { TEDBColumn TempCol = TableToUse.Columns.GetNewObject() as TEDBColumn;
           TempCol.Name = "ParentName";
-          TempCol.DataType = TEDBDataType.Character;
+          TempCol.DataType = EDBDataType.dtString;
           TempCol.Length = 40;
           TempCol.IgnoreCase = true;
           TableToUse.Columns.Add(TempCol);
         }
         { TEDBColumn TempCol = TableToUse.Columns.GetNewObject() as TEDBColumn;
           TempCol.Name = "ParentType";
-          TempCol.DataType = TEDBDataType.Character;
+          TempCol.DataType = EDBDataType.dtString;
           TempCol.Length = 30;
           TempCol.IgnoreCase = true;
           TableToUse.Columns.Add(TempCol);
         }
         { TEDBColumn TempCol = TableToUse.Columns.GetNewObject() as TEDBColumn;
           TempCol.Name = "Name";
-          TempCol.DataType = TEDBDataType.Character;
+          TempCol.DataType = EDBDataType.dtString;
           TempCol.Length = 40;
           TempCol.IgnoreCase = true;
           TableToUse.Columns.Add(TempCol);
         }
         { TEDBColumn TempCol = TableToUse.Columns.GetNewObject() as TEDBColumn;
           TempCol.Name = "Type";
-          TempCol.DataType = TEDBDataType.Character;
+          TempCol.DataType = EDBDataType.dtString;
           TempCol.Length = 30;
           TempCol.IgnoreCase = true;
           TableToUse.Columns.Add(TempCol);
@@ -370,14 +370,14 @@ namespace Evberel.TelriTia.Data.Engine
         { TEDBColumn TempCol = TableToUse.Columns.GetNewObject() as TEDBColumn;
           // AlterSQL holds the statement text made by Build and has no index.
           TempCol.Name = "AlterSQL";
-          TempCol.DataType = TEDBDataType.Blob;
-          TempCol.SubType = TEDBBlobSubType.Memo;
+          TempCol.DataType = EDBDataType.dtBlob;
+          TempCol.SubType = TEDBDataSubType.stClob;
           TempCol.IgnoreCase = true;
           TableToUse.Columns.Add(TempCol);
         }
         { TEDBIndex TempIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
           TempIndex.Name = "ParentName";
-          TempIndex.IndexType = TEDBIndexType.Default;
+          TempIndex.IndexType = TEDBIndexType.itNormal;
           { TEDBIndexColumn TempIndexColumn = TempIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
             // Column positions here start at 1: position 1 is ParentName, 2 ParentType, 3 Name and
             // 4 Type. Adding or reordering columns above would move every index onto a different
@@ -390,7 +390,7 @@ namespace Evberel.TelriTia.Data.Engine
         }
         { TEDBIndex TempIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
           TempIndex.Name = "ParentType";
-          TempIndex.IndexType = TEDBIndexType.Default;
+          TempIndex.IndexType = TEDBIndexType.itNormal;
           { TEDBIndexColumn TempIndexColumn = TempIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
             TempIndexColumn.SourceColumn = TableToUse.Columns[2];
             TempIndex.IndexColumns.Add(TempIndexColumn);
@@ -400,7 +400,7 @@ namespace Evberel.TelriTia.Data.Engine
         }
         { TEDBIndex TempIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
           TempIndex.Name = "Name";
-          TempIndex.IndexType = TEDBIndexType.Default;
+          TempIndex.IndexType = TEDBIndexType.itNormal;
           { TEDBIndexColumn TempIndexColumn = TempIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
             TempIndexColumn.SourceColumn = TableToUse.Columns[3];
             TempIndex.IndexColumns.Add(TempIndexColumn);
@@ -410,7 +410,7 @@ namespace Evberel.TelriTia.Data.Engine
         }
         { TEDBIndex TempIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
           TempIndex.Name = "Type";
-          TempIndex.IndexType = TEDBIndexType.Default;
+          TempIndex.IndexType = TEDBIndexType.itNormal;
           { TEDBIndexColumn TempIndexColumn = TempIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
             TempIndexColumn.SourceColumn = TableToUse.Columns[4];
             TempIndex.IndexColumns.Add(TempIndexColumn);
@@ -551,20 +551,20 @@ namespace Evberel.TelriTia.Data.Engine
         TableToUse.MaxBlobBufferSize = 4096;
         { TEDBColumn TempCol = TableToUse.Columns.GetNewObject() as TEDBColumn;
           TempCol.Name = "Name";
-          TempCol.DataType = TEDBDataType.Character;
+          TempCol.DataType = EDBDataType.dtString;
           TempCol.Length = 40;
           TempCol.IgnoreCase = true;
           TableToUse.Columns.Add(TempCol);
         }
         { TEDBColumn TempCol = TableToUse.Columns.GetNewObject() as TEDBColumn;
           TempCol.Name = "Description";
-          TempCol.DataType = TEDBDataType.Blob;
-          TempCol.SubType = TEDBBlobSubType.Memo;
+          TempCol.DataType = EDBDataType.dtBlob;
+          TempCol.SubType = TEDBDataSubType.stClob;
           TableToUse.Columns.Add(TempCol);
         }
         { TEDBIndex TempIndex = TableToUse.Indexes.GetNewObject() as TEDBIndex;
           TempIndex.Name = "Name";
-          TempIndex.IndexType = TEDBIndexType.Default;
+          TempIndex.IndexType = TEDBIndexType.itNormal;
           { TEDBIndexColumn TempIndexColumn = TempIndex.IndexColumns.GetNewObject() as TEDBIndexColumn;
             // Position 1 is the Name column, which this index covers.
             TempIndexColumn.SourceColumn = TableToUse.Columns[1];

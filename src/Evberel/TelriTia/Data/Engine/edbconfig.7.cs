@@ -49,9 +49,9 @@ namespace Evberel.TelriTia.Data.Engine
 		}
 		internal void SetPath([In] string Value)
 		{
-			// Path is compared with SCompare, whereas the other strings use SameString, so the
+			// Path is compared by character code, whereas the other strings use SameString, so the
 			// result of the equality test can differ between Path and the remaining string fields.
-			if ( Operators.SCompare(Value, FPath ) != 0 )
+			if ( Borland.Delphi.Units.System.asp(Value, FPath ) != 0 )
 			{
 				FPath = Value;
 				this.Modified = true;
@@ -611,23 +611,24 @@ namespace Evberel.TelriTia.Data.Engine
 			return result;
 		}
 		/// <summary>
-		/// Grants the full set of store privileges, which are use, manage and the two public ones.
+		/// Grants the full set of store privileges: select (0) to read files, and create (4), alter
+		/// (5) and drop (6), which copying, renaming and deleting files check.
 		/// </summary>
 		public override void GrantAllPrivileges(TEDBUser EffectiveUser, TEDBAuthorization GrantTo)
 		{
-			this.GrantPrivilege(EffectiveUser, GrantTo, TEDBPrivilege.Use);
-			this.GrantPrivilege(EffectiveUser, GrantTo, TEDBPrivilege.Manage);
-			this.GrantPrivilege(EffectiveUser, GrantTo, TEDBPrivilege.PublicCreate);
-			this.GrantPrivilege(EffectiveUser, GrantTo, TEDBPrivilege.PublicManage);
+			this.GrantPrivilege(EffectiveUser, GrantTo, 0);
+			this.GrantPrivilege(EffectiveUser, GrantTo, 4);
+			this.GrantPrivilege(EffectiveUser, GrantTo, 5);
+			this.GrantPrivilege(EffectiveUser, GrantTo, 6);
 		}
 		/// <summary>
-		/// System stores get nothing here. Other stores get only Use.
+		/// System stores get nothing here. Other stores get only select.
 		/// </summary>
 		public override void GrantRestrictedPrivileges(TEDBUser EffectiveUser, TEDBAuthorization GrantTo)
 		{
 			if ( !SystemObject )
 			{
-				this.GrantPrivilege(EffectiveUser, GrantTo, TEDBPrivilege.Use);
+				this.GrantPrivilege(EffectiveUser, GrantTo, 0);
 			}
 		}
 		/// <summary>
@@ -656,7 +657,7 @@ namespace Evberel.TelriTia.Data.Engine
 					{
 						// The branch choices still look at the real fields, so an ADDRESS or HOST,
 						// and a PORT or SERVICE, are chosen exactly as in the unrestricted output.
-						if ( Operators.SCompare(FAddress, "" ) != 0 )
+						if ( Borland.Delphi.Units.System.asp(FAddress, "" ) != 0 )
 						{
 							result = result + "\r\n" + "REMOTE ADDRESS " + edbstring.QuotedString("", '\'');
 						}
@@ -675,7 +676,7 @@ namespace Evberel.TelriTia.Data.Engine
 						result = result + "\r\n" + "USER " + edbstring.QuotedString("", '\"') + "\r\n" + "PASSWORD " + edbstring.QuotedString("", '\'') + "\r\n" + "STORE " + edbstring.QuotedString("", '\"');
 						// A signature that is empty or equals the constructor default is omitted,
 						// as is a default encryption password further down.
-						if ( Operators.SCompare(FSignature, "" ) != 0 && !edbstring.SameString(FSignature, "edb_signature") )
+						if ( Borland.Delphi.Units.System.asp(FSignature, "" ) != 0 && !edbstring.SameString(FSignature, "edb_signature") )
 						{
 							result = result + "\r\n" + "SIGNATURE " + edbstring.QuotedString("", '\'');
 						}
@@ -683,7 +684,7 @@ namespace Evberel.TelriTia.Data.Engine
 						{
 							result = result + "\r\n" + "ENCRYPTED";
 						}
-						if ( Operators.SCompare(FEncryptionPassword, "" ) != 0 && !edbstring.SameString(FEncryptionPassword, "telbenix") )
+						if ( Borland.Delphi.Units.System.asp(FEncryptionPassword, "" ) != 0 && !edbstring.SameString(FEncryptionPassword, "telbenix") )
 						{
 							result = result + "\r\n" + "ENCRYPTION PASSWORD " + edbstring.QuotedString("", '\'');
 						}
@@ -709,7 +710,7 @@ namespace Evberel.TelriTia.Data.Engine
 						// A non-empty address takes precedence, and the host name is used only
 						// when the address is empty. Likewise a non-zero port takes precedence
 						// over the service name.
-						if ( Operators.SCompare(FAddress, "" ) != 0 )
+						if ( Borland.Delphi.Units.System.asp(FAddress, "" ) != 0 )
 						{
 							result = result + "\r\n" + "REMOTE ADDRESS " + edbstring.QuotedString(FAddress, '\'');
 						}
@@ -728,7 +729,7 @@ namespace Evberel.TelriTia.Data.Engine
 						// The user and the store names are double-quoted as identifiers, while the
 						// password is single-quoted as a string literal.
 						result = result + "\r\n" + "USER " + edbstring.QuotedString(FUserName, '\"') + "\r\n" + "PASSWORD " + edbstring.QuotedString(FPassword, '\'') + "\r\n" + "STORE " + edbstring.QuotedString(FRemoteStore, '\"');
-						if ( Operators.SCompare(FSignature, "" ) != 0 && !edbstring.SameString(FSignature, "edb_signature") )
+						if ( Borland.Delphi.Units.System.asp(FSignature, "" ) != 0 && !edbstring.SameString(FSignature, "edb_signature") )
 						{
 							result = result + "\r\n" + "SIGNATURE " + edbstring.QuotedString(FSignature, '\'');
 						}
@@ -736,7 +737,7 @@ namespace Evberel.TelriTia.Data.Engine
 						{
 							result = result + "\r\n" + "ENCRYPTED";
 						}
-						if ( Operators.SCompare(FEncryptionPassword, "" ) != 0 && !edbstring.SameString(FEncryptionPassword, "telbenix") )
+						if ( Borland.Delphi.Units.System.asp(FEncryptionPassword, "" ) != 0 && !edbstring.SameString(FEncryptionPassword, "telbenix") )
 						{
 							result = result + "\r\n" + "ENCRYPTION PASSWORD " + edbstring.QuotedString(FEncryptionPassword, '\'');
 						}
@@ -757,11 +758,11 @@ namespace Evberel.TelriTia.Data.Engine
 			}
 			// Description and attributes are appended for every store type, and only when they are
 			// non-empty.
-			if ( Operators.SCompare(Description, "" ) != 0 )
+			if ( Borland.Delphi.Units.System.asp(Description, "" ) != 0 )
 			{
 				result = result + "\r\n" + "DESCRIPTION " + edbstring.QuotedString(this.TrimCatalogExpression(Description), '\'');
 			}
-			if ( Operators.SCompare(Attributes, "" ) != 0 )
+			if ( Borland.Delphi.Units.System.asp(Attributes, "" ) != 0 )
 			{
 				result = result + "\r\n" + "ATTRIBUTES " + edbstring.QuotedString(this.TrimCatalogExpression(Attributes), '\'');
 			}
@@ -819,6 +820,39 @@ namespace Evberel.TelriTia.Data.Engine
 		}
 	}
 	/// <summary>
+	/// Data type codes held in TEDBColumn.DataType and TEDBDataType.DataType, and taken by the
+	/// edbtypefunc routines. They are the same numbers as the TYPE_ constants of edbtype.
+	/// </summary>
+	public static class EDBDataType
+	{
+		public const int dtUnknown = 0;
+		public const int dtString = 1;
+		public const int dtBytes = 2;
+		public const int dtBlob = 3;
+		public const int dtBoolean = 4;
+		public const int dtInt16 = 5;
+		public const int dtInt32 = 6;
+		public const int dtInt64 = 7;
+		public const int dtFloat = 8;
+		public const int dtDecimal = 9;
+		public const int dtDate = 10;
+		public const int dtTime = 11;
+		public const int dtDateTime = 12;
+		public const int dtYearMonthInterval = 13;
+		public const int dtDayTimeInterval = 14;
+	}
+	/// <summary>
+	/// Subtype codes held in TEDBColumn.SubType. A subtype means something only together with its
+	/// data type: stFixed makes a string or bytes column fixed-length, stClob makes a BLOB column a
+	/// character one. stNone is the variable-length string and the binary BLOB.
+	/// </summary>
+	public static class TEDBDataSubType
+	{
+		public const int stNone = 0;
+		public const int stFixed = 130;
+		public const int stClob = 150;
+	}
+	/// <summary>
 	/// Catalog entry describing a data type and its subtype. The binary size comes from the
 	/// config's character set, so the same type can report different sizes under different
 	/// character sets.
@@ -826,6 +860,22 @@ namespace Evberel.TelriTia.Data.Engine
 	[TUnitName("Evberel.TelriTia.Data.Engine.edbconfig")]
 	public class TEDBDataType : TEDBConfigObject
 	{
+		// The expression code names the data type codes of EDBDataType through this class.
+		public const int dtNULL = EDBDataType.dtUnknown;
+		public const int dtSTRING = EDBDataType.dtString, dtString = dtSTRING, dtCHAR = dtSTRING;
+		public const int dtBYTES = EDBDataType.dtBytes;
+		public const int dtBLOB = EDBDataType.dtBlob;
+		public const int dtBOOLEAN = EDBDataType.dtBoolean, dtBoolean = dtBOOLEAN;
+		public const int dtSHORTINT = EDBDataType.dtInt16;
+		public const int dtINTEGER = EDBDataType.dtInt32;
+		public const int dtLARGEINT = EDBDataType.dtInt64, dtLargeInt = dtLARGEINT;
+		public const int dtFLOAT = EDBDataType.dtFloat, dtFloat = dtFLOAT;
+		public const int dtCURRENCY = EDBDataType.dtDecimal;
+		public const int dtDATE = EDBDataType.dtDate;
+		public const int dtTIME = EDBDataType.dtTime;
+		public const int dtTIMESTAMP = EDBDataType.dtDateTime;
+		public const int dtYEARMONTHINTERVAL = EDBDataType.dtYearMonthInterval;
+		public const int dtTIMEINTERVAL = EDBDataType.dtDayTimeInterval;
 		internal int GetBinarySize()
 		{
 			int result = 0;

@@ -579,7 +579,7 @@ public class TEDBUser : TEDBAuthorization
       }
       catch (System.Exception E)
       {
-        edbsystem.ExceptObject = E;
+        Borland.Delphi.Units.System.ExceptObject = E;
         object temp_ = UserRole; edbcommon.FreeAndNil(ref temp_); UserRole = temp_ as TEDBUserRole;
         throw;
       }

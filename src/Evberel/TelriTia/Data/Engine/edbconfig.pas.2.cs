@@ -84,7 +84,7 @@ namespace Evberel.TelriTia.Data.Engine
 				Evberel.TelriTia.Data.Engine.TEDBIndex NewIndex;
 				NewColumn = (Evberel.TelriTia.Data.Engine.TEDBColumn)(TableToUse.Columns.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBColumn);
 				NewColumn.Name = "TABLE_CAT";
-				NewColumn.DataType = Evberel.TelriTia.Data.Engine.TEDBDataType.ecString;
+				NewColumn.DataType = EDBDataType.dtString;
 				// Catalog, schema, table and user names are capped at 40 characters; longer names
 				// will not fit these columns.
 				NewColumn.Length = 40;
@@ -94,31 +94,31 @@ namespace Evberel.TelriTia.Data.Engine
 				TableToUse.Columns.Add(NewColumn);
 				NewColumn = (Evberel.TelriTia.Data.Engine.TEDBColumn)(TableToUse.Columns.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBColumn);
 				NewColumn.Name = "TABLE_SCHEM";
-				NewColumn.DataType = Evberel.TelriTia.Data.Engine.TEDBDataType.ecString;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 40;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 				NewColumn = (Evberel.TelriTia.Data.Engine.TEDBColumn)(TableToUse.Columns.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBColumn);
 				NewColumn.Name = "TABLE_NAME";
-				NewColumn.DataType = Evberel.TelriTia.Data.Engine.TEDBDataType.ecString;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 40;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 				NewColumn = (Evberel.TelriTia.Data.Engine.TEDBColumn)(TableToUse.Columns.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBColumn);
 				NewColumn.Name = "GRANTOR";
-				NewColumn.DataType = Evberel.TelriTia.Data.Engine.TEDBDataType.ecString;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 40;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 				NewColumn = (Evberel.TelriTia.Data.Engine.TEDBColumn)(TableToUse.Columns.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBColumn);
 				NewColumn.Name = "GRANTEE";
-				NewColumn.DataType = Evberel.TelriTia.Data.Engine.TEDBDataType.ecString;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 40;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 				NewColumn = (Evberel.TelriTia.Data.Engine.TEDBColumn)(TableToUse.Columns.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBColumn);
 				NewColumn.Name = "PRIVILEGE";
-				NewColumn.DataType = Evberel.TelriTia.Data.Engine.TEDBDataType.ecString;
+				NewColumn.DataType = EDBDataType.dtString;
 				// PRIVILEGE holds at most 15 characters and IS_GRANTABLE at most 3, enough for a
 				// short yes/no text value.
 				NewColumn.Length = 15;
@@ -126,7 +126,7 @@ namespace Evberel.TelriTia.Data.Engine
 				TableToUse.Columns.Add(NewColumn);
 				NewColumn = (Evberel.TelriTia.Data.Engine.TEDBColumn)(TableToUse.Columns.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBColumn);
 				NewColumn.Name = "IS_GRANTABLE";
-				NewColumn.DataType = Evberel.TelriTia.Data.Engine.TEDBDataType.ecString;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 3;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
@@ -134,7 +134,7 @@ namespace Evberel.TelriTia.Data.Engine
 				// GRANTOR, GRANTEE and IS_GRANTABLE are left out of the key.
 				NewIndex = (Evberel.TelriTia.Data.Engine.TEDBIndex)(TableToUse.Indexes.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBIndex);
 				NewIndex.Name = "ODBC";
-				NewIndex.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexType.ecKeyIndex;
+				NewIndex.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexType.itNormal;
 				NewIndexColumn = (Evberel.TelriTia.Data.Engine.TEDBIndexColumn)(NewIndex.IndexColumns.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBIndexColumn);
 				// Column positions here are 1-based in the order added above, so 1, 2, 3 and 6 are
 				// TABLE_CAT, TABLE_SCHEM, TABLE_NAME and PRIVILEGE. Reordering or inserting
@@ -153,7 +153,7 @@ namespace Evberel.TelriTia.Data.Engine
 				TableToUse.Indexes.Add(NewIndex);
 				NewIndex = (Evberel.TelriTia.Data.Engine.TEDBIndex)(TableToUse.Indexes.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBIndex);
 				NewIndex.Name = "TABLE_NAME";
-				NewIndex.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexType.ecKeyIndex;
+				NewIndex.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexType.itNormal;
 				NewIndexColumn = (Evberel.TelriTia.Data.Engine.TEDBIndexColumn)(NewIndex.IndexColumns.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBIndexColumn);
 				// Position 3 is TABLE_NAME; this index must keep pointing at the column it is
 				// named after.
@@ -162,7 +162,7 @@ namespace Evberel.TelriTia.Data.Engine
 				TableToUse.Indexes.Add(NewIndex);
 				NewIndex = (Evberel.TelriTia.Data.Engine.TEDBIndex)(TableToUse.Indexes.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBIndex);
 				NewIndex.Name = "GRANTEE";
-				NewIndex.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexType.ecKeyIndex;
+				NewIndex.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexType.itNormal;
 				NewIndexColumn = (Evberel.TelriTia.Data.Engine.TEDBIndexColumn)(NewIndex.IndexColumns.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBIndexColumn);
 				// Position 5 is GRANTEE under the 1-based numbering.
 				NewIndexColumn.SourceColumn = TableToUse.Columns[5];
@@ -259,25 +259,25 @@ namespace Evberel.TelriTia.Data.Engine
 				// Name is the view name, capped at 40 characters like the user columns. Privilege
 				// allows 15 characters.
 				NewColumn.Name = "Name";
-				NewColumn.DataType = Evberel.TelriTia.Data.Engine.TEDBDataType.ecString;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 40;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 				NewColumn = (Evberel.TelriTia.Data.Engine.TEDBColumn)(TableToUse.Columns.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBColumn);
 				NewColumn.Name = "Privilege";
-				NewColumn.DataType = Evberel.TelriTia.Data.Engine.TEDBDataType.ecString;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 15;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 				NewColumn = (Evberel.TelriTia.Data.Engine.TEDBColumn)(TableToUse.Columns.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBColumn);
 				NewColumn.Name = "GrantedTo";
-				NewColumn.DataType = Evberel.TelriTia.Data.Engine.TEDBDataType.ecString;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 40;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
 				NewColumn = (Evberel.TelriTia.Data.Engine.TEDBColumn)(TableToUse.Columns.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBColumn);
 				NewColumn.Name = "GrantedBy";
-				NewColumn.DataType = Evberel.TelriTia.Data.Engine.TEDBDataType.ecString;
+				NewColumn.DataType = EDBDataType.dtString;
 				NewColumn.Length = 40;
 				NewColumn.IgnoreCase = true;
 				TableToUse.Columns.Add(NewColumn);
@@ -285,7 +285,7 @@ namespace Evberel.TelriTia.Data.Engine
 				// separate access paths.
 				NewIndex = (Evberel.TelriTia.Data.Engine.TEDBIndex)(TableToUse.Indexes.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBIndex);
 				NewIndex.Name = "Name";
-				NewIndex.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexType.ecKeyIndex;
+				NewIndex.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexType.itNormal;
 				NewIndexColumn = (Evberel.TelriTia.Data.Engine.TEDBIndexColumn)(NewIndex.IndexColumns.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBIndexColumn);
 				// Positions are 1-based in the order added above: 1 is Name and 3 is GrantedTo.
 				// Adding a column ahead of these shifts both indexes onto the wrong columns.
@@ -294,7 +294,7 @@ namespace Evberel.TelriTia.Data.Engine
 				TableToUse.Indexes.Add(NewIndex);
 				NewIndex = (Evberel.TelriTia.Data.Engine.TEDBIndex)(TableToUse.Indexes.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBIndex);
 				NewIndex.Name = "GrantedTo";
-				NewIndex.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexType.ecKeyIndex;
+				NewIndex.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexType.itNormal;
 				NewIndexColumn = (Evberel.TelriTia.Data.Engine.TEDBIndexColumn)(NewIndex.IndexColumns.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBIndexColumn);
 				// Position 3 is GrantedTo. GrantedBy, at 4, is not indexed.
 				NewIndexColumn.SourceColumn = TableToUse.Columns[3];

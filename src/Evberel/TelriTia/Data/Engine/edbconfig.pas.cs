@@ -49,59 +49,59 @@ namespace Evberel.TelriTia.Data.Engine
 					TableToUse.MaxBlobBufferSize = 4096;
 					TEDBColumn tEDBColumn = (TEDBColumn)(TableToUse.Columns.GetNewObject());
 					tEDBColumn.Name = "Name";
-					tEDBColumn.DataType = TEDBDataType.tdString;
+					tEDBColumn.DataType = EDBDataType.dtString;
 					tEDBColumn.Length = 40;
 					tEDBColumn.IgnoreCase = true;
 					TableToUse.Columns.Add(tEDBColumn);
 					tEDBColumn = (TEDBColumn)(TableToUse.Columns.GetNewObject());
 					tEDBColumn.Name = "Description";
-					tEDBColumn.DataType = TEDBDataType.tdMemo;
+					tEDBColumn.DataType = EDBDataType.dtBlob;
 					tEDBColumn.SubType = 150;
 					TableToUse.Columns.Add(tEDBColumn);
 					tEDBColumn = (TEDBColumn)(TableToUse.Columns.GetNewObject());
 					tEDBColumn.Name = "FilePath";
-					tEDBColumn.DataType = TEDBDataType.tdString;
+					tEDBColumn.DataType = EDBDataType.dtString;
 					tEDBColumn.Length = 255;
 					tEDBColumn.IgnoreCase = true;
 					TableToUse.Columns.Add(tEDBColumn);
 					tEDBColumn = (TEDBColumn)(TableToUse.Columns.GetNewObject());
 					tEDBColumn.Name = "FileVersion";
-					tEDBColumn.DataType = TEDBDataType.tdString;
+					tEDBColumn.DataType = EDBDataType.dtString;
 					tEDBColumn.Length = 15;
 					tEDBColumn.IgnoreCase = true;
 					TableToUse.Columns.Add(tEDBColumn);
 					tEDBColumn = (TEDBColumn)(TableToUse.Columns.GetNewObject());
 					tEDBColumn.Name = "FileDescription";
-					tEDBColumn.DataType = TEDBDataType.tdMemo;
+					tEDBColumn.DataType = EDBDataType.dtBlob;
 					tEDBColumn.SubType = 150;
 					TableToUse.Columns.Add(tEDBColumn);
 					tEDBColumn = (TEDBColumn)(TableToUse.Columns.GetNewObject());
 					tEDBColumn.Name = "Type";
-					tEDBColumn.DataType = TEDBDataType.tdString;
+					tEDBColumn.DataType = EDBDataType.dtString;
 					tEDBColumn.Length = 30;
 					tEDBColumn.IgnoreCase = true;
 					TableToUse.Columns.Add(tEDBColumn);
 					tEDBColumn = (TEDBColumn)(TableToUse.Columns.GetNewObject());
 					tEDBColumn.Name = "CharacterSet";
-					tEDBColumn.DataType = TEDBDataType.tdString;
+					tEDBColumn.DataType = EDBDataType.dtString;
 					tEDBColumn.Length = 30;
 					tEDBColumn.IgnoreCase = true;
 					TableToUse.Columns.Add(tEDBColumn);
 					tEDBColumn = (TEDBColumn)(TableToUse.Columns.GetNewObject());
 					tEDBColumn.Name = "CreateSQL";
-					tEDBColumn.DataType = TEDBDataType.tdMemo;
+					tEDBColumn.DataType = EDBDataType.dtBlob;
 					tEDBColumn.SubType = 150;
 					tEDBColumn.IgnoreCase = true;
 					TableToUse.Columns.Add(tEDBColumn);
 					tEDBColumn = (TEDBColumn)(TableToUse.Columns.GetNewObject());
 					tEDBColumn.Name = "DropSQL";
-					tEDBColumn.DataType = TEDBDataType.tdMemo;
+					tEDBColumn.DataType = EDBDataType.dtBlob;
 					tEDBColumn.SubType = 150;
 					tEDBColumn.IgnoreCase = true;
 					TableToUse.Columns.Add(tEDBColumn);
 					TEDBIndex tEDBIndex = (TEDBIndex)(TableToUse.Indexes.GetNewObject());
 					tEDBIndex.Name = "Name";
-					tEDBIndex.IndexType = TEDBIndexType.tdUnique;
+					tEDBIndex.IndexType = TEDBIndexType.itNormal;
 					TEDBIndexColumn tEDBIndexColumn = (TEDBIndexColumn)(tEDBIndex.IndexColumns.GetNewObject());
 					tEDBIndexColumn.SourceColumn = TableToUse.Columns[1];
 					tEDBIndex.IndexColumns.Add(tEDBIndexColumn);
@@ -242,36 +242,36 @@ namespace Evberel.TelriTia.Data.Engine
 					TableToUse.MaxBlobBufferSize = 4096;
 					TEDBColumn tEDBColumn = (TEDBColumn)(TableToUse.Columns.GetNewObject());
 					tEDBColumn.Name = "Name";
-					tEDBColumn.DataType = TEDBDataType.tdString;
+					tEDBColumn.DataType = EDBDataType.dtString;
 					tEDBColumn.Length = 40;
 					tEDBColumn.IgnoreCase = true;
 					TableToUse.Columns.Add(tEDBColumn);
 					tEDBColumn = (TEDBColumn)(TableToUse.Columns.GetNewObject());
 					tEDBColumn.Name = "Description";
-					tEDBColumn.DataType = TEDBDataType.tdMemo;
+					tEDBColumn.DataType = EDBDataType.dtBlob;
 					tEDBColumn.SubType = 150;
 					TableToUse.Columns.Add(tEDBColumn);
 					tEDBColumn = (TEDBColumn)(TableToUse.Columns.GetNewObject());
 					tEDBColumn.Name = "ModuleName";
-					tEDBColumn.DataType = TEDBDataType.tdString;
+					tEDBColumn.DataType = EDBDataType.dtString;
 					tEDBColumn.Length = 255;
 					tEDBColumn.IgnoreCase = true;
 					TableToUse.Columns.Add(tEDBColumn);
 					tEDBColumn = (TEDBColumn)(TableToUse.Columns.GetNewObject());
 					tEDBColumn.Name = "CreateSQL";
-					tEDBColumn.DataType = TEDBDataType.tdMemo;
+					tEDBColumn.DataType = EDBDataType.dtBlob;
 					tEDBColumn.SubType = 150;
 					tEDBColumn.IgnoreCase = true;
 					TableToUse.Columns.Add(tEDBColumn);
 					tEDBColumn = (TEDBColumn)(TableToUse.Columns.GetNewObject());
 					tEDBColumn.Name = "DropSQL";
-					tEDBColumn.DataType = TEDBDataType.tdMemo;
+					tEDBColumn.DataType = EDBDataType.dtBlob;
 					tEDBColumn.SubType = 150;
 					tEDBColumn.IgnoreCase = true;
 					TableToUse.Columns.Add(tEDBColumn);
 					TEDBIndex tEDBIndex = (TEDBIndex)(TableToUse.Indexes.GetNewObject());
 					tEDBIndex.Name = "Name";
-					tEDBIndex.IndexType = TEDBIndexType.tdUnique;
+					tEDBIndex.IndexType = TEDBIndexType.itNormal;
 					TEDBIndexColumn tEDBIndexColumn = (TEDBIndexColumn)(tEDBIndex.IndexColumns.GetNewObject());
 					tEDBIndexColumn.SourceColumn = TableToUse.Columns[1];
 					tEDBIndex.IndexColumns.Add(tEDBIndexColumn);
@@ -596,7 +596,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// Base state is copied first. The module name is copied only from another word generator.
 		/// The cached module and handle are not copied.
 		/// </summary>
-		public override void Assign(TEDBConfigObject FromObject, [Borland.Delphi.DefaultParameterValue(true)][System.Runtime.InteropServices.DefaultParameterValue(true)][System.Runtime.InteropServices.Optional]bool CopyReferences)
+		public override void Assign(TEDBConfigObject FromObject, [System.Runtime.InteropServices.DefaultParameterValue(true)][System.Runtime.InteropServices.Optional]bool CopyReferences)
 		{
 			base.Assign(FromObject, CopyReferences);
 			if (FromObject is TEDBWordGenerator)
@@ -610,7 +610,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// The module name is checked only after the base comparison succeeds and only against
 		/// another word generator.
 		/// </summary>
-		public override bool Compare(TEDBConfigObject ObjectToCompare, [Borland.Delphi.DefaultParameterValue(true)][System.Runtime.InteropServices.DefaultParameterValue(true)][System.Runtime.InteropServices.Optional]bool CompareID)
+		public override bool Compare(TEDBConfigObject ObjectToCompare, [System.Runtime.InteropServices.DefaultParameterValue(true)][System.Runtime.InteropServices.Optional]bool CompareID)
 		{
 			bool result;
 			result = base.Compare(ObjectToCompare, CompareID);
@@ -626,7 +626,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// The module name is written after the base fields. Load reads in the same order, so both
 		/// must change together.
 		/// </summary>
-		public override void Save(TEDBMemoryStream Stream, [Borland.Delphi.DefaultParameterValue(false)][System.Runtime.InteropServices.DefaultParameterValue(false)][System.Runtime.InteropServices.Optional]bool CRCOnly)
+		public override void Save(TEDBMemoryStream Stream, [System.Runtime.InteropServices.DefaultParameterValue(false)][System.Runtime.InteropServices.Optional]bool CRCOnly)
 		{
 			base.Save(Stream, CRCOnly);
 			Stream.WriteString(FModuleName, 0, false, 0);
@@ -693,7 +693,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// Position and Word are passed by ref to the module's word generator, which advances
 		/// Position through Text.
 		/// </summary>
-		public void GetNextTextIndexWord(int Collation, [System.Runtime.InteropServices.In] string Text, ref int Position, ref string Word, [Borland.Delphi.DefaultParameterValue(false)][System.Runtime.InteropServices.DefaultParameterValue(false)][System.Runtime.InteropServices.Optional]bool SearchWords)
+		public void GetNextTextIndexWord(int Collation, [System.Runtime.InteropServices.In] string Text, ref int Position, ref string Word, [System.Runtime.InteropServices.DefaultParameterValue(false)][System.Runtime.InteropServices.Optional]bool SearchWords)
 		{
 			OpenModule();
 			Module.CallWordGenerator(FModuleHandle, Collation, Text, ref Position, ref Word, SearchWords);
@@ -705,7 +705,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// module M gives: CREATE WORD GENERATOR "Std", a line break, then MODULE "M". A
 		/// DESCRIPTION line is appended only when Description is non-empty.
 		/// </summary>
-		public override string GetCreateSQL([Borland.Delphi.DefaultParameterValue(true)][System.Runtime.InteropServices.DefaultParameterValue(true)][System.Runtime.InteropServices.Optional]bool IncludeDependentObjects, [Borland.Delphi.DefaultParameterValue(false)][System.Runtime.InteropServices.DefaultParameterValue(false)][System.Runtime.InteropServices.Optional]bool DependentObjectsOnly, [Borland.Delphi.DefaultParameterValue(false)][System.Runtime.InteropServices.DefaultParameterValue(false)][System.Runtime.InteropServices.Optional]bool Restricted)
+		public override string GetCreateSQL([System.Runtime.InteropServices.DefaultParameterValue(true)][System.Runtime.InteropServices.Optional]bool IncludeDependentObjects, [System.Runtime.InteropServices.DefaultParameterValue(false)][System.Runtime.InteropServices.Optional]bool DependentObjectsOnly, [System.Runtime.InteropServices.DefaultParameterValue(false)][System.Runtime.InteropServices.Optional]bool Restricted)
 		{
 			string result;
 			if (System.String.Compare(FModuleName, "", System.StringComparison.OrdinalIgnoreCase) != 0)
@@ -733,7 +733,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// <summary>
 		/// Drop SQL always names this generator, even when no module is set.
 		/// </summary>
-		public override string GetDropSQL([Borland.Delphi.DefaultParameterValue(true)][System.Runtime.InteropServices.DefaultParameterValue(true)][System.Runtime.InteropServices.Optional]bool IncludeDependentObjects, [Borland.Delphi.DefaultParameterValue(false)][System.Runtime.InteropServices.DefaultParameterValue(false)][System.Runtime.InteropServices.Optional]bool DependentObjectsOnly)
+		public override string GetDropSQL([System.Runtime.InteropServices.DefaultParameterValue(true)][System.Runtime.InteropServices.Optional]bool IncludeDependentObjects, [System.Runtime.InteropServices.DefaultParameterValue(false)][System.Runtime.InteropServices.Optional]bool DependentObjectsOnly)
 		{
 			string result;
 			result = "DROP WORD GENERATOR " + Evberel.TelriTia.Data.Engine.Units.edbstring.QuotedString(Name, '"');
@@ -803,36 +803,36 @@ namespace Evberel.TelriTia.Data.Engine
 					TableToUse.MaxBlobBufferSize = 4096;
 					TEDBColumn tEDBColumn = (TEDBColumn)(TableToUse.Columns.GetNewObject());
 					tEDBColumn.Name = "Name";
-					tEDBColumn.DataType = TEDBDataType.tdString;
+					tEDBColumn.DataType = EDBDataType.dtString;
 					tEDBColumn.Length = 40;
 					tEDBColumn.IgnoreCase = true;
 					TableToUse.Columns.Add(tEDBColumn);
 					tEDBColumn = (TEDBColumn)(TableToUse.Columns.GetNewObject());
 					tEDBColumn.Name = "Description";
-					tEDBColumn.DataType = TEDBDataType.tdMemo;
+					tEDBColumn.DataType = EDBDataType.dtBlob;
 					tEDBColumn.SubType = 150;
 					TableToUse.Columns.Add(tEDBColumn);
 					tEDBColumn = (TEDBColumn)(TableToUse.Columns.GetNewObject());
 					tEDBColumn.Name = "ModuleName";
-					tEDBColumn.DataType = TEDBDataType.tdString;
+					tEDBColumn.DataType = EDBDataType.dtString;
 					tEDBColumn.Length = 255;
 					tEDBColumn.IgnoreCase = true;
 					TableToUse.Columns.Add(tEDBColumn);
 					tEDBColumn = (TEDBColumn)(TableToUse.Columns.GetNewObject());
 					tEDBColumn.Name = "CreateSQL";
-					tEDBColumn.DataType = TEDBDataType.tdMemo;
+					tEDBColumn.DataType = EDBDataType.dtBlob;
 					tEDBColumn.SubType = 150;
 					tEDBColumn.IgnoreCase = true;
 					TableToUse.Columns.Add(tEDBColumn);
 					tEDBColumn = (TEDBColumn)(TableToUse.Columns.GetNewObject());
 					tEDBColumn.Name = "DropSQL";
-					tEDBColumn.DataType = TEDBDataType.tdMemo;
+					tEDBColumn.DataType = EDBDataType.dtBlob;
 					tEDBColumn.SubType = 150;
 					tEDBColumn.IgnoreCase = true;
 					TableToUse.Columns.Add(tEDBColumn);
 					TEDBIndex tEDBIndex = (TEDBIndex)(TableToUse.Indexes.GetNewObject());
 					tEDBIndex.Name = "Name";
-					tEDBIndex.IndexType = TEDBIndexType.tdUnique;
+					tEDBIndex.IndexType = TEDBIndexType.itNormal;
 					TEDBIndexColumn tEDBIndexColumn = (TEDBIndexColumn)(tEDBIndex.IndexColumns.GetNewObject());
 					tEDBIndexColumn.SourceColumn = TableToUse.Columns[1];
 					tEDBIndex.IndexColumns.Add(tEDBIndexColumn);

@@ -60,16 +60,15 @@ namespace Evberel.TelriTia.Data.Engine
 	}
 
 	/// <summary>
-	/// The int IndexType of an index: 0 a plain index, 1 to 3 the indexes of primary key, foreign
-	/// key and unique constraints, 4 a text index. The system tables' lookup indexes (stHash) are
-	/// plain indexes.
+	/// The int IndexType of an index, under the names some callers use; the codes are those of
+	/// TEDBIndexType. The system tables' lookup indexes (stHash) are plain indexes.
 	/// </summary>
 	public static class TEDBIndexTypes
 	{
-		public const int stHash = 0;
-		public const int itPrimaryKey = 1;
-		public const int itForeignKey = 2;
-		public const int itUnique = 3;
+		public const int stHash = TEDBIndexType.itNormal;
+		public const int itPrimaryKey = TEDBIndexType.itPrimaryKey;
+		public const int itForeignKey = TEDBIndexType.itForeignKey;
+		public const int itUnique = TEDBIndexType.itUnique;
 	}
 
 	/// <summary>

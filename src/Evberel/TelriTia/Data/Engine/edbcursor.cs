@@ -9,10 +9,8 @@ namespace Evberel.TelriTia.Data.Engine
 	using edbexpr = Evberel.TelriTia.Data.Engine.Units.edbexpr;
 	using edbmath = Evberel.TelriTia.Data.Engine.Units.edbmath;
 	using edbcommon = Evberel.TelriTia.Data.Engine.Units.edbcommon;
-	using edbmeta = Evberel.TelriTia.Data.Engine.Units.edbmeta;
 	using edbcursor = Evberel.TelriTia.Data.Engine.Units.edbcursor;
 	using edbstring = Evberel.TelriTia.Data.Engine.Units.edbstring;
-	using edbmessages = Evberel.TelriTia.Data.Engine.Units.edbmessages;
 
 	using Evberel.TelriTia.Data.Engine.Units;
 
@@ -183,9 +181,9 @@ namespace Evberel.TelriTia.Data.Engine
 				if(System.Convert.ToInt32(Borland.Delphi.Units.System.asp(Value, "")) == 0)
 				{
 					int TempIndex;
-					TempIndex = FIndexes.GetIndexNumberForType(TEDBIndexType.edbindexPrimaryKey);
+					TempIndex = FIndexes.GetIndexNumberForType(TEDBIndexType.itPrimaryKey);
 					if(TempIndex == -1)
-						TempIndex = FIndexes.GetIndexNumberForType(TEDBIndexType.edbindexNormal);
+						TempIndex = FIndexes.GetIndexNumberForType(TEDBIndexType.itNormal);
 					if(TempIndex != -1)
 						IndexToUse = FIndexes[TempIndex];
 					else
@@ -234,7 +232,7 @@ namespace Evberel.TelriTia.Data.Engine
 						TEDBIndex IndexToUse;
 						IndexToUse = FIndexes[Value];
 						FBookmarkColumns.Assign(IndexToUse.IndexColumns, true);
-						FBookmarkRowID = IndexToUse.IndexType != TEDBIndexType.edbindexPrimaryKey;
+						FBookmarkRowID = IndexToUse.IndexType != TEDBIndexType.itPrimaryKey;
 						FActiveIndexName = IndexToUse.Name;
 						//
 						//  Reset the filter row
@@ -335,7 +333,7 @@ namespace Evberel.TelriTia.Data.Engine
 				// The search values are taken to line up with the leading index columns, so the
 				// last value maps to index column Count-1.
 				Column = Index.IndexColumns[SearchValues.Count - 1].SourceColumn;
-				if(Column.DataType == TEDBDataType.edbString)
+				if(Column.DataType == EDBDataType.dtString)
 					GetPartialLengthResult = edbstring.StringLength(SearchValues.Items[SearchValues.Count - 1].AsString);
 			}
 			return GetPartialLengthResult;
@@ -957,7 +955,7 @@ namespace Evberel.TelriTia.Data.Engine
 			for(IndexNumber = 0; IndexNumber <= iters3; IndexNumber++)
 			{
 				Index = FIndexes[IndexNumber];
-				if(Index.IndexType != TEDBIndexType.edbindexFullText)
+				if(Index.IndexType != TEDBIndexType.itText)
 				{
 					bool Found;
 					// An index with fewer columns than requested can never cover them.
@@ -968,7 +966,7 @@ namespace Evberel.TelriTia.Data.Engine
 						Found = true;
 						int iters4 = Columns.Count - 1;
 						for(ColumnIndex = 0; ColumnIndex <= iters4; ColumnIndex++)
-							if(Index.IndexColumns[ColumnIndex].SourceColumn.ID != Columns[ColumnIndex].SourceColumn.ID || (Index.IndexColumns[ColumnIndex].SourceColumn.DataType == TEDBDataType.edbString && edbenv.GetLocaleFlag(Index.IndexColumns[ColumnIndex].Collation, 20) != CaseInsensitive))
+							if(Index.IndexColumns[ColumnIndex].SourceColumn.ID != Columns[ColumnIndex].SourceColumn.ID || (Index.IndexColumns[ColumnIndex].SourceColumn.DataType == EDBDataType.dtString && edbenv.GetLocaleFlag(Index.IndexColumns[ColumnIndex].Collation, 20) != CaseInsensitive))
 							{
 								Found = false;
 								break;

@@ -4,7 +4,6 @@ using System.Security.Cryptography;
 using System.Runtime.InteropServices;
 
 using Borland.Delphi;
-using Borland.Delphi.Classes;
 using Borland.Delphi.Units;
 using Evberel.TelriTia.Data.Engine.Units;
 
@@ -676,6 +675,40 @@ namespace Evberel.TelriTia.Data.Engine
                 FShowPasswords = FromSettings.FShowPasswords;
                 FShowCatalogInfo = FromSettings.FShowCatalogInfo;
                 FCacheModuleDLLs = FromSettings.FCacheModuleDLLs;
+            }
+        }
+
+        /// <summary>
+        /// Class reference of the settings. The local and remote session settings derive their own
+        /// and override the Create that takes their kind of session manager; here, for the plain
+        /// settings, both give null.
+        /// </summary>
+        [CLSCompliant(false), ComVisible(false)]
+        public class km : g
+        {
+            public static km aha;
+
+            public km()
+            {
+                FInstanceTypeHandle = typeof(TEDBEngineManagerSettings).TypeHandle;
+            }
+
+            static km()
+            {
+                aha = new km();
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBEngineManagerSettings).TypeHandle);
+            }
+
+            public virtual object Create(TEDBEngineManager EngineManager, TEDBLocalSessionManager SessionManager)
+            {
+                object Result = null;
+                return Result;
+            }
+
+            public virtual object Create(TEDBEngineManager EngineManager, TEDBRemoteSessionManager SessionManager)
+            {
+                object Result = null;
+                return Result;
             }
         }
     }

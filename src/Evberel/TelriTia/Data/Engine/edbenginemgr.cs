@@ -32,7 +32,7 @@ using Evberel.TelriTia.Data.Engine.Units;
         RuntimeHelpers.RunClassConstructor(typeof(TEDBEngineOSFileManager).TypeHandle);
       }
 
-      public virtual object xg(TEDBEnvironment EnvironmentToUse, TEDBEngineManager EngineManagerToUse)
+      public override object xg(TEDBEnvironment EnvironmentToUse, TEDBEngineManager EngineManagerToUse)
       {
         object Result;
         Result = new TEDBEngineOSFileManager(EnvironmentToUse, EngineManagerToUse);

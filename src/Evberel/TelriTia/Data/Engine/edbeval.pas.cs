@@ -2765,9 +2765,9 @@ namespace Evberel.TelriTia.Data.Engine
 					} // else
 
 					ADateFormat = edbstring.GetDateFormat(ADateFormatString);
-					ADateFormat.vs();
+					ADateFormat.CloneComponents();
 					ATimeFormat = edbstring.GetTimeFormat(ATimeFormatString, ATimeAMString, ATimePMString);
-					ATimeFormat.vt();
+					ATimeFormat.CloneComponents();
 					char ADecimalSeparator;
 					if (Token.ArgumentTokens[4] != null)
 					{

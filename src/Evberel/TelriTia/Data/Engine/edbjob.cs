@@ -1,6 +1,5 @@
 using System;
 using Borland.Delphi;
-using Borland.Vcl;
 
 namespace Evberel.TelriTia.Data.Engine
 {
@@ -20,12 +19,12 @@ namespace Evberel.TelriTia.Data.Engine
 		
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public class JobRoutineClass:TEDBConfigRoutine.ConfigRoutineClass
+		public class JobRoutineClass:TEDBConfigRoutine.im
 		{
 			public JobRoutineClass()
 			{
 				FInstanceTypeHandle = typeof(TEDBJobRoutine).TypeHandle;
-				FClassParent = TEDBConfigRoutine.ConfigRoutineClass.Instance;
+				FClassParent = TEDBConfigRoutine.im.afc;
 			}
 			public static TEDBJobRoutine.JobRoutineClass Instance;
 			/// <summary>
@@ -103,17 +102,17 @@ namespace Evberel.TelriTia.Data.Engine
 		
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public class ConfigRoutineClass:TEDBCatalogRoutine.gg
+		public class im:TEDBCatalogRoutine.gg
 		{
-			public ConfigRoutineClass()
+			public im()
 			{
 				FInstanceTypeHandle = typeof(TEDBConfigRoutine).TypeHandle;
 				FClassParent = TEDBCatalogRoutine.gg.acw;
 			}
-			public static TEDBConfigRoutine.ConfigRoutineClass Instance;
-			static ConfigRoutineClass()
+			public static TEDBConfigRoutine.im afc;
+			static im()
 			{
-				Instance = new TEDBConfigRoutine.ConfigRoutineClass();
+				afc = new TEDBConfigRoutine.im();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBConfigRoutine).TypeHandle);
 			}
 			public override object xg(TEDBConfigObject ParentObject)

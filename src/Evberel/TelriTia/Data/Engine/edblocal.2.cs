@@ -36,7 +36,7 @@ namespace Evberel.TelriTia.Data.Engine
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBLocalSessionManager).TypeHandle);
             }
             
-            public virtual object xg(TEDBEngineManager EngineManagerToUse, [DefaultParameterValue(false)] bool AcquireLock, [DefaultParameterValue(true)] bool CreateConfigInformation)
+            public virtual object xg(TEDBEngineManager EngineManagerToUse, bool AcquireLock = false, bool CreateConfigInformation = true)
             {
                 object result = default;
                 

@@ -78,7 +78,7 @@ namespace Evberel.TelriTia.Data.Engine
 			Continue = FDatabaseManager.SessionManager.SetProgress(PercentDone);
 		}
 		
-		protected internal void DoStatusMessage([In] string StatusMsg, [DefaultParameterValue(false)] bool UserStatus)
+		protected internal void DoStatusMessage([In] string StatusMsg, bool UserStatus = false)
 		{
 			FDatabaseManager.SessionManager.StatusMessage(StatusMsg, UserStatus);
 		}
@@ -723,7 +723,7 @@ namespace Evberel.TelriTia.Data.Engine
             }
         }
 
-        public TEDBSchemaObjectManager Get(TEDBPrivilegedSchemaObject SchemaObject, [DefaultParameterValue(true)] bool CreateIfNotFound)
+        public TEDBSchemaObjectManager Get(TEDBPrivilegedSchemaObject SchemaObject, bool CreateIfNotFound = true)
         {
             TEDBSchemaObjectManager RESULT;
             // A handle of 0 means no manager yet. A nonzero handle whose object is gone is treated
@@ -872,44 +872,44 @@ namespace Evberel.TelriTia.Data.Engine
         }
 
         [TMethod(TMethodKind.mkClassProcedure)]
-        public static string ClassName(TEDBSchemaObjectManagersMeta Self)
+        public static string ClassName(nz Self)
         {
             return TObjectHelper.ClassName(Self);
         }
 
         [TMethod(TMethodKind.mkClassProcedure)]
-        public static bool ClassNameIs(TEDBSchemaObjectManagersMeta Self, [In] string Name)
+        public static bool ClassNameIs(nz Self, [In] string Name)
         {
             return TObjectHelper.ClassNameIs(Self, Name);
         }
 
         [TMethod(TMethodKind.mkClassProcedure)]
         [return: TAliasType(typeof(g))]
-        public static g ClassParent(TEDBSchemaObjectManagersMeta Self)
+        public static g ClassParent(nz Self)
         {
             return TObjectHelper.ClassParent(Self);
         }
 
         [TMethod(TMethodKind.mkClassProcedure)]
-        public static Type ClassInfo(TEDBSchemaObjectManagersMeta Self)
+        public static Type ClassInfo(nz Self)
         {
             return TObjectHelper.ClassInfo(Self);
         }
 
         [TMethod(TMethodKind.mkClassProcedure)]
-        public static bool InheritsFrom(TEDBSchemaObjectManagersMeta Self, g AClass)
+        public static bool InheritsFrom(nz Self, g AClass)
         {
             return TObjectHelper.InheritsFrom(Self, AClass);
         }
 
         [TMethod(TMethodKind.mkClassProcedure)]
-        public static MemberInfo MethodAddress(TEDBSchemaObjectManagersMeta Self, [In] string AName)
+        public static MemberInfo MethodAddress(nz Self, [In] string AName)
         {
             return TObjectHelper.MethodAddress(Self, AName);
         }
 
         [TMethod(TMethodKind.mkClassProcedure)]
-        public static string MethodName(TEDBSchemaObjectManagersMeta Self, MemberInfo ACode)
+        public static string MethodName(nz Self, MemberInfo ACode)
         {
             return TObjectHelper.MethodName(Self, ACode);
         }
@@ -930,18 +930,18 @@ namespace Evberel.TelriTia.Data.Engine
         }
 
         [ComVisible(false), CLSCompliant(false)]
-        public class TEDBSchemaObjectManagersMeta : g
+        public class nz : g
         {
-            public static TEDBSchemaObjectManagersMeta Instance;
+            public static nz akn;
 
-            public TEDBSchemaObjectManagersMeta()
+            public nz()
             {
                 FInstanceTypeHandle = typeof(TEDBSchemaObjectManagers).TypeHandle;
             }
 
-            static TEDBSchemaObjectManagersMeta()
+            static nz()
             {
-                Instance = new TEDBSchemaObjectManagersMeta();
+                akn = new nz();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBSchemaObjectManagers).TypeHandle);
             }
 
@@ -950,7 +950,7 @@ namespace Evberel.TelriTia.Data.Engine
                 object RESULT = null;
                 return RESULT;
             }
-        }//TEDBSchemaObjectManagersMeta
+        }//nz
     }//TEDBSchemaObjectManagers
     [TUnitName("Evberel.TelriTia.Data.Engine.edblocal")]
     public class TEDBDatabaseLockManager : TEDBLockManager

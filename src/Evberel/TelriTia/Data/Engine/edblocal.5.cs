@@ -173,7 +173,7 @@ namespace Evberel.TelriTia.Data.Engine
                     TEDBValue result = default(TEDBValue);
                     result = new TEDBContainedIndexKeyValue(CharacterSet);
                     ((result as Evberel.TelriTia.Data.Engine.TEDBContainedIndexKeyValue)).RaiseTruncationErrors = false;
-                    if (OwnerIndex.IndexType != TEDBIndexType.edxtText)
+                    if (OwnerIndex.IndexType != TEDBIndexType.itText)
                     {
                         TEDBColumn SourceColumn= OwnerIndex.IndexColumns[Position].SourceColumn;
                         result.DataType = SourceColumn.DataType;
@@ -183,7 +183,7 @@ namespace Evberel.TelriTia.Data.Engine
                     }
                     else
                     {
-                        result.DataType = TEDBDataType.edtString;
+                        result.DataType = edbtype.TYPE_CHAR;
                         result.Length = OwnerIndex.TextWordLength;
                     }
                     // Collation comes from the index column for both text and non-text indexes.

@@ -8,6 +8,27 @@ using Evberel.TelriTia.Data.Engine.Units;
 namespace Evberel.TelriTia.Data.Engine
 {
   /// <summary>
+  /// How an optimized LIKE is counted and filtered, kept in the token's TokenID: 1 looks the
+  /// pattern up directly in the index, any other value walks the index unoptimized.
+  /// </summary>
+  public enum TEDBLikeIndexOptimization
+  {
+    likUnoptimized = 0,
+    likStartingWildcard = 1
+  }
+
+  /// <summary>
+  /// How an optimized CONTAINS on a text index is counted and filtered, kept in the token's
+  /// TokenID: 1 looks the words up directly in the index, any other value walks the index
+  /// unoptimized.
+  /// </summary>
+  public enum TEDBTextIndexOptimization
+  {
+    tiwUnoptimized = 0,
+    tiwStartingWildcard = 1
+  }
+
+  /// <summary>
   /// Filter expression evaluated against the rows of the table of a cursor. Tokens that can be optimized
   /// by an index get OptimizeName, OptimizeType and OptimizeNumber assigned. If CostOptimization is true,
   /// OptimizeCount and OptimizeCost are also calculated. When no index can be used (OptimizeName = ''),
@@ -59,10 +80,10 @@ namespace Evberel.TelriTia.Data.Engine
     {
       TEDBExprValidater Validater = FFilter.Cursor.TableManager.DatabaseManager.SessionManager.Validater;
       Validater.Initialize(this);
-      // A filter must produce a boolean result, so validation demands edtBoolean, and
+      // A filter must produce a boolean result, so validation demands TYPE_BOOL, and
       // TransformBooleans lets the validator convert boolean tokens into that form.
-      Validater.RequiredDataType = (int)TEDBDataType.edtBoolean;
-      Validater.RequiredSubType = (int)TEDBDataSubType.edsUnknown;
+      Validater.RequiredDataType = edbtype.TYPE_BOOL;
+      Validater.RequiredSubType = edbtype.SUBTYPE_UNKNOWN;
       Validater.TransformBooleans = true;
       Validater.Validate();
     }
@@ -144,7 +165,7 @@ namespace Evberel.TelriTia.Data.Engine
           // a constant expression that evaluates to FALSE within an AND clears the optimization of the token
           if (Token.UpperToken != null && Token.UpperToken.TokenOperator == TEDBTokenOperator.toAND && !Token.Value.AsBoolean)
           {
-            Token.OptimizeType = TEDBTokenIndexOptimization.tioNone;
+            Token.OptimizeType = (int)TEDBOptimizeType.otRowScan;
             Token.OptimizeName = "";
             Token.OptimizeHintName = "";
             Token.OptimizeNumber = -1;
@@ -183,7 +204,7 @@ namespace Evberel.TelriTia.Data.Engine
                       if (Token.OptimizeNumber != -1)
                       {
                         TEDBFilterIndexNavigator IndexNavigator = FFilter.GetIndexNavigator(Token.OptimizeNumber);
-                        Token.OptimizeType = TEDBTokenIndexOptimization.tioUsesIndex;
+                        Token.OptimizeType = (int)TEDBOptimizeType.otIndexScan;
                         Token.OptimizeName = Evaluator.Context.CurrentTable.Name + '.' + IndexNavigator.IndexManager.ActiveIndex.Name;
                         if (CostOptimization)
                         {
@@ -214,7 +235,7 @@ namespace Evberel.TelriTia.Data.Engine
                     if (Token.OptimizeNumber != -1)
                     {
                       TEDBFilterIndexNavigator IndexNavigator = FFilter.GetIndexNavigator(Token.OptimizeNumber);
-                      Token.OptimizeType = TEDBTokenIndexOptimization.tioUsesIndex;
+                      Token.OptimizeType = (int)TEDBOptimizeType.otIndexScan;
                       Token.OptimizeName = Evaluator.Context.CurrentTable.Name + '.' + IndexNavigator.IndexManager.ActiveIndex.Name;
                       if (CostOptimization)
                       {
@@ -238,7 +259,7 @@ namespace Evberel.TelriTia.Data.Engine
                     if (Token.OptimizeNumber != -1)
                     {
                       TEDBFilterIndexNavigator IndexNavigator = FFilter.GetIndexNavigator(Token.OptimizeNumber);
-                      Token.OptimizeType = TEDBTokenIndexOptimization.tioUsesIndex;
+                      Token.OptimizeType = (int)TEDBOptimizeType.otIndexScan;
                       Token.OptimizeName = Evaluator.Context.CurrentTable.Name + '.' + IndexNavigator.IndexManager.ActiveIndex.Name;
                       if (CostOptimization)
                       {
@@ -290,7 +311,7 @@ namespace Evberel.TelriTia.Data.Engine
                     if (Token.OptimizeNumber != -1)
                     {
                       TEDBFilterIndexNavigator IndexNavigator = FFilter.GetIndexNavigator(Token.OptimizeNumber);
-                      Token.OptimizeType = TEDBTokenIndexOptimization.tioUsesIndex;
+                      Token.OptimizeType = (int)TEDBOptimizeType.otIndexScan;
                       Token.OptimizeName = Evaluator.Context.CurrentTable.Name + '.' + IndexNavigator.IndexManager.ActiveIndex.Name;
                       if (CostOptimization)
                       {
@@ -317,7 +338,7 @@ namespace Evberel.TelriTia.Data.Engine
                       if (Token.OptimizeNumber != -1)
                       {
                         TEDBFilterIndexNavigator IndexNavigator = FFilter.GetIndexNavigator(Token.OptimizeNumber);
-                        Token.OptimizeType = TEDBTokenIndexOptimization.tioUsesIndex;
+                        Token.OptimizeType = (int)TEDBOptimizeType.otIndexScan;
                         Token.OptimizeName = Evaluator.Context.CurrentTable.Name + '.' + IndexNavigator.IndexManager.ActiveIndex.Name;
                         if (CostOptimization)
                         {
@@ -351,7 +372,7 @@ namespace Evberel.TelriTia.Data.Engine
                   if (Token.OptimizeNumber != -1)
                   {
                     TEDBFilterIndexNavigator IndexNavigator = FFilter.GetIndexNavigator(Token.OptimizeNumber);
-                    Token.OptimizeType = TEDBTokenIndexOptimization.tioUsesIndex;
+                    Token.OptimizeType = (int)TEDBOptimizeType.otIndexScan;
                     Token.OptimizeName = Evaluator.Context.CurrentTable.Name + '.' + IndexNavigator.IndexManager.ActiveIndex.Name;
                     if (CostOptimization)
                     {

@@ -366,19 +366,19 @@ namespace Evberel.TelriTia.Data.Engine
                     {
                         // The token position indexes the context's row values directly. The "as"
                         // cast yields null if the slot is not a TEDBRowValue.
-                        result = FEvaluator.Context.CurrentRowValues[FToken.Position] as TEDBRowValue;
+                        result = FEvaluator.Context.CurrentRowValues.Items[FToken.Position] as TEDBRowValue;
                     }
                     else
                     {
                         ExprToken = FToken;
                         // There are no context row values, so the column is read from the source
                         // cursor's active row at the same position.
-                        result = (ExprToken.SourceToken.Value as TEDBCursorValue).ActiveRow.Values[ExprToken.Position] as TEDBRowValue;
+                        result = (ExprToken.SourceToken.Value as TEDBCursorValue).ActiveRow.Values.Items[ExprToken.Position] as TEDBRowValue;
                     }
                     break;
                 case TEDBTokenType.ttLINKEDCOLUMNREF :
                     //Linked Column Reference
-                    result = (FToken.SourceToken.Value as TEDBCursorValue).ActiveRow.Values[FToken.Position] as TEDBRowValue;
+                    result = (FToken.SourceToken.Value as TEDBCursorValue).ActiveRow.Values.Items[FToken.Position] as TEDBRowValue;
                     break;
                 case TEDBTokenType.ttROWCOLUMNREF :
                     //INSERT/UPDATE/DELETE ROW Reference
@@ -392,7 +392,7 @@ namespace Evberel.TelriTia.Data.Engine
                         // RowValues is non-null.
                         RowValueError(ExprToken.SourceName);
                     }
-                    result = (ExprToken.SourceToken.Value as TEDBRowVariableValue).RowValues[ExprToken.Position] as TEDBRowValue;
+                    result = (ExprToken.SourceToken.Value as TEDBRowVariableValue).RowValues.Items[ExprToken.Position] as TEDBRowValue;
                     break;
             }
             // A token type not handled above returns null.
@@ -457,7 +457,7 @@ namespace Evberel.TelriTia.Data.Engine
             // Reads the slot one past the source token's position, so position 0 maps to
             // ResultRowValues[1]. The row values are indexed one higher than the select column
             // positions, and dropping the + 1 would return the neighbouring column.
-            result = FEvaluator.Context.ResultRowValues[FToken.SourceToken.Position + 1];
+            result = FEvaluator.Context.ResultRowValues.Items[FToken.SourceToken.Position + 1];
             return result;
         }
 

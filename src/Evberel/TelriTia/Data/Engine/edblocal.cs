@@ -6,28 +6,31 @@ using System.Data.Odbc;
 using System.Runtime.CompilerServices;
 using Evberel.TelriTia.Data.Engine.Units;
 namespace Evberel.TelriTia.Data.Engine {
-/// <summary>
-/// Per-load scratch state handed by ref to LocatePublishedRow, so every field it sets stays visible
-/// to the caller after the call.
-/// </summary>
-internal struct PublishedUpdatesLoadState {
-	
-	public int TempRowNumber;
-	
-	public int TempOperationType;
-
-	public int TempRowVersion;
-
-	public TEDBTableOperation TempActualOperationType;
-	
-	public int TempNewRowUpdateCounter;
-	
-	public bool IgnoreMissingUpdates;
-	
-	public DateTime TempPublishedPackageLastTimeStamp;
-}
-
 public partial class TEDBTableManager : TEDBVirtualTableManager {
+	
+	/// <summary>
+	/// Per-load scratch state handed by ref to FindPublishedUpdatesRow, so every field it sets stays
+	/// visible to the caller after the call.
+	/// </summary>
+	internal struct ae {
+	
+		public int TempRowNumber;
+	
+		public int TempOperationType;
+
+		public int TempRowVersion;
+
+		public TEDBTableOperation TempActualOperationType;
+	
+		public int TempNewRowUpdateCounter;
+	
+		public bool IgnoreMissingUpdates;
+	
+		public bool TempFoundChanges;
+	
+		public DateTime TempPublishedPackageLastTimeStamp;
+	}
+	
 	
 	/// <summary>
 	/// Only the data (rowset) check decides the return value and gates the later checks. The index,
@@ -495,7 +498,7 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 			
 			// Write the key being used for the operation
 			if ((OperationType >= TEDBTableOperation.toUpdateRow) && (OperationType <= TEDBTableOperation.toDeleteRow)) {
-				Position = FTable.Indexes.GetIndexNumberForType(TEDBIndexTypes.itPrimaryKey);
+				Position = FTable.Indexes.GetIndexNumberForType(TEDBIndexType.itPrimaryKey);
 				// The key is read from the backup copy of the row, so it holds the values from
 				// before this change and the receiver can find the row it still has.
 				FLoggedRow = GetRow(RowNumber, TEDBRowsetGetOptions.roBackup);
@@ -676,17 +679,286 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 		return result;
 	}
 	
+	
+	/// <summary>
+	/// Set between BeginLoadUpdates and EndLoadUpdates when the load triggers must not run.
+	/// </summary>
+	internal bool FLoadUpdatesNoTriggers;
+	
+	/// <summary>
+	/// Reads the published update record that starts at or after BlockNumber into
+	/// FPublishedUpdatesStream and moves BlockNumber past it. Returns false when there is none.
+	/// </summary>
+	internal bool ReadNextPublishedUpdate(ref int BlockNumber) {
+		while (BlockNumber <= FPublishedUpdatesManager.LastNumber) {
+			int BlockType;
+			TEDBPublishedUpdatesBlock Block = FPublishedUpdatesManager.GetBlock(BlockNumber, false, 1);
+			try {
+				BlockType = Block.BlockType;
+			} finally {
+				FPublishedUpdatesManager.PutBlock(Block);
+			}
+			// Only a start block (type 1) begins a record; the blocks that continue it are
+			// skipped by ReadPublishedUpdatesStream.
+			if (BlockType == 1) {
+				FPublishedUpdatesStream.Size = 0;
+				ReadPublishedUpdatesStream(ref BlockNumber, FPublishedUpdatesStream, FTable.PublishCompression > 0);
+				return true;
+			}
+			BlockNumber++;
+		}
+		return false;
+	}
+	
+	/// <summary>
+	/// The timestamp of the record in FPublishedUpdatesStream, or long.MaxValue when there is
+	/// none. The stream position is left as it was.
+	/// </summary>
+	internal long GetPublishedUpdateTimeStamp() {
+		long result = long.MaxValue;
+		if (FPublishedUpdatesStream.Size > 0) {
+			int SavePosition = FPublishedUpdatesStream.Position;
+			try {
+				FPublishedUpdatesStream.Position = 0;
+				string PublishID = null;
+				int IDCount = FPublishedUpdatesStream.ReadInteger();
+				for (int i = 0; i < IDCount; i++)
+					FPublishedUpdatesStream.ReadString(ref PublishID, false, 0);
+				FPublishedUpdatesStream.ReadInteger();
+				result = FPublishedUpdatesStream.ReadLargeInt();
+			} finally {
+				FPublishedUpdatesStream.Position = SavePosition;
+			}
+		}
+		return result;
+	}
+	
+	/// <summary>
+	/// Writes FPublishedUpdatesStream to Target as a record: its size, then its bytes,
+	/// compressed with Compression when that is above 0. Returns the bytes written.
+	/// </summary>
+	internal int WritePublishedUpdateRecord(TEDBStream Target, int Compression) {
+		TEDBMemoryStream Source = FPublishedUpdatesStream;
+		if (Compression > 0) {
+			TEDBCompressionManager CM = DatabaseManager.SessionManager.CompressionManager;
+			CM.CompressionLevel = Compression;
+			FPublishedUpdatesCompressStream.Size = 0;
+			Source.Position = 0;
+			CM.Compress(Source, FPublishedUpdatesCompressStream);
+			Source = FPublishedUpdatesCompressStream;
+		}
+		try {
+			int RecordSize = (int)Source.Size;
+			Source.Position = 0;
+			if ((Target.WriteInteger(RecordSize) != 4) || (Source.CopyToStream(Target, RecordSize) != RecordSize))
+				SaveUpdatesWriteError();
+			return 4 + RecordSize;
+		} finally {
+			FPublishedUpdatesCompressStream.Size = 0;
+		}
+	}
+	
+	/// <summary>
+	/// Reads a record written by WritePublishedUpdateRecord from Source into
+	/// FPublishedUpdatesStream. Returns the bytes read.
+	/// </summary>
+	internal int ReadPublishedUpdateRecord(TEDBStream Source, int Compression) {
+		int RecordSize = 0;
+		if (Source.ReadInteger(ref RecordSize) != 4 || RecordSize < 0)
+			LoadUpdatesReadError();
+		TEDBMemoryStream Target = (Compression > 0) ? FPublishedUpdatesCompressStream : FPublishedUpdatesStream;
+		try {
+			Target.Size = 0;
+			if (Target.LoadFromStream(Source, RecordSize) != RecordSize)
+				LoadUpdatesReadError();
+			Target.Position = 0;
+			if (Compression > 0) {
+				FPublishedUpdatesStream.Size = 0;
+				DatabaseManager.SessionManager.CompressionManager.Decompress(Target, FPublishedUpdatesStream);
+			}
+			FPublishedUpdatesStream.Position = 0;
+		} finally {
+			FPublishedUpdatesCompressStream.Size = 0;
+		}
+		return 4 + RecordSize;
+	}
+	
+	/// <summary>
+	/// Writes every published update of the table to TargetFileStream, as records compressed
+	/// with UpdatesCompression. CurrentTimeStamp is raised to the newest update's timestamp.
+	/// Returns false when the progress check asked to stop.
+	/// </summary>
+	public bool SaveUpdates(TEDBFileStream TargetFileStream, long TotalSize, ref long CurrentSize, ref long CurrentTimeStamp, int UpdatesCompression = 6) {
+		bool result = true;
+		if (!FTable.IsPublished)
+			SaveUpdatesPublishError();
+		TEDBTableManager.ah Frame = new TEDBTableManager.ah();
+		Frame.TargetFileStream = TargetFileStream;
+		Frame.TempBufferStream = new TEDBMemoryStream(SessionManager.Settings.CharacterSet);
+		try {
+			int BlockNumber = 1;
+			while (result && ReadNextPublishedUpdate(ref BlockNumber)) {
+				long TimeStamp = GetPublishedUpdateTimeStamp();
+				if (TimeStamp > CurrentTimeStamp)
+					CurrentTimeStamp = TimeStamp;
+				// The records are gathered in the buffer and written to the file in blocks of
+				// about 64 KB.
+				CurrentSize += WritePublishedUpdateRecord(Frame.TempBufferStream, UpdatesCompression);
+				if (Frame.TempBufferStream.Size >= 65536)
+					FlushTempBuffer(this, ref Frame);
+				if (TotalSize > 0)
+					result = DatabaseManager.SessionManager.CheckProgressInterval((int)Math.Round((double)CurrentSize / (double)TotalSize * 100));
+			}
+			FlushTempBuffer(this, ref Frame);
+		} finally {
+			FPublishedUpdatesStream.Size = 0;
+			object TempObject = Frame.TempBufferStream; edbcommon.FreeAndNil(ref TempObject); Frame.TempBufferStream = TempObject as TEDBMemoryStream;
+		}
+		return result;
+	}
+	
+	/// <summary>
+	/// Writes every published update of the table to TargetStream as uncompressed records. With
+	/// WriteSize the byte count of the records is written in front of them.
+	/// </summary>
+	public void SaveUpdatesToStream(TEDBMemoryStream TargetStream, bool WriteSize = false) {
+		int SizePosition = TargetStream.Position;
+		int TotalSize = 0;
+		if (WriteSize)
+			TargetStream.WriteInteger(0);
+		if (FTable.IsPublished) {
+			try {
+				int BlockNumber = 1;
+				while (ReadNextPublishedUpdate(ref BlockNumber))
+					TotalSize += WritePublishedUpdateRecord(TargetStream, 0);
+			} finally {
+				FPublishedUpdatesStream.Size = 0;
+			}
+		}
+		if (WriteSize) {
+			int EndPosition = TargetStream.Position;
+			TargetStream.Position = SizePosition;
+			TargetStream.WriteInteger(TotalSize);
+			TargetStream.Position = EndPosition;
+		}
+	}
+	
+	/// <summary>
+	/// Applies the records written by SaveUpdatesToStream, from the position of SourceStream to
+	/// its end, to this table.
+	/// </summary>
+	public void LoadUpdatesFromStream(TEDBMemoryStream SourceStream, bool IgnoreMissingUpdates = false) {
+		SetPublishedUpdatesIndexNumber();
+		try {
+			while (SourceStream.Available > 0) {
+				ReadPublishedUpdateRecord(SourceStream, 0);
+				LoadPublishedUpdatesStream(IgnoreMissingUpdates);
+			}
+		} finally {
+			FPublishedUpdatesStream.Size = 0;
+		}
+	}
+	
+	/// <summary>
+	/// Removes every published update of the table, for example once they were saved to an
+	/// update file.
+	/// </summary>
+	public void EmptyUpdates() {
+		if (FTable.IsPublished) {
+			LockObject(TEDBLockType.ltTransaction);
+			try {
+				FPublishedUpdatesManager.StartWriting();
+				FPublishedUpdatesManager.Empty();
+				LockObject(TEDBLockType.ltWrite);
+				try {
+					if ((FTable.LockState & TEDBLockStates.lsExclusiveLocked) == 0)
+						FPublishedUpdatesManager.Write(DatabaseManager.SessionManager.FlushWrites);
+				} finally {
+					UnlockObject(TEDBLockType.ltWrite);
+				}
+			} finally {
+				UnlockObject(TEDBLockType.ltTransaction);
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Starts loading updates from an update file; with NoTriggers the load triggers do not
+	/// run. Each update is read with LoadNextUpdate and applied with LoadUpdate.
+	/// </summary>
+	public void BeginLoadUpdates(bool NoTriggers = false) {
+		FLoadUpdatesNoTriggers = NoTriggers;
+		FPublishedUpdatesStream.Size = 0;
+		SetPublishedUpdatesIndexNumber();
+	}
+	
+	/// <summary>
+	/// Updates and deletes find their row by the primary key, so the table must have one.
+	/// </summary>
+	internal void SetPublishedUpdatesIndexNumber() {
+		FPublishedUpdatesIndexNumber = FTable.Indexes.GetIndexNumberForType(TEDBIndexType.itPrimaryKey);
+		if (FPublishedUpdatesIndexNumber == -1)
+			LoadUpdatesConstraintError();
+	}
+	
+	public void EndLoadUpdates(bool NoTriggers = false) {
+		FLoadUpdatesNoTriggers = false;
+		FPublishedUpdatesStream.Size = 0;
+	}
+	
+	/// <summary>
+	/// Reads the next update record of this table from the update file into the table's update
+	/// buffer, and returns the bytes read; CurrentSize grows by them.
+	/// </summary>
+	public long LoadNextUpdate(TEDBFileStream SourceFileStream, long TotalSize, ref long CurrentSize, int Compression) {
+		long result = ReadPublishedUpdateRecord(SourceFileStream, Compression);
+		CurrentSize += result;
+		return result;
+	}
+	
+	/// <summary>
+	/// The timestamp of the update read by LoadNextUpdate, which orders the updates of all
+	/// tables; long.MaxValue when none is pending.
+	/// </summary>
+	public long GetNextUpdateTimestamp() {
+		long result = GetPublishedUpdateTimeStamp();
+		return result;
+	}
+	
+	/// <summary>
+	/// Applies the update read by LoadNextUpdate to this table.
+	/// </summary>
+	public void LoadUpdate(bool IgnoreMissingUpdates = false) {
+		try {
+			LoadPublishedUpdatesStream(IgnoreMissingUpdates);
+		} finally {
+			FPublishedUpdatesStream.Size = 0;
+		}
+	}
+	
+	/// <summary>
+	/// Adds the update read by LoadNextUpdate as a row of TargetTableManager's table, instead of
+	/// applying it.
+	/// </summary>
+	public void LoadUpdatesIntoTable(TEDBTableManager TargetTableManager) {
+		try {
+			LoadPublishedUpdatesIntoTable(TargetTableManager);
+		} finally {
+			FPublishedUpdatesStream.Size = 0;
+		}
+	}
+
 	internal void LoadPublishedUpdatesStream(bool IgnoreMissingUpdates = false) {
 		int i;
 		int j;
 		int UpdateCount;
 		string UpdatePublishID = null;
-		PublishedUpdatesLoadState local;
+		TEDBTableManager.ae local;
 		int InsertRowNumber = 0;
 		int InsertRowVersion = 0;
 		bool Skipped;
 	
-		local = new PublishedUpdatesLoadState();
+		local = new TEDBTableManager.ae();
 		local.IgnoreMissingUpdates = IgnoreMissingUpdates;
 		
 		FTable.LoadingUpdates = true;
@@ -720,7 +992,7 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 				local.TempOperationType = FPublishedUpdatesStream.ReadInteger();
 				FPublishedUpdatesStream.ReadLargeInt();
 				
-				PublishedRowValuesFromStream(this, FPublishedUpdatesRowValues);
+				LoadPublishedUpdatesRowValues(this, FPublishedUpdatesRowValues);
 				 
 				// The row data after the header is re-read from here on every retry, because
 				// locating the row and reading the new values move the stream.
@@ -745,7 +1017,7 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 							FPublishedUpdatesNewRow.Initialize();
 							FPublishedUpdatesNewRowValues.Clear();
 
-							if (FVirtualTable.Triggers.BeforeLoadTriggers.Count > 0) {
+							if (!FLoadUpdatesNoTriggers && FVirtualTable.Triggers.BeforeLoadTriggers.Count > 0) {
 								ExecuteBeforeTriggers(FPublishedUpdatesRowValues, FPublishedUpdatesNewRowValues, TEDBTableOperation.toLoadRow, TEDBTableOperation.toInsertRow, ref Skipped);
 								if (Skipped)
 									return;
@@ -767,7 +1039,7 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 
 							Insert(FPublishedUpdatesNewRowValues, ref InsertRowNumber, ref InsertRowVersion, ref local.TempNewRowUpdateCounter, false);
 
-							if (FVirtualTable.Triggers.AfterLoadTriggers.Count > 0) {
+							if (!FLoadUpdatesNoTriggers && FVirtualTable.Triggers.AfterLoadTriggers.Count > 0) {
 								ExecuteAfterTriggers(FPublishedUpdatesRowValues, FPublishedUpdatesNewRowValues, TEDBTableOperation.toLoadRow, TEDBTableOperation.toInsertRow, ref Skipped);
 								if (Skipped)
 									return;
@@ -777,7 +1049,7 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 							// Only engine exceptions that an error-load trigger accepts are
 							// swallowed. Everything else propagates unchanged.
 							if (E is EEDBException) {
-								if (FVirtualTable.Triggers.ErrorLoadTriggers.Count > 0) {
+								if (!FLoadUpdatesNoTriggers && FVirtualTable.Triggers.ErrorLoadTriggers.Count > 0) {
 									if (ExecuteErrorTriggers((E as EEDBException), FPublishedUpdatesRowValues, FPublishedUpdatesNewRowValues, TEDBTableOperation.toLoadRow, TEDBTableOperation.toInsertRow, ref Retry, ref Skipped)) {
 										if (Skipped)
 											return;
@@ -791,7 +1063,7 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 					case 2: // Update
 						
 						try {
-							if (FVirtualTable.Triggers.BeforeLoadTriggers.Count > 0) {
+							if (!FLoadUpdatesNoTriggers && FVirtualTable.Triggers.BeforeLoadTriggers.Count > 0) {
 								ExecuteBeforeTriggers(FPublishedUpdatesRowValues, FPublishedUpdatesNewRowValues, TEDBTableOperation.toLoadRow, TEDBTableOperation.toUpdateRow, ref Skipped);
 								if (Skipped)
 									return;
@@ -799,11 +1071,11 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 							
 						  	// When the target row cannot be located, the update is dropped without
 						  	// error.
-						  	if (!LocatePublishedRow(ref local, this)) return;
-							PublishedRowValuesFromStream(this, FPublishedUpdatesNewRowValues);
+						  	if (!FindPublishedUpdatesRow(ref local, this)) return;
+							LoadPublishedUpdatesRowValues(this, FPublishedUpdatesNewRowValues);
 							Update(this, FPublishedUpdatesNewRowValues, FPublishedUpdatesNewRow.Number, FPublishedUpdatesNewRow.Version, ref local.TempNewRowUpdateCounter);
 
-							if (FVirtualTable.Triggers.AfterLoadTriggers.Count > 0) {
+							if (!FLoadUpdatesNoTriggers && FVirtualTable.Triggers.AfterLoadTriggers.Count > 0) {
 								ExecuteAfterTriggers(FPublishedUpdatesRowValues, FPublishedUpdatesNewRowValues, TEDBTableOperation.toLoadRow, TEDBTableOperation.toUpdateRow, ref Skipped);
 								if (Skipped)
 									return;
@@ -811,7 +1083,7 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 
 						} catch (Exception E) {
 							if (E is EEDBException) {
-								if (FVirtualTable.Triggers.ErrorLoadTriggers.Count > 0) {
+								if (!FLoadUpdatesNoTriggers && FVirtualTable.Triggers.ErrorLoadTriggers.Count > 0) {
 									if (ExecuteErrorTriggers((E as EEDBException), FPublishedUpdatesRowValues, FPublishedUpdatesNewRowValues, TEDBTableOperation.toLoadRow, TEDBTableOperation.toUpdateRow, ref Retry, ref Skipped)) {
 										if (Skipped)
 											return;
@@ -825,16 +1097,16 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 					case 3: // Delete
 					  
 						try {
-							if (FVirtualTable.Triggers.BeforeLoadTriggers.Count > 0) {
+							if (!FLoadUpdatesNoTriggers && FVirtualTable.Triggers.BeforeLoadTriggers.Count > 0) {
 								ExecuteBeforeTriggers(FPublishedUpdatesRowValues, FPublishedUpdatesNewRowValues, TEDBTableOperation.toLoadRow, TEDBTableOperation.toDeleteRow, ref Skipped);
 								if (Skipped)
 									return;
 							}
 							
-						  	if (!LocatePublishedRow(ref local, this)) return;
+						  	if (!FindPublishedUpdatesRow(ref local, this)) return;
 							Delete(this, FPublishedUpdatesNewRowValues, FPublishedUpdatesNewRow.Number, FPublishedUpdatesNewRow.Version, ref local.TempNewRowUpdateCounter);
 
-							if (FVirtualTable.Triggers.AfterLoadTriggers.Count > 0) {
+							if (!FLoadUpdatesNoTriggers && FVirtualTable.Triggers.AfterLoadTriggers.Count > 0) {
 								ExecuteAfterTriggers(FPublishedUpdatesRowValues, FPublishedUpdatesNewRowValues, TEDBTableOperation.toLoadRow, TEDBTableOperation.toDeleteRow, ref Skipped);
 								if (Skipped)
 									return;
@@ -842,7 +1114,7 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 
 						} catch (Exception E) {
 							if (E is EEDBException) {
-								if (FVirtualTable.Triggers.ErrorLoadTriggers.Count > 0) {
+								if (!FLoadUpdatesNoTriggers && FVirtualTable.Triggers.ErrorLoadTriggers.Count > 0) {
 									if (ExecuteErrorTriggers((E as EEDBException), FPublishedUpdatesRowValues, FPublishedUpdatesNewRowValues, TEDBTableOperation.toLoadRow, TEDBTableOperation.toDeleteRow, ref Retry, ref Skipped)) {
 										if (Skipped)
 											return;
@@ -912,7 +1184,7 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 						RowValues.Items[2].AsString = "Insert";
 						RowValues.Items[3].AsTimeStamp = FPublishedUpdatesStream.ReadLargeInt();
 						RowValues.Items[4].AsString = FTable.UpdatePublishIDs.Text;
-						RowValues.Items[6].AsString = PublishedRowValuesToStream(this, FPublishedUpdatesNewRowValues);
+						RowValues.Items[6].AsString = LoadPublishedUpdatesRowValuesAsString(this, FPublishedUpdatesNewRowValues);
 						TargetTableManager.Insert(RowValues, ref InsertRowNumber, ref RowVersion, ref UpdateCounter, false);
 
 						break;
@@ -920,8 +1192,8 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 						RowValues.Items[2].AsString = "Update";
 						RowValues.Items[3].AsTimeStamp = FPublishedUpdatesStream.ReadLargeInt();
 						RowValues.Items[4].AsString = FTable.UpdatePublishIDs.Text;
-						RowValues.Items[5].AsString = PublishedRowValuesToStream(this, FPublishedUpdatesNewRowValues);
-						RowValues.Items[6].AsString = PublishedRowValuesToStream(this, FPublishedUpdatesNewRowValues);
+						RowValues.Items[5].AsString = LoadPublishedUpdatesRowValuesAsString(this, FPublishedUpdatesNewRowValues);
+						RowValues.Items[6].AsString = LoadPublishedUpdatesRowValuesAsString(this, FPublishedUpdatesNewRowValues);
 						TargetTableManager.Insert(RowValues, ref InsertRowNumber, ref RowVersion, ref UpdateCounter, false);
 
 						break;
@@ -929,7 +1201,7 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 						RowValues.Items[2].AsString = "Delete";
 						RowValues.Items[3].AsTimeStamp = FPublishedUpdatesStream.ReadLargeInt();
 						RowValues.Items[4].AsString = FTable.UpdatePublishIDs.Text;
-						RowValues.Items[5].AsString = PublishedRowValuesToStream(this, FPublishedUpdatesNewRowValues);
+						RowValues.Items[5].AsString = LoadPublishedUpdatesRowValuesAsString(this, FPublishedUpdatesNewRowValues);
 						TargetTableManager.Insert(RowValues, ref InsertRowNumber, ref RowVersion, ref UpdateCounter, false);
 						break;
 				}

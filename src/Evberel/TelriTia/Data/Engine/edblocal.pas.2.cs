@@ -161,9 +161,9 @@ namespace Evberel.TelriTia.Data.Engine
         {
             TEDBExprToken Result = null;
             EvaluateNextToken(Token.ArgumentTokens[0]);
-            if (FContext.OnLogMessage != null)
+            if (FContext.get_OnLogMessage() != null)
             {
-                FContext.OnLogMessage(Token.ArgumentTokens[0].Value.AsString);
+                FContext.get_OnLogMessage()(Token.ArgumentTokens[0].Value.AsString);
             };
             return Result;
         }
@@ -194,10 +194,10 @@ namespace Evberel.TelriTia.Data.Engine
             var cont = default(bool);
             TEDBExprToken Result = null;
             EvaluateNextToken(Token.ArgumentTokens[0]);
-            if (FContext.OnProgress != null)
+            if (FContext.get_OnProgress() != null)
             {
                 cont = true;
-                FContext.OnProgress(Token.ArgumentTokens[0].Value.AsInteger, ref cont);
+                FContext.get_OnProgress()(Token.ArgumentTokens[0].Value.AsInteger, ref cont);
                 FContext.Aborted = !(cont);
             };
             return Result;
@@ -207,9 +207,9 @@ namespace Evberel.TelriTia.Data.Engine
         {
             TEDBExprToken Result = null;
             EvaluateNextToken(Token.ArgumentTokens[0]);
-            if (FContext.OnStatusMessage != null)
+            if (FContext.get_OnStatusMessage() != null)
             {
-                FContext.OnStatusMessage(Token.ArgumentTokens[0].Value.AsString, true);
+                FContext.get_OnStatusMessage()(Token.ArgumentTokens[0].Value.AsString, true);
             };
             return Result;
         }

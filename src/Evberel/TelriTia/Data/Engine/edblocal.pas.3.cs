@@ -334,7 +334,7 @@ namespace Evberel.TelriTia.Data.Engine
 			Evberel.TelriTia.Data.Engine.TEDBExprToken ColumnToken = Token.ArgumentTokens[0];
 			// Collation applies only to strings and memo BLOBs. It is resolved before AssignType
 			// so that the copied type includes it.
-			if ((ColumnToken.DataType == Evberel.TelriTia.Data.Engine.TEDBDataTypes.dtString) || ((ColumnToken.DataType == Evberel.TelriTia.Data.Engine.TEDBDataTypes.dtBlob) && (ColumnToken.SubType == Evberel.TelriTia.Data.Engine.TEDBSubTypes.stMemo)))
+			if ((ColumnToken.DataType == Evberel.TelriTia.Data.Engine.EDBDataType.dtString) || ((ColumnToken.DataType == Evberel.TelriTia.Data.Engine.EDBDataType.dtBlob) && (ColumnToken.SubType == Evberel.TelriTia.Data.Engine.TEDBSubTypes.stMemo)))
 			{
 				if (ColumnToken.ArgumentTokens[1] != null)
 				{
@@ -393,7 +393,7 @@ namespace Evberel.TelriTia.Data.Engine
 		protected internal void EvaluateTableColumnAlter(Evberel.TelriTia.Data.Engine.TEDBBaseTable Table, Evberel.TelriTia.Data.Engine.TEDBColumn Column, Evberel.TelriTia.Data.Engine.TEDBExprToken Token)
 		{
 			Evberel.TelriTia.Data.Engine.TEDBExprToken ColumnToken = Token.ArgumentTokens[0];
-			if ((ColumnToken.DataType == Evberel.TelriTia.Data.Engine.TEDBDataTypes.dtString) || ((ColumnToken.DataType == Evberel.TelriTia.Data.Engine.TEDBDataTypes.dtBlob) && (ColumnToken.SubType == Evberel.TelriTia.Data.Engine.TEDBSubTypes.stMemo)))
+			if ((ColumnToken.DataType == Evberel.TelriTia.Data.Engine.EDBDataType.dtString) || ((ColumnToken.DataType == Evberel.TelriTia.Data.Engine.EDBDataType.dtBlob) && (ColumnToken.SubType == Evberel.TelriTia.Data.Engine.TEDBSubTypes.stMemo)))
 			{
 				if (ColumnToken.ArgumentTokens[1] != null)
 				{

@@ -11,7 +11,6 @@ namespace Evberel.TelriTia.Data.Engine
 	
 	
 	
-	using Borland.Delphi.Classes;
 
 
 	using Evberel.TelriTia.Data.Engine.Units;

@@ -28,7 +28,7 @@ namespace Evberel.TelriTia.Data.Engine {
 		}
 			return RESULT;
 		}
-		public override bool CheckForChanges([DefaultParameterValue(false)] bool ManualRefresh) {
+		public override bool CheckForChanges(bool ManualRefresh = false) {
 			bool RESULT = false;
 
 		// Only views, or a manual refresh, re-run the query, and never while the result is being

@@ -362,7 +362,7 @@ namespace Evberel.TelriTia.Data.Engine
 			Stream.WriteBoolean(FEncrypted);
 			// Skips over the unused tail of the slot. For example, with RecordSize 512 and 200
 			// bytes written, this seeks 312 bytes forward.
-			Stream.Seek(((OldPosition + FLogManager.RecordSize) - Stream.Position), TEDBStreamOrigin.soFromCurrent);
+			Stream.Seek(((OldPosition + FLogManager.RecordSize) - Stream.Position), TEDBStreamOrigin.orCurrent);
 		}
 
 		/// <summary>
@@ -405,7 +405,7 @@ namespace Evberel.TelriTia.Data.Engine
 			FEncrypted = Stream.ReadBoolean();
 			// Moves to the start of the next slot whatever the string lengths were, so consecutive
 			// Load calls on a batch buffer stay aligned.
-			Stream.Seek(((OldPosition + FLogManager.RecordSize) - Stream.Position), TEDBStreamOrigin.soFromCurrent);
+			Stream.Seek(((OldPosition + FLogManager.RecordSize) - Stream.Position), TEDBStreamOrigin.orCurrent);
 		}
 		public void Free()
 		{
@@ -547,7 +547,7 @@ namespace Evberel.TelriTia.Data.Engine
 				// An empty, freshly created file has no header yet, so the in-memory number is
 				// kept.
 				if (FFileStream.Size > 0) {
-					FFileStream.Seek(0, TEDBStreamOrigin.soFromBeginning);
+					FFileStream.Seek(0, TEDBStreamOrigin.orBeginning);
 					FHeaderStream.LoadFromStream(FFileStream, 4);
 					FHeaderStream.Position = 0;
 					LoadHeader();
@@ -563,7 +563,7 @@ namespace Evberel.TelriTia.Data.Engine
 			try {
 				FHeaderStream.Position = 0;
 				SaveHeader();
-				FFileStream.Seek(0, TEDBStreamOrigin.soFromBeginning);
+				FFileStream.Seek(0, TEDBStreamOrigin.orBeginning);
 				FHeaderStream.SaveToStream(FFileStream, 4);
 				FFileStream.Flush();
 			} finally {
@@ -588,7 +588,7 @@ namespace Evberel.TelriTia.Data.Engine
 					FFileStream.Size = 4 + ((FNextEventNumber - 1) * FRecordSize);
 					FNextEventNumber = 1;
 				}
-				FFileStream.Seek(4 + ((FNextEventNumber - 1) * FRecordSize), TEDBStreamOrigin.soFromBeginning);
+				FFileStream.Seek(4 + ((FNextEventNumber - 1) * FRecordSize), TEDBStreamOrigin.orBeginning);
 				FWriteStream.SaveToStream(FFileStream, FRecordSize);
 				FNextEventNumber++;
 			} finally {
@@ -620,7 +620,7 @@ namespace Evberel.TelriTia.Data.Engine
 						LoadSize = TranslateStream.Capacity;
 					}
 					if (LoadSize > 0) {
-						FFileStream.Seek(4 + ((FNextEventReadNumber - 1) * FRecordSize), TEDBStreamOrigin.soFromBeginning);
+						FFileStream.Seek(4 + ((FNextEventReadNumber - 1) * FRecordSize), TEDBStreamOrigin.orBeginning);
 						LoadedRecords = TranslateStream.LoadFromStream(FFileStream, LoadSize);
 						// A short read means the end of the file was reached. On the first pass it
 						// restarts from slot 1; after the wrap it takes whatever was read.
@@ -1040,44 +1040,44 @@ namespace Evberel.TelriTia.Data.Engine
 		}
 
 		[TMethod(4u)]
-		public static string ClassName(@TTClass_TEDBLogManager @Self)
+		public static string ClassName(ki @Self)
 		{
 			return TObjectHelper.ClassName(Self);
 		}
 
 		[TMethod(4u)]
-		public static bool ClassNameIs(@TTClass_TEDBLogManager @Self, [In] string Name)
+		public static bool ClassNameIs(ki @Self, [In] string Name)
 		{
 			return TObjectHelper.ClassNameIs(Self, Name);
 		}
 
 		[TMethod(4u)]
 		[return:TAliasType(typeof(TDelphiClass))]
-		public static TDelphiClass ClassParent(@TTClass_TEDBLogManager @Self)
+		public static TDelphiClass ClassParent(ki @Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
 
 		[TMethod(4u)]
-		public static Type ClassInfo(@TTClass_TEDBLogManager @Self)
+		public static Type ClassInfo(ki @Self)
 		{
 			return TObjectHelper.ClassInfo(Self);
 		}
 
 		[TMethod(4u)]
-		public static bool InheritsFrom(@TTClass_TEDBLogManager @Self, TDelphiClass AClass)
+		public static bool InheritsFrom(ki @Self, TDelphiClass AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
 
 		[TMethod(4u)]
-		public static System.Reflection.MemberInfo MethodAddress(@TTClass_TEDBLogManager @Self, [In] string AName)
+		public static System.Reflection.MemberInfo MethodAddress(ki @Self, [In] string AName)
 		{
 			return TObjectHelper.MethodAddress(Self, AName);
 		}
 
 		[TMethod(4u)]
-		public static string MethodName(@TTClass_TEDBLogManager @Self, System.Reflection.MemberInfo ACode)
+		public static string MethodName(ki @Self, System.Reflection.MemberInfo ACode)
 		{
 			return TObjectHelper.MethodName(Self, ACode);
 		}
@@ -1094,15 +1094,25 @@ namespace Evberel.TelriTia.Data.Engine
 
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class @TTClass_TEDBLogManager : TDelphiClass
+		public class ki : TDelphiClass
 		{
-			public static Evberel.TelriTia.Data.Engine.TEDBLogManager.@TTClass_TEDBLogManager @Self = new Evberel.TelriTia.Data.Engine.TEDBLogManager.@TTClass_TEDBLogManager();
-			public @TTClass_TEDBLogManager()
+			public static Evberel.TelriTia.Data.Engine.TEDBLogManager.ki agw = new Evberel.TelriTia.Data.Engine.TEDBLogManager.ki();
+			public ki()
 			{
 				FInstanceTypeHandle = typeof(Evberel.TelriTia.Data.Engine.TEDBLogManager).TypeHandle;
 			}
 
 			public virtual object Create(TEDBLog LogToManage, TEDBLockManager LockManagerToUse, TEDBFileManager FileManagerToUse)
+			{
+				object Result = new Evberel.TelriTia.Data.Engine.TEDBLogManager(LogToManage, LockManagerToUse, FileManagerToUse);
+				return Result;
+			}
+
+			/// <summary>
+			/// Class-reference constructor of a log manager that belongs to a local session
+			/// manager; the base manager has no session, so it is created without one.
+			/// </summary>
+			public virtual object xg(TEDBLog LogToManage, TEDBLockManager LockManagerToUse, TEDBFileManager FileManagerToUse, TEDBLocalSessionManager SessionManagerToUse)
 			{
 				object Result = new Evberel.TelriTia.Data.Engine.TEDBLogManager(LogToManage, LockManagerToUse, FileManagerToUse);
 				return Result;

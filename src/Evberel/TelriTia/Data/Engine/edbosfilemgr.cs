@@ -705,6 +705,12 @@ namespace Evberel.TelriTia.Data.Engine
 
             public override Object xg(TEDBEnvironment EnvironmentToUse) { Object result = new TEDBOSFileManager(EnvironmentToUse); return result; }
 
+            /// <summary>
+            /// Class-reference constructor of the engine's file managers, which also take the engine
+            /// manager; null for this plain manager.
+            /// </summary>
+            public virtual Object xg(TEDBEnvironment EnvironmentToUse, TEDBEngineManager EngineManagerToUse) { Object result = null; return result; }
+
             static MetaTEDBOSFileManager()
             {
                 Instance = new TEDBOSFileManager.MetaTEDBOSFileManager();

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Delphi.System;
-using Borland.Vcl;
 using Evberel.TelriTia.Data.Engine.Units;
 
 namespace Evberel.TelriTia.Data.Engine

@@ -965,7 +965,7 @@ namespace Evberel.TelriTia.Data.Engine
         FClassParent = TEDBMemoryStream.cy.zp;
       }
 
-      public override object xg(TEDBStaticRowValue Owner)
+      public virtual object xg(TEDBStaticRowValue Owner)
       {
         object Result = new TEDBStaticRowValueBlobMemoryStream(Owner);
 

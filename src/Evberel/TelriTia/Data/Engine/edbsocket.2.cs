@@ -690,7 +690,7 @@ public class TEDBServerSocketWrapper : TEDBSocketWrapper
 
   [ComVisible(false)]
   [CLSCompliant(false)]
-  public class MetaClass : TEDBSocketWrapper.kq
+  public class MetaClass : TEDBSocketWrapper.TEDBSocketWrapperClass
   {
     public static MetaClass ClassRef;
 
@@ -698,7 +698,7 @@ public class TEDBServerSocketWrapper : TEDBSocketWrapper
     public MetaClass()
     {
       FInstanceTypeHandle = typeof(TEDBServerSocketWrapper).TypeHandle;
-      FClassParent = TEDBSocketWrapper.kq.ahe;
+      FClassParent = TEDBSocketWrapper.TEDBSocketWrapperClass.Instance;
     }
 
 

@@ -233,6 +233,38 @@ namespace Evberel.TelriTia.Data.Engine
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Evberel.TelriTia.Data.Engine.Units.edbsocket).TypeHandle);
         }
 
+        /// <summary>
+        /// Class reference of the client thread; the server's thread class derives its own from it
+        /// and overrides the constructor that takes the server engine manager.
+        /// </summary>
+        [System.CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
+        public class kz : TEDBThread.kw
+        {
+            public static kz ahn;
+
+            public kz()
+            {
+                FInstanceTypeHandle = typeof(TEDBServerClientThread).TypeHandle;
+                FClassParent = TEDBThread.kw.ahk;
+            }
+
+            static kz()
+            {
+                ahn = new kz();
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBServerClientThread).TypeHandle);
+            }
+
+            /// <summary>
+            /// Class-reference constructor of the server's client thread, which takes the server
+            /// engine manager; null for this plain thread.
+            /// </summary>
+            public virtual object xg(TEDBServerEngineManager Owner)
+            {
+                object Result = null;
+                return Result;
+            }
+        }
+
         #endregion
 
     }

@@ -794,6 +794,16 @@ namespace Evberel.TelriTia.Data.Engine {
 				object Result = new TEDBSocketWrapper(ASocket);
 				return Result;
 			}
+
+			/// <summary>
+			/// Class-reference constructor of a server client wrapper, which also takes its server
+			/// wrapper; null for this plain wrapper.
+			/// </summary>
+			public virtual object xg(Socket Socket, TEDBServerSocketWrapper ServerSocketWrapper)
+			{
+				object Result = null;
+				return Result;
+			}
 		}
         #endregion
 

@@ -11,6 +11,17 @@ using System.Runtime.InteropServices;
 
 namespace Evberel.TelriTia.Data.Engine
 {
+	/// <summary>
+	/// Values of TEDBStoreFile.FileType, an int: a file that is neither a backup nor an updates
+	/// file, a backup (with the catalog fields), or an updates file.
+	/// </summary>
+	public static class TEDBFileItemType
+	{
+		public const int fiInvalid = 0;
+		public const int fiBackup = 1;
+		public const int fiUpdate = 2;
+	}
+
 	[Borland.Delphi.TUnitName("Evberel.TelriTia.Data.Engine.edbstoremgr")]
 	public class TEDBStoreFile
 	{
@@ -953,7 +964,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// <summary>
 		/// Refills FilesList with the files matching the given mask, which defaults to all files.
 		/// </summary>
-		public abstract void RefreshFiles([In][DefaultParameterValue("*.*")] string FilesToList);
+		public abstract void RefreshFiles([In]string FilesToList = "*.*");
 
 		/// <summary>
 		/// Reads follow Begin, then repeated ReadFile calls, then End or Cancel. The returned value
@@ -1032,7 +1043,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// The base class only sets the flag. Overrides that open a real store are expected to call
 		/// this so Opened stays accurate.
 		/// </summary>
-		public virtual void Open([DefaultParameterValue(TEDBLockType.ltNone)] TEDBLockType StoreLockType)
+		public virtual void Open(TEDBLockType StoreLockType = TEDBLockType.ltNone)
 		{
 			this.FOpened = true;
 		}
@@ -1040,7 +1051,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// <summary>
 		/// The base class only clears the flag, whatever ForceClose is.
 		/// </summary>
-		public virtual void Close([DefaultParameterValue(false)] bool ForceClose)
+		public virtual void Close(bool ForceClose = false)
 		{
 			this.FOpened = false;
 		}

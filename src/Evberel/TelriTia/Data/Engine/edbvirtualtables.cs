@@ -70,23 +70,23 @@ namespace Evberel.TelriTia.Data.Engine
 
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public class MetaTEDBVirtualTables : eo
+		public class fm : eo
 		{
-			public static MetaTEDBVirtualTables Instance;
+			public static fm acc;
 
-			public MetaTEDBVirtualTables()
+			public fm()
 			{
 				FInstanceTypeHandle = typeof(TEDBVirtualTables).TypeHandle;
 				FClassParent = eo.abe;
 			}
 
 			/// <summary>
-			/// Builds the single shared Instance and then runs the collection's own class
-			/// constructor, so the edbconfig unit is set up as well.
+			/// Builds the single shared acc and then runs the collection's own class constructor,
+			/// so the edbconfig unit is set up as well.
 			/// </summary>
-			static MetaTEDBVirtualTables()
+			static fm()
 			{
-				Instance = new MetaTEDBVirtualTables();
+				acc = new fm();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBVirtualTables).TypeHandle);
 			}
 
@@ -374,6 +374,23 @@ namespace Evberel.TelriTia.Data.Engine
 				object result;
 				result = new TEDBBaseTables(OwnerConfig, OwnerCatalog);
 				return result;
+			}
+		}
+
+		/// <summary>
+		/// The class reference above under the short name and shared instance that the classes
+		/// derived from it use.
+		/// </summary>
+		[System.CLSCompliant(false)]
+		[System.Runtime.InteropServices.ComVisible(false)]
+		public class fn : TEDBBaseTables.MetaTEDBBaseTables
+		{
+			public static TEDBBaseTables.fn acd;
+
+			static fn()
+			{
+				acd = new TEDBBaseTables.fn();
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TEDBBaseTables).TypeHandle);
 			}
 		}
 	}

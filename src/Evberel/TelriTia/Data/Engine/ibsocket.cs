@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
 using Borland.Delphi;
-using Borland.Delphi.System;
 
 using Evberel.TelriTia.Data.Engine.Units;
 
@@ -40,6 +39,12 @@ namespace   Evberel.TelriTia.Data.Engine
             /// client metaclass overrides this method to build a real instance.
             /// </summary>
             public virtual object CreateInstance() { object result; result = null; return result;
+            }
+            /// <summary>
+            /// Class-reference constructor of the server socket, which takes an owner; null for the
+            /// abstract socket.
+            /// </summary>
+            public virtual object xg(object AOwner) { object result; result = null; return result;
             }
         }
 

@@ -45,8 +45,8 @@ public class TEDBTriggerExpr : TEDBCatalogExpr
 		TEDBExprValidater Validater = Catalog.Config.Validater;
 		Validater.Initialize(this);
 		// A trigger condition must evaluate to a Boolean.
-		Validater.RequiredDataType = TEDBDataType.ddBoolean;
-		Validater.RequiredSubType = TEDBSubType.sdNotApplicable;
+		Validater.RequiredDataType = EDBDataType.dtBoolean;
+		Validater.RequiredSubType = TEDBDataSubType.stNone;
 		Validater.Validate();
 	}
 	
@@ -164,9 +164,9 @@ public class TEDBTriggerRoutine : TEDBCatalogRoutine
 		// stay ahead of the action-time check.
 		if ((Parent is TEDBTrigger) && ((Parent as TEDBTrigger)).RoutineVersion < 2.04)
 		{
-			// Only BEFORE RETURN triggers may use exception handling and retry. Every other action
+			// Only ERROR triggers may use exception handling and retry. Every other action
 			// time is parsed without them.
-			if (((Parent as TEDBTrigger)).ActionTime == TEDBTriggerActionTime.taBEFORERETURN)
+			if (((Parent as TEDBTrigger)).ActionTime == TEDBTriggerActionTime.tatError)
 			{
 				result = Parser.ParseTriggerRoutine(TEDBParseOptions.poNoParameters | TEDBParseOptions.poAllowExceptionHandling | TEDBParseOptions.poAllowSchemaQualifier | TEDBParseOptions.poAllowTableQualifier | TEDBParseOptions.poCheckEndRoutine | TEDBParseOptions.poAllowRetry | TEDBParseOptions.poConvertDynamic);
 			}
@@ -177,7 +177,7 @@ public class TEDBTriggerRoutine : TEDBCatalogRoutine
 		}
 		else
 		{
-			if (((Parent as TEDBTrigger)).ActionTime == TEDBTriggerActionTime.taBEFORERETURN)
+			if (((Parent as TEDBTrigger)).ActionTime == TEDBTriggerActionTime.tatError)
 			{
 				result = Parser.ParseTriggerRoutine(TEDBParseOptions.poNoParameters | TEDBParseOptions.poAllowExceptionHandling | TEDBParseOptions.poAllowSchemaQualifier | TEDBParseOptions.poAllowTableQualifier | TEDBParseOptions.poCheckEndRoutine | TEDBParseOptions.poAllowRetry);
 			}

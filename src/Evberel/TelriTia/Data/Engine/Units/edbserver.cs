@@ -1,7 +1,4 @@
 using Borland.Delphi;
-using Borland.Delphi.Classes;
-using Borland.Delphi.Data;
-using Borland.Delphi.System;
 
 using System.Runtime.CompilerServices;
 namespace Evberel.TelriTia.Data.Engine.Units

@@ -3,7 +3,6 @@ namespace Evberel.TelriTia.Data.Engine.Units {
 using System.Runtime.CompilerServices;
 using Borland.Delphi.Units;
 using Borland.Delphi;
-using Borland.Vcl.Units;
 public sealed class edbstmtmgr
 {
 	static edbstmtmgr()
