@@ -1020,7 +1020,7 @@ namespace Evberel.TelriTia.Data.Engine
 		protected internal virtual void Initialize()
 		{
 			FileExtension = GetFileExtension();
-			FVersion = FTableManager.Table.Version;
+			FVersion = unchecked((int)FTableManager.Table.CheckSum);
 			FSignatureDigest.Assign(SessionManager.Settings.SignatureDigest);
 			FEncrypted = FTableManager.Table.Encrypted;
 			FPasswordDigest.Assign(SessionManager.Settings.EncryptionPasswordDigest);
@@ -1063,7 +1063,7 @@ namespace Evberel.TelriTia.Data.Engine
 		{
 			bool result = default(bool);
 			result = true;
-			if (FVersion != FTableManager.Table.Version)
+			if (FVersion != unchecked((int)FTableManager.Table.CheckSum))
 			{
 				result = false;
 			}
@@ -1103,7 +1103,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// </summary>
 		protected internal virtual void WriteHeader([DefaultParameterValue(true)] [In] bool IncCounter)
 		{
-			FVersion = FTableManager.Table.Version;
+			FVersion = unchecked((int)FTableManager.Table.CheckSum);
 			if (IncCounter)
 			{
 				FUpdateCounter = edbmath.WrapIncInteger(FUpdateCounter, 1);
@@ -1975,6 +1975,21 @@ namespace Evberel.TelriTia.Data.Engine
 			{
 				int result = 0;
 				result = GetBufferSize();
+				return result;
+			}
+		}
+
+		/// <summary>
+		/// The size of the memory stream of a buffer, which can be larger than the part of it
+		/// that is read from and written to the file (BufferSize).
+		/// </summary>
+		[Browsable(false)]
+		public int BufferStreamSize
+		{
+			get
+			{
+				int result = 0;
+				result = GetBufferStreamSize();
 				return result;
 			}
 		}

@@ -162,6 +162,11 @@ namespace Evberel.TelriTia.Data.Engine
 			// A row must pass the base checks first. The cursor's own RowValid is consulted only
 			// for rows that survive them.
 			Result = base.RowValid(ExistingRowNumber, Direction, ref StopScanning);
+			// A deleted row (status 1) is never a position the cursor can stand on.
+			if (Result && Row.Number == ExistingRowNumber && Row.Status == 1)
+			{
+				Result = false;
+			}
 			if (Result)
 			{
 				Result = FCursor.RowValid(ExistingRowNumber);
@@ -723,6 +728,17 @@ namespace Evberel.TelriTia.Data.Engine
 			}
 			
 			public virtual System.Object xg(TEDBLocalCursor OwnerCursor)
+			{
+				System.Object tempPt;
+				tempPt = null;
+				return tempPt;
+			}
+			
+			/// <summary>
+			/// Class reference factory of the filters that evaluate an expression in a context;
+			/// the class is abstract, so only descendants create instances.
+			/// </summary>
+			public virtual System.Object xg(TEDBLocalCursor OwnerCursor, TEDBEvaluatorContext ContextToUse)
 			{
 				System.Object tempPt;
 				tempPt = null;

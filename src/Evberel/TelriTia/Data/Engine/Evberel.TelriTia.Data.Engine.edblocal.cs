@@ -332,7 +332,7 @@ public class TEDBTableFileBuffer : IDisposable
   {
     if (UseCount > 0 || Modified || FReadFlag)
     {
-      Stream.Seek(FTableFileManager.BufferSize, TEDBStreamOrigin.soCurrent);
+      Stream.Seek(FTableFileManager.BufferSize, TEDBStreamOrigin.orCurrent);
       // The read flag suppresses a single read only and is cleared once that read has been
       // skipped.
       if (FReadFlag)

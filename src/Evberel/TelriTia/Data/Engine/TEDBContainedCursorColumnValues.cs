@@ -58,7 +58,7 @@ public class TEDBContainedCursorColumnValues : TEDBValues
 		}
 		static MetaTEDBContainedCursorColumnValues(){Instance = new MetaTEDBContainedCursorColumnValues();System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Evberel.TelriTia.Data.Engine.TEDBContainedCursorColumnValues).TypeHandle);
 		}
-		public override object xg(TEDBCursorColumns OwnerCursorColumns)
+		public virtual object xg(TEDBCursorColumns OwnerCursorColumns)
 		{
 			object Result;
 			Result = new TEDBContainedCursorColumnValues(OwnerCursorColumns);

@@ -374,7 +374,7 @@ namespace Evberel.TelriTia.Data.Engine
               case Evberel.TelriTia.Data.Engine.TEDBTokenOperator.toMIN:
               case Evberel.TelriTia.Data.Engine.TEDBTokenOperator.toSTDDEV:
               case Evberel.TelriTia.Data.Engine.TEDBTokenOperator.toSUM:
-              case Evberel.TelriTia.Data.Engine.TEDBTokenOperator.toVARIANCE:
+              case Evberel.TelriTia.Data.Engine.TEDBTokenOperator.toSUMSQUARE:
                 Token.Value = new Evberel.TelriTia.Data.Engine.TEDBAggregateFunctionReferenceValue(this, this.CharacterSet, Token);
                 break;
               default:

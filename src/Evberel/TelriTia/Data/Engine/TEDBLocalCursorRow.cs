@@ -104,10 +104,13 @@ namespace Evberel.TelriTia.Data.Engine
             LoadBlobStreams(Stream);
             }
 
-        public override void Load(TEDBMemoryStream Stream, bool StreamModified)
+        public override void Load(TEDBMemoryStream Stream, bool StreamModified, bool StreamBlobs)
             {
-            base .Load(Stream, StreamModified);
-            LoadBlobStreams(Stream);
+            base .Load(Stream, StreamModified, false);
+            if (StreamBlobs)
+                {
+                LoadBlobStreams(Stream);
+                }
             }
 
         static TEDBLocalCursorRow()
@@ -115,7 +118,7 @@ namespace Evberel.TelriTia.Data.Engine
             }
 
         public TEDBLocalCursorRow(TEDBCursor Owner)
-            : base(Owner)
+            : base(Owner, true)
             {
             }
 
@@ -123,16 +126,16 @@ namespace Evberel.TelriTia.Data.Engine
 
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class MetaClass : TEDBCursorRow.iv
+        public class MetaClass : TEDBCursorRow.MetaTEDBCursorRow
             {
             #region Metadata
 
-            public static MetaClass Instance;
+            public static new MetaClass Instance;
 
             public MetaClass()
                 {
                 FInstanceTypeHandle = typeof(TEDBLocalCursorRow).TypeHandle;
-                FClassParent = TEDBCursorRow.iv.adv;
+                FClassParent = TEDBCursorRow.MetaTEDBCursorRow.Instance;
                 }
 
             static MetaClass()
@@ -144,7 +147,7 @@ namespace Evberel.TelriTia.Data.Engine
 
             #region ClassComposite
 
-            public override object vk(TEDBCursor Owner)
+            public override object xg(TEDBCursor Owner, bool CreateComputedColumns = true)
                 {
                 object result = new TEDBLocalCursorRow(Owner);
                 return result;

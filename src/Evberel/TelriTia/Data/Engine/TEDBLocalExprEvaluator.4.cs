@@ -50,6 +50,41 @@ namespace Evberel.TelriTia.Data.Engine
         }
 
         /// <summary>
+        /// The job and its definition token, handed by ref to SetJobDays and SetJobMonths while
+        /// EvaluateJob applies a run type.
+        /// </summary>
+        internal struct ai
+        {
+          public TEDBJob Job;
+          public TEDBExprToken Token;
+        }
+
+        /// <summary>
+        /// Run types that repeat within a day or over days take both the days of the week (slot
+        /// 6) and the months (slot 9) from the token.
+        /// </summary>
+        private static void SetJobTimes(TEDBJob Job, TEDBExprToken Token)
+        {
+          ai Params = new ai();
+          Params.Job = Job;
+          Params.Token = Token;
+          SetJobDays(ref Params);
+          SetJobMonths(ref Params);
+        }
+
+        /// <summary>
+        /// A monthly job names its day of the month itself, so only the months (slot 9) are
+        /// taken from the token.
+        /// </summary>
+        private static void SetJobDayOfPeriod(TEDBJob Job, TEDBExprToken Token)
+        {
+          ai Params = new ai();
+          Params.Job = Job;
+          Params.Token = Token;
+          SetJobMonths(ref Params);
+        }
+
+        /// <summary>
         /// Slot 6 holds up to seven day flags, and the Job indexes run from 1 to 7. A null slot
         /// means every day.
         /// </summary>

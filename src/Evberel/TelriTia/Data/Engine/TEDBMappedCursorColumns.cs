@@ -65,7 +65,7 @@ namespace Evberel.TelriTia.Data.Engine
 		/// <summary>
 		/// Writes a count followed by each column's position in the cursor's column list.
 		/// </summary>
-		public override void Save(TEDBMemoryStream Stream)
+		public override void Save(TEDBMemoryStream Stream, bool CRCOnly = false)
 		{
 			Stream.WriteInteger(this.Count);
 			int I = 0;

@@ -4010,26 +4010,26 @@ namespace Evberel.TelriTia.Data.Engine
       }
 
       [ComVisible(false), CLSCompliant(false)]
-      public class TEDBQueryManagerClass : TEDBExecutionManager.TEDBExecutionManagerClass
+      public class oe : TEDBExecutionManager.of
       {
-         public static TEDBQueryManagerClass EDBQueryManagerClass;
+         public static oe aks;
 
-         public TEDBQueryManagerClass()
+         public oe()
          {
             this.FInstanceTypeHandle = typeof(TEDBQueryManager).TypeHandle;
 
-            this.FClassParent = TEDBExecutionManager.TEDBExecutionManagerClass.EDBExecutionManagerClass;
+            this.FClassParent = TEDBExecutionManager.of.akt;
          }
 
-         static TEDBQueryManagerClass()
+         static oe()
          {
-            EDBQueryManagerClass = new TEDBQueryManagerClass();
+            aks = new oe();
             // Running the class constructor of TEDBQueryManager ensures its static state is ready
             // before instances are created through this metaclass.
             RuntimeHelpers.RunClassConstructor(typeof(TEDBQueryManager).TypeHandle);
          }
 
-         public override object NewInstance(TEDBLocalExprEvaluator EvaluatorToUse, TEDBExprToken TokensToUse)
+         public override object xg(TEDBLocalExprEvaluator EvaluatorToUse, TEDBExprToken TokensToUse)
          {
             object Result = new TEDBQueryManager(EvaluatorToUse, TokensToUse);
 

@@ -172,14 +172,14 @@ namespace Evberel.TelriTia.Data.Engine
 		
 		public void IncVersion()
 		{
-			FVersion = edbmath.WrapIncInteger(ref FVersion, 1);
+			FVersion = edbmath.WrapIncInteger(FVersion, 1);
 			Modified = true;
 		}
 
 		
 		public void IncUpdateCounter()
 		{
-			FUpdateCounter = edbmath.WrapIncInteger(ref FUpdateCounter, 1);
+			FUpdateCounter = edbmath.WrapIncInteger(FUpdateCounter, 1);
 			Modified = true;
 		}
 

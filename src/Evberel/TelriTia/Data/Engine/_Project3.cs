@@ -187,7 +187,7 @@ namespace Evberel.TelriTia.Data.Engine
 
 			#region Methods
 
-			public override object Create(int CharacterSetToUse, bool UseStandardNullBehavior = true)
+			public override object xg(int CharacterSetToUse, bool UseStandardNullBehavior = true)
 			{
 				object result = new TEDBRemoteExprEvaluator(CharacterSetToUse, UseStandardNullBehavior);
 				return result;

@@ -561,13 +561,13 @@ public class TEDBCursorKeyValues : TEDBKeyValues
 	static TEDBCursorKeyValues(){System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Evberel.TelriTia.Data.Engine.Units.edbcursor).TypeHandle);}
 	[System.Runtime.InteropServices.ComVisible(false)]
 	[System.CLSCompliant(false)]
-	public class MetaTEDBCursorKeyValues : Evberel.TelriTia.Data.Engine.TEDBKeyValues.MetaTEDBKeyValues
+	public class MetaTEDBCursorKeyValues : Evberel.TelriTia.Data.Engine.TEDBKeyValues.jp
 	{
 		new public static Evberel.TelriTia.Data.Engine.TEDBCursorKeyValues.MetaTEDBCursorKeyValues Instance;
 		public MetaTEDBCursorKeyValues() : base()
 		{
 			FInstanceTypeHandle = typeof(Evberel.TelriTia.Data.Engine.TEDBCursorKeyValues).TypeHandle;
-			FClassParent = Evberel.TelriTia.Data.Engine.TEDBKeyValues.MetaTEDBKeyValues.Instance;
+			FClassParent = Evberel.TelriTia.Data.Engine.TEDBKeyValues.jp.agd;
 		}
 		static MetaTEDBCursorKeyValues(){Instance = new MetaTEDBCursorKeyValues();System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Evberel.TelriTia.Data.Engine.TEDBCursorKeyValues).TypeHandle);
 		}

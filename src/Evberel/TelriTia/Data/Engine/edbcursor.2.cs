@@ -133,7 +133,7 @@ namespace Evberel.TelriTia.Data.Engine
 			/// Factory used through the class reference so callers can build the right subclass for
 			/// a given cursor.
 			/// </summary>
-			public override object xg(TEDBCursor OwnerCursor)
+			public virtual object xg(TEDBCursor OwnerCursor)
 			{
 				object result = new TEDBContainedCursorKeyValues(OwnerCursor);
 				return result;

@@ -4503,7 +4503,7 @@ namespace Evberel.TelriTia.Data.Engine
 
 			public static dx aan;
 
-			public virtual object Create(int CharacterSetToUse,
+			public virtual object xg(int CharacterSetToUse,
 				[DefaultParameterValue(true)]
 				bool UseStandardNullBehavior)
 			{

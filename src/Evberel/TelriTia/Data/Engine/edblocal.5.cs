@@ -229,7 +229,7 @@ namespace Evberel.TelriTia.Data.Engine
         public new class os : Evberel.TelriTia.Data.Engine.TEDBKeyValues.jp
         {
             public static Evberel.TelriTia.Data.Engine.TEDBIndexKeyValues.os ale;
-            public override System.Object xg(int CharacterSetToUse, TEDBIndex Owner)
+            public virtual System.Object xg(int CharacterSetToUse, TEDBIndex Owner)
             {
                 System.Object result= null;
                 result = new TEDBIndexKeyValues(CharacterSetToUse, Owner);
@@ -731,7 +731,7 @@ namespace Evberel.TelriTia.Data.Engine
         public new class ov : Evberel.TelriTia.Data.Engine.TEDBQueryManager.oe
         {
             public static Evberel.TelriTia.Data.Engine.TEDBViewQueryManager.ov alh;
-            public override System.Object xg(TEDBViewManager OwnerViewManager)
+            public virtual System.Object xg(TEDBViewManager OwnerViewManager)
             {
                 System.Object result= null;
                 result = new TEDBViewQueryManager(OwnerViewManager);

@@ -579,7 +579,7 @@ namespace Evberel.TelriTia.Data.Engine
         FClassParent = TEDBReferenceValue.mz.ajn;
       }
 
-      public override object xg(int CharacterSetToUse, TEDBExprToken Token)
+      public virtual object xg(int CharacterSetToUse, TEDBExprToken Token)
       {
         object Result = new TEDBRowVariableValue(CharacterSetToUse, Token);
         return Result;

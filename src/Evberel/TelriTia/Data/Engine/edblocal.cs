@@ -622,7 +622,7 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 					// & and | bind tighter than &&/||. This reads as loaded && catalog-loaded &&
 					// (AlwaysLoadTable or ManualRefresh).
 					if ((FTable.TableLoaded) && (!FTable.NonCatalogTableLoad) && (FTable.AlwaysLoadTable) | (ManualRefresh)) {
-						if (FTable.TableLoadClass == TEDBLogEvents.Meta.Instance) {
+						if (FTable.TableLoadClass == TEDBLogEvents.ConfigObjectFactory.Instance) {
 							TEDBLogManager LogManager;
 							LogManager = SessionManager.LogManager;
 							// The empty BeginRead/EndRead pair makes the manager bring its state

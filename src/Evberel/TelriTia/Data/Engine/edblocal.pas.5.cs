@@ -559,19 +559,19 @@ namespace Evberel.TelriTia.Data.Engine
 		
 		[ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public class MetaClass
+		public class qg
 			: TEDBReferenceValue.mz
 		{
 			
-			public static MetaClass Instance = new MetaClass();
+			public static qg ams = new qg();
 			
-			public MetaClass()
+			public qg()
 			{
 				FInstanceTypeHandle = typeof(TEDBQueryManagerValue).TypeHandle;
 				FClassParent = TEDBReferenceValue.mz.ajn;
 			}
 
-            static MetaClass()
+            static qg()
             {
                 RuntimeHelpers.RunClassConstructor(typeof(TEDBQueryManagerValue).TypeHandle);
             }

@@ -600,7 +600,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				Instance = new MetaClass(  );
 			}
 
-			public override Object xg( int CharacterSetToUse, TEDBIndex Owner ) {
+			public virtual Object xg( int CharacterSetToUse, TEDBIndex Owner ) {
 				object Result;
 				
 				Result = new TEDBIndexKey( CharacterSetToUse, Owner);
@@ -954,7 +954,7 @@ namespace Evberel.TelriTia.Data.Engine {
 				Instance = new MetaClass(  );
 			}
 
-			public override Object xg( TEDBIndexKey Owner, int BindPosition, int BindOffset ) {
+			public virtual Object xg( TEDBIndexKey Owner, int BindPosition, int BindOffset ) {
 				object Result;
 				
 				Result = new TEDBIndexKeyValue( Owner, BindPosition, BindOffset );

@@ -1,0 +1,178 @@
+/* Replacement of the Windows kernel32 file calls that the engine's operating system file layer
+ * (Units/edbosfilemgr.cs) makes, for running under Mono on Linux: files are opened, read, written,
+ * sized, flushed and byte-range locked through POSIX calls. Share modes become whole-file flock
+ * locks and LockFile ranges become open-file-description locks, both held per handle as on
+ * Windows. Failures set errno to the Windows error code, which Mono hands to GetLastWin32Error. */
+#define _GNU_SOURCE
+#include <errno.h>
+#include <fcntl.h>
+#include <stdint.h>
+#include <stdlib.h>
+#include <string.h>
+#include <sys/file.h>
+#include <sys/types.h>
+#include <unistd.h>
+
+#define INVALID_HANDLE ((intptr_t)-1)
+#define GENERIC_READ 0x80000000u
+#define GENERIC_WRITE 0x40000000u
+
+static int win_error(int e)
+{
+	switch (e) {
+	case ENOENT: return 2;           /* ERROR_FILE_NOT_FOUND */
+	case ENOTDIR: return 3;          /* ERROR_PATH_NOT_FOUND */
+	case EMFILE: case ENFILE: return 4;
+	case EACCES: case EPERM: case EROFS: return 5;
+	case EBADF: return 6;
+	case EEXIST: return 80;          /* ERROR_FILE_EXISTS */
+	case ENOSPC: return 112;         /* ERROR_DISK_FULL */
+	default: return 31;              /* ERROR_GEN_FAILURE */
+	}
+}
+
+static int fail(int code)
+{
+	errno = code;
+	return 0;
+}
+
+/* The path arrives as UTF-16 (CharSet.Unicode); it is turned into UTF-8 for open(). */
+static char *utf8_path(const uint16_t *s)
+{
+	size_t n = 0, o = 0;
+	while (s[n]) n++;
+	char *r = malloc(n * 3 + 1);
+	for (size_t i = 0; i < n; i++) {
+		uint32_t c = s[i];
+		if (c >= 0xD800 && c < 0xDC00 && i + 1 < n)
+			c = 0x10000 + ((c - 0xD800) << 10) + (s[++i] - 0xDC00);
+		if (c < 0x80) r[o++] = (char)c;
+		else if (c < 0x800) { r[o++] = 0xC0 | (c >> 6); r[o++] = 0x80 | (c & 0x3F); }
+		else if (c < 0x10000) { r[o++] = 0xE0 | (c >> 12); r[o++] = 0x80 | ((c >> 6) & 0x3F); r[o++] = 0x80 | (c & 0x3F); }
+		else { r[o++] = 0xF0 | (c >> 18); r[o++] = 0x80 | ((c >> 12) & 0x3F); r[o++] = 0x80 | ((c >> 6) & 0x3F); r[o++] = 0x80 | (c & 0x3F); }
+	}
+	r[o] = 0;
+	return r;
+}
+
+intptr_t CreateFileW(const uint16_t *name, uint32_t access, uint32_t share, void *security,
+	uint32_t disposition, uint32_t flags, intptr_t template_file)
+{
+	int mode = (access & GENERIC_WRITE) ? ((access & GENERIC_READ) ? O_RDWR : O_WRONLY) : O_RDONLY;
+	switch (disposition) {
+	case 1: mode |= O_CREAT | O_EXCL; break;  /* CREATE_NEW */
+	case 2: case 4: mode |= O_CREAT; break;   /* CREATE_ALWAYS, OPEN_ALWAYS */
+	}
+	char *path = utf8_path(name);
+	int fd = open(path, mode | O_CLOEXEC, 0666);
+	free(path);
+	if (fd < 0) {
+		errno = win_error(errno);
+		return INVALID_HANDLE;
+	}
+	/* A share mode of 0 denies every other opener; any other share mode admits other sharers. */
+	if (flock(fd, (share == 0 ? LOCK_EX : LOCK_SH) | LOCK_NB) != 0) {
+		close(fd);
+		errno = 32;                      /* ERROR_SHARING_VIOLATION */
+		return INVALID_HANDLE;
+	}
+	if ((disposition == 2 || disposition == 5) && ftruncate(fd, 0) != 0) {
+		int e = win_error(errno);
+		close(fd);
+		errno = e;
+		return INVALID_HANDLE;
+	}
+	return fd;
+}
+
+intptr_t CreateFile(const uint16_t *name, uint32_t access, uint32_t share, void *security,
+	uint32_t disposition, uint32_t flags, intptr_t template_file)
+{
+	return CreateFileW(name, access, share, security, disposition, flags, template_file);
+}
+
+int ReadFile(intptr_t file, uint8_t *buffer, uint32_t count, uint32_t *done, void *overlapped)
+{
+	uint32_t total = 0;
+	while (total < count) {
+		ssize_t n = read((int)file, buffer + total, count - total);
+		if (n < 0 && errno == EINTR) continue;
+		if (n < 0) { *done = total; return fail(win_error(errno)); }
+		if (n == 0) break;
+		total += (uint32_t)n;
+	}
+	*done = total;
+	return 1;
+}
+
+int WriteFile(intptr_t file, const uint8_t *buffer, uint32_t count, uint32_t *done, void *overlapped)
+{
+	uint32_t total = 0;
+	while (total < count) {
+		ssize_t n = write((int)file, buffer + total, count - total);
+		if (n < 0 && errno == EINTR) continue;
+		if (n < 0) { *done = total; return fail(win_error(errno)); }
+		total += (uint32_t)n;
+	}
+	*done = total;
+	return 1;
+}
+
+/* Moves the file pointer; the high half of the distance comes in and the high half of the new
+ * position goes out through distance_high when it is given. Returns the low half, or 0xFFFFFFFF. */
+uint32_t SetFilePointer(intptr_t file, int32_t distance, int32_t *distance_high, uint32_t method)
+{
+	int64_t offset = distance_high ? (((int64_t)*distance_high) << 32) | (uint32_t)distance : distance;
+	off_t pos = lseek((int)file, offset, method == 0 ? SEEK_SET : method == 1 ? SEEK_CUR : SEEK_END);
+	if (pos < 0) {
+		errno = win_error(errno);
+		return 0xFFFFFFFFu;
+	}
+	if (distance_high) *distance_high = (int32_t)((int64_t)pos >> 32);
+	errno = 0;
+	return (uint32_t)pos;
+}
+
+int SetEndOfFile(intptr_t file)
+{
+	off_t pos = lseek((int)file, 0, SEEK_CUR);
+	if (pos < 0 || ftruncate((int)file, pos) != 0) return fail(win_error(errno));
+	return 1;
+}
+
+int FlushFileBuffers(intptr_t file)
+{
+	if (fsync((int)file) != 0) return fail(win_error(errno));
+	return 1;
+}
+
+static int lock_range(intptr_t file, short type, uint32_t off_low, uint32_t off_high,
+	uint32_t len_low, uint32_t len_high)
+{
+	struct flock fl;
+	memset(&fl, 0, sizeof fl);
+	fl.l_type = type;
+	fl.l_whence = SEEK_SET;
+	fl.l_start = (off_t)(((uint64_t)off_high << 32) | off_low);
+	fl.l_len = (off_t)(((uint64_t)len_high << 32) | len_low);
+	if (fcntl((int)file, F_OFD_SETLK, &fl) != 0)
+		return fail(errno == EAGAIN || errno == EACCES ? 33 : win_error(errno));  /* ERROR_LOCK_VIOLATION */
+	return 1;
+}
+
+int LockFile(intptr_t file, uint32_t off_low, uint32_t off_high, uint32_t len_low, uint32_t len_high)
+{
+	return lock_range(file, F_WRLCK, off_low, off_high, len_low, len_high);
+}
+
+int UnlockFile(intptr_t file, uint32_t off_low, uint32_t off_high, uint32_t len_low, uint32_t len_high)
+{
+	return lock_range(file, F_UNLCK, off_low, off_high, len_low, len_high);
+}
+
+int CloseHandle(intptr_t handle)
+{
+	if (close((int)handle) != 0) return fail(win_error(errno));
+	return 1;
+}
