@@ -37,7 +37,8 @@ static int fail(int code)
 	return 0;
 }
 
-/* The path arrives as UTF-16 (CharSet.Unicode); it is turned into UTF-8 for open(). */
+/* The path arrives as UTF-16 (CharSet.Unicode); it is turned into UTF-8 for open(), and a
+ * backslash separates folders as on Windows. */
 static char *utf8_path(const uint16_t *s)
 {
 	size_t n = 0, o = 0;
@@ -47,7 +48,8 @@ static char *utf8_path(const uint16_t *s)
 		uint32_t c = s[i];
 		if (c >= 0xD800 && c < 0xDC00 && i + 1 < n)
 			c = 0x10000 + ((c - 0xD800) << 10) + (s[++i] - 0xDC00);
-		if (c < 0x80) r[o++] = (char)c;
+		if (c == '\\') r[o++] = '/';
+		else if (c < 0x80) r[o++] = (char)c;
 		else if (c < 0x800) { r[o++] = 0xC0 | (c >> 6); r[o++] = 0x80 | (c & 0x3F); }
 		else if (c < 0x10000) { r[o++] = 0xE0 | (c >> 12); r[o++] = 0x80 | ((c >> 6) & 0x3F); r[o++] = 0x80 | (c & 0x3F); }
 		else { r[o++] = 0xF0 | (c >> 18); r[o++] = 0x80 | ((c >> 12) & 0x3F); r[o++] = 0x80 | ((c >> 6) & 0x3F); r[o++] = 0x80 | (c & 0x3F); }

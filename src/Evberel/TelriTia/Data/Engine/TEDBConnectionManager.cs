@@ -1030,8 +1030,8 @@ namespace Evberel.TelriTia.Data.Engine
 					LSessionManager.Login( edbconnmgr.GetStringAttribute( FAttributes, "UID", "" ), edbconnmgr.GetStringAttribute( FAttributes, "PWD", "" ) );
 					FReadOnly = edbconnmgr.GetBooleanAttribute( FAttributes, "READONLY", false );
 					// Only the name is recorded here; no database is opened until OpenDatabase is
-					// called.
-					FCurrentDatabaseName = edbconnmgr.GetStringAttribute( FAttributes, "DATABASE", "" );
+					// called. Without a DATABASE the session works in the configuration database.
+					FCurrentDatabaseName = edbconnmgr.GetStringAttribute( FAttributes, "DATABASE", "Configuration" );
 					// The state changes to connected only after login succeeds, so a failed login
 					// never leaves the object marked as connected.
 					FState = TEDBConnectionState.csConnected;

@@ -49,7 +49,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
         public static bool IsRelativePath(string Value)
         {
             bool result = true;
-            if (IsSame(Copy(Value, 1, 1), "\\") || IsSame(Copy(Value, 1, 1), "\\") || edbstring.StringPos(":\\", Value) != 0)
+            if (IsSame(Copy(Value, 1, 1), "\\") || IsSame(Copy(Value, 1, 1), "/") || edbstring.StringPos(":\\", Value) != 0)
             {
                 result = false;
             }
