@@ -1,5 +1,5 @@
 // Opens a local engine in a new folder, creates a database and a table, inserts rows with
-// parameters, reads them back and prints them.
+// parameters, reads them back and prints them, then reads them again in a new session.
 using System;
 using System.IO;
 using Evberel.TelriTia.Data;
@@ -31,12 +31,27 @@ class Program
 					insert.ExecuteNonQuery();
 				}
 			}
-			using (EDBCommand select = new EDBCommand("SELECT ID, Name, Price FROM Items ORDER BY ID", connection))
-			using (EDBDataReader reader = (EDBDataReader)select.ExecuteReader())
-			{
-				while (reader.Read())
-					Console.WriteLine("{0} {1} {2}", reader.GetInt32(0), reader.GetString(1), reader.GetDecimal(2));
-			}
+			Print(connection);
+		}
+		// A new session on the same folder sees the same database and rows.
+		using (EDBConnection connection = new EDBConnection(config + ";DATABASE=Shop"))
+		{
+			connection.Open();
+			Console.WriteLine("After reopening:");
+			Print(connection);
+		}
+		Directory.Delete(folder, true);
+	}
+
+	static void Print(EDBConnection connection)
+	{
+		using (EDBCommand select = new EDBCommand("SELECT ID, Name, Price FROM Items ORDER BY ID", connection))
+		using (EDBDataReader reader = (EDBDataReader)select.ExecuteReader())
+		{
+			Console.WriteLine("{0} ({1}), {2} ({3}), {4} ({5})", reader.GetName(0), reader.GetFieldType(0).Name,
+				reader.GetName(1), reader.GetFieldType(1).Name, reader.GetName(2), reader.GetFieldType(2).Name);
+			while (reader.Read())
+				Console.WriteLine("{0} {1} {2}", reader.GetInt32(0), reader.GetString(1), reader.GetDecimal(2));
 		}
 	}
 

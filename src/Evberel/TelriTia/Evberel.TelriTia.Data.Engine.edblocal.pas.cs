@@ -371,6 +371,7 @@ else SessionManagerA.ExecuteStatus(2, FScript, true, FElapsedTime, false, 0);
 				// ===========================================================================
 				public TEDBLocalScriptManager (TEDBLocalDatabaseManager DatabaseManagerToUse) {
 					FDatabaseManager = DatabaseManagerToUse;
+					FParamValues = CreateParamValues();
 					FDatabaseManager.SessionManager.ScriptManagers.AddObject(this, false);
 					FDatabaseManager.ScriptManagers.SetObject(this);
 					FScript = new TEDBDatabaseScript();

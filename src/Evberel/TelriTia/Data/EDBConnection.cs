@@ -1724,13 +1724,22 @@ namespace Evberel.TelriTia.Data
 			// Opening does nothing unless the connection is Closed, so a second Open on an open
 			// connection is a no-op.
 			if (_State == ConnectionState.Closed) {
-				{
+				try {
 					EDBConnectionManager Manager = _ConnectionManager;
 					// The connection string is parsed into the manager's attributes on every open,
 					// so a changed ConnectionString takes effect at the next Open.
 					Evberel.TelriTia.Data.Engine.Units.edbconnmgr.KeywordStringToAttributes(_ConnectionString, Manager.Attributes);
 					Manager.Connect();
 					Manager.OpenDatabase();
+				} catch (System.Exception E) {
+					// Same exception rule as InternalStartTransaction: aborts pass through
+					// unchanged, and anything else, a failed login for one, becomes an
+					// EDBException wrapping the original.
+					if (!(E is Evberel.TelriTia.Data.Engine.EEDBAbortException)) {
+						throw new EDBException(E.Message, E);
+					} else {
+						throw;
+					}
 				}
 				// Set only after Connect and OpenDatabase both return. If either throws, State
 				// stays Closed.

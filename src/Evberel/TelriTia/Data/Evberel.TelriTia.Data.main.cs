@@ -95,7 +95,7 @@ namespace Evberel.TelriTia.Data {
 			_CommandType = CommandType.Text;
 			_UpdatedRowSource = UpdateRowSource.None;
 			_IsAborted = false;
-			_ParamCheck = false;
+			_ParamCheck = true;
 			_Parameters = new EDBParameterCollection();
 			_RowReadSize = 1;
 			_DesignTimeVisible = true;
@@ -465,11 +465,12 @@ namespace Evberel.TelriTia.Data {
 					if (_CommandType == CommandType.Text) {
 						_CommandTextType = main.StatementTypeToCommandTextType(edbstring.SQLStatementType(_CommandText));
 						switch (_CommandTextType) {
+						case EDBCommandTextType.Select:
 						case EDBCommandTextType.SQLDML:
 						case EDBCommandTextType.SQLDDL:
 						case EDBCommandTextType.SQLDCL:
 						case EDBCommandTextType.SQLEXECUTEIMMEDIATE:
-								// For DML, DDL, DCL and EXECUTE IMMEDIATE, parsing starts at
+								// For SELECT, DML, DDL, DCL and EXECUTE IMMEDIATE, parsing starts at
 								// position 1 and stops at ';'. With ParamCheck on, each parameter
 								// found is passed to ParamFound and added to _Parameters.
 								istart = 1;

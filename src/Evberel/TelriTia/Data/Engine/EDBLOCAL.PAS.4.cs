@@ -162,8 +162,10 @@ namespace Evberel.TelriTia.Data.Engine
 			// A row must pass the base checks first. The cursor's own RowValid is consulted only
 			// for rows that survive them.
 			Result = base.RowValid(ExistingRowNumber, Direction, ref StopScanning);
-			// A deleted row (status 1) is never a position the cursor can stand on.
-			if (Result && Row.Number == ExistingRowNumber && Row.Status == 1)
+			// A deleted row (status 1) is never a position the cursor can stand on, except in a
+			// static cursor: its row set stays as it was, so a scan that deletes the current row
+			// goes on from that row to the next one.
+			if (Result && !FCursor.Static && Row.Number == ExistingRowNumber && Row.Status == 1)
 			{
 				Result = false;
 			}

@@ -547,6 +547,45 @@ GetActualHeaderSize() {
 	return Result;
 }
 
+protected internal override void
+Initialize() {
+	base.Initialize();
+	// One empty header per index of the table: no root page, no pages and no keys yet.
+	FIndexHeaders = new TEDBIndexHeader[TableManager.Table.Indexes.Count];
+}
+
+protected internal override void
+ReadHeader() {
+	base.ReadHeader();
+	// The index headers follow the base header, one per index in index order, in the field order
+	// of TEDBIndexHeader, as WriteHeader writes them.
+	TEDBMemoryStream Stream = HeaderStream;
+	FIndexHeaders = new TEDBIndexHeader[TableManager.Table.Indexes.Count];
+	for (int Counter = 0; Counter < FIndexHeaders.Length; Counter ++) {
+		FIndexHeaders[Counter].RootNumber = Stream.ReadInteger();
+		FIndexHeaders[Counter].InternalPages = Stream.ReadInteger();
+		FIndexHeaders[Counter].InternalKeys = Stream.ReadInteger();
+		FIndexHeaders[Counter].ExternalPages = Stream.ReadInteger();
+		FIndexHeaders[Counter].ExternalKeys = Stream.ReadInteger();
+	}
+}
+
+protected internal override void
+WriteHeader( [DefaultParameterValue(true)] bool IncCounter ) {
+	base.WriteHeader(IncCounter);
+	// The header holds one entry per index of the table: an index the table has gained since the
+	// headers were read starts empty, and the entry of a dropped index goes.
+	System.Array.Resize(ref FIndexHeaders, TableManager.Table.Indexes.Count);
+	TEDBMemoryStream Stream = HeaderStream;
+	for (int Counter = 0; Counter < FIndexHeaders.Length; Counter ++) {
+		Stream.WriteInteger(FIndexHeaders[Counter].RootNumber);
+		Stream.WriteInteger(FIndexHeaders[Counter].InternalPages);
+		Stream.WriteInteger(FIndexHeaders[Counter].InternalKeys);
+		Stream.WriteInteger(FIndexHeaders[Counter].ExternalPages);
+		Stream.WriteInteger(FIndexHeaders[Counter].ExternalKeys);
+	}
+}
+
 protected internal override int
 GetBufferSize() {
 	int Result = default(int);

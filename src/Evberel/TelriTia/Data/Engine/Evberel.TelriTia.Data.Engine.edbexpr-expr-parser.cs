@@ -86,8 +86,7 @@ namespace Evberel.TelriTia.Data.Engine {
                         break;
                     case '?':
                         // A dynamic parameter is only accepted when the caller passes
-                        // poAllowParameters. Callers clear that flag for every operand except the
-                        // first one in a chain.
+                        // poAllowParameters.
                         if ((ParseOptions & TEDBParseOptions.poAllowParameters) == 0) this.InvalidExpr("dynamic parameter references not allowed");
                         result = this.GetNewExprToken(TEDBTokenType.ttDYNPARAMREF, TEDBTokenOperator.toNONE);
                         this.NextToken();
@@ -95,10 +94,11 @@ namespace Evberel.TelriTia.Data.Engine {
                     case '(':
                         this.NextToken();
                         // Containment is kept inside nested parentheses, "((", but dropped for a
-                        // single level. Parameters and query parameters are never allowed inside
-                        // parentheses.
-                        if (this.CheckToken('(')) result = this.ParseOr(ParseOptions & ~TEDBParseOptions.poAllowParameters & ~TEDBParseOptions.poAllowQueryParameters);
-                        else result = this.ParseOr(ParseOptions & ~TEDBParseOptions.poAllowContains & ~TEDBParseOptions.poAllowParameters & ~TEDBParseOptions.poAllowQueryParameters);
+                        // single level. The columns wildcard and query parameters are never
+                        // allowed inside parentheses, and a forced row value applies to this
+                        // group only, not to the parentheses inside it.
+                        if (this.CheckToken('(')) result = this.ParseOr(ParseOptions & ~TEDBParseOptions.poAllowAllColumns & ~TEDBParseOptions.poAllowQueryParameters & ~TEDBParseOptions.poForceRowValues);
+                        else result = this.ParseOr(ParseOptions & ~TEDBParseOptions.poAllowContains & ~TEDBParseOptions.poAllowAllColumns & ~TEDBParseOptions.poAllowQueryParameters & ~TEDBParseOptions.poForceRowValues);
                         result.Parentheses = true;
                         // A comma after the first inner expression, or poForceRowValues, turns the
                         // group into a row value. The first expression becomes its first argument
@@ -112,7 +112,7 @@ namespace Evberel.TelriTia.Data.Engine {
                             rowValue.AddArgument(result);
                             result.Parentheses = false;
                             result = rowValue;
-                            while (this.SkipToken(',')) result.AddArgument(this.ParseOr(ParseOptions & ~TEDBParseOptions.poAllowContains & ~TEDBParseOptions.poAllowParameters & ~TEDBParseOptions.poAllowQueryParameters));
+                            while (this.SkipToken(',')) result.AddArgument(this.ParseOr(ParseOptions & ~TEDBParseOptions.poAllowContains & ~TEDBParseOptions.poAllowAllColumns & ~TEDBParseOptions.poAllowQueryParameters & ~TEDBParseOptions.poForceRowValues));
                         }
                         // The closing parenthesis is required whether or not a row value was
                         // built.
@@ -370,16 +370,16 @@ namespace Evberel.TelriTia.Data.Engine {
         }
 
         /// <summary>
-        /// A unary sign binds tighter than any binary operator. A sign disables parameters for its
-        /// operand.
+        /// A unary sign binds tighter than any binary operator. A sign disables the columns wildcard
+        /// for its operand.
         /// </summary>
         protected internal TEDBExprToken ParseUnary(TEDBParseOptions ParseOptions) {
             TEDBExprToken operand;
             TEDBExprToken result = null;
             try {
-                if (this.SkipToken('+')) result = this.ParseValue(ParseOptions & ~TEDBParseOptions.poAllowParameters);
+                if (this.SkipToken('+')) result = this.ParseValue(ParseOptions & ~TEDBParseOptions.poAllowAllColumns);
                 else if (this.SkipToken('-')) {
-                    result = this.ParseValue(ParseOptions & ~TEDBParseOptions.poAllowParameters);
+                    result = this.ParseValue(ParseOptions & ~TEDBParseOptions.poAllowAllColumns);
                     // A negated constant is folded into its text instead of getting a NEGATE node.
                     // An integer that no longer passes the integer check once the "-" is added is
                     // promoted to type 7.
@@ -425,7 +425,7 @@ namespace Evberel.TelriTia.Data.Engine {
                         // operand's type is not considered here.
                         result.DataType = left.DataType;
                         result.LeftToken = left;
-                        result.RightToken = this.ParseUnary(ParseOptions & ~TEDBParseOptions.poAllowParameters);
+                        result.RightToken = this.ParseUnary(ParseOptions & ~TEDBParseOptions.poAllowAllColumns);
                     }
                     else if (this.SkipToken('/')) {
                         this.CheckForAllColumns(result);
@@ -433,7 +433,7 @@ namespace Evberel.TelriTia.Data.Engine {
                         result = this.GetNewExprToken(TEDBTokenType.ttBINARY, TEDBTokenOperator.toDIV);
                         result.DataType = left.DataType;
                         result.LeftToken = left;
-                        result.RightToken = this.ParseUnary(ParseOptions & ~TEDBParseOptions.poAllowParameters);
+                        result.RightToken = this.ParseUnary(ParseOptions & ~TEDBParseOptions.poAllowAllColumns);
                     }
                     else if (this.SkipSymbol("MOD")) {
                         this.CheckForAllColumns(result);
@@ -441,7 +441,7 @@ namespace Evberel.TelriTia.Data.Engine {
                         result = this.GetNewExprToken(TEDBTokenType.ttBINARY, TEDBTokenOperator.toMOD);
                         result.DataType = left.DataType;
                         result.LeftToken = left;
-                        result.RightToken = this.ParseUnary(ParseOptions & ~TEDBParseOptions.poAllowParameters);
+                        result.RightToken = this.ParseUnary(ParseOptions & ~TEDBParseOptions.poAllowAllColumns);
                     }
                     else break;
                 }
@@ -469,7 +469,7 @@ namespace Evberel.TelriTia.Data.Engine {
                         result = this.GetNewExprToken(TEDBTokenType.ttBINARY, TEDBTokenOperator.toADD);
                         result.DataType = left.DataType;
                         result.LeftToken = left;
-                        result.RightToken = this.ParseMultDiv(ParseOptions & ~TEDBParseOptions.poAllowParameters);
+                        result.RightToken = this.ParseMultDiv(ParseOptions & ~TEDBParseOptions.poAllowAllColumns);
                     }
                     else if (this.SkipToken('-')) {
                         this.CheckForAllColumns(result);
@@ -477,7 +477,7 @@ namespace Evberel.TelriTia.Data.Engine {
                         result = this.GetNewExprToken(TEDBTokenType.ttBINARY, TEDBTokenOperator.toSUB);
                         result.DataType = left.DataType;
                         result.LeftToken = left;
-                        result.RightToken = this.ParseMultDiv(ParseOptions & ~TEDBParseOptions.poAllowParameters);
+                        result.RightToken = this.ParseMultDiv(ParseOptions & ~TEDBParseOptions.poAllowAllColumns);
                     }
                     else if (this.SkipToken('|')) {
                         this.CheckForAllColumns(result);
@@ -486,7 +486,7 @@ namespace Evberel.TelriTia.Data.Engine {
                         result.DataType = left.DataType;
                         result.LeftToken = left;
                         this.ErrorIfNotSkipToken('|');
-                        result.RightToken = this.ParseMultDiv(ParseOptions & ~TEDBParseOptions.poAllowParameters);
+                        result.RightToken = this.ParseMultDiv(ParseOptions & ~TEDBParseOptions.poAllowAllColumns);
                     }
                     else break;
                 }
@@ -514,7 +514,7 @@ namespace Evberel.TelriTia.Data.Engine {
                     result = this.GetNewExprToken(TEDBTokenType.ttBINARY, TEDBTokenOperator.toEQ);
                     result.DataType = 4;
                     result.LeftToken = left;
-                    result.RightToken = this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowParameters);
+                    result.RightToken = this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowAllColumns);
                 }
                 else if (this.SkipToken('<')) {
                     this.CheckForAllColumns(result);
@@ -526,7 +526,7 @@ namespace Evberel.TelriTia.Data.Engine {
                     if (this.SkipToken('>')) result.TokenOperator = TEDBTokenOperator.toNE;
                     else if (this.SkipToken('=')) result.TokenOperator = TEDBTokenOperator.toLE;
                     else result.TokenOperator = TEDBTokenOperator.toLT;
-                    result.RightToken = this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowParameters);
+                    result.RightToken = this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowAllColumns);
                 }
                 else if (this.SkipToken('>')) {
                     this.CheckForAllColumns(result);
@@ -538,7 +538,7 @@ namespace Evberel.TelriTia.Data.Engine {
                     if (this.SkipToken('<')) result.TokenOperator = TEDBTokenOperator.toNE;
                     else if (this.SkipToken('=')) result.TokenOperator = TEDBTokenOperator.toGE;
                     else result.TokenOperator = TEDBTokenOperator.toGT;
-                    result.RightToken = this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowParameters);
+                    result.RightToken = this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowAllColumns);
                 }
                 else if (this.CheckSymbol("NOT")) {
                     // When poCheckForNotNull is set and the next tokens are "NOT NULL", the
@@ -559,16 +559,16 @@ namespace Evberel.TelriTia.Data.Engine {
                     result.AddArgument(left);
                     if (this.SkipSymbol("BETWEEN")) {
                         result.TokenOperator = TEDBTokenOperator.toNOTBETWEEN;
-                        result.AddArgument(this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowParameters));
+                        result.AddArgument(this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowAllColumns));
                         this.ErrorIfNotSkipSymbol("AND");
-                        result.AddArgument(this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowParameters));
+                        result.AddArgument(this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowAllColumns));
                     }
                     else if (this.SkipSymbol("LIKE")) {
                         result.TokenOperator = TEDBTokenOperator.toNOTLIKE;
-                        result.AddArgument(this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowParameters));
+                        result.AddArgument(this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowAllColumns));
                         // ESCAPE takes a single value and not a full expression, so "ESCAPE a + b"
                         // stops after "a".
-                        if (this.SkipSymbol("ESCAPE")) result.AddArgument(this.ParseValue(ParseOptions & ~TEDBParseOptions.poAllowParameters));
+                        if (this.SkipSymbol("ESCAPE")) result.AddArgument(this.ParseValue(ParseOptions & ~TEDBParseOptions.poAllowAllColumns));
                     }
                     else if (this.SkipSymbol("IN")) {
                         result.TokenOperator = TEDBTokenOperator.toNOTIN;
@@ -576,7 +576,7 @@ namespace Evberel.TelriTia.Data.Engine {
                         // An empty list "()" is accepted and gives an IN with only the tested
                         // value as its argument.
                         if (!this.SkipToken(')')) {
-                            do result.AddArgument(this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowParameters)); while (this.SkipToken(','));
+                            do result.AddArgument(this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowAllColumns)); while (this.SkipToken(','));
                             this.ErrorIfNotSkipToken(')');
                         }
                     }
@@ -588,8 +588,8 @@ namespace Evberel.TelriTia.Data.Engine {
                     result = this.GetNewExprToken(TEDBTokenType.ttEXTBINARY, TEDBTokenOperator.toLIKE);
                     result.DataType = 4;
                     result.AddArgument(left);
-                    result.AddArgument(this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowParameters));
-                    if (this.SkipSymbol("ESCAPE")) result.AddArgument(this.ParseValue(ParseOptions & ~TEDBParseOptions.poAllowParameters));
+                    result.AddArgument(this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowAllColumns));
+                    if (this.SkipSymbol("ESCAPE")) result.AddArgument(this.ParseValue(ParseOptions & ~TEDBParseOptions.poAllowAllColumns));
                 }
                 else if (this.SkipSymbol("BETWEEN")) {
                     this.CheckForAllColumns(result);
@@ -597,11 +597,11 @@ namespace Evberel.TelriTia.Data.Engine {
                     result = this.GetNewExprToken(TEDBTokenType.ttEXTBINARY, TEDBTokenOperator.toBETWEEN);
                     result.DataType = 4;
                     result.AddArgument(left);
-                    result.AddArgument(this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowParameters));
+                    result.AddArgument(this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowAllColumns));
                     // BETWEEN bounds are parsed at the PlusMinus level. This is what keeps the AND
                     // here from being taken as a logical AND.
                     this.ErrorIfNotSkipSymbol("AND");
-                    result.AddArgument(this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowParameters));
+                    result.AddArgument(this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowAllColumns));
                 }
                 else if (this.SkipSymbol("IN")) {
                     this.CheckForAllColumns(result);
@@ -611,7 +611,7 @@ namespace Evberel.TelriTia.Data.Engine {
                     result.AddArgument(left);
                     this.ErrorIfNotSkipToken('(');
                     if (!this.SkipToken(')')) {
-                        do result.AddArgument(this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowParameters)); while (this.SkipToken(','));
+                        do result.AddArgument(this.ParsePlusMinus(ParseOptions & ~TEDBParseOptions.poAllowAllColumns)); while (this.SkipToken(','));
                         this.ErrorIfNotSkipToken(')');
                     }
                 }
@@ -652,7 +652,7 @@ namespace Evberel.TelriTia.Data.Engine {
                     // "CONTAINS ANY" swaps the operator after the node is created. The search term
                     // is a single value.
                     if (this.SkipSymbol("ANY")) result.TokenOperator = TEDBTokenOperator.toCONTAINSANY;
-                    result.AddArgument(this.ParseValue(ParseOptions & ~TEDBParseOptions.poAllowParameters));
+                    result.AddArgument(this.ParseValue(ParseOptions & ~TEDBParseOptions.poAllowAllColumns));
                 }
                 else if (this.SkipSymbol("DOES")) {
                     this.CheckForAllColumns(result);
@@ -665,7 +665,7 @@ namespace Evberel.TelriTia.Data.Engine {
                     result.DataType = 4;
                     result.AddArgument(left);
                     if (this.SkipSymbol("ANY")) result.TokenOperator = TEDBTokenOperator.toNOTCONTAINSANY;
-                    result.AddArgument(this.ParseValue(ParseOptions & ~TEDBParseOptions.poAllowParameters));
+                    result.AddArgument(this.ParseValue(ParseOptions & ~TEDBParseOptions.poAllowAllColumns));
                 }
             }
             catch (System.Exception ex) {
@@ -687,7 +687,7 @@ namespace Evberel.TelriTia.Data.Engine {
                 if (this.SkipSymbol("NOT")) {
                     result = this.GetNewExprToken(TEDBTokenType.ttUNARY, TEDBTokenOperator.toNOT);
                     result.DataType = 4;
-                    result.LeftToken = this.ParseBinary(ParseOptions & ~TEDBParseOptions.poAllowParameters);
+                    result.LeftToken = this.ParseBinary(ParseOptions & ~TEDBParseOptions.poAllowAllColumns);
                 }
                 else result = this.ParseBinary(ParseOptions);
             }
@@ -714,7 +714,7 @@ namespace Evberel.TelriTia.Data.Engine {
                         result = this.GetNewExprToken(TEDBTokenType.ttBINARY, TEDBTokenOperator.toAND);
                         result.DataType = 4;
                         result.LeftToken = left;
-                        result.RightToken = this.ParseNot(ParseOptions & ~TEDBParseOptions.poAllowParameters);
+                        result.RightToken = this.ParseNot(ParseOptions & ~TEDBParseOptions.poAllowAllColumns);
                     }
                     else break;
                 }
@@ -743,7 +743,7 @@ namespace Evberel.TelriTia.Data.Engine {
                         result = this.GetNewExprToken(TEDBTokenType.ttBINARY, TEDBTokenOperator.toOR);
                         result.DataType = 4;
                         result.LeftToken = left;
-                        result.RightToken = this.ParseAnd(ParseOptions & ~TEDBParseOptions.poAllowParameters);
+                        result.RightToken = this.ParseAnd(ParseOptions & ~TEDBParseOptions.poAllowAllColumns);
                     }
                     else break;
                 }

@@ -536,6 +536,7 @@ public class TEDBLocalStatementManager : TEDBStatementManager
 		base()
 	{
 		FDatabaseManager = DatabaseManagerToUse;
+		FParamValues = CreateParamValues();
 		// The manager registers itself with both the session and the database manager when it is
 		// built, and Dispose undoes both.
 		FDatabaseManager.SessionManager.StatementManagers.AddObject(this,false);

@@ -548,21 +548,22 @@ namespace Evberel.TelriTia.Data.Engine
 
         public override void GrantAllPrivileges(TEDBUser EffectiveUser, TEDBAuthorization GrantTo) /*OVERRIDE*/
         {
+            GrantPrivilege(EffectiveUser, GrantTo, 0 /* Select: connect */);
             GrantPrivilege(EffectiveUser, GrantTo, 4 /* Create */);
             GrantPrivilege(EffectiveUser, GrantTo, 5 /* Alter */);
             GrantPrivilege(EffectiveUser, GrantTo, 6 /* Drop */);
-            GrantPrivilege(EffectiveUser, GrantTo, 0 /* Select */);
-            GrantPrivilege(EffectiveUser, GrantTo, 1 /* Insert */);
-            GrantPrivilege(EffectiveUser, GrantTo, 2 /* Update */);
-            GrantPrivilege(EffectiveUser, GrantTo, 3 /* Delete */);
+            GrantPrivilege(EffectiveUser, GrantTo, 7 /* Maintain */);
+            GrantPrivilege(EffectiveUser, GrantTo, 8 /* Backup */);
+            GrantPrivilege(EffectiveUser, GrantTo, 9 /* Restore */);
         }
 
         /// <summary>
-        /// The restricted grant gives only the right to create objects in the database.
+        /// The restricted grant gives connect access only (Select, which makes the database
+        /// visible).
         /// </summary>
         public override void GrantRestrictedPrivileges(TEDBUser EffectiveUser, TEDBAuthorization GrantTo) /*OVERRIDE*/
         {
-            GrantPrivilege(EffectiveUser, GrantTo, 4 /* Create */);
+            GrantPrivilege(EffectiveUser, GrantTo, 0 /* Select: connect */);
         }
         
         /// <summary>

@@ -869,6 +869,9 @@ public partial class TEDBExprValidater
     {
       // Get the query select list token
       SelectListToken = QueryToken.ArgumentTokens[0];
+      // A list with no position yet (-1) holds no parameters, as ValidateINSERT does for its own.
+      if (SelectListToken.Position == -1)
+        SelectListToken.Position = 0;
       // Create a parameter token
       Token = new TEDBExprToken();
       // Set parameter type

@@ -727,9 +727,10 @@ FDroppingConfigDatabase = false;
 
 internal void OpenConfigDatabase()
 {
-// The config database is opened with an exclusive lock.
+// The config database is opened with a shared lock, so that the session can also open it as its
+// current database through the same manager.
 FConfigDatabaseManager = GetDatabaseManager(FConfig.ConfigDatabase);
-FConfigDatabaseManager.Open(TEDBLockType.ltExclusive);
+FConfigDatabaseManager.Open(TEDBLockType.ltShared);
 }
 
 internal void CloseConfigDatabase()

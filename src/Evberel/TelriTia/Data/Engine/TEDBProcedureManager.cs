@@ -20,12 +20,11 @@ namespace Evberel.TelriTia.Data.Engine
 		protected internal abstract TEDBParamValues CreateParamValues();
 		protected internal abstract uint GetElapsedTime();
 		/// <summary>
-		/// CreateParamValues runs before the subclass constructor body, so the override must not
-		/// depend on subclass state; all Want flags start false.
+		/// CreateParamValues reads the database manager, so each descendant calls it once it has
+		/// set its database manager; all Want flags start false.
 		/// </summary>
 		public TEDBProcedureManager()
 		{
-			FParamValues = CreateParamValues();
 		}
 
 		public abstract TEDBCursor Execute();

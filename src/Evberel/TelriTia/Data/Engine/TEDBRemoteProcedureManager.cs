@@ -44,6 +44,7 @@ namespace Evberel.TelriTia.Data.Engine
 		public TEDBRemoteProcedureManager(TEDBRemoteDatabaseManager DatabaseManagerToUse, int ServerHandleToUse) : base()
 		{
 			FDatabaseManager = DatabaseManagerToUse;
+			FParamValues = CreateParamValues();
 			FDatabaseManager.ProcedureManagers.AddObject(this, false);
 			FServerHandle = ServerHandleToUse;
 		}

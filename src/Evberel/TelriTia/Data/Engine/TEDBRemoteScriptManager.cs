@@ -94,6 +94,7 @@ namespace Evberel.TelriTia.Data.Engine
 		public TEDBRemoteScriptManager(TEDBRemoteDatabaseManager DatabaseManagerToUse, int ServerHandleToUse)
 		{
 			this.FDatabaseManager = DatabaseManagerToUse;
+			FParamValues = CreateParamValues();
 			// Registration is undone in Dispose. Without it the database manager would not track
 			// this script.
 			FDatabaseManager.ScriptManagers.AddObject(this, false);

@@ -80,6 +80,7 @@ namespace Evberel.TelriTia.Data.Engine
 		public TEDBRemoteStatementManager(TEDBRemoteDatabaseManager DatabaseManagerToUse, int ServerHandleToUse) : base()
 		{
 			FDatabaseManager = DatabaseManagerToUse;
+			FParamValues = CreateParamValues();
 			FDatabaseManager.StatementManagers.AddObject(this, false);
 			FServerHandle = ServerHandleToUse;
 		}

@@ -30,12 +30,11 @@ namespace Evberel.TelriTia.Data.Engine
 		protected internal abstract uint GetElapsedTime();
 		protected internal abstract bool GetStmtResult();
 		/// <summary>
-		/// CreateParamValues is virtual and runs here, before any subclass constructor body, so
-		/// overrides must not rely on subclass fields being set.
+		/// CreateParamValues reads the database manager, so each descendant calls it once it has
+		/// set its database manager.
 		/// </summary>
 		public TEDBStatementManager()
 		{
-			FParamValues = CreateParamValues();
 			// Live results are requested by default; every other Want flag starts false.
 			FWantLiveResult = true;
 		}

@@ -396,10 +396,11 @@ namespace Evberel.TelriTia.Data.Engine
 									}
 									
 									if (Matches) {
-										// Under the optimistic protocol the row is locked
-										// explicitly before its columns change. Other protocols
-										// take no lock here.
-										if (Context.DatabaseManager.SessionManager.RowLockProtocol == TEDBRowLockProtocol.rpOptimistic) {
+										// Under the pessimistic protocol the row is locked
+										// explicitly before its columns change, and the cursor's
+										// Update releases it. Under the optimistic protocol the
+										// table manager locks the row itself while it updates it.
+										if (Context.DatabaseManager.SessionManager.RowLockProtocol == TEDBRowLockProtocol.rpPessimistic) {
 											CursorValue.Cursor.InternalLockRow(CursorValue.ActiveRow, false);
 										}
 										
@@ -427,7 +428,7 @@ namespace Evberel.TelriTia.Data.Engine
 											// Releases the row taken above before rethrowing, so a
 											// failed assignment or Update does not leave the row
 											// locked.
-											if (Context.DatabaseManager.SessionManager.RowLockProtocol == TEDBRowLockProtocol.rpOptimistic) {
+											if (Context.DatabaseManager.SessionManager.RowLockProtocol == TEDBRowLockProtocol.rpPessimistic) {
 												CursorValue.Cursor.InternalUnlockRow(CursorValue.ActiveRow, false);
 											}
 											

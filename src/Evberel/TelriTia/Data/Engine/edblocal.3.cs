@@ -221,6 +221,7 @@ namespace Evberel.TelriTia.Data.Engine
         {
             TEDBEvaluatorContext TempContext;
             FDatabaseManager = DatabaseManagerToUse;
+            FParamValues = CreateParamValues();
             // The manager registers itself with both the session's list and the database's list;
             // Dispose removes it from both in the opposite order.
             FDatabaseManager.SessionManager.ProcedureManagers.AddObject(this, false);

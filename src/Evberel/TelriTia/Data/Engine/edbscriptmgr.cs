@@ -42,12 +42,11 @@ namespace Evberel.TelriTia.Data.Engine
 		protected internal abstract TEDBParamValues CreateParamValues();
 		protected internal abstract uint GetElapsedTime();
 		/// <summary>
-		/// CreateParamValues is virtual and runs before the subclass constructor body; all Want
-		/// flags, debug ones included, start false.
+		/// CreateParamValues reads the database manager, so each descendant calls it once it has
+		/// set its database manager; all Want flags, debug ones included, start false.
 		/// </summary>
 		public TEDBScriptManager()
 		{
-			FParamValues = CreateParamValues();
 		}
 
 		public abstract TEDBCursor Execute();

@@ -63,13 +63,13 @@ namespace Evberel.TelriTia.Data.Engine.Units
 
         /// <summary>
         /// Positions from RPos are used as one-based, with 0 meaning absent. For "C:\dir\file.dat"
-        /// the last backslash is at 7, giving "C:\dir" with no trailing backslash. With no
-        /// backslash the input comes back unchanged.
+        /// the last backslash is at 7, giving "C:\dir" with no trailing backslash. A slash, as in
+        /// an absolute Unix path, delimits too. With no delimiter the input comes back unchanged.
         /// </summary>
         public static string ExtractFilePath(string Value)
         {
             string result = Value;
-            int delimPos = edbstring.RPos("\\", result);
+            int delimPos = System.Math.Max(edbstring.RPos("\\", result), edbstring.RPos("/", result));
             if (delimPos > 0)
             {
                 result = Copy(result, 1, delimPos - 1);
@@ -80,7 +80,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
         public static string ExtractFileName(string Value)
         {
             string result = Value;
-            int delimPos = edbstring.RPos("\\", result);
+            int delimPos = System.Math.Max(edbstring.RPos("\\", result), edbstring.RPos("/", result));
             if (delimPos > 0)
             {
                 // Copy clamps the count, so passing the full length takes everything after the
