@@ -99,12 +99,17 @@ namespace Evberel.TelriTia.Data.Tests
 		}
 
 		[Fact]
-		public void WrongPasswordIsAnEDBException()
+		public void FailedOpenIsAnEDBExceptionAndLeavesTheConnectionReusable()
 		{
 			using (EDBConnection connection = new EDBConnection(Config("wrong")))
 			{
 				Assert.Throws<EDBException>(() => connection.Open());
 				Assert.Equal(ConnectionState.Closed, connection.State);
+				connection.ConnectionString = Config() + ";DATABASE=Nowhere";
+				Assert.Throws<EDBException>(() => connection.Open());
+				connection.ConnectionString = Config();
+				connection.Open();
+				Assert.Equal(ConnectionState.Open, connection.State);
 			}
 		}
 
@@ -126,6 +131,14 @@ namespace Evberel.TelriTia.Data.Tests
 			using (EDBConnection shop = OpenShop())
 			{
 				Execute(shop, "INSERT INTO Items VALUES (4, NULL, 9)");
+				// A colon inside a string literal does not start a parameter.
+				using (EDBCommand insert = new EDBCommand("INSERT INTO Items VALUES (:ID, 'Fig:dried', 1)", shop))
+				{
+					Assert.Equal(1, insert.Parameters.Count);
+					insert.Parameters["ID"].Value = 5;
+					insert.ExecuteNonQuery();
+				}
+				Execute(shop, "DELETE FROM Items WHERE Name = 'Fig:dried'");
 				using (EDBCommand select = new EDBCommand("SELECT Name FROM Items WHERE ID = :ID", shop))
 				{
 					select.Parameters["ID"].Value = 2;

@@ -1732,9 +1732,11 @@ namespace Evberel.TelriTia.Data
 					Manager.Connect();
 					Manager.OpenDatabase();
 				} catch (System.Exception E) {
-					// Same exception rule as InternalStartTransaction: aborts pass through
-					// unchanged, and anything else, a failed login for one, becomes an
-					// EDBException wrapping the original.
+					// A failed login or database open leaves no session behind, so the next Open
+					// starts again from the connection string. Same exception rule as
+					// InternalStartTransaction: aborts pass through unchanged, and anything else
+					// becomes an EDBException wrapping the original.
+					_ConnectionManager.Disconnect();
 					if (!(E is Evberel.TelriTia.Data.Engine.EEDBAbortException)) {
 						throw new EDBException(E.Message, E);
 					} else {
