@@ -72,12 +72,6 @@ namespace Borland.Delphi
 			return Value.FValue / Scale;
 		}
 
-		/// <summary>Round: to the nearest whole number, halves to even.</summary>
-		public static long op_Round(Currency Value)
-		{
-			return decimal.ToInt64(decimal.Round(Value.ToDecimal(), MidpointRounding.ToEven));
-		}
-
 		public static implicit operator Currency(int Value) { return FromRaw(Value * Scale); }
 		public static implicit operator Currency(long Value) { return FromRaw(checked(Value * Scale)); }
 		public static implicit operator Currency(double Value) { return FromDouble(Value); }
