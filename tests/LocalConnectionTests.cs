@@ -103,7 +103,7 @@ namespace Evberel.TelriTia.Data.Tests
 		{
 			using (EDBConnection connection = new EDBConnection(Config("wrong")))
 			{
-				Assert.Throws<EDBException>(() => connection.Open());
+				Assert.Equal(501, Assert.Throws<EDBException>(() => connection.Open()).ErrorCode);
 				Assert.Equal(ConnectionState.Closed, connection.State);
 				connection.ConnectionString = Config() + ";DATABASE=Nowhere";
 				Assert.Throws<EDBException>(() => connection.Open());
@@ -118,8 +118,11 @@ namespace Evberel.TelriTia.Data.Tests
 		{
 			using (EDBConnection shop = OpenShop())
 			{
-				EDBException error = Assert.Throws<EDBException>(() => Execute(shop, "SELEC ID FROM Items"));
-				Assert.Contains("SELEC", error.Message);
+				EDBException error = Assert.Throws<EDBException>(() => Execute(shop, "SELECT ID FROMM Items"));
+				Assert.Equal(700, error.ErrorCode);
+				Assert.Equal(1, error.ErrorLine);
+				Assert.Equal(17, error.ErrorColumn);
+				Assert.Contains("found Items", error.Message);
 				// The connection stays usable after the error.
 				Assert.Equal("3;", Rows(shop, "SELECT COUNT(*) AS N FROM Items"));
 			}
