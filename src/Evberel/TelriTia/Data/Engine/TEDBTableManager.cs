@@ -1363,22 +1363,12 @@ namespace Evberel.TelriTia.Data.Engine
 				FTable.StartTransaction();
 				try
 				{
-					FRowsetManager.StartTransaction();
-					FIndexManager.StartTransaction();
-					if (FTable.Columns.HasBlobColumns)
-						FBlobManager.StartTransaction();
-					if (FTable.IsPublished)
-						FPublishedUpdatesManager.StartTransaction();
+					StartFileTransactions();
 					FKeepOpen = true;
 				}
 				catch (System.Exception)
 				{
-					FRowsetManager.Rollback();
-					FIndexManager.Rollback();
-					if (FTable.Columns.HasBlobColumns)
-						FBlobManager.Rollback();
-					if (FTable.IsPublished)
-						FPublishedUpdatesManager.Rollback();
+					RollbackFiles();
 					RestoreKeepOpen();
 					FTable.EndTransaction();
 					FTable.EndBatchUpdate();
@@ -1388,6 +1378,40 @@ namespace Evberel.TelriTia.Data.Engine
 			}
 		}
 		
+		/// <summary>
+		/// The rowset, index, BLOB and published-updates files each start, commit or roll back
+		/// their own file-level transaction; the last two only when the table has them.
+		/// </summary>
+		private void StartFileTransactions()
+		{
+			FRowsetManager.StartTransaction();
+			FIndexManager.StartTransaction();
+			if (FTable.Columns.HasBlobColumns)
+				FBlobManager.StartTransaction();
+			if (FTable.IsPublished)
+				FPublishedUpdatesManager.StartTransaction();
+		}
+
+		private void CommitFiles(bool FlushAfterCommit)
+		{
+			FRowsetManager.Commit(FlushAfterCommit);
+			FIndexManager.Commit(FlushAfterCommit);
+			if (FTable.Columns.HasBlobColumns)
+				FBlobManager.Commit(FlushAfterCommit);
+			if (FTable.IsPublished)
+				FPublishedUpdatesManager.Commit(FlushAfterCommit);
+		}
+
+		private void RollbackFiles()
+		{
+			FRowsetManager.Rollback();
+			FIndexManager.Rollback();
+			if (FTable.Columns.HasBlobColumns)
+				FBlobManager.Rollback();
+			if (FTable.IsPublished)
+				FPublishedUpdatesManager.Rollback();
+		}
+
 		/// <summary>
 		/// Writes the batch so far without ending it. Row locks are released afterwards, but the
 		/// transaction lock is kept.
@@ -1399,20 +1423,10 @@ namespace Evberel.TelriTia.Data.Engine
 				LockObject(TEDBLockType.ltWrite);
 				try
 				{
-					FRowsetManager.Commit(DatabaseManager.SessionManager.FlushWrites);
-					FIndexManager.Commit(DatabaseManager.SessionManager.FlushWrites);
-					if (FTable.Columns.HasBlobColumns)
-						FBlobManager.Commit(DatabaseManager.SessionManager.FlushWrites);
-					if (FTable.IsPublished)
-						FPublishedUpdatesManager.Commit(DatabaseManager.SessionManager.FlushWrites);
+					CommitFiles(DatabaseManager.SessionManager.FlushWrites);
 					// Committing ends the file-level transaction, so a new one is started for the
 					// rest of the batch.
-					FRowsetManager.StartTransaction();
-					FIndexManager.StartTransaction();
-					if (FTable.Columns.HasBlobColumns)
-						FBlobManager.StartTransaction();
-					if (FTable.IsPublished)
-						FPublishedUpdatesManager.StartTransaction();
+					StartFileTransactions();
 				}
 				finally
 				{
@@ -1433,12 +1447,7 @@ namespace Evberel.TelriTia.Data.Engine
 				LockObject(TEDBLockType.ltWrite);
 				try
 				{
-					FRowsetManager.Commit(DatabaseManager.SessionManager.FlushWrites);
-					FIndexManager.Commit(DatabaseManager.SessionManager.FlushWrites);
-					if (FTable.Columns.HasBlobColumns)
-						FBlobManager.Commit(DatabaseManager.SessionManager.FlushWrites);
-					if (FTable.IsPublished)
-						FPublishedUpdatesManager.Commit(DatabaseManager.SessionManager.FlushWrites);
+					CommitFiles(DatabaseManager.SessionManager.FlushWrites);
 				}
 				finally
 				{
@@ -1459,12 +1468,7 @@ namespace Evberel.TelriTia.Data.Engine
 		{
 			if ((FTable.ObjectState & TEDBObjectStates.osInBatchUpdate) != 0)
 			{
-				FRowsetManager.Rollback();
-				FIndexManager.Rollback();
-				if (FTable.Columns.HasBlobColumns)
-					FBlobManager.Rollback();
-				if (FTable.IsPublished)
-					FPublishedUpdatesManager.Rollback();
+				RollbackFiles();
 				UnlockAll(null);
 				RestoreKeepOpen();
 				FTable.EndTransaction();
@@ -1513,22 +1517,12 @@ namespace Evberel.TelriTia.Data.Engine
 				SaveKeepOpen();
 				try
 				{
-					FRowsetManager.StartTransaction();
-					FIndexManager.StartTransaction();
-					if (FTable.Columns.HasBlobColumns)
-						FBlobManager.StartTransaction();
-					if (FTable.IsPublished)
-						FPublishedUpdatesManager.StartTransaction();
+					StartFileTransactions();
 					FKeepOpen = true;
 				}
 				catch (System.Exception)
 				{
-					FRowsetManager.Rollback();
-					FIndexManager.Rollback();
-					if (FTable.Columns.HasBlobColumns)
-						FBlobManager.Rollback();
-					if (FTable.IsPublished)
-						FPublishedUpdatesManager.Rollback();
+					RollbackFiles();
 					RestoreKeepOpen();
 					throw;
 				}
@@ -1543,12 +1537,7 @@ namespace Evberel.TelriTia.Data.Engine
 		{
 			if (FOpened && (FTable.ObjectState & TEDBObjectStates.osInTransaction) != 0)
 			{
-				FRowsetManager.Commit(FlushAfterCommit);
-				FIndexManager.Commit(FlushAfterCommit);
-				if (FTable.Columns.HasBlobColumns)
-					FBlobManager.Commit(FlushAfterCommit);
-				if (FTable.IsPublished)
-					FPublishedUpdatesManager.Commit(FlushAfterCommit);
+				CommitFiles(FlushAfterCommit);
 				UnlockAll(null);
 				RestoreKeepOpen();
 			}
@@ -1558,12 +1547,7 @@ namespace Evberel.TelriTia.Data.Engine
 		{
 			if (FOpened && (FTable.ObjectState & TEDBObjectStates.osInTransaction) != 0)
 			{
-				FRowsetManager.Rollback();
-				FIndexManager.Rollback();
-				if (FTable.Columns.HasBlobColumns)
-					FBlobManager.Rollback();
-				if (FTable.IsPublished)
-					FPublishedUpdatesManager.Rollback();
+				RollbackFiles();
 				UnlockAll(null);
 				RestoreKeepOpen();
 			}
