@@ -6,7 +6,7 @@ using Xunit;
 namespace Evberel.TelriTia.Data.Tests
 {
 	/// <summary>A local engine in a new folder, opened through EDBConnection as a user opens it.</summary>
-	public class LocalConnectionTests : IDisposable
+	public partial class LocalConnectionTests : IDisposable
 	{
 		readonly string folder = Path.Combine(Path.GetTempPath(), "edb-test-" + Guid.NewGuid().ToString("N"));
 
