@@ -310,14 +310,15 @@ public partial class EDBDataReader : System.Data.Common.DbDataReader {
 				// Offset is cast to int, so this overload can only address the first int-range of
 				// bytes.
 				Stream.Position = (int)Offset;
-				// A null buffer reads nothing but still positions the stream at Offset.
+				// With a buffer, the count of bytes copied is returned. A null buffer reads nothing
+				// and gives the bytes left from Offset onward. For example, Offset 10 on a 100-byte
+				// value gives 90.
 				if (Buffer != null) {
 					BytesRead = Stream.Read(ref Buffer, BufferOffset, Length);
+					result = BytesRead;
+				} else {
+					result = Stream.Available;
 				}
-				// The return value is the count still available after the read, not the number of
-				// bytes copied. With a null buffer it is the bytes left from Offset onward. For
-				// example, Offset 10 on a 100-byte value gives 90.
-				result = Stream.Available;
 				break;
 			default:
 				throw new System.NotSupportedException(edbstring.FormatString("The %s method is not supported for the %s column", new string[]{"GetBytes", CursorColumn.Name}));
