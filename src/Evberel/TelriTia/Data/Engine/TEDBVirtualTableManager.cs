@@ -518,7 +518,7 @@ namespace Evberel.TelriTia.Data.Engine
                 (Routine.ArgumentTokens[0].Value as TEDBRowVariableValue).RowValues = OldRowValues;
                 (Routine.ArgumentTokens[1].Value as TEDBRowVariableValue).RowValues = NewRowValues;
                 // An empty condition means the routine runs unconditionally.
-                if (TriggerToExecute.ConditionExpr.Expression != "")
+                if (!string.IsNullOrEmpty(TriggerToExecute.ConditionExpr.Expression))
                 {
                   Evaluator.Evaluate(TriggerToExecute.ConditionExpr.Tokens);
                   check = TriggerToExecute.ConditionExpr.Tokens.Value.AsBoolean;
