@@ -131,10 +131,12 @@ namespace Evberel.TelriTia.Data.Engine
 
         internal void InternalRename(string NewFileName)
         {
+            File.Move(Units.edbosfilemgr.OSFileName(FileName, Hidden), Units.edbosfilemgr.OSFileName(NewFileName, Hidden));
         }
 
         internal void InternalDelete()
         {
+            File.Delete(Units.edbosfilemgr.OSFileName(FileName, Hidden));
         }
 
         internal void InternalFlush()
