@@ -1057,13 +1057,15 @@ namespace Evberel.TelriTia.Data.Engine
 
 		/// <summary>
 		/// Returns true only if the version, the signature, the encryption flag, the password
-		/// digest, and character set 1 all match the current table and session.
+		/// digest, and character set 1 all match the current table and session. While the table's
+		/// checksum is being updated the version is not compared, as the file still holds the
+		/// one from before.
 		/// </summary>
 		protected internal virtual bool ValidateHeader()
 		{
 			bool result = default(bool);
 			result = true;
-			if (FVersion != unchecked((int)FTableManager.Table.CheckSum))
+			if (FVersion != unchecked((int)FTableManager.Table.CheckSum)  &&  (FTableManager.Table.ObjectState & TEDBObjectStates.osUpdatingCheckSum) == 0)
 			{
 				result = false;
 			}
