@@ -1,0 +1,34 @@
+using Xunit;
+
+namespace Evberel.TelriTia.Data.Tests
+{
+	public partial class LocalConnectionTests
+	{
+		[Fact]
+		public void AlterTableWithRowsAddsADefaultedColumnAndAKeptCheck()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Execute(shop, "ALTER TABLE Items ADD COLUMN Qty INTEGER DEFAULT 1");
+				Assert.Equal("1,1;2,1;3,1;", Rows(shop, "SELECT ID, Qty FROM Items ORDER BY ID"));
+				Execute(shop, "ALTER TABLE Items ADD CONSTRAINT PositivePrice CHECK (Price >= 0)");
+				Assert.Equal(1004, Assert.Throws<EDBException>(() => Execute(shop, "INSERT INTO Items VALUES (4, 'Fig', -1, 2)")).ErrorCode);
+				Execute(shop, "INSERT INTO Items VALUES (4, 'Fig', 3, 2)");
+				Assert.Equal("4,Fig,3,2;", Rows(shop, "SELECT ID, Name, Price, Qty FROM Items WHERE ID = 4"));
+			}
+		}
+
+		[Fact]
+		public void RenameTableKeepsTheRows()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Execute(shop, "CREATE TABLE G (ID INTEGER GENERATED ALWAYS AS IDENTITY (START WITH 10, INCREMENT BY 5), N VARCHAR(5))");
+				Execute(shop, "INSERT INTO G (N) VALUES ('a')");
+				Execute(shop, "INSERT INTO G (N) VALUES ('b')");
+				Execute(shop, "RENAME TABLE G TO G2");
+				Assert.Equal("15,a;20,b;", Rows(shop, "SELECT ID, N FROM G2 ORDER BY ID"));
+			}
+		}
+	}
+}
