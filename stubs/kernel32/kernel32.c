@@ -178,3 +178,74 @@ int CloseHandle(intptr_t handle)
 	if (close((int)handle) != 0) return fail(win_error(errno));
 	return 1;
 }
+
+/* External modules and error texts: LoadLibrary, GetProcAddress and FreeLibrary on dlopen, dlsym
+ * and dlclose; FormatMessage gives the text of a Windows error code that these calls set, from
+ * strerror, and for a failed load or lookup dlerror's text, which names the file. */
+#include <dlfcn.h>
+
+static __thread char dl_error[512];
+
+static void *dl_fail(int code)
+{
+	strncpy(dl_error, dlerror(), sizeof dl_error - 1);
+	errno = code;
+	return NULL;
+}
+
+intptr_t LoadLibrary(const uint16_t *name)
+{
+	char *path = utf8_path(name);
+	void *module = dlopen(path, RTLD_NOW | RTLD_LOCAL);
+	free(path);
+	return (intptr_t)(module ? module : dl_fail(126));  /* ERROR_MOD_NOT_FOUND */
+}
+
+void *GetProcAddress(intptr_t module, const char *name)
+{
+	void *proc = dlsym((void *)module, name);
+	return proc ? proc : dl_fail(127);                  /* ERROR_PROC_NOT_FOUND */
+}
+
+int FreeLibrary(intptr_t module)
+{
+	if (dlclose((void *)module) != 0) return fail(6);  /* ERROR_INVALID_HANDLE */
+	return 1;
+}
+
+/* The POSIX error behind a Windows error code that win_error and these calls give. */
+static int posix_error(uint32_t code)
+{
+	switch (code) {
+	case 0: return 0;
+	case 2: return ENOENT;
+	case 3: return ENOTDIR;
+	case 4: return EMFILE;
+	case 5: return EACCES;
+	case 6: return EBADF;
+	case 32: return EBUSY;           /* ERROR_SHARING_VIOLATION */
+	case 33: return EAGAIN;          /* ERROR_LOCK_VIOLATION */
+	case 80: return EEXIST;
+	case 112: return ENOSPC;
+	default: return EIO;             /* ERROR_GEN_FAILURE */
+	}
+}
+
+/* The text goes into the UTF-16 buffer (CharSet.Unicode) of size characters, ending with a 0. */
+uint32_t FormatMessage(uint32_t flags, const void *source, uint32_t code, uint32_t language,
+	uint16_t *buffer, uint32_t size, void *arguments)
+{
+	const char *text = code == 126 || code == 127 ? dl_error : strerror(posix_error(code));
+	const unsigned char *s = (const unsigned char *)text;
+	uint32_t n = 0;
+	while (*s && n + 2 < size) {
+		uint32_t c = *s++;
+		int more = c >= 0xF0 ? 3 : c >= 0xE0 ? 2 : c >= 0xC0 ? 1 : 0;
+		c &= 0xFF >> (more ? more + 2 : 0);
+		while (more-- > 0 && (*s & 0xC0) == 0x80) c = (c << 6) | (*s++ & 0x3F);
+		if (c >= 0x10000) { buffer[n++] = 0xD800 + ((c - 0x10000) >> 10); c = 0xDC00 + (c & 0x3FF); }
+		buffer[n++] = (uint16_t)c;
+	}
+	buffer[n] = 0;
+	return n;
+}
