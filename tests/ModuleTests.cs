@@ -12,7 +12,7 @@ namespace Evberel.TelriTia.Data.Tests
 			{
 				connection.Open();
 				EDBException error = Assert.Throws<EDBException>(() => Execute(connection, "CREATE MODULE Nothing PATH 'nothing.so'"));
-				Assert.Contains("The module nothing.so is not a valid TelriTia module", error.Message);
+				Assert.Contains("The module nothing.so does not exist", error.Message);
 			}
 		}
 

@@ -269,7 +269,7 @@ namespace Evberel.TelriTia.Data.Engine
 		        {
 		            // Types are tried in the order 100, 200, 300, 400 and the first one the module
 		            // accepts wins; a module that accepts none, or whose library cannot be loaded,
-		            // yields 0.
+		            // yields 0, and a library file that does not exist yields 10.
 		            if (this.FValidateFunction(100))
 		            {
 		                result = 100;
@@ -286,6 +286,10 @@ namespace Evberel.TelriTia.Data.Engine
 		            {
 		                result = 400;
 		            }
+		        }
+		        else if ((this.FModuleInstance == IntPtr.Zero) && !System.IO.File.Exists(edbfilemgr.IncludeTrailingBackslash(this.ModulePath) + this.FModuleName))
+		        {
+		            result = TEDBModuleType.mtNone;
 		        }
 		    }
 		    finally
