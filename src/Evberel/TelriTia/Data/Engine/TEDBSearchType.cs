@@ -1,4 +1,4 @@
-namespace edbnavigate {
+namespace Evberel.TelriTia.Data.Engine {
 	/// <summary>
 	/// The values are numbered implicitly from 0. Keep the order if they are ever compared or
 	/// stored.
@@ -12,4 +12,4 @@ namespace edbnavigate {
 		stPriorSearchValues,
 		stLastSearchValues
 	}
-} // end of namespace edbnavigate
+} // end of namespace Evberel.TelriTia.Data.Engine
