@@ -1447,6 +1447,19 @@ namespace Evberel.TelriTia.Data.Engine
 			CheckNotArrayReference(Token.ArgumentTokens[0]);
 			CheckNumericDateTimeIntervalTypes(Token.ArgumentTokens[0]);
 			Token.AssignType(Token.ArgumentTokens[0]);
+			// Arguments 1 and 2, the sum and the count that EvaluateAVG divides, refer to hidden
+			// SUM and COUNT select columns of the same argument.
+			if (Token.NumArguments == 1)
+				foreach (TEDBTokenOperator Operator in new TEDBTokenOperator[] { TEDBTokenOperator.toSUM, TEDBTokenOperator.toCOUNT })
+				{
+					TEDBExprToken ArgumentToken = new TEDBExprToken();
+					ArgumentToken.TokenType = TEDBTokenType.ttFUNCREF;
+					ArgumentToken.TokenOperator = Operator;
+					ArgumentToken.TokenID = Token.TokenID;
+					ArgumentToken.AddArgument(Evberel.TelriTia.Data.Engine.Units.edbexpr.CopyTokens(Token.ArgumentTokens[0]));
+					Token.AddArgument(ArgumentToken);
+					SetSelectColumnSourceToken(Evberel.TelriTia.Data.Engine.Units.edbexpr.GetParentQueryToken(Token), ArgumentToken, false, true, false);
+				}
 		}
 
 		internal void ValidateSTDDEV(TEDBExprToken Token)

@@ -1858,7 +1858,8 @@ public partial class TEDBExprValidater: Object
 
 		/// <summary>
 		/// Names a select column that has no AS name: a column reference keeps its column name,
-		/// any other expression is named by its text, made a valid identifier. A name already used by an earlier column
+		/// any other expression is named by its text, cut to the 40 characters that the catalog takes
+		/// in a name and made a valid identifier. A name already used by an earlier column
 		/// gets a number, as in ID and ID_1, so the result columns stay unique.
 		/// </summary>
 		internal void AssignSelectColumnCorrelationName(TEDBExprToken Token)
@@ -1884,7 +1885,7 @@ public partial class TEDBExprValidater: Object
 						Name = (Token.TokenConstant ?? "").Trim();
 						if (string.IsNullOrEmpty(Name))
 							Name = FExpr.Build(ExprToken, false, false, false);
-						Name = edbstring.MakeValidIdentifier(Name);
+						Name = edbstring.RTrimString(edbstring.MakeValidIdentifier(Borland.Delphi.Units.System.Copy(Name, 1, 40)));
 						break;
 				}
 				Token.CorrelationName = Name;

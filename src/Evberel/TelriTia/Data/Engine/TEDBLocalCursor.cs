@@ -927,8 +927,8 @@ namespace Evberel.TelriTia.Data.Engine
                 {
                     FoundChanges = false;
                     Bitmap.ClearBits();
-                    StartKeyValues.DeleteAll();
-                    EndKeyValues.DeleteAll();
+                    StartKeyValues.Clear();
+                    EndKeyValues.Clear();
                     int SequenceNumber = 0;
                     Navigator.First(ref FoundChanges);
                     while (!FoundChanges && !Navigator.EoF && SequenceNumber < EndSequenceNumber)
