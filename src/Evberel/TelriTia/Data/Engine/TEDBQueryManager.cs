@@ -3709,12 +3709,13 @@ namespace Evberel.TelriTia.Data.Engine
          FLastMaxRows = FEndRange;
 
          // Execution policy depends on the query's shape. Queries with input parameters rerun
-         // once, or on every call when correlated, or each time a cursor is asked for. Queries
-         // with no tables, or correlated queries, always rerun. Everything else is cached until a
-         // source table changes.
+         // once (inputs of a set operation, derived tables, uncorrelated subqueries), or on
+         // every call when correlated, or, as a query of its own (toSELECT), each time a cursor
+         // is asked for. Queries with no tables, or correlated queries, always rerun. Everything
+         // else is cached until a source table changes.
          if (edbexpr.ContainsInputParams(TokensToUse))
          {
-            if (TokensToUse.ArgumentTokens[1].TokenOperator != TEDBTokenOperator.toNONE)
+            if ((TokensToUse.ArgumentTokens[1].TokenOperator != TEDBTokenOperator.toNONE) && (TokensToUse.ArgumentTokens[1].TokenOperator != TEDBTokenOperator.toSELECT))
             {
                FAlwaysExecuteOnce = true;
             }

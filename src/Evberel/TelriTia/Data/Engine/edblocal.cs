@@ -860,6 +860,40 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 	}
 	
 	/// <summary>
+	/// Removes every row of the table. Unless IgnoreConstraints is set, each row is first checked
+	/// as a delete, so foreign keys that refer to a row stop the empty with an error.
+	/// </summary>
+	public override bool Empty(bool IgnoreConstraints = false) {
+		bool FoundChanges = false;
+		LockObject(TEDBLockType.ltTransaction);
+		try {
+			StartWriting();
+			if (!IgnoreConstraints && FRowsetNavigator.First(ref FoundChanges)) {
+				do {
+					CheckConstraints(FRowsetNavigator.RowValues, FRowsetNavigator.RowNumber, TEDBTableOperation.toDeleteRow, false);
+					UnlockConstraints();
+				} while (FRowsetNavigator.Next(ref FoundChanges));
+			}
+			FRowsetManager.Empty();
+			FIndexManager.Empty();
+			if (FTable.Columns.HasBlobColumns)
+				FBlobManager.Empty();
+			if (FTable.IsPublished)
+				FPublishedUpdatesManager.Empty();
+			LockObject(TEDBLockType.ltWrite);
+			try {
+				if ((FTable.LockState & TEDBLockStates.lsExclusiveLocked) == 0)
+					Write(DatabaseManager.SessionManager.FlushWrites);
+			} finally {
+				UnlockObject(TEDBLockType.ltWrite);
+			}
+		} finally {
+			UnlockObject(TEDBLockType.ltTransaction);
+		}
+		return true;
+	}
+	
+	/// <summary>
 	/// Removes every published update of the table, for example once they were saved to an
 	/// update file.
 	/// </summary>
