@@ -1154,10 +1154,11 @@ namespace Evberel.TelriTia.Data.Engine
 			LOriginTable = GetLiveSourceTable(QueryToken, true);
 			if (LOriginTable != null)
 			{
-				// Argument 1 holds the join operator, 6 the FROM sources, 8 the GROUP BY and 10
-				// the merge clause. The query stays live only with no join, exactly one source, no
-				// grouping and no merge.
-				if ((QueryToken.ArgumentTokens[1].TokenOperator == TEDBTokenOperator.toNONE) && (QueryToken.ArgumentTokens[6].NumArguments == 1) && (QueryToken.ArgumentTokens[8] == null) && (QueryToken.ArgumentTokens[10] == null))
+				// Argument 1 holds the set operation (toSELECT on a query of its own, toNONE on a
+				// subquery), 6 the FROM sources, 8 the GROUP BY and 10 the merge clause. The query
+				// stays live only when it is no input of a set operation and has exactly one
+				// source, no grouping and no merge.
+				if (((QueryToken.ArgumentTokens[1].TokenOperator == TEDBTokenOperator.toNONE) || (QueryToken.ArgumentTokens[1].TokenOperator == TEDBTokenOperator.toSELECT)) && (QueryToken.ArgumentTokens[6].NumArguments == 1) && (QueryToken.ArgumentTokens[8] == null) && (QueryToken.ArgumentTokens[10] == null))
 					Result = true;
 				else
 					Result = false;
