@@ -1,0 +1,48 @@
+using System.Data;
+using Xunit;
+
+namespace Evberel.TelriTia.Data.Tests
+{
+	public partial class LocalConnectionTests
+	{
+		[Fact]
+		public void SelectRunAgainWithANewParameterValueReturnsTheNewRows()
+		{
+			using (EDBConnection shop = OpenShop())
+			using (EDBCommand select = new EDBCommand("SELECT Name FROM Items WHERE ID = :ID", shop))
+			{
+				select.Parameters["ID"].Value = 1;
+				Assert.Equal("Apple", select.ExecuteScalar());
+				select.Parameters["ID"].Value = 2;
+				Assert.Equal("Pear", select.ExecuteScalar());
+				select.Prepare();
+				select.Parameters["ID"].Value = 3;
+				Assert.Equal("Plum", select.ExecuteScalar());
+				select.Parameters["ID"].Value = 1;
+				using (IDataReader reader = select.ExecuteReader())
+				{
+					Assert.True(reader.Read());
+					Assert.Equal("Apple", reader.GetString(0));
+				}
+			}
+		}
+
+		[Fact]
+		public void SensitiveSelectShowsAnotherCommandsUpdateAfterRefresh()
+		{
+			using (EDBConnection shop = OpenShop())
+			using (EDBCommand select = new EDBCommand("SELECT * FROM Items", shop))
+			{
+				select.RequestSensitive = true;
+				using (EDBDataReader reader = (EDBDataReader)select.ExecuteReader())
+				{
+					Assert.True(select.Sensitive);
+					Execute(shop, "UPDATE Items SET Name = 'Changed' WHERE ID = 1");
+					Assert.True(reader.Refresh());
+					Assert.True(reader.Read());
+					Assert.Equal("Changed", reader.GetString(1));
+				}
+			}
+		}
+	}
+}
