@@ -1014,7 +1014,7 @@ namespace Evberel.TelriTia.Data.Engine
 		}
 
 		/// <summary>
-		/// Schema and object locks share a 4096-slot range that starts at 8193. The transaction
+		/// Read and write locks share a 4096-slot range that starts at 8193. The transaction
 		/// lock is the single slot just below it, at 8192.
 		/// </summary>
 		public override int GetLockOffset(TEDBLockType LockType)
@@ -1023,8 +1023,8 @@ namespace Evberel.TelriTia.Data.Engine
 			Result = 0;
 			switch (LockType)
 			{
-				case TEDBLockType.ltShared: 
-				case TEDBLockType.ltExclusive: 
+				case TEDBLockType.ltRead: 
+				case TEDBLockType.ltWrite: 
 					Result = 8193;
 					break;
 				case TEDBLockType.ltTransaction: 
@@ -1040,8 +1040,8 @@ namespace Evberel.TelriTia.Data.Engine
 			Result = 0;
 			switch (LockType)
 			{
-				case TEDBLockType.ltShared: 
-				case TEDBLockType.ltExclusive: 
+				case TEDBLockType.ltRead: 
+				case TEDBLockType.ltWrite: 
 					Result = 4096;
 					break;
 				case TEDBLockType.ltTransaction: 

@@ -1264,8 +1264,8 @@ namespace Evberel.TelriTia.Data.Engine
             int result_;
             result_ = 0;
             switch( LockType ) {
-                case TEDBLockType.ltShared:
-                case TEDBLockType.ltExclusive:
+                case TEDBLockType.ltRead:
+                case TEDBLockType.ltWrite:
                     result_ = 4097;
                     break;
                 case TEDBLockType.ltTransaction:
@@ -1280,8 +1280,8 @@ namespace Evberel.TelriTia.Data.Engine
             int result_;
             result_ = 0;
             switch( LockType ) {
-                case TEDBLockType.ltShared:
-                case TEDBLockType.ltExclusive:
+                case TEDBLockType.ltRead:
+                case TEDBLockType.ltWrite:
                     result_ = 4096;
                     break;
                 case TEDBLockType.ltTransaction:
