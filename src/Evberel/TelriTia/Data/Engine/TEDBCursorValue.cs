@@ -340,19 +340,19 @@ public class  TEDBCursorValue
 		if (FCursor == null)
     {
       // A named database is opened through the session; otherwise the current database is used.
-      // Both are opened with a read lock.
+      // Both are opened with a shared lock.
       if (!String.IsNullOrEmpty(FToken.DatabaseName))
       {
-        FDatabaseManager = (FEvaluator.Context.CurrentDatabaseManager.SessionManager.OpenDatabase(FToken.DatabaseName, TEDBLockType.ltRead) as TEDBLocalDatabaseManager);
+        FDatabaseManager = (FEvaluator.Context.CurrentDatabaseManager.SessionManager.OpenDatabase(FToken.DatabaseName, TEDBLockType.ltShared) as TEDBLocalDatabaseManager);
       }
       else
       {
         FDatabaseManager = FEvaluator.Context.CurrentDatabaseManager;
-        FDatabaseManager.Open(TEDBLockType.ltRead);
+        FDatabaseManager.Open(TEDBLockType.ltShared);
       }
 
-      // If the table or its row cannot be created, the database is closed again so the read lock
-      // is not kept.
+      // If the table or its row cannot be created, the database is closed again so the shared
+      // lock is not kept.
       try
       {
 		  FCursor = FDatabaseManager.OpenQueryTable(FToken.SourceName, FToken.Name, false) as TEDBLocalCursor;

@@ -589,7 +589,7 @@ namespace Evberel.TelriTia.Data.Engine
           {
             TEDBDatabaseContainer DatabaseContainer = (TEDBDatabaseContainer)FContext.CurrentDatabaseManager.SessionManager.Config.Databases.FindByName(Token.DatabaseName, true);
             DatabaseManager = FContext.CurrentDatabaseManager.SessionManager.GetDatabaseManager(DatabaseContainer);
-            DatabaseManager.Open(TEDBLockType.ltRead);
+            DatabaseManager.Open(TEDBLockType.ltShared);
             DatabaseManager.CatalogManager.BeginRead();
           }
           else

@@ -2768,12 +2768,12 @@ namespace Evberel.TelriTia.Data.Engine
                {
                   if (!edbstring.SameString(vTableToken.DatabaseName, ""))
                   {
-                     FResultDatabaseManager = Context.DatabaseManager.SessionManager.OpenDatabase(vTableToken.DatabaseName, TEDBLockType.ltRead) as TEDBLocalDatabaseManager;
+                     FResultDatabaseManager = Context.DatabaseManager.SessionManager.OpenDatabase(vTableToken.DatabaseName, TEDBLockType.ltShared) as TEDBLocalDatabaseManager;
                   }
                   else
                   {
                      FResultDatabaseManager = Context.DatabaseManager;
-                     FResultDatabaseManager.Open(TEDBLockType.ltRead);
+                     FResultDatabaseManager.Open(TEDBLockType.ltShared);
                   }
                }
 
@@ -2795,7 +2795,7 @@ namespace Evberel.TelriTia.Data.Engine
                if (FResultDatabaseManager == null)
                {
                   FResultDatabaseManager = Context.DatabaseManager;
-                  FResultDatabaseManager.Open(TEDBLockType.ltRead);
+                  FResultDatabaseManager.Open(TEDBLockType.ltShared);
                }
 
                try
