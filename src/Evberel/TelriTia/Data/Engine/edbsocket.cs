@@ -466,8 +466,8 @@ namespace Evberel.TelriTia.Data.Engine {
 				{
 					SetNoDelay();
 				}
-				// The backlog passed to Listen is taken from the socket's MaxConnections option.
-				var MaxConnections = (int)FSocket.GetSocketOption(SocketOptionLevel.IP, SocketOptionName.MaxConnections);
+				// The backlog passed to Listen is SocketOptionName.MaxConnections, the system maximum.
+				var MaxConnections = (int)SocketOptionName.MaxConnections;
 				// seListen fires before Listen is called, so the socket is bound but not yet
 				// listening when handlers run.
 				Event(this, TEDBSocketEvent.seListen);
