@@ -1039,9 +1039,10 @@ namespace Evberel.TelriTia.Data.Engine
         {
             var tableManagerToUse = TableManagerToUse;
             FTableManager = tableManagerToUse;
-            // The cursor registers itself with the database manager here and removes itself in
-            // Dispose.
-            FTableManager.DatabaseManager.Cursors.AddObject(this);
+            // The cursor registers itself with both the session's list and the database's list
+            // here, and Dispose removes it from both.
+            FTableManager.DatabaseManager.SessionManager.Cursors.AddObject(this);
+            FTableManager.DatabaseManager.Cursors.SetObject(this);
             Columns.Assign(FTableManager.Columns, true);
             Indexes.Assign(FTableManager.Indexes, true);
             FRowsetNavigator = new TEDBCursorRowsetNavigator(this, FTableManager.RowsetManager());
@@ -1071,7 +1072,8 @@ namespace Evberel.TelriTia.Data.Engine
             // succeeds, so a failed dispose can be retried.
             if (!Disposed_)
             {
-                FTableManager.DatabaseManager.Cursors.RemoveObject(this);
+                FTableManager.DatabaseManager.Cursors.ClearObject(this);
+                FTableManager.DatabaseManager.SessionManager.Cursors.RemoveObject(this);
                 try
                 {
                     // View managers and filters are released before the navigator and bitmap they
