@@ -1,0 +1,85 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Evberel.TelriTia.Data.Engine;
+using Xunit;
+
+namespace Evberel.TelriTia.Data.Tests
+{
+	public partial class LocalConnectionTests
+	{
+		/// <summary>The test plays the host: it starts the engine's server on 127.0.0.1 and a free port, and a client runs the job over TCP.</summary>
+		[Fact]
+		public void RemoteConnectionRunsTheJobAgainstTheEngineServer()
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			string remote = "TYPE=Remote;ADDRESS=127.0.0.1;PORT=" + port + ";UID=Administrator;PWD=";
+
+			TEDBServerEngineManager server = new TEDBServerEngineManager();
+			server.Settings.ConfigPath = folder;
+			server.Address = "127.0.0.1";
+			server.Port = port;
+			server.AuthorizedAddresses.Add("127.0.0.1");
+			server.OnServerEngineManagerProcedureEvent += procedure =>
+			{
+				procedure.ParamValues.FindByName("Y").AsInteger = 2 * procedure.ParamValues.FindByName("X").AsInteger;
+				procedure.SendStatusMessage("doubled");
+			};
+			server.Open();
+			try
+			{
+				using (EDBConnection connection = new EDBConnection(remote + "EDBDefault"))
+				{
+					connection.Open();
+					Execute(connection, "CREATE DATABASE Shop PATH '" + Path.Combine(folder, "Shop") + "'");
+					connection.Close();
+				}
+				using (EDBConnection shop = new EDBConnection(remote + "EDBDefault;DATABASE=Shop"))
+				{
+					shop.Open();
+					Execute(shop, "CREATE TABLE Items (ID INTEGER, Name VARCHAR(40), CONSTRAINT PK PRIMARY KEY (ID))");
+					using (EDBCommand insert = new EDBCommand("INSERT INTO Items VALUES (:ID, :Name)", shop))
+					{
+						insert.Parameters["ID"].Value = 1;
+						insert.Parameters["Name"].Value = "Apple";
+						Assert.Equal(1, insert.ExecuteNonQuery());
+					}
+					Assert.Equal("1,Apple;", Rows(shop, "SELECT ID, Name FROM Items"));
+					using (IDbTransaction transaction = shop.BeginTransaction())
+					{
+						Execute(shop, "INSERT INTO Items VALUES (2, 'Pear')");
+						transaction.Rollback();
+					}
+					DataTable table = new DataTable();
+					new EDBDataAdapter("SELECT ID, Name FROM Items", shop).Fill(table);
+					Assert.Equal(1, table.Rows.Count);
+
+					string status = null;
+					shop.OnRemoteStatusMessage += (sender, e) => status = e.Message;
+					shop.RemoteParameters.Add(new EDBParameter("X", DbType.Int32) { Value = 21 });
+					shop.RemoteParameters.Add(new EDBParameter("Y", DbType.Int32) { Direction = ParameterDirection.Output });
+					shop.CallRemoteProcedure("Double");
+					Assert.Equal(42, Convert.ToInt32(shop.RemoteParameters["Y"].Value));
+					Assert.Equal("doubled", status);
+
+					Assert.Equal(700, Assert.Throws<EDBException>(() => Execute(shop, "SELEC ID FROM Items")).ErrorCode);
+					shop.Close();
+				}
+				using (EDBConnection wrong = new EDBConnection(remote + "wrong"))
+					Assert.Equal(501, Assert.Throws<EDBException>(() => wrong.Open()).ErrorCode);
+			}
+			finally
+			{
+				server.Close();
+				server.Dispose();
+			}
+			using (EDBConnection nobody = new EDBConnection(remote + "EDBDefault"))
+				Assert.Throws<EDBException>(() => nobody.Open());
+		}
+	}
+}
