@@ -84,18 +84,19 @@ namespace Evberel.TelriTia.Data.Engine
         }
 
         /// <summary>
-        /// Handler threads are reused: each pass waits for ClientConnect to signal, serves one
-        /// client, closes its socket and registers back as idle. ThreadStart and ThreadEnd bracket
-        /// the thread's whole life even if an exception escapes.
+        /// Handler threads are reused: each pass serves one client, closes its socket, registers
+        /// back as idle and waits for ClientConnect to signal. The thread starts before its first
+        /// ClientConnect, which gives it the server wrapper, so it waits for that first.
+        /// ThreadStart and ThreadEnd bracket the thread's whole life even if an exception escapes.
         /// </summary>
         protected internal override void Execute()
         {
+            FEvent.WaitFor(uint.MaxValue);
             FServerSocketWrapper.ThreadStart(this);
             try
             {
                 while (!Terminated)
                 {
-                    FEvent.WaitFor(uint.MaxValue);
                     // Terminate also signals the event, so the flag is checked again to avoid
                     // serving a client after a shutdown wake-up.
                     if (!Terminated)
@@ -119,6 +120,7 @@ namespace Evberel.TelriTia.Data.Engine
                             FServerSocketWrapper.RemoveThread(this);
                         }
                     }
+                    FEvent.WaitFor(uint.MaxValue);
                 }
             }
             finally
