@@ -787,6 +787,7 @@ else {
 						base(TEDBThreadPriority.tpLower) {
 					FScriptManager = ScriptManagerToUse;
 					FEvent = new TEDBEvent();
+					Start();
 				}
 
 				public override void Dispose () {

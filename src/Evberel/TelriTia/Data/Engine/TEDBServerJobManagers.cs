@@ -88,6 +88,7 @@ namespace Evberel.TelriTia.Data.Engine
 		{
 			FEngineManager = Owner;
 			FJob = Job;
+			Start();
 		}
 		static TEDBServerJobThread()
 		{

@@ -37,6 +37,7 @@ public TEDBTimerThread(TEDBThreadTimer ATimer, uint IntervalToUse) :
   this.FEvent = new TEDBEvent();
   this.FTimer = ATimer;
   this.FInterval = IntervalToUse;
+  this.Start();
 }
 
 public override void Dispose()

@@ -148,9 +148,8 @@ namespace Evberel.TelriTia.Data.Engine
         public TEDBThread([Optional, DefaultParameterValue(TEDBThreadPriority.tpNormal)] TEDBThreadPriority ThreadPriority)
         {
             FPriority = ThreadPriority;
-            // The constructor starts the thread immediately, so Execute may run before a derived
-            // constructor body has assigned its fields.
-            this.Start();
+            // The thread is not started here: each concrete class starts it at the end of its own
+            // constructor, so Execute runs only after the fields it uses are assigned.
         }
 
         #endregion Constructors/Destructors

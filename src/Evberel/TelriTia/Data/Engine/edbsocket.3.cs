@@ -35,6 +35,7 @@ namespace Evberel.TelriTia.Data.Engine
         public TEDBServerAcceptThread(TEDBServerSocketWrapper ASocketWrapper) : base(TEDBThreadPriority.tpLower)
         {
             FServerSocketWrapper = ASocketWrapper;
+            Start();
         }
         #endregion Constructors/Destructors
 
@@ -185,6 +186,7 @@ namespace Evberel.TelriTia.Data.Engine
 
         public TEDBServerClientThread() : base(TEDBThreadPriority.tpLower)
         {
+            Start();
         }
 
         /// <summary>
