@@ -877,53 +877,15 @@ public partial class TEDBExprValidater: Object
 		}
 
 		/// <summary>
-		/// The types that can be compared with a value of LeftDataType.
+		/// The types that can be compared with a value of LeftDataType: the data types that
+		/// GetArgumentTypes gives for it.
 		/// </summary>
 		internal byte[] GetComparableTypes(int LeftDataType, int LeftSubType)
 		{
-			byte[] Result;
-			switch (LeftDataType)
-			{
-				case dtSTRING:
-					Result = StringBlobDataTypes;
-					break;
-				case dtBYTES:
-					Result = BytesDataTypes;
-					break;
-				case dtLOB:
-					if (LeftSubType == stTEXT)
-						Result = StringBlobDataTypes;
-					else
-						Result = BytesDataTypes;
-					break;
-				case dtBOOLEAN:
-					Result = BooleanDataTypes;
-					break;
-				case dtSMALLINT:
-				case dtINTEGER:
-				case dtBIGINT:
-				case dtFLOAT:
-				case dtDECIMAL:
-					Result = NumericDataTypes;
-					break;
-				case dtDATE:
-				case dtTIMESTAMP:
-					Result = TypeSet(0, 10, 12);
-					break;
-				case dtTIME:
-					Result = TypeSet(0, 11, 12);
-					break;
-				case dtYEARMONTHINTERVAL:
-					Result = YearMonthDataTypes;
-					break;
-				case dtDAYTIMEINTERVAL:
-					Result = DayTimeDataTypes;
-					break;
-				default:
-					Result = AllDataTypes;
-					break;
-			}
-			return Result;
+			byte[] DataTypes;
+			byte[] SubTypes;
+			GetArgumentTypes(LeftDataType, LeftSubType, out DataTypes, out SubTypes);
+			return DataTypes;
 		}
 
 		/// <summary>
