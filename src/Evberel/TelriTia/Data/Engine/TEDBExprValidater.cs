@@ -965,8 +965,7 @@ public partial class TEDBExprValidater: Object
 						}
 						finally
 						{
-							object RequiredObject = RequiredToken;
-							edbcommon.FreeAndNil(ref RequiredObject);
+							edbcommon.FreeAndNil(ref RequiredToken);
 						}
 					}
 					break;
