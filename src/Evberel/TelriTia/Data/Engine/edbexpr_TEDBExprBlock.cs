@@ -21,52 +21,53 @@ namespace Evberel.TelriTia.Data.Engine {
 	public delegate void TEDBControlValidater(TEDBExprToken Token);
 	/// <summary>
 	/// Data type codes as the parser writes them into a token's DataType, which is an int; hence
-	/// constants rather than an enum. They are the same numbers as edbtype's TYPE_ constants.
+	/// constants rather than an enum. They are edbtype's TYPE_ constants under the parser's names,
+	/// as the subtype enums below are edbtype's SUBTYPE_ constants.
 	/// </summary>
 	public static class TEDBFieldType {
-		public const int ftString = 1;
-		public const int ftByteArray = 2;
-		public const int ftMemo = 3;
-		public const int ftBoolean = 4;
-		public const int ftSmallInt = 5;
-		public const int ftInteger = 6;
-		public const int ftLargeInt = 7;
-		public const int ftFloat = 8;
-		public const int ftBCD = 9;
-		public const int ftDate = 10;
-		public const int ftTime = 11;
-		public const int ftDateTime = 12;
-		public const int ftYearMonthInterval = 13;
-		public const int ftDayTimeInterval = 14;
+		public const int ftString = Units.edbtype.TYPE_CHAR;
+		public const int ftByteArray = Units.edbtype.TYPE_BYTE;
+		public const int ftMemo = Units.edbtype.TYPE_BLOB;
+		public const int ftBoolean = Units.edbtype.TYPE_BOOL;
+		public const int ftSmallInt = Units.edbtype.TYPE_INT16;
+		public const int ftInteger = Units.edbtype.TYPE_INT32;
+		public const int ftLargeInt = Units.edbtype.TYPE_INT64;
+		public const int ftFloat = Units.edbtype.TYPE_FLOAT;
+		public const int ftBCD = Units.edbtype.TYPE_DECIMAL;
+		public const int ftDate = Units.edbtype.TYPE_DATE;
+		public const int ftTime = Units.edbtype.TYPE_TIME;
+		public const int ftDateTime = Units.edbtype.TYPE_TIMESTAMP;
+		public const int ftYearMonthInterval = Units.edbtype.TYPE_YEARMONTHINTERVAL;
+		public const int ftDayTimeInterval = Units.edbtype.TYPE_DAYTIMEINTERVAL;
 	}
 	/// <summary>
 	/// Subtypes of ftString. Variable length is 0, the default of an unassigned SubType.
 	/// </summary>
 	public enum TEDBStringTypes {
-		stVariable = 0,
-		stFixed = 130,
-		stGUID = 140
+		stVariable = Units.edbtype.SUBTYPE_UNKNOWN,
+		stFixed = Units.edbtype.SUBTYPE_FIXED,
+		stGUID = Units.edbtype.SUBTYPE_GUID
 	}
 	/// <summary>
 	/// Subtypes of ftByteArray, with the same numbers as the string subtypes.
 	/// </summary>
 	public enum TEDBByteArrayTypes {
-		baVariable = 0,
-		baFixed = 130
+		baVariable = Units.edbtype.SUBTYPE_UNKNOWN,
+		baFixed = Units.edbtype.SUBTYPE_FIXED
 	}
 	/// <summary>
 	/// Subtypes of ftMemo: a plain BLOB keeps subtype 0, a character large object is 150.
 	/// </summary>
 	public enum TEDBMemoTypes {
-		mtClob = 150
+		mtClob = Units.edbtype.SUBTYPE_CLOB
 	}
 	/// <summary>
 	/// Year-month interval subtypes are bit sets of their fields: year 4, month 2.
 	/// </summary>
 	public enum TEDBYearMonthIntervalTypes {
-		yiMonth = 2,
-		yiYear = 4,
-		yiYearToMonth = 6
+		yiMonth = Units.edbtype.SUBTYPE_MONTH,
+		yiYear = Units.edbtype.SUBTYPE_YEAR,
+		yiYearToMonth = Units.edbtype.SUBTYPE_YEARMONTH
 	}
 	/// <summary>
 	/// Day-time interval subtypes are bit sets of their fields: day 128, hour 64, minute 32,
@@ -74,20 +75,20 @@ namespace Evberel.TelriTia.Data.Engine {
 	/// MINUTE is 128 + 64 + 32 = 224.
 	/// </summary>
 	public enum TEDBDayTimeIntervalTypes {
-		diMSecond = 8,
-		diSecond = 16,
-		diSecondToMSecond = 24,
-		diMinute = 32,
-		diMinuteToSecond = 48,
-		diMinuteToMSecond = 56,
-		diHour = 64,
-		diHourToMinute = 96,
-		diHourToSecond = 112,
-		diHourToMSecond = 120,
-		diDay = 128,
-		diDayToHour = 192,
-		diDayToMinute = 224,
-		diDayToSecond = 240,
-		diDayToMSecond = 248
+		diMSecond = Units.edbtype.SUBTYPE_MSEC,
+		diSecond = Units.edbtype.SUBTYPE_SEC,
+		diSecondToMSecond = Units.edbtype.SUBTYPE_SECMSEC,
+		diMinute = Units.edbtype.SUBTYPE_MIN,
+		diMinuteToSecond = Units.edbtype.SUBTYPE_MINSEC,
+		diMinuteToMSecond = Units.edbtype.SUBTYPE_MINMSEC,
+		diHour = Units.edbtype.SUBTYPE_HOUR,
+		diHourToMinute = Units.edbtype.SUBTYPE_HOURMIN,
+		diHourToSecond = Units.edbtype.SUBTYPE_HOURSEC,
+		diHourToMSecond = Units.edbtype.SUBTYPE_HOURMSEC,
+		diDay = Units.edbtype.SUBTYPE_DAY,
+		diDayToHour = Units.edbtype.SUBTYPE_DAYHOUR,
+		diDayToMinute = Units.edbtype.SUBTYPE_DAYMIN,
+		diDayToSecond = Units.edbtype.SUBTYPE_DAYSEC,
+		diDayToMSecond = Units.edbtype.SUBTYPE_DAYMSEC
 	}
 } // end of namespace Evberel.TelriTia.Data.Engine
