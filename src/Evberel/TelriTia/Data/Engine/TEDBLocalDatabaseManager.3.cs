@@ -382,15 +382,15 @@ public partial class TEDBLocalDatabaseManager: TEDBDatabaseManager
   }
 
   /// <summary>
-  /// ltNone takes no lock and returns false. Otherwise the call passes -1 to the lock manager and
-  /// returns its result.
+  /// ltNone takes no lock and returns false. Otherwise the call passes LockTimeout (-1 unless
+  /// given) to the lock manager and returns its result.
   /// </summary>
-  public bool LockDatabase(TEDBLockType DatabaseLockType)
+  public bool LockDatabase(TEDBLockType DatabaseLockType, int LockTimeout = -1)
   {
     bool Result = false;
     if ((int)(DatabaseLockType) != (int)TEDBLockType.ltNone)
     {
-      Result = FLockManager.LockObject(FDatabase, DatabaseLockType, -1);
+      Result = FLockManager.LockObject(FDatabase, DatabaseLockType, LockTimeout);
     };
     return Result;
   }

@@ -604,10 +604,7 @@ namespace Evberel.TelriTia.Data.Engine
 			TEDBSchema Schema = FCatalog.DefaultSchema;
 			if (Schema.TransactionTables.Count == Schema.Tables.Count)
 			{
-				if (LockType != TEDBLockType.ltNone)
-				{
-					FLockManager.LockObject(FDatabase, LockType, LockTimeout);
-				}
+				LockDatabase(LockType, LockTimeout);
 			}
 			else
 			{
