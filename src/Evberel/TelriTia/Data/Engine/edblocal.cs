@@ -711,29 +711,6 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 	}
 	
 	/// <summary>
-	/// The timestamp of the record in FPublishedUpdatesStream, or long.MaxValue when there is
-	/// none. The stream position is left as it was.
-	/// </summary>
-	internal long GetPublishedUpdateTimeStamp() {
-		long result = long.MaxValue;
-		if (FPublishedUpdatesStream.Size > 0) {
-			int SavePosition = FPublishedUpdatesStream.Position;
-			try {
-				FPublishedUpdatesStream.Position = 0;
-				string PublishID = null;
-				int IDCount = FPublishedUpdatesStream.ReadInteger();
-				for (int i = 0; i < IDCount; i++)
-					FPublishedUpdatesStream.ReadString(ref PublishID, false, 0);
-				FPublishedUpdatesStream.ReadInteger();
-				result = FPublishedUpdatesStream.ReadLargeInt();
-			} finally {
-				FPublishedUpdatesStream.Position = SavePosition;
-			}
-		}
-		return result;
-	}
-	
-	/// <summary>
 	/// Writes FPublishedUpdatesStream to Target as a record: its size, then its bytes,
 	/// compressed with Compression when that is above 0. Returns the bytes written.
 	/// </summary>
@@ -798,7 +775,7 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 		try {
 			int BlockNumber = 1;
 			while (result && ReadNextPublishedUpdate(ref BlockNumber)) {
-				long TimeStamp = GetPublishedUpdateTimeStamp();
+				long TimeStamp = GetNextUpdateTimestamp();
 				if (TimeStamp > CurrentTimeStamp)
 					CurrentTimeStamp = TimeStamp;
 				// The records are gathered in the buffer and written to the file in blocks of
@@ -951,11 +928,26 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 	}
 	
 	/// <summary>
-	/// The timestamp of the update read by LoadNextUpdate, which orders the updates of all
-	/// tables; long.MaxValue when none is pending.
+	/// The timestamp of the update read by LoadNextUpdate (or by ReadNextPublishedUpdate), which
+	/// orders the updates of all tables; long.MaxValue when none is pending. The position of
+	/// FPublishedUpdatesStream is left as it was.
 	/// </summary>
 	public long GetNextUpdateTimestamp() {
-		long result = GetPublishedUpdateTimeStamp();
+		long result = long.MaxValue;
+		if (FPublishedUpdatesStream.Size > 0) {
+			int SavePosition = FPublishedUpdatesStream.Position;
+			try {
+				FPublishedUpdatesStream.Position = 0;
+				string PublishID = null;
+				int IDCount = FPublishedUpdatesStream.ReadInteger();
+				for (int i = 0; i < IDCount; i++)
+					FPublishedUpdatesStream.ReadString(ref PublishID, false, 0);
+				FPublishedUpdatesStream.ReadInteger();
+				result = FPublishedUpdatesStream.ReadLargeInt();
+			} finally {
+				FPublishedUpdatesStream.Position = SavePosition;
+			}
+		}
 		return result;
 	}
 	
