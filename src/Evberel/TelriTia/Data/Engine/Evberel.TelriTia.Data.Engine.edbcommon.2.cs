@@ -35,6 +35,11 @@ namespace Evberel.TelriTia.Data.Engine {
     public void CloneComponents() {
       Components = ( string[ /* 0.. 2 */ ] ) ( this.Components.Clone() );
     }
+
+    /// <summary>The evaluator's name for CloneComponents.</summary>
+    public void vs() {
+      CloneComponents();
+    }
   }
 
   // TEDBTimeFormat
@@ -60,6 +65,11 @@ namespace Evberel.TelriTia.Data.Engine {
     /// </summary>
     public void CloneComponents() {
       Components = ( string[ /* 0.. 4 */ ] ) ( this.Components.Clone() );
+    }
+
+    /// <summary>The evaluator's name for CloneComponents.</summary>
+    public void vt() {
+      CloneComponents();
     }
   }
   #endregion

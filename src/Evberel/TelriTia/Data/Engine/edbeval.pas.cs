@@ -2765,9 +2765,9 @@ namespace Evberel.TelriTia.Data.Engine
 					} // else
 
 					ADateFormat = edbstring.GetDateFormat(ADateFormatString);
-					ADateFormat.CloneComponents();
+					ADateFormat.vs();
 					ATimeFormat = edbstring.GetTimeFormat(ATimeFormatString, ATimeAMString, ATimePMString);
-					ATimeFormat.CloneComponents();
+					ATimeFormat.vt();
 					char ADecimalSeparator;
 					if (Token.ArgumentTokens[4] != null)
 					{
