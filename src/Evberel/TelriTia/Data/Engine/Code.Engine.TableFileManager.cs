@@ -1997,17 +1997,6 @@ namespace Evberel.TelriTia.Data.Engine
 		}
 
 		[Browsable(false)]
-		public int RawStreamSize
-		{
-			get
-			{
-				int result = 0;
-				result = GetBufferStreamSize();
-				return result;
-			}
-		}
-
-		[Browsable(false)]
 		public long Hits
 		{
 			get
