@@ -542,10 +542,6 @@ namespace Evberel.TelriTia.Data.Engine
                 FRowsetNavigator.Row = null;
         }
         /// <summary>
-        /// The last error met by a cursor operation; it is recorded before the session manager
-        /// handles it and it is rethrown.
-        /// </summary>
-        /// <summary>
         /// Builds the key of RowValues for an index in that index's key buffer, in the order of
         /// its columns. -1 means the active index. The row ID (column 0) goes with the key only
         /// for index types 0, 2 and 3, so duplicate keys there can still be told apart.
@@ -606,6 +602,10 @@ namespace Evberel.TelriTia.Data.Engine
             edbcommon.FreeAndNil(ref tmp);
             FSynchronizeRow = CreateRow();
         }
+        /// <summary>
+        /// The last error met by a cursor operation; it is recorded before the session manager
+        /// handles it and it is rethrown.
+        /// </summary>
         [Browsable(false)]
         public Exception Error
         {
