@@ -23,16 +23,16 @@ namespace Evberel.TelriTia.Data.Engine
 			// check, so that check sees the inferred float type rather than an untyped value.
 			if ( Token.ArgumentTokens[0].TokenType == TEDBTokenType.ttDYNPARAMREF )
 			{
-				Token.ArgumentTokens[0].SourceToken.DataType = Evberel.TelriTia.Data.Engine.edbcoretypes.TEDBCoreType.ctFLOAT;
+				Token.ArgumentTokens[0].SourceToken.DataType = TEDBDataType.dtFLOAT;
 				AssignSourceType(Token.ArgumentTokens[0]);
 			}
 			CheckNumericTypes(Token.ArgumentTokens[0]);
-			Token.DataType = Evberel.TelriTia.Data.Engine.edbcoretypes.TEDBCoreType.ctINTEGER;
+			Token.DataType = TEDBDataType.dtINTEGER;
 		}
 
 		internal void ValidatePI(TEDBExprToken Token)
 		{
-			Token.DataType = Evberel.TelriTia.Data.Engine.edbcoretypes.TEDBCoreType.ctFLOAT;
+			Token.DataType = TEDBDataType.dtFLOAT;
 		}
 
 		internal void ValidatePOWER(TEDBExprToken Token)
@@ -45,17 +45,17 @@ namespace Evberel.TelriTia.Data.Engine
 			CheckNotArrayReference(Token.ArgumentTokens[1]);
 			if ( Token.ArgumentTokens[0].TokenType == TEDBTokenType.ttDYNPARAMREF )
 			{
-				Token.ArgumentTokens[0].SourceToken.DataType = Evberel.TelriTia.Data.Engine.edbcoretypes.TEDBCoreType.ctFLOAT;
+				Token.ArgumentTokens[0].SourceToken.DataType = TEDBDataType.dtFLOAT;
 				AssignSourceType(Token.ArgumentTokens[0]);
 			}
 			if ( Token.ArgumentTokens[1].TokenType == TEDBTokenType.ttDYNPARAMREF )
 			{
-				Token.ArgumentTokens[1].SourceToken.DataType = Evberel.TelriTia.Data.Engine.edbcoretypes.TEDBCoreType.ctFLOAT;
+				Token.ArgumentTokens[1].SourceToken.DataType = TEDBDataType.dtFLOAT;
 				AssignSourceType(Token.ArgumentTokens[1]);
 			}
 			CheckNumericTypes(Token.ArgumentTokens[0]);
 			CheckNumericTypes(Token.ArgumentTokens[1]);
-			Token.DataType = Evberel.TelriTia.Data.Engine.edbcoretypes.TEDBCoreType.ctFLOAT;
+			Token.DataType = TEDBDataType.dtFLOAT;
 		}
 
 		internal void ValidateQUOTEDSTR(TEDBExprToken Token)
@@ -71,14 +71,14 @@ namespace Evberel.TelriTia.Data.Engine
 			}
 			if ( Token.ArgumentTokens[0].TokenType == TEDBTokenType.ttDYNPARAMREF )
 			{
-				Token.ArgumentTokens[0].SourceToken.DataType = Evberel.TelriTia.Data.Engine.edbcoretypes.TEDBCoreType.ctSTRING;
+				Token.ArgumentTokens[0].SourceToken.DataType = TEDBDataType.dtSTRING;
 				// A length of 0 leaves the inferred string parameter without a fixed length.
 				Token.ArgumentTokens[0].SourceToken.Length = 0;
 				AssignSourceType(Token.ArgumentTokens[0]);
 			}
 			if ( (Token.NumArguments == 2) && (Token.ArgumentTokens[1].TokenType == TEDBTokenType.ttDYNPARAMREF) )
 			{
-				Token.ArgumentTokens[1].SourceToken.DataType = Evberel.TelriTia.Data.Engine.edbcoretypes.TEDBCoreType.ctSTRING;
+				Token.ArgumentTokens[1].SourceToken.DataType = TEDBDataType.dtSTRING;
 				Token.ArgumentTokens[1].SourceToken.Length = 0;
 				AssignSourceType(Token.ArgumentTokens[1]);
 			}
@@ -110,14 +110,14 @@ namespace Evberel.TelriTia.Data.Engine
 				CheckNotArrayReference(Token.ArgumentTokens[0]);
 				if ( Token.ArgumentTokens[0].TokenType == TEDBTokenType.ttDYNPARAMREF )
 				{
-					Token.ArgumentTokens[0].SourceToken.DataType = Evberel.TelriTia.Data.Engine.edbcoretypes.TEDBCoreType.ctINTEGER;
+					Token.ArgumentTokens[0].SourceToken.DataType = TEDBDataType.dtINTEGER;
 					AssignSourceType(Token.ArgumentTokens[0]);
 				}
 				CheckIntegerTypes(Token.ArgumentTokens[0]);
 				Token.AssignType(Token.ArgumentTokens[0]);
 			}
 			else
-				Token.DataType = Evberel.TelriTia.Data.Engine.edbcoretypes.TEDBCoreType.ctFLOAT;
+				Token.DataType = TEDBDataType.dtFLOAT;
 		}
 
 		internal void ValidateSIGN(TEDBExprToken Token)
@@ -127,11 +127,11 @@ namespace Evberel.TelriTia.Data.Engine
 			CheckNotArrayReference(Token.ArgumentTokens[0]);
 			if ( Token.ArgumentTokens[0].TokenType == TEDBTokenType.ttDYNPARAMREF )
 			{
-				Token.ArgumentTokens[0].SourceToken.DataType = Evberel.TelriTia.Data.Engine.edbcoretypes.TEDBCoreType.ctFLOAT;
+				Token.ArgumentTokens[0].SourceToken.DataType = TEDBDataType.dtFLOAT;
 				AssignSourceType(Token.ArgumentTokens[0]);
 			}
 			CheckNumericTypes(Token.ArgumentTokens[0]);
-			Token.DataType = Evberel.TelriTia.Data.Engine.edbcoretypes.TEDBCoreType.ctINTEGER;
+			Token.DataType = TEDBDataType.dtINTEGER;
 		}
 
 		internal void ValidateTRUNCATE(TEDBExprToken Token)
@@ -147,7 +147,7 @@ namespace Evberel.TelriTia.Data.Engine
 			}
 			if ( Token.ArgumentTokens[0].TokenType == TEDBTokenType.ttDYNPARAMREF )
 			{
-				Token.ArgumentTokens[0].SourceToken.DataType = Evberel.TelriTia.Data.Engine.edbcoretypes.TEDBCoreType.ctFLOAT;
+				Token.ArgumentTokens[0].SourceToken.DataType = TEDBDataType.dtFLOAT;
 				AssignSourceType(Token.ArgumentTokens[0]);
 			}
 			// The second argument is tested for null rather than by argument count, so this works
@@ -156,7 +156,7 @@ namespace Evberel.TelriTia.Data.Engine
 			{
 				// The precision argument is inferred as an integer while the value argument is
 				// inferred as a float.
-				Token.ArgumentTokens[1].SourceToken.DataType = Evberel.TelriTia.Data.Engine.edbcoretypes.TEDBCoreType.ctINTEGER;
+				Token.ArgumentTokens[1].SourceToken.DataType = TEDBDataType.dtINTEGER;
 				AssignSourceType(Token.ArgumentTokens[1]);
 			}
 			CheckNumericTypes(Token.ArgumentTokens[0]);
@@ -197,7 +197,7 @@ namespace Evberel.TelriTia.Data.Engine
 			CheckNotArrayReference(Token.ArgumentTokens[2]);
 			if ( Token.ArgumentTokens[0].TokenType == TEDBTokenType.ttDYNPARAMREF )
 			{
-				Token.ArgumentTokens[0].SourceToken.DataType = Evberel.TelriTia.Data.Engine.edbcoretypes.TEDBCoreType.ctBOOLEAN;
+				Token.ArgumentTokens[0].SourceToken.DataType = TEDBDataType.dtBOOLEAN;
 				AssignSourceType(Token.ArgumentTokens[0]);
 			}
 			// The condition must be boolean. A dynamic parameter in that position is inferred as
@@ -238,7 +238,7 @@ namespace Evberel.TelriTia.Data.Engine
 			// The argument must be a subquery. Any other expression is rejected, and the result is
 			// boolean.
 			CheckTokenType(Token.ArgumentTokens[0], new TEDBTokenType[]{ TEDBTokenType.ttQUERY });
-			Token.DataType = Evberel.TelriTia.Data.Engine.edbcoretypes.TEDBCoreType.ctBOOLEAN;
+			Token.DataType = TEDBDataType.dtBOOLEAN;
 			if (TransformBooleans)
 				TransformBooleanExpr(Token);
 		}
@@ -269,7 +269,7 @@ namespace Evberel.TelriTia.Data.Engine
 				CheckNotArrayReference(Token.ArgumentTokens[i]);
 				if (Token.ArgumentTokens[i].TokenType == TEDBTokenType.ttDYNPARAMREF)
 				{
-					Token.ArgumentTokens[i].SourceToken.DataType = Evberel.TelriTia.Data.Engine.edbcoretypes.TEDBCoreType.ctBOOLEAN;
+					Token.ArgumentTokens[i].SourceToken.DataType = TEDBDataType.dtBOOLEAN;
 					AssignSourceType(Token.ArgumentTokens[i]);
 				}
 				CheckBooleanTypes(Token.ArgumentTokens[i]);

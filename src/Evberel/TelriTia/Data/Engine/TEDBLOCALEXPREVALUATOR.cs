@@ -484,8 +484,8 @@ namespace Evberel.TelriTia.Data.Engine
           {
             switch ((ParamValues.Items[i] as Evberel.TelriTia.Data.Engine.TEDBParamValue).ParamType)
             {
-              case Evberel.TelriTia.Data.Engine.TEDB_PARAMETER_MODES.pmIN:
-              case Evberel.TelriTia.Data.Engine.TEDB_PARAMETER_MODES.pmINOUT:
+              case Evberel.TelriTia.Data.Engine.Units.edbparam.PARAM_INPUT_TYPE:
+              case Evberel.TelriTia.Data.Engine.Units.edbparam.PARAM_INPUTOUTPUT_TYPE:
                 Evberel.TelriTia.Data.Engine.TEDBValue LValue = ParamValues.Items[i];
                 // A parameter with no data type yet (DataType 0) takes the type, subtype, length,
                 // scale and collation of its argument before the value is assigned.
@@ -531,9 +531,9 @@ namespace Evberel.TelriTia.Data.Engine
           {
             switch ((ParamValues.Items[i] as Evberel.TelriTia.Data.Engine.TEDBParamValue).ParamType)
             {
-              case Evberel.TelriTia.Data.Engine.TEDB_PARAMETER_MODES.pmOUT:
-              case Evberel.TelriTia.Data.Engine.TEDB_PARAMETER_MODES.pmINOUT:
-              case Evberel.TelriTia.Data.Engine.TEDB_PARAMETER_MODES.pmRESULT:
+              case Evberel.TelriTia.Data.Engine.Units.edbparam.PARAM_OUTPUT_TYPE:
+              case Evberel.TelriTia.Data.Engine.Units.edbparam.PARAM_INPUTOUTPUT_TYPE:
+              case Evberel.TelriTia.Data.Engine.Units.edbparam.PARAM_RESULT_TYPE:
                 Evberel.TelriTia.Data.Engine.TEDBValue LValue = ParamsToken.ArgumentTokens[i].Value;
                 // An argument value with no data type yet takes its shape from the parameter
                 // before it receives the value.

@@ -35,18 +35,6 @@ namespace Evberel.TelriTia.Data.Engine
 	}
 
 	/// <summary>
-	/// The int ConstraintType of a constraint: 1 primary key, 2 foreign key, 3 unique key, 4
-	/// check.
-	/// </summary>
-	public static class TEDBConstraintTypes
-	{
-		public const int ctPrimaryKey = 1;
-		public const int ctForeignKey = 2;
-		public const int ctUniqueKey = 3;
-		public const int ctCheck = 4;
-	}
-
-	/// <summary>
 	/// The int UpdateAction and DeleteAction of a foreign key: 0 no action, 1 cascade, 2 set
 	/// null, 3 set default, 4 restrict.
 	/// </summary>
@@ -57,18 +45,6 @@ namespace Evberel.TelriTia.Data.Engine
 		public const int caSetNull = 2;
 		public const int caSetDefault = 3;
 		public const int caRestrict = 4;
-	}
-
-	/// <summary>
-	/// The int IndexType of an index, under the names some callers use; the codes are those of
-	/// TEDBIndexType. The system tables' lookup indexes (stHash) are plain indexes.
-	/// </summary>
-	public static class TEDBIndexTypes
-	{
-		public const int stHash = TEDBIndexType.itNormal;
-		public const int itPrimaryKey = TEDBIndexType.itPrimaryKey;
-		public const int itForeignKey = TEDBIndexType.itForeignKey;
-		public const int itUnique = TEDBIndexType.itUnique;
 	}
 
 	/// <summary>
@@ -100,17 +76,6 @@ namespace Evberel.TelriTia.Data.Engine
 	}
 
 	/// <summary>
-	/// The int ParamType of a routine parameter: 1 input, 2 output, 3 input/output, 4 result.
-	/// </summary>
-	public static class TEDB_PARAMETER_MODES
-	{
-		public const int pmIN = 1;
-		public const int pmOUT = 2;
-		public const int pmINOUT = 3;
-		public const int pmRESULT = 4;
-	}
-
-	/// <summary>
 	/// The int ModuleType of a module after its path is set: 0 a file that is not a valid module,
 	/// 10 a file that does not exist.
 	/// </summary>
@@ -118,14 +83,6 @@ namespace Evberel.TelriTia.Data.Engine
 	{
 		public const int mtInvalid = 0;
 		public const int mtNone = 10;
-	}
-
-	/// <summary>
-	/// The int SubType of a blob column: 150 a memo, compared as a string.
-	/// </summary>
-	public static class TEDBSubTypes
-	{
-		public const int stMemo = 150;
 	}
 
 	/// <summary>

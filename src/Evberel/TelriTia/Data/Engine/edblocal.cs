@@ -380,7 +380,7 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 				Constraint = Table.Constraints[i];
 				// Only foreign keys lock rows in another table, namely the target table's primary
 				// or unique key rows, so only their managers are unlocked.
-				if (Constraint.ConstraintType == TEDBConstraintTypes.ctForeignKey) {
+				if (Constraint.ConstraintType == TEDBConstraintType.ctForeignKey) {
 					TableManager = GetConstraintTableManager(Constraint.TargetTable);
 					if (!TableManager.UnlockAllConstraintRows())
 						ConstraintRowUnlockError(Table.Constraints[i], edbstring.FormatString("Cannot unlock a primary or unique key %s in the %s %s", (new string[] { Constraint.TargetTable.TypeName, Constraint.TargetTable.Name })));
@@ -411,7 +411,7 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 			if (i >= j) {
 				i++;
 				do {
-					if (Table.Constraints[j].ConstraintType == TEDBConstraintTypes.ctCheck)
+					if (Table.Constraints[j].ConstraintType == TEDBConstraintType.ctCheck)
 						Eval.Initialize(Table.Constraints[j].CheckExpr.Tokens);
 					j++;
 				} while (j != i);
@@ -435,7 +435,7 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 		if (i >= j) {
 			i++;
 			do {
-				if (Table.Constraints[j].ConstraintType == TEDBConstraintTypes.ctCheck)
+				if (Table.Constraints[j].ConstraintType == TEDBConstraintType.ctCheck)
 					Evaluator.Reset(Table.Constraints[j].CheckExpr.Tokens);
 				j++;
 			} while (j != i);

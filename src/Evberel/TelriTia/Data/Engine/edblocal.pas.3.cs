@@ -140,7 +140,7 @@ namespace Evberel.TelriTia.Data.Engine
 								// failures do not free it.
 								try
 								{
-									Constraint.ConstraintType = Evberel.TelriTia.Data.Engine.TEDBConstraintTypes.ctPrimaryKey;
+									Constraint.ConstraintType = Evberel.TelriTia.Data.Engine.TEDBConstraintType.ctPrimaryKey;
 									if (string.IsNullOrEmpty(Constraint.Name))
 									{
 										// The primary key default name has no column suffix,
@@ -168,7 +168,7 @@ namespace Evberel.TelriTia.Data.Engine
 									try
 									{
 										Index.Name = Constraint.Name;
-										Index.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexTypes.itPrimaryKey;
+										Index.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexType.itPrimaryKey;
 										Index.OwnerConstraint = Constraint;
 										Evberel.TelriTia.Data.Engine.TEDBIndexColumn IndexColumn = Index.IndexColumns.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBIndexColumn;
 										IndexColumn.SourceColumn = Column;
@@ -190,7 +190,7 @@ namespace Evberel.TelriTia.Data.Engine
 							{
 								try
 								{
-									Constraint.ConstraintType = Evberel.TelriTia.Data.Engine.TEDBConstraintTypes.ctUniqueKey;
+									Constraint.ConstraintType = Evberel.TelriTia.Data.Engine.TEDBConstraintType.ctUnique;
 									if (string.IsNullOrEmpty(Constraint.Name))
 									{
 										// The default name is "UniqueKey_" plus the column name,
@@ -217,7 +217,7 @@ namespace Evberel.TelriTia.Data.Engine
 									try
 									{
 										Index.Name = Constraint.Name;
-										Index.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexTypes.itUnique;
+										Index.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexType.itUnique;
 										Index.OwnerConstraint = Constraint;
 										Evberel.TelriTia.Data.Engine.TEDBIndexColumn IndexColumn = Index.IndexColumns.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBIndexColumn;
 										IndexColumn.SourceColumn = Column;
@@ -239,7 +239,7 @@ namespace Evberel.TelriTia.Data.Engine
 							{
 								try
 								{
-									Constraint.ConstraintType = Evberel.TelriTia.Data.Engine.TEDBConstraintTypes.ctForeignKey;
+									Constraint.ConstraintType = Evberel.TelriTia.Data.Engine.TEDBConstraintType.ctForeignKey;
 									if (string.IsNullOrEmpty(Constraint.Name))
 									{
 										Constraint.Name = "ForeignKey_" + Column.Name;
@@ -264,7 +264,7 @@ namespace Evberel.TelriTia.Data.Engine
 									try
 									{
 										Index.Name = Constraint.Name;
-										Index.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexTypes.itForeignKey;
+										Index.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexType.itForeignKey;
 										Index.OwnerConstraint = Constraint;
 										Evberel.TelriTia.Data.Engine.TEDBIndexColumn IndexColumn = Index.IndexColumns.GetNewObject() as Evberel.TelriTia.Data.Engine.TEDBIndexColumn;
 										IndexColumn.SourceColumn = Column;
@@ -292,7 +292,7 @@ namespace Evberel.TelriTia.Data.Engine
 									// A check constraint has no constraint columns and no index.
 									// Only the expression text is stored, and it raises a
 									// different alter flag (asCheckConstraintAdded).
-									Constraint.ConstraintType = Evberel.TelriTia.Data.Engine.TEDBConstraintTypes.ctCheck;
+									Constraint.ConstraintType = Evberel.TelriTia.Data.Engine.TEDBConstraintType.ctCheck;
 									if (string.IsNullOrEmpty(Constraint.Name))
 									{
 										Constraint.Name = "Check_" + Column.Name;
@@ -334,7 +334,7 @@ namespace Evberel.TelriTia.Data.Engine
 			Evberel.TelriTia.Data.Engine.TEDBExprToken ColumnToken = Token.ArgumentTokens[0];
 			// Collation applies only to strings and memo BLOBs. It is resolved before AssignType
 			// so that the copied type includes it.
-			if ((ColumnToken.DataType == Evberel.TelriTia.Data.Engine.EDBDataType.dtString) || ((ColumnToken.DataType == Evberel.TelriTia.Data.Engine.EDBDataType.dtBlob) && (ColumnToken.SubType == Evberel.TelriTia.Data.Engine.TEDBSubTypes.stMemo)))
+			if ((ColumnToken.DataType == Evberel.TelriTia.Data.Engine.EDBDataType.dtString) || ((ColumnToken.DataType == Evberel.TelriTia.Data.Engine.EDBDataType.dtBlob) && (ColumnToken.SubType == Evberel.TelriTia.Data.Engine.TEDBDataSubType.stClob)))
 			{
 				if (ColumnToken.ArgumentTokens[1] != null)
 				{
@@ -393,7 +393,7 @@ namespace Evberel.TelriTia.Data.Engine
 		protected internal void EvaluateTableColumnAlter(Evberel.TelriTia.Data.Engine.TEDBBaseTable Table, Evberel.TelriTia.Data.Engine.TEDBColumn Column, Evberel.TelriTia.Data.Engine.TEDBExprToken Token)
 		{
 			Evberel.TelriTia.Data.Engine.TEDBExprToken ColumnToken = Token.ArgumentTokens[0];
-			if ((ColumnToken.DataType == Evberel.TelriTia.Data.Engine.EDBDataType.dtString) || ((ColumnToken.DataType == Evberel.TelriTia.Data.Engine.EDBDataType.dtBlob) && (ColumnToken.SubType == Evberel.TelriTia.Data.Engine.TEDBSubTypes.stMemo)))
+			if ((ColumnToken.DataType == Evberel.TelriTia.Data.Engine.EDBDataType.dtString) || ((ColumnToken.DataType == Evberel.TelriTia.Data.Engine.EDBDataType.dtBlob) && (ColumnToken.SubType == Evberel.TelriTia.Data.Engine.TEDBDataSubType.stClob)))
 			{
 				if (ColumnToken.ArgumentTokens[1] != null)
 				{
@@ -469,7 +469,7 @@ namespace Evberel.TelriTia.Data.Engine
 			{
 				case Evberel.TelriTia.Data.Engine.TEDBTokenOperator.toPRIMARYKEY:
 				{
-					Constraint.ConstraintType = Evberel.TelriTia.Data.Engine.TEDBConstraintTypes.ctPrimaryKey;
+					Constraint.ConstraintType = Evberel.TelriTia.Data.Engine.TEDBConstraintType.ctPrimaryKey;
 					Constraint.Name = Token.Name;
 					if (string.IsNullOrEmpty(Constraint.Name))
 					{
@@ -500,7 +500,7 @@ namespace Evberel.TelriTia.Data.Engine
 				break;
 				case Evberel.TelriTia.Data.Engine.TEDBTokenOperator.toUNIQUE:
 				{
-					Constraint.ConstraintType = Evberel.TelriTia.Data.Engine.TEDBConstraintTypes.ctUniqueKey;
+					Constraint.ConstraintType = Evberel.TelriTia.Data.Engine.TEDBConstraintType.ctUnique;
 					Constraint.Name = Token.Name;
 					if (string.IsNullOrEmpty(Constraint.Name))
 					{
@@ -527,7 +527,7 @@ namespace Evberel.TelriTia.Data.Engine
 				break;
 				case Evberel.TelriTia.Data.Engine.TEDBTokenOperator.toFOREIGNKEY:
 				{
-					Constraint.ConstraintType = Evberel.TelriTia.Data.Engine.TEDBConstraintTypes.ctForeignKey;
+					Constraint.ConstraintType = Evberel.TelriTia.Data.Engine.TEDBConstraintType.ctForeignKey;
 					Constraint.Name = Token.Name;
 					if (string.IsNullOrEmpty(Constraint.Name))
 					{
@@ -554,7 +554,7 @@ namespace Evberel.TelriTia.Data.Engine
 				break;
 				case Evberel.TelriTia.Data.Engine.TEDBTokenOperator.toCHECK:
 				{
-					Constraint.ConstraintType = Evberel.TelriTia.Data.Engine.TEDBConstraintTypes.ctCheck;
+					Constraint.ConstraintType = Evberel.TelriTia.Data.Engine.TEDBConstraintType.ctCheck;
 					Constraint.Name = Token.Name;
 					if (string.IsNullOrEmpty(Constraint.Name))
 					{
@@ -599,7 +599,7 @@ namespace Evberel.TelriTia.Data.Engine
 					{
 						Index.Name = Table.Indexes.GetUniqueName(Index.Name);
 					}
-					Index.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexTypes.itPrimaryKey;
+					Index.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexType.itPrimaryKey;
 					Index.OwnerConstraint = Constraint;
 					Evberel.TelriTia.Data.Engine.TEDBExprToken PrimaryKey = Token.ArgumentTokens[0];
 					int LastIndex = PrimaryKey.NumArguments - 1;
@@ -628,7 +628,7 @@ namespace Evberel.TelriTia.Data.Engine
 					{
 						Index.Name = Table.Indexes.GetUniqueName(Index.Name);
 					}
-					Index.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexTypes.itUnique;
+					Index.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexType.itUnique;
 					Index.OwnerConstraint = Constraint;
 					Evberel.TelriTia.Data.Engine.TEDBExprToken UniqueKey = Token.ArgumentTokens[0];
 					int LastIndex = UniqueKey.NumArguments - 1;
@@ -657,7 +657,7 @@ namespace Evberel.TelriTia.Data.Engine
 					{
 						Index.Name = Table.Indexes.GetUniqueName(Index.Name);
 					}
-					Index.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexTypes.itForeignKey;
+					Index.IndexType = Evberel.TelriTia.Data.Engine.TEDBIndexType.itForeignKey;
 					Index.OwnerConstraint = Constraint;
 					Evberel.TelriTia.Data.Engine.TEDBExprToken ForeignKey = Token.ArgumentTokens[0];
 					int LastIndex = ForeignKey.NumArguments - 1;
