@@ -7,11 +7,8 @@ namespace Borland.Delphi
 	[AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = false)]
 	public sealed class TUnitNameAttribute : Attribute
 	{
-		public readonly string UnitName;
-
 		public TUnitNameAttribute(string UnitName)
 		{
-			this.UnitName = UnitName;
 		}
 	}
 
@@ -19,11 +16,8 @@ namespace Borland.Delphi
 	[AttributeUsage(AttributeTargets.Method | AttributeTargets.Constructor | AttributeTargets.Property, AllowMultiple = true, Inherited = false)]
 	public sealed class TMethodAttribute : Attribute
 	{
-		public readonly uint Kind;
-
 		public TMethodAttribute(uint Kind)
 		{
-			this.Kind = Kind;
 		}
 
 		public TMethodAttribute(MethodKind Kind) : this((uint)Kind) { }
@@ -68,11 +62,8 @@ namespace Borland.Delphi
 	[AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = false)]
 	public sealed class TAliasTypeAttribute : Attribute
 	{
-		public readonly Type AliasType;
-
 		public TAliasTypeAttribute(Type AliasType)
 		{
-			this.AliasType = AliasType;
 		}
 	}
 
@@ -80,11 +71,8 @@ namespace Borland.Delphi
 	[AttributeUsage(AttributeTargets.Enum | AttributeTargets.Struct | AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
 	public sealed class TSetElementTypeAttribute : Attribute
 	{
-		public readonly Type ElementType;
-
 		public TSetElementTypeAttribute(Type ElementType)
 		{
-			this.ElementType = ElementType;
 		}
 	}
 

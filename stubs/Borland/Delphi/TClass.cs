@@ -51,14 +51,9 @@ namespace Borland.Delphi
 	{
 	}
 
-	/// <summary>Class reference under the name some converted units use.</summary>
-	public class TClassRef : g
-	{
-	}
-
 	/// <summary>
 	/// A class reference as returned by TObjectHelper: it converts to whichever reference base
-	/// the caller declares (g, TClass, TDelphiClass, TClassRef). When the class's own reference
+	/// the caller declares (g, TClass, TDelphiClass). When the class's own reference
 	/// object is of another base, an equal reference of the wanted base is made once and kept.
 	/// </summary>
 	public sealed class TClassValue
@@ -99,8 +94,6 @@ namespace Borland.Delphi
 		public static implicit operator TClass(TClassValue Ref) { return As<TClass>(Ref); }
 
 		public static implicit operator TDelphiClass(TClassValue Ref) { return As<TDelphiClass>(Ref); }
-
-		public static implicit operator TClassRef(TClassValue Ref) { return As<TClassRef>(Ref); }
 	}
 
 	/// <summary>The methods every Delphi object has (TObject), for converted classes.</summary>

@@ -13,9 +13,6 @@ namespace Borland.Delphi
 
 		private long FValue;
 
-		/// <summary>The stored 64-bit value (ten-thousandths).</summary>
-		public long RawValue { get { return FValue; } }
-
 		public static Currency FromRaw(long Value)
 		{
 			Currency Result;
@@ -61,11 +58,6 @@ namespace Borland.Delphi
 			return FromDecimal(decimal.Parse(Value, NumberStyles.Number | NumberStyles.AllowExponent));
 		}
 
-		public static Currency Parse(string Value, IFormatProvider Provider)
-		{
-			return FromDecimal(decimal.Parse(Value, NumberStyles.Number | NumberStyles.AllowExponent, Provider));
-		}
-
 		/// <summary>Trunc: the whole part, the fraction dropped toward zero.</summary>
 		public static long op_Trunc(Currency Value)
 		{
@@ -78,8 +70,6 @@ namespace Borland.Delphi
 		public static implicit operator Currency(decimal Value) { return FromDecimal(Value); }
 		public static explicit operator double(Currency Value) { return Value.ToDouble(); }
 		public static explicit operator decimal(Currency Value) { return Value.ToDecimal(); }
-		public static explicit operator long(Currency Value) { return op_Trunc(Value); }
-		public static explicit operator int(Currency Value) { return checked((int)op_Trunc(Value)); }
 
 		public static Currency operator +(Currency A, Currency B) { return FromRaw(checked(A.FValue + B.FValue)); }
 		public static Currency operator -(Currency A, Currency B) { return FromRaw(checked(A.FValue - B.FValue)); }
@@ -100,10 +90,7 @@ namespace Borland.Delphi
 		public override bool Equals(object Other) { return Other is Currency && Equals((Currency)Other); }
 		public override int GetHashCode() { return FValue.GetHashCode(); }
 		public override string ToString() { return ToDecimal().ToString(CultureInfo.CurrentCulture); }
-		public string ToString(IFormatProvider Provider) { return ToDecimal().ToString(Provider); }
 		public string ToString(string Format, IFormatProvider Provider) { return ToDecimal().ToString(Format, Provider); }
-
-		public static string ToString(Currency Value) { return Value.ToString(); }
 	}
 
 	/// <summary>Delphi TDateTime: days since 30 December 1899 in the whole part, the time of day in the fraction.</summary>
@@ -131,14 +118,6 @@ namespace Borland.Delphi
 			return new TDateTime(FValue - Math.Truncate(FValue));
 		}
 
-		/// <summary>The date alone (the whole days).</summary>
-		public TDateTime Date()
-		{
-			return new TDateTime(Math.Truncate(FValue));
-		}
-
-		public static TDateTime Now { get { return FromDateTime(DateTime.Now); } }
-
 		public static TDateTime FromDateTime(DateTime Value)
 		{
 			// Before day zero the fraction counts forward from the whole (negative) day, as in Delphi.
@@ -156,20 +135,14 @@ namespace Borland.Delphi
 
 		public static explicit operator TDateTime(double Value) { return new TDateTime(Value); }
 		public static explicit operator TDateTime(int Value) { return new TDateTime(Value); }
-		public static explicit operator TDateTime(long Value) { return new TDateTime(Value); }
 		public static explicit operator TDateTime(DateTime Value) { return FromDateTime(Value); }
 		public static explicit operator double(TDateTime Value) { return Value.FValue; }
 		public static explicit operator DateTime(TDateTime Value) { return Value.ToDateTime(); }
 
 		public static TDateTime operator +(TDateTime A, double B) { return new TDateTime(A.FValue + B); }
 		public static TDateTime operator -(TDateTime A, double B) { return new TDateTime(A.FValue - B); }
-		public static double operator -(TDateTime A, TDateTime B) { return A.FValue - B.FValue; }
-		public static bool operator ==(TDateTime A, TDateTime B) { return A.FValue == B.FValue; }
-		public static bool operator !=(TDateTime A, TDateTime B) { return A.FValue != B.FValue; }
 		public static bool operator <(TDateTime A, TDateTime B) { return A.FValue < B.FValue; }
 		public static bool operator >(TDateTime A, TDateTime B) { return A.FValue > B.FValue; }
-		public static bool operator <=(TDateTime A, TDateTime B) { return A.FValue <= B.FValue; }
-		public static bool operator >=(TDateTime A, TDateTime B) { return A.FValue >= B.FValue; }
 
 		public int CompareTo(TDateTime Other) { return FValue.CompareTo(Other.FValue); }
 		public int CompareTo(object Other) { return Other is TDateTime ? CompareTo((TDateTime)Other) : 1; }
@@ -184,16 +157,6 @@ namespace Borland.Delphi
 	public struct AnsiString
 	{
 		public byte[] Data;
-
-		public AnsiString(byte[] Data)
-		{
-			this.Data = Data;
-		}
-
-		public int Length { get { return Data == null ? 0 : Data.Length; } }
-
-		public static explicit operator AnsiString(string Value) { return new AnsiString(Units.System.atq(Value)); }
-		public static explicit operator string(AnsiString Value) { return Value.ToString(); }
 
 		public override string ToString() { return Data == null ? string.Empty : Units.System.AnsiEncoding.GetString(Data); }
 	}
@@ -211,13 +174,7 @@ namespace Borland.Delphi
 
 		public static explicit operator AnsiChar(byte Value) { return new AnsiChar(Value); }
 		public static explicit operator AnsiChar(int Value) { return new AnsiChar(unchecked((byte)Value)); }
-		public static explicit operator AnsiChar(char Value) { return new AnsiChar(unchecked((byte)Value)); }
 		public static explicit operator byte(AnsiChar Value) { return Value.Value; }
-		public static explicit operator int(AnsiChar Value) { return Value.Value; }
-		public static explicit operator char(AnsiChar Value) { return (char)Value.Value; }
-
-		public static bool operator ==(AnsiChar A, AnsiChar B) { return A.Value == B.Value; }
-		public static bool operator !=(AnsiChar A, AnsiChar B) { return A.Value != B.Value; }
 
 		public bool Equals(AnsiChar Other) { return Value == Other.Value; }
 		public int CompareTo(AnsiChar Other) { return Value.CompareTo(Other.Value); }
@@ -239,9 +196,6 @@ namespace Borland.Delphi
 
 		public static implicit operator NativeInt(IntPtr Value) { return new NativeInt(Value); }
 		public static implicit operator IntPtr(NativeInt Value) { return Value.Value; }
-		public static implicit operator NativeInt(int Value) { return new NativeInt(new IntPtr(Value)); }
-		public static implicit operator long(NativeInt Value) { return Value.Value.ToInt64(); }
-		public static explicit operator NativeInt(long Value) { return new NativeInt(new IntPtr(Value)); }
 
 		public bool Equals(NativeInt Other) { return Value == Other.Value; }
 		public override bool Equals(object Other) { return Other is NativeInt && Equals((NativeInt)Other); }
@@ -255,20 +209,13 @@ namespace Borland.Delphi
 	{
 		public int Value;
 
-		public LongBool(bool Value)
-		{
-			this.Value = Value ? -1 : 0;
-		}
-
-		public static implicit operator bool(LongBool Value) { return Value.Value != 0; }
-		public static implicit operator LongBool(bool Value) { return new LongBool(Value); }
 		public static bool operator ==(LongBool A, int B) { return A.Value == B; }
 		public static bool operator !=(LongBool A, int B) { return A.Value != B; }
 
 		public bool Equals(LongBool Other) { return (Value != 0) == (Other.Value != 0); }
 		public override bool Equals(object Other) { return Other is LongBool && Equals((LongBool)Other); }
 		public override int GetHashCode() { return Value != 0 ? 1 : 0; }
-		public override string ToString() { return ((bool)this).ToString(); }
+		public override string ToString() { return (Value != 0).ToString(); }
 	}
 
 	/// <summary>Base of a type declared as a distinct copy of another ("type X = type Y").</summary>
@@ -294,6 +241,5 @@ namespace Borland.Delphi
 		public string Filename = string.Empty;
 		public TextReader Reader;
 		public TextWriter Writer;
-		public ITextDeviceFactory Factory;
 	}
 }
