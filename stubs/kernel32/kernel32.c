@@ -58,7 +58,7 @@ static char *utf8_path(const uint16_t *s)
 	return r;
 }
 
-intptr_t CreateFileW(const uint16_t *name, uint32_t access, uint32_t share, void *security,
+intptr_t CreateFile(const uint16_t *name, uint32_t access, uint32_t share, void *security,
 	uint32_t disposition, uint32_t flags, intptr_t template_file)
 {
 	int mode = (access & GENERIC_WRITE) ? ((access & GENERIC_READ) ? O_RDWR : O_WRONLY) : O_RDONLY;
@@ -86,12 +86,6 @@ intptr_t CreateFileW(const uint16_t *name, uint32_t access, uint32_t share, void
 		return INVALID_HANDLE;
 	}
 	return fd;
-}
-
-intptr_t CreateFile(const uint16_t *name, uint32_t access, uint32_t share, void *security,
-	uint32_t disposition, uint32_t flags, intptr_t template_file)
-{
-	return CreateFileW(name, access, share, security, disposition, flags, template_file);
 }
 
 int ReadFile(intptr_t file, uint8_t *buffer, uint32_t count, uint32_t *done, void *overlapped)
