@@ -1,8 +1,10 @@
-/* Replacement of the Windows kernel32 file calls that the engine's operating system file layer
- * (Units/edbosfilemgr.cs) makes, for running under Mono on Linux: files are opened, read, written,
- * sized, flushed and byte-range locked through POSIX calls. Share modes become whole-file flock
- * locks and LockFile ranges become open-file-description locks, both held per handle as on
- * Windows. Failures set errno to the Windows error code, which Mono hands to GetLastWin32Error. */
+/* Replacement of the Windows kernel32 calls that the engine makes, for running under Mono on
+ * Linux: the file calls of its operating system file layer (Units/edbosfilemgr.cs), the loading
+ * of external modules (LoadLibrary, GetProcAddress, FreeLibrary) and the text of an OS error
+ * (FormatMessage). Files are opened, read, written, sized, flushed and byte-range locked through
+ * POSIX calls. Share modes become whole-file flock locks and LockFile ranges become
+ * open-file-description locks, both held per handle as on Windows. Failures set errno to the
+ * Windows error code, which Mono hands to GetLastWin32Error. */
 #define _GNU_SOURCE
 #include <errno.h>
 #include <fcntl.h>
