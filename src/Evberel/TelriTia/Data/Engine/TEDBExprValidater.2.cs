@@ -1420,6 +1420,9 @@ namespace Evberel.TelriTia.Data.Engine
 					break;
 				}
 			}
+			// Argument 1, the sum of the row's group that EvaluateRUNSUM adds to its total, refers
+			// to a hidden SUM select column of the same argument.
+			AddAggregateArguments(Token, TEDBTokenOperator.toSUM);
 		}
 
 		internal void ValidateMIN(TEDBExprToken Token)
@@ -1449,8 +1452,17 @@ namespace Evberel.TelriTia.Data.Engine
 			Token.AssignType(Token.ArgumentTokens[0]);
 			// Arguments 1 and 2, the sum and the count that EvaluateAVG divides, refer to hidden
 			// SUM and COUNT select columns of the same argument.
+			AddAggregateArguments(Token, TEDBTokenOperator.toSUM, TEDBTokenOperator.toCOUNT);
+		}
+
+		/// <summary>
+		/// Adds to an aggregate, after its argument, one argument for each of Operators: a
+		/// reference to a hidden select column of that aggregate of the same argument.
+		/// </summary>
+		internal void AddAggregateArguments(TEDBExprToken Token, params TEDBTokenOperator[] Operators)
+		{
 			if (Token.NumArguments == 1)
-				foreach (TEDBTokenOperator Operator in new TEDBTokenOperator[] { TEDBTokenOperator.toSUM, TEDBTokenOperator.toCOUNT })
+				foreach (TEDBTokenOperator Operator in Operators)
 				{
 					TEDBExprToken ArgumentToken = new TEDBExprToken();
 					ArgumentToken.TokenType = TEDBTokenType.ttFUNCREF;
@@ -1469,6 +1481,9 @@ namespace Evberel.TelriTia.Data.Engine
 			CheckNotArrayReference(Token.ArgumentTokens[0]);
 			CheckNumericIntervalTypes(Token.ArgumentTokens[0]);
 			Token.DataType = dtFLOAT;
+			// Arguments 1 to 3, the sum, the sum of squares and the count that EvaluateSTDDEV
+			// reads, refer to hidden SUM, SUMSQUARE and COUNT select columns of the same argument.
+			AddAggregateArguments(Token, TEDBTokenOperator.toSUM, TEDBTokenOperator.toSUMSQUARE, TEDBTokenOperator.toCOUNT);
 		}
 
 		internal void ValidateCOUNT(TEDBExprToken Token)
