@@ -17,5 +17,15 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Equal("1,0.5;2,2;3,4.5;4,6;", Rows(shop, "SELECT ID, RUNSUM(Price) FROM Items GROUP BY ID ORDER BY ID"));
 			}
 		}
+
+		[Fact]
+		public void AverageBesideASumOfTheSameColumn()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Execute(shop, "INSERT INTO Items VALUES (4, 'Fig', 1.5)");
+				Assert.Equal("6,1.5;", Rows(shop, "SELECT SUM(Price), AVG(Price) FROM Items"));
+			}
+		}
 	}
 }

@@ -1612,10 +1612,13 @@ public partial class TEDBExprValidater: Object
 				else
 					i++;
 			}
+			// Each select column takes its expression's type at once, so that an aggregate's hidden
+			// argument matched to it in a later column reads that type.
 			for (i = 0; i <= ListToken.NumArguments - 1; i++)
 			{
 				ListToken.ArgumentTokens[i].Position = i;
 				ValidateNextToken(ListToken.ArgumentTokens[i].ArgumentTokens[0]);
+				ListToken.ArgumentTokens[i].AssignType(ListToken.ArgumentTokens[i].ArgumentTokens[0]);
 			}
 			vv(this, ref Frame);
 			vw(this, ref Frame);
