@@ -27,5 +27,16 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Equal("6,1.5;", Rows(shop, "SELECT SUM(Price), AVG(Price) FROM Items"));
 			}
 		}
+
+		[Fact]
+		public void DistinctAggregatesAreNotMatchedToPlainOnes()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Execute(shop, "INSERT INTO Items VALUES (4, 'Fig', 1.5)");
+				Assert.Equal("3,1.5;", Rows(shop, "SELECT COUNT(DISTINCT Price), AVG(Price) FROM Items"));
+				Assert.Equal("0.5,0.5;1.5,3;", Rows(shop, "SELECT Price, SUM(Price) FROM Items GROUP BY Price HAVING SUM(DISTINCT Price) < 2 ORDER BY Price"));
+			}
+		}
 	}
 }

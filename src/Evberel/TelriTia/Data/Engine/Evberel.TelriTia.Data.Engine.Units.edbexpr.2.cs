@@ -790,7 +790,7 @@ namespace Evberel.TelriTia.Data.Engine
 
         /// <summary>
         /// Compares two expressions structurally. Columns match on source and name, UDFs also on
-        /// name, and subqueries never match.
+        /// name, aggregates also on DISTINCT, and subqueries never match.
         /// </summary>
         internal bool CompareSelectExpression(TEDBExprToken FirstToken, TEDBExprToken SecondToken)
         {
@@ -817,7 +817,8 @@ namespace Evberel.TelriTia.Data.Engine
                         }
                         else
                         {
-                            ReturnValue = true;
+                            // An aggregate keeps DISTINCT in TokenID, so SUM(DISTINCT x) is not SUM(x).
+                            ReturnValue = FirstToken.TokenID == SecondToken.TokenID;
                         }
 
                         if (ReturnValue)
