@@ -38,5 +38,12 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Equal("0.5,0.5;1.5,3;", Rows(shop, "SELECT Price, SUM(Price) FROM Items GROUP BY Price HAVING SUM(DISTINCT Price) < 2 ORDER BY Price"));
 			}
 		}
+
+		[Fact]
+		public void TwoLongUnnamedColumnsAreNamedWithinFortyCharacters()
+		{
+			using (EDBConnection shop = OpenShop())
+				Assert.Contains("Appleaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaa,Appleaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaab;", Rows(shop, "SELECT Name + 'aaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaa', Name + 'aaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaab' FROM Items"));
+		}
 	}
 }

@@ -1824,7 +1824,8 @@ public partial class TEDBExprValidater: Object
 		/// Names a select column that has no AS name: a column reference keeps its column name,
 		/// any other expression is named by its text, cut to the 40 characters that the catalog takes
 		/// in a name and made a valid identifier. A name already used by an earlier column
-		/// gets a number, as in ID and ID_1, so the result columns stay unique.
+		/// gets a number, as in ID and ID_1, so the result columns stay unique; the name is cut
+		/// so that with its number it stays within the 40 characters.
 		/// </summary>
 		internal void AssignSelectColumnCorrelationName(TEDBExprToken Token)
 		{
@@ -1869,7 +1870,7 @@ public partial class TEDBExprValidater: Object
 						{
 							Duplicate = true;
 							Counter++;
-							Token.CorrelationName = BaseName + "_" + edbstring.IntToString(Counter);
+							Token.CorrelationName = Borland.Delphi.Units.System.Copy(BaseName, 1, 39 - edbstring.IntToString(Counter).Length) + "_" + edbstring.IntToString(Counter);
 							break;
 						}
 					}
