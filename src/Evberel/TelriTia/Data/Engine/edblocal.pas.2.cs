@@ -515,26 +515,27 @@ namespace Evberel.TelriTia.Data.Engine
                         break;
                     };
                     // A non-null result from the block is a control signal. If it came from this
-                    // loop, ITERATE resumes at the while test, and any other signal is consumed
-                    // here by clearing Result. A signal from another source ends the loop and is
-                    // returned to the enclosing block.
+                    // loop, it is consumed here by clearing Result: ITERATE goes on to evaluate the
+                    // condition again below, and any other signal ends the loop. A signal from
+                    // another source ends the loop and is returned to the enclosing block.
                     if (Result != null)
                     {
                         if (object.Equals(Result.SourceToken, Token))
                         {
                             if (Result.TokenOperator == TEDBTokenOperator.toITERATE)
                             {
-                                // Jumps straight to the while test, which reads the condition
-                                // value stored by the last evaluation without evaluating it again.
-                                continue;
+                                Result = null;
                             }
                             else
                             {
                                 Result = null;
                                 break;
                             };
+                        }
+                        else
+                        {
+                            break;
                         };
-                        break;
                     };
                     EvaluateExpression(Token.ArgumentTokens[0]);
                     if (FContext.EvaluationState == TEDBEvaluationState.esStop)
