@@ -27,5 +27,12 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Equal(3, RunScript(shop, "DECLARE i INTEGER DEFAULT 0; WHILE i < 3 DO SET i = i + 1; ITERATE; END WHILE; SET s = i;"));
 			}
 		}
+
+		[Fact]
+		public void IterateInRepeatTestsTheUntilCondition()
+		{
+			using (EDBConnection shop = OpenShop())
+				Assert.Equal(5, RunScript(shop, "DECLARE i INTEGER DEFAULT 0; SET s = 0; REPEAT SET i = i + 1; IF i = 1 THEN ITERATE; END IF; SET s = s + i; UNTIL i >= 3 END REPEAT;"));
+		}
 	}
 }

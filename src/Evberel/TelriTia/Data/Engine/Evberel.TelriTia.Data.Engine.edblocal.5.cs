@@ -607,9 +607,9 @@ namespace Evberel.TelriTia.Data.Engine {
                 if (Result != null) {
                     if (Result.SourceToken == Token) {
                         if (Result.TokenOperator == TEDBTokenOperator.toITERATE) {
-                            // Inside a do-while this jumps to the condition test, not to the top
-                            // of the body.
-                            continue;
+                            // Goes on to evaluate the UNTIL condition below, not to the top of
+                            // the body.
+                            Result = null;
                         } else {
                             Result = null;
                             break;
