@@ -34,5 +34,16 @@ namespace Evberel.TelriTia.Data.Tests
 			using (EDBConnection shop = OpenShop())
 				Assert.Equal(5, RunScript(shop, "DECLARE i INTEGER DEFAULT 0; SET s = 0; REPEAT SET i = i + 1; IF i = 1 THEN ITERATE; END IF; SET s = s + i; UNTIL i >= 3 END REPEAT;"));
 		}
+
+		[Fact]
+		public void ReturnInsideIfOrInnerBlockEndsTheFunction()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Execute(shop, "CREATE FUNCTION NB (IN x INTEGER) RETURNS INTEGER BEGIN DECLARE y INTEGER; BEGIN SET y = x + 1; RETURN y * 10; END; RETURN y; END");
+				Execute(shop, "CREATE FUNCTION R (IN x INTEGER) RETURNS INTEGER BEGIN DECLARE r INTEGER; IF x < 0 THEN SET r = -1; RETURN r; END IF; IF x = 0 THEN SET r = 0; RETURN r; END IF; RETURN 1; END");
+				Assert.Equal("20,-1,0,1;", Rows(shop, "SELECT NB(1), R(-5), R(0), R(9) FROM Items WHERE ID = 1"));
+			}
+		}
 	}
 }

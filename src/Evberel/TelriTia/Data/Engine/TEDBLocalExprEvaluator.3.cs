@@ -96,6 +96,9 @@ namespace Evberel.TelriTia.Data.Engine
 							// result token, so the caller sees it after the block's declarations
 							// are popped.
 							Units.edbexpr.GetParentRoutineToken(Token).ArgumentTokens[2].ArgumentTokens[0].Value.Assign(Token.ArgumentTokens[2].ArgumentTokens[0].Value);
+							// The RETURN token then moves outward as a control signal, so the
+							// enclosing blocks and loops end as well.
+							RetVal = Token.ArgumentTokens[2];
 						}
 					}
 					finally
