@@ -36,6 +36,16 @@ namespace Evberel.TelriTia.Data.Tests
 		}
 
 		[Fact]
+		public void ReturnRightAfterThenIsParsed()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Execute(shop, "CREATE FUNCTION Sgn (IN x INTEGER) RETURNS INTEGER BEGIN IF x < 0 THEN RETURN -1; END IF; IF x = 0 THEN RETURN 0; END IF; RETURN 1; END");
+				Assert.Equal("-1,0,1;", Rows(shop, "SELECT Sgn(-5), Sgn(0), Sgn(9) FROM Items WHERE ID = 1"));
+			}
+		}
+
+		[Fact]
 		public void ReturnInsideIfOrInnerBlockEndsTheFunction()
 		{
 			using (EDBConnection shop = OpenShop())
