@@ -55,5 +55,17 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Equal("20,-1,0,1;", Rows(shop, "SELECT NB(1), R(-5), R(0), R(9) FROM Items WHERE ID = 1"));
 			}
 		}
+
+		[Fact]
+		public void FetchOnAnEmptyLiveResultGivesNull()
+		{
+			using (EDBConnection shop = OpenShop())
+			using (EDBCommand script = new EDBCommand("SCRIPT (OUT a VARCHAR(40)) BEGIN DECLARE C CURSOR FOR S; PREPARE S FROM 'SELECT Name FROM Items WHERE ID = 999'; OPEN C; SET a = 'init'; FETCH FIRST FROM C ('Name') INTO a; END", shop))
+			{
+				script.Prepare();
+				script.ExecuteNonQuery();
+				Assert.Equal(DBNull.Value, script.Parameters["a"].Value);
+			}
+		}
 	}
 }

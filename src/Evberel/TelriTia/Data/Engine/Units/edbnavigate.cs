@@ -116,7 +116,8 @@ public abstract class TEDBNavigator {
 	/// this method again: those nested calls return at once and the loop here checks each row,
 	/// so a long run of rejected rows does not nest. A flag that was set when the scan started
 	/// stays set (First sets BOF and then looks forward, Next at the end sets EOF and then looks
-	/// backward). When no row is valid in either direction, both flags are set.
+	/// backward). When no row is valid in either direction, both flags are set and the navigator
+	/// is left on no row.
 	/// </summary>
 	protected internal void ValidatePosition(int Direction, ref bool FoundChanges) {
 		if (FValidating)
@@ -161,6 +162,7 @@ public abstract class TEDBNavigator {
 				}
 			}
 			if (Exhausted) {
+				ClearActiveRow();
 				SetBOF(true);
 				SetEOF(true);
 			} else {
