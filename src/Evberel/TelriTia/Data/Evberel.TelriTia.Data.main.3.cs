@@ -962,6 +962,17 @@ namespace Evberel.TelriTia.Data
 		}
 		
 		/// <summary>
+		/// The base builder adds its parameters before it assigns the text, so ParamCheck is off
+		/// and the text leaves them as they are.
+		/// </summary>
+		protected override System.Data.Common.DbCommand InitializeCommand(System.Data.Common.DbCommand Command)
+		{
+			EDBCommand Result = (EDBCommand) base.InitializeCommand(Command);
+			Result.ParamCheck = false;
+			return Result;
+		}
+		
+		/// <summary>
 		/// The builder receives RowUpdating through the adapter's typed event, so the base
 		/// RowUpdatingHandler can supply generated commands for each row. It runs in subscription
 		/// order among the user handlers.

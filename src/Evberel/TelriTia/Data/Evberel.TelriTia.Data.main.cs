@@ -475,6 +475,7 @@ namespace Evberel.TelriTia.Data {
 								// found is passed to ParamFound and added to _Parameters.
 								istart = 1;
 								if (_ParamCheck) {
+									_Parameters.Clear();
 									_InternalCommandText = edbstring.ParseSQL(_CommandText, ref istart, ParamFound, _Parameters, false, ';', false, false, false);
 								} else {
 									_InternalCommandText = edbstring.ParseSQL(_CommandText, ref istart, null, null, false, ';', false, false, false);
