@@ -30,5 +30,19 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Equal("Changed;", Rows(shop, "SELECT Name FROM Items WHERE ID = 1"));
 			}
 		}
+
+		[Fact]
+		public void CancelOfAnIdleCommandDoesNotStopItsNextRun()
+		{
+			using (EDBConnection shop = OpenShop())
+			using (EDBCommand command = new EDBCommand("VERIFY TABLE Items", shop))
+			{
+				int progress = 0;
+				command.OnProgress += (sender, e) => progress++;
+				command.Cancel();
+				command.ExecuteNonQuery();
+				Assert.True(progress > 0);
+			}
+		}
 	}
 }

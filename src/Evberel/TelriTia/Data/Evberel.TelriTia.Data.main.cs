@@ -203,8 +203,8 @@ namespace Evberel.TelriTia.Data {
 		}
 
 		/// <summary>
-		/// After Cancel every progress call reports false without raising the event. Otherwise a
-		/// handler can stop the run by clearing Args.Continue.
+		/// After Cancel every later progress call of the run reports false without raising the
+		/// event. Otherwise a handler can stop the run by clearing Args.Continue.
 		/// </summary>
 		protected internal virtual void DoProgress(int PercentDone, ref bool Continue) {
 			Continue = !_IsAborted;
@@ -629,7 +629,8 @@ namespace Evberel.TelriTia.Data {
 			Exception E;
 			
 			// Prepare calls Close first, so any cursor from an earlier run is freed before this
-			// one runs.
+			// one runs. A Cancel before the run does not stop it.
+			_IsAborted = false;
 			Prepare();
 			try {
 				TEDBDatabaseManager DatabaseManager;
