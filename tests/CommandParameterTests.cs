@@ -44,5 +44,38 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.True(progress > 0);
 			}
 		}
+
+		[Fact]
+		public void IntervalTimeSpanSingleAndByteParametersAreStored()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Execute(shop, "CREATE TABLE V (ID INTEGER, DT INTERVAL DAY TO MSECOND, T TIME, F FLOAT, S SMALLINT)");
+				string[] columns = { "DT", "T", "F", "S", "S" };
+				object[] values = { 90061001L, new TimeSpan(10, 30, 0), 1.5f, (byte)7, (ushort)8 };
+				DbType[] types = { DbType.Int64, DbType.Time, DbType.Single, DbType.Byte, DbType.UInt16 };
+				for (int i = 0; i < columns.Length; i++)
+					using (EDBCommand insert = new EDBCommand("INSERT INTO V (ID, " + columns[i] + ") VALUES (" + (i + 1) + ", :P)", shop))
+					{
+						insert.Parameters["P"].DbType = types[i];
+						insert.Parameters["P"].Value = values[i];
+						Assert.Equal(1, insert.ExecuteNonQuery());
+					}
+				using (EDBCommand select = new EDBCommand("SELECT DT, T, F, S FROM V ORDER BY ID", shop))
+				using (EDBDataReader reader = (EDBDataReader)select.ExecuteReader())
+				{
+					Assert.True(reader.Read());
+					Assert.Equal(90061001L, reader.GetValue(0));
+					Assert.True(reader.Read());
+					Assert.Equal(new TimeSpan(10, 30, 0), reader.GetTimeSpan(1));
+					Assert.True(reader.Read());
+					Assert.Equal(1.5, reader.GetValue(2));
+					Assert.True(reader.Read());
+					Assert.Equal((short)7, reader.GetValue(3));
+					Assert.True(reader.Read());
+					Assert.Equal((short)8, reader.GetValue(3));
+				}
+			}
+		}
 	}
 }

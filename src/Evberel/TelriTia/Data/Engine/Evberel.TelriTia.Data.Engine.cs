@@ -2567,10 +2567,10 @@ if (!Null)
       AsSmallInt = (short)(Value);
       return;
     case 17:
-      AsSmallInt = (short)(Value);
+      AsSmallInt = (short)((byte)(Value));
       return;
     case 18:
-      AsInteger = (int)(Value);
+      AsInteger = (int)((ushort)(Value));
       return;
     case 3:
       AsInteger = (int)(Value);
@@ -2581,7 +2581,11 @@ if (!Null)
       AsLargeInt = (long)((ulong)(uint)(Value));
       return;
     case 20:
-      AsLargeInt = (long)(Value);
+      // A day-time interval takes the Int64 as GetAsVariant returns it, not as an ordinal.
+      if (FDataType == 14)
+        AsDayTimeInterval = (long)(Value);
+      else
+        AsLargeInt = (long)(Value);
       return;
     case 6:
       AsCurrency = (Currency)(Value);
@@ -2601,7 +2605,7 @@ if (!Null)
           AsDateTime = (TDateTime)(Value);
           break;
         default:
-          AsDouble = (double)(Value);
+          AsDouble = global::System.Convert.ToDouble(Value);
           break;
       };
       return;
@@ -2633,7 +2637,11 @@ if (!Null)
       }
       return;
     case 12:
-      ConversionError("", true);
+      // A TimeSpan, which the provider infers as a time, is written as its milliseconds.
+      if (Value is global::System.TimeSpan)
+        AsTime = (int)((global::System.TimeSpan)(Value)).TotalMilliseconds;
+      else
+        ConversionError("", true);
       return;
     case 0:
       ConversionError("", true);
