@@ -77,5 +77,19 @@ namespace Evberel.TelriTia.Data.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void ParameterCloneKeepsNullMappingAndAssignedType()
+		{
+			using (EDBCommand command = new EDBCommand("SELECT Name FROM Items WHERE ID = :ID"))
+			{
+				command.Parameters["ID"].SourceColumnNullMapping = true;
+				command.Parameters["ID"].DbType = DbType.Decimal;
+				EDBParameter clone = (EDBParameter)((EDBCommand)command.Clone()).Parameters["ID"];
+				clone.Value = 5;
+				Assert.True(clone.SourceColumnNullMapping);
+				Assert.Equal(DbType.Decimal, clone.DbType);
+			}
+		}
 	}
 }

@@ -403,17 +403,19 @@ public class EDBParameter : System.Data.Common.DbParameter, ICloneable
   }
 
   /// <summary>
-  /// Copies through the public getters, including Owner. Called on same-named entries of one
-  /// collection, so the owner stays the same.
+  /// Copies through the public getters, including Owner, and whether the type was set explicitly.
+  /// Called on same-named entries of one collection, so the owner stays the same.
   /// </summary>
   internal void Assign(EDBParameter Parameter)
   {
     _Owner= Parameter.Owner;
     _DbType = Parameter.DbType;
     _ProviderType = Parameter.ProviderType;
+    _TypeAssigned = Parameter._TypeAssigned;
     _Direction = Parameter.Direction;
     _ParameterName = Parameter.ParameterName;
     _SourceColumn = Parameter.SourceColumn;
+    _SourceColumnNullMapping = Parameter.SourceColumnNullMapping;
     _SourceVersion = Parameter.SourceVersion;
     _Value = Parameter.Value;
     _Precision = Parameter.Precision;
