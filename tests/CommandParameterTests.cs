@@ -91,5 +91,27 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Equal(DbType.Decimal, clone.DbType);
 			}
 		}
+
+		[Fact]
+		public void FunctionResultComesBackInAReturnValueParameter()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Execute(shop, "CREATE FUNCTION Twice (IN X INTEGER) RETURNS INTEGER BEGIN RETURN X * 2; END");
+				using (EDBCommand command = new EDBCommand("Twice", shop))
+				{
+					command.CommandType = CommandType.StoredProcedure;
+					command.Prepare();
+					command.Parameters["X"].Value = 3;
+					command.ExecuteNonQuery();
+					EDBParameter result = null;
+					foreach (EDBParameter parameter in command.Parameters)
+						if (parameter.Direction == ParameterDirection.ReturnValue)
+							result = parameter;
+					Assert.NotNull(result);
+					Assert.Equal(6, Convert.ToInt32(result.Value));
+				}
+			}
+		}
 	}
 }

@@ -724,8 +724,8 @@ public sealed class main {
     }
     
      /// <summary>
-     /// Codes 1 to 3 are the only ones translated. Any other code, including 4, which
-     /// CreateNewParams writes for ReturnValue, reads back as Input.
+     /// Codes 1 to 4 are translated, 4 being the one CreateNewParams writes for ReturnValue. Any
+     /// other code reads back as Input.
      /// </summary>
      public static ParameterDirection TranslateParamType(int ParamType) {
         ParameterDirection /*Result*/ result = ParameterDirection.Input;
@@ -740,6 +740,10 @@ public sealed class main {
             }
             case 3: {
                 result = ParameterDirection.InputOutput;
+                break;
+            }
+            case 4: {
+                result = ParameterDirection.ReturnValue;
                 break;
             }
         }
