@@ -455,7 +455,6 @@ namespace Evberel.TelriTia.Data.Engine
             switch (TriggerToExecute.ActionTime)
             {
               case TEDBTriggerActionTime.tatBefore:
-              case TEDBTriggerActionTime.tatAfter:
                 for (int i = 0; i <= TriggerToExecute.TriggerColumns.Count - 1; i++)
                 {
                   if ((NewRowValues.Items[TriggerToExecute.TriggerColumns[i].Column.Position] as TEDBRowValue).Modified &&
@@ -467,8 +466,9 @@ namespace Evberel.TelriTia.Data.Engine
                   }
                 }
                 break;
-              // An error trigger tests LastModified in place of Modified, which limits it to
-              // columns changed in the attempt that failed.
+              // After and error triggers test LastModified in place of Modified: the row's write
+              // has cleared Modified by the time they run.
+              case TEDBTriggerActionTime.tatAfter:
               case TEDBTriggerActionTime.tatError:
                 for (int i = 0; i <= TriggerToExecute.TriggerColumns.Count - 1; i++)
                 {
