@@ -784,43 +784,53 @@ namespace Evberel.TelriTia.Data.Engine
 					TEDBCursorValue Target = CursorValue;
 					TEDBExprToken RowsToken = InsertToken.ArgumentTokens[3];
 					int row_span = RowsToken.NumArguments - 1;
-					for (int I = 0; I <= row_span; I++)
+					Target.Cursor.BeginUpdate();
+					try
 					{
-						// The target row is reset before each literal row so that columns left out
-						// keep no values from the previous row.
-						Target.ActiveRow.Initialize();
-						TEDBExprToken RowToken = RowsToken.ArgumentTokens[I];
-
-						int value_span = RowToken.NumArguments - 1;
-						for (int J = 0; J <= value_span; J++)
+						for (int I = 0; I <= row_span; I++)
 						{
-							Evaluator.EvaluateNextToken(RowToken.ArgumentTokens[J]);
-							// Each evaluated row value is copied into the matching target column
-							// token, so the row must not have more values than the insert lists
-							// columns.
-							Tokens.ArgumentTokens[0].ArgumentTokens[2].ArgumentTokens[J].Value.Assign(RowToken.ArgumentTokens[J].Value);
-						}
+							// The target row is reset before each literal row so that columns left out
+							// keep no values from the previous row.
+							Target.ActiveRow.Initialize();
+							TEDBExprToken RowToken = RowsToken.ArgumentTokens[I];
 
-						if (Target.Cursor.Insert(Target.ActiveRow))
-						{
-							FAffectedRowCount = FAffectedRowCount + 1;
-						}
-
-						// After the row is inserted, the value of each dynamic parameter reference
-						// whose type is 2 or 3 is set from the target column, so the linked
-						// expression sees the value as it was stored.
-						int param_span = RowToken.NumArguments - 1;
-						for (int J = 0; J <= param_span; J++)
-						{
-							if (RowToken.ArgumentTokens[J].TokenType == TEDBTokenType.ttDYNPARAMREF)
+							int value_span = RowToken.NumArguments - 1;
+							for (int J = 0; J <= value_span; J++)
 							{
-								int ParamType = (RowToken.ArgumentTokens[J].Value as TEDBDynamicParamReferenceValue).ParamType;
-								if ((ParamType >= 2) && (ParamType < 4))
+								Evaluator.EvaluateNextToken(RowToken.ArgumentTokens[J]);
+								// Each evaluated row value is copied into the matching target column
+								// token, so the row must not have more values than the insert lists
+								// columns.
+								Tokens.ArgumentTokens[0].ArgumentTokens[2].ArgumentTokens[J].Value.Assign(RowToken.ArgumentTokens[J].Value);
+							}
+
+							if (Target.Cursor.Insert(Target.ActiveRow))
+							{
+								FAffectedRowCount = FAffectedRowCount + 1;
+							}
+
+							// After the row is inserted, the value of each dynamic parameter reference
+							// whose type is 2 or 3 is set from the target column, so the linked
+							// expression sees the value as it was stored.
+							int param_span = RowToken.NumArguments - 1;
+							for (int J = 0; J <= param_span; J++)
+							{
+								if (RowToken.ArgumentTokens[J].TokenType == TEDBTokenType.ttDYNPARAMREF)
 								{
-									RowToken.ArgumentTokens[J].Value.Assign(Tokens.ArgumentTokens[0].ArgumentTokens[2].ArgumentTokens[J].Value);
+									int ParamType = (RowToken.ArgumentTokens[J].Value as TEDBDynamicParamReferenceValue).ParamType;
+									if ((ParamType >= 2) && (ParamType < 4))
+									{
+										RowToken.ArgumentTokens[J].Value.Assign(Tokens.ArgumentTokens[0].ArgumentTokens[2].ArgumentTokens[J].Value);
+									}
 								}
 							}
 						}
+						Target.Cursor.EndUpdate();
+					}
+					catch (Exception)
+					{
+						Target.Cursor.AbortUpdate();
+						throw;
 					}
 					Result_ = true;
 				}
