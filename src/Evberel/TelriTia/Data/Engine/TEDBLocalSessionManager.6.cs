@@ -181,6 +181,16 @@ namespace Evberel.TelriTia.Data.Engine
                             tempRole.CheckSystemObject();
                         }
 
+                        // A user holding the role is the one dependency that dropping leaves. It is
+                        // checked before anything is dropped, since the dropped dependencies'
+                        // catalogs are committed database by database and a refusal would not undo them.
+                        for (int tempIndex = 0, stop = FConfig.Users.Count - 1; tempIndex <= stop; tempIndex++)
+                        {
+                            if (FConfig.Users[tempIndex].HasBeenGrantedRole(tempRole))
+                            {
+                                tempRole.DependencyError(FConfig.Users[tempIndex], "dropped");
+                            }
+                        }
                         // Drop system dependencies
                         tempRole.DropDependencies();
                         // Dependencies are dropped first, so this check only sees whatever
