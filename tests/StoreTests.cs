@@ -69,5 +69,20 @@ namespace Evberel.TelriTia.Data.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void CatalogOnlyIsFollowedByTheNextClause()
+		{
+			using (EDBConnection shop = OpenShop())
+			using (EDBConnection config = OpenStore())
+			{
+				Execute(config, "BACKUP DATABASE Shop AS \"C\" TO STORE Backups INCLUDE CATALOG ONLY EXCLUDE PUBLISHED UPDATES");
+				Assert.Equal(700, Assert.Throws<EDBException>(() => Execute(config, "BACKUP DATABASE Shop AS \"C\" TO STORE Backups INCLUDE CATALOG ONLY FOO")).ErrorCode);
+				shop.Close();
+				Execute(config, "RESTORE DATABASE Shop FROM \"C\" IN STORE Backups INCLUDE CATALOG ONLY RESET PUBLISHED TABLES");
+				shop.Open();
+				Assert.Equal("3;", Rows(shop, "SELECT COUNT(*) FROM Items"));
+			}
+		}
 	}
 }

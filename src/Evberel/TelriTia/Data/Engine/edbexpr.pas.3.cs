@@ -255,7 +255,6 @@ namespace Evberel.TelriTia.Data.Engine {
                             LTokenValue = this.GetNewExprToken(TEDBTokenType.ttCONST, TEDBTokenOperator.toNONE);
                             LTokenValue.TokenConstant = "TRUE";
                             Result.AddArgument(LTokenValue);
-                            this.NextToken();
                         } else {
                             Result.AddArgument(null);
                         }
@@ -335,7 +334,6 @@ namespace Evberel.TelriTia.Data.Engine {
                             LTokenValue = this.GetNewExprToken(TEDBTokenType.ttCONST, TEDBTokenOperator.toNONE);
                             LTokenValue.TokenConstant = "TRUE";
                             Result.AddArgument(LTokenValue);
-                            this.NextToken();
                         } else {
                             Result.AddArgument(null);
                         }
