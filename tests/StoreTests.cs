@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Text;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Evberel.TelriTia.Data.Tests
@@ -82,6 +84,25 @@ namespace Evberel.TelriTia.Data.Tests
 				Execute(config, "RESTORE DATABASE Shop FROM \"C\" IN STORE Backups INCLUDE CATALOG ONLY RESET PUBLISHED TABLES");
 				shop.Open();
 				Assert.Equal("3;", Rows(shop, "SELECT COUNT(*) FROM Items"));
+			}
+		}
+
+		[Fact]
+		public void BackupWithoutCatalogIsRestored()
+		{
+			using (EDBConnection shop = OpenShop())
+			using (EDBConnection config = OpenStore())
+			{
+				Execute(config, "BACKUP DATABASE Shop AS \"B\" TO STORE Backups");
+				foreach (string tables in new[] { "", " TABLES Items" })
+				{
+					Execute(shop, "DELETE FROM Items");
+					shop.Close();
+					Task restore = Task.Run(() => Execute(config, "RESTORE DATABASE Shop FROM \"B\" IN STORE Backups" + tables));
+					Assert.True(restore.Wait(TimeSpan.FromSeconds(60)));
+					shop.Open();
+					Assert.Equal("1,Apple;2,Pear;3,Plum;", Rows(shop, "SELECT ID, Name FROM Items ORDER BY ID"));
+				}
 			}
 		}
 	}

@@ -92,14 +92,13 @@ namespace Evberel.TelriTia.Data.Engine
                             Memory.ReadLargeInt();
                             Memory.ReadString(ref BackupType, false, 0);
                             // AdditionalHeaderSize is passed on to each table restore. Position is
-                            // the header offset at which the catalog ends and the table list
-                            // begins.
+                            // the byte length of the catalog, which the table list follows.
                             AdditionalHeaderSize = Memory.ReadInteger();
                             CatalogIncluded = Memory.ReadBoolean();
                             Position = Memory.ReadInteger();
                             // Either the catalog is loaded from the header, which leaves the
                             // stream at the end of the catalog, or the catalog is skipped by
-                            // seeking to Position. Both paths leave the stream at the table list.
+                            // seeking Position bytes on. Both paths leave the stream at the table list.
                             if (RestoreCatalog)
                             {
                                 if (!CatalogIncluded)
@@ -125,7 +124,7 @@ namespace Evberel.TelriTia.Data.Engine
                                     throw;
                                 }
                             }
-                            else Memory.Seek(Position, TEDBStreamOrigin.orBeginning);
+                            else Memory.Seek(Position, TEDBStreamOrigin.orCurrent);
                             // With RestoreCatalogOnly the batch table list is not set up, so the
                             // lookups below find no tables and no table data is restored.
                             if (!RestoreCatalogOnly)
