@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using Evberel.TelriTia.Data.Engine;
@@ -68,6 +69,23 @@ namespace Evberel.TelriTia.Data.Tests
 					Assert.Equal("doubled", status);
 
 					Assert.Equal(700, Assert.Throws<EDBException>(() => Execute(shop, "SELEC ID FROM Items")).ErrorCode);
+
+					Execute(shop, "CREATE TABLE B (ID INTEGER, Data BLOB)");
+					byte[] data = new byte[100000];
+					new Random(7).NextBytes(data);
+					using (EDBCommand insert = new EDBCommand("INSERT INTO B VALUES (1, :Data)", shop))
+					{
+						insert.Parameters["Data"].Value = data;
+						insert.ExecuteNonQuery();
+					}
+					using (EDBCommand select = new EDBCommand("SELECT Data FROM B", shop))
+					using (IDataReader reader = select.ExecuteReader())
+					{
+						Assert.True(reader.Read());
+						Assert.Equal(data, (byte[])reader.GetValue(0));
+					}
+					Assert.Equal(new[] { 2, 4, 1, 1 }, new[] { "Tables", "TableColumns", "Constraints", "Indexes" }.Select(name => shop.GetSchema(name).Rows.Count));
+
 					shop.Close();
 				}
 				using (EDBConnection wrong = new EDBConnection(remote + "wrong"))

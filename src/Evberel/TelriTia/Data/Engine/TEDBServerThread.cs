@@ -3087,7 +3087,7 @@ namespace Evberel.TelriTia.Data.Engine
 					BlobStream = new TEDBMemoryStream(FEngineManager.Settings.CharacterSet);
 					try
 					{
-						(Cursor as TEDBServerLocalCursor).ReadBlobStream(ColumnIndex, BytesToRead, BlobStream, WantReset);
+						Cursor.ReadBlobStream(ColumnIndex, BytesToRead, BlobStream, WantReset);
 
 						Request.StartWriting(0);
 
@@ -3132,7 +3132,7 @@ namespace Evberel.TelriTia.Data.Engine
 				
 				LoadCursorRowsToRead(Request);
 				
-				((TEDBIndexedLocalCursor) (Cursor as TEDBServerLocalCursor)).SetActiveIndex(ActiveIndex);
+				Cursor.SetActiveIndex(ActiveIndex);
 
 				Request.StartWriting(0);
 
