@@ -86,6 +86,11 @@ namespace Evberel.TelriTia.Data.Tests
 					}
 					Assert.Equal(new[] { 2, 4, 1, 1 }, new[] { "Tables", "TableColumns", "Constraints", "Indexes" }.Select(name => shop.GetSchema(name).Rows.Count));
 
+					using (EDBConnection config = new EDBConnection(remote + "EDBDefault"))
+					{
+						config.Open();
+						Assert.Equal("Administrator;Administrator;", Rows(config, "SELECT \"User\" FROM ServerSessions"));
+					}
 					shop.Close();
 				}
 				using (EDBConnection wrong = new EDBConnection(remote + "wrong"))

@@ -1078,10 +1078,77 @@ namespace Evberel.TelriTia.Data.Engine
         }
         
         /// <summary>
-        /// For a local session this method does nothing, so the server sessions table stays empty.
+        /// Lists the user sessions only when the engine is a server engine; for a local session the
+        /// table stays empty. The engine's session loop holds the engine read lock, so sessions
+        /// cannot come or go while the list is read.
         /// </summary>
         internal void LoadServerSessionsTable() {
-            return;
+            TEDBServerEngineManager vServerEngineManager;
+            TEDBServerUserSessionManager vServerSessionManager;
+            TEDBEngineSessionManager vSessionManager = null;
+            int vHandle = 0;
+            TEDBTableManager vTableManager;
+            TEDBRowsetRow vRow;
+            int vInsertCount = 0;
+            int vUpdateCount = 0;
+            int vDeleteCount = 0;
+            TEDBRowsetRowValues vRowValues;
+            vTableManager = FConfigTableManager;
+            vRow = (TEDBRowsetRow)(vTableManager.CreateNewRow());
+            vRowValues = new TEDBRowsetRowValues(Settings.CharacterSet,vTableManager.Table.Columns, true);
+            vRowValues.Row = vRow;
+            try
+            {
+                vServerEngineManager = EngineManager as TEDBServerEngineManager;
+                if (vServerEngineManager != null)
+                {
+                    vServerEngineManager.BeginSessionManagerLoop();
+                    try
+                    {
+                        while (vServerEngineManager.NextSessionManager(ref vHandle, ref vSessionManager, 0, false, 0xFFFFFFFF, 0))
+                        {
+                            vServerSessionManager = vSessionManager as TEDBServerUserSessionManager;
+                            if (vServerSessionManager != null)
+                            {
+                                vRow.Initialize();
+                                ((TEDBRowValues)(vRowValues)).Clear();
+                                vRowValues.Items[1].AsInteger = vServerSessionManager.Handle;
+                                vRowValues.Items[2].AsString = vServerSessionManager.Name;
+                                if (!string.IsNullOrEmpty(vServerSessionManager.Description))
+                                {
+                                    vRowValues.Items[3].AsString = vServerSessionManager.Description;
+                                }
+                                vRowValues.Items[4].AsTimeStamp = vServerSessionManager.Created;
+                                vRowValues.Items[5].AsTimeStamp = vServerSessionManager.LastConnected;
+                                vRowValues.Items[6].AsBoolean = vServerSessionManager.Connected;
+                                vRowValues.Items[7].AsBoolean = vServerSessionManager.Encrypted;
+                                vRowValues.Items[8].AsString = vServerSessionManager.Address;
+                                // The user name column stays null for a session with no logged-in
+                                // user.
+                                if (!string.IsNullOrEmpty(vServerSessionManager.CurrentUserName))
+                                {
+                                    vRowValues.Items[9].AsString = vServerSessionManager.CurrentUserName;
+                                }
+                                vRowValues.Items[10].AsString = vServerSessionManager.ProcessName;
+                                vTableManager.Insert(((TEDBRowsetRowValues)(vRowValues)), ref vInsertCount, ref vUpdateCount, ref vDeleteCount, false);
+                            }
+                        }
+                    }
+                    finally
+                    {
+                        vServerEngineManager.EndSessionManagerLoop();
+                    }
+                }
+            }
+            finally
+            {
+                Object vTempRowValues = ((TEDBRowsetRowValues)(vRowValues));
+                edbcommon.FreeAndNil(ref vTempRowValues);
+                vRowValues = (TEDBRowsetRowValues)(vTempRowValues);
+                Object vTempRow = ((TEDBRowsetRow)(vRow));
+                edbcommon.FreeAndNil(ref vTempRow);
+                vRow = (TEDBRowsetRow)(vTempRow);
+            }
         }
         
         /// <summary>
