@@ -90,6 +90,7 @@ namespace Evberel.TelriTia.Data.Tests
 					{
 						config.Open();
 						Assert.Equal("Administrator;Administrator;", Rows(config, "SELECT \"User\" FROM ServerSessions"));
+						Assert.Equal("Shop,Shared;", Rows(config, "SELECT ObjectName, LockType FROM ServerSessionLocks WHERE ObjectType = 'Database'"));
 					}
 					shop.Close();
 				}

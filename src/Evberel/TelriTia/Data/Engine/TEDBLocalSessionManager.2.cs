@@ -1152,11 +1152,93 @@ namespace Evberel.TelriTia.Data.Engine
         }
         
         /// <summary>
-        /// For a local session this method does nothing, so the server session locks table stays
-        /// empty.
+        /// For each server user session, its locks are gathered, turned into rows and freed in
+        /// finally. Lock type 4 is a row lock and adds the locked row number. For a local session
+        /// the table stays empty.
         /// </summary>
         internal void LoadServerSessionLocksTable() {
-            return;
+            TEDBServerEngineManager vServerEngineManager;
+            TEDBServerUserSessionManager vServerSessionManager;
+            TEDBEngineSessionManager vSessionManager = null;
+            TEDBLock vServerSessionLock;
+            int vHandle = 0;
+            TEDBTableManager vTableManager;
+            TEDBRowsetRow vRow;
+            int vInsertCount = 0;
+            int vUpdateCount = 0;
+            int vDeleteCount = 0;
+            TEDBRowsetRowValues vRowValues;
+            vTableManager = FConfigTableManager;
+            vRow = (TEDBRowsetRow)(vTableManager.CreateNewRow());
+            vRowValues = new TEDBRowsetRowValues(Settings.CharacterSet,vTableManager.Table.Columns, true);
+            vRowValues.Row = vRow;
+            try
+            {
+                vServerEngineManager = EngineManager as TEDBServerEngineManager;
+                if (vServerEngineManager != null)
+                {
+                    vServerEngineManager.BeginSessionManagerLoop();
+                    try
+                    {
+                        while (vServerEngineManager.NextSessionManager(ref vHandle, ref vSessionManager, 0, false, 0xFFFFFFFF, 0))
+                        {
+                            vServerSessionManager = vSessionManager as TEDBServerUserSessionManager;
+                            if (vServerSessionManager != null)
+                            {
+                                vServerSessionManager.GetLocks();
+                                try
+                                {
+                                    for (int vII = 0; vII < vServerSessionManager.NumLocks; vII++)
+                                    {
+                                        vServerSessionLock = vServerSessionManager.Locks[vII];
+                                        vRow.Initialize();
+                                        ((TEDBRowValues)(vRowValues)).Clear();
+                                        vRowValues.Items[1].AsInteger = vServerSessionManager.Handle;
+                                        vRowValues.Items[2].AsString = vServerSessionManager.Name;
+                                        vRowValues.Items[3].AsString = vServerSessionLock.DatabaseName;
+                                        vRowValues.Items[4].AsString = vServerSessionLock.ObjectName;
+                                        vRowValues.Items[5].AsString = vServerSessionLock.ObjectType;
+                                        switch (vServerSessionLock.LockType)
+                                        {
+                                            case 1:
+                                                vRowValues.Items[6].AsString = "Shared";
+                                                break;
+                                            case 2:
+                                                vRowValues.Items[6].AsString = "Exclusive";
+                                                break;
+                                            case 3:
+                                                vRowValues.Items[6].AsString = "Transaction";
+                                                break;
+                                            case 4:
+                                                vRowValues.Items[6].AsString = "Row";
+                                                vRowValues.Items[7].AsInteger = vServerSessionLock.Number;
+                                                break;
+                                        }
+                                        vTableManager.Insert(((TEDBRowsetRowValues)(vRowValues)), ref vInsertCount, ref vUpdateCount, ref vDeleteCount, false);
+                                    }
+                                }
+                                finally
+                                {
+                                    vServerSessionManager.FreeLocks();
+                                }
+                            }
+                        }
+                    }
+                    finally
+                    {
+                        vServerEngineManager.EndSessionManagerLoop();
+                    }
+                }
+            }
+            finally
+            {
+                Object vTempRowValues = ((TEDBRowsetRowValues)(vRowValues));
+                edbcommon.FreeAndNil(ref vTempRowValues);
+                vRowValues = (TEDBRowsetRowValues)(vTempRowValues);
+                Object vTempRow = ((TEDBRowsetRow)(vRow));
+                edbcommon.FreeAndNil(ref vTempRow);
+                vRow = (TEDBRowsetRow)(vTempRow);
+            }
         }
         
         /// <summary>

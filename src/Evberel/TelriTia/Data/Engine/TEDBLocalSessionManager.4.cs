@@ -172,6 +172,130 @@ public partial class TEDBLocalSessionManager : TEDBEngineSessionManager
 	{
 	}
 
+	internal TEDBLock[] FLocks;
+	internal int FLocksCapacity;
+	internal int FNumLocks;
+
+	/// <summary>
+	/// Appends one lock entry. The count is raised first so capacity covers the new slot.
+	/// NumberLocked is only meaningful for row locks.
+	/// </summary>
+	protected internal void AddLock(TEDBLocalDatabaseManager DatabaseManager, TEDBLockableConfigObject ConfigObject, int TypeOfLock, int NumberLocked = 0)
+	{
+		FNumLocks = FNumLocks + 1;
+		SetLocksCapacity(FNumLocks);
+		TEDBLock LLock = new TEDBLock();
+		FLocks[FNumLocks - 1] = LLock;
+		LLock.DatabaseName = DatabaseManager.Database.Name;
+		LLock.ObjectName = ConfigObject.Name;
+		LLock.ObjectType = edbstring.ProperCaseString(ConfigObject.TypeName);
+		LLock.LockType = TypeOfLock;
+		LLock.Number = NumberLocked;
+	}
+
+	/// <summary>
+	/// One object can hold several lock kinds at once, and each set flag adds its own entry: 1
+	/// shared, 2 exclusive, 3 transaction.
+	/// </summary>
+	protected internal void AddObjectLocks(TEDBLocalDatabaseManager DatabaseManager, TEDBLockableConfigObject ConfigObject)
+	{
+		if ((ConfigObject.LockState & TEDBLockStates.lsSharedLocked) != 0)
+			AddLock(DatabaseManager, ConfigObject, 1, 0);
+		if ((ConfigObject.LockState & TEDBLockStates.lsExclusiveLocked) != 0)
+			AddLock(DatabaseManager, ConfigObject, 2, 0);
+		if ((ConfigObject.LockState & TEDBLockStates.lsTransactionLocked) != 0)
+			AddLock(DatabaseManager, ConfigObject, 3, 0);
+	}
+
+	/// <summary>
+	/// Grows in blocks of 256; capacity never shrinks.
+	/// </summary>
+	internal void SetLocksCapacity(int Value)
+	{
+		Value = edbcommon.BlockOffset(Value, 256);
+		if (Value > FLocksCapacity)
+		{
+			Array.Resize(ref FLocks, Value);
+			FLocksCapacity = Value;
+		}
+	}
+
+	/// <summary>
+	/// Frees the lock entries and resets the count to zero. The array keeps its capacity for the
+	/// next GetLocks.
+	/// </summary>
+	internal void FreeLocks()
+	{
+		for (int I = FNumLocks - 1; I >= 0; I--)
+			edbcommon.FreeAndNil(ref FLocks[I]);
+		FNumLocks = 0;
+	}
+
+	/// <summary>
+	/// Collects this session's locks into Locks, where LoadServerSessionLocksTable reads them
+	/// between GetLocks and FreeLocks. The config database and information-schema tables are left
+	/// out. Row locks are listed only for open tables.
+	/// </summary>
+	public void GetLocks()
+	{
+		int LHandle = 0;
+		TEDBHandleObject LObject = null;
+		TEDBLocalDatabaseManager LDatabaseManager;
+		int LManagerHandle;
+		TEDBSchemaObjectManager LManager = null;
+		TEDBTableManager LTableManager;
+		int LRowNumber;
+		while (DatabaseManagers.NextObject(ref LHandle, ref LObject))
+		{
+			LDatabaseManager = LObject as TEDBLocalDatabaseManager;
+			if (!object.Equals(LDatabaseManager, FConfigDatabaseManager))
+			{
+				AddObjectLocks(LDatabaseManager, LDatabaseManager.Database);
+				LManagerHandle = 0;
+				while (LDatabaseManager.TableManagers.NextManager(ref LManagerHandle, ref LManager))
+				{
+					LTableManager = LManager as TEDBTableManager;
+					if (!object.Equals(LTableManager.Table.Schema, LDatabaseManager.Catalog.InformationSchema))
+					{
+						AddObjectLocks(LDatabaseManager, LTableManager.Table);
+						if (LTableManager.Opened)
+						{
+							LRowNumber = 0;
+							while (LTableManager.FRowLocks.FindNext(ref LRowNumber))
+								AddLock(LDatabaseManager, LTableManager.Table, 4, LRowNumber);
+							// Row locks held by a transaction are kept in a separate list, which is
+							// read only while the table is transaction locked.
+							if ((LTableManager.Table.LockState & TEDBLockStates.lsTransactionLocked) != 0)
+							{
+								LRowNumber = 0;
+								while (LTableManager.FTransactionRowLocks.FindNext(ref LRowNumber))
+									AddLock(LDatabaseManager, LTableManager.Table, 4, LRowNumber);
+							}
+						}
+					}
+				}
+				LManagerHandle = 0;
+				while (LDatabaseManager.ViewManagers.NextManager(ref LManagerHandle, ref LManager))
+					AddObjectLocks(LDatabaseManager, LManager.SchemaObject);
+				LManagerHandle = 0;
+				while (LDatabaseManager.RoutineManagers.NextManager(ref LManagerHandle, ref LManager))
+					AddObjectLocks(LDatabaseManager, LManager.SchemaObject);
+			}
+		}
+	}
+
+	[Browsable(false)]
+	public int NumLocks
+	{
+		get { int result = FNumLocks; return result; }
+	}
+
+	[Browsable(false)]
+	public TEDBLock[] Locks
+	{
+		get { TEDBLock[] result = FLocks; return result; }
+	}
+
 	/// <summary>
 	/// The job continues only while SetProgress returns true.
 	/// </summary>
