@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using Evberel.TelriTia.Data.Engine;
 using Xunit;
 
@@ -91,6 +92,16 @@ namespace Evberel.TelriTia.Data.Tests
 						config.Open();
 						Assert.Equal("Administrator;Administrator;", Rows(config, "SELECT \"User\" FROM ServerSessions"));
 						Assert.Equal("Shop,Shared;", Rows(config, "SELECT ObjectName, LockType FROM ServerSessionLocks WHERE ObjectType = 'Database'"));
+
+						Directory.CreateDirectory(Path.Combine(folder, "Srv"));
+						Directory.CreateDirectory(Path.Combine(folder, "Srv2"));
+						Execute(config, "CREATE STORE Srv AS LOCAL PATH '" + Path.Combine(folder, "Srv") + "'");
+						Execute(config, "CREATE STORE Srv2 AS LOCAL PATH '" + Path.Combine(folder, "Srv2") + "'");
+						Execute(config, "BACKUP DATABASE Shop AS \"B1\" TO STORE Srv INCLUDE CATALOG");
+						Execute(config, "CREATE STORE Far AS REMOTE ADDRESS '127.0.0.1' PORT " + port + " USER \"Administrator\" PASSWORD 'EDBDefault' STORE \"Srv\"");
+						// The server logs in to itself through the remote store.
+						Assert.True(Task.Run(() => Execute(config, "COPY FILE \"B1.EDBBkp\" IN STORE Far TO \"B1copy.EDBBkp\" IN STORE Srv2")).Wait(TimeSpan.FromSeconds(60)));
+						Assert.True(File.Exists(Path.Combine(folder, "Srv2", "B1copy.EDBBkp")));
 					}
 					shop.Close();
 				}

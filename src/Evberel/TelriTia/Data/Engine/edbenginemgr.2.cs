@@ -485,7 +485,7 @@ namespace Evberel.TelriTia.Data.Engine
             FEncryptionPasswordDigest = new TEDBDigest();
             FEncryptionPasswordDigest.AsString = FEncryptionPassword;
 
-            FCommsEncryptionPassword = "DEFAULT_ENCRYPTION_PASSWORD";
+            FCommsEncryptionPassword = "telbenix";
             FCommsEncryptionPasswordDigest = new TEDBDigest();
             FCommsEncryptionPasswordDigest.AsString = FCommsEncryptionPassword;
 
