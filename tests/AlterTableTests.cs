@@ -30,5 +30,15 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Equal("15,a;20,b;", Rows(shop, "SELECT ID, N FROM G2 ORDER BY ID"));
 			}
 		}
+
+		[Fact]
+		public void OptimizedTableIsStillRead()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Execute(shop, "OPTIMIZE TABLE Items");
+				Assert.Equal("1,Apple;2,Pear;3,Plum;", Rows(shop, "SELECT ID, Name FROM Items ORDER BY ID"));
+			}
+		}
 	}
 }

@@ -212,6 +212,7 @@ namespace Evberel.TelriTia.Data.Engine
                 // A separate maintenance table receives the optimized rows; the original is only
                 // replaced once that copy succeeds.
                 LMaintenanceTable = CreateMaintenanceTable(LTable);
+                LMaintenanceTable.AssignCheckSum(LTable.CheckSum);
                 try
                 {
                     LTableManager = ((TEDBTableManager)(FTableManagers.Open(LTable, TEDBLockType.ltExclusive)));
