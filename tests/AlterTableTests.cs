@@ -40,5 +40,16 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Equal("1,Apple;2,Pear;3,Plum;", Rows(shop, "SELECT ID, Name FROM Items ORDER BY ID"));
 			}
 		}
+
+		[Fact]
+		public void ForeignKeyAddedByAlterTableRefusesAMissingKey()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Execute(shop, "CREATE TABLE Sales (SID INTEGER, ItemID INTEGER, CONSTRAINT SPK PRIMARY KEY (SID))");
+				Execute(shop, "ALTER TABLE Sales ADD CONSTRAINT FK_Item FOREIGN KEY (ItemID) REFERENCES Items (ID)");
+				Assert.Equal(1004, Assert.Throws<EDBException>(() => Execute(shop, "INSERT INTO Sales VALUES (1, 42)")).ErrorCode);
+			}
+		}
 	}
 }

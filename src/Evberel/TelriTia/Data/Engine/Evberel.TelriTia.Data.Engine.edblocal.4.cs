@@ -127,6 +127,7 @@ namespace Evberel.TelriTia.Data.Engine {
             try {
                 LAlterTable = LManager.BeginAlterTable(Token.ArgumentTokens[0].Name);
                 LMaintenanceTable = LManager.CreateMaintenanceTable(LAlterTable);
+                LAlterTable.Maintaining = true;
                 try {
                     // Clear the flags before assigning table options. The assignments below may be
                     // evaluated against a fresh state, and GetAlterState later recomputes the

@@ -630,7 +630,10 @@ namespace Evberel.TelriTia.Data.Engine
         public void CancelAlterTable(TEDBBaseTable ExistingTable, ref TEDBBaseTable NewTable)
         {
             if (ExistingTable != null)
+            {
                 FSessionManager.AlterStatus(1, ExistingTable, "");
+                ExistingTable.Maintaining = false;
+            }
 
             // Both frees the pending definition and closes the catalog update opened by
             // BeginAlterTable.
