@@ -1,3 +1,4 @@
+using System;
 using Xunit;
 
 namespace Evberel.TelriTia.Data.Tests
@@ -49,6 +50,18 @@ namespace Evberel.TelriTia.Data.Tests
 				Execute(shop, "CREATE TABLE Sales (SID INTEGER, ItemID INTEGER, CONSTRAINT SPK PRIMARY KEY (SID))");
 				Execute(shop, "ALTER TABLE Sales ADD CONSTRAINT FK_Item FOREIGN KEY (ItemID) REFERENCES Items (ID)");
 				Assert.Equal(1004, Assert.Throws<EDBException>(() => Execute(shop, "INSERT INTO Sales VALUES (1, 42)")).ErrorCode);
+			}
+		}
+
+		[Fact]
+		public void ComputedColumnsOfDerivedTablesAndViewsAreRead()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Assert.Equal("1,2;2,2;3,2;", Rows(shop, "SELECT * FROM (SELECT ID, 1 + 1 AS K FROM Items) AS Q ORDER BY ID"));
+				Execute(shop, "CREATE VIEW TV AS SELECT ID, UPPER(Name) AS U, CURRENT_DATE AS D FROM Items");
+				using (EDBCommand select = new EDBCommand("SELECT D FROM TV WHERE ID = 2", shop))
+					Assert.Equal(DateTime.Today, select.ExecuteScalar());
 			}
 		}
 	}

@@ -674,6 +674,7 @@ namespace Evberel.TelriTia.Data.Engine
                 theRow.UpdateCounter = FRowsetNavigator.Row.UpdateCounter;
                 theRow.InternalCounter = FRowsetNavigator.Row.InternalCounter;
                 theRow.Values.Assign(FRowsetNavigator.RowValues);
+                PrepareRow(theRow);
             }
             else
             {
