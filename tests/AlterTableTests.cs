@@ -64,5 +64,18 @@ namespace Evberel.TelriTia.Data.Tests
 					Assert.Equal(DateTime.Today, select.ExecuteScalar());
 			}
 		}
+
+		[Fact]
+		public void AlteredTemporaryTableKeepsItsRows()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Execute(shop, "CREATE TEMPORARY TABLE Tmp (A INTEGER, B VARCHAR(10))");
+				Execute(shop, "INSERT INTO Tmp VALUES (1, 'x')");
+				Execute(shop, "ALTER TABLE Tmp ALTER COLUMN B AS VARCHAR(20)");
+				Execute(shop, "ALTER TABLE Tmp ALTER COLUMN B AS VARCHAR(30)");
+				Assert.Equal("1,x;", Rows(shop, "SELECT A, B FROM Tmp"));
+			}
+		}
 	}
 }

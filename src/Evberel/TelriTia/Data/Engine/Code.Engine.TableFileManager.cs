@@ -158,7 +158,9 @@ namespace Evberel.TelriTia.Data.Engine
 			}
 			else
 			{
-				if (FTableManager.Table.Temporary  ||  FTableManager.Table.TemporaryForSession  &&  !FTableManager.Table.Maintenance)
+				// A maintenance copy is made beside the table it replaces, so the copy of a session's
+				// temporary table (which the schema's tables do not hold) is in the temporary path.
+				if (FTableManager.Table.Temporary  ||  FTableManager.Table.TemporaryForSession  &&  (!FTableManager.Table.Maintenance  ||  FTableManager.Table.Schema.Tables.FindByID(FTableManager.Table.ID, false) == null))
 				{
 					if (FTableManager.FileManager.VirtualOnly)
 					{
