@@ -77,5 +77,15 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Equal("1,x;", Rows(shop, "SELECT A, B FROM Tmp"));
 			}
 		}
+
+		[Fact]
+		public void WordGeneratorsListsTheBuiltInGenerator()
+		{
+			using (EDBConnection configuration = new EDBConnection(Config()))
+			{
+				configuration.Open();
+				Assert.StartsWith("Default,Default Word Generator,", Rows(configuration, "SELECT * FROM WordGenerators"));
+			}
+		}
 	}
 }

@@ -708,7 +708,7 @@ namespace Evberel.TelriTia.Data.Engine
 		public override string GetCreateSQL([System.Runtime.InteropServices.DefaultParameterValue(true)][System.Runtime.InteropServices.Optional]bool IncludeDependentObjects, [System.Runtime.InteropServices.DefaultParameterValue(false)][System.Runtime.InteropServices.Optional]bool DependentObjectsOnly, [System.Runtime.InteropServices.DefaultParameterValue(false)][System.Runtime.InteropServices.Optional]bool Restricted)
 		{
 			string result;
-			if (System.String.Compare(FModuleName, "", System.StringComparison.OrdinalIgnoreCase) != 0)
+			if (!string.IsNullOrEmpty(FModuleName))
 			{
 				string header = "CREATE WORD GENERATOR " + Evberel.TelriTia.Data.Engine.Units.edbstring.QuotedString(Name, '"');
 				// The module name comes from the resolved Module, not from FModuleName, so the
