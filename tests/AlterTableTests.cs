@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using Xunit;
 
 namespace Evberel.TelriTia.Data.Tests
@@ -62,6 +63,14 @@ namespace Evberel.TelriTia.Data.Tests
 				Execute(shop, "CREATE VIEW TV AS SELECT ID, UPPER(Name) AS U, CURRENT_DATE AS D FROM Items");
 				using (EDBCommand select = new EDBCommand("SELECT D FROM TV WHERE ID = 2", shop))
 					Assert.Equal(DateTime.Today, select.ExecuteScalar());
+				Execute(shop, "CREATE TABLE G (ID INTEGER, T TIMESTAMP GENERATED ALWAYS AS (CURRENT_TIMESTAMP))");
+				Execute(shop, "INSERT INTO G (ID) VALUES (1)");
+				using (EDBCommand first = new EDBCommand("SELECT T FROM G", shop), second = new EDBCommand("SELECT T FROM G", shop))
+				{
+					object stored = first.ExecuteScalar();
+					Thread.Sleep(20);
+					Assert.Equal(stored, second.ExecuteScalar());
+				}
 			}
 		}
 

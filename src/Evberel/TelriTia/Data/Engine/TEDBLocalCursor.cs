@@ -646,7 +646,10 @@ namespace Evberel.TelriTia.Data.Engine
             TEDBEvaluatorContext saveContext = evaluator.NewContext(TableManager.Context);
             try
             {
-            for (int i = 0; i <= stop; i++)
+            // The cursor's columns are its table's columns followed by those a query result adds,
+            // so the table's own generated columns come first in the list. They keep the values
+            // stored when the row was written; only the ones after them are worked out here.
+            for (int i = TableManager.Columns.GeneratedColumns.Count; i <= stop; i++)
             {
                 col = Columns.GeneratedColumns[i];
                 // Generated columns are evaluated in list order against the row being built. A
@@ -2249,9 +2252,9 @@ namespace Evberel.TelriTia.Data.Engine
             get { return FViewManagers; }
         }
         /// <summary>
-        /// Fills the generated columns of a row read straight from the rowset, so that filter
-        /// expressions see the same values a row read through the cursor has. Computed columns
-        /// are worked out when they are read.
+        /// Fills the generated columns that a query result adds to a row read from the rowset, so
+        /// that filter expressions see the same values a row read through the cursor has. Computed
+        /// columns are worked out when they are read.
         /// </summary>
         public void PrepareRow(TEDBCursorRow Row)
         {
