@@ -372,7 +372,16 @@ namespace Evberel.TelriTia.Data.Engine
 								}
 								break;
 							case TEDBTokenType.ttFUNCREF:
-								result = RowsetNavigator.BuildUnoptimizedBitmap(Bitmap, UpperOperator, Token, FEvaluator, WantProgress);
+								// MIN or MAX alone (the query's function result) keeps the row at
+								// the first or last key of its column's index.
+								if (Token.TokenOperator == TEDBTokenOperator.toMIN || Token.TokenOperator == TEDBTokenOperator.toMAX)
+								{
+									result = GetIndexNavigator(GetIndexNumberForToken(Token.ArgumentTokens[0])).BuildUnoptimizedBitmap(Bitmap, UpperOperator, Token, WantProgress);
+								}
+								else
+								{
+									result = RowsetNavigator.BuildUnoptimizedBitmap(Bitmap, UpperOperator, Token, FEvaluator, WantProgress);
+								}
 								break;
 						}
 					}
