@@ -16,5 +16,17 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Equal("null;", Rows(shop, "SELECT MAX(ID) FROM Items WHERE ID > 5"));
 			}
 		}
+
+		[Fact]
+		public void DecimalLiteralKeepsItsFourDecimalsAndOneOutOfRangeIsAConversionError()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Execute(shop, "CREATE TABLE D (ID INTEGER, D DECIMAL(19,4))");
+				Execute(shop, "INSERT INTO D VALUES (1, 123456789012.3456)");
+				Assert.Equal("1,123456789012.3456;", Rows(shop, "SELECT ID, D FROM D"));
+				Assert.Equal(1011, Assert.Throws<EDBException>(() => Execute(shop, "INSERT INTO D VALUES (2, 922337203685477.5807)")).ErrorCode);
+			}
+		}
 	}
 }

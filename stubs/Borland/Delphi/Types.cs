@@ -25,11 +25,13 @@ namespace Borland.Delphi
 			return FromRaw(decimal.ToInt64(decimal.Round(Value * Scale, MidpointRounding.ToEven)));
 		}
 
+		/// <summary>As the runtime library converts a real number: the value times 10000, rounded half to even to the 64-bit count; outside its range (or NaN) it overflows.</summary>
 		public static Currency FromDouble(double Value)
 		{
-			if (double.IsNaN(Value) || double.IsInfinity(Value))
+			double Scaled = Math.Round(Value * Scale);
+			if (!(Scaled >= long.MinValue && Scaled < -(double)long.MinValue))
 				throw new OverflowException();
-			return FromDecimal((decimal)Value);
+			return FromRaw((long)Scaled);
 		}
 
 		public decimal ToDecimal()

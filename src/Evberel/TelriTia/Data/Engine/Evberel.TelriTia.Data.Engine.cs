@@ -2242,8 +2242,16 @@ long ulargeintvalue;
       SetLargeInt(ulargeintvalue);
       break;
     case 9:
-      // The double is rounded to FScale before it becomes currency.
-      SetCurrency((Currency)edbmath.RoundFloat(Value, FScale));
+      // The double is rounded to FScale before it becomes currency; one outside the currency
+      // range is a conversion error.
+      try
+      {
+        SetCurrency((Currency)edbmath.RoundFloat(Value, FScale));
+      }
+      catch (OverflowException)
+      {
+        ConversionError(edbstring.FloatToSQLStr(Value), true);
+      };
       break;
     default:
       ConversionError(edbstring.FloatToSQLStr(Value), true);
