@@ -28,5 +28,16 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Equal(1011, Assert.Throws<EDBException>(() => Execute(shop, "INSERT INTO D VALUES (2, 922337203685477.5807)")).ErrorCode);
 			}
 		}
+
+		[Fact]
+		public void NegativeIntervalWithAZeroFirstFieldKeepsItsSign()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Assert.Equal("-1,-5,-60000;", Rows(shop, "SELECT INTERVAL '-0 00:00:00.001' DAY TO MSECOND, INTERVAL '-0-05' YEAR TO MONTH, INTERVAL '-0:01' HOUR TO MINUTE"));
+				Assert.Equal("-0 0:00:00.001", shop.DayTimeIntervalToSQLStr(-1, EDBDayTimeIntervalType.DayMSecond));
+				Assert.Equal("-0-05", shop.YearMonthIntervalToSQLStr(-5, EDBYearMonthIntervalType.YearMonth));
+			}
+		}
 	}
 }

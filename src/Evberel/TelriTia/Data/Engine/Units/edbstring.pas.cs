@@ -1138,14 +1138,19 @@ namespace Evberel.TelriTia.Data.Engine.Units
 
 		/// <summary>
 		/// YearMonthIntervalType 4 writes years only, 6 writes years-months, and 2 writes months
-		/// only. Any other type gives "". In the combined form the sign is carried by the years
-		/// alone. For example, -1 year -6 months gives "-1-06".
+		/// only. Any other type gives "". The sign is written once, before the leading field, so
+		/// -1 year -6 months gives "-1-06" and -5 months as years-months "-0-05".
 		/// </summary>
 		public static string YearMonthIntervalToSQLStr(int Value, int YearMonthIntervalType)
 		{
 			string Result;
 			StringBuilder Str = new StringBuilder();
 			try {
+				if (Value < 0)
+				{
+					Str.Append('-');
+					Value = - Value;
+				}
 				switch (YearMonthIntervalType)
 				{
 					case 4 :
@@ -1175,7 +1180,8 @@ namespace Evberel.TelriTia.Data.Engine.Units
 
 		/// <summary>
 		/// Reverse of YearMonthIntervalToSQLStr. In type 6 the months must be unsigned, and they
-		/// take the sign of the years. So "-1-06" gives Years -1 and Months -6.
+		/// take the sign of the years' text. So "-1-06" gives Years -1 and Months -6, and "-0-05"
+		/// Months -5.
 		/// </summary>
 		public static bool SQLStrToYearMonthInterval(string Value, int YearMonthIntervalType, ref int ResultYearMonthInterval)
 		{
@@ -1213,7 +1219,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 					{
 						LParsedYearMonthInterval.Years = StringToInt(StrYears);
 						LParsedYearMonthInterval.Months = StringToInt(StrMonths);
-						if (LParsedYearMonthInterval.Years < 0)
+						if (StrYears[0] == '-')
 						  LParsedYearMonthInterval.Months = - LParsedYearMonthInterval.Months;
 						Result = true;
 					}
@@ -1235,14 +1241,19 @@ namespace Evberel.TelriTia.Data.Engine.Units
 		/// <summary>
 		/// DayTimeIntervalType is a bit mask: days 128, hours 64, minutes 32, seconds 16,
 		/// milliseconds 8. Combinations are sums; for example, 112 = 64 + 32 + 16 gives "h:mm:ss".
-		/// Only the leading field keeps its sign, and trailing fields are written as absolute
-		/// values and zero-padded. Unlisted combinations give "".
+		/// The sign is written once, before the leading field (so -1 ms as type 248 gives
+		/// "-0 0:00:00.001"), and trailing fields are zero-padded. Unlisted combinations give "".
 		/// </summary>
 		public static string DayTimeIntervalToSQLStr(long Value, int DayTimeIntervalType)
 		{
 			string Result;
 			StringBuilder Str = new StringBuilder();
 			try {
+				if (Value < 0)
+				{
+					Str.Append('-');
+					Value = - Value;
+				}
 				switch (DayTimeIntervalType)
 				{
 					case 128 :
@@ -1358,8 +1369,8 @@ namespace Evberel.TelriTia.Data.Engine.Units
 
 		/// <summary>
 		/// Reverse of DayTimeIntervalToSQLStr for the same masks. Only the leading field may be
-		/// negative. Trailing fields must be unsigned and are negated when the leading one is
-		/// negative. For example, type 96 "-2:30" gives Hours -2 and Minutes -30.
+		/// negative. Trailing fields must be unsigned and are negated when the leading one has a
+		/// '-'. For example, type 96 "-2:30" gives Hours -2 and Minutes -30, and "-0:01" Minutes -1.
 		/// MakeDayTimeInterval has the final say on ranges.
 		/// </summary>
 		public static bool SQLStrToDayTimeInterval(string Value, int DayTimeIntervalType, ref long ResultDayTimeInterval)
@@ -1424,7 +1435,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 					{
 						LParsedDayTimeInterval.Hours = StringToInt(StrHours);
 						LParsedDayTimeInterval.Minutes = StringToInt(StrMinutes);
-						if (LParsedDayTimeInterval.Hours < 0)
+						if (StrHours[0] == '-')
 						  LParsedDayTimeInterval.Minutes = - LParsedDayTimeInterval.Minutes;
 						Result = true;
 					}
@@ -1438,7 +1449,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 						LParsedDayTimeInterval.Hours = StringToInt(StrHours);
 						LParsedDayTimeInterval.Minutes = StringToInt(StrMinutes);
 						LParsedDayTimeInterval.Seconds = StringToInt(StrSeconds);
-						if (LParsedDayTimeInterval.Hours < 0)
+						if (StrHours[0] == '-')
 						{
 							LParsedDayTimeInterval.Minutes = - LParsedDayTimeInterval.Minutes;
 							LParsedDayTimeInterval.Seconds = - LParsedDayTimeInterval.Seconds;
@@ -1457,7 +1468,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 						LParsedDayTimeInterval.Minutes = StringToInt(StrMinutes);
 						LParsedDayTimeInterval.Seconds = StringToInt(StrSeconds);
 						LParsedDayTimeInterval.MSeconds = StringToInt(StrMSeconds);
-						if (LParsedDayTimeInterval.Hours < 0)
+						if (StrHours[0] == '-')
 						{
 							LParsedDayTimeInterval.Minutes = - LParsedDayTimeInterval.Minutes;
 							LParsedDayTimeInterval.Seconds = - LParsedDayTimeInterval.Seconds;
@@ -1473,7 +1484,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 					{
 						LParsedDayTimeInterval.Minutes = StringToInt(StrMinutes);
 						LParsedDayTimeInterval.Seconds = StringToInt(StrSeconds);
-						if (LParsedDayTimeInterval.Minutes < 0)
+						if (StrMinutes[0] == '-')
 						  LParsedDayTimeInterval.Seconds = - LParsedDayTimeInterval.Seconds;
 						Result = true;
 					}
@@ -1487,7 +1498,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 						LParsedDayTimeInterval.Minutes = StringToInt(StrMinutes);
 						LParsedDayTimeInterval.Seconds = StringToInt(StrSeconds);
 						LParsedDayTimeInterval.MSeconds = StringToInt(StrMSeconds);
-						if (LParsedDayTimeInterval.Minutes < 0)
+						if (StrMinutes[0] == '-')
 						{
 							LParsedDayTimeInterval.Seconds = - LParsedDayTimeInterval.Seconds;
 							LParsedDayTimeInterval.MSeconds = - LParsedDayTimeInterval.MSeconds;
@@ -1502,7 +1513,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 					{
 						LParsedDayTimeInterval.Seconds = StringToInt(StrSeconds);
 						LParsedDayTimeInterval.MSeconds = StringToInt(StrMSeconds);
-						if (LParsedDayTimeInterval.Seconds < 0)
+						if (StrSeconds[0] == '-')
 						  LParsedDayTimeInterval.MSeconds = - LParsedDayTimeInterval.MSeconds;
 						Result = true;
 					}
@@ -1514,7 +1525,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 					{
 						LParsedDayTimeInterval.Days = StringToInt(StrDays);
 						LParsedDayTimeInterval.Hours = StringToInt(StrHours);
-						if (LParsedDayTimeInterval.Days < 0)
+						if (StrDays[0] == '-')
 						  LParsedDayTimeInterval.Hours = - LParsedDayTimeInterval.Hours;
 						Result = true;
 					}
@@ -1528,7 +1539,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 						LParsedDayTimeInterval.Days = StringToInt(StrDays);
 						LParsedDayTimeInterval.Hours = StringToInt(StrHours);
 						LParsedDayTimeInterval.Minutes = StringToInt(StrMinutes);
-						if (LParsedDayTimeInterval.Days < 0)
+						if (StrDays[0] == '-')
 						{
 							LParsedDayTimeInterval.Hours = - LParsedDayTimeInterval.Hours;
 							LParsedDayTimeInterval.Minutes = - LParsedDayTimeInterval.Minutes;
@@ -1547,7 +1558,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 						LParsedDayTimeInterval.Hours = StringToInt(StrHours);
 						LParsedDayTimeInterval.Minutes = StringToInt(StrMinutes);
 						LParsedDayTimeInterval.Seconds = StringToInt(StrSeconds);
-						if (LParsedDayTimeInterval.Days < 0)
+						if (StrDays[0] == '-')
 						{
 							LParsedDayTimeInterval.Hours = - LParsedDayTimeInterval.Hours;
 							LParsedDayTimeInterval.Minutes = - LParsedDayTimeInterval.Minutes;
@@ -1569,7 +1580,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 						LParsedDayTimeInterval.Minutes = StringToInt(StrMinutes);
 						LParsedDayTimeInterval.Seconds = StringToInt(StrSeconds);
 						LParsedDayTimeInterval.MSeconds = StringToInt(StrMSeconds);
-						if (LParsedDayTimeInterval.Days < 0)
+						if (StrDays[0] == '-')
 						{
 							LParsedDayTimeInterval.Hours = - LParsedDayTimeInterval.Hours;
 							LParsedDayTimeInterval.Minutes = - LParsedDayTimeInterval.Minutes;
