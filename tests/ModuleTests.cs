@@ -38,5 +38,37 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Contains("(OS Error: " + module + ": cannot open shared object file: No such file or directory)", error.Message);
 			}
 		}
+
+		/// <summary>Copies a module that the test project built into the configuration folder, where CREATE MODULE finds it.</summary>
+		void CopyModule(string file)
+		{
+			File.Copy(Path.Combine(Path.GetDirectoryName(typeof(LocalConnectionTests).Assembly.Location), file), Path.Combine(folder, file));
+		}
+
+		[Fact]
+		public void TwoTextFiltersOnOneModuleFilterTheTextAndCloseWithTheSession()
+		{
+			CopyModule("textfilter.so");
+			using (EDBConnection connection = new EDBConnection(Config()))
+			{
+				connection.Open();
+				Execute(connection, "CREATE MODULE Tags PATH 'textfilter.so'");
+				Execute(connection, "CREATE TEXT FILTER Html TYPE 'text/html' MODULE Tags");
+				Execute(connection, "CREATE TEXT FILTER Xml TYPE 'text/xml' MODULE Tags");
+			}
+			using (EDBConnection shop = OpenShop())
+			{
+				Execute(shop, "CREATE TABLE Docs (ID INTEGER, Kind VARCHAR(20), Body VARCHAR(100))");
+				Execute(shop, "CREATE TEXT INDEX Words ON Docs (Body) FILTER TYPE COLUMN Kind");
+				Execute(shop, "INSERT INTO Docs VALUES (1, 'text/html', '<b>apple</b> pie')");
+				Execute(shop, "INSERT INTO Docs VALUES (2, 'text/xml', '<pear/> plum')");
+				// The filters drop the tags: a word inside one is not indexed.
+				Assert.Equal("1;", Rows(shop, "SELECT ID FROM Docs WHERE Body CONTAINS 'apple'"));
+				Assert.Equal("2;", Rows(shop, "SELECT ID FROM Docs WHERE Body CONTAINS 'plum'"));
+				Assert.Equal("", Rows(shop, "SELECT ID FROM Docs WHERE Body CONTAINS 'pear'"));
+				// Closing the session closes both filters' handles before the module is unloaded.
+				shop.Close();
+			}
+		}
 	}
 }

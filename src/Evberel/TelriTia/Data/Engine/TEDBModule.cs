@@ -76,6 +76,7 @@ namespace Evberel.TelriTia.Data.Engine
 		internal TEDBMemoryStream FParamsStream;
 		internal string FText;
 		internal int FLockSlot;
+		internal int FOpenHandleCount;
 		protected internal bool Disposed_;
 		/// <summary>
 		/// Forces the unit's static setup to run before this class is first used.
@@ -516,11 +517,13 @@ namespace Evberel.TelriTia.Data.Engine
 
         /// <summary>
         /// The handle is zeroed after freeing so a second call, or Dispose after ResetReferences,
-        /// does not free the library twice.
+        /// does not free the library twice. While a handle opened on the module is still open
+        /// (another text filter, word generator, routine or migrator on the same module), the
+        /// library stays loaded for it; the unload after the last handle is closed frees it.
         /// </summary>
         public void UnloadModule()
         {
-            if (this.FModuleInstance != IntPtr.Zero)
+            if ((this.FModuleInstance != IntPtr.Zero) && (this.FOpenHandleCount == 0))
             {
                 Units.edbconfig.FreeLibrary(this.FModuleInstance);
                 this.FModuleInstance = IntPtr.Zero;
@@ -538,6 +541,7 @@ namespace Evberel.TelriTia.Data.Engine
             {
                 this.ModuleCallError("OpenEDBModule", Borland.Delphi.Units.System.GetLastError());
             }
+            this.FOpenHandleCount++;
             return result;
         }
 
@@ -933,6 +937,7 @@ namespace Evberel.TelriTia.Data.Engine
                 finally
                 {
                     ModuleHandle = IntPtr.Zero;
+                    this.FOpenHandleCount--;
                 }
             }
         }
