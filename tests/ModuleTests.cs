@@ -70,5 +70,20 @@ namespace Evberel.TelriTia.Data.Tests
 				shop.Close();
 			}
 		}
+
+		[Fact]
+		public void MigratorParamsListTheModulesParametersWithTheirPositions()
+		{
+			CopyModule("migrator.so");
+			using (EDBConnection connection = new EDBConnection(Config()))
+			{
+				connection.Open();
+				Execute(connection, "CREATE MODULE Source PATH 'migrator.so'");
+				Execute(connection, "CREATE MIGRATOR FruitSource MODULE Source");
+				Execute(connection, "SET MIGRATOR TO FruitSource");
+				Assert.Equal("MaxRows,2,0;", Rows(connection, "SELECT Name, DefaultValue, OrdinalPos FROM MigratorParams"));
+				Assert.Equal("Apple;Pear;", Rows(connection, "SELECT Name FROM MigratorTables ORDER BY Name"));
+			}
+		}
 	}
 }

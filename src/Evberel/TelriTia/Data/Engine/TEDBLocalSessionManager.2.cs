@@ -497,6 +497,7 @@ namespace Evberel.TelriTia.Data.Engine
                                         break;
                                 }
                                 vRowValues.Items[8].AsString = vParamValue.AsString;
+                                vRowValues.Items[9].AsInteger = vIIENum;
                                 vTableManager.Insert(((TEDBRowsetRowValues)(vRowValues)), ref vInsertCount, ref vUpdateCount, ref vDeleteCount, false);
                                 vIIENum++;
                             } while (!(vII == vIIENum));
