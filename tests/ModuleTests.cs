@@ -72,7 +72,7 @@ namespace Evberel.TelriTia.Data.Tests
 		}
 
 		[Fact]
-		public void MigratorParamsListTheModulesParametersWithTheirPositions()
+		public void MigratorTablesShowItsParametersInOrderAndTheValuesGivenWithUsing()
 		{
 			CopyModule("migrator.so");
 			using (EDBConnection connection = new EDBConnection(Config()))
@@ -83,6 +83,9 @@ namespace Evberel.TelriTia.Data.Tests
 				Execute(connection, "SET MIGRATOR TO FruitSource");
 				Assert.Equal("MaxRows,2,0;", Rows(connection, "SELECT Name, DefaultValue, OrdinalPos FROM MigratorParams"));
 				Assert.Equal("Apple;Pear;", Rows(connection, "SELECT Name FROM MigratorTables ORDER BY Name"));
+				Execute(connection, "SET MIGRATOR TO FruitSource USING MaxRows = 1");
+				Assert.Equal("MaxRows,1,0;", Rows(connection, "SELECT Name, DefaultValue, OrdinalPos FROM MigratorParams"));
+				Assert.Equal("Apple;", Rows(connection, "SELECT Name FROM MigratorTables ORDER BY Name"));
 			}
 		}
 	}

@@ -426,6 +426,7 @@ namespace Evberel.TelriTia.Data.Engine
                     vMigrator.OpenModule();
                     try
                     {
+                        SetMigratorParams(vMigrator);
                         vMigrator.GetParams();
                         vII = (Convert.ToInt32(vMigrator.ParamValues.Count - 1));
                         vIIENum = 0;
@@ -551,6 +552,7 @@ namespace Evberel.TelriTia.Data.Engine
                     
                     try
                     {
+                        SetMigratorParams(vMigrator);
                         vTableNames = new TEDBStringsList();
                         try
                         {
@@ -621,6 +623,7 @@ namespace Evberel.TelriTia.Data.Engine
                     
                     try
                     {
+                        SetMigratorParams(vMigrator);
                         vViewNames = new TEDBStringsList();
                         try
                         {
@@ -691,6 +694,7 @@ namespace Evberel.TelriTia.Data.Engine
                     
                     try
                     {
+                        SetMigratorParams(vMigrator);
                         vFunctionNames = new TEDBStringsList();
                         try
                         {
@@ -761,6 +765,7 @@ namespace Evberel.TelriTia.Data.Engine
                     
                     try
                     {
+                        SetMigratorParams(vMigrator);
                         vProcedureNames = new TEDBStringsList();
                         try
                         {

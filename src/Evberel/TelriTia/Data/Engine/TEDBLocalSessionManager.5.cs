@@ -375,11 +375,32 @@ namespace Evberel.TelriTia.Data.Engine {
 			}
 		}
 
-		public void SetMigrator([System.Runtime.InteropServices.In] System.String MigratorName) {
+		/// <summary>
+		/// The USING values (Parameters, as MIGRATE DATABASE takes them) are assigned to the
+		/// migrator's parameters as its module reports them, and those are kept to be set again
+		/// on the module each time a migrator table is loaded.
+		/// </summary>
+		public void SetMigrator([System.Runtime.InteropServices.In] System.String MigratorName, TEDBExprToken Parameters = null) {
 			FConfigManager.BeginRead();
 			try {
 				if (!System.String.IsNullOrEmpty(MigratorName)) {
 					FConfig.Migrators.FindByName(MigratorName, true);
+				}
+				FMigratorParams.Size = 0;
+				if ((Parameters != null) && (Parameters.NumArguments > 0)) {
+					var vMigrator = FConfig.Migrators.FindByName(MigratorName, true) as TEDBMigrator;
+					vMigrator.OpenModule();
+					try {
+						vMigrator.GetParams();
+						for (int i = 0; i < Parameters.NumArguments; i++) {
+							var vParamValue = vMigrator.ParamValues.FindByName(Parameters.ArgumentTokens[i].LeftToken.Name);
+							Evaluator.Evaluate(Parameters.ArgumentTokens[i].RightToken);
+							vParamValue.Assign(Parameters.ArgumentTokens[i].RightToken.Value);
+						}
+						vMigrator.ParamValues.Save(FMigratorParams);
+					} finally {
+						vMigrator.CloseModule();
+					}
 				}
 				FMigrator = MigratorName;
 				// All five migrator tables depend on the selected migrator, so each one is marked
@@ -397,6 +418,18 @@ namespace Evberel.TelriTia.Data.Engine {
 				SetStatus("migrator");
 			} finally {
 				FConfigManager.EndRead();
+			}
+		}
+
+		/// <summary>
+		/// Sets the parameter values kept by SetMigrator on the migrator's open module, before a
+		/// migrator table is loaded from it.
+		/// </summary>
+		internal void SetMigratorParams(TEDBMigrator Migrator) {
+			if (FMigratorParams.Size > 0) {
+				FMigratorParams.Position = 0;
+				Migrator.ParamValues.Load(FMigratorParams);
+				Migrator.SetParams();
 			}
 		}
 

@@ -34,6 +34,7 @@ internal string FBackupsStore;
 internal string FFilesStore;
 internal string FUpdatesStore;
 internal string FMigrator;
+internal TEDBMemoryStream FMigratorParams;
 internal string FInformationCollation;
 internal int FInformationCollationID;
 internal TEDBLocalExprEvaluator FEvaluator;
@@ -146,6 +147,7 @@ FBackupsStore = "";
 FFilesStore = "";
 FUpdatesStore = "";
 FMigrator = "";
+FMigratorParams = new TEDBMemoryStream(FSettings.CharacterSet);
 FInformationCollation = "";
 FInformationCollationID = 0;
 FCachedUpdatesManager = null;
@@ -169,6 +171,7 @@ internal void UnInitialize()
 // config before the parser, validater and builder it references.
 FCachedUpdatesManager = FreeObject(FCachedUpdatesManager);
 FEvent = FreeObject(FEvent);
+FMigratorParams = FreeObject(FMigratorParams);
 FLogManager = FreeObject(FLogManager);
 FLog = FreeObject(FLog);
 FConfigManager = FreeObject(FConfigManager);

@@ -169,14 +169,15 @@ namespace Evberel.TelriTia.Data.Engine
         }
 
         /// <summary>
-        /// Failures are reported under code 50 and then rethrown.
+        /// The USING clause goes to SetMigrator as a raw token. Failures are reported under code
+        /// 50 and then rethrown.
         /// </summary>
         protected internal TEDBExprToken EvaluateSETMIGRATOR(TEDBExprToken Token)
         {
             var LocalSessionManager = FContext.CurrentDatabaseManager.SessionManager;
             try
             {
-                LocalSessionManager.SetMigrator(Token.ArgumentTokens[0].Name);
+                LocalSessionManager.SetMigrator(Token.ArgumentTokens[0].Name, Token.ArgumentTokens[1]);
             }
             catch (Exception E)
             {
