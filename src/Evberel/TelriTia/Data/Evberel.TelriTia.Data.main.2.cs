@@ -797,9 +797,12 @@ public partial class EDBDataReader : System.Data.Common.DbDataReader {
 				
 				Row[System.Data.Common.SchemaTableColumn.ColumnName] = CursorColumn.Name;
 				Row[System.Data.Common.SchemaTableColumn.ColumnOrdinal] = C;
-				// A column counts as aliased when its result name differs from its source column
-				// name, as compared by SameString.
-				if (!edbstring.SameString(CursorColumn.Name, CursorColumn.SourceColumn.Name)) {
+				// The origin is split into catalog, schema, table and column parts. Empty parts
+				// leave the matching cell as DBNull.
+				edbstring.ParseOrigin(CursorColumn.SourceColumn.Origin, ref Catalog, ref Schema, ref TableName, ref ColumnName);
+				// A column counts as aliased when its result name differs from the name of the
+				// column in its origin, as compared by SameString.
+				if (!edbstring.SameString(CursorColumn.Name, ColumnName)) {
 					Row[System.Data.Common.SchemaTableColumn.IsAliased] = true;
 				} else {
 					Row[System.Data.Common.SchemaTableColumn.IsAliased] = false;
@@ -846,15 +849,13 @@ public partial class EDBDataReader : System.Data.Common.DbDataReader {
 				}
 
 				
-				Row[System.Data.Common.SchemaTableColumn.AllowDBNull] = !CursorColumn.SourceColumn.Required;
+				// The engine refuses NULL in a primary key column as in a required one.
+				Row[System.Data.Common.SchemaTableColumn.AllowDBNull] = !(CursorColumn.SourceColumn.Required || CursorColumn.SourceColumn.OriginKey);
 				Row[System.Data.Common.SchemaTableOptionalColumn.IsReadOnly] = CursorColumn.SourceColumn.ReadOnly;
 				Row[System.Data.Common.SchemaTableOptionalColumn.IsHidden] = false;
 				Row[System.Data.Common.SchemaTableOptionalColumn.IsRowVersion] = false;
 				Row[System.Data.Common.SchemaTableColumn.IsUnique] = CursorColumn.SourceColumn.OriginUnique;
 				Row[System.Data.Common.SchemaTableColumn.IsKey] = CursorColumn.SourceColumn.OriginKey;
-				// The origin is split into catalog, schema, table and column parts. Empty parts
-				// leave the matching cell as DBNull.
-				edbstring.ParseOrigin(CursorColumn.SourceColumn.Origin, ref Catalog, ref Schema, ref TableName, ref ColumnName);
 				if (!String.IsNullOrEmpty(Catalog)) {
 					Row[System.Data.Common.SchemaTableOptionalColumn.BaseCatalogName] = Catalog;
 				}
