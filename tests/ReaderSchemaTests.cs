@@ -25,5 +25,24 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Equal(new[] { "ID" }, Array.ConvertAll(items.PrimaryKey, c => c.ColumnName));
 			}
 		}
+
+		[Fact]
+		public void IntervalAndByteColumnsReadAsTheirFieldTypes()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Execute(shop, "CREATE TABLE V (DT INTERVAL DAY TO MSECOND, YM INTERVAL YEAR TO MONTH, B BYTE(4))");
+				Execute(shop, "INSERT INTO V VALUES (INTERVAL '1 01:01:01.001' DAY TO MSECOND, INTERVAL '2-03' YEAR TO MONTH, X'01020304')");
+				using (EDBCommand select = new EDBCommand("SELECT DT, YM, B FROM V", shop))
+				using (EDBDataReader reader = (EDBDataReader)select.ExecuteReader())
+				{
+					Assert.True(reader.Read());
+					Assert.Equal(90061001L, reader.GetInt64(0));
+					Assert.Equal(27, reader.GetInt32(1));
+					Assert.Equal(typeof(byte[]), reader.GetFieldType(2));
+					Assert.Equal(new byte[] { 1, 2, 3, 4 }, reader.GetValue(2));
+				}
+			}
+		}
 	}
 }

@@ -534,7 +534,12 @@ public partial class EDBDataReader : System.Data.Common.DbDataReader {
 		int result = 0;
 		CheckIndex(Index);
 		{ var with1 = _Command;
-		result = with1.CursorRow.Values.Items[with1.Cursor.CursorColumns[Index].SourceColumn.Position].AsInteger;
+		// A year-month interval is read as its whole ordinal value, as GetValue gives it.
+		if (with1.Cursor.CursorColumns[Index].SourceColumn.DataType == 13) {
+			result = with1.CursorRow.Values.Items[with1.Cursor.CursorColumns[Index].SourceColumn.Position].AsYearMonthInterval;
+		} else {
+			result = with1.CursorRow.Values.Items[with1.Cursor.CursorColumns[Index].SourceColumn.Position].AsInteger;
+		}
 		}
 		return result;
 	}
@@ -551,7 +556,12 @@ public partial class EDBDataReader : System.Data.Common.DbDataReader {
 		long result = 0;
 		CheckIndex(Index);
 		{ var with1 = _Command;
-		result = with1.CursorRow.Values.Items[with1.Cursor.CursorColumns[Index].SourceColumn.Position].AsLargeInt;
+		// A day-time interval is read as its whole ordinal value, as GetValue gives it.
+		if (with1.Cursor.CursorColumns[Index].SourceColumn.DataType == 14) {
+			result = with1.CursorRow.Values.Items[with1.Cursor.CursorColumns[Index].SourceColumn.Position].AsDayTimeInterval;
+		} else {
+			result = with1.CursorRow.Values.Items[with1.Cursor.CursorColumns[Index].SourceColumn.Position].AsLargeInt;
+		}
 		}
 		return result;
 	}

@@ -68,7 +68,8 @@ public sealed class main {
             }
             case 2: {
                 switch (SubType) {
-                    case 0: {
+                    case 0: 
+                    case 130: {
                         result = typeof(byte[]);
                         break;
                     }
