@@ -44,5 +44,15 @@ namespace Evberel.TelriTia.Data.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void GetSchemaTakesAFilterWithoutRestrictions()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				DataTable tables = shop.GetSchema("Tables", new string[] { null }, "Name = 'Items'");
+				Assert.Equal("Items", Assert.Single(tables.Select())["Name"]);
+			}
+		}
 	}
 }

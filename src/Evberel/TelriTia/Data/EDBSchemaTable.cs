@@ -203,11 +203,11 @@ namespace Evberel.TelriTia.Data
 						} while(i != iu);
 					}
 					// If restrictions were passed but every one was null, no WHERE has been
-					// written, yet the filter is still added after AND.
+					// written yet, so the filter opens it.
 					if(!string.IsNullOrEmpty(CommandFilterExpr))
 					{
 						CommandText.Append(' ');
-						CommandText.Append("AND");
+						CommandText.Append(_Cnt == 0 ? "WHERE" : "AND");
 						CommandText.Append(' ');
 						CommandText.Append(CommandFilterExpr);
 					}
