@@ -54,5 +54,16 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Equal("Items", Assert.Single(tables.Select())["Name"]);
 			}
 		}
+
+		[Fact]
+		public void DataTypesScalesAreNumbers()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				DataRow decimalRow = shop.GetSchema("DataTypes").Select("TypeName = 'Decimal'")[0];
+				Assert.Equal((short)4, decimalRow[System.Data.Common.DbMetaDataColumnNames.MaximumScale]);
+				Assert.Equal((short)0, decimalRow[System.Data.Common.DbMetaDataColumnNames.MinimumScale]);
+			}
+		}
 	}
 }

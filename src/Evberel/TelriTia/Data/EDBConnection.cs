@@ -353,8 +353,8 @@ namespace Evberel.TelriTia.Data
 			Columns.Add(DbMetaDataColumnNames.IsSearchable, System.Type.GetType("System.Boolean"));
 			Columns.Add(DbMetaDataColumnNames.IsSearchableWithLike, System.Type.GetType("System.Boolean"));
 			Columns.Add(DbMetaDataColumnNames.IsUnsigned, System.Type.GetType("System.Boolean"));
-			Columns.Add(DbMetaDataColumnNames.MaximumScale, typeof(EDBType));
-			Columns.Add(DbMetaDataColumnNames.MinimumScale, typeof(EDBType));
+			Columns.Add(DbMetaDataColumnNames.MaximumScale, System.Type.GetType("System.Int16"));
+			Columns.Add(DbMetaDataColumnNames.MinimumScale, System.Type.GetType("System.Int16"));
 			Columns.Add(DbMetaDataColumnNames.IsConcurrencyType, System.Type.GetType("System.Boolean"));
             Columns.Add(DbMetaDataColumnNames.IsLiteralSupported, System.Type.GetType("System.Boolean"));
 			Columns.Add(DbMetaDataColumnNames.LiteralPrefix, System.Type.GetType("System.String"));
