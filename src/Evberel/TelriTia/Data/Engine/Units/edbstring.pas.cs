@@ -4154,6 +4154,8 @@ namespace Evberel.TelriTia.Data.Engine.Units
 							{
 								CurIndex ++;
 								KeyVal += 2;
+								if ((CurIndex > L_Value) && (KeyVal > L_Pattern))
+								  Result = true;
 							}
 							else
 							{
@@ -4258,6 +4260,8 @@ namespace Evberel.TelriTia.Data.Engine.Units
 							{
 								CurIndex ++;
 								KeyVal += 2;
+								if ((CurIndex > L_Value) && (KeyVal > L_Pattern))
+								  Result = true;
 							}
 							else
 							{
