@@ -1960,6 +1960,8 @@ namespace Evberel.TelriTia.Data.Engine
 				case (int) TEDBDataType.dtTIMESTAMP:
 					switch (Token.RightToken.DataType)
 					{
+						// A DATE on the right is read through AsTimeStamp, as its midnight.
+						case (int) TEDBDataType.dtDATE:
 						case (int) TEDBDataType.dtTIMESTAMP:
 							Token.Value.AsDayTimeInterval =
 								edbdatetime.SubtractTimeStampFromTimeStampAsDayTimeInterval(
