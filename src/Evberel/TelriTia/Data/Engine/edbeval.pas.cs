@@ -300,6 +300,18 @@ namespace Evberel.TelriTia.Data.Engine
 										(Currency) (int) Token.LeftToken.Value.AsSmallInt
 										+ Token.RightToken.Value.AsCurrency;
 									break;
+
+								case (int) TEDBDataType.dtYEARMONTHINTERVAL:
+									Token.Value.AsYearMonthInterval =
+										Token.LeftToken.Value.AsYearMonthInterval
+										+ Token.RightToken.Value.AsYearMonthInterval;
+									break;
+
+								case (int) TEDBDataType.dtTIMEINTERVAL:
+									Token.Value.AsDayTimeInterval =
+										Token.LeftToken.Value.AsDayTimeInterval
+										+ Token.RightToken.Value.AsDayTimeInterval;
+									break;
 							} // switch
 							break;
 
@@ -337,6 +349,18 @@ namespace Evberel.TelriTia.Data.Engine
 									Token.Value.AsCurrency =
 										(Currency) Token.LeftToken.Value.AsInteger
 										+ Token.RightToken.Value.AsCurrency;
+									break;
+
+								case (int) TEDBDataType.dtYEARMONTHINTERVAL:
+									Token.Value.AsYearMonthInterval =
+										Token.LeftToken.Value.AsYearMonthInterval
+										+ Token.RightToken.Value.AsYearMonthInterval;
+									break;
+
+								case (int) TEDBDataType.dtTIMEINTERVAL:
+									Token.Value.AsDayTimeInterval =
+										Token.LeftToken.Value.AsDayTimeInterval
+										+ Token.RightToken.Value.AsDayTimeInterval;
 									break;
 							} // switch
 							break;
@@ -380,6 +404,18 @@ namespace Evberel.TelriTia.Data.Engine
 									Token.Value.AsCurrency =
 										(Currency) Token.LeftToken.Value.AsLargeInt
 										+ Token.RightToken.Value.AsCurrency;
+									break;
+
+								case (int) TEDBDataType.dtYEARMONTHINTERVAL:
+									Token.Value.AsYearMonthInterval =
+										Token.LeftToken.Value.AsYearMonthInterval
+										+ Token.RightToken.Value.AsYearMonthInterval;
+									break;
+
+								case (int) TEDBDataType.dtTIMEINTERVAL:
+									Token.Value.AsDayTimeInterval =
+										Token.LeftToken.Value.AsDayTimeInterval
+										+ Token.RightToken.Value.AsDayTimeInterval;
 									break;
 							} // switch
 							break;
@@ -1341,6 +1377,24 @@ namespace Evberel.TelriTia.Data.Engine
 								(int) Token.LeftToken.Value.AsSmallInt
 								* Token.RightToken.Value.AsCurrency;
 							break;
+
+						case (int) TEDBDataType.dtYEARMONTHINTERVAL:
+							Token.Value.AsYearMonthInterval =
+								edbdatetime.MultiplyYearMonthInterval(
+									Token.LeftToken.Value.AsSmallInt,
+									Token.RightToken.Value.AsYearMonthInterval,
+									Token.RightToken.SubType
+									); // Token.Value.AsYearMonthInterval
+							break;
+
+						case (int) TEDBDataType.dtTIMEINTERVAL:
+							Token.Value.AsDayTimeInterval =
+								edbdatetime.MultiplyDayTimeInterval(
+									Token.LeftToken.Value.AsSmallInt,
+									Token.RightToken.Value.AsDayTimeInterval,
+									Token.RightToken.SubType
+									); // Token.Value.AsDayTimeInterval
+							break;
 					} // switch
 					break;
 
@@ -1375,6 +1429,24 @@ namespace Evberel.TelriTia.Data.Engine
 							Token.Value.AsCurrency = (Currency)
 								Token.LeftToken.Value.AsInteger
 								* Token.RightToken.Value.AsCurrency;
+							break;
+
+						case (int) TEDBDataType.dtYEARMONTHINTERVAL:
+							Token.Value.AsYearMonthInterval =
+								edbdatetime.MultiplyYearMonthInterval(
+									Token.LeftToken.Value.AsInteger,
+									Token.RightToken.Value.AsYearMonthInterval,
+									Token.RightToken.SubType
+									); // Token.Value.AsYearMonthInterval
+							break;
+
+						case (int) TEDBDataType.dtTIMEINTERVAL:
+							Token.Value.AsDayTimeInterval =
+								edbdatetime.MultiplyDayTimeInterval(
+									Token.LeftToken.Value.AsInteger,
+									Token.RightToken.Value.AsDayTimeInterval,
+									Token.RightToken.SubType
+									); // Token.Value.AsDayTimeInterval
 							break;
 					} // switch
 					break;
@@ -1413,6 +1485,24 @@ namespace Evberel.TelriTia.Data.Engine
 							Token.Value.AsCurrency = (Currency)
 								Token.LeftToken.Value.AsLargeInt
 								* Token.RightToken.Value.AsCurrency;
+							break;
+
+						case (int) TEDBDataType.dtYEARMONTHINTERVAL:
+							Token.Value.AsYearMonthInterval =
+								edbdatetime.MultiplyYearMonthInterval(
+									Token.LeftToken.Value.AsLargeInt,
+									Token.RightToken.Value.AsYearMonthInterval,
+									Token.RightToken.SubType
+									); // Token.Value.AsYearMonthInterval
+							break;
+
+						case (int) TEDBDataType.dtTIMEINTERVAL:
+							Token.Value.AsDayTimeInterval =
+								edbdatetime.MultiplyDayTimeInterval(
+									Token.LeftToken.Value.AsLargeInt,
+									Token.RightToken.Value.AsDayTimeInterval,
+									Token.RightToken.SubType
+									); // Token.Value.AsDayTimeInterval
 							break;
 					} // switch
 					break;
