@@ -17,5 +17,15 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Equal("True,True,False;", like.Result);
 			}
 		}
+
+		[Fact]
+		public void DatesAndNumbersCombineWithIntervalsOnEitherSide()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Assert.Equal("208800000,518400000,345600000;", Rows(shop, "SELECT TIMESTAMP '2024-03-01 10:00:00' - DATE '2024-02-28', 2 * INTERVAL '3' DAY, 1 + INTERVAL '3' DAY FROM Items WHERE ID = 1"));
+				Assert.Equal("02/01/2024 00:00:00,12/30/1899 11:00:00,02/01/2024 10:00:00,02/29/2024 00:00:00;", Rows(shop, "SELECT INTERVAL '1' DAY + DATE '2024-01-31', INTERVAL '1' HOUR + TIME '10:00:00', INTERVAL '1' DAY + TIMESTAMP '2024-01-31 10:00:00', INTERVAL '1' MONTH + DATE '2024-01-31' FROM Items WHERE ID = 1"));
+			}
+		}
 	}
 }

@@ -568,17 +568,62 @@ namespace Evberel.TelriTia.Data.Engine
 							break;
 
 						case (int) TEDBDataType.dtYEARMONTHINTERVAL:
-							// Intervals add only to the same interval kind. The right operand's
-							// type is not checked.
-							Token.Value.AsYearMonthInterval =
-								Token.LeftToken.Value.AsYearMonthInterval
-								+ Token.RightToken.Value.AsYearMonthInterval;
+							// An interval before a date or timestamp (or a day-time interval
+							// before a time) adds as the mirrored cases above. Any other right
+							// operand is read as an interval of the same kind.
+							switch (Token.RightToken.DataType)
+							{
+								case (int) TEDBDataType.dtDATE:
+									Token.Value.AsDate = edbdatetime.AddYearMonthIntervalToDate(
+										Token.RightToken.Value.AsDate,
+										Token.LeftToken.Value.AsYearMonthInterval,
+										Token.LeftToken.SubType
+										); // Token.Value.AsDate
+									break;
+
+								case (int) TEDBDataType.dtTIMESTAMP:
+									Token.Value.AsTimeStamp = edbdatetime.AddYearMonthIntervalToTimeStamp(
+										Token.RightToken.Value.AsTimeStamp,
+										Token.LeftToken.Value.AsYearMonthInterval,
+										Token.LeftToken.SubType
+										); // Token.Value.AsTimeStamp
+									break;
+
+								default:
+									Token.Value.AsYearMonthInterval =
+										Token.LeftToken.Value.AsYearMonthInterval
+										+ Token.RightToken.Value.AsYearMonthInterval;
+									break;
+							} // switch
 							break;
 
 						case (int) TEDBDataType.dtTIMEINTERVAL:
-							Token.Value.AsDayTimeInterval =
-								Token.LeftToken.Value.AsDayTimeInterval
-								+ Token.RightToken.Value.AsDayTimeInterval;
+							switch (Token.RightToken.DataType)
+							{
+								// A DATE on the right is read through AsTimeStamp, as its midnight.
+								case (int) TEDBDataType.dtDATE:
+								case (int) TEDBDataType.dtTIMESTAMP:
+									Token.Value.AsTimeStamp = edbdatetime.AddDayTimeIntervalToTimeStamp(
+										Token.RightToken.Value.AsTimeStamp,
+										Token.LeftToken.Value.AsDayTimeInterval,
+										Token.LeftToken.SubType
+										); // Token.Value.AsTimeStamp
+									break;
+
+								case (int) TEDBDataType.dtTIME:
+									Token.Value.AsTime = edbdatetime.AddDayTimeIntervalToTime(
+										Token.RightToken.Value.AsTime,
+										Token.LeftToken.Value.AsDayTimeInterval,
+										Token.LeftToken.SubType
+										); // Token.Value.AsTime
+									break;
+
+								default:
+									Token.Value.AsDayTimeInterval =
+										Token.LeftToken.Value.AsDayTimeInterval
+										+ Token.RightToken.Value.AsDayTimeInterval;
+									break;
+							} // switch
 							break;
 					} // switch
 		} // EvaluateADD
