@@ -27,5 +27,12 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Equal("02/01/2024 00:00:00,12/30/1899 11:00:00,02/01/2024 10:00:00,02/29/2024 00:00:00;", Rows(shop, "SELECT INTERVAL '1' DAY + DATE '2024-01-31', INTERVAL '1' HOUR + TIME '10:00:00', INTERVAL '1' DAY + TIMESTAMP '2024-01-31 10:00:00', INTERVAL '1' MONTH + DATE '2024-01-31' FROM Items WHERE ID = 1"));
 			}
 		}
+
+		[Fact]
+		public void RoundTakesHalvesAwayFromZero()
+		{
+			using (EDBConnection shop = OpenShop())
+				Assert.Equal("0.13,0.38,-0.13;", Rows(shop, "SELECT ROUND(0.125 TO 2), ROUND(0.375 TO 2), ROUND(-0.125 TO 2) FROM Items WHERE ID = 1"));
+		}
 	}
 }

@@ -501,14 +501,14 @@ namespace Evberel.TelriTia.Data.Engine.Units
 				{
 					if ((Decimals > 0))
 					{
-						// Dividing by 0.1^Decimals scales up, and adding 0.5 before truncation
-						// rounds half away from zero; 1.235 with 2 decimals gives 124 * 0.01.
-						double Scaled = Value / PowerFloat(0.1, Decimals) + 0.5;
+						// Multiplying by 10^Decimals scales up, and adding 0.5 before truncation
+						// rounds half away from zero; 1.235 with 2 decimals gives 124 / 100.
+						double Scaled = Value * PowerFloat(10.0, Decimals) + 0.5;
 						if ((double.IsInfinity(Scaled) || double.IsNaN(Scaled)))
 						{
 							throw new OverflowException();
 						}
-						Result = FloorFloat(Scaled, Decimals) * PowerFloat(0.1, Decimals);
+						Result = FloorFloat(Scaled, Decimals) / PowerFloat(10.0, Decimals);
 						if ((double.IsInfinity(Result) || double.IsNaN(Result)))
 						{
 							throw new OverflowException();
@@ -528,12 +528,12 @@ namespace Evberel.TelriTia.Data.Engine.Units
 				{
 					// For negative values 0.5 is subtracted instead, since truncation moves toward
 					// zero for both signs.
-					double Scaled = Value / PowerFloat(0.1, Decimals) - 0.5;
+					double Scaled = Value * PowerFloat(10.0, Decimals) - 0.5;
 					if ((double.IsInfinity(Scaled) || double.IsNaN(Scaled)))
 					{
 						throw new OverflowException();
 					}
-					Result = FloorFloat(Scaled, Decimals) * PowerFloat(0.1, Decimals);
+					Result = FloorFloat(Scaled, Decimals) / PowerFloat(10.0, Decimals);
 					if ((double.IsInfinity(Result) || double.IsNaN(Result)))
 					{
 						throw new OverflowException();
