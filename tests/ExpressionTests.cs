@@ -34,5 +34,12 @@ namespace Evberel.TelriTia.Data.Tests
 			using (EDBConnection shop = OpenShop())
 				Assert.Equal("0.13,0.38,-0.13;", Rows(shop, "SELECT ROUND(0.125 TO 2), ROUND(0.375 TO 2), ROUND(-0.125 TO 2) FROM Items WHERE ID = 1"));
 		}
+
+		[Fact]
+		public void CurrentUserDatabaseAndComputerAreWhole()
+		{
+			using (EDBConnection shop = OpenShop())
+				Assert.Equal("Administrator,Shop," + Environment.MachineName + ";", Rows(shop, "SELECT CURRENT_USER, CURRENT_DATABASE(), CURRENT_COMPUTER FROM Items WHERE ID = 1"));
+		}
 	}
 }

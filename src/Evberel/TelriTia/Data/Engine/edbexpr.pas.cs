@@ -331,6 +331,7 @@ namespace Evberel.TelriTia.Data.Engine {
             try {
                 this.NextToken();
                 Result.DataType= 1;
+                Result.Length= Evberel.TelriTia.Data.Engine.Units.edbenv.MAX_USERNAME_LENGTH;
                 if (this.SkipToken('(')) {
                     this.ErrorIfNotSkipToken(')');
                 }
@@ -354,6 +355,7 @@ namespace Evberel.TelriTia.Data.Engine {
             try {
                 this.NextToken();
                 Result.DataType= 1;
+                Result.Length= 40;
                 if (this.SkipToken('(')) {
                     this.ErrorIfNotSkipToken(')');
                 }
@@ -492,6 +494,7 @@ namespace Evberel.TelriTia.Data.Engine {
             try {
                 this.NextToken();
                 Result.DataType= 1;
+                Result.Length= 40;
                 if (this.SkipToken('(')) {
                     this.ErrorIfNotSkipToken(')');
                 }
