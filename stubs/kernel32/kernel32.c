@@ -3,11 +3,13 @@
  * of external modules (LoadLibrary, GetProcAddress, FreeLibrary) and the text of an OS error
  * (FormatMessage). Files are opened, read, written, sized, flushed and byte-range locked through
  * POSIX calls. Share modes become whole-file flock locks and LockFile ranges become
- * open-file-description locks, both held per handle as on Windows. Failures set errno to the
- * Windows error code, which Mono hands to GetLastWin32Error. */
+ * open-file-description locks, both held per handle; as on Windows, a range that overlaps one
+ * already locked is refused on the same handle too, and UnlockFile releases only a locked range.
+ * Failures set errno to the Windows error code, which Mono hands to GetLastWin32Error. */
 #define _GNU_SOURCE
 #include <errno.h>
 #include <fcntl.h>
+#include <pthread.h>
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
@@ -159,18 +161,51 @@ static int lock_range(intptr_t file, short type, uint32_t off_low, uint32_t off_
 	return 1;
 }
 
+/* The ranges locked in this process, by handle. Another handle's open-file-description lock
+ * refuses an overlapping range, but a handle's own does not, so a range that overlaps one held
+ * here is refused; UnlockFile releases only a range held exactly, and CloseHandle drops the
+ * handle's ranges with its locks. */
+static struct locked { intptr_t file; uint64_t start, len; } *locked;
+static size_t locked_count;
+static pthread_mutex_t locked_mutex = PTHREAD_MUTEX_INITIALIZER;
+
 int LockFile(intptr_t file, uint32_t off_low, uint32_t off_high, uint32_t len_low, uint32_t len_high)
 {
-	return lock_range(file, F_WRLCK, off_low, off_high, len_low, len_high);
+	uint64_t start = ((uint64_t)off_high << 32) | off_low, len = ((uint64_t)len_high << 32) | len_low;
+	int result = 1;
+	pthread_mutex_lock(&locked_mutex);
+	for (size_t i = 0; result && i < locked_count; i++)
+		if (locked[i].file == file && start < locked[i].start + locked[i].len && locked[i].start < start + len)
+			result = fail(33);           /* ERROR_LOCK_VIOLATION */
+	if (result && (result = lock_range(file, F_WRLCK, off_low, off_high, len_low, len_high))) {
+		locked = realloc(locked, (locked_count + 1) * sizeof *locked);
+		locked[locked_count++] = (struct locked){ file, start, len };
+	}
+	pthread_mutex_unlock(&locked_mutex);
+	return result;
 }
 
 int UnlockFile(intptr_t file, uint32_t off_low, uint32_t off_high, uint32_t len_low, uint32_t len_high)
 {
-	return lock_range(file, F_UNLCK, off_low, off_high, len_low, len_high);
+	uint64_t start = ((uint64_t)off_high << 32) | off_low, len = ((uint64_t)len_high << 32) | len_low;
+	int result = fail(158);              /* ERROR_NOT_LOCKED */
+	pthread_mutex_lock(&locked_mutex);
+	for (size_t i = 0; i < locked_count; i++)
+		if (locked[i].file == file && locked[i].start == start && locked[i].len == len) {
+			result = lock_range(file, F_UNLCK, off_low, off_high, len_low, len_high);
+			if (result) locked[i] = locked[--locked_count];
+			break;
+		}
+	pthread_mutex_unlock(&locked_mutex);
+	return result;
 }
 
 int CloseHandle(intptr_t handle)
 {
+	pthread_mutex_lock(&locked_mutex);
+	for (size_t i = locked_count; i-- > 0;)
+		if (locked[i].file == handle) locked[i] = locked[--locked_count];
+	pthread_mutex_unlock(&locked_mutex);
 	if (close((int)handle) != 0) return fail(win_error(errno));
 	return 1;
 }
@@ -223,6 +258,7 @@ static int posix_error(uint32_t code)
 	case 33: return EAGAIN;          /* ERROR_LOCK_VIOLATION */
 	case 80: return EEXIST;
 	case 112: return ENOSPC;
+	case 158: return ENOLCK;         /* ERROR_NOT_LOCKED */
 	default: return EIO;             /* ERROR_GEN_FAILURE */
 	}
 }
