@@ -12,25 +12,29 @@ namespace Evberel.TelriTia.Data.Tests
 		[Fact]
 		public void SessionWaitsForTheLocksOfAnotherSessionsTransaction()
 		{
-			using (EDBConnection a = OpenShop())
-			using (EDBConnection b = new EDBConnection(Config() + ";DATABASE=Shop"))
+			Task work = Task.Run(() =>
 			{
-				b.Open();
-				DbTransaction transaction = a.BeginTransaction();
-				Execute(a, "UPDATE Items SET Name = 'A' WHERE ID = 1");
-				Task update = Task.Run(() => Execute(b, "UPDATE Items SET Name = 'B' WHERE ID = 1"));
-				Assert.False(update.Wait(TimeSpan.FromSeconds(3)));
-				transaction.Rollback();
-				Assert.True(update.Wait(TimeSpan.FromSeconds(60)));
-				Assert.Equal("B;", Rows(a, "SELECT Name FROM Items WHERE ID = 1"));
+				using (EDBConnection a = OpenShop())
+				using (EDBConnection b = new EDBConnection(Config() + ";DATABASE=Shop"))
+				{
+					b.Open();
+					DbTransaction transaction = a.BeginTransaction();
+					Execute(a, "UPDATE Items SET Name = 'A' WHERE ID = 1");
+					Task update = Task.Run(() => Execute(b, "UPDATE Items SET Name = 'B' WHERE ID = 1"));
+					Assert.False(update.Wait(TimeSpan.FromSeconds(3)));
+					transaction.Rollback();
+					Assert.True(update.Wait(TimeSpan.FromSeconds(60)));
+					Assert.Equal("B;", Rows(a, "SELECT Name FROM Items WHERE ID = 1"));
 
-				transaction = a.BeginTransaction();
-				Task<DbTransaction> other = Task.Run(() => b.BeginTransaction());
-				Assert.False(other.Wait(TimeSpan.FromSeconds(3)));
-				transaction.Commit();
-				Assert.True(other.Wait(TimeSpan.FromSeconds(60)));
-				other.Result.Rollback();
-			}
+					transaction = a.BeginTransaction();
+					Task<DbTransaction> other = Task.Run(() => b.BeginTransaction());
+					Assert.False(other.Wait(TimeSpan.FromSeconds(3)));
+					transaction.Commit();
+					Assert.True(other.Wait(TimeSpan.FromSeconds(60)));
+					other.Result.Rollback();
+				}
+			});
+			Assert.True(work.Wait(TimeSpan.FromSeconds(180)));
 		}
 	}
 }
