@@ -306,19 +306,7 @@ namespace Evberel.TelriTia.Data.Engine
                 Migrator.OpenModule();
                 try
                 {
-                    // The migrator's parameters are fetched first so that named arguments can be
-                    // matched against them. Each argument's right-hand expression is evaluated
-                    // before its value is assigned.
-                    Migrator.GetParams();
-                    if (Parameters != null)
-                    {
-                        for (i = 0; i < Parameters.NumArguments; i++)
-                        {
-                            var ParamValue = Migrator.ParamValues.FindByName(Parameters.ArgumentTokens[i].LeftToken.Name);
-                            FSessionManager.Evaluator.Evaluate(Parameters.ArgumentTokens[i].RightToken);
-                            ParamValue.Assign(Parameters.ArgumentTokens[i].RightToken.Value);
-                        }
-                    }
+                    FSessionManager.AssignMigratorParams(Migrator, Parameters);
                     Migrator.SetParams();
                     TEDBStringsList ObjectNames = new TEDBStringsList();
                     TEDBStringsList IndexNames = new TEDBStringsList();

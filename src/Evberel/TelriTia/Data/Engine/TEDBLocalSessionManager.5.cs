@@ -383,20 +383,15 @@ namespace Evberel.TelriTia.Data.Engine {
 		public void SetMigrator([System.Runtime.InteropServices.In] System.String MigratorName, TEDBExprToken Parameters = null) {
 			FConfigManager.BeginRead();
 			try {
+				TEDBMigrator vMigrator = null;
 				if (!System.String.IsNullOrEmpty(MigratorName)) {
-					FConfig.Migrators.FindByName(MigratorName, true);
+					vMigrator = FConfig.Migrators.FindByName(MigratorName, true) as TEDBMigrator;
 				}
 				FMigratorParams.Size = 0;
 				if ((Parameters != null) && (Parameters.NumArguments > 0)) {
-					var vMigrator = FConfig.Migrators.FindByName(MigratorName, true) as TEDBMigrator;
 					vMigrator.OpenModule();
 					try {
-						vMigrator.GetParams();
-						for (int i = 0; i < Parameters.NumArguments; i++) {
-							var vParamValue = vMigrator.ParamValues.FindByName(Parameters.ArgumentTokens[i].LeftToken.Name);
-							Evaluator.Evaluate(Parameters.ArgumentTokens[i].RightToken);
-							vParamValue.Assign(Parameters.ArgumentTokens[i].RightToken.Value);
-						}
+						AssignMigratorParams(vMigrator, Parameters);
 						vMigrator.ParamValues.Save(FMigratorParams);
 					} finally {
 						vMigrator.CloseModule();
@@ -418,6 +413,22 @@ namespace Evberel.TelriTia.Data.Engine {
 				SetStatus("migrator");
 			} finally {
 				FConfigManager.EndRead();
+			}
+		}
+
+		/// <summary>
+		/// The migrator's parameters are fetched from its open module first, so that the named
+		/// USING values (Parameters, which may be null) can be matched against them. Each value's
+		/// expression is evaluated before it is assigned.
+		/// </summary>
+		internal void AssignMigratorParams(TEDBMigrator Migrator, TEDBExprToken Parameters) {
+			Migrator.GetParams();
+			if (Parameters != null) {
+				for (int i = 0; i < Parameters.NumArguments; i++) {
+					var vParamValue = Migrator.ParamValues.FindByName(Parameters.ArgumentTokens[i].LeftToken.Name);
+					Evaluator.Evaluate(Parameters.ArgumentTokens[i].RightToken);
+					vParamValue.Assign(Parameters.ArgumentTokens[i].RightToken.Value);
+				}
 			}
 		}
 
