@@ -105,6 +105,9 @@ namespace Evberel.TelriTia.Data.Engine {
 			System.Globalization.CultureInfo ci;
 
 			System.Globalization.CultureInfo[] cultures = System.Globalization.CultureInfo.GetCultures(System.Globalization.CultureTypes.InstalledWin32Cultures);
+			// A runtime without Win32 cultures (Mono) lists its specific cultures instead.
+			if (cultures.Length == 0)
+				cultures = System.Globalization.CultureInfo.GetCultures(System.Globalization.CultureTypes.SpecificCultures);
 
 			for (int x = 0; x < cultures.Length; x++) {
 				ci = cultures[x];
