@@ -1720,15 +1720,16 @@ namespace Evberel.TelriTia.Data.Engine
 				
 				//
 				// when the query or the query merged with it is a UNION,
-				// EXCEPT or INTERSECT without ALL then we need the distinct
-				// index even if distinct is not specified
+				// EXCEPT or INTERSECT, or an EXCEPT or INTERSECT with ALL,
+				// then we need the distinct index even if distinct is not
+				// specified
 				//
 				tmp4 = QueryToken.ArgumentTokens[1].TokenOperator;
-				LNeedDistinct = (tmp4 == TEDBTokenOperator.toUNION) || (tmp4 == TEDBTokenOperator.toEXCEPT) || (tmp4 == TEDBTokenOperator.toINTERSECT);
+				LNeedDistinct = (tmp4 == TEDBTokenOperator.toUNION) || (tmp4 == TEDBTokenOperator.toEXCEPT) || (tmp4 == TEDBTokenOperator.toINTERSECT) || (tmp4 == TEDBTokenOperator.toEXCEPTALL) || (tmp4 == TEDBTokenOperator.toINTERSECTALL);
 				if (!LNeedDistinct && (QueryToken.ArgumentTokens[10] != null))
 				{
 					tmp1 = QueryToken.ArgumentTokens[10].ArgumentTokens[1];
-					LNeedDistinct = (tmp1.TokenOperator == TEDBTokenOperator.toUNION) || (tmp1.TokenOperator == TEDBTokenOperator.toEXCEPT) || (tmp1.TokenOperator == TEDBTokenOperator.toINTERSECT);
+					LNeedDistinct = (tmp1.TokenOperator == TEDBTokenOperator.toUNION) || (tmp1.TokenOperator == TEDBTokenOperator.toEXCEPT) || (tmp1.TokenOperator == TEDBTokenOperator.toINTERSECT) || (tmp1.TokenOperator == TEDBTokenOperator.toEXCEPTALL) || (tmp1.TokenOperator == TEDBTokenOperator.toINTERSECTALL);
 				}
 				
 				if (LNeedDistinct)
@@ -1765,13 +1766,13 @@ namespace Evberel.TelriTia.Data.Engine
 				if (!LNeedDistinct)
 				{
 					tmp2 = QueryToken.ArgumentTokens[1];
-					LNeedDistinct = (tmp2.TokenOperator == TEDBTokenOperator.toUNION) || (tmp2.TokenOperator == TEDBTokenOperator.toEXCEPT) || (tmp2.TokenOperator == TEDBTokenOperator.toINTERSECT);
+					LNeedDistinct = (tmp2.TokenOperator == TEDBTokenOperator.toUNION) || (tmp2.TokenOperator == TEDBTokenOperator.toEXCEPT) || (tmp2.TokenOperator == TEDBTokenOperator.toINTERSECT) || (tmp2.TokenOperator == TEDBTokenOperator.toEXCEPTALL) || (tmp2.TokenOperator == TEDBTokenOperator.toINTERSECTALL);
 				}
 				
 				if (!LNeedDistinct && (QueryToken.ArgumentTokens[10] != null))
 				{
 					tmp3 = QueryToken.ArgumentTokens[10].ArgumentTokens[1];
-					LNeedDistinct = (tmp3.TokenOperator == TEDBTokenOperator.toUNION) || (tmp3.TokenOperator == TEDBTokenOperator.toEXCEPT) || (tmp3.TokenOperator == TEDBTokenOperator.toINTERSECT);
+					LNeedDistinct = (tmp3.TokenOperator == TEDBTokenOperator.toUNION) || (tmp3.TokenOperator == TEDBTokenOperator.toEXCEPT) || (tmp3.TokenOperator == TEDBTokenOperator.toINTERSECT) || (tmp3.TokenOperator == TEDBTokenOperator.toEXCEPTALL) || (tmp3.TokenOperator == TEDBTokenOperator.toINTERSECTALL);
 				}
 				
 				if (LNeedDistinct)

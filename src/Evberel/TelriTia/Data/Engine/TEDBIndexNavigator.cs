@@ -1043,10 +1043,9 @@ public class TEDBIndexNavigator : TEDBNavigator, IDisposable
                                     for (; ; )
                                     {
                                         Level = FLevels[FLevel];
-                                        if (Level.Page.PageType > 1) // leaf page
-                                            Result = Level.Page.SearchPartial(SearchValues, PartialLength, CaseInsensitive, Level.Key, UsePartialCollation);
-                                        else
-                                            Result = Level.Page.SearchPartial(SearchValues, 0, CaseInsensitive, Level.Key, false);
+                                        // Inner pages take the partial length too: on a descending
+                                        // column the whole value sorts after the keys it prefixes.
+                                        Result = Level.Page.SearchPartial(SearchValues, PartialLength, CaseInsensitive, Level.Key, UsePartialCollation);
                                         if (FLevels[FLevel].Page.PageType > 1) // leaf page
                                             break;
                                         IncLevel();

@@ -4178,7 +4178,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 						{
 							i = KeyVal;
 							ChunkLength = 0;
-							while ((i <= L_Pattern) && (Pattern[i - 1] != EscapeCharacter) && (Pattern[i - 1] != MultipleWildcard) && (Pattern[i - 1] != SingleWildcard))
+							while ((i <= L_Pattern) && ((Pattern[i - 1] != EscapeCharacter) || (i == L_Pattern)) && (Pattern[i - 1] != MultipleWildcard) && (Pattern[i - 1] != SingleWildcard))
 							{
 								i ++;
 								ChunkLength ++;
