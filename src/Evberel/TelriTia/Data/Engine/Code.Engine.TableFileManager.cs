@@ -2243,7 +2243,10 @@ namespace Evberel.TelriTia.Data.Engine
 		public virtual void Rename([In] string NewName)
 		{
 			Initialize();
-			FTableManager.FileManager.RenameFile(FullFileName, Path + NewName + FFileExtension);
+			if (FTableManager.FileManager.FileExists(FullFileName, false))
+			{
+				FTableManager.FileManager.RenameFile(FullFileName, Path + NewName + FFileExtension);
+			}
 		}
 
 		/// <summary>

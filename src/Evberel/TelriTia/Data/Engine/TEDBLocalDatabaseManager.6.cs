@@ -19,7 +19,7 @@ namespace Evberel.TelriTia.Data.Engine
 			TEDBTableManager Manager;
 			// Only a base table has physical index data to rebuild. Other virtual tables, and
 			// changes that do not set asRebuildIndex, take the catalog-only path.
-			if ((ExistingIndex.AlterState & TEDBAlterStates.asRebuildIndex) != 0 && ExistingTable is TEDBBaseTable)
+			if ((NewIndexRef.AlterState & TEDBAlterStates.asRebuildIndex) != 0 && ExistingTable is TEDBBaseTable)
 			{
 				Manager = this.FTableManagers.Open(ExistingTable, TEDBLockType.ltExclusive) as TEDBTableManager;
 				Manager.BeginAlterIndex(ExistingIndex.Position);

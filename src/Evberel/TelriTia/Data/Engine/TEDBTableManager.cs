@@ -429,7 +429,7 @@ namespace Evberel.TelriTia.Data.Engine
 		{
 			object tempobj = FIndexNavigators[IndexNumber];
 			Evberel.TelriTia.Data.Engine.Units.edbcommon.FreeAndNil(ref tempobj);
-			FIndexNavigators[IndexNumber] = tempobj as TEDBIndexNavigator;
+			AddIndexNavigator(IndexNumber);
 		}
 		
 		internal void ClearKeyValues(int IndexNumber)
@@ -443,6 +443,7 @@ namespace Evberel.TelriTia.Data.Engine
 				Evberel.TelriTia.Data.Engine.Units.edbcommon.FreeAndNil(ref tempobj);
 				FKeyValues[IndexNumber] = tempobj as TEDBIndexKeyValues;
 			}
+			AddKeyValues(IndexNumber);
 		}
 		
 		/// <summary>
