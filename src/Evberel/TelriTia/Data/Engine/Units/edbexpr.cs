@@ -838,7 +838,8 @@ namespace Evberel.TelriTia.Data.Engine.Units {
 
         /// <summary>
         /// Pushes NOT down the tree and removes NOT nodes. FlipOperator records whether an odd
-        /// number of NOTs is above, so comparisons and AND/OR are inverted in place (De Morgan).
+        /// number of NOTs is above, so comparisons and AND/OR are inverted in place (De Morgan);
+        /// any other operand is put under a new NOT node.
         /// Callers must use the returned token, since a NOT node is replaced by its operand and
         /// freed.
         /// </summary>
@@ -881,6 +882,17 @@ namespace Evberel.TelriTia.Data.Engine.Units {
                         // Any other unary node is replaced by its operand, and the flip state
                         // below it is reset to false.
                         result = RemoveNots(Token.LeftToken, false);
+                    }
+                    break;
+                default:
+                    // A column, a constant, EXISTS or a function has no inverted form, so it
+                    // keeps its negation under a NOT node of its own.
+                    if (FlipOperator) {
+                        result = new TEDBExprToken();
+                        result.TokenType = TEDBTokenType.ttUNARY;
+                        result.TokenOperator = TEDBTokenOperator.toNOT;
+                        result.DataType = 4;
+                        result.LeftToken = Token;
                     }
                     break;
             }
