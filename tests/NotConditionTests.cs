@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Evberel.TelriTia.Data.Tests
 {
-	/// <summary>NOT before EXISTS, a constant or a boolean column.</summary>
+	/// <summary>NOT before EXISTS, a constant or a boolean column, and COUNT(*) or MAX under a NOT condition.</summary>
 	public partial class LocalConnectionTests
 	{
 		[Fact]
@@ -22,5 +22,15 @@ namespace Evberel.TelriTia.Data.Tests
 			}
 		}
 
+		[Fact]
+		public void CountOrMaxUnderANotConditionTakesOnlyTheMatchingRows()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Assert.Equal("2;", Rows(shop, "SELECT COUNT(*) FROM Items WHERE NOT (ID = 2)"));
+				Assert.Equal("1;", Rows(shop, "SELECT COUNT(*) FROM Items WHERE NOT (Name LIKE 'P%')"));
+				Assert.Equal("2;", Rows(shop, "SELECT MAX(ID) FROM Items WHERE NOT (ID = 3)"));
+			}
+		}
 	}
 }

@@ -1423,15 +1423,13 @@ namespace Evberel.TelriTia.Data.Engine
 			return Result;
 		}
 		/// <summary>
-		/// True for COUNT(*), or MIN/MAX over an indexed column, on a single source. Such a result
-		/// can be answered without scanning.
+		/// True for COUNT(*), or MIN/MAX over an indexed column, on a single source whose WHERE
+		/// conditions are all filters. Such a result can be answered without scanning.
 		/// </summary>
 		public bool ReturnsFunctionResult(TEDBExprToken QueryToken)
 		{
 			bool Result = default(bool);
 			TEDBExprToken LSelection;
-			int Counter, tmp0;
-			TEDBExprToken LVExpr;
 			TEDBVirtualTable LOriginTable;
 			Result = false;
 			LOriginTable = GetLiveSourceTable(QueryToken, true);
@@ -1456,24 +1454,10 @@ namespace Evberel.TelriTia.Data.Engine
 					}
 				}
 				
-				if (Result && (QueryToken.ArgumentTokens[7] != null))
-				{
-					LVExpr = QueryToken.ArgumentTokens[7];
-					Counter = 0;
-					tmp0 = LVExpr.NumArguments - 1;
-					Counter = tmp0;
-					while (Counter >= 0)
-					{
-						if (Evberel.TelriTia.Data.Engine.Units.edbexpr.ContainsCorrelatedQueries(LVExpr.ArgumentTokens[0]))
-						{
-							Result = false;
-							break;
-						}
-						
-						Counter = Counter - 1;
-					}
-					
-				}
+				// A condition left in the WHERE (argument 7) is tested row by row, so the filtered
+				// cursor alone does not give the result.
+				if (Result && (QueryToken.ArgumentTokens[7] != null) && (QueryToken.ArgumentTokens[7].NumArguments > 0))
+					Result = false;
 			}
 			
 			return Result;
