@@ -386,6 +386,9 @@ public partial class TEDBLocalSessionManager : TEDBEngineSessionManager
 				LConfig.UnloadAllModules();
 			}
 		}
+		// The session's open cursors are freed first: closing a database frees its statements,
+		// and with them the result tables that the cursors still read.
+		Cursors.FreeObjects();
 		ResetDatabaseManagers();
 		CloseDatabaseManagers();
 		CloseStoreManagers();

@@ -881,6 +881,7 @@ namespace Evberel.TelriTia.Data.Engine {
 		public TEDBRemoteSessionManager(TEDBEngineManager EngineManagerToUse, [DefaultParameterValue(false)] bool AcquireLock) : base(EngineManagerToUse, AcquireLock) {
 			FSettings = new TEDBRemoteSessionEngineManagerSettings(EngineManager, this);
 			FSettings.Assign(EngineManager.Settings);
+			FHost = "";
 			FAddress = "127.0.0.1";
 			FPort = 12010;
 			FEncrypted = false;

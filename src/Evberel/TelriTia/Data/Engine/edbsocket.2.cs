@@ -65,8 +65,9 @@ public class TEDBServerSocketWrapper : TEDBSocketWrapper
       {
         FNumThreads = FNumThreads - 1;
         // While Disconnect runs, every removed thread is kept on the stack whatever the cache
-        // size, so the stack still holds it for Clear at Dispose. Otherwise a thread is cached
-        // only below ThreadCacheSize; with the default of 64, the 65th idle thread is not kept.
+        // size, so the stack still holds it for the Clear at the end of Disconnect. Otherwise a
+        // thread is cached only below ThreadCacheSize; with the default of 64, the 65th idle
+        // thread is not kept.
         if (FDisconnecting || (FThreadStack.Count < FThreadCacheSize))
           FThreadStack.Push(AThread);
         else
@@ -242,6 +243,9 @@ public class TEDBServerSocketWrapper : TEDBSocketWrapper
           LThread.Terminate();
           LThread.WaitFor();
         }
+        // The ended threads were kept on the idle stack with the idle ones; all of them are ended
+        // and freed here, so that no ended thread is handed a client after the next Listen.
+        FThreadStack.Clear();
       }
       finally
       {

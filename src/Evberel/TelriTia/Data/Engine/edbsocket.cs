@@ -374,6 +374,12 @@ namespace Evberel.TelriTia.Data.Engine {
 				}
 				// Raised before Close so handlers still see the open socket.
 				Event(this, TEDBSocketEvent.seDisconnect);
+				// Close alone does not wake a Poll pending on the socket in another thread; the
+				// shutdown of a connected socket does.
+				if(FSocket.Connected)
+				{
+					FSocket.Shutdown(SocketShutdown.Both);
+				}
 				FSocket.Close();
 				// ResetSocket nulls FSocket and FAddr, so the address and port getters afterwards
 				// return their empty defaults.
