@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using Evberel.TelriTia.Data.Engine;
 using Xunit;
@@ -16,10 +14,7 @@ namespace Evberel.TelriTia.Data.Tests
 		[Fact]
 		public void RemoteConnectionRunsTheJobAgainstTheEngineServer()
 		{
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
+			int port = FreePort();
 			string remote = "TYPE=Remote;ADDRESS=127.0.0.1;PORT=" + port + ";UID=Administrator;PWD=";
 
 			TEDBServerEngineManager server = new TEDBServerEngineManager();
