@@ -337,9 +337,9 @@ namespace Evberel.TelriTia.Data.Engine
                             // branch would change the result, so it stays whole.
                             if (!(Token.TokenOperator == TEDBTokenOperator.toOR && edbexpr.ReferencesMultipleTables(Token)))
                             {
-                                // A connective over a single table that holds no join can be moved
-                                // out as a whole.
-                                if (!NoWhereExpressions && !edbexpr.ReferencesMultipleTables(Token) && !ContainsJoins(Token.LeftToken) && !ContainsJoins(Token.RightToken))
+                                // A connective over a single table that holds no join and no
+                                // correlated subquery can be moved out as a whole.
+                                if (!NoWhereExpressions && !edbexpr.ReferencesMultipleTables(Token) && !ContainsJoins(Token.LeftToken) && !ContainsJoins(Token.RightToken) && !edbexpr.ContainsCorrelatedQueries(Token))
                                 {
                                     ReturnValue = AddWhereTableToken(QueryToken, Token, JoinToken);
                                 }
@@ -410,7 +410,7 @@ namespace Evberel.TelriTia.Data.Engine
                                     edbexpr.ReverseBinaryTokenOperator(Token);
                                 }
 
-                                if (!NoWhereExpressions && !edbexpr.ReferencesMultipleTables(Token))
+                                if (!NoWhereExpressions && !edbexpr.ReferencesMultipleTables(Token) && !edbexpr.ContainsCorrelatedQueries(Token))
                                 {
                                     ReturnValue = AddWhereTableToken(QueryToken, Token, JoinToken);
                                 }
@@ -422,7 +422,7 @@ namespace Evberel.TelriTia.Data.Engine
                     break;
                 case TEDBTokenType.ttEXTBINARY:
                 case TEDBTokenType.ttROWVALUE:
-                    if (!NoWhereExpressions && !edbexpr.ReferencesMultipleTables(Token))
+                    if (!NoWhereExpressions && !edbexpr.ReferencesMultipleTables(Token) && !edbexpr.ContainsCorrelatedQueries(Token))
                     {
                         ReturnValue = AddWhereTableToken(QueryToken, Token, JoinToken);
                     }
