@@ -836,7 +836,7 @@ namespace Evberel.TelriTia.Data.Engine
                 {
                     Value = 0x101;
                 }
-                result = FBitmap.PriorBitSet(ref Value);
+                result = FBitmap.PriorBitsSet(ref Value, ref ResultValue, MaxBits);
             }
             return result;
         }
