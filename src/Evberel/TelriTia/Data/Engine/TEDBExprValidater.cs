@@ -1052,6 +1052,10 @@ public partial class TEDBExprValidater: Object
 					BindReference(Token, TEDBTokenType.ttCOLLATIONREF);
 					break;
 				case TEDBTokenType.ttQUERY:
+					// A subquery is uncorrelated until one of its columns is found in an
+					// enclosing query, which marks it correlated.
+					if (Token.TokenOperator == TEDBTokenOperator.toNONE)
+						Token.TokenOperator = TEDBTokenOperator.toUNCORRELATED;
 					ValidateQuery(Token, true);
 					// A subquery used as a value has the type of its first column.
 					if (Token.ArgumentTokens[2].NumArguments > 0)
