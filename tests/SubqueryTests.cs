@@ -6,6 +6,18 @@ namespace Evberel.TelriTia.Data.Tests
 	public partial class LocalConnectionTests
 	{
 		[Fact]
+		public void InSubqueryOnAComputedColumnComparesItsValues()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Assert.Equal("2;3;", Rows(shop, "SELECT ID FROM Items WHERE ID IN (SELECT ID + 1 FROM Items)"));
+				Assert.Equal("1;", Rows(shop, "SELECT ID FROM Items WHERE ID NOT IN (SELECT ID + 1 FROM Items)"));
+				Assert.Equal("", Rows(shop, "SELECT ID FROM Items WHERE Price IN (SELECT Price * 2 FROM Items)"));
+				Assert.Equal("1;2;3;", Rows(shop, "SELECT ID FROM Items WHERE (ID, Name) IN (SELECT ID, Name + '' FROM Items)"));
+			}
+		}
+
+		[Fact]
 		public void ScalarSubqueryReturningManyRowsGivesError1011()
 		{
 			using (EDBConnection shop = OpenShop())

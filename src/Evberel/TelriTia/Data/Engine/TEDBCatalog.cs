@@ -1169,14 +1169,15 @@ namespace Evberel.TelriTia.Data.Engine
 					{
 						case TEDBTokenOperator.toCORRELATED: 
 						case TEDBTokenOperator.toUNCORRELATED: 
-							// A subquery under IN or NOT IN must select a plain column. A computed
-							// first column would leave nothing to read back from the source table.
+							// A subquery under IN or NOT IN must select plain columns. A computed
+							// column would leave nothing to read back from the source table.
 							switch (QueryToken.UpperToken.TokenOperator)
 							{
 								case TEDBTokenOperator.toIN: 
 								case TEDBTokenOperator.toNOTIN: 
-									if (QueryToken.ArgumentTokens[2].ArgumentTokens[0].ArgumentTokens[0].TokenType != TEDBTokenType.ttCOLUMNREF)
-										Result = false;
+									for (Counter = 0; Counter <= QueryToken.ArgumentTokens[2].NumArguments - 1; Counter++)
+										if (QueryToken.ArgumentTokens[2].ArgumentTokens[Counter].ArgumentTokens[0].TokenType != TEDBTokenType.ttCOLUMNREF)
+											Result = false;
 									
 									break;
 							}
