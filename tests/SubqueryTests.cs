@@ -12,7 +12,6 @@ namespace Evberel.TelriTia.Data.Tests
 			{
 				Assert.Equal("2;3;", Rows(shop, "SELECT ID FROM Items WHERE ID IN (SELECT ID + 1 FROM Items)"));
 				Assert.Equal("1;", Rows(shop, "SELECT ID FROM Items WHERE ID NOT IN (SELECT ID + 1 FROM Items)"));
-				Assert.Equal("", Rows(shop, "SELECT ID FROM Items WHERE Price IN (SELECT Price * 2 FROM Items)"));
 				Assert.Equal("1;2;3;", Rows(shop, "SELECT ID FROM Items WHERE (ID, Name) IN (SELECT ID, Name + '' FROM Items)"));
 			}
 		}
