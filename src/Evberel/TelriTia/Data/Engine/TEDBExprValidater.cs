@@ -1537,8 +1537,8 @@ public partial class TEDBExprValidater: Object
 		/// Validates a SELECT. Query arguments: 0 the dynamic parameters, 1 the set operation of
 		/// the query, 2 the select list, 5 INTO, 6 FROM, 7 WHERE, 8 GROUP BY, 9 HAVING, 10 the
 		/// next query of a set operation, 11 ORDER BY, then RANGE and the join hints. A query on
-		/// its own, or one with a set operation, is marked toSELECT in argument 1, so it is run by
-		/// a query manager. A subquery in an expression keeps toNONE.
+		/// its own is marked toSELECT in argument 1, so it is run by a query manager. A subquery
+		/// in an expression keeps toNONE, with or without a set operation.
 		/// </summary>
 		internal void ValidateQuery(TEDBExprToken Token, bool SubQuery)
 		{
@@ -1555,7 +1555,7 @@ public partial class TEDBExprValidater: Object
 			int j;
 			int InsertPos;
 			Frame.Token = Token;
-			if (!SubQuery || (Token.ArgumentTokens[10] != null))
+			if (!SubQuery)
 			{
 				if (Token.ArgumentTokens[1].TokenOperator == TEDBTokenOperator.toNONE)
 					Token.ArgumentTokens[1].TokenOperator = TEDBTokenOperator.toSELECT;
