@@ -367,8 +367,12 @@ public class  TEDBCursorValue
     }
     else
     {
-      // A second Open keeps the existing cursor and only refreshes it.
+      // A second Open keeps the existing cursor and only refreshes it. The live result of a
+      // derived table whose query has parameters also has its filters evaluated again, since
+      // new parameter values change no table that Refresh looks at.
       FCursor.Refresh();
+      if ((FCursor.QueryManager != null) && FCursor.QueryManager.LiveResult && FCursor.QueryManager.AlwaysExecuteOnce)
+        FCursor.InternalRefresh(true);
     }
 
     // Both paths leave the cursor on its first row with that row loaded.
