@@ -1,4 +1,3 @@
-using System.Data;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -17,11 +16,7 @@ namespace Evberel.TelriTia.Data.Tests
 				foreach (decimal price in new[] { 1.0m, 2.0m, 0.1m })
 				{
 					select.Parameters["P"].Value = price;
-					using (IDataReader reader = select.ExecuteReader())
-					{
-						while (reader.Read())
-							result += System.Convert.ToString(reader.GetValue(0), System.Globalization.CultureInfo.InvariantCulture) + ";";
-					}
+					result += Rows(select);
 					result += "|";
 				}
 				return result;
