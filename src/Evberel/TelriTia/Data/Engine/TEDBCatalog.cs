@@ -1222,9 +1222,9 @@ namespace Evberel.TelriTia.Data.Engine
 						do
 						{
 							LExpr = LExpr2.ArgumentTokens[Counter];
-							// Aggregates and correlated columns produce values that do not map to
-							// a single source row.
-							if (Evberel.TelriTia.Data.Engine.Units.edbexpr.ContainsAggregates(LExpr.ArgumentTokens[0]) || Evberel.TelriTia.Data.Engine.Units.edbexpr.ContainsCorrelatedColumns(LExpr.ArgumentTokens[0]))
+							// Aggregates, correlated columns and correlated subqueries produce
+							// values that do not map to a single source row.
+							if (Evberel.TelriTia.Data.Engine.Units.edbexpr.ContainsAggregates(LExpr.ArgumentTokens[0]) || Evberel.TelriTia.Data.Engine.Units.edbexpr.ContainsCorrelatedColumns(LExpr.ArgumentTokens[0]) || Evberel.TelriTia.Data.Engine.Units.edbexpr.ContainsCorrelatedQueries(LExpr.ArgumentTokens[0]))
 							{
 								Result = false;
 								break;
