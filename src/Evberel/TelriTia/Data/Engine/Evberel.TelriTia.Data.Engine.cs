@@ -2581,7 +2581,11 @@ if (!Null)
       AsInteger = (int)((ushort)(Value));
       return;
     case 3:
-      AsInteger = (int)(Value);
+      // A year-month interval takes the Int32 as GetAsVariant returns it, a count of months.
+      if (FDataType == 13)
+        AsYearMonthInterval = (int)(Value);
+      else
+        AsInteger = (int)(Value);
       return;
     case 19:
       // The boxed value is unboxed as uint and then widened through ulong, so it is never
