@@ -1167,13 +1167,14 @@ namespace Evberel.TelriTia.Data.Engine
 		
 		/// <summary>
 		/// Locks the row for RowOwner unless this session already holds it, then rereads it. A
-		/// lock taken here is given up again when the row turns out to be deleted or modified.
+		/// lock that the transaction holds is handed back to the session by LockRow. A lock taken
+		/// here is given up again when the row turns out to be deleted or modified.
 		/// Returns true only when this call took the lock, so the caller knows to release it.
 		/// </summary>
 		public override bool LockAndRefresh(object RowOwner, int RowNumber, int RowVersion, int RowUpdateCounter, bool SkipRowModifiedCheck = false, bool ForceRowModifiedCheck = false, bool KeepTransactionLock = true)
 		{
 			bool result = false;
-			if (!RowLocked(RowNumber, true))
+			if (!RowLocked(RowNumber, false))
 			{
 				if (!LockRow(RowOwner, RowNumber, KeepTransactionLock))
 					RowLockError();

@@ -1240,8 +1240,8 @@ public partial class TEDBTableManager : TEDBVirtualTableManager {
 	}
 	
 	/// <summary>
-	/// The row is locked and released at once. This only checks that no one else holds it, and it
-	/// adds nothing to FTransactionRowLocks.
+	/// The row is locked and released at once. Inside the transaction UnlockRow moves the lock to
+	/// FTransactionRowLocks, so the row stays locked until the transaction ends.
 	/// </summary>
 	internal void LockRowForTransaction(int RowNumber) {
 		if (!FTransactionRowLocks.Find(RowNumber))
