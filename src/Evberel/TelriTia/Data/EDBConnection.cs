@@ -1758,8 +1758,9 @@ namespace Evberel.TelriTia.Data
 				UnPrepareCommands();
 				_ConnectionManager.Disconnect();
 				// The state becomes Closed only after both steps succeed. If either throws, the
-				// connection still reports Open.
+				// connection still reports Open. Disconnecting ends any open transaction.
 				_State = ConnectionState.Closed;
+				_InTransaction = false;
 			}
 		}
 		

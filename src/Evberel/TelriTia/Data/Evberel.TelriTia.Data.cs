@@ -164,6 +164,28 @@ namespace Evberel.TelriTia.Data
 		// Each new builder starts with the full key set, so every property getter has a key to
 		// read.
 		Initialize();
+	}
+	/// <summary>
+	/// The base class's ConnectionString setter clears every key before it adds the given ones,
+	/// so the defaults are set again here and every property getter still has a key to read.
+	/// </summary>
+	public override void Clear()
+	{
+		base.Clear();
+		Initialize();
+	}
+	/// <summary>
+	/// The base class's ConnectionString setter removes each key given with an empty value. A key
+	/// that the builder holds keeps the empty value instead, so its property getter still has a
+	/// key to read.
+	/// </summary>
+	public override bool Remove(string keyword)
+	{
+		bool Result = base.Remove(keyword);
+		if (Result) {
+			this[keyword] = "";
+		}
+		return Result;
 	}	[ System.ComponentModel.Category("Connection") ,System.ComponentModel.Browsable(true) ,System.ComponentModel.DefaultValue("New") ,System.ComponentModel.Description("Indicates the name of the connection") ]
 	public string Name
 	{

@@ -696,7 +696,11 @@ public partial class EDBDataReader : System.Data.Common.DbDataReader {
 	
 	public override void Close() {
 		// Closing the reader closes its command. IsClosed then follows the command's state.
+		// Under CommandBehavior.CloseConnection the command's connection is closed as well.
 		_Command.Close();
+		if ((_CommandBehavior & System.Data.CommandBehavior.CloseConnection) != 0) {
+			_Command._Connection.Close();
+		}
 	}
 
 	
