@@ -5308,7 +5308,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 
 		public static string GUIDAsString()
 		{
-			string Result = Guid.NewGuid().ToString();
+			string Result = Guid.NewGuid().ToString("B");
 			return Result;
 		}
 
