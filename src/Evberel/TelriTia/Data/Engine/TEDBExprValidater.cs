@@ -1651,8 +1651,8 @@ public partial class TEDBExprValidater: Object
 				for (i = 0; i <= ItemToken.NumArguments - 1; i++)
 					ValidateOrderByColumn(Token, ItemToken.ArgumentTokens[i], false);
 			}
-			// HAVING is evaluated on the result rows, so its aggregates and columns become
-			// references to select columns.
+			// HAVING is evaluated on the result rows, so its aggregates, columns and subqueries
+			// become references to select columns.
 			if (Token.ArgumentTokens[9] != null)
 			{
 				ValidateHavingToken(Token, Token.ArgumentTokens[9]);
@@ -1777,7 +1777,9 @@ public partial class TEDBExprValidater: Object
 
 		/// <summary>
 		/// Turns the aggregates and the column references of a HAVING expression that are not
-		/// inside an aggregate into references to select columns.
+		/// inside an aggregate into references to select columns. A subquery, or an EXISTS with
+		/// its subquery, becomes one too, so that it runs on the rows of each group; the subquery
+		/// of an IN stays a query.
 		/// </summary>
 		internal void ValidateHavingToken(TEDBExprToken QueryToken, TEDBExprToken Token)
 		{
@@ -1800,6 +1802,9 @@ public partial class TEDBExprValidater: Object
 						case TEDBTokenOperator.toSUMSQUARE:
 							SetSelectColumnSourceToken(QueryToken, Token, true, true, false);
 							break;
+						case TEDBTokenOperator.toEXISTS:
+							SetSelectColumnSourceToken(QueryToken, Token, false, true, false);
+							break;
 						default:
 							for (i = 0; i <= Token.NumArguments - 1; i++)
 								ValidateHavingToken(QueryToken, Token.ArgumentTokens[i]);
@@ -1808,6 +1813,10 @@ public partial class TEDBExprValidater: Object
 					break;
 				case TEDBTokenType.ttCOLUMNREF:
 					SetSelectColumnSourceToken(QueryToken, Token, true, true, false);
+					break;
+				case TEDBTokenType.ttQUERY:
+					if ((Token.UpperToken.TokenOperator != TEDBTokenOperator.toIN) && (Token.UpperToken.TokenOperator != TEDBTokenOperator.toNOTIN))
+						SetSelectColumnSourceToken(QueryToken, Token, false, true, false);
 					break;
 				case TEDBTokenType.ttUNARY:
 					ValidateHavingToken(QueryToken, Token.LeftToken);
