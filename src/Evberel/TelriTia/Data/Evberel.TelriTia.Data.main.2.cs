@@ -859,7 +859,7 @@ public partial class EDBDataReader : System.Data.Common.DbDataReader {
 				// same value.
 				Row[System.Data.Common.SchemaTableColumn.NonVersionedProviderType] = Row[System.Data.Common.SchemaTableColumn.ProviderType];
 				if (CursorColumn.SourceColumn.Defaulted) {
-					Row[System.Data.Common.SchemaTableOptionalColumn.DefaultValue] = CursorColumn.SourceColumn.DefaultExpr;
+					Row[System.Data.Common.SchemaTableOptionalColumn.DefaultValue] = CursorColumn.SourceColumn.DefaultExpr.Expression;
 				}
 
 				
@@ -886,7 +886,7 @@ public partial class EDBDataReader : System.Data.Common.DbDataReader {
 					Row[System.Data.Common.SchemaTableColumn.BaseColumnName] = ColumnName;
 				}
 
-				if (CursorColumn.SourceColumn.Generated) {
+				if (CursorColumn.SourceColumn.Generated || CursorColumn.SourceColumn.Identity) {
 					Row["IsGenerated"] = true;
 					// Identity columns are reported as auto-increment with their seed and step.
 					// Other generated columns are reported as expressions that are always
@@ -905,7 +905,7 @@ public partial class EDBDataReader : System.Data.Common.DbDataReader {
 						Row[System.Data.Common.SchemaTableOptionalColumn.IsAutoIncrement] = false;
 						Row[System.Data.Common.SchemaTableColumn.IsExpression] = true;
 						Row["GeneratedWhen"] = "Always";
-						Row[System.Data.Common.SchemaTableOptionalColumn.Expression] = CursorColumn.SourceColumn.GenerateExpr;
+						Row[System.Data.Common.SchemaTableOptionalColumn.Expression] = CursorColumn.SourceColumn.GenerateExpr.Expression;
 					}
 
 				} else {
@@ -918,7 +918,7 @@ public partial class EDBDataReader : System.Data.Common.DbDataReader {
 					Row["IsComputed"] = true;
 					// For a column that is both generated and computed, the compute expression
 					// overwrites the generate expression.
-					Row[System.Data.Common.SchemaTableOptionalColumn.Expression] = CursorColumn.SourceColumn.ComputeExpr;
+					Row[System.Data.Common.SchemaTableOptionalColumn.Expression] = CursorColumn.SourceColumn.ComputeExpr.Expression;
 				} else {
 					Row["IsComputed"] = false;
 				}
