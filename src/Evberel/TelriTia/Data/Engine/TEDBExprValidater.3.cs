@@ -824,7 +824,17 @@ public partial class TEDBExprValidater
             if (QueryToken.ArgumentTokens[1].TokenOperator != TEDBTokenOperator.toNONE)
           {
             // Search in the previous query
-            QueryToken = GetMergeParentQueryToken(QueryToken);
+            PriorQueryToken = QueryToken;
+            QueryToken = GetMergeParentQueryToken(PriorQueryToken);
+            // A query after a set operator, and each query it climbs past on the way (the
+            // queries before it in the set operation, up to a subquery's first query), is run
+            // again for each row of the enclosing query only when marked correlated
+            if ((QueryToken != null) && (PriorQueryToken.ArgumentTokens[1].TokenOperator != TEDBTokenOperator.toSELECT))
+              while (PriorQueryToken != QueryToken)
+              {
+                PriorQueryToken.TokenOperator = TEDBTokenOperator.toCORRELATED;
+                PriorQueryToken = GetParentQueryToken(PriorQueryToken);
+              }
           }
           else
             // If the restrict flag has not been set
