@@ -32,5 +32,25 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Equal("(U + 1)", TableDirectSchema(shop, "KC").Rows[1][System.Data.Common.SchemaTableOptionalColumn.Expression]);
 			}
 		}
+
+		[Fact]
+		public void AdapterWithKeyInsertsARowIntoATableWithIdentityDefaultAndGeneratedColumns()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Execute(shop, "CREATE TABLE K (ID INTEGER GENERATED ALWAYS AS IDENTITY, DF INTEGER DEFAULT 7, U INTEGER, G INTEGER GENERATED ALWAYS AS (U * 2), CONSTRAINT PKK PRIMARY KEY (ID))");
+				EDBDataAdapter adapter = new EDBDataAdapter("SELECT * FROM K", shop);
+				adapter.SelectCommand.RequestSensitive = true;
+				adapter.MissingSchemaAction = MissingSchemaAction.AddWithKey;
+				new EDBCommandBuilder(adapter);
+				DataTable table = new DataTable();
+				adapter.Fill(table);
+				DataRow row = table.NewRow();
+				row["U"] = 5;
+				table.Rows.Add(row);
+				Assert.Equal(1, adapter.Update(table));
+				Assert.Equal("1,7,5,10;", Rows(shop, "SELECT * FROM K"));
+			}
+		}
 	}
 }

@@ -899,6 +899,7 @@ public partial class EDBDataReader : System.Data.Common.DbDataReader {
 						}
 
 						Row[System.Data.Common.SchemaTableOptionalColumn.IsAutoIncrement] = true;
+						Row[System.Data.Common.SchemaTableColumn.IsExpression] = false;
 						Row[System.Data.Common.SchemaTableOptionalColumn.AutoIncrementSeed] = CursorColumn.SourceColumn.SeedValue;
 						Row[System.Data.Common.SchemaTableOptionalColumn.AutoIncrementStep] = CursorColumn.SourceColumn.IncrementValue;
 					} else {
