@@ -1797,13 +1797,17 @@ namespace Evberel.TelriTia.Data.Engine.Units {
         }
 
         /// <summary>
-        /// Climbs to the nearest query whose merge-type argument (slot 1) is SELECT, passing over
-        /// other query kinds on the way.
+        /// Climbs past the queries of a set operation to its first query when that query's
+        /// merge-type argument (slot 1) is SELECT. A subquery's first query keeps NONE there, and
+        /// the climb then goes on to the query around that subquery.
         /// </summary>
         public static TEDBExprToken GetMergeParentQueryToken(TEDBExprToken Token) {
             TEDBExprToken exprToken = Token.UpperToken;
-            while (exprToken != null && (exprToken.TokenType != TEDBTokenType.ttQUERY || exprToken.TokenType == TEDBTokenType.ttQUERY && exprToken.ArgumentTokens[1].TokenOperator != TEDBTokenOperator.toSELECT)) {
+            while (exprToken != null && (exprToken.TokenType != TEDBTokenType.ttQUERY || exprToken.TokenType == TEDBTokenType.ttQUERY && exprToken.ArgumentTokens[1].TokenOperator != TEDBTokenOperator.toSELECT && exprToken.ArgumentTokens[1].TokenOperator != TEDBTokenOperator.toNONE)) {
                 exprToken = exprToken.UpperToken;
+            }
+            if (exprToken != null && exprToken.ArgumentTokens[1].TokenOperator == TEDBTokenOperator.toNONE) {
+                exprToken = GetParentQueryToken(exprToken);
             }
             return exprToken;
         }
