@@ -1778,8 +1778,8 @@ public partial class TEDBExprValidater: Object
 		/// <summary>
 		/// Turns the aggregates and the column references of a HAVING expression that are not
 		/// inside an aggregate into references to select columns. A subquery, or an EXISTS with
-		/// its subquery, becomes one too, so that it runs on the rows of each group; the subquery
-		/// of an IN stays a query.
+		/// its subquery, becomes one too, so that it runs on the rows of each group; so does an IN
+		/// or NOT IN with its subquery as a whole, as IN reads the subquery's rows.
 		/// </summary>
 		internal void ValidateHavingToken(TEDBExprToken QueryToken, TEDBExprToken Token)
 		{
@@ -1817,6 +1817,8 @@ public partial class TEDBExprValidater: Object
 				case TEDBTokenType.ttQUERY:
 					if ((Token.UpperToken.TokenOperator != TEDBTokenOperator.toIN) && (Token.UpperToken.TokenOperator != TEDBTokenOperator.toNOTIN))
 						SetSelectColumnSourceToken(QueryToken, Token, false, true, false);
+					else
+						SetSelectColumnSourceToken(QueryToken, Token.UpperToken, false, true, false);
 					break;
 				case TEDBTokenType.ttUNARY:
 					ValidateHavingToken(QueryToken, Token.LeftToken);

@@ -1456,8 +1456,10 @@ namespace Evberel.TelriTia.Data.Engine
          // Only need to evaluate result columns that are not built from scanned columns since those remain constant for the group
          vResultColumns = Tokens.ArgumentTokens[2];
          // When ConstantsOnly is false, every column without aggregate-style select columns is
-         // re-evaluated per row. When it is true, only columns that reference no table columns at
-         // all are evaluated. That is used when no source row is current.
+         // re-evaluated per row, and so is one with a correlated query, which reads the current
+         // source row; its select columns then hold the group's values so far. When it is true,
+         // only columns that reference no table columns at all are evaluated. That is used when no
+         // source row is current.
          if (!ConstantsOnly)
          {
             TEDBExprToken wResultColumn2;
@@ -1465,7 +1467,7 @@ namespace Evberel.TelriTia.Data.Engine
             for (vX = 0, wX = vResultColumns.NumArguments - 1; vX <= wX; vX++)
             {
                wResultColumn2 = vResultColumns.ArgumentTokens[vX];
-               if (!edbexpr.ContainsSelectColumns(wResultColumn2.ArgumentTokens[0]))
+               if (!edbexpr.ContainsSelectColumns(wResultColumn2.ArgumentTokens[0]) || edbexpr.ContainsCorrelatedQueries(wResultColumn2.ArgumentTokens[0]))
                {
                   Evaluator.Evaluate(wResultColumn2.ArgumentTokens[0]);
                   // A value is assigned only when it differs by reference from the stored item.
@@ -1509,11 +1511,12 @@ namespace Evberel.TelriTia.Data.Engine
          TEDBExprToken vResultColumn;
 
          vResultColumns = Tokens.ArgumentTokens[2];
-         // Only columns that contain select columns are re-evaluated. They run from last to first.
+         // Only columns that contain select columns, and no correlated query (those were evaluated
+         // on the source rows), are re-evaluated. They run from last to first.
          for (vX = vResultColumns.NumArguments - 1; vX >= 0; vX--)
          {
             vResultColumn = vResultColumns.ArgumentTokens[vX];
-            if (edbexpr.ContainsSelectColumns(vResultColumn.ArgumentTokens[0]))
+            if (edbexpr.ContainsSelectColumns(vResultColumn.ArgumentTokens[0]) && !edbexpr.ContainsCorrelatedQueries(vResultColumn.ArgumentTokens[0]))
             {
                Evaluator.Evaluate(vResultColumn.ArgumentTokens[0]);
                if (!object.Equals(FResultRowValues.Items[vX + 1], vResultColumn.ArgumentTokens[0].Value))
