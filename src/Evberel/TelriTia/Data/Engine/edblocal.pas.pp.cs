@@ -441,9 +441,26 @@ namespace Evberel.TelriTia.Data.Engine
 			{
 				TEDBTokenOperator UpperOperator = TEDBTokenOperator.toNONE;
 				// Unless OptimizeType is 2, the filter starts from the AND of all active filters
-				// ahead of it. The loop assumes the filter is in the list.
+				// of the layers below and of those ahead of it in its own layer, so a MIN or MAX
+				// over a view keeps a key of the view's rows. The loop assumes the filter is in
+				// the list.
 				if (FilterToEvaluate.OptimizeType != 2)
 				{
+					for (int Layer = 0; !object.Equals(FCursor.FFilters[Layer], this); Layer++)
+					for (int J = 0, stop = FCursor.FFilters[Layer].Count - 1; J <= stop; J++)
+					{
+						TEDBLocalFilter Filter = FCursor.FFilters[Layer].Filters[J];
+						if (Filter.Active)
+						{
+							if (UpperOperator != TEDBTokenOperator.toAND)
+							{
+								FilterToEvaluate.Bitmap.Assign(Filter.Bitmap);
+								UpperOperator = TEDBTokenOperator.toAND;
+							}
+							else
+								FilterToEvaluate.Bitmap.AndBits(Filter.Bitmap);
+						}
+					}
 					while (!object.Equals(FFilters[I], FilterToEvaluate))
 					{
 						if (FFilters[I].Active)
