@@ -2129,6 +2129,8 @@ namespace Evberel.TelriTia.Data.Engine
 
                                     wVirtualTableManager = FResultTableManager;
                                     wVirtualTableManager.InsertRow(FResultRowValues, ref wInsertIndex, ref wInsertNumber, ref wInsertCounter, false);
+
+                                    this.EvaluateResultRows();
                                  }
                               }
                               else
