@@ -865,9 +865,10 @@ namespace Evberel.TelriTia.Data.Engine
 		public Boolean AddValue(TEDBValue ValueToAdd, [DefaultParameterValue(true)] Boolean Distinct)
 		{
 			TEDBAggregateValues values = GetValues();
-			// A null current aggregate with values already gathered means the stored set is stale,
-			// so it is emptied before the new value goes in.
-			if (GetValue().Null && values.NumValues > 0)
+			// A null current aggregate, or a COUNT still at the 0 it takes for a null argument, with
+			// values already gathered means the stored set is stale (left by the last run), so it is
+			// emptied before the new value goes in.
+			if ((GetValue().Null || (FToken.TokenOperator == TEDBTokenOperator.toCOUNT && GetValue().AsInteger == 0)) && values.NumValues > 0)
 			{
 				values.FreeValues();
 			}
