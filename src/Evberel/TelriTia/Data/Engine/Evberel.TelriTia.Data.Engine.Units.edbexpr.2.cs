@@ -680,6 +680,16 @@ namespace Evberel.TelriTia.Data.Engine
 
             Token.AssignType(Token.ArgumentTokens[0]);
             Token.AssignPos(Token.ArgumentTokens[0]);
+            // An aggregate keeps its value in the slot of the select column it is directly under,
+            // so one inside the column's expression becomes a reference to a hidden select column
+            // of its own. That column is added after this one, as the columns that refer to others
+            // are evaluated from the last to the first.
+            TEDBExprToken AggregateToken = edbexpr.GetAggregateToken(Token.ArgumentTokens[0]);
+            while ((AggregateToken != null) && (AggregateToken != Token.ArgumentTokens[0]))
+            {
+                AssignSelectColumnSourceToken(AggregateToken, AddSelectColumn(QueryToken, AggregateToken), true);
+                AggregateToken = edbexpr.GetAggregateToken(Token.ArgumentTokens[0]);
+            }
         }
 
         /// <summary>

@@ -1779,7 +1779,8 @@ public partial class TEDBExprValidater: Object
 		/// Turns the aggregates and the column references of a HAVING expression that are not
 		/// inside an aggregate into references to select columns. A subquery, or an EXISTS with
 		/// its subquery, becomes one too, so that it runs on the rows of each group; so does an IN
-		/// or NOT IN with its subquery as a whole, as IN reads the subquery's rows.
+		/// or NOT IN with its subquery as a whole, as IN reads the subquery's rows. Its aggregates
+		/// then get select columns of their own after it, as those of any select column do.
 		/// </summary>
 		internal void ValidateHavingToken(TEDBExprToken QueryToken, TEDBExprToken Token)
 		{
@@ -1817,8 +1818,6 @@ public partial class TEDBExprValidater: Object
 				case TEDBTokenType.ttQUERY:
 					if ((Token.UpperToken.TokenOperator != TEDBTokenOperator.toIN) && (Token.UpperToken.TokenOperator != TEDBTokenOperator.toNOTIN))
 						SetSelectColumnSourceToken(QueryToken, Token, false, true, false);
-					else
-						SetSelectColumnSourceToken(QueryToken, Token.UpperToken, false, true, false);
 					break;
 				case TEDBTokenType.ttUNARY:
 					ValidateHavingToken(QueryToken, Token.LeftToken);
@@ -1829,8 +1828,11 @@ public partial class TEDBExprValidater: Object
 					break;
 				case TEDBTokenType.ttEXTBINARY:
 				case TEDBTokenType.ttROWVALUE:
-					for (i = 0; i <= Token.NumArguments - 1; i++)
-						ValidateHavingToken(QueryToken, Token.ArgumentTokens[i]);
+					if (((Token.TokenOperator == TEDBTokenOperator.toIN) || (Token.TokenOperator == TEDBTokenOperator.toNOTIN)) && edbexpr.ContainsQueries(Token))
+						SetSelectColumnSourceToken(QueryToken, Token, false, true, false);
+					else
+						for (i = 0; i <= Token.NumArguments - 1; i++)
+							ValidateHavingToken(QueryToken, Token.ArgumentTokens[i]);
 					break;
 			}
 		}

@@ -1456,10 +1456,11 @@ namespace Evberel.TelriTia.Data.Engine
          // Only need to evaluate result columns that are not built from scanned columns since those remain constant for the group
          vResultColumns = Tokens.ArgumentTokens[2];
          // When ConstantsOnly is false, every column without aggregate-style select columns is
-         // re-evaluated per row, and so is one with a correlated query, which reads the current
-         // source row; its select columns then hold the group's values so far. When it is true,
-         // only columns that reference no table columns at all are evaluated. That is used when no
-         // source row is current.
+         // re-evaluated per row. After them, from the last to the first, as the select columns a
+         // column refers to follow it, so are an AVG or STDDEV, from its sums and count so far,
+         // and a column with a correlated query, which reads the current source row and the
+         // group's values so far. When it is true, only columns that reference no table columns
+         // at all are evaluated. That is used when no source row is current.
          if (!ConstantsOnly)
          {
             TEDBExprToken wResultColumn2;
@@ -1467,10 +1468,22 @@ namespace Evberel.TelriTia.Data.Engine
             for (vX = 0, wX = vResultColumns.NumArguments - 1; vX <= wX; vX++)
             {
                wResultColumn2 = vResultColumns.ArgumentTokens[vX];
-               if (!edbexpr.ContainsSelectColumns(wResultColumn2.ArgumentTokens[0]) || edbexpr.ContainsCorrelatedQueries(wResultColumn2.ArgumentTokens[0]))
+               if (!edbexpr.ContainsSelectColumns(wResultColumn2.ArgumentTokens[0]))
                {
                   Evaluator.Evaluate(wResultColumn2.ArgumentTokens[0]);
                   // A value is assigned only when it differs by reference from the stored item.
+                  if (!object.Equals(FResultRowValues.Items[vX + 1], wResultColumn2.ArgumentTokens[0].Value))
+                  {
+                     FResultRowValues.Items[vX + 1].Assign(wResultColumn2.ArgumentTokens[0].Value);
+                  }
+               }
+            }
+            for (vX = vResultColumns.NumArguments - 1; vX >= 0; vX--)
+            {
+               wResultColumn2 = vResultColumns.ArgumentTokens[vX];
+               if (edbexpr.ContainsSelectColumns(wResultColumn2.ArgumentTokens[0]) && (edbexpr.ContainsCorrelatedQueries(wResultColumn2.ArgumentTokens[0]) || (wResultColumn2.ArgumentTokens[0].TokenOperator == TEDBTokenOperator.toAVG) || (wResultColumn2.ArgumentTokens[0].TokenOperator == TEDBTokenOperator.toSTDDEV)))
+               {
+                  Evaluator.Evaluate(wResultColumn2.ArgumentTokens[0]);
                   if (!object.Equals(FResultRowValues.Items[vX + 1], wResultColumn2.ArgumentTokens[0].Value))
                   {
                      FResultRowValues.Items[vX + 1].Assign(wResultColumn2.ArgumentTokens[0].Value);
