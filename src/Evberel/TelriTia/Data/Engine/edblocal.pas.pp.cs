@@ -446,21 +446,11 @@ namespace Evberel.TelriTia.Data.Engine
 				// the list.
 				if (FilterToEvaluate.OptimizeType != 2)
 				{
+					bool FoundExpr = false, FoundRange = false, FoundActive = false;
 					for (int Layer = 0; !object.Equals(FCursor.FFilters[Layer], this); Layer++)
-					for (int J = 0, stop = FCursor.FFilters[Layer].Count - 1; J <= stop; J++)
-					{
-						TEDBLocalFilter Filter = FCursor.FFilters[Layer].Filters[J];
-						if (Filter.Active)
-						{
-							if (UpperOperator != TEDBTokenOperator.toAND)
-							{
-								FilterToEvaluate.Bitmap.Assign(Filter.Bitmap);
-								UpperOperator = TEDBTokenOperator.toAND;
-							}
-							else
-								FilterToEvaluate.Bitmap.AndBits(Filter.Bitmap);
-						}
-					}
+						FCursor.FFilters[Layer].Build(FilterToEvaluate.Bitmap, FCursor.FBoundRangeFilters[Layer], ref FoundExpr, ref FoundRange, ref FoundActive);
+					if (FoundActive)
+						UpperOperator = TEDBTokenOperator.toAND;
 					while (!object.Equals(FFilters[I], FilterToEvaluate))
 					{
 						if (FFilters[I].Active)
