@@ -1816,8 +1816,7 @@ public partial class TEDBExprValidater: Object
 					SetSelectColumnSourceToken(QueryToken, Token, true, true, false);
 					break;
 				case TEDBTokenType.ttQUERY:
-					if ((Token.UpperToken.TokenOperator != TEDBTokenOperator.toIN) && (Token.UpperToken.TokenOperator != TEDBTokenOperator.toNOTIN))
-						SetSelectColumnSourceToken(QueryToken, Token, false, true, false);
+					SetSelectColumnSourceToken(QueryToken, Token, false, true, false);
 					break;
 				case TEDBTokenType.ttUNARY:
 					ValidateHavingToken(QueryToken, Token.LeftToken);
