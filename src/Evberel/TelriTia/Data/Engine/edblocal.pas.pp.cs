@@ -440,15 +440,22 @@ namespace Evberel.TelriTia.Data.Engine
 			if ((BitCount > 0) && FilterToEvaluate.Active)
 			{
 				TEDBTokenOperator UpperOperator = TEDBTokenOperator.toNONE;
-				// Unless OptimizeType is 2, the filter starts from the AND of all active filters
-				// of the layers below and of those ahead of it in its own layer, so a MIN or MAX
-				// over a view keeps a key of the view's rows. The loop assumes the filter is in
-				// the list.
+				// Unless OptimizeType is 2, the filter starts from the rows of the layers below,
+				// as BuildFilter sets them (active filters, then a sequence range), ANDed with the
+				// filters ahead of it in its own layer, so a MIN or MAX over a view keeps a key of
+				// the view's rows. The loop assumes the filter is in the list.
 				if (FilterToEvaluate.OptimizeType != 2)
 				{
 					bool FoundExpr = false, FoundRange = false, FoundActive = false;
 					for (int Layer = 0; !object.Equals(FCursor.FFilters[Layer], this); Layer++)
+					{
 						FCursor.FFilters[Layer].Build(FilterToEvaluate.Bitmap, FCursor.FBoundRangeFilters[Layer], ref FoundExpr, ref FoundRange, ref FoundActive);
+						if (FCursor.FSeqRanges[Layer])
+						{
+							FilterToEvaluate.Bitmap.Assign(FCursor.FSeqRangeFilters[Layer].Bitmap);
+							FoundActive = true;
+						}
+					}
 					if (FoundActive)
 						UpperOperator = TEDBTokenOperator.toAND;
 					while (!object.Equals(FFilters[I], FilterToEvaluate))
