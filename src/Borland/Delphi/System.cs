@@ -63,6 +63,7 @@ namespace Borland.Delphi
 			}
 			if (t.Writer != null)
 			{
+				((StreamWriter)t.Writer).Flush();
 				((StreamWriter)t.Writer).BaseStream.Close();
 			}
 			t.Reader = null;
