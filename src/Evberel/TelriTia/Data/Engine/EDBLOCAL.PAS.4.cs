@@ -651,17 +651,17 @@ namespace Evberel.TelriTia.Data.Engine
 				}
 				else
 				{
-					// The range only narrows when it is merged. A Compare result of 1 means the
-					// incoming start key is lower than the one held, so it is taken. Otherwise the
+					// The range only narrows when it is merged. A Compare result of -1 means the
+					// incoming start key is higher than the one held, so it is taken. Otherwise the
 					// current start bound is kept.
-					if (((TEDBKeyValues)FStartKeyValues).Compare((TEDBValues)((TEDBRangeFilter)ObjectToAssign).StartKeyValues, 0, false) == 1)
+					if (((TEDBKeyValues)FStartKeyValues).Compare((TEDBValues)((TEDBRangeFilter)ObjectToAssign).StartKeyValues, 0, false) == -1)
 					{
 						FStartKeyValues.Assign((TEDBValues)((TEDBRangeFilter)ObjectToAssign).StartKeyValues);
 					}
-					// A Compare result of -1 means the incoming end key is higher than the one
+					// A Compare result of 1 means the incoming end key is lower than the one
 					// held, so it is taken. The bitmap is intersected either way, so a row has to
 					// pass every merged range filter to stay set.
-					if (((TEDBKeyValues)FEndKeyValues).Compare((TEDBValues)((TEDBRangeFilter)ObjectToAssign).EndKeyValues, 0, false) == -1)
+					if (((TEDBKeyValues)FEndKeyValues).Compare((TEDBValues)((TEDBRangeFilter)ObjectToAssign).EndKeyValues, 0, false) == 1)
 					{
 						FEndKeyValues.Assign((TEDBValues)((TEDBRangeFilter)ObjectToAssign).EndKeyValues);
 					}
