@@ -225,12 +225,12 @@ namespace Evberel.TelriTia.Data.Engine {
                                     LTokenOptions1 = LTokenOptions.ArgumentTokens[0];
                                     switch (LTokenOptions1.TokenOperator) {
                                     case TEDBTokenOperator.toMOVECOLUMN:
-                                        // The target position is clamped to the column count, so
-                                        // an oversized value moves the column to the end.
+                                        // The target position is clamped to the last column
+                                        // position, so an oversized value moves the column to the end.
                                         EvaluateNextToken(LTokenOptions1.ArgumentTokens[6]);
                                         LPosition = LTokenOptions1.ArgumentTokens[6].Value.AsInteger;
-                                        if (LPosition > LMaintenanceTable.Columns.Count) {
-                                            LPosition = LMaintenanceTable.Columns.Count;
+                                        if (LPosition > LMaintenanceTable.Columns.Count - 1) {
+                                            LPosition = LMaintenanceTable.Columns.Count - 1;
                                         }
                                         // Moving a column onto its current position changes
                                         // nothing and does not force a rebuild.
@@ -242,12 +242,12 @@ namespace Evberel.TelriTia.Data.Engine {
                                                 LMaintenanceTable.Columns.Delete(LColumn.Position);
                                                 LMaintenanceTable.Columns.Insert(LPosition, LColumn);
                                             } else {
-                                                // Moving towards the back: deleting the column first
-                                                // shifts every later index down by one, so insert at
-                                                // target minus one. Example: a column at 1 with
-                                                // target 4 is deleted from 1 and inserted at 3.
+                                                // Moving towards the back: after deleting the column,
+                                                // inserting at the target leaves it at the requested
+                                                // position. Example: a column at 1 with target 4 is
+                                                // deleted from 1 and inserted at 4.
                                                 LMaintenanceTable.Columns.Delete(LColumn.Position);
-                                                LMaintenanceTable.Columns.Insert(LPosition - 1, LColumn);
+                                                LMaintenanceTable.Columns.Insert(LPosition, LColumn);
                                             }
                                             // A reordered column changes the row layout, so both
                                             // the table and its rows must be rebuilt.
