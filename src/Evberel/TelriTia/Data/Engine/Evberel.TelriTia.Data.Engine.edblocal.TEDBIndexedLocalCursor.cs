@@ -227,6 +227,7 @@ namespace Evberel.TelriTia.Data.Engine
             {
                 try
                 {
+                    InternalRefresh(false);
                     // Setting the same index again is a no-op, so existing ranges survive it.
                     if (Value != FActiveIndex)
                     {
