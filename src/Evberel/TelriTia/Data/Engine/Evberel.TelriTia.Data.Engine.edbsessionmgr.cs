@@ -974,7 +974,10 @@ namespace Evberel.TelriTia.Data.Engine
                                     if (BytesWritten != BytesRead)
                                         StoreWriteStreamError(StoreName, FileName);
                                 }
-                                storeManager.EndWriteFile();
+                                if (Continue)
+                                    storeManager.EndWriteFile();
+                                else
+                                    storeManager.CancelWriteFile();
                             }
                             catch (Exception E)
                             {
