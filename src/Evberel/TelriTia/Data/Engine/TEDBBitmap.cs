@@ -370,7 +370,7 @@ namespace Evberel.TelriTia.Data.Engine
 
         /// <summary>
         /// Searches forward for the first clear bit after Value. The scan runs to the end of the
-        /// last word, so with a partial last word a padding bit above BitCount can be returned.
+        /// last word, but a padding bit above BitCount is never returned.
         /// </summary>
         public bool NextBitClear(ref int Value)
         {
@@ -392,7 +392,7 @@ namespace Evberel.TelriTia.Data.Engine
                     {
                         do
                         {
-                            if ((this.FBitmap[iWordIdx] & (1 << iBit)) == 0)
+                            if (I <= this.FBitCount && (this.FBitmap[iWordIdx] & (1 << iBit)) == 0)
                             {
                                 Value = I;
                                 Result = true;
@@ -421,7 +421,7 @@ namespace Evberel.TelriTia.Data.Engine
                                 iBit = 0;
                                 do
                                 {
-                                    if ((this.FBitmap[iWordIdx] & (1 << iBit)) == 0)
+                                    if (I <= this.FBitCount && (this.FBitmap[iWordIdx] & (1 << iBit)) == 0)
                                     {
                                         Value = I;
                                         Result = true;
