@@ -1665,10 +1665,10 @@ namespace Evberel.TelriTia.Data.Engine
 						}
 						else
 						{
-							// A column with no source token is read from the first FROM source by
-							// the same position.
+							// A column with no source token takes its table from the first FROM
+							// source.
 							LSources = QueryToken.ArgumentTokens[6].ArgumentTokens[0];
-							VColumnToUse.Origin = Evberel.TelriTia.Data.Engine.Units.edbstring.BuildOrigin(LSources.DatabaseName, LSources.SourceName, LSources.Name, LSources.ArgumentTokens[Counter].ArgumentTokens[0].Name, "Default");
+							VColumnToUse.Origin = Evberel.TelriTia.Data.Engine.Units.edbstring.BuildOrigin(LSources.DatabaseName, LSources.SourceName, LSources.Name, LColumnTokens.ArgumentTokens[Counter].ArgumentTokens[0].Name, "Default");
 						}
 						
 						VColumnToUse.SetOriginConstraintInfo(TableToUse);
