@@ -203,6 +203,13 @@ namespace Evberel.TelriTia.Data.Engine
 							}
 							break;
 						}
+						case TEDBTokenOperator.toAND:
+						case TEDBTokenOperator.toOR:
+						{
+							NormalizeNextToken(Token.LeftToken, CaseInsensitiveMatch, NoPartialMatch);
+							NormalizeNextToken(Token.RightToken, CaseInsensitiveMatch, NoPartialMatch);
+							break;
+						}
 						default:
 						{
 							break;
