@@ -305,7 +305,7 @@ namespace Evberel.TelriTia.Data.Engine
 			{
 				if( FSessionManager is TEDBLocalSessionManager )
 				{
-					Result = ( FSessionManager as TEDBRemoteSessionManager ).Handle;
+					Result = ( FSessionManager as TEDBLocalSessionManager ).Handle;
 				}
 				else
 				{
@@ -363,6 +363,8 @@ namespace Evberel.TelriTia.Data.Engine
 				if( ( FState == TEDBConnectionState.csConnected ) && FInTransaction )
 				{
 					FDatabaseManager.Commit( true, false );
+
+					FInTransaction = false;
 				}
 			}
 		}
