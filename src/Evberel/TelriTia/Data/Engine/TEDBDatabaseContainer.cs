@@ -177,6 +177,7 @@ namespace Evberel.TelriTia.Data.Engine
                 Borland.Delphi.Units.System.aps = E;
                 FConfig.DoCancelUpdateCatalog(this);
                 Borland.Delphi.Units.System.aps = null;
+                throw;
             }
         }
 
@@ -202,6 +203,7 @@ namespace Evberel.TelriTia.Data.Engine
                 Borland.Delphi.Units.System.aps = E;
                 FConfig.DoCancelUpdateCatalog(this);
                 Borland.Delphi.Units.System.aps = null;
+                throw;
             }
         }
 
@@ -405,8 +407,8 @@ namespace Evberel.TelriTia.Data.Engine
             base.Load(Stream);
             Stream.ReadString(ref FPath, false, 0);
             FInMemory = Stream.ReadBoolean();
-            // Settings written before format version 1.06 carry no encrypted-catalog flag, so
-            // FEncryptedCatalog is read only for newer configs and otherwise keeps its current
+            // Settings written at format version 1.06 or earlier carry no encrypted-catalog flag,
+            // so FEncryptedCatalog is read only for newer configs and otherwise keeps its current
             // value. The read order must match the write order in Save.
             if (ConfigVersion > (Borland.Delphi.Currency)1.06)
                 FEncryptedCatalog = Stream.ReadBoolean();
