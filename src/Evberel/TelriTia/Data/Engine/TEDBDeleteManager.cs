@@ -302,14 +302,14 @@ namespace Evberel.TelriTia.Data.Engine
                                         TEDBExprToken whereToken = statementToken.ArgumentTokens[7];
                                         if (whereToken.NumArguments > 0)
                                         {
-                                            // The row matches only while the evaluated condition
-                                            // keeps returning true. The first false result stops
+                                            // The row matches only while each evaluated condition
+                                            // returns true. The first false result stops
                                             // evaluation and the row is kept.
                                             int remaining = whereToken.NumArguments;
                                             do
                                             {
-                                                Evaluator.Evaluate(whereToken.ArgumentTokens[0]);
-                                                matches = whereToken.ArgumentTokens[0].Value.AsBoolean;
+                                                Evaluator.Evaluate(whereToken.ArgumentTokens[whereToken.NumArguments - remaining]);
+                                                matches = whereToken.ArgumentTokens[whereToken.NumArguments - remaining].Value.AsBoolean;
                                                 if (!matches)
                                                 {
                                                     break;
