@@ -2351,6 +2351,11 @@ namespace Evberel.TelriTia.Data.Engine
 					}
 
 					vStringBuilder.Append(')');
+					if (Token.Parentheses)
+					{
+						vStringBuilder.Append(')');
+					}
+
 					break;
 				case TEDBTokenType.ttQUERY:
 					// With the level at -1, the subquery is written without indentation.
