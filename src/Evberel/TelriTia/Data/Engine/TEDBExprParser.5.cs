@@ -598,6 +598,7 @@ namespace Evberel.TelriTia.Data.Engine
 				}
 				else if(SkipSymbol("DELETE"))
 				{
+					ConstraintToken.AddArgument(null);
 					ParseReferenceRule(ConstraintToken);
 				}
 				else
