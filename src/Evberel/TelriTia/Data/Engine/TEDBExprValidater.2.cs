@@ -889,9 +889,9 @@ namespace Evberel.TelriTia.Data.Engine
 							else
 							{
 								// String and byte subtypes are the codes 130/140/150, not bit
-								// masks. ANDing equal codes keeps the code, and mixed codes give
-								// other values. For example, 130 & 140 gives 128.
-								Result = LeftSubType & RightSubType;
+								// masks. Equal codes keep the code, and mixed codes give a plain
+								// string (subtype NONE).
+								Result = (LeftSubType == RightSubType) ? LeftSubType : stNONE;
 							}
 							break;
 						}
@@ -1393,6 +1393,7 @@ namespace Evberel.TelriTia.Data.Engine
 			ValidateNextToken(Token.ArgumentTokens[0]);
 			CheckNotRowValue(Token.ArgumentTokens[0]);
 			CheckNotArrayReference(Token.ArgumentTokens[0]);
+			CheckNumericIntervalTypes(Token.ArgumentTokens[0]);
 			Token.DataType = dtFLOAT;
 		}
 
