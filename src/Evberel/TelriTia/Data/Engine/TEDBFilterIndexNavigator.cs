@@ -1483,7 +1483,7 @@ namespace Evberel.TelriTia.Data.Engine
 			switch (Token.TokenType)
 			{
 				case TEDBTokenType.ttEXTBINARY:
-					AssignKeyValueCount(Token);
+					AssignKeyValueCount(Token.ArgumentTokens[0]);
 					char EscapeCharacter = '\0';
 					switch (Token.TokenOperator)
 					{
