@@ -199,9 +199,9 @@ namespace Evberel.TelriTia.Data.Engine {
 				do {
 					Incomplete = false;
 					// For other operators the bitmap is emptied before the scan, and the loop then
-					// looks for set bits in it.
+					// visits every row number from 1 through LastNumber.
 					Bitmap.ClearBits();
-					for (BitsSet = 0; (Result && ( ! Incomplete) && Bitmap.NextBitSet(ref BitsSet) && BitsSet <= RowsetManager.LastNumber); ) {
+					for (BitsSet = 1; (Result && ( ! Incomplete) && BitsSet <= RowsetManager.LastNumber); BitsSet++) {
 						LRow = RowsetManager.GetRow(BitsSet, true, 1, RowsetManager.MaxReadAheadBuffers, ref Incomplete);
 						if ( ! Incomplete) {
 							try {
