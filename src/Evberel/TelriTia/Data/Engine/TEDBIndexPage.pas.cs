@@ -514,8 +514,8 @@ public class TEDBIndexPage : TEDBTableFileBuffer
   }
   
   /// <summary>
-  /// The key row counts array is copied through the sentinel slot at FKeyCount. For unique keys,
-  /// TotalPageSize is not copied.
+  /// The key row counts array is copied through the sentinel slot at FKeyCount. TotalPageSize is
+  /// copied for both unique and non-unique keys.
   /// </summary>
   public virtual void Assign(TEDBIndexPage FromPage)
   {
@@ -528,10 +528,10 @@ public class TEDBIndexPage : TEDBTableFileBuffer
     FPriorNumber = FromPage.FPriorNumber;
     FKeyCount = FromPage.FKeyCount;
     FRowCount = FromPage.FRowCount;
+    FTotalPageSize = FromPage.FTotalPageSize;
     if (!FOwnerIndex.UniqueKeys)
     {
       ResizeKeyRowCounts();
-      FTotalPageSize = FromPage.FTotalPageSize;
       Array.Copy(FromPage.FKeyRowCounts, 0, FKeyRowCounts, 0, FKeyCount + 1);
     }
   }
@@ -807,7 +807,7 @@ public class TEDBIndexPage : TEDBTableFileBuffer
       if (FPageType > 1)
       {
         if (SearchKey.Next())
-          Comparison = SearchKey.Compare(SearchValues, 0, CaseInsensitive);
+          Comparison = SearchKey.Compare(SearchValues, PartialLength, CaseInsensitive);
       }
     }
     result = Comparison;
