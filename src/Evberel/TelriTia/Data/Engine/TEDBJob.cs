@@ -1203,10 +1203,10 @@ namespace Evberel.TelriTia.Data.Engine
           case 4:
             while(edbdatetime.DateFromTimeStamp(TempTimeStamp) <= FEndDate)
             {
-              // This test is strictly greater than the last run date plus the interval.
-              // RequiresScheduling uses greater-or-equal, so with an interval of 2 after a run on
-              // day 10, the job is due on day 12 but this method reports day 13.
-              if(edbdatetime.TimeFromTimeStamp(TempTimeStamp) <= FEndTime && edbdatetime.DateFromTimeStamp(TempTimeStamp) > (edbdatetime.DateFromTimeStamp(FLastRun) + FInterval))
+              // This test is greater-or-equal against the last run date plus the interval, as in
+              // RequiresScheduling, so with an interval of 2 after a run on day 10, the job is due
+              // on day 12 and this method reports day 12.
+              if(edbdatetime.TimeFromTimeStamp(TempTimeStamp) <= FEndTime && edbdatetime.DateFromTimeStamp(TempTimeStamp) >= (edbdatetime.DateFromTimeStamp(FLastRun) + FInterval))
               {
                 result = TempTimeStamp;
                 break;
@@ -1219,9 +1219,9 @@ namespace Evberel.TelriTia.Data.Engine
           case 5:
             while(edbdatetime.DateFromTimeStamp(TempTimeStamp) <= FEndDate)
             {
-              // As with the day interval, the week case needs strictly more than Interval*7 days
-              // since the last run's date, while RequiresScheduling accepts equality.
-              if(edbdatetime.TimeFromTimeStamp(TempTimeStamp) <= FEndTime && FDays[edbdatetime.ISODayOfWeek(edbdatetime.DateFromTimeStamp(TempTimeStamp)) - 1] && edbdatetime.DateFromTimeStamp(TempTimeStamp) > (edbdatetime.DateFromTimeStamp(FLastRun) + (FInterval * 7)))
+              // As with the day interval, the week case needs at least Interval*7 days since the
+              // last run's date, as RequiresScheduling does.
+              if(edbdatetime.TimeFromTimeStamp(TempTimeStamp) <= FEndTime && FDays[edbdatetime.ISODayOfWeek(edbdatetime.DateFromTimeStamp(TempTimeStamp)) - 1] && edbdatetime.DateFromTimeStamp(TempTimeStamp) >= (edbdatetime.DateFromTimeStamp(FLastRun) + (FInterval * 7)))
               {
                 result = TempTimeStamp;
                 break;
