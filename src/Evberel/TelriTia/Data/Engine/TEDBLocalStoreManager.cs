@@ -783,6 +783,7 @@ public class TEDBLocalStoreManager : Evberel.TelriTia.Data.Engine.TEDBStoreManag
 				{
 					object E = Caught is RuntimeWrappedException ? ((RuntimeWrappedException)Caught).WrappedException : Caught;
 					Borland.Delphi.Units.System.ExceptionObject = E;
+					Success = false;
 					FSessionManager.CopyFileStatus(Evberel.TelriTia.Data.Engine.TEDBStoreFileStatus.stCopyCancelled, FStore, FileToCopy);
 					throw;
 				}
