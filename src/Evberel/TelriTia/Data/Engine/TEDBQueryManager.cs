@@ -2672,7 +2672,7 @@ namespace Evberel.TelriTia.Data.Engine
             wManager = FReferencedTableManagers[wX];
 
             // This prevents us from short circuiting if we already have a true Result, so that we update all update counters
-            if (Result || wManager.CheckForChanges(true))
+            if (wManager.CheckForChanges(true) || Result)
             {
                Result = true;
             }
@@ -2958,7 +2958,7 @@ namespace Evberel.TelriTia.Data.Engine
                         // request has no limit (-1) and the last build had one. For example, a
                         // last build capped at 10 rows and a new request for 50 continues from the
                         // cached rows instead of emptying the table.
-                        if ((FEndRange > FLastMaxRows) || ((FEndRange == -1) && (FLastMaxRows != -1)))
+                        if ((FLastMaxRows != -1) && ((FEndRange > FLastMaxRows) || (FEndRange == -1)))
                         {
                            FContinuingResult = true;
                            // Setting this to false makes StartExecutionPlan copy the previous plan
