@@ -38,7 +38,8 @@ namespace Evberel.TelriTia.Data.Engine
                     {
                     // Position is the value the reading side checks against its own blob columns.
                     Stream.WriteInteger(LocalValues.Columns.BlobColumns[I].Position);
-                    RowValue.SaveBlobStream(Version);
+                    Stream.WriteInteger((int)RowValue.BlobStream.Size);
+                    RowValue.BlobStream.SaveToStream(Stream, 0);
                     }
 
                 }
