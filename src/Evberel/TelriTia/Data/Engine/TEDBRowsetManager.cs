@@ -62,7 +62,7 @@ namespace Evberel.TelriTia.Data.Engine
 						if (vColumns[vIndex].Identity)
 						{
 							FLastValues[vColumns[vIndex].Position] = edbmath.Max(FLastValues[vColumns[vIndex].Position], vValue.AsInteger);
-							vColumns.Modified = true;
+							Modified = true;
 						}
 						vIndex++;
 					} while (vIndex != vLastIndex + 1);
