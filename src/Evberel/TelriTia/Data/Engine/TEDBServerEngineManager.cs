@@ -339,7 +339,10 @@ protected internal override void InternalOpen()
         ((TEDBLocalSessionManager)tmpJobSessionManager).Open(Environment.ComputerName + ":" + edbstring.IntToString(Environment.ProcessID), "JobManager", "Job Manager Session");
         tmpJobSessionManager.LoginSystemUser();
     }
-    CheckForJobsToRun(true);
+    if (FRunJobs)
+    {
+        CheckForJobsToRun(true);
+    }
     StartServer();
     {
         TEDBThreadTimer tmpDeadSessionTimer = FDeadSessionTimer;
@@ -352,7 +355,7 @@ protected internal override void InternalOpen()
         tmpJobTimer.OnTimer += new TEDBNotifyEvent(JobTimerTimer);
         // Jobs are checked for scheduling once every 60 seconds.
         tmpJobTimer.Interval = 60000;
-        tmpJobTimer.Enabled = true;
+        tmpJobTimer.Enabled = FRunJobs;
     }
 }
 /// <summary>
