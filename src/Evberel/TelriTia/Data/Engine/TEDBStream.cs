@@ -94,9 +94,10 @@ namespace Evberel.TelriTia.Data.Engine
                         {
                             RowStream.Size = 0;
                             // Each pass copies at most 64 KB. If the source ends early and
-                            // CopyFrom returns 0, TotalRead stops growing and the loop does not
-                            // end.
+                            // CopyFrom returns 0, the loop ends.
                             BytesRead = (int)(RowStream.CopyFrom(this, Units.edbmath.Min(CountLeft - TotalRead, 65536L)));
+                            if (BytesRead == 0)
+                                break;
                             TotalRead = TotalRead + BytesRead;
                             int StopIdx;
                             StopIdx = BytesRead - 1;
