@@ -355,7 +355,7 @@ namespace Evberel.TelriTia.Data.Engine
 										// Only error code 601 is caught for removal, and only when
 										// RemoveDuplicateRows is set. Such a row is given status 1
 										// and FIndexBuildDeletedRows is flagged. Every other
-										// failure is swallowed without marking anything.
+										// failure is raised again to the caller.
 										InsertNewKey(RowValues, RowNumber, IndexNumber);
 									}
 									catch (System.Exception E)
@@ -366,6 +366,8 @@ namespace Evberel.TelriTia.Data.Engine
 											Row.Status = 1;
 											FIndexBuildDeletedRows = true;
 										}
+										else
+											throw;
 									}
 								}
 
