@@ -383,8 +383,8 @@ namespace Evberel.TelriTia.Data.Engine
 										ArgsExpr = UpdateList.ArgumentTokens[7];
 										if (ArgsExpr.NumArguments > 0) {
 											for (ArgsIndex = 0; ArgsIndex < ArgsExpr.NumArguments; ArgsIndex++) {
-												Evaluator.Evaluate(ArgsExpr.ArgumentTokens[0]);
-												Matches = ArgsExpr.ArgumentTokens[0].Value.AsBoolean;
+												Evaluator.Evaluate(ArgsExpr.ArgumentTokens[ArgsIndex]);
+												Matches = ArgsExpr.ArgumentTokens[ArgsIndex].Value.AsBoolean;
 												if (!Matches) {
 													break;
 												}
