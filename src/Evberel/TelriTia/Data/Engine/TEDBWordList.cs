@@ -260,7 +260,10 @@ namespace Evberel.TelriTia.Data.Engine
 
 		public void Sort()
 		{
-			QuickSort(0, FNumWords - 1);
+			if (FNumWords > 1)
+			{
+				QuickSort(0, FNumWords - 1);
+			}
 		}
 
 		public void Add([In] string Value)
@@ -283,7 +286,7 @@ namespace Evberel.TelriTia.Data.Engine
 			TEDBWord RemoveWord;
 			int RemovePos = 0;
 
-			if (FindWord(Value, 0, ref RemovePos) != 0)
+			if (FindWord(Value, 0, ref RemovePos) == 0)
 			{
 				RemoveWord = FWords[RemovePos];
 				DeleteWord(RemovePos);
