@@ -202,6 +202,7 @@ namespace Evberel.TelriTia.Data.Engine
 						// skips Close for it.
 						if (i > 0)
 						{
+							i--;
 							while (i >= 0)
 							{
 								TableManager = GetConstraintTableManager(Table.ConstraintTables[i]);
