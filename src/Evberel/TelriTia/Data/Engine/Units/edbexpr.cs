@@ -608,6 +608,7 @@ namespace Evberel.TelriTia.Data.Engine.Units {
                             if (count >= i) {
                                 count++;
                                 do {
+                                    result = false;
                                     if (FirstToken.ArgumentTokens[i] != null && SecondToken.ArgumentTokens[i] != null) {
                                         result = CompareNextToken(FirstToken.ArgumentTokens[i], SecondToken.ArgumentTokens[i]);
                                     } else if (FirstToken.ArgumentTokens[i] == null && SecondToken.ArgumentTokens[i] == null) {
@@ -2410,7 +2411,10 @@ namespace Evberel.TelriTia.Data.Engine.Units {
             bool reHasMultipleJoins;
             int i;
             TEDBExprToken parentTableToken = GetParentTableToken(QueryToken, JoinOperator, ChildTableToken);
-            if (parentTableToken == null && parentTableToken == null) {
+            if (parentTableToken == null) {
+                parentTableToken = GetParentTableToken(QueryToken, TEDBTokenOperator.toINNERJOIN, ChildTableToken);
+            }
+            if (parentTableToken == null) {
                 parentTableToken = GetParentTableToken(QueryToken, TEDBTokenOperator.toCROSSJOIN, ChildTableToken);
             }
             bool result;
