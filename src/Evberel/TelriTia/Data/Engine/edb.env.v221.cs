@@ -50,7 +50,7 @@ namespace Evberel.TelriTia.Data.Engine {
 		}
 
 		internal string GetTempFileName() {
-			return edbfilemgr.IncludeTrailingBackslash(GetTempDirectory()) + System.IO.Path.GetTempFileName();
+			return System.IO.Path.GetTempFileName();
 		}
 
 		internal string GetWindowsDirectory() {
@@ -406,8 +406,8 @@ namespace Evberel.TelriTia.Data.Engine {
 			}
 
 			
-			for (x = 1; x <= FNumLocales - 1; x++) {
-				List[x] = FLocales[x].ShortName;
+			for (x = 0; x <= FNumLocales - 1; x++) {
+				List[x + 1] = FLocales[x].ShortName;
 			}
 		}
 
