@@ -143,7 +143,7 @@ public class TEDBPrivilegedConfigObjects : TEDBConfigObjects
          [System.Runtime.InteropServices.DefaultParameterValue(true)] bool RaiseException)
   {
     // find the object
-    TEDBConfigObject Result = base.FindByID(SearchID, true);
+    TEDBConfigObject Result = base.FindByID(SearchID, RaiseException);
     // if not nil
     if (Result != null)
     {
