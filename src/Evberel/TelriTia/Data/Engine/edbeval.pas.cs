@@ -4324,7 +4324,7 @@ namespace Evberel.TelriTia.Data.Engine
 			for (int I = 0; I <= Token.NumArguments - 1; I++)
 			{
 				EvaluateNextToken(Token.ArgumentTokens[I]);
-				if (FStandardNullBehavior && !Token.ArgumentTokens[I].Value.Null)
+				if (!Token.ArgumentTokens[I].Value.Null)
 					AllNulls = false;
 			} // for
 			// A row with only some elements null is not null here. Comparisons catch that case
