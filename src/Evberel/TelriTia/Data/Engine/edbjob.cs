@@ -13,7 +13,7 @@ namespace Evberel.TelriTia.Data.Engine
 		{
 			// Builds the displayed type from the parent's name, e.g. a parent named "Nightly"
 			// gives "Nightly job".
-			string result = Parent.Name + " " + "job";
+			string result = (Parent != null ? Parent.Name + " " : "") + "job";
 			return result;
 		}
 		
