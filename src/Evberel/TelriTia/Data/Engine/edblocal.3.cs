@@ -729,9 +729,11 @@ namespace Evberel.TelriTia.Data.Engine
             TEDBSchemaObjectManager RESULT;
             // A handle of 0 means no manager yet. A nonzero handle whose object is gone is treated
             // the same way, and a new manager is created and its handle stored back.
-            // CreateIfNotFound is not consulted, so a manager is always returned.
+            // When CreateIfNotFound is false, null is returned instead of creating one.
             if (SchemaObject.ManagerHandle == 0 || !FManagers.ObjectExists(SchemaObject.ManagerHandle))
             {
+                if (!CreateIfNotFound)
+                    return null;
                 RESULT = CreateNew(FDatabaseManager, SchemaObject);
                 FManagers.AddObject(RESULT, false);
                 SchemaObject.ManagerHandle = RESULT.Handle;
