@@ -153,8 +153,8 @@ namespace Evberel.TelriTia.Data.Engine
 		public override bool Compare(TEDBTableFileBuffer BufferToCompare)
 		{
 			bool result = base.Compare(BufferToCompare);
-			if (result && BufferToCompare is TEDBBlobBlock && FBlockType != (BufferToCompare as TEDBBlobBlock).FBlockType && FVersion != (BufferToCompare as TEDBBlobBlock).FVersion 
-					&& FTotalSize != (BufferToCompare as TEDBBlobBlock).FTotalSize && FSize != (BufferToCompare as TEDBBlobBlock).FSize)
+			if (result && BufferToCompare is TEDBBlobBlock && (FBlockType != (BufferToCompare as TEDBBlobBlock).FBlockType || FVersion != (BufferToCompare as TEDBBlobBlock).FVersion 
+					|| FTotalSize != (BufferToCompare as TEDBBlobBlock).FTotalSize || FSize != (BufferToCompare as TEDBBlobBlock).FSize))
 			{
 				result = false;
 			}
@@ -440,8 +440,7 @@ namespace Evberel.TelriTia.Data.Engine
 													NextBlockNumber = NextBlock.NextNumber;
 													// This cycle check runs before the loop reads
 													// NextBlockNumber again. With repair off the pointer
-													// stays set, so the loop ends only because the next
-													// block is marked and the walk moves on.
+													// stays set, but the walk still stops at this block.
 													if (NextBlockNumber != 0 && BlocksFound.BitSet(NextBlockNumber))
 													{
 														LogVerifyMessage(edbstring.FormatString("Recursive next %s pointer (%s)", new []{BufferName, edbstring.IntToString(NextBlockNumber)}), null, RepairErrors);
@@ -450,6 +449,7 @@ namespace Evberel.TelriTia.Data.Engine
 														{
 															NextBlock.NextNumber = 0;
 														}
+														NextBlockNumber = 0;
 													}
 												}
 												finally
@@ -815,8 +815,8 @@ namespace Evberel.TelriTia.Data.Engine
 		public override bool Compare(TEDBTableFileBuffer BufferToCompare)
 		{
 			bool result = base.Compare(BufferToCompare);
-			if (result && BufferToCompare is TEDBPublishedUpdatesBlock && FBlockType != (BufferToCompare as TEDBPublishedUpdatesBlock).FBlockType 
-					&& FTotalSize != (BufferToCompare as TEDBPublishedUpdatesBlock).FTotalSize && FSize != (BufferToCompare as TEDBPublishedUpdatesBlock).FSize)
+			if (result && BufferToCompare is TEDBPublishedUpdatesBlock && (FBlockType != (BufferToCompare as TEDBPublishedUpdatesBlock).FBlockType 
+					|| FTotalSize != (BufferToCompare as TEDBPublishedUpdatesBlock).FTotalSize || FSize != (BufferToCompare as TEDBPublishedUpdatesBlock).FSize))
 			{
 				result = false;
 			}
