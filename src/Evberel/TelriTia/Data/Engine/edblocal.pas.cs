@@ -309,9 +309,9 @@ namespace Evberel.TelriTia.Data.Engine
                         // When rows were rebuilt, index data is read from the new rowset.
                         // Otherwise it is read from this table's rowset.
                         if ((NewTableManager.Table.AlterState & TEDBAlterStates.asRebuildRows) != 0) {
-                            result = NewTableManager.BuildNormalIndex(NewTableManager.RowsetManager(), I);
+                            result = NewTableManager.BuildNormalIndex(NewTableManager.RowsetManager(), I) && result;
                         } else {
-                            result = NewTableManager.BuildNormalIndex(RowsetManager(), I);
+                            result = NewTableManager.BuildNormalIndex(RowsetManager(), I) && result;
                         }
                     } finally {
                         DatabaseManager.SessionManager.EndProgress();
