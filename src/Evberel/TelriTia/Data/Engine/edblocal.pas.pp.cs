@@ -765,7 +765,7 @@ namespace Evberel.TelriTia.Data.Engine
 										BlobBlock.Size = BufferSize - BlobBlock.HeaderSize;
 								}
 								BlobSize += BlobBlock.Size;
-								NextNumber = BlobBlock.NextNumber;
+								NextNumber = ((BlobBlock.NextNumber < 0) || (BlobBlock.NextNumber > LastNumber)) ? 0 : BlobBlock.NextNumber;
 								if (NextNumber != 0)
 								{
 									// A next pointer to a block that is already marked means a
@@ -808,13 +808,17 @@ namespace Evberel.TelriTia.Data.Engine
 														NextBlock.Size = BufferSize - NextBlock.HeaderSize;
 												}
 												BlobSize += NextBlock.Size;
-												NextNumber = NextBlock.NextNumber;
+												if ((NextBlock.NextNumber < 0) || (NextBlock.NextNumber > LastNumber))
+													NextNumber = 0;
+												else
+													NextNumber = NextBlock.NextNumber;
 												if ((NextNumber != 0) && UsedBitmap.BitSet(NextNumber))
 												{
 													LogVerifyMessage(edbstring.FormatString("Recursive next %s pointer (%s)", new string[]{BufferName, edbstring.IntToString(NextNumber)}), null, RepairErrors);
 													FoundErrors = true;
 													if (RepairErrors)
 														NextBlock.NextNumber = 0;
+													NextNumber = 0;
 												}
 											}
 											finally
