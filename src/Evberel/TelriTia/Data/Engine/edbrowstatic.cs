@@ -409,7 +409,7 @@ namespace Evberel.TelriTia.Data.Engine
               {
                 TruncationError(edbstring.BinaryToSQLStr(Value), true);
               }
-              aa.WriteBytes(Value, edbcommon.ByteLength(Value), true);
+              aa.WriteBytes(Value, edbmath.Min(Column.Length, edbcommon.ByteLength(Value)), true);
             }
             else
             {
