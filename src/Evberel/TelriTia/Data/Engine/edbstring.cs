@@ -81,9 +81,9 @@ internal void ParseString()
   this.FStart = this.FPos;
   this.FEnd = 0;
   this.FPos += 1;
-  // The loop stops before the last character, so a closing quote in the final position of the text
-  // is never matched. That case is reported as unterminated.
-  while (this.FPos < this.FTextLength)
+  // The loop runs through the last character, so a closing quote in the final position of the text
+  // is matched. A string with no closing quote is reported as unterminated.
+  while (this.FPos <= this.FTextLength)
   {
     if (this.FText[(this.FPos-1)] =='"')
       if (this.FText[((this.FPos-1)-1)] !='\\')
@@ -107,7 +107,7 @@ internal void ParseDigits()
 {
   // Every digit moves FEnd forward, so FEnd always marks the last character of the number consumed
   // so far.
-  while (this.FPos < this.FTextLength)
+  while (this.FPos <= this.FTextLength)
     if ((this.FText[(this.FPos-1)] >='0') && (this.FText[(this.FPos-1)] <='9'))
     {
       this.FEnd = this.FPos;
@@ -120,9 +120,9 @@ internal void ParseDigits()
 internal bool ParseChar(char Value)
 {
   bool Result;
-  // This uses the same strict bound as the other scanners, so a match on the final character of
-  // the text is refused.
-  if ((this.FPos < this.FTextLength) && (this.FText[(this.FPos-1)] ==Value))
+  // This uses the same bound as the other scanners, so a match on the final character of
+  // the text is accepted.
+  if ((this.FPos <= this.FTextLength) && (this.FText[(this.FPos-1)] ==Value))
   {
     Result = true;
     this.FEnd = this.FPos;
@@ -140,7 +140,7 @@ internal void ParseNumber()
   // A leading minus sign is optional. When present it sets FEnd, so a lone "-" still makes a
   // one-character token.
   ParseChar('-');
-  if (this.FPos < this.FTextLength)
+  if (this.FPos <= this.FTextLength)
   {
     ParseDigits();
     this.FToken = '\x3';
@@ -162,7 +162,7 @@ internal void ParseNumber()
 
 internal void ParseAlphaChars()
 {
-  while (this.FPos < this.FTextLength)
+  while (this.FPos <= this.FTextLength)
     if (((this.FText[(this.FPos-1)] >='A') && (this.FText[(this.FPos-1)] <='Z')) || ((this.FText[(this.FPos-1)] >='a') && (this.FText[(this.FPos-1)] <='z')))
     {
       this.FEnd = this.FPos;
