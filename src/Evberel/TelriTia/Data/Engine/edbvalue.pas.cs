@@ -1091,11 +1091,12 @@ public class TEDBValues : System.IDisposable
       {
         FItems[i] = FromValues.FItems[i];
       }
-      // This loop starts at this list's old FCount rather than the source count.
-      for (i = FCount; i <= FCapacity - 1; i++)
+      // This loop clears the slots past the source count.
+      for (i = FromValues.FCount; i <= FCapacity - 1; i++)
       {
         FItems[i] = null;
       }
+      FCount = FromValues.FCount;
     }
   }
 
