@@ -629,6 +629,7 @@ public class EDBParameter : System.Data.Common.DbParameter, ICloneable
   {
     EDBParameter Parameter = new EDBParameter();
     Parameter.Assign(this);
+    Parameter._Owner = null;
     object result = Parameter;
     return result;
   }
