@@ -31,9 +31,10 @@ namespace Evberel.TelriTia{
 				/// evaluator context.
 				/// </summary>
 				internal void StartDebugThread () {
-					object Thread = FDebugThread;
-					Units.edbcommon.FreeAndNil (ref Thread);
-					FDebugThread = Thread as TEDBScriptDebugThread;
+					if (FDebugThread != null) {
+						StopEvaluation();
+						StopDebugThread();
+					}
 					FDebugging = true;
 					FDebugThread = new TEDBScriptDebugThread(this);
 				}
