@@ -140,6 +140,8 @@ namespace edbcommon
                 else
                     FAllocatedBitCount = FBitCount;
                 ResizeBitmap(FAllocatedBitCount / 32);
+                if (FEdgeBitCount > 0)
+                    FBitmap[FWordCount - 1] &= (1u << FEdgeBitCount) - 1;
             }
         }
 
