@@ -107,7 +107,7 @@ public abstract class TEDBThread : System.IDisposable
 			if ((FHandle != null) && (FStarted) && (!FFinished))
 			{
 				Terminate();
-				if (!FHandle.IsAlive)
+				while (FSuspended)
 				{
 					Resume();
 				}
