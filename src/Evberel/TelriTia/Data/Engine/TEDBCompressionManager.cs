@@ -2467,7 +2467,7 @@ namespace Evberel.TelriTia.Data.Engine
             if (FBitK > 7)
             {
               FBitK -= 8;
-              FInStream.Position = FInStream.Position + 1;
+              FInStream.Position = FInStream.Position - 1;
             }
 
             InflateFlush();
@@ -2615,6 +2615,7 @@ namespace Evberel.TelriTia.Data.Engine
                 FBitB = FBitB >> 3;
                 FBitK -= 3;
 
+                FCurInflateTree = FInflateTree;
                 FBlocksMode = TEDBInflateBlocksMode.ibTable;
                 break;
 
