@@ -160,8 +160,12 @@ public class ew : edbconfig.TEDBPrivilegedCatalogObject.ej {
 	public TEDBSchema(TEDBConfig OwnerConfig, TEDBUser OwnerUser, edbconfig.TEDBCatalog OwnerCatalog)
 		: base(OwnerConfig, OwnerUser, OwnerCatalog)
 	{
-		// Every collection is created only by this constructor. The other constructors leave them
-		// null, so disposing, saving or refreshing such an instance dereferences null fields.
+		// Every collection is created by CreateCollections, which every constructor calls.
+		CreateCollections(OwnerConfig, OwnerCatalog);
+	}
+
+	private void CreateCollections(TEDBConfig OwnerConfig, TEDBCatalog OwnerCatalog)
+	{
 		FVirtualTables = new TEDBVirtualTables(OwnerConfig, OwnerCatalog);
 		FVirtualTables.Parent = this;
 		FTables = new TEDBBaseTables(OwnerConfig, OwnerCatalog);
@@ -347,21 +351,25 @@ public class ew : edbconfig.TEDBPrivilegedCatalogObject.ej {
 	public TEDBSchema(TEDBConfig OwnerConfig, TEDBCatalog OwnerCatalog)
 		: base(OwnerConfig, OwnerCatalog)
 	{
+		CreateCollections(OwnerConfig, OwnerCatalog);
 	}
 
 	public TEDBSchema(TEDBConfig OwnerConfig)
 		: base(OwnerConfig)
 	{
+		CreateCollections(OwnerConfig, null);
 	}
 
 	public TEDBSchema(TEDBConfig OwnerConfig, TEDBUser OwnerUser)
 		: base(OwnerConfig, OwnerUser)
 	{
+		CreateCollections(OwnerConfig, null);
 	}
 
 	public TEDBSchema()
 		: base()
 	{
+		CreateCollections(null, null);
 	}
 }
 }
