@@ -708,8 +708,8 @@ namespace edbconfig
         }
 
         /// <summary>
-        /// The event has only an add accessor, and add replaces the stored handler instead of
-        /// combining it. Only the most recently added handler is kept.
+        /// The add accessor replaces the stored handler instead of combining it, and remove clears
+        /// it when it matches. Only the most recently added handler is kept.
         /// </summary>
         [System.ComponentModel.Browsable(false)]
         public event TEDBLoadTableMethod
@@ -719,6 +719,14 @@ namespace edbconfig
             add
             {
                 set_TableLoadMethod(value);
+            }
+            [System.Runtime.CompilerServices.MethodImpl( System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+            remove
+            {
+                if (get_TableLoadMethod() == value)
+                {
+                    set_TableLoadMethod(null);
+                }
             }
         }
 
