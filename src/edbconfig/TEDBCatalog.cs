@@ -55,7 +55,7 @@ public class TEDBCatalog : TEDBConfigObject, System.IDisposable {
 	/// True when each token in TokensToUse names, by column ID and in the same position, the
 	/// matching index column with the same collation and direction. An explicit COLLATE is compared
 	/// with the index; without it the column's own collation is. A DESC token requires a descending
-	/// index column, but an ascending token does not require an ascending one. Any token that is
+	/// index column, and an ascending token requires an ascending one. Any token that is
 	/// not a plain column reference fails the whole match.
 	/// </summary>
 	internal bool IndexColumnsMatch (edbexpr.TEDBExprToken QueryToken, TEDBColumns ColumnsToUse, TEDBIndex IndexToUse, edbexpr.TEDBExprToken TokensToUse)
@@ -66,6 +66,7 @@ public class TEDBCatalog : TEDBConfigObject, System.IDisposable {
 		bool Match;
 		TEDBColumn TheColumn;
 		bool HasCollation;
+		bool HasDescending;
 		Match = true;
 		for (int stop = TokensToUse.NumArguments - 1, I_ = 0; I_ <= stop; I_++) {
 			I = I_;
@@ -89,6 +90,7 @@ public class TEDBCatalog : TEDBConfigObject, System.IDisposable {
 				// the end.
 				if ((ColumnNumber > 0) && (I < IndexToUse.IndexColumns.Count) && (IndexToUse.IndexColumns[I].SourceColumn.ID == ColumnNumber)) {
 					HasCollation = false;
+					HasDescending = false;
 					Token = TokensToUse.ArgumentTokens[I];
 					if (Token.NumArguments > 0) {
 						for (int stop_ = Token.NumArguments - 1, J_ = 0; J_ <= stop_; J_++) {
@@ -102,6 +104,7 @@ public class TEDBCatalog : TEDBConfigObject, System.IDisposable {
 									break;
 								}
 								case edbexpr.TEDBTokenOperator.toDESC: {
+									HasDescending = true;
 									if (IndexToUse.IndexColumns[I].Descending != true) {
 										Match = false;
 									}
@@ -115,6 +118,9 @@ public class TEDBCatalog : TEDBConfigObject, System.IDisposable {
 						if (Match != true) {
 							break;
 						}
+					}
+					if ((Match == true) && (HasDescending != true) && (IndexToUse.IndexColumns[I].Descending == true)) {
+						Match = false;
 					}
 					if ((Match == true) && (HasCollation != true)) {
 						TheColumn = ColumnsToUse.FindByID(ColumnNumber, true) as TEDBColumn;
@@ -886,11 +892,10 @@ public class TEDBCatalog : TEDBConfigObject, System.IDisposable {
 		}
 		if ((Match) && (QueryToken.ArgumentTokens[5] != null)) {
 			TestToken = QueryToken.ArgumentTokens[5];
-			// The loop counts over the WHERE arguments but always tests argument 0, so only the
-			// first WHERE argument is checked for correlated subqueries.
+			// Every WHERE argument is checked for correlated subqueries.
 			for (int stop = TestToken.NumArguments - 1, I_ = 0; I_ <= stop; I_++) {
 				I = I_;
-				if (edbexpr.Units.edbexpr.ContainsCorrelatedQueries(TestToken.ArgumentTokens[0])) {
+				if (edbexpr.Units.edbexpr.ContainsCorrelatedQueries(TestToken.ArgumentTokens[I])) {
 					Match = false;
 					break;
 				}
@@ -900,6 +905,7 @@ public class TEDBCatalog : TEDBConfigObject, System.IDisposable {
 			// ORDER BY needs a matching index other than type 4, and a match found here replaces
 			// any index chosen for DISTINCT.
 			if (QueryToken.ArgumentTokens[9] != null) {
+				LiveIndex = -1;
 				if (TheTable != null) {
 					for (int stop = TheTable.Indexes.Count - 1, I_ = 0; I_ <= stop; I_++) {
 						I = I_;
