@@ -727,10 +727,19 @@ namespace edbconfig
 		public override void Compile()
 		{
 			// Recompiles against the configuration database's catalog, then unlocks. Unlock also
-			// restores the routine's original catalog.
+			// restores the routine's original catalog; a failed compile has no tokens to unlock,
+			// so only the catalog is restored.
 			TEDBJobRoutine TempRoutine = FDefinition;
 			TempRoutine.Catalog = Config.ConfigDatabase.Catalog;
-			TempRoutine.Recompile();
+			try
+			{
+				TempRoutine.Recompile();
+			}
+			catch
+			{
+				TempRoutine.ResetCatalog();
+				throw;
+			}
 			TempRoutine.Unlock();
 		}
 
