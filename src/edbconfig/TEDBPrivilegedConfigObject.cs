@@ -170,13 +170,13 @@ namespace edbconfig {
             }
         }
         /// <summary>
-        /// The privilege list is compared against the whole other object, not its privilege list.
+        /// The privilege list is compared against the other object's privilege list.
         /// </summary>
         public override bool Compare(TEDBConfigObject ObjectToCompare) {
             bool Result;
             Result = base.Compare(ObjectToCompare);
             if ((Result && (ObjectToCompare is TEDBPrivilegedConfigObject))) {
-                Result = FPrivileges.Compare(ObjectToCompare);
+                Result = FPrivileges.Compare((ObjectToCompare as TEDBPrivilegedConfigObject).FPrivileges);
             }
             return Result;
         }
