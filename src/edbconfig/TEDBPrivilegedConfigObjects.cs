@@ -129,7 +129,7 @@ namespace edbconfig
         TEDBConfigObject Result = default;
         TEDBPrivilegedConfigObject tv_Object = default;
       
-        Result = base.FindByID((System.Int32)(SearchID), (System.Boolean)(true));
+        Result = base.FindByID((System.Int32)(SearchID), (System.Boolean)(RaiseException));
         if (Result != null)
         {
           if (EffectiveUser != null)
