@@ -1195,11 +1195,11 @@ public static TEDBWordGenerator.MetaTEDBWordGenerator Instance = null;
     {
 
         bool Result = false;
-        // Unlike the view, this does not call the base comparison, so two word generators are
-        // equal when their module names match.
+        // Like the view, this calls the base comparison, so two word generators are equal only
+        // when the base data and their module names match.
         if (ObjectToCompare is TEDBWordGenerator)
         {
-            Result = true;
+            Result = base.Compare((TEDBConfigObject)(ObjectToCompare));
             if (!edbstring.Units.edbstring.SameString(FModuleName, (ObjectToCompare as TEDBWordGenerator).FModuleName))
             {
                 Result = false;
