@@ -562,20 +562,19 @@ namespace edbconfig
 		public override void Assign(TEDBConfigObject FromObject)
 		{
 			base.Assign(FromObject);
-			// The listed collections are copied by reference, so after this call both
-			// configurations share the same collection objects. Data types, collations, modules
-			// and authorizations are not copied.
+			// The contents of the listed collections are copied into this configuration's own
+			// collections. Data types, collations, modules and authorizations are not copied.
 			if (FromObject is TEDBConfig)
 			{
 				FVersion = (FromObject as TEDBConfig).FVersion;
 				FLastID = (FromObject as TEDBConfig).FLastID;
-				FTextFilters = (FromObject as TEDBConfig).FTextFilters;
-				FWordGenerators = (FromObject as TEDBConfig).FWordGenerators;
-				FMigrators = (FromObject as TEDBConfig).FMigrators;
-				FUsers = (FromObject as TEDBConfig).FUsers;
-				FRoles = (FromObject as TEDBConfig).FRoles;
-				FDatabases = (FromObject as TEDBConfig).FDatabases;
-				FJobs = (FromObject as TEDBConfig).FJobs;
+				FTextFilters.Assign((FromObject as TEDBConfig).FTextFilters);
+				FWordGenerators.Assign((FromObject as TEDBConfig).FWordGenerators);
+				FMigrators.Assign((FromObject as TEDBConfig).FMigrators);
+				FUsers.Assign((FromObject as TEDBConfig).FUsers);
+				FRoles.Assign((FromObject as TEDBConfig).FRoles);
+				FDatabases.Assign((FromObject as TEDBConfig).FDatabases);
+				FJobs.Assign((FromObject as TEDBConfig).FJobs);
 			}
 		}
 
