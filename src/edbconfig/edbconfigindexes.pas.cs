@@ -108,7 +108,7 @@ namespace edbconfig
 				// A collation is accepted only for the same column types that SetSourceColumn
 				// copies one from; for any other type the call is silently ignored and Modified
 				// stays unchanged.
-				if (FSourceColumn.DataType == 1 || FSourceColumn.DataType == 3 && FSourceColumn.SubType == 150)
+				if (SourceColumn.DataType == 1 || SourceColumn.DataType == 3 && SourceColumn.SubType == 150)
 				{
 					FCollation = Value;
 					FDefaultCollation = false;
