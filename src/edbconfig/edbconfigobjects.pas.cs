@@ -781,6 +781,10 @@ namespace edbconfig
 			if (FCount > 0)
 			{
 				QuickSort(0, FCount - 1, CompareFunction);
+				if (FOwnsObjects)
+				{
+					ResetPositions(0);
+				}
 			}
 		}
 		/// <summary>
@@ -826,8 +830,8 @@ namespace edbconfig
 			ObjectsChanged();
 		}
 		/// <summary>
-		/// Both branches index the other list by this list's count, so a longer other list still
-		/// compares equal on the shared prefix.
+		/// Lists with different counts are unequal; otherwise both branches compare entries index
+		/// by index.
 		/// </summary>
 		public override bool Compare(TEDBConfigObject ObjectToCompare)
 		{
@@ -836,8 +840,8 @@ namespace edbconfig
 			bool Result = false;
 			if (ObjectToCompare is TEDBConfigObjects)
 			{
-				Result = true;
-				if (FOwnsObjects)
+				Result = FCount == ((TEDBConfigObjects)ObjectToCompare).FCount;
+				if (Result && FOwnsObjects)
 				{
 					i = 0;
 					h = FCount - 1;
@@ -855,7 +859,7 @@ namespace edbconfig
 						} while(!(i == h));
 					}
 				}
-				else
+				else if (Result)
 				{
 					i = 0;
 					h = FCount - 1;
