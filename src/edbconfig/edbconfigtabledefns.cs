@@ -691,7 +691,7 @@ namespace edbconfig
         LocalIndex.IndexType = 0;
 
         LocalIndexColumn = (TEDBIndexColumn) LocalIndex.IndexColumns.GetNewObject();
-        LocalIndexColumn.SourceColumn = TableToUse.Columns[5];
+        LocalIndexColumn.SourceColumn = TableToUse.Columns[6];
         LocalIndex.IndexColumns.Add(LocalIndexColumn);
 
         TableToUse.Indexes.Add(LocalIndex);
