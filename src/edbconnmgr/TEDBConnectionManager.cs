@@ -138,7 +138,7 @@ namespace edbconnmgr
 
 		/// <summary>
 		/// Changing AutoCommit while a transaction is open commits that transaction. FInTransaction
-		/// is not cleared here.
+		/// is cleared here.
 		/// </summary>
 		internal void SetAutoCommit(bool Value)
 		{
@@ -148,6 +148,7 @@ namespace edbconnmgr
 				if ((FState == TEDBConnectionState.csConnected) && FInTransaction)
 				{
 					FDatabaseManager.Commit(true, false);
+					FInTransaction = false;
 				}
 			}
 		}
