@@ -222,7 +222,7 @@ namespace edbconnmgr.Units
 				do
 				{
 					if (AttributeExists(SourceAttributes.Strings[I], TargetAttributes))
-						TargetAttributes.set_Values(SourceAttributes.Strings[I], SourceAttributes.get_Values(SourceAttributes.Strings[I]));
+						TargetAttributes.set_Values(AttributeName(SourceAttributes.Strings[I]), SourceAttributes.get_Values(AttributeName(SourceAttributes.Strings[I])));
 					else
 						TargetAttributes.Add(SourceAttributes.Strings[I]);
 					I++;
@@ -231,8 +231,8 @@ namespace edbconnmgr.Units
 		}
 		
 		/// <summary>
-		/// Compares Attribute with whole list entries, so a name alone matches only an entry
-		/// without "=value"; SetStringAttribute and the other setters pass just the name.
+		/// Compares the name part of Attribute with the name part of each list entry, so a name
+		/// alone matches an entry with "=value"; SetStringAttribute and the other setters pass just the name.
 		/// </summary>
 		public static bool AttributeExists(string Attribute, TEDBStringsList Attributes)
 		{
@@ -246,7 +246,7 @@ namespace edbconnmgr.Units
 				LastIndex++;
 				do
 				{
-					if (edbstring.Units.edbstring.SameString(Attributes[I], Attribute))
+					if (edbstring.Units.edbstring.SameString(AttributeName(Attributes[I]), AttributeName(Attribute)))
 					{
 						Result = true;
 						break;
@@ -255,6 +255,14 @@ namespace edbconnmgr.Units
 				} while (I != LastIndex);
 			}
 			return Result;
+		}
+		
+		private static string AttributeName(string Attribute)
+		{
+			int EqualPos = string.IsNullOrEmpty(Attribute) ? -1 : Attribute.IndexOf('=');
+			if (EqualPos < 0)
+				return Attribute;
+			return Attribute.Substring(0, EqualPos);
 		}
 		
 		public static string DefaultString(string Value, string Default)
