@@ -192,18 +192,24 @@ namespace edbdatetime.Units
 			while (ParsedDate.Day < 1)
 			{
 				ParsedDate.Month = ParsedDate.Month - 1;
-				ParsedDate.Day = ParsedDate.Day + LocalMonthDays[ParsedDate.Month - 1];
 				while (ParsedDate.Month < 1)
 				{
 					ParsedDate.Month = ParsedDate.Month + 12;
 					ParsedDate.Year = ParsedDate.Year - 1;
 					Array.Copy(MonthDays[IsLeapYear((ushort)ParsedDate.Year) ? 1 : 0], LocalMonthDays, 12);
 				}
+				ParsedDate.Day = ParsedDate.Day + LocalMonthDays[ParsedDate.Month - 1];
 			}
 			while (ParsedDate.Month < 1)
 			{
 				ParsedDate.Month = ParsedDate.Month + 12;
 				ParsedDate.Year = ParsedDate.Year - 1;
+				Array.Copy(MonthDays[IsLeapYear((ushort)ParsedDate.Year) ? 1 : 0], LocalMonthDays, 12);
+			}
+			while (ParsedDate.Month > 12)
+			{
+				ParsedDate.Month = ParsedDate.Month - 12;
+				ParsedDate.Year = ParsedDate.Year + 1;
 				Array.Copy(MonthDays[IsLeapYear((ushort)ParsedDate.Year) ? 1 : 0], LocalMonthDays, 12);
 			}
 			// Surplus days roll forward into following months. Example: 30 February in a non-leap
@@ -263,32 +269,32 @@ namespace edbdatetime.Units
 				ParsedTime.Minute = ParsedTime.Minute + 60;
 				ParsedTime.Hour = ParsedTime.Hour - 1;
 			}
-			while (ParsedTime.MSecond > 1000)
+			while (ParsedTime.MSecond >= 1000)
 			{
 				ParsedTime.MSecond = ParsedTime.MSecond - 1000;
 				ParsedTime.Second = ParsedTime.Second + 1;
-				while (ParsedTime.Second > 60)
+				while (ParsedTime.Second >= 60)
 				{
 					ParsedTime.Second = ParsedTime.Second - 60;
 					ParsedTime.Minute = ParsedTime.Minute + 1;
-					while (ParsedTime.Minute > 60)
+					while (ParsedTime.Minute >= 60)
 					{
 						ParsedTime.Minute = ParsedTime.Minute - 60;
 						ParsedTime.Hour = ParsedTime.Hour + 1;
 					}
 				}
 			}
-			while (ParsedTime.Second > 60)
+			while (ParsedTime.Second >= 60)
 			{
 				ParsedTime.Second = ParsedTime.Second - 60;
 				ParsedTime.Minute = ParsedTime.Minute + 1;
-				while (ParsedTime.Minute > 60)
+				while (ParsedTime.Minute >= 60)
 				{
 					ParsedTime.Minute = ParsedTime.Minute - 60;
 					ParsedTime.Hour = ParsedTime.Hour + 1;
 				}
 			}
-			while (ParsedTime.Minute > 60)
+			while (ParsedTime.Minute >= 60)
 			{
 				ParsedTime.Minute = ParsedTime.Minute - 60;
 				ParsedTime.Hour = ParsedTime.Hour + 1;
@@ -322,13 +328,13 @@ namespace edbdatetime.Units
 							while (ParsedTimeStamp.ParsedDate.Day < 1)
 							{
 								ParsedTimeStamp.ParsedDate.Month = ParsedTimeStamp.ParsedDate.Month - 1;
-								ParsedTimeStamp.ParsedDate.Day = ParsedTimeStamp.ParsedDate.Day + LocalMonthDays[ParsedTimeStamp.ParsedDate.Month - 1];
 								while (ParsedTimeStamp.ParsedDate.Month < 1)
 								{
 									ParsedTimeStamp.ParsedDate.Month = ParsedTimeStamp.ParsedDate.Month + 12;
 									ParsedTimeStamp.ParsedDate.Year = ParsedTimeStamp.ParsedDate.Year - 1;
 									Array.Copy(MonthDays[IsLeapYear((ushort)ParsedTimeStamp.ParsedDate.Year) ? 1 : 0], LocalMonthDays, 12);
 								}
+								ParsedTimeStamp.ParsedDate.Day = ParsedTimeStamp.ParsedDate.Day + LocalMonthDays[ParsedTimeStamp.ParsedDate.Month - 1];
 							}
 						}
 					}
@@ -350,13 +356,13 @@ namespace edbdatetime.Units
 						while (ParsedTimeStamp.ParsedDate.Day < 1)
 						{
 							ParsedTimeStamp.ParsedDate.Month = ParsedTimeStamp.ParsedDate.Month - 1;
-							ParsedTimeStamp.ParsedDate.Day = ParsedTimeStamp.ParsedDate.Day + LocalMonthDays[ParsedTimeStamp.ParsedDate.Month - 1];
 							while (ParsedTimeStamp.ParsedDate.Month < 1)
 							{
 								ParsedTimeStamp.ParsedDate.Month = ParsedTimeStamp.ParsedDate.Month + 12;
 								ParsedTimeStamp.ParsedDate.Year = ParsedTimeStamp.ParsedDate.Year - 1;
 								Array.Copy(MonthDays[IsLeapYear((ushort)ParsedTimeStamp.ParsedDate.Year) ? 1 : 0], LocalMonthDays, 12);
 							}
+							ParsedTimeStamp.ParsedDate.Day = ParsedTimeStamp.ParsedDate.Day + LocalMonthDays[ParsedTimeStamp.ParsedDate.Month - 1];
 						}
 					}
 				}
@@ -373,13 +379,13 @@ namespace edbdatetime.Units
 					while (ParsedTimeStamp.ParsedDate.Day < 1)
 					{
 						ParsedTimeStamp.ParsedDate.Month = ParsedTimeStamp.ParsedDate.Month - 1;
-						ParsedTimeStamp.ParsedDate.Day = ParsedTimeStamp.ParsedDate.Day + LocalMonthDays[ParsedTimeStamp.ParsedDate.Month - 1];
 						while (ParsedTimeStamp.ParsedDate.Month < 1)
 						{
 							ParsedTimeStamp.ParsedDate.Month = ParsedTimeStamp.ParsedDate.Month + 12;
 							ParsedTimeStamp.ParsedDate.Year = ParsedTimeStamp.ParsedDate.Year - 1;
 							Array.Copy(MonthDays[IsLeapYear((ushort)ParsedTimeStamp.ParsedDate.Year) ? 1 : 0], LocalMonthDays, 12);
 						}
+						ParsedTimeStamp.ParsedDate.Day = ParsedTimeStamp.ParsedDate.Day + LocalMonthDays[ParsedTimeStamp.ParsedDate.Month - 1];
 					}
 				}
 			}
@@ -391,13 +397,13 @@ namespace edbdatetime.Units
 				while (ParsedTimeStamp.ParsedDate.Day < 1)
 				{
 					ParsedTimeStamp.ParsedDate.Month = ParsedTimeStamp.ParsedDate.Month - 1;
-					ParsedTimeStamp.ParsedDate.Day = ParsedTimeStamp.ParsedDate.Day + LocalMonthDays[ParsedTimeStamp.ParsedDate.Month - 1];
 					while (ParsedTimeStamp.ParsedDate.Month < 1)
 					{
 						ParsedTimeStamp.ParsedDate.Month = ParsedTimeStamp.ParsedDate.Month + 12;
 						ParsedTimeStamp.ParsedDate.Year = ParsedTimeStamp.ParsedDate.Year - 1;
 						Array.Copy(MonthDays[IsLeapYear((ushort)ParsedTimeStamp.ParsedDate.Year) ? 1 : 0], LocalMonthDays, 12);
 					}
+					ParsedTimeStamp.ParsedDate.Day = ParsedTimeStamp.ParsedDate.Day + LocalMonthDays[ParsedTimeStamp.ParsedDate.Month - 1];
 				}
 			}
 			// The year may have changed in the loops above, so the month lengths are reloaded
@@ -406,13 +412,13 @@ namespace edbdatetime.Units
 			while (ParsedTimeStamp.ParsedDate.Day < 1)
 			{
 				ParsedTimeStamp.ParsedDate.Month = ParsedTimeStamp.ParsedDate.Month - 1;
-				ParsedTimeStamp.ParsedDate.Day = ParsedTimeStamp.ParsedDate.Day + LocalMonthDays[ParsedTimeStamp.ParsedDate.Month - 1];
 				while (ParsedTimeStamp.ParsedDate.Month < 1)
 				{
 					ParsedTimeStamp.ParsedDate.Month = ParsedTimeStamp.ParsedDate.Month + 12;
 					ParsedTimeStamp.ParsedDate.Year = ParsedTimeStamp.ParsedDate.Year - 1;
 					Array.Copy(MonthDays[IsLeapYear((ushort)ParsedTimeStamp.ParsedDate.Year) ? 1 : 0], LocalMonthDays, 12);
 				}
+				ParsedTimeStamp.ParsedDate.Day = ParsedTimeStamp.ParsedDate.Day + LocalMonthDays[ParsedTimeStamp.ParsedDate.Month - 1];
 			}
 			while (ParsedTimeStamp.ParsedDate.Month < 1)
 			{
@@ -420,19 +426,19 @@ namespace edbdatetime.Units
 				ParsedTimeStamp.ParsedDate.Year = ParsedTimeStamp.ParsedDate.Year - 1;
 				Array.Copy(MonthDays[IsLeapYear((ushort)ParsedTimeStamp.ParsedDate.Year) ? 1 : 0], LocalMonthDays, 12);
 			}
-			while (ParsedTimeStamp.ParsedTime.MSecond > 1000)
+			while (ParsedTimeStamp.ParsedTime.MSecond >= 1000)
 			{
 				ParsedTimeStamp.ParsedTime.MSecond = ParsedTimeStamp.ParsedTime.MSecond - 1000;
 				ParsedTimeStamp.ParsedTime.Second = ParsedTimeStamp.ParsedTime.Second + 1;
-				while (ParsedTimeStamp.ParsedTime.Second > 60)
+				while (ParsedTimeStamp.ParsedTime.Second >= 60)
 				{
 					ParsedTimeStamp.ParsedTime.Second = ParsedTimeStamp.ParsedTime.Second - 60;
 					ParsedTimeStamp.ParsedTime.Minute = ParsedTimeStamp.ParsedTime.Minute + 1;
-					while (ParsedTimeStamp.ParsedTime.Minute > 60)
+					while (ParsedTimeStamp.ParsedTime.Minute >= 60)
 					{
 						ParsedTimeStamp.ParsedTime.Minute = ParsedTimeStamp.ParsedTime.Minute - 60;
 						ParsedTimeStamp.ParsedTime.Hour = ParsedTimeStamp.ParsedTime.Hour + 1;
-						while (ParsedTimeStamp.ParsedTime.Hour > 24)
+						while (ParsedTimeStamp.ParsedTime.Hour >= 24)
 						{
 							ParsedTimeStamp.ParsedTime.Hour = ParsedTimeStamp.ParsedTime.Hour - 24;
 							ParsedTimeStamp.ParsedDate.Day = ParsedTimeStamp.ParsedDate.Day + 1;
@@ -451,15 +457,15 @@ namespace edbdatetime.Units
 					}
 				}
 			}
-			while (ParsedTimeStamp.ParsedTime.Second > 60)
+			while (ParsedTimeStamp.ParsedTime.Second >= 60)
 			{
 				ParsedTimeStamp.ParsedTime.Second = ParsedTimeStamp.ParsedTime.Second - 60;
 				ParsedTimeStamp.ParsedTime.Minute = ParsedTimeStamp.ParsedTime.Minute + 1;
-				while (ParsedTimeStamp.ParsedTime.Minute > 60)
+				while (ParsedTimeStamp.ParsedTime.Minute >= 60)
 				{
 					ParsedTimeStamp.ParsedTime.Minute = ParsedTimeStamp.ParsedTime.Minute - 60;
 					ParsedTimeStamp.ParsedTime.Hour = ParsedTimeStamp.ParsedTime.Hour + 1;
-					while (ParsedTimeStamp.ParsedTime.Hour > 24)
+					while (ParsedTimeStamp.ParsedTime.Hour >= 24)
 					{
 						ParsedTimeStamp.ParsedTime.Hour = ParsedTimeStamp.ParsedTime.Hour - 24;
 						ParsedTimeStamp.ParsedDate.Day = ParsedTimeStamp.ParsedDate.Day + 1;
@@ -477,11 +483,11 @@ namespace edbdatetime.Units
 					}
 				}
 			}
-			while (ParsedTimeStamp.ParsedTime.Minute > 60)
+			while (ParsedTimeStamp.ParsedTime.Minute >= 60)
 			{
 				ParsedTimeStamp.ParsedTime.Minute = ParsedTimeStamp.ParsedTime.Minute - 60;
 				ParsedTimeStamp.ParsedTime.Hour = ParsedTimeStamp.ParsedTime.Hour + 1;
-				while (ParsedTimeStamp.ParsedTime.Hour > 24)
+				while (ParsedTimeStamp.ParsedTime.Hour >= 24)
 				{
 					ParsedTimeStamp.ParsedTime.Hour = ParsedTimeStamp.ParsedTime.Hour - 24;
 					ParsedTimeStamp.ParsedDate.Day = ParsedTimeStamp.ParsedDate.Day + 1;
@@ -498,7 +504,7 @@ namespace edbdatetime.Units
 					}
 				}
 			}
-			while (ParsedTimeStamp.ParsedTime.Hour > 24)
+			while (ParsedTimeStamp.ParsedTime.Hour >= 24)
 			{
 				ParsedTimeStamp.ParsedTime.Hour = ParsedTimeStamp.ParsedTime.Hour - 24;
 				ParsedTimeStamp.ParsedDate.Day = ParsedTimeStamp.ParsedDate.Day + 1;
@@ -513,6 +519,11 @@ namespace edbdatetime.Units
 						Array.Copy(MonthDays[IsLeapYear((ushort)ParsedTimeStamp.ParsedDate.Year) ? 1 : 0], LocalMonthDays, 12);
 					}
 				}
+			}
+			while (ParsedTimeStamp.ParsedDate.Month > 12)
+			{
+				ParsedTimeStamp.ParsedDate.Month = ParsedTimeStamp.ParsedDate.Month - 12;
+				ParsedTimeStamp.ParsedDate.Year = ParsedTimeStamp.ParsedDate.Year + 1;
 			}
 			// The same reload, before the remaining surplus days are rolled forward.
 			Array.Copy(MonthDays[IsLeapYear((ushort)ParsedTimeStamp.ParsedDate.Year) ? 1 : 0], LocalMonthDays, 12);
