@@ -1715,7 +1715,7 @@ namespace edbeval
       EvaluateNextToken (Token.ArgumentTokens[0]);
       if (!Token.ArgumentTokens[0].Value.Null) {
         EvaluateNextToken (Token.ArgumentTokens[1]);
-        if (!Token.ArgumentTokens[0].Value.Null) {
+        if (!Token.ArgumentTokens[1].Value.Null) {
           Token.Value.AsString = Token.ArgumentTokens[0].Value.AsString + Token.ArgumentTokens[1].Value.AsString;
         } else {
           Token.Value.AsString = "";
@@ -2474,7 +2474,7 @@ namespace edbeval
           case (int)TEDBDataType.dtSMALLINT:
           case (int)TEDBDataType.dtINTEGER:
             if (Token.ArgumentTokens[3].Value.AsInteger != 0) {
-              int TempVal = Token.ArgumentTokens[1].Value.AsInteger;
+              double TempVal = Token.ArgumentTokens[1].Value.AsInteger;
               DataReal2 = TempVal * TempVal;
               DataReal = DataReal2 / Token.ArgumentTokens[3].Value.AsInteger;
               DataReal = double.IsFinite(DataReal) ? DataReal : throw new System.OverflowException ();
@@ -2484,7 +2484,7 @@ namespace edbeval
             break;
           case (int)TEDBDataType.dtLARGEINT:
             if (Token.ArgumentTokens[3].Value.AsInteger != 0) {
-              int TempVal = (int)Token.ArgumentTokens[1].Value.AsLargeInt;
+              double TempVal = Token.ArgumentTokens[1].Value.AsLargeInt;
               DataReal2 = TempVal * TempVal;
               DataReal = DataReal2 / Token.ArgumentTokens[3].Value.AsInteger;
               DataReal = double.IsFinite(DataReal) ? DataReal : throw new System.OverflowException ();
@@ -2613,11 +2613,11 @@ namespace edbeval
             Token.Value.AsDouble = double.IsFinite(DataReal) ? DataReal : throw new System.OverflowException ();
             break;
           case (int)TEDBDataType.dtINTEGER:
-            DataReal = Token.Value.AsDouble + Token.ArgumentTokens[0].Value.AsInteger * Token.ArgumentTokens[0].Value.AsInteger;
+            DataReal = Token.Value.AsDouble + (double)Token.ArgumentTokens[0].Value.AsInteger * (double)Token.ArgumentTokens[0].Value.AsInteger;
             Token.Value.AsDouble = double.IsFinite(DataReal) ? DataReal : throw new System.OverflowException ();
             break;
           case (int)TEDBDataType.dtLARGEINT:
-            DataReal = Token.Value.AsDouble + (int)Token.ArgumentTokens[0].Value.AsLargeInt * (int)Token.ArgumentTokens[0].Value.AsLargeInt;
+            DataReal = Token.Value.AsDouble + (double)Token.ArgumentTokens[0].Value.AsLargeInt * (double)Token.ArgumentTokens[0].Value.AsLargeInt;
             Token.Value.AsDouble = double.IsFinite(DataReal) ? DataReal : throw new System.OverflowException ();
             break;
           case (int)TEDBDataType.dtFLOAT:
@@ -3017,8 +3017,8 @@ namespace edbeval
       }
       if (FValueStack.Count > 0) {
         Values = FValueStack;
-        Token.Value = (TEDBValue)Values.Items[Values.Count];
-        Values.Delete(Values.Count);
+        Token.Value = (TEDBValue)Values.Items[Values.Count - 1];
+        Values.Delete(Values.Count - 1);
       }
     }
 
