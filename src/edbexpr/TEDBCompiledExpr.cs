@@ -145,13 +145,14 @@ namespace edbexpr
 										PrefixLength = edbstring.Units.edbstring.GetEndingWildCardLength(ref Pattern, '*', '\0');
 										// A prefix length of zero means nothing comes before the
 										// wildcard, so the test matches any non-null value. The
-										// comparison becomes an IS NOT NULL test, which can still
-										// be optimized into an index scan.
+										// comparison becomes an IS NOT NULL test (IS NULL for a
+										// not-equal test), which can still be optimized into an
+										// index scan.
 										if (PrefixLength == 0)
 										{
-											//{ turn to "FIELD IS NOT NULL" so partial matches can be optimized into index scans }
+											//{ turn to "FIELD IS NOT NULL" or "FIELD IS NULL" so partial matches can be optimized into index scans }
 											Token.TokenType = edbexpr.TEDBTokenType.ttEXTBINARY;
-											Token.TokenOperator = edbexpr.TEDBTokenOperator.toISNOTNULL;
+											Token.TokenOperator = Token.TokenOperator == edbexpr.TEDBTokenOperator.toNE ? edbexpr.TEDBTokenOperator.toISNULL : edbexpr.TEDBTokenOperator.toISNOTNULL;
 											Token.NumArguments = 2;
 											// Both operands are copied into the argument slots
 											// before LeftToken and RightToken are cleared. If this
