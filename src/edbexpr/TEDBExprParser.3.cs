@@ -276,16 +276,16 @@ namespace edbexpr
                     Result.DatabaseName = DefaultDatabaseName;
                     Result.Name = TokenAsString;
                     NextToken();
-                    // On a dot the name read so far is cleared. The current token text is stored
-                    // in SourceName before the name that follows is read into Name.
+                    // On a dot the name read so far becomes the database name and is cleared. The
+                    // name that follows is then read into Name.
                     if (CheckToken('.'))
                     {
+                        Result.DatabaseName = Result.Name;
                         Result.Name = "";
                         if ((ParseOptions & TEDBParseOptions.poAllowSchemaQualifier) == 0)
                         {
                             InvalidExpr("schema qualifier not allowed");
                         }
-                        Result.SourceName = TokenAsString;
                         NextToken();
                         if (TokenIsSymbol())
                         {
