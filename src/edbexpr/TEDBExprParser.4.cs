@@ -323,13 +323,13 @@ namespace edbexpr
 				if (TokenIsSymbol())
 				{
 					tmpResult = TokenAsString;
+					NextToken();
 					ErrorIfNotSkipToken(':');
 					// Only BEGIN and the loop statements may carry a label.
 					if (!CheckSymbol("BEGIN") && !CheckSymbol("LOOP") && !CheckSymbol("REPEAT") && !CheckSymbol("WHILE") && !CheckSymbol("FOR"))
 					{
 						ExpectedExpression("BEGIN, LOOP, REPEAT, WHILE, FOR");
 					}
-					ErrorIfNotSkipToken(LineTerm());
 				}
 				else
 				{
