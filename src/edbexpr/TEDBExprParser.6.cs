@@ -277,18 +277,24 @@ namespace edbexpr
                 else if (SkipSymbol("ITERATE"))
                 {
                     Result = GetNewExprToken(TEDBTokenType.ttCONTROL, TEDBTokenOperator.toITERATE);
-                    // The target label is optional. The symbol is only read here, so this method
-                    // does not consume it.
+                    // The target label is optional. When present, the symbol is read and
+                    // consumed here.
                     if (TokenIsSymbol())
+                    {
                         Result.Name = TokenAsString;
+                        NextToken();
+                    }
                     // parse leave statement
                 }
                 else if (SkipSymbol("LEAVE"))
                 {
                     Result = GetNewExprToken(TEDBTokenType.ttCONTROL, TEDBTokenOperator.toLEAVE);
-                    // As with ITERATE, the label is read but not consumed here.
+                    // As with ITERATE, the label is read and consumed here.
                     if (TokenIsSymbol())
+                    {
                         Result.Name = TokenAsString;
+                        NextToken();
+                    }
                     // parse call statement
                 }
                 else if (SkipSymbol("CALL"))
