@@ -4052,6 +4052,7 @@ namespace edbexpr
                 Token.TokenType = TEDBTokenType.ttNONE;
                 if (edbexpr.Units.edbexpr.GetParentQueryToken(Token) == null)
                 {
+                    Token.TokenType = TEDBTokenType.ttVARIABLEREF;
                     CheckTokenType(Token, TEDBTokenTypeSet.ttVARIABLEREF);
                 }
                 else
