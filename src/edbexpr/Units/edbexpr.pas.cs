@@ -1305,10 +1305,9 @@ public sealed class edbexpr
                         result = result + BuildLiteral(Token.LeftToken, LineSeparator, true, IncludePlanCosts, IncludeParameters) + TOKEN_SPACE + Token.GetTokenLiteral(false) + TOKEN_SPACE + BuildLiteral(Token.RightToken, LineSeparator, true, IncludePlanCosts, IncludeParameters);
                       }
                       else {
-                        // With IncludePlan false, the right operand gets IncludeParameters in the
-                        // IncludePlanCosts slot and false in the IncludeParameters slot, unlike
-                        // the left operand.
-                        result = result + BuildLiteral(Token.LeftToken, LineSeparator) + TOKEN_SPACE + Token.GetTokenLiteral(false) + TOKEN_SPACE + BuildLiteral(Token.RightToken, LineSeparator,  false,  IncludeParameters,  false);
+                        // With IncludePlan false, both operands are built without plan notes but
+                        // keep IncludeParameters.
+                        result = result + BuildLiteral(Token.LeftToken, LineSeparator,  false,  false,  IncludeParameters) + TOKEN_SPACE + Token.GetTokenLiteral(false) + TOKEN_SPACE + BuildLiteral(Token.RightToken, LineSeparator,  false,  false,  IncludeParameters);
                       }
                       break;
                     default:
@@ -1830,20 +1829,19 @@ public sealed class edbexpr
           }
 
         /// <summary>
-        /// Only a RUNSUM node returns true directly, but child nodes are searched with
-        /// ContainsAggregates, so any aggregate below a binary, extended-binary or unary node also
-        /// counts.
+        /// Only a RUNSUM node returns true directly; child nodes below a binary, extended-binary,
+        /// function or unary node are searched the same way.
         /// </summary>
         public static bool ContainsRunSum ( TEDBExprToken Token ) {
             bool result = false;
             int Index = 0;
             switch (Token.TokenType) {
               case TEDBTokenType.ttBINARY:
-                result = ContainsAggregates(Token.LeftToken) || ContainsAggregates(Token.RightToken);
+                result = ContainsRunSum(Token.LeftToken) || ContainsRunSum(Token.RightToken);
                 break;
               case TEDBTokenType.ttEXTBINARY:
                 for ( Index = 0; Index <= Token.NumArguments - 1; Index++ ) {
-                  result = result || ContainsAggregates(Token.ArgumentTokens[Index]);
+                  result = result || ContainsRunSum(Token.ArgumentTokens[Index]);
                 }
                 break;
               case TEDBTokenType.ttFUNCREF:
@@ -1852,12 +1850,12 @@ public sealed class edbexpr
                 }
                 else {
                   for ( Index = 0; Index <= Token.NumArguments - 1; Index++ ) {
-                    result = result || ContainsAggregates(Token.ArgumentTokens[Index]);
+                    result = result || ContainsRunSum(Token.ArgumentTokens[Index]);
                   }
                 }
                 break;
               case TEDBTokenType.ttUNARY:
-                result = ContainsAggregates(Token.LeftToken);
+                result = ContainsRunSum(Token.LeftToken);
                 break;
             }
             return result;
