@@ -654,6 +654,10 @@ namespace edbfunc.Units
                     Result = "Get Server Description";
                     break;
 
+                case EDB_FUNCTION_SERVERVERSION:
+                    Result = "Get Server Version";
+                    break;
+
                 case EDB_FUNCTION_SERVERDATETIME:
                     Result = "Get Server Date/Time";
                     break;
