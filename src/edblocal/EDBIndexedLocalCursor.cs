@@ -904,7 +904,6 @@ namespace edblocal
 		{
 			try
 			{
-				FIndexNavigators[FActiveIndex].CancelRange();
 				DeactivateFilter(FSequenceRangeFilter);
 			}
 			catch (System.Exception e)
