@@ -277,6 +277,12 @@ namespace edblocal
 							Result = FDeleteManager.ElapsedTime;
 							break;
 						}
+						
+						default:
+						{
+							Result = FElapsedTime;
+							break;
+						}
 					}
 					break;
 				}
