@@ -112,7 +112,7 @@ namespace edblocal
 						if (SelectedIDCols[ColumnIndex].Identity)
 						{
 							this.FLastValues[SelectedIDCols[ColumnIndex].Position] = edbmath.Units.edbmath.Max(this.FLastValues[SelectedIDCols[ColumnIndex].Position], IDValue.AsInteger);
-							SelectedIDCols.Modified = true;
+							this.Modified = true;
 						}
 						ColumnIndex++;
 					}
