@@ -628,11 +628,12 @@ public partial class TEDBDatabaseEvaluator : edbeval.TEDBExprEvaluator
 			{
 				if (Result.SourceToken == Token)
 				{ 
-					// In a do-while loop, continue jumps straight to the UNTIL test. That test
-					// still holds its value from the previous pass, or is unevaluated on the first
-					// pass, because the line that evaluates it is skipped.
+					// In a do-while loop, continue jumps straight to the UNTIL test, so the test
+					// is evaluated here before continuing.
 					if (Result.TokenOperator == TEDBTokenOperator.toITERATE)
 					{
+						EvaluateNextToken(Token.ArgumentTokens[1]);
+						Result = null;
 						continue;
 					}
 					else
@@ -1088,8 +1089,8 @@ public partial class TEDBDatabaseEvaluator : edbeval.TEDBExprEvaluator
 		TEDBExprToken Result = null;
 
 		EvaluateNextToken(Token.ArgumentTokens[0]);
-		// The condition is evaluated again at the end of each pass. An ITERATE continue skips that
-		// step, so after an ITERATE the loop retests a stale value.
+		// The condition is evaluated again at the end of each pass. An ITERATE evaluates it
+		// before continuing, so the loop never retests a stale value.
 		while (Token.ArgumentTokens[0].Value.AsBoolean)
 		{
 			Result = EvaluateBlock(Token.ArgumentTokens[1]);
@@ -1100,6 +1101,8 @@ public partial class TEDBDatabaseEvaluator : edbeval.TEDBExprEvaluator
 				{
 					if (Result.TokenOperator == TEDBTokenOperator.toITERATE)
 					{
+						EvaluateNextToken(Token.ArgumentTokens[0]);
+						Result = null;
 						continue;
 					}
 					else
