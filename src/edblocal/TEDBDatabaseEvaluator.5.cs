@@ -108,6 +108,7 @@ public partial class TEDBDatabaseEvaluator : edbeval.TEDBExprEvaluator
 						throw;
 					}
 					edbconfig.TEDBIndex LIndex2 = Table.Indexes.GetNewObject() as edbconfig.TEDBIndex;
+					bool LIndexAdded = false;
 					try {
 						LIndex2.Name = LConstraint.Name;
 						LIndex2.IndexType = edbdata.TEDBIndexType.itForeignKey;
@@ -116,6 +117,7 @@ public partial class TEDBDatabaseEvaluator : edbeval.TEDBExprEvaluator
 						LIndexColumn.SourceColumn = Column;
 						LIndex2.IndexColumns.Add(LIndexColumn);
 						Table.Indexes.Add(LIndex2);
+						LIndexAdded = true;
 						LConstraint.EnforcingIndex = LIndex2;
 						// The referenced table is looked up in the catalog's default schema on
 						// behalf of the current session user. Slot 1 of the foreign key token is
@@ -188,7 +190,9 @@ public partial class TEDBDatabaseEvaluator : edbeval.TEDBExprEvaluator
 							}
 						}
 					} catch {
-						FreeObject(LIndex2);
+						if (!LIndexAdded) {
+							FreeObject(LIndex2);
+						}
 						throw;
 					}
 				}
@@ -237,15 +241,18 @@ public partial class TEDBDatabaseEvaluator : edbeval.TEDBExprEvaluator
 			EvaluateColumn(LColumn, Token);
 			if (Token.ArgumentTokens[6] != null) {
 				EvaluateNextToken(Token.ArgumentTokens[6]);
-				// A requested position at or below zero becomes 1, and one above the column count
-				// becomes the count. For example, with 5 columns a position of 9 becomes 5 and -2
-				// becomes 1.
+				// A requested position is 1-based and becomes a 0-based insert index. One at or
+				// below 1 becomes 0, and one above the column count becomes the count. For
+				// example, with 5 columns a position of 9 becomes 5 and -2 becomes 0.
 				LNewPos = Token.ArgumentTokens[6].Value.AsInteger;
-				if (LNewPos <= 0) {
-					LNewPos = 1;
+				if (LNewPos <= 1) {
+					LNewPos = 0;
 				}
 				else if (LNewPos > Table.Columns.Count) {
 					LNewPos = Table.Columns.Count;
+				}
+				else {
+					LNewPos--;
 				}
 			}
 			else {
