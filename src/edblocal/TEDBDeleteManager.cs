@@ -318,11 +318,11 @@ namespace edblocal
 										int _stop_17=TokenToEvaluate.NumArguments-1;
 										for(FilterRow=0; FilterRow<=_stop_17; FilterRow++)
 										{
-											// Only argument 0 is evaluated on every pass, so the
-											// first condition alone decides whether the row is
+											// Each condition is evaluated in turn, and the first
+											// false one ends the loop so the row is not
 											// deleted.
-											this.Evaluator.Evaluate(TokenToEvaluate.ArgumentTokens[0]);
-											KeepRecord=TokenToEvaluate.ArgumentTokens[0].Value.AsBoolean;
+											this.Evaluator.Evaluate(TokenToEvaluate.ArgumentTokens[FilterRow]);
+											KeepRecord=TokenToEvaluate.ArgumentTokens[FilterRow].Value.AsBoolean;
 											if(!(KeepRecord))
 											{
 												break;
