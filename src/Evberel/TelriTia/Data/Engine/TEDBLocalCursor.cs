@@ -1614,20 +1614,27 @@ namespace Evberel.TelriTia.Data.Engine
         {
             try
             {
-                InternalRefresh();
+                try
                 {
-                    bool RecordLocked = true;
-                    var cursorRowsetNavigator = FRowsetNavigator;
-                    while (RecordLocked)
+                    InternalRefresh();
                     {
-                        RecordLocked = false;
-                        cursorRowsetNavigator = FRowsetNavigator;
-                        cursorRowsetNavigator.GotoSequenceNumber(Value, ref RecordLocked);
-                        if (!RecordLocked)
-                            cursorRowsetNavigator.ValidatePosition(0, ref RecordLocked);
-                        if (RecordLocked)
-                            InternalRefresh();
+                        bool RecordLocked = true;
+                        var cursorRowsetNavigator = FRowsetNavigator;
+                        while (RecordLocked)
+                        {
+                            RecordLocked = false;
+                            cursorRowsetNavigator = FRowsetNavigator;
+                            cursorRowsetNavigator.GotoSequenceNumber(Value, ref RecordLocked);
+                            if (!RecordLocked)
+                                cursorRowsetNavigator.ValidatePosition(0, ref RecordLocked);
+                            if (RecordLocked)
+                                InternalRefresh();
+                        }
                     }
+                }
+                finally
+                {
+                    FTableManager.UnlockObject(TEDBLockType.ltRead);
                 }
             }
             catch (System.Exception ex)
