@@ -2637,14 +2637,22 @@ namespace edblocal
 			CheckNotReadOnly(edbstring.Units.edbstring.FormatString("ALTER TABLE %s", new[] {ExistingTableName}));
 			CheckNotInTransaction(edbstring.Units.edbstring.FormatString("ALTER TABLE %s", new[] {ExistingTableName}));
 			FCatalogManager.BeginUpdate();
-			Result = FCatalog.DefaultSchema.Tables.FindByName(ExistingTableName, FSessionManager.CurrentUser, true) as edbconfig.TEDBBaseTable;
-			TEDBLocalSessionManager PrivSessionManager = FSessionManager;
-			edbconfig.TEDBDatabaseContainer PrivObject = FDatabase;
-			int PrivRequired = 5;
-			PrivSessionManager.CheckPrivilege(PrivObject, PrivRequired, edbstring.Units.edbstring.FormatString("ALTER TABLE %s", new[] {Result.Name}));
-			Result.CheckSystemObject();
-			Result.Altering = true;
-			FSessionManager.AlterStatus(0, Result);
+			try
+			{
+				Result = FCatalog.DefaultSchema.Tables.FindByName(ExistingTableName, FSessionManager.CurrentUser, true) as edbconfig.TEDBBaseTable;
+				TEDBLocalSessionManager PrivSessionManager = FSessionManager;
+				edbconfig.TEDBDatabaseContainer PrivObject = FDatabase;
+				int PrivRequired = 5;
+				PrivSessionManager.CheckPrivilege(PrivObject, PrivRequired, edbstring.Units.edbstring.FormatString("ALTER TABLE %s", new[] {Result.Name}));
+				Result.CheckSystemObject();
+				Result.Altering = true;
+				FSessionManager.AlterStatus(0, Result);
+			}
+			catch (System.Exception)
+			{
+				FCatalogManager.CancelUpdate();
+				throw;
+			}
 			return Result;
 		}
 
