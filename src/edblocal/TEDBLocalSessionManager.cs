@@ -1374,13 +1374,14 @@ namespace edblocal
       object tmp0;
 
       // Frees every cached database manager from the last to the first and nulls each slot.
-      // FNumDatabaseManagers is not reset here.
+      // FNumDatabaseManagers is then reset to zero.
       for (i = ((FNumDatabaseManagers - 1)); i >= 0; i--)
       {
         tmp0 = FDatabaseManagers[i];
         edbcommon.Units.edbcommon.FreeAndNil(ref tmp0);
         FDatabaseManagers[i] = tmp0 as TEDBLocalDatabaseManager;
       }
+      FNumDatabaseManagers = 0;
     }
 
     internal global::edblocal.TEDBLocalDatabaseManager GetDatabaseManager(global::edbconfig.TEDBDatabaseContainer Database)
