@@ -343,11 +343,11 @@ namespace edblocal
 										int _stop_17=TokenToEvaluate.NumArguments-1;
 										for(FilterRow=0; FilterRow<=_stop_17; FilterRow++)
 										{
-											// Every pass of this loop evaluates argument 0, so
-											// only the first WHERE condition decides the row,
-											// however many conditions the token holds.
-											this.Evaluator.Evaluate(TokenToEvaluate.ArgumentTokens[0]);
-											KeepRecord=TokenToEvaluate.ArgumentTokens[0].Value.AsBoolean;
+											// Each pass of this loop evaluates the next WHERE
+											// condition, and the row is kept only when every
+											// condition the token holds is true.
+											this.Evaluator.Evaluate(TokenToEvaluate.ArgumentTokens[FilterRow]);
+											KeepRecord=TokenToEvaluate.ArgumentTokens[FilterRow].Value.AsBoolean;
 											if(!(KeepRecord))
 											{
 												break;
