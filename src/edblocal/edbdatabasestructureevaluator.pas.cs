@@ -831,7 +831,7 @@ namespace edblocal
 
 		/// <summary>
 		/// Accessors are synchronized on the instance. Each add replaces the single stored handler
-		/// instead of combining handlers, and there is no remove.
+		/// instead of combining handlers, and remove clears it when it is the stored handler.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public edbsessionmgr.TEDBProgressEvent get_OnProgress()
@@ -855,6 +855,12 @@ namespace edblocal
 			add
 			{
 				this.set_OnProgress(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (FOnProgress == value)
+					this.set_OnProgress(null);
 			}
 		}
 
@@ -881,6 +887,12 @@ namespace edblocal
 			{
 				this.set_OnStatusMessage(value);
 			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (FOnStatusMessage == value)
+					this.set_OnStatusMessage(null);
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -905,6 +917,12 @@ namespace edblocal
 			add
 			{
 				this.set_OnLogMessage(value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				if (FOnLogMessage == value)
+					this.set_OnLogMessage(null);
 			}
 		}
 
