@@ -463,6 +463,7 @@ public abstract class TEDBSchemaObjectManagers : IDisposable
   {
     for (int I = FCount - 1; I >= 0; I--)
     {
+      this.FManagers[I].BeforeDestroy();
       object obj1 = this.FManagers[I];
       edbcommon.Units.edbcommon.FreeAndNil(ref obj1);
       this.FManagers[I] = obj1 as TEDBSchemaObjectManager;
