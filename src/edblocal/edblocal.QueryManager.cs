@@ -1573,10 +1573,10 @@ namespace edblocal {
                     int I;
                     for (I = 0; I < Count; I++)
                     {
-                        // Each loop pass evaluates argument 0 only, so any further WHERE arguments
-                        // are never tested.
-                        Evaluator.Evaluate(WhereToken.ArgumentTokens[0]);
-                        Result = WhereToken.ArgumentTokens[0].Value.AsBoolean;
+                        // Each loop pass evaluates one WHERE argument, stopping at the first one
+                        // that is false.
+                        Evaluator.Evaluate(WhereToken.ArgumentTokens[I]);
+                        Result = WhereToken.ArgumentTokens[I].Value.AsBoolean;
                         if (!Result)
                         {
                             break;
@@ -1641,7 +1641,7 @@ namespace edblocal {
         /// <summary>
         /// Walks the rows that share the current DISTINCT key. It returns true when a row with the
         /// same key has different values, meaning the new row is distinct, and false once an
-        /// identical row is found or the rows run out.
+        /// identical row is found.
         /// </summary>
         internal bool DistinctRow()
         {
@@ -1661,13 +1661,13 @@ namespace edblocal {
                     if (FResultCompareRow.Values.Compare(FResultRow.Values, 0, false) != 0)
                     {
                         Result = true;
+                        Continue = TableManager.GetRowForNextKey(FResultCompareRow, FResultIndex);
                     }
                     else
                     {
                         Result = false;
-                        // The next row is read into FResultRow, not FResultCompareRow, and the
-                        // next comparison uses that overwritten row.
-                        Continue = TableManager.GetRowForNextKey(FResultRow, FResultIndex);
+                        // An identical row ends the walk.
+                        Continue = false;
                     }
                 }
                 else
