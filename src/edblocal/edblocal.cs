@@ -61,7 +61,7 @@ namespace edblocal
                 MetaClass.Instance = new MetaClass();
             }
 
-            public override object sp(TEDBEngineManager EngineManager, TEDBLocalSessionManager SessionManager)
+            public virtual object sp(TEDBEngineManager EngineManager, TEDBLocalSessionManager SessionManager)
             {
                 object temp_result; object result = new TEDBLocalSessionEngineManagerSettings(EngineManager, SessionManager);
                 temp_result = result; return temp_result;
@@ -231,7 +231,7 @@ namespace edblocal
                 MetaClass.Instance = new MetaClass();
             }
 
-            public override object sp(TEDBConfigObject ConfigObjectToManage, TEDBFileManager FileManagerToUse, TEDBLocalSessionManager SessionManagerToUse)
+            public virtual object sp(TEDBConfigObject ConfigObjectToManage, TEDBFileManager FileManagerToUse, TEDBLocalSessionManager SessionManagerToUse)
             {
                 object temp_result; object result = new TEDBConfigLockManager(ConfigObjectToManage, FileManagerToUse, SessionManagerToUse);
                 temp_result = result; return temp_result;
