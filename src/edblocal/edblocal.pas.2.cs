@@ -1095,6 +1095,10 @@ namespace edblocal
                                             WordList = WordListObject as edbstring.TEDBWordList;
                                         }
                                     }
+                                    else
+                                    {
+                                        RowsetNavigator.BuildUnoptimizedBitmap(Bitmap, UpperOperator, Token, FEvaluator);
+                                    }
 
                                     break;
                             }
