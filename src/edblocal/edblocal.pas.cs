@@ -987,7 +987,8 @@ namespace edblocal
 				LBuffer = new byte[32768];
 			}
 			LReadBytes = __ImportVars.ImportFileStream.Read(ref LBuffer, 0, LBuffer != null ? LBuffer.Length : 0);
-			System.Text.Encoding.Unicode.GetString(LBuffer, 0, LBuffer != null ? LBuffer.Length : 0);
+			__ImportVars.ImportBuffer = System.Text.Encoding.Unicode.GetString(LBuffer, 0, LBuffer != null ? LBuffer.Length : 0);
+			__ImportVars.ImportBufferLength = __ImportVars.ImportBuffer.Length;
 			// A read that returns no bytes, or fewer bytes than twice the current buffer length in
 			// characters, is reported as a truncated file. The error uses the current line and
 			// token column.
