@@ -170,11 +170,12 @@ namespace edblogmgr
 					{
 						FFileStream.Seek(((4 + ((FNextEventReadNumber - 1) << 10))), edbcommon.TEDBStreamOrigin.soBeginning);
 						Count = LReadStream.LoadFromStream(FFileStream, CountToRead);
-						// A short read before wrapping means the end of file was reached; reading
-						// restarts at slot 1 once, and a second short read ends the loop.
+						// A short read before wrapping that yields no whole slot means the end of
+						// file was reached; reading restarts at slot 1 once, and a second short
+						// read ends the loop. Whole slots read before the end are returned first.
 						if ( Count != CountToRead )
 						{
-							if ( ! FLoopedOnce )
+							if ( ( ! FLoopedOnce ) && ( Count < 1024 ) )
 							{
 								FNextEventReadNumber = 1;
 								FLoopedOnce = true;
