@@ -366,8 +366,20 @@ namespace edbobjmgr
                         }
                         else
                         {
-                            ReadHeader();
-                            ReadConfigObject();
+                            FFileStream = FFileManager.OpenFile(FullFileName, false, false, false);
+                            if (!FConfigObject.ReadOnly)
+                                FConfigObject.ReadOnly = FFileStream.MarkedReadOnly;
+                            try
+                            {
+                                ReadHeader();
+                                ReadConfigObject();
+                            }
+                            catch (Exception)
+                            {
+                                FreeAndNil(ref FFileStream);
+                                FUpdateCounter = 0;
+                                throw;
+                            }
                         }
                     }
                     finally
