@@ -228,7 +228,7 @@ using System.Runtime.CompilerServices;
             TEDBServerJobSessionManager SessionManager = FJobSessionManager;
             TEDBConfigManager ConfigManager = SessionManager.ConfigManager;
             ConfigManager.BeginRead();
-            ConfigManager.EndRead();
+            try {
             {
                 long LastIndex = (SessionManager.Config.Jobs.Count - 1);
                 for (I = 0; (I <= LastIndex); I++) {
@@ -245,6 +245,10 @@ using System.Runtime.CompilerServices;
                         }
                     }
                 }
+            }
+            }
+            finally {
+                ConfigManager.EndRead();
             }
         }
 
@@ -305,6 +309,7 @@ using System.Runtime.CompilerServices;
                 Timer.Interval = (UInt32)((FDeadSessionInterval * 1000));
                 Timer.Enabled = true;
             }
+            if ((FRunJobs)) {
             FJobSessionManager = new TEDBServerJobSessionManager(this);
             {
                 TEDBServerJobSessionManager JobSession = FJobSessionManager;
@@ -316,6 +321,7 @@ using System.Runtime.CompilerServices;
                 Timer.set_OnTimer(new TEDBNotifyEvent(JobTimerTimer));
                 Timer.Interval = 60000;
                 Timer.Enabled = true;
+            }
             }
         }
 
