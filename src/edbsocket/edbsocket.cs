@@ -247,7 +247,7 @@ public class TEDBSocketWrapper : System.IDisposable
 			InitSocket(Name, Address, Service, Port, false);
 			FSocket.Bind(FAddr);
 			SetBlocking();
-			MaxConnections =  (int) FSocket.GetSocketOption(SocketOptionLevel.IP, SocketOptionName.MaxConnections);
+			MaxConnections =  (int) SocketOptionName.MaxConnections;
 			Event(this, TEDBSocketEvent.seListen);
 			FSocket.Listen(MaxConnections);
 			FConnected = true;
