@@ -636,7 +636,7 @@ namespace edbstring.Units
 			else
 				Result = false;
 			if (Result)
-				LargeIntResult = edbstring.StringToLargeInt(Value);
+				Result = long.TryParse(Value, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out LargeIntResult);
 			else
 				LargeIntResult = 0;
 			return Result;
@@ -773,8 +773,8 @@ namespace edbstring.Units
 		/// <summary>Converts a time to a SQL format string</summary>
 		public static String TimeToSQLStr(int Value, bool MilitaryTime = true)
 		{
-			// Output is "hh:mm", with ":ss" added only when seconds are non-zero and ".zzzz" only
-			// when both seconds and milliseconds are non-zero. Milliseconds are padded to 4
+			// Output is "hh:mm", with ":ss" added when seconds or milliseconds are non-zero and
+			// ".zzzz" only when milliseconds are non-zero. Milliseconds are padded to 4
 			// digits.
 			bool PMHour;
 			String Result;
@@ -794,7 +794,7 @@ namespace edbstring.Units
 			}
 
 			Result = PadInteger(IntToString(Parts.Hour), 2) + ANSI_TIME_SEPARATOR + PadInteger(IntToString(Parts.Minute), 2);
-			if (Parts.Second != 0)
+			if ((Parts.Second != 0) || (Parts.MSecond != 0))
 			{
 				Result = Result + ANSI_TIME_SEPARATOR + PadInteger(IntToString(Parts.Second), 2);
 				if (Parts.MSecond != 0)
@@ -1516,10 +1516,10 @@ namespace edbstring.Units
 			bool Result;
 			String TVal;
 
-			Result = true;
+			Result = StringLength(Value) > 0;
 			TVal = Value;
 			L = 1;
-			if (TVal[L - 1] == '-')
+			if (Result && (TVal[L - 1] == '-'))
 				L++;
 			HasDecPoint = false;
 			HasExponent = false;
@@ -2628,14 +2628,14 @@ namespace edbstring.Units
 			int NodePosLF;
 			int NodePosSP;
 
-			// A CRLF or LF ends the token only when it comes before the first space. If the value
-			// has no space at all, NodePosSP is 0, so the space branch takes the whole value.
+			// A CRLF or LF ends the token when it comes before the first space. If the value
+			// has no space at all, the first line break ends the token.
 			NodePosCR = StringPos(CR + "" + LF, Value);
 			NodePosLF = StringPos(LF.ToString(), Value);
 			NodePosSP = StringPos(SPACE.ToString(), Value);
-			if ((NodePosCR != 0) && (NodePosCR < NodePosSP))
+			if ((NodePosCR != 0) && ((NodePosSP == 0) || (NodePosCR < NodePosSP)))
 				Result = TrimString(Extract(ref Value, CR + "" + LF));
-			else if ((NodePosLF != 0) && (NodePosLF < NodePosSP))
+			else if ((NodePosLF != 0) && ((NodePosSP == 0) || (NodePosLF < NodePosSP)))
 				Result = TrimString(Extract(ref Value, LF.ToString()));
 			else
 				Result = TrimString(Extract(ref Value, SPACE.ToString()));
@@ -2908,6 +2908,11 @@ namespace edbstring.Units
 					{
 						LastStarValueIndex++;
 						PatternIndex++;
+						if (LastStarValueIndex > ValueLength && PatternIndex > PatternLength)
+						{
+							Matched = true;
+							break;
+						}
 					}
 					else if (CompareStrings(Collation, Value[LastStarValueIndex - 1].ToString(), Pattern[PatternIndex - 1].ToString(), 1, false) == 0)
 					{
@@ -3028,6 +3033,11 @@ namespace edbstring.Units
 						{
 							LastStarValueIndex++;
 							PatternIndex++;
+							if (LastStarValueIndex > ValueLength && PatternIndex > PatternLength)
+							{
+								Matched = true;
+								break;
+							}
 						}
 						else
 						{
@@ -3853,7 +3863,7 @@ namespace edbstring.Units
 				Result = Pos;
 				while (Pos > 0 && Value[Pos - 1] == WildcardChar)
 				{
-					if (Pos >= 2 && Value[Pos - 1] == EscapeChar)
+					if (Pos >= 2 && Value[Pos - 1 - 1] == EscapeChar)
 					{
 						SetStringChar(ref Value, Pos - 1 - 1, Value[Pos - 1]);
 						Pos = Pos - 2;
@@ -4400,8 +4410,8 @@ namespace edbstring.Units
 			UpperChars.AddCharRange('À', 'Ö');
 			UpperChars.AddCharRange('Ø', 'Þ');
 			HexChars = new TEDBCharSet();
-			HexChars.AddCharRange('A', 'Z');
-			HexChars.AddCharRange('a', 'z');
+			HexChars.AddCharRange('A', 'F');
+			HexChars.AddCharRange('a', 'f');
 			HexChars.AddCharRange('0', '9');
 			NumericChars = new TEDBCharSet();
 			NumericChars.AddCharRange('0', '9');
