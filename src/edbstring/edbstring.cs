@@ -283,7 +283,7 @@ namespace edbstring {
                         Compare = edbstring.Units.edbstring.CompareStrings(this.FCollation, this.FWords[FindPos].Value, Value, this.FWords[FindPos].PartialLength, false);
                     }
                     else {
-                        Compare = edbstring.Units.edbstring.CompareStrings(this.FCollation, this.FWords[FindPos].Value, Value, 0, false);
+                        Compare = edbstring.Units.edbstring.CompareStrings(this.FCollation, this.FWords[FindPos].Value, Value, PartialLength, false);
                     }
                     if ((Compare == -1)) {
                         First = (FindPos + 1);
@@ -314,6 +314,9 @@ namespace edbstring {
             int I;
             int J;
             edbstring.TEDBWord P;
+            if ((Left >= Right)) {
+                return;
+            }
             do {
                 I = Left;
                 J = Right;
