@@ -1641,7 +1641,7 @@ namespace edbvalue
 							AsSmallInt = (short)Value;
 							break;
 						case varLongWord:
-							AsInteger = (int)Value;
+							AsLargeInt = (uint)Value;
 							break;
 						case varInteger:
 							AsInteger = (int)Value;
@@ -1660,7 +1660,7 @@ namespace edbvalue
 							break;
 						case varDouble:
 						case varSingle:
-							AsDouble = (Double)Value;
+							AsDouble = Convert.ToDouble(Value);
 							break;
 						case varDate:
 							AsDateTime = (TDateTime)Value;
