@@ -254,8 +254,9 @@ namespace edbvalue
 				else
 				{
 					// A non-owning list shares the source's objects. Capacity rounds up, so
-					// trailing slots are nulled, but FCount itself is not changed here.
+					// trailing slots are nulled, and FCount is set to the source count.
 					Capacity = with0.FCount;
+					FCount = with0.FCount;
 					var loopTo2 = with0.FCount - 1;
 					for (int i = 0, loopTo3 = loopTo2; i <= loopTo3; i++)
 						FItems[i] = with0.FItems[i];
@@ -323,7 +324,7 @@ namespace edbvalue
 			var OldCount = default(int);
 			OldCount = FCount;
 			FCount = Stream.ReadInteger();
-			Capacity = FCount;
+			Capacity = Math.Max(FCount, OldCount);
 			var loopTo = FCount - 1;
 			for (int i = 0, loopTo1 = loopTo; i <= loopTo1; i++)
 			{
@@ -356,6 +357,7 @@ namespace edbvalue
 				for (int i = FCount, loopTo3 = OldCount - 1; i <= loopTo3; i++)
 					FItems[i] = null;
 			} // if
+			Capacity = FCount;
 		} // Load
 		public void Free()
 		{
