@@ -21,6 +21,16 @@ namespace Evberel.TelriTia.Data.Tests
 		}
 
 		[Fact]
+		public void AlterColumnMoveToPutsTheColumnAtThatPosition()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Execute(shop, "ALTER TABLE Items ALTER COLUMN ID MOVE TO 2");
+				Assert.Equal("Apple,1,0.5;", Rows(shop, "SELECT * FROM Items WHERE ID = 1"));
+			}
+		}
+
+		[Fact]
 		public void RenameTableKeepsTheRows()
 		{
 			using (EDBConnection shop = OpenShop())
