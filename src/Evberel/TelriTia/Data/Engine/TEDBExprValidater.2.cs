@@ -903,7 +903,7 @@ namespace Evberel.TelriTia.Data.Engine
 							}
 							else
 							{
-								Result = LeftSubType & RightSubType;
+								Result = (LeftSubType == RightSubType) ? LeftSubType : stNONE;
 							}
 							break;
 						}
