@@ -65,6 +65,16 @@ namespace Evberel.TelriTia.Data.Tests
 		}
 
 		[Fact]
+		public void ForeignKeyWithOnlyADeleteRuleKeepsItAsTheDeleteRule()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Execute(shop, "CREATE TABLE Sales (SID INTEGER, ItemID INTEGER, CONSTRAINT FK_Item FOREIGN KEY (ItemID) REFERENCES Items (ID) ON DELETE RESTRICT)");
+				Assert.Equal("No Action,Restrict;", Rows(shop, "SELECT UpdateAction, DeleteAction FROM Information.Constraints WHERE Name = 'FK_Item'"));
+			}
+		}
+
+		[Fact]
 		public void ComputedColumnsOfDerivedTablesAndViewsAreRead()
 		{
 			using (EDBConnection shop = OpenShop())
