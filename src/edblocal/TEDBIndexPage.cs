@@ -185,12 +185,12 @@ namespace edblocal
 			FPriorNumber = FromPage.FPriorNumber;
 			FKeyCount = FromPage.FKeyCount;
 			FRowCount = FromPage.FRowCount;
+			FTotalPageSize = FromPage.FTotalPageSize;
 			
 			if (!FOwnerIndex.UniqueKeys)
 			{
 				ResizeKeyRowCounts();
 				
-				FTotalPageSize = FromPage.FTotalPageSize;
 				Array.Copy(FromPage.FKeyRowCounts, 0, FKeyRowCounts, 0, FKeyCount);
 			}
 			
