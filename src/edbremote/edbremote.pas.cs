@@ -21,7 +21,7 @@ namespace edbremote
 	{
 		/// <summary>
 		/// Writes the number of modified large-object columns, then each modified column's
-		/// position, so the reader knows how many entries to expect.
+		/// position, size and bytes, as the reader expects.
 		/// </summary>
 		internal void SaveBlobStreams(TEDBMemoryStream Stream)
 		{
@@ -60,7 +60,8 @@ namespace edbremote
 					if (LRowValue.Modified)
 					{
 						Stream.WriteInteger(LCursorRowValues.Columns.BlobColumns[I].Position);
-						LRowValue.SaveBlobStream(this.Version);
+						Stream.WriteInteger((int)LRowValue.BlobStream.Size);
+						LRowValue.BlobStream.SaveToStream(Stream, 0);
 					}
 					I++;
 				} while (I != LastIndex);
