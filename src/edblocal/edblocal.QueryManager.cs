@@ -257,10 +257,9 @@ namespace edblocal {
             {
                 TableManager = FReferencedTableManagers[I];
 
-                // Once any table reports a change, CheckForChanges is no longer called on the
-                // rest. UnlockObject(ltRead) still runs for every table, so each table is expected
-                // to hold a read lock on entry whether or not it was checked.
-                if (!Result && !TableManager.CheckForChanges(true))
+                // CheckForChanges is called on every table, even after one reports a change, so
+                // each takes the read lock that UnlockObject(ltRead) then releases.
+                if (!TableManager.CheckForChanges(true) && !Result)
                 {
                     I2 = 0;
                 }
@@ -484,7 +483,7 @@ namespace edblocal {
                     // unbounded one (-1), means rows are missing, so the scan resumes instead of
                     // rebuilding. For example, last run 10 and now 50 resumes; last run -1 never
                     // resumes.
-                    if ((FEndRange > FLastMaxRows) || (FEndRange == -1 && FLastMaxRows != -1))
+                    if ((FLastMaxRows != -1) && ((FEndRange > FLastMaxRows) || (FEndRange == -1)))
                     {
                         //*** need to reexecute the query to gather up additional rows
                         FContinuingResult = true;
