@@ -44,5 +44,26 @@ namespace Evberel.TelriTia.Data.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void SelectWithARangeEndRunAgainAfterAnOpenRangeReturnsEachRowOnce()
+		{
+			using (EDBConnection shop = OpenShop())
+			using (EDBCommand select = new EDBCommand("SELECT ID FROM Items RANGE 1 TO :Last", shop))
+			{
+				System.Func<int, string> run = last =>
+				{
+					select.Parameters["Last"].Value = last;
+					string ids = "";
+					using (IDataReader reader = select.ExecuteReader())
+						while (reader.Read())
+							ids += reader.GetInt32(0) + ";";
+					return ids;
+				};
+				Assert.Equal("1;2;3;", run(-1));
+				Assert.Equal("1;2;", run(2));
+				Assert.Equal("1;2;3;", run(5));
+			}
+		}
 	}
 }
