@@ -728,6 +728,7 @@ public sealed class edbexpr
                 if ( FirstToken.NumArguments == SecondToken.NumArguments ) {
                   if ( FirstToken.NumArguments > 0 ) {
                     for ( Index = 0; Index <= FirstToken.NumArguments - 1; Index++ ) {
+                      result = false;
                       if ( FirstToken.ArgumentTokens[Index] != null && SecondToken.ArgumentTokens[Index] != null ) {
                         result = CompareNextToken(FirstToken.ArgumentTokens[Index], SecondToken.ArgumentTokens[Index]);
                       }
