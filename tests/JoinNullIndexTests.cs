@@ -36,5 +36,29 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Equal("102;|0,12;1,13;2,13;3,13;4,13;5,13;6,13;7,12;", joins.Result);
 			}
 		}
+
+		[Fact]
+		public void RightOuterJoinAfterAnInnerJoinKeepsEveryRightRow()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Execute(shop, "CREATE TABLE O (ItemID INTEGER, Qty INTEGER)");
+				Execute(shop, "CREATE TABLE Q (Qty INTEGER)");
+				using (EDBCommand insert = new EDBCommand("INSERT INTO O VALUES (:ItemID, :Qty)", shop))
+					foreach (int[] row in new[] { new[] { 1, 5 }, new[] { 2, 7 } })
+					{
+						insert.Parameters["ItemID"].Value = row[0];
+						insert.Parameters["Qty"].Value = row[1];
+						insert.ExecuteNonQuery();
+					}
+				using (EDBCommand insert = new EDBCommand("INSERT INTO Q VALUES (:Qty)", shop))
+					foreach (int qty in new[] { 5, 7, 9 })
+					{
+						insert.Parameters["Qty"].Value = qty;
+						insert.ExecuteNonQuery();
+					}
+				Assert.Equal("1,5;2,7;null,9;", Rows(shop, "SELECT I.ID, Q.Qty FROM Items I INNER JOIN O ON O.ItemID = I.ID RIGHT OUTER JOIN Q ON Q.Qty = O.Qty ORDER BY Q.Qty"));
+			}
+		}
 	}
 }
