@@ -372,9 +372,9 @@ namespace Evberel.TelriTia.Data.Engine
 													I.IndexColumns.KeySize = OldKeySize;
 												}
 												if ((NewTableManager.Table.AlterState & TEDBAlterStates.asRebuildRows) != 0) {
-													result = NewTableManager.BuildNormalIndex(NewTableManager.RowsetManager(), I);
+													result = NewTableManager.BuildNormalIndex(NewTableManager.RowsetManager(), I) && result;
 												} else {
-													result = NewTableManager.BuildNormalIndex(RowsetManager(), I);
+													result = NewTableManager.BuildNormalIndex(RowsetManager(), I) && result;
 												}
 											} finally {
 												DatabaseManager.SessionManager.EndProgress();
@@ -488,9 +488,9 @@ namespace Evberel.TelriTia.Data.Engine
 										NewTableManager.AddKeyValues(I.Position);
 										NewTableManager.IndexManager().CreateIndex(I.Position);
 										if ((NewTableManager.Table.AlterState & TEDBAlterStates.asRebuildRows) != 0) {
-											result = NewTableManager.BuildConstraintIndex(NewTableManager.RowsetManager(), C);
+											result = NewTableManager.BuildConstraintIndex(NewTableManager.RowsetManager(), C) && result;
 										} else {
-											result = NewTableManager.BuildConstraintIndex(RowsetManager(), C);
+											result = NewTableManager.BuildConstraintIndex(RowsetManager(), C) && result;
 										}
 									} finally {
 										DatabaseManager.SessionManager.EndProgress();
@@ -527,9 +527,9 @@ namespace Evberel.TelriTia.Data.Engine
 												C.EnforcingIndex.IndexColumns.KeySize = OldKeySize;
 											}
 											if ((NewTableManager.Table.AlterState & TEDBAlterStates.asRebuildRows) != 0) {
-												result = NewTableManager.BuildConstraintIndex(NewTableManager.RowsetManager(), C);
+												result = NewTableManager.BuildConstraintIndex(NewTableManager.RowsetManager(), C) && result;
 											} else {
-												result = NewTableManager.BuildConstraintIndex(RowsetManager(), C);
+												result = NewTableManager.BuildConstraintIndex(RowsetManager(), C) && result;
 											}
 										} finally {
 											DatabaseManager.SessionManager.EndProgress();
