@@ -351,8 +351,8 @@ namespace Evberel.TelriTia.Data.Engine
 							{
 								BlocksFound.SetBit(BlockNumber);
 								// Next pointers must lie in 0..LastNumber, where 0 marks the end
-								// of a chain. With repair on, an out-of-range pointer ends the
-								// chain.
+								// of a chain. An out-of-range pointer is not followed; repair clears
+								// it.
 								if (Block.NextNumber < 0 || Block.NextNumber > LastNumber)
 								{
 									LogVerifyMessage(edbstring.FormatString("Invalid next %s pointer (%s)", new []{BufferName, edbstring.IntToString(Block.NextNumber)}), null, RepairErrors);
@@ -382,7 +382,7 @@ namespace Evberel.TelriTia.Data.Engine
 										Block.Size = BufferSize - Block.HeaderSize;
 									}
 								}
-								NextBlockNumber = Block.NextNumber;
+								NextBlockNumber = (Block.NextNumber < 0 || Block.NextNumber > LastNumber) ? 0 : Block.NextNumber;
 								if (NextBlockNumber != 0)
 								{
 									// A next pointer to a block already seen means a cycle or a
@@ -437,7 +437,7 @@ namespace Evberel.TelriTia.Data.Engine
 															NextBlock.Size = BufferSize - NextBlock.HeaderSize;
 														}
 													}
-													NextBlockNumber = NextBlock.NextNumber;
+													NextBlockNumber = (NextBlock.NextNumber < 0 || NextBlock.NextNumber > LastNumber) ? 0 : NextBlock.NextNumber;
 													// This cycle check runs before the loop reads
 													// NextBlockNumber again. With repair off the pointer
 													// stays set, but the walk still stops at this block.
