@@ -285,7 +285,7 @@ namespace Evberel.TelriTia.Data.Engine
 						// bitmap marks each visited row so that a pointer back into the chain is
 						// reported as recursive and does not loop forever.
 						vIndex = NextFreeNumber;
-						while ((vIndex > 0) && (vIndex <= LastNumber))
+						while ((vIndex > 0) && (vIndex <= LastNumber) && !vUsageBitmap.BitSet(vIndex))
 						{
 							vRowsetRow = GetRow(vIndex, true, 1, MaxReadAheadBuffers);
 							try
