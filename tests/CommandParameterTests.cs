@@ -89,6 +89,9 @@ namespace Evberel.TelriTia.Data.Tests
 				clone.Value = 5;
 				Assert.True(clone.SourceColumnNullMapping);
 				Assert.Equal(DbType.Decimal, clone.DbType);
+				command.Parameters["ID"].Value = 1;
+				((EDBParameter)((ICloneable)command.Parameters["ID"]).Clone()).Value = 2;
+				Assert.Equal(1, command.Parameters["ID"].Value);
 			}
 		}
 
