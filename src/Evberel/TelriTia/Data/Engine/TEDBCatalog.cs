@@ -1240,12 +1240,11 @@ namespace Evberel.TelriTia.Data.Engine
 				if (Result && (QueryToken.ArgumentTokens[7] != null))
 				{
 					LExpr2 = QueryToken.ArgumentTokens[7];
-					// The loop counts down over argument 7, but it tests only ArgumentTokens[0] on
-					// every pass.
+					// The loop counts down over argument 7 and tests each of its arguments.
 					Counter = LExpr2.NumArguments - 1;
 					while (Counter >= 0)
 					{
-						if (Evberel.TelriTia.Data.Engine.Units.edbexpr.ContainsCorrelatedQueries(LExpr2.ArgumentTokens[0]))
+						if (Evberel.TelriTia.Data.Engine.Units.edbexpr.ContainsCorrelatedQueries(LExpr2.ArgumentTokens[Counter]))
 						{
 							Result = false;
 							break;
@@ -1259,10 +1258,10 @@ namespace Evberel.TelriTia.Data.Engine
 				if (Result)
 				{
 					// An ORDER BY can stay live only if some non-text index on the origin table
-					// matches it column by column. A DISTINCT match found earlier leaves LiveIndex
-					// set, and this search is skipped.
+					// matches it column by column. A match replaces any index chosen for DISTINCT.
 					if (QueryToken.ArgumentTokens[11] != null)
 					{
+						LiveIndex = -1;
 						Counter = 0;
 						tmp7 = LOriginTable.Indexes.Count - 1;
 						Counter = 0;
