@@ -59,5 +59,16 @@ namespace Evberel.TelriTia.Data.Tests
 			});
 			Assert.True(task.Wait(120000));
 		}
+
+		[Fact]
+		public void SensitiveDistinctSelectKeepsTheRequestedOrder()
+		{
+			using (EDBConnection shop = OpenShop())
+			using (EDBCommand select = new EDBCommand("SELECT DISTINCT ID FROM Items ORDER BY ID DESC", shop))
+			{
+				select.RequestSensitive = true;
+				Assert.Equal("3;2;1;", Rows(select));
+			}
+		}
 	}
 }
