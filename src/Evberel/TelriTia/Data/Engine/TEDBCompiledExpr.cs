@@ -158,11 +158,12 @@ namespace Evberel.TelriTia.Data.Engine
 													MatchLength = edbstring.GetEndingWildCardLength(ref MatchString, '*', '\x0000');
 													// A pattern that is only a wildcard matches any
 													// non-null value, so the comparison becomes IS NOT
-													// NULL over the same two operands.
+													// NULL (IS NULL for a not-equal test) over the same
+													// two operands.
 													if (MatchLength == 0)
 													{
 														Token.TokenType = TEDBTokenType.ttEXTBINARY;
-														Token.TokenOperator = TEDBTokenOperator.toISNOTNULL;
+														Token.TokenOperator = Token.TokenOperator == TEDBTokenOperator.toNE ? TEDBTokenOperator.toISNULL : TEDBTokenOperator.toISNOTNULL;
 														Token.NumArguments = 2;
 														Token.SetArgument(0, Token.LeftToken);
 														Token.SetArgument(1, Token.RightToken);
