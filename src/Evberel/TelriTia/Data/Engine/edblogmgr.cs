@@ -622,10 +622,11 @@ namespace Evberel.TelriTia.Data.Engine
 					if (LoadSize > 0) {
 						FFileStream.Seek(4 + ((FNextEventReadNumber - 1) * FRecordSize), TEDBStreamOrigin.orBeginning);
 						LoadedRecords = TranslateStream.LoadFromStream(FFileStream, LoadSize);
-						// A short read means the end of the file was reached. On the first pass it
-						// restarts from slot 1; after the wrap it takes whatever was read.
+						// A short read with no whole record means the end of the file was reached.
+						// On the first pass it restarts from slot 1; otherwise it takes whatever was
+						// read.
 						if (LoadedRecords != LoadSize) {
-							if (!FLoopedOnce) {
+							if (!FLoopedOnce && LoadedRecords < FRecordSize) {
 								FNextEventReadNumber = 1;
 								FLoopedOnce = true;
 							} else {
