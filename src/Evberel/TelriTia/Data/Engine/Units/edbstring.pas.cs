@@ -756,7 +756,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 		/// <summary>
 		/// Accepts an optional leading '-' followed only by the digits 0-9. "+5", " 5" and "-"
 		/// alone return false, and so does "". LargeIntResult is set to 0 on failure. A digit
-		/// string too large for a long still passes the scan and then throws from Convert.ToInt64.
+		/// string too large for a long also returns false.
 		/// </summary>
 		public static bool SQLStrToLargeInt(string Value, ref long LargeIntResult)
 		{
@@ -785,7 +785,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 			else
 			  ValueIsInt = false;
 			if (ValueIsInt)
-			  LargeIntResult = StringToLargeInt(Value);
+			  ValueIsInt = long.TryParse(Value, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out LargeIntResult);
 			else
 			  LargeIntResult = 0;
 			return ValueIsInt;
