@@ -5679,8 +5679,8 @@ namespace Evberel.TelriTia.Data.Engine.Units
 			UpperChars.AddCharRange((char) (192), (char) (214));
 			UpperChars.AddCharRange((char) (216), (char) (222));
 			HexChars = new TEDBCharSet();
-			HexChars.AddCharRange((char) (65), (char) (90));
-			HexChars.AddCharRange((char) (97), (char) (122));
+			HexChars.AddCharRange((char) (65), (char) (70));
+			HexChars.AddCharRange((char) (97), (char) (102));
 			HexChars.AddCharRange((char) (48), (char) (57));
 			NumericChars = new TEDBCharSet();
 			NumericChars.AddCharRange((char) (48), (char) (57));
