@@ -229,5 +229,18 @@ namespace Evberel.TelriTia.Data.Tests
 				Assert.Equal("3;", Rows(connection, "SELECT COUNT(*) FROM Items"));
 			}
 		}
+
+		[Fact]
+		public void AWrappedLogReturnsAllItsEvents()
+		{
+			// A 262144-byte log holds 255 events of 1024 bytes; the 300 errors wrap it.
+			using (EDBConnection connection = new EDBConnection(Config() + ";MAXLOGSIZE=262144"))
+			{
+				connection.Open();
+				for (int i = 0; i < 300; i++)
+					Assert.Throws<EDBException>(() => Execute(connection, "SELECT * FROM Missing"));
+				Assert.Equal("255;", Rows(connection, "SELECT COUNT(*) FROM LogEvents"));
+			}
+		}
 	}
 }
