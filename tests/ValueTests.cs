@@ -30,6 +30,13 @@ namespace Evberel.TelriTia.Data.Tests
 		}
 
 		[Fact]
+		public void TextTooLargeForABigIntIsAConversionError()
+		{
+			using (EDBConnection shop = OpenShop())
+				Assert.Equal(1011, Assert.Throws<EDBException>(() => Rows(shop, "SELECT CAST('99999999999999999999' AS BIGINT) FROM Items")).ErrorCode);
+		}
+
+		[Fact]
 		public void NegativeIntervalWithAZeroFirstFieldKeepsItsSign()
 		{
 			using (EDBConnection shop = OpenShop())
