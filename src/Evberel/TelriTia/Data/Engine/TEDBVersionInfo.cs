@@ -32,7 +32,8 @@ namespace Evberel.TelriTia.Data.Engine
       if (Borland.Delphi.Units.System.asp(FFileName, "") == 0)
       {
         int I;
-        // The assembly version is taken from the assembly name, since reflection does not return it as an attribute.
+        // The assembly version is taken from the assembly name, since reflection does not return
+        // it as an attribute.
         FFileVersion = GetType().Assembly.GetName().Version.ToString();
         FProductVersion = FFileVersion;
         // This reads this class's own assembly, not a file named by ModuleFileName.
