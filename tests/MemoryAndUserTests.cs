@@ -66,5 +66,23 @@ namespace Evberel.TelriTia.Data.Tests
 			using (EDBConnection connection = new EDBConnection(ann))
 				Assert.Equal(501, Assert.Throws<EDBException>(() => connection.Open()).ErrorCode);
 		}
+
+		[Fact]
+		public void LogEventsServerSessionsAndJobsAreForAdministratorsOnly()
+		{
+			using (EDBConnection admin = new EDBConnection(Config()))
+			{
+				admin.Open();
+				Execute(admin, "CREATE USER \"Ann\" PASSWORD 'pw1'");
+				Assert.Equal("0;", Rows(admin, "SELECT COUNT(*) FROM ServerSessions"));
+			}
+			using (EDBConnection ann = new EDBConnection("TYPE=Local;CONFIGPATH=" + folder + ";UID=Ann;PWD=pw1"))
+			{
+				ann.Open();
+				Assert.Equal("1;", Rows(ann, "SELECT COUNT(*) FROM Users"));
+				foreach (string table in new[] { "LogEvents", "ServerSessions", "ServerSessionLocks", "Jobs" })
+					Assert.Throws<EDBException>(() => Rows(ann, "SELECT COUNT(*) FROM " + table));
+			}
+		}
 	}
 }

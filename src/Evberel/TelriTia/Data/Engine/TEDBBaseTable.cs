@@ -101,6 +101,7 @@ namespace Evberel.TelriTia.Data.Engine
         internal bool FTableLoaded;
         internal bool FAlwaysLoadTable;
         internal bool FNonCatalogTableLoad;
+        internal bool FAdminOnly;
         internal long FBatchOffset;
         internal long FBatchSize;
         internal long FBatchPos;
@@ -406,7 +407,10 @@ namespace Evberel.TelriTia.Data.Engine
             CreateSystemColumns();
             CreateSystemConstraint();
             GrantDefaultPrivileges();
-            GrantPrivilege(Config.SystemUser, Config.PublicRole, 0);
+            if (FAdminOnly)
+                RevokePrivilege(Config.PublicRole, 0);
+            else
+                GrantPrivilege(Config.SystemUser, Config.PublicRole, 0);
             FTableLoadClass.BuildTable(Catalog, this);
             Validate();
             base.DynamicallyCreate();
@@ -1285,6 +1289,22 @@ namespace Evberel.TelriTia.Data.Engine
             set
             {
                 FNonCatalogTableLoad = value;
+            }
+        }
+
+        [Browsable(false)]
+        public bool AdminOnly
+        {
+            get
+            {
+                bool Result;
+                Result = FAdminOnly;
+                return Result;
+            }
+
+            set
+            {
+                FAdminOnly = value;
             }
         }
 

@@ -605,6 +605,7 @@ aTable.set_TableLoadMethod(LoadTableMethod);
 aTable.TableLoadClass = LoadTableClass;
 aTable.AlwaysLoadTable = AlwaysLoad;
 aTable.NonCatalogTableLoad = NonCatalogLoad;
+aTable.AdminOnly = AdminOnly;
 aDatabaseManager.Catalog.DefaultSchema.Tables.Add(aTable);
 aDatabaseManager.CatalogManager.EndUpdate();
 }
