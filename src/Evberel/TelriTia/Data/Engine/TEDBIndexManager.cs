@@ -345,15 +345,13 @@ DumpNextIndexPage( int NumberToDump, [DefaultParameterValue(true)] bool ChildPag
 						Result += "\r\n" + "First Row/Page Pointer: " + edbstring.IntToString(CurrentKey.Number);
 						if (RowIDs) {
 							for (int InnerCounter = 0, InnerLimit = (int) CurrentKey.RowCount - 1; InnerCounter <= InnerLimit; InnerCounter ++) {
+								// Each pair is written after the move, so it shows the row at InnerCounter.
+								CurrentKey.MoveToRow(InnerCounter);
 								if (InnerCounter == 0) {
 									Result += "\r\n" + edbstring.IntToString(CurrentKey.RowID) + "-" + edbstring.IntToString(CurrentKey.Number);
 								} else {
 									Result += "|" + edbstring.IntToString(CurrentKey.RowID) + "-" + edbstring.IntToString(CurrentKey.Number);
 								}
-								// The first pair is written from the key's current position before
-								// MoveToRow is called. Each later pair shows the position reached
-								// by the previous move.
-								CurrentKey.MoveToRow(InnerCounter);
 							}
 						}
 					} else {
