@@ -33,6 +33,25 @@ namespace Evberel.TelriTia.Data.Tests
 		}
 
 		[Fact]
+		public void StoppedIndexRebuildLeavesTheTableFree()
+		{
+			using (EDBConnection shop = OpenShop())
+			using (EDBConnection other = new EDBConnection(Config() + ";DATABASE=Shop"))
+			{
+				Execute(shop, "CREATE INDEX IB ON Items (Name)");
+				using (EDBCommand alter = new EDBCommand("ALTER INDEX IB ON Items (Name DESC)", shop))
+				{
+					// The first call comes at the start; the rebuild asks again once a second
+					// has gone, and is then stopped.
+					alter.OnProgress += (sender, e) => { System.Threading.Thread.Sleep(1100); e.Continue = false; };
+					alter.ExecuteNonQuery();
+				}
+				other.Open();
+				Assert.Equal("2;", Rows(other, "SELECT ID FROM Items WHERE Name = 'Pear'"));
+			}
+		}
+
+		[Fact]
 		public void RepairRebuildsADamagedIndex()
 		{
 			using (EDBConnection shop = OpenShop())

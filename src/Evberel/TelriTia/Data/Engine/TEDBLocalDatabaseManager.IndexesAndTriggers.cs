@@ -76,8 +76,9 @@ namespace Evberel.TelriTia.Data.Engine
 				{
 					// By this point NewIndex has already been freed and set to null.
 					// CancelAlterIndex therefore skips the manager close and the status report and
-					// only cancels the catalog update. The manager opened above is not closed on
-					// this path.
+					// only cancels the catalog update, so both are done here first.
+					Manager.Close(false, true, true);
+					this.FSessionManager.AlterStatus(1, ExistingIndex, "");
 					this.CancelAlterIndex(ExistingTable, ExistingIndex, ref NewIndex);
 				}
 			}
