@@ -52,6 +52,18 @@ namespace Evberel.TelriTia.Data.Tests
 		}
 
 		[Fact]
+		public void RenamedIndexOfAViewTakesItsNewName()
+		{
+			using (EDBConnection shop = OpenShop())
+			{
+				Execute(shop, "CREATE VIEW V AS SELECT Name, COUNT(*) AS N FROM Items GROUP BY Name");
+				Execute(shop, "CREATE INDEX VX ON V (Name)");
+				Execute(shop, "RENAME INDEX VX ON V TO VY");
+				Execute(shop, "DROP INDEX VY FROM V");
+			}
+		}
+
+		[Fact]
 		public void RepairRebuildsADamagedIndex()
 		{
 			using (EDBConnection shop = OpenShop())

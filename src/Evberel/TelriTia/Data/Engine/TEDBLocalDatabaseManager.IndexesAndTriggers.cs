@@ -328,6 +328,12 @@ namespace Evberel.TelriTia.Data.Engine
 							Manager.Close(false, true, true);
 						}
 					}
+					else
+					{
+						// Other virtual tables have no files of their own, so only the catalog
+						// changes.
+						OldIndex.Name = NewIndexName;
+					}
 					CatalogManager.EndUpdate();
 					this.FSessionManager.RenameStatus(2, OldIndex);
 				}
