@@ -435,7 +435,7 @@ namespace Evberel.TelriTia.Data.Engine
                 int Node = NavigateNextNode(ref Value);
                 FBitmap.SetBit(Node);
                 CheckNode(Node);
-                FNodes[Node].SetBit(Value, StoredObject, true);
+                FNodes[Node].SetBit(Value, StoredObject, FreeStoredObject);
             }
             else
             {
