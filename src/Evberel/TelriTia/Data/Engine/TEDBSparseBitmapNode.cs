@@ -1271,7 +1271,10 @@ namespace Evberel.TelriTia.Data.Engine
                 int index = 0;
                 while (FBitmap.NextBitSet(ref index))
                 {
-                    result = result + "\r\n" + "\r\n" + edbstring.IntToString(index) + ": " + edbstring.IntToString((int)FObjects[index]);
+                    // A stored integer is shown as it is, any other object by its identity number,
+                    // and a bit without an object as 0.
+                    object stored = GetObject(index);
+                    result = result + "\r\n" + "\r\n" + edbstring.IntToString(index) + ": " + edbstring.IntToString(stored is int number ? number : RuntimeHelpers.GetHashCode(stored));
                 }
             }
             return result;
