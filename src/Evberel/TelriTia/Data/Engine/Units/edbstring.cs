@@ -160,7 +160,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 		public const byte STMT_RENAMEDATABASE = 51;
 		public const byte STMT_RENAMEUSER = 52;
 		public const byte STMT_RENAMEROLE = 53;
-		public const byte STMT_RENAMEJOB = 55;
+		public const byte STMT_RENAMEJOB = 54;
 		public const byte STMT_RENAMESTORE = 55;
 		public const byte STMT_RENAMEMODULE = 56;
 		public const byte STMT_RENAMETEXTFILTER = 57;
@@ -3448,7 +3448,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 				}
 				else if (SameString(Keyword, "JOB"))
 				{
-					Result = 55;
+					Result = 54;
 				}
 				else if (SameString(Keyword, "STORE"))
 				{
