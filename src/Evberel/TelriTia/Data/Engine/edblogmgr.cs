@@ -346,8 +346,10 @@ namespace Evberel.TelriTia.Data.Engine
 			Stream.WriteInteger(FErrorCode);
 			// Strings are cut to fixed maximum lengths (description 300, product type 10, user 30,
 			// process 30, session name 30, session description 60, address 16) so the record stays
-			// within one slot. A null string is written with length 0.
-			Stream.WriteString(FDescription, edbmath.Min(300, FDescription?.Length ?? 0), false, 0);
+			// within one slot. A null string is written with length 0. Under a one-byte character
+			// set the slot is 512 bytes and the other fields take up to 245 of them, so there the
+			// description is cut to 267.
+			Stream.WriteString(FDescription, edbmath.Min(edbmath.Min(300, FLogManager.RecordSize - 245), FDescription?.Length ?? 0), false, 0);
 			Stream.WriteLargeInt(FDateTime);
 			Stream.WriteCurrency(FVersion);
 			Stream.WriteInteger(FBuild);
