@@ -29,11 +29,15 @@ namespace edbsocket
 		/// <param name="CreateSuspended">A Boolean value.</param>
 		/// <param name="ASocketWrapper">A TEDBServerSocketWrapper value.</param>
 		public TEDBServerAcceptThread(bool CreateSuspended, TEDBServerSocketWrapper ASocketWrapper)
-			: base(CreateSuspended)
+			: base(true)
 		{
-			// The base constructor may already have started the thread when CreateSuspended is
-			// false. Execute reads FServerSocketWrapper, which is set only after that.
+			// The base is always created suspended so FServerSocketWrapper, which Execute reads,
+			// is set before the thread can run.
 			FServerSocketWrapper = ASocketWrapper;
+			if (!CreateSuspended)
+			{
+				Resume();
+			}
 		}
 
 		/// <summary>
