@@ -111,5 +111,56 @@ namespace Evberel.TelriTia.Data.Tests
 			using (EDBConnection nobody = new EDBConnection(remote + "EDBDefault"))
 				Assert.Throws<EDBException>(() => nobody.Open());
 		}
+
+		/// <summary>An EDBCommand that hands out the engine cursor of its sensitive result.</summary>
+		class CursorCommand : EDBCommand
+		{
+			public CursorCommand(string sql, EDBConnection connection) : base(sql, connection) { RequestSensitive = true; }
+			public TEDBCursor Open() { ExecuteCursor(); return Cursor; }
+		}
+
+		/// <summary>Caches an insert of row ID into Items; a row with that key makes the apply fail, and once it is deleted the apply is made again.</summary>
+		static void ApplyCachedInsertAgainAfterAFailedApply(EDBConnection shop, int id)
+		{
+			using (CursorCommand command = new CursorCommand("SELECT * FROM Items", shop))
+			{
+				TEDBCursor cursor = command.Open();
+				TEDBCursor cache = cursor.StartCachedUpdates();
+				TEDBCursorRow row = cache.CreateRow(true);
+				cache.InitializeRow(row);
+				row.Values.Items[1].AsInteger = id;
+				row.Values.Items[2].AsString = "Fig";
+				cache.Insert(row);
+				Execute(shop, "INSERT INTO Items VALUES (" + id + ", 'Kiwi', 1)");
+				Assert.Equal(1004, Assert.Throws<EEDBException>(() => cursor.ApplyCachedUpdates(false)).ErrorCode);
+				Execute(shop, "DELETE FROM Items WHERE ID = " + id);
+				cursor.ApplyCachedUpdates(false);
+			}
+			Assert.Equal("Fig;", Rows(shop, "SELECT Name FROM Items WHERE ID = " + id));
+		}
+
+		[Fact]
+		public void FailedApplyOfCachedUpdatesKeepsThemOnTheServerAndLocally()
+		{
+			string remote = StartShopServer(out TEDBServerEngineManager server);
+			try
+			{
+				using (EDBConnection shop = new EDBConnection(remote))
+				{
+					shop.Open();
+					ApplyCachedInsertAgainAfterAFailedApply(shop, 4);
+				}
+			}
+			finally
+			{
+				server.Close();
+				server.Dispose();
+			}
+			using (EDBConnection shop = new EDBConnection(Config() + ";DATABASE=Shop"))
+			{
+				shop.Open();
+				ApplyCachedInsertAgainAfterAFailedApply(shop, 5);
+			}
+		}
 	}
 }

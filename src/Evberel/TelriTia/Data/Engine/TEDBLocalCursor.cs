@@ -2783,12 +2783,12 @@ namespace Evberel.TelriTia.Data.Engine
             TEDBMemoryStream UpdatesStream = new TEDBMemoryStream(CharacterSet);
             try
             {
-                // The pending changes are taken out of the cache and then applied to this
-                // cursor's table.
+                // The pending changes are read from the cache and applied to this cursor's
+                // table. They leave the cache only once applied, so a failed apply keeps them.
                 CachedUpdatesManager.GetUpdatesForCursor(FCachedUpdatesCursor, UpdatesStream, false);
-                CachedUpdatesManager.DiscardUpdatesForCursor(FCachedUpdatesCursor);
                 UpdatesStream.Position = 0;
                 LoadCachedUpdates(UpdatesStream, (int)UpdatesStream.Size, IgnoreMissingUpdates);
+                CachedUpdatesManager.DiscardUpdatesForCursor(FCachedUpdatesCursor);
             }
             finally
             {

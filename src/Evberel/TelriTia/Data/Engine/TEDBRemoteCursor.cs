@@ -1592,10 +1592,9 @@ namespace Evberel.TelriTia.Data.Engine
           TEDBCommsMemoryStream localStream = Request.Stream;
           localStream.WriteInteger(FServerHandle);
           localStream.WriteBoolean(IgnoreMissingUpdates);
-          // The pending updates are written into the request and then discarded locally before
-          // sending. If the request fails, they are not kept.
+          // The pending updates are written into the request. They are discarded locally only
+          // once the server has applied them, so a failed request keeps them.
           LocalSessionManager.CachedUpdatesManager.GetUpdatesForCursor(FCachedUpdatesCursor, Request.Stream, true);
-          LocalSessionManager.CachedUpdatesManager.DiscardUpdatesForCursor(FCachedUpdatesCursor);
           // The cached row block is emptied because it may hold rows the applied updates changed.
           // The reply fills it again.
           FCachedRowsStream.Size = 0;
@@ -1604,6 +1603,7 @@ namespace Evberel.TelriTia.Data.Engine
           Request.FinishWriting();
           LocalSessionManager.SendReceive(Request, Name);
           LocalSessionManager.HandleException(Request);
+          LocalSessionManager.CachedUpdatesManager.DiscardUpdatesForCursor(FCachedUpdatesCursor);
           LoadCursorState(Request);
           LoadCachedRows(Request);
         } finally {
