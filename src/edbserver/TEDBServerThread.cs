@@ -64,6 +64,31 @@ namespace edbserver
             }
         }
 
+        // A handle sent to the client stands for a server object. Each object gets one handle,
+        // from 1 up, and 0 stands for none. The table holds the objects weakly, so it keeps none
+        // of them alive.
+        internal static System.Collections.Generic.List<WeakReference> FHandleObjects = new System.Collections.Generic.List<WeakReference>();
+        internal static System.Runtime.CompilerServices.ConditionalWeakTable<object, object> FObjectHandles = new System.Runtime.CompilerServices.ConditionalWeakTable<object, object>();
+
+        internal static int ObjectHandle(object Value)
+        {
+            if (Value == null)
+            {
+                return 0;
+            }
+            lock (FHandleObjects)
+            {
+                object handle;
+                if (!FObjectHandles.TryGetValue(Value, out handle))
+                {
+                    FHandleObjects.Add(new WeakReference(Value));
+                    handle = FHandleObjects.Count;
+                    FObjectHandles.Add(Value, handle);
+                }
+                return (int) handle;
+            }
+        }
+
         internal void DoInvalidRequest()
         {
             TEDBServerCommsManager comms = this.FCommsManager;
@@ -598,7 +623,7 @@ namespace edbserver
                 TEDBLockType lockType = (TEDBLockType) stream.ReadByte();
                 TEDBDatabaseManager database = ((TEDBLocalSessionManager) this.FSessionManager).OpenDatabase(databaseName, lockType);
                 comms.StartWriting(0);
-                comms.Stream.WriteInteger((int) (object) database);
+                comms.Stream.WriteInteger(ObjectHandle(database));
                 comms.FinishWriting();
             }
             catch (Exception E)
@@ -728,7 +753,7 @@ namespace edbserver
                     TEDBIndexedLocalCursor cursor = database.OpenTable(tableName, tableOption, firstFlag, secondFlag) as TEDBIndexedLocalCursor;
                     cursor.CreateSynchronizeRow();
                     comms.StartWriting(0);
-                    comms.Stream.WriteInteger((int) (object) cursor);
+                    comms.Stream.WriteInteger(ObjectHandle(cursor));
                     if (this.FClientVersion >= ((Currency) 1.06))
                     {
                         comms.Stream.WriteBoolean(cursor.ReadOnly);
@@ -763,7 +788,7 @@ namespace edbserver
                     comms.Stream.ReadString(ref statementText, false);
                     TEDBStatementManager statement = database.PrepareStatement(statementText);
                     comms.StartWriting(0);
-                    comms.Stream.WriteInteger((int) (object) statement);
+                    comms.Stream.WriteInteger(ObjectHandle(statement));
                     statement.ParamValues.Save(comms.Stream);
                     comms.FinishWriting();
                 }
@@ -837,7 +862,7 @@ namespace edbserver
                     reply.WriteString(statement.ExecutionPlan, 0, false);
                     reply.WriteInteger(statement.AffectedRowCount);
                     reply.WriteInteger((int) statement.ElapsedTime);
-                    reply.WriteInteger((int) (object) cursor);
+                    reply.WriteInteger(ObjectHandle(cursor));
                     if (cursor != null)
                     {
                         reply.WriteString(cursor.Name, 0, false);
@@ -899,7 +924,7 @@ namespace edbserver
                     comms.Stream.ReadString(ref procedureName, false);
                     TEDBProcedureManager procedure = database.PrepareProcedure(procedureName);
                     comms.StartWriting(0);
-                    comms.Stream.WriteInteger((int) (object) procedure);
+                    comms.Stream.WriteInteger(ObjectHandle(procedure));
                     procedure.ParamValues.Save(comms.Stream);
                     comms.FinishWriting();
                 }
@@ -966,7 +991,7 @@ namespace edbserver
                     {
                         reply.WriteInteger((int) procedure.ElapsedTime);
                     }
-                    reply.WriteInteger((int) (object) cursor);
+                    reply.WriteInteger(ObjectHandle(cursor));
                     if (cursor != null)
                     {
                         reply.WriteString(cursor.Name, 0, false);
@@ -1028,7 +1053,7 @@ namespace edbserver
                     comms.Stream.ReadString(ref scriptText, false);
                     TEDBScriptManager script = database.PrepareScript(scriptText);
                     comms.StartWriting(0);
-                    comms.Stream.WriteInteger((int) (object) script);
+                    comms.Stream.WriteInteger(ObjectHandle(script));
                     script.ParamValues.Save(comms.Stream);
                     comms.FinishWriting();
                 }
@@ -1092,7 +1117,7 @@ namespace edbserver
                     {
                         reply.WriteInteger((int) script.ElapsedTime);
                     }
-                    reply.WriteInteger((int) (object) cursor);
+                    reply.WriteInteger(ObjectHandle(cursor));
                     if (cursor != null)
                     {
                         reply.WriteString(cursor.Name, 0, false);
@@ -1869,7 +1894,7 @@ namespace edbserver
                     bool thirdFlag = stream.ReadBoolean();
                     TEDBLocalFilter filter = ((TEDBLocalCursor) cursor).CreateFilter(filterExpression, firstFlag, secondFlag, thirdFlag) as TEDBLocalFilter;
                     comms.StartWriting(0);
-                    comms.Stream.WriteInteger((int) (object) filter);
+                    comms.Stream.WriteInteger(ObjectHandle(filter));
                     comms.FinishWriting();
                 }
             }
