@@ -89,6 +89,18 @@ namespace edbserver
             }
         }
 
+        internal static object HandleObject(int Handle)
+        {
+            lock (FHandleObjects)
+            {
+                if ((Handle < 1) || (Handle > FHandleObjects.Count))
+                {
+                    return null;
+                }
+                return FHandleObjects[Handle - 1].Target;
+            }
+        }
+
         internal void DoInvalidRequest()
         {
             TEDBServerCommsManager comms = this.FCommsManager;
@@ -637,7 +649,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBDatabaseManager database = (object) comms.Stream.ReadInteger() as TEDBLocalDatabaseManager;
+                TEDBDatabaseManager database = HandleObject(comms.Stream.ReadInteger()) as TEDBLocalDatabaseManager;
                 if (!database.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -660,7 +672,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBLocalDatabaseManager database = (object) comms.Stream.ReadInteger() as TEDBLocalDatabaseManager;
+                TEDBLocalDatabaseManager database = HandleObject(comms.Stream.ReadInteger()) as TEDBLocalDatabaseManager;
                 if (!database.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -690,7 +702,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBLocalDatabaseManager database = (object) comms.Stream.ReadInteger() as TEDBLocalDatabaseManager;
+                TEDBLocalDatabaseManager database = HandleObject(comms.Stream.ReadInteger()) as TEDBLocalDatabaseManager;
                 if (!database.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -713,7 +725,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBLocalDatabaseManager database = (object) comms.Stream.ReadInteger() as TEDBLocalDatabaseManager;
+                TEDBLocalDatabaseManager database = HandleObject(comms.Stream.ReadInteger()) as TEDBLocalDatabaseManager;
                 if (!database.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -738,7 +750,7 @@ namespace edbserver
             string tableOption = null;
             try
             {
-                TEDBLocalDatabaseManager database = (object) comms.Stream.ReadInteger() as TEDBLocalDatabaseManager;
+                TEDBLocalDatabaseManager database = HandleObject(comms.Stream.ReadInteger()) as TEDBLocalDatabaseManager;
                 if (!database.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -778,7 +790,7 @@ namespace edbserver
             string statementText = null;
             try
             {
-                TEDBLocalDatabaseManager database = (object) comms.Stream.ReadInteger() as TEDBLocalDatabaseManager;
+                TEDBLocalDatabaseManager database = HandleObject(comms.Stream.ReadInteger()) as TEDBLocalDatabaseManager;
                 if (!database.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -804,7 +816,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBLocalStatementManager statement = (object) comms.Stream.ReadInteger() as TEDBLocalStatementManager;
+                TEDBLocalStatementManager statement = HandleObject(comms.Stream.ReadInteger()) as TEDBLocalStatementManager;
                 if (!statement.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -889,7 +901,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBStatementManager statement = (object) comms.Stream.ReadInteger() as TEDBStatementManager;
+                TEDBStatementManager statement = HandleObject(comms.Stream.ReadInteger()) as TEDBStatementManager;
                 if (!statement.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -914,7 +926,7 @@ namespace edbserver
             string procedureName = null;
             try
             {
-                TEDBLocalDatabaseManager database = (object) comms.Stream.ReadInteger() as TEDBLocalDatabaseManager;
+                TEDBLocalDatabaseManager database = HandleObject(comms.Stream.ReadInteger()) as TEDBLocalDatabaseManager;
                 if (!database.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -940,7 +952,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBLocalProcedureManager procedure = (object) comms.Stream.ReadInteger() as TEDBLocalProcedureManager;
+                TEDBLocalProcedureManager procedure = HandleObject(comms.Stream.ReadInteger()) as TEDBLocalProcedureManager;
                 if (!procedure.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1018,7 +1030,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBProcedureManager procedure = (object) comms.Stream.ReadInteger() as TEDBProcedureManager;
+                TEDBProcedureManager procedure = HandleObject(comms.Stream.ReadInteger()) as TEDBProcedureManager;
                 if (!procedure.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1043,7 +1055,7 @@ namespace edbserver
             string scriptText = null;
             try
             {
-                TEDBLocalDatabaseManager database = (object) comms.Stream.ReadInteger() as TEDBLocalDatabaseManager;
+                TEDBLocalDatabaseManager database = HandleObject(comms.Stream.ReadInteger()) as TEDBLocalDatabaseManager;
                 if (!database.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1069,7 +1081,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBLocalScriptManager script = (object) comms.Stream.ReadInteger() as TEDBLocalScriptManager;
+                TEDBLocalScriptManager script = HandleObject(comms.Stream.ReadInteger()) as TEDBLocalScriptManager;
                 if (!script.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1144,7 +1156,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBScriptManager script = (object) comms.Stream.ReadInteger() as TEDBScriptManager;
+                TEDBScriptManager script = HandleObject(comms.Stream.ReadInteger()) as TEDBScriptManager;
                 if (!script.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1168,7 +1180,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1195,7 +1207,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1218,7 +1230,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1244,7 +1256,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBCursor cursor = (object) comms.Stream.ReadInteger() as TEDBCursor;
+                TEDBCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1268,7 +1280,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1306,7 +1318,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1334,7 +1346,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1361,7 +1373,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1399,7 +1411,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1425,7 +1437,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1452,7 +1464,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1503,7 +1515,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1544,7 +1556,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1570,7 +1582,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1597,7 +1609,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1624,7 +1636,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1650,7 +1662,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1677,7 +1689,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1701,7 +1713,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1725,7 +1737,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1748,7 +1760,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1772,7 +1784,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1799,7 +1811,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1827,7 +1839,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1855,7 +1867,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1880,7 +1892,7 @@ namespace edbserver
             string filterExpression = null;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1910,8 +1922,8 @@ namespace edbserver
             try
             {
                 TEDBCommsMemoryStream stream = comms.Stream;
-                TEDBIndexedLocalCursor cursor = (object) stream.ReadInteger() as TEDBIndexedLocalCursor;
-                TEDBLocalFilter filter = (object) stream.ReadInteger() as TEDBLocalFilter;
+                TEDBIndexedLocalCursor cursor = HandleObject(stream.ReadInteger()) as TEDBIndexedLocalCursor;
+                TEDBLocalFilter filter = HandleObject(stream.ReadInteger()) as TEDBLocalFilter;
                 if (!cursor.IsObject() || !filter.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1939,8 +1951,8 @@ namespace edbserver
             try
             {
                 TEDBCommsMemoryStream stream = comms.Stream;
-                TEDBIndexedLocalCursor cursor = (object) stream.ReadInteger() as TEDBIndexedLocalCursor;
-                TEDBLocalFilter filter = (object) stream.ReadInteger() as TEDBLocalFilter;
+                TEDBIndexedLocalCursor cursor = HandleObject(stream.ReadInteger()) as TEDBIndexedLocalCursor;
+                TEDBLocalFilter filter = HandleObject(stream.ReadInteger()) as TEDBLocalFilter;
                 if (!cursor.IsObject() || !filter.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1968,8 +1980,8 @@ namespace edbserver
             try
             {
                 TEDBCommsMemoryStream stream = comms.Stream;
-                TEDBIndexedLocalCursor cursor = (object) stream.ReadInteger() as TEDBIndexedLocalCursor;
-                TEDBLocalFilter filter = (object) stream.ReadInteger() as TEDBLocalFilter;
+                TEDBIndexedLocalCursor cursor = HandleObject(stream.ReadInteger()) as TEDBIndexedLocalCursor;
+                TEDBLocalFilter filter = HandleObject(stream.ReadInteger()) as TEDBLocalFilter;
                 if (!cursor.IsObject() || !filter.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -1996,7 +2008,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -2037,7 +2049,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -2064,7 +2076,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
@@ -2092,7 +2104,7 @@ namespace edbserver
             TEDBServerCommsManager comms = this.FCommsManager;
             try
             {
-                TEDBIndexedLocalCursor cursor = (object) comms.Stream.ReadInteger() as TEDBIndexedLocalCursor;
+                TEDBIndexedLocalCursor cursor = HandleObject(comms.Stream.ReadInteger()) as TEDBIndexedLocalCursor;
                 if (!cursor.IsObject())
                 {
                     this.DoInvalidRequest();
