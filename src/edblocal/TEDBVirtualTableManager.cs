@@ -832,6 +832,7 @@ namespace edblocal
 					RowsToExport = RowCount;
 				}
 				ExportCount = 0;
+				LockObject(edbconfig.TEDBLockType.ltRead);
 				try
 				{
 					// Every physical row slot is visited in order, and rows whose status is 1 are
