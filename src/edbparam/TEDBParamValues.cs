@@ -113,10 +113,14 @@ namespace edbparam
 
         public void RemoveAll()
         {
-            // Values are freed only when this list owns them; otherwise the call does nothing.
+            // Values are freed only when this list owns them; otherwise the references are dropped.
             if (this.OwnsValues)
             {
                 this.FreeValues();
+            }
+            else
+            {
+                this.DeleteAll();
             }
         }
 	}

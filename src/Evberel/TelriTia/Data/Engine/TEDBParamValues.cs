@@ -122,9 +122,11 @@ namespace Evberel.TelriTia.Data.Engine
 
 		public void RemoveAll()
 		{
-			// When the list does not own its values, nothing is removed.
+			// When the list does not own its values, only the references are dropped.
 			if (OwnsValues)
 				FreeValues();
+			else
+				DeleteAll();
 		}
 
 		static TEDBParamValues()
