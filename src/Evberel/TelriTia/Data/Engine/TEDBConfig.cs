@@ -1155,8 +1155,8 @@ namespace Evberel.TelriTia.Data.Engine
         }
 
         /// <summary>
-        /// Collections are copied by reference, not cloned, so after Assign both configurations
-        /// share the same collection objects. The source's data types, collations and
+        /// The contents of the collections are copied into this configuration's own collections,
+        /// so each configuration keeps and frees its own. The source's data types, collations and
         /// authorizations are not taken over, and neither are CharacterSet, Path or the event
         /// handlers.
         /// </summary>
@@ -1167,15 +1167,15 @@ namespace Evberel.TelriTia.Data.Engine
             {
                 FVersion = (FromObject as TEDBConfig).FVersion;
                 FLastID = (FromObject as TEDBConfig).FLastID;
-                FTextFilters = (FromObject as TEDBConfig).FTextFilters;
-                FWordGenerators = (FromObject as TEDBConfig).FWordGenerators;
-                FMigrators = (FromObject as TEDBConfig).FMigrators;
-                FUsers = (FromObject as TEDBConfig).FUsers;
-                FRoles = (FromObject as TEDBConfig).FRoles;
-                FDatabases = (FromObject as TEDBConfig).FDatabases;
-                FJobs = (FromObject as TEDBConfig).FJobs;
-                FStores = (FromObject as TEDBConfig).FStores;
-                FModules = (FromObject as TEDBConfig).FModules;
+                FTextFilters.Assign((FromObject as TEDBConfig).FTextFilters, CopyReferences);
+                FWordGenerators.Assign((FromObject as TEDBConfig).FWordGenerators, CopyReferences);
+                FMigrators.Assign((FromObject as TEDBConfig).FMigrators, CopyReferences);
+                FUsers.Assign((FromObject as TEDBConfig).FUsers, CopyReferences);
+                FRoles.Assign((FromObject as TEDBConfig).FRoles, CopyReferences);
+                FDatabases.Assign((FromObject as TEDBConfig).FDatabases, CopyReferences);
+                FJobs.Assign((FromObject as TEDBConfig).FJobs, CopyReferences);
+                FStores.Assign((FromObject as TEDBConfig).FStores, CopyReferences);
+                FModules.Assign((FromObject as TEDBConfig).FModules, CopyReferences);
             }
         }
 
