@@ -56,6 +56,34 @@ namespace Evberel.TelriTia.Data.Tests
 					new EDBDataAdapter("SELECT ID, Name FROM Items", shop).Fill(table);
 					Assert.Equal(1, table.Rows.Count);
 
+					// Two rows a block: moves within a block, read or not, keep the place that the next server request starts from.
+					using (EDBCommand insert = new EDBCommand("INSERT INTO Items VALUES (:ID, :Name)", shop))
+						for (int id = 2; id <= 3; id++)
+						{
+							insert.Parameters["ID"].Value = id;
+							insert.Parameters["Name"].Value = "Fig";
+							insert.ExecuteNonQuery();
+						}
+					using (EDBCommand select = new EDBCommand("SELECT ID FROM Items ORDER BY ID", shop) { RowReadSize = 2 })
+					using (EDBDataReader reader = (EDBDataReader)select.ExecuteReader())
+					{
+						Assert.True(reader.Read());
+						reader.Refresh();
+						Assert.True(reader.Read());
+						Assert.Equal(2, reader.GetInt32(0));
+					}
+					using (CursorCommand command = new CursorCommand("SELECT * FROM Items", shop))
+					{
+						TEDBCursor cursor = command.Open();
+						TEDBCursorRow row = cursor.CreateRow(true);
+						cursor.RowsToRead = 2;
+						cursor.First();
+						cursor.Next();
+						cursor.Next();
+						cursor.GetCurrentRow(row);
+						Assert.Equal(3, row.Values.Items[1].AsInteger);
+					}
+
 					string status = null;
 					shop.OnRemoteStatusMessage += (sender, e) => status = e.Message;
 					shop.RemoteParameters.Add(new EDBParameter("X", DbType.Int32) { Value = 21 });

@@ -105,6 +105,7 @@ namespace Evberel.TelriTia.Data.Engine
       if ((localFCachedRowsStream.Position + Columns.RowsetRowSize) < localFCachedRowsStream.Size) {
         localFCachedRowsStream.Seek(Columns.RowsetRowSize, TEDBStreamOrigin.orCurrent);
         LoadRowState();
+        LoadCachedRow(FSynchronizeRow);
         Result = true;
       }
       // BOF and EOF are cleared even when no cached row was found. In that case the caller's
