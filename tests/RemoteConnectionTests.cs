@@ -82,6 +82,11 @@ namespace Evberel.TelriTia.Data.Tests
 						cursor.Next();
 						cursor.GetCurrentRow(row);
 						Assert.Equal(3, row.Values.Items[1].AsInteger);
+						cursor.Last();
+						cursor.Prior();
+						cursor.Prior();
+						cursor.GetCurrentRow(row);
+						Assert.Equal(1, row.Values.Items[1].AsInteger);
 					}
 
 					string status = null;

@@ -128,6 +128,7 @@ namespace Evberel.TelriTia.Data.Engine
       if (((localFCachedRowsStream.Position - (8 + Columns.RowsetRowSize))) >= 0) {
         localFCachedRowsStream.Seek((-(8) - Columns.RowsetRowSize), TEDBStreamOrigin.orCurrent);
         LoadRowState();
+        LoadCachedRow(FSynchronizeRow);
         Result = true;
       }
       // Cleared even on failure, for the same reason as in NextCachedRow: the server reply resets
