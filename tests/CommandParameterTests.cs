@@ -93,6 +93,18 @@ namespace Evberel.TelriTia.Data.Tests
 				((EDBParameter)((ICloneable)command.Parameters["ID"]).Clone()).Value = 2;
 				Assert.Equal(1, command.Parameters["ID"].Value);
 			}
+			// A DbType given to a constructor is kept when a value of another type is set later.
+			using (EDBConnection shop = OpenShop())
+			using (EDBCommand insert = new EDBCommand("INSERT INTO Items (ID, Name, Price) VALUES (4, :Name, :Price)", shop))
+			{
+				insert.Parameters[0] = new EDBParameter("Name", DbType.String);
+				insert.Parameters[1] = new EDBParameter("Price", DbType.Decimal, "Price");
+				insert.Parameters[0].Value = 5;
+				insert.Parameters[1].Value = 2.5f;
+				Assert.Equal(DbType.String, insert.Parameters[0].DbType);
+				Assert.Equal(1, insert.ExecuteNonQuery());
+				Assert.Equal("5,2.5;", Rows(shop, "SELECT Name, Price FROM Items WHERE ID = 4"));
+			}
 		}
 
 		[Fact]

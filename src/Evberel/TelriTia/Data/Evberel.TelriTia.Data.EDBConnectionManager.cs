@@ -602,9 +602,10 @@ public class EDBParameter : System.Data.Common.DbParameter, ICloneable
     Initialize();
     _ParameterName = ParameterName;
     _DbType = Type;
-    // The provider type is derived from the given DbType. These constructors do not set
-    // _TypeAssigned, so the type counts as unassigned.
+    // The provider type is derived from the given DbType. As with the DbType setter, the type
+    // counts as assigned, so a later Value does not infer another.
     _ProviderType = Evberel.TelriTia.Data.Units.main.DbTypeToEDBType(_DbType);
+    _TypeAssigned = true;
   }
 
    public EDBParameter(string ParameterName, object Value) : base()
@@ -622,6 +623,7 @@ public class EDBParameter : System.Data.Common.DbParameter, ICloneable
     _ParameterName = ParameterName;
     _DbType = Type;
     _ProviderType = Evberel.TelriTia.Data.Units.main.DbTypeToEDBType(_DbType);
+    _TypeAssigned = true;
     _SourceColumn = SourceColumn;
   }
 
