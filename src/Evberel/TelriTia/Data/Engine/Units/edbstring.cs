@@ -1710,7 +1710,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 							i ++;
 						}
 						if (Result)
-						  FloatResult = StringToFloat(LStr.ToString());
+						  Result = double.TryParse(LStr.ToString(), out FloatResult);
 					}
 				}
 				finally {
@@ -1774,8 +1774,10 @@ namespace Evberel.TelriTia.Data.Engine.Units
 						}
 						i ++;
 					}
-					if (DecimalIsValid)
+					if (DecimalIsValid && (LStr.Length > (LStr[0] == '-' ? 1 : 0) + (FoundDecimal ? 1 : 0)))
 					  DecimalResult = StringToDecimal(LStr.ToString());
+					else
+					  DecimalIsValid = false;
 				}
 			}
 			finally {
