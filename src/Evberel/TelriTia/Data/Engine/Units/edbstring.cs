@@ -2238,14 +2238,14 @@ namespace Evberel.TelriTia.Data.Engine.Units
 				State.I = 0;
 				while (State.I < State.TempStringBuilder.Length)
 				{
-					if (State.TempStringBuilder[State.I] == '&')
+					if ((State.TempStringBuilder[State.I] == '&') && (State.I + 1 < State.TempStringBuilder.Length))
 					{
 						int TempStart = State.I;
 						State.I = State.I + 1;
 						switch (State.TempStringBuilder[State.I])
 						{
 							case 'l' :
-								if (CharIs(ref State, 1, 't'))
+								if (CharIs(ref State, 1, 't') && CharIs(ref State, 2, ';'))
 								{
 									State.TempStringBuilder.Remove(TempStart, StringLength(XML_LT));
 									State.TempStringBuilder.Insert(TempStart, '<');
@@ -2255,7 +2255,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 								  State.I = State.I + 1;
 								break;
 							case 'g' :
-								if (CharIs(ref State, 1, 't'))
+								if (CharIs(ref State, 1, 't') && CharIs(ref State, 2, ';'))
 								{
 									State.TempStringBuilder.Remove(TempStart, StringLength(XML_GT));
 									State.TempStringBuilder.Insert(TempStart, '>');
@@ -2267,7 +2267,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 							case 'a' :
 								if (CharIs(ref State, 1, 'm'))
 								{
-									if (CharIs(ref State, 2, 'p'))
+									if (CharIs(ref State, 2, 'p') && CharIs(ref State, 3, ';'))
 									{
 										State.TempStringBuilder.Remove(TempStart, StringLength(XML_AMP));
 										State.TempStringBuilder.Insert(TempStart, '&');
@@ -2278,7 +2278,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 								}
 								else if (CharIs(ref State, 1, 'p'))
 								{
-									if (CharIs(ref State, 2, 'o') && CharIs(ref State, 3, 's'))
+									if (CharIs(ref State, 2, 'o') && CharIs(ref State, 3, 's') && CharIs(ref State, 4, ';'))
 									{
 										State.TempStringBuilder.Remove(TempStart, StringLength(XML_APOS));
 										State.TempStringBuilder.Insert(TempStart, '\'');
@@ -2289,7 +2289,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 								  State.I = State.I + 1;
 								break;
 							case 'q' :
-								if (CharIs(ref State, 1, 'u') && CharIs(ref State, 2, 'o') && CharIs(ref State, 3, 't'))
+								if (CharIs(ref State, 1, 'u') && CharIs(ref State, 2, 'o') && CharIs(ref State, 3, 't') && CharIs(ref State, 4, ';'))
 								{
 									State.TempStringBuilder.Remove(TempStart, StringLength(XML_QUOT));
 									State.TempStringBuilder.Insert(TempStart, '"');
@@ -2395,7 +2395,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 				i = 0;
 				while (i < Str.Length)
 				{
-					if (Str[i] == '\\')
+					if ((Str[i] == '\\') && (i + 1 < Str.Length))
 					{
 						if (i < Str.Length)
 						{
