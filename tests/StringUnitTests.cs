@@ -14,5 +14,12 @@ namespace Evberel.TelriTia.Data.Tests
 			Assert.Equal("x &lt", edbstring.UnEscapeXMLString("x &lt"));
 			Assert.Equal("a\"b\\", edbstring.UnEscapeJSON("a\\\"b\\"));
 		}
+
+		[Fact]
+		public void UnEscapingADoubledEscapeCharLeavesOneCopy()
+		{
+			Assert.Equal("a#b", edbstring.UnEscape("a##b", '#'));
+			Assert.Equal("#b%#", edbstring.UnEscape("###b#%#", '#'));
+		}
 	}
 }

@@ -2714,6 +2714,7 @@ namespace Evberel.TelriTia.Data.Engine.Units
 					{
 						i --;
 						Str.Remove(i, 1);
+						i --;
 					}
 					else
 					  i --;
