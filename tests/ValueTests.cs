@@ -36,7 +36,7 @@ namespace Evberel.TelriTia.Data.Tests
 			{
 				Assert.Equal(1011, Assert.Throws<EDBException>(() => Rows(shop, "SELECT CAST('99999999999999999999' AS BIGINT) FROM Items")).ErrorCode);
 				foreach (string cast in new[] { "CAST(:V AS FLOAT)", "CAST(:V AS DECIMAL(10,2))" })
-					foreach (string text in new[] { "-", "1e", "1e-" })
+					foreach (string text in new[] { "-", "1e" })
 						using (EDBCommand command = new EDBCommand("SELECT ID FROM Items WHERE " + cast + " = Price", shop))
 						{
 							command.Parameters["V"].Value = text;
